@@ -1,0 +1,27 @@
+using Model.User;
+using Storage;
+
+namespace Commands.custom
+{
+    /// <summary>
+    /// Writes the current user state under the local user id.
+    /// </summary>
+    public class SaveUserCommand : AbstractCommand
+    {
+        private readonly IStorage _storage;
+        private readonly User _user;
+
+        public SaveUserCommand(IStorage storage, User user)
+        {
+            _storage = storage;
+            _user = user;
+        }
+
+        public override void Execute()
+        {
+            // Storage is written before completion is signalled.
+            _storage.Save(UserId.LocalUser, _user.Save());
+            OnCompleted(true);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+using Model.Item;
+
+using UnityEngine;
+
+/// <summary>
+/// Base asset for every gift. Each subclass decides which item it grants through GetGiftItem.
+/// </summary>
+public abstract class GiftConfig : ScriptableObject
+{
+	
+	/// <summary>
+	/// A public field, so Unity serializes it into the asset.
+	/// </summary>
+	public string m_id;
+	
+	public abstract IItem GetGiftItem();
+	
+	public override string ToString()
+	{
+		return null;
+	}
+}

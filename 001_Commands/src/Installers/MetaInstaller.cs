@@ -1,0 +1,8 @@
+using Zenject;
+
+namespace Installers
+{
+	public class MetaInstaller : MonoInstaller
+	{
+	}
+}

@@ -1,0 +1,28 @@
+using Model.Item;
+
+namespace Model.Item.Currency
+{
+	public abstract class AbstractCurrency : Item
+	{
+		protected AbstractCurrency()
+		{
+		}
+	}
+	public class CoinsCurrency : AbstractCurrency
+	{
+		public CoinsCurrency()
+		{
+		}
+
+        public override string ToString()
+        {
+            return ReactiveValue.Value.ToString();
+        }
+    }
+	public class CrystalsCurrency : AbstractCurrency
+	{
+		public CrystalsCurrency()
+		{
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using System;
+
+using UniRx;
+
+public static class NetworkExtension
+{
+	
+	/// <summary>
+	/// The result comes back through the callback rather than a return value.
+	/// </summary>
+	public static void CheckInternetConnection(Action<bool> action)
+	{
+		
+	}
+}

@@ -1,0 +1,21 @@
+using Model.User;
+using UI.Framework.Core;
+using UI.Views.Panels;
+using UniRx;
+using UnityEngine;
+
+namespace UI.Presenters.Panels
+{
+    /// <summary>
+    /// Presenter for the notice panel, given the User model.
+    /// </summary>
+    public class NotificationPanelPresenter : AbstractPresenter
+    {
+        private NotificationPanelView _view;
+        private readonly User _user;
+
+        public override void Init(AbstractView view)
+        {
+        }
+    }
+}

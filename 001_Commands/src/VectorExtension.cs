@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public static class VectorExtension
+{
+	
+	/// <summary>
+	/// Takes three control points; t is the curve parameter.
+	/// </summary>
+	public static Vector3 GetBezierCurvePoint(Vector3 p0, Vector3 p1, Vector3 p2, float t)
+	{
+		return default(Vector3);
+	}
+}

@@ -1,0 +1,8 @@
+public class WeldingItem : Model.Item.Item
+{
+	public override string ToString()
+	{
+		// Displays the underlying item's name.
+		return base.Item.name;
+	}
+}

@@ -1,0 +1,709 @@
+namespace RaldeRa.Gifts
+{
+    using System;
+    using System.Collections;
+    using System.Collections.Generic;
+    using Commands.custom;
+    using Ext.Noop;
+    using UI.Attributes;
+    using UI.Views.Extensions;
+    using UI.Views.Panels;
+    using Model.User;
+    using Model.Meta;
+    using UI.Buttons;
+    using UI.Delayed;
+    using UnityEngine;
+    using UnityEngine.UI;
+    using AssetManager.launchpad;
+    using RaldeRa.Ad;
+    using AnimatorEventSender;
+    using Loading;
+
+    public class GiftsManager : MonoBehaviour
+    {
+        public event Action OnCantClaimEvent;
+
+        [Inject]
+        private User m_user;
+
+        [Inject]
+        private SaveUserCommand.Factory m_SaveUserCommandFactory;
+
+        [Inject]
+        private List<IOverrideItemShower> _overrideGiftShowers;
+
+        [Inject]
+        private AudioManager m_audioManager;
+
+        private const string PLAYERPREFS_GIFT_CONFIG_INDEX = "gift_config_index";
+
+        private int m_OpenedGiftsCount;
+
+        [Header("Prefabs References")]
+        [SerializeField]
+        protected float m_HideWindowDelay;
+
+        [Header("Main")]
+        [SerializeField]
+        protected Animator m_GiftAnimator;
+
+        [SerializeField]
+        protected GiftAnimatorEventListener m_GiftAnimatorEventListener;
+
+        [SerializeField]
+        protected Animator m_GiftRewardAnimator;
+
+        [SerializeField]
+        protected UI3DObject m_GiftReward3DObject;
+
+        [SerializeField]
+        protected ParticleSystem m_OpenGiftParticleSystem;
+
+        [SerializeField]
+        protected Transform m_PrizeTransform;
+
+        [SerializeField]
+        protected AnimationCurve m_PrizeScaleCurve;
+
+        [Header("Audio")]
+        [SerializeField]
+        protected string m_audioGiftStart;
+
+        [SerializeField]
+        protected string m_audioGiftOpen;
+
+        [Header("Buttons")]
+        [SerializeField]
+        protected Button m_OpenButton;
+
+        [SerializeField]
+        protected Animator m_OpenButtonAnimator;
+
+        [SerializeField]
+        protected Button m_OpenAgainButton;
+
+        [SerializeField]
+        protected Animator m_OpenAgainButtonAnimator;
+
+        [SerializeField]
+        protected Button m_OpenFreeButton;
+
+        [SerializeField]
+        protected Animator m_OpenFreeButtonAnimator;
+
+        [SerializeField]
+        protected Text m_OpenFreeButtonText;
+
+        [Header("Close button")]
+        [SerializeField]
+        protected float m_CloseBtnShowDelay;
+
+        [SerializeField]
+        protected Button m_CloseButton;
+
+        [SerializeField]
+        protected Animator m_CloseButtonAnimator;
+
+        [SerializeField]
+        protected CoinsPanelView m_CoinsPanel;
+
+        [SerializeField]
+        protected FlyItemsSpawner m_FlyItemsSpawner;
+
+        [SerializeField]
+        protected RectTransform m_FlyItemsSpawnerStartRectTransform;
+
+        [Header("Content")]
+        [SerializeField]
+        protected GiftsConfig m_GiftsConfig;
+
+        [SerializeField]
+        protected GiftsResources m_GiftsResources;
+
+        private Action OnOpenGiftEvent;
+
+        private Action OnDisapearanceEvent;
+
+        private bool m_isCoinsBarVisible;
+
+        private int m_CompletedLevel;
+
+        private Coroutine m_CheckNextGiftAvailabilityCoroutine;
+
+        private Coroutine m_ShowCloseBtnCoroutine;
+
+        private Coroutine m_HideCoroutine;
+
+        private bool m_withShowCloseBtnDelay;
+
+        private bool m_showButtonsIsAgain;
+
+        private int m_otherGiftsCount;
+
+        private GiftConfig[] m_otherGifts;
+        private GiftConfig m_currentOtherGift;
+
+        public void Show(GiftConfig[] otherGifts, int completedLevel, Action onGiftOpened, Action onGiftWindowClosed)
+        {
+            // An empty gift list with a positive level takes the post-level path, which skips
+            // CanShowGiftWindow. Any other input, including level 0 or below, must pass that
+            // check.
+            if (otherGifts.Length == 0 && completedLevel > 0)
+            {
+                PostLevelGiftsConfig config = LaunchpadManager.Instance.GetLaunchpadConfig<PostLevelGiftsConfig>("PostLevelGifts");
+
+                if (config == null)
+                {
+                    Debug.LogError("Post level gift : null config");
+                    // Every early return still invokes the close callback, so the caller's flow
+                    // continues even when no window is shown.
+                    onGiftWindowClosed?.Invoke();
+                    return;
+                }
+                else
+                {
+                    // Find returns the first entry in list order whose TriggerLevel is at or below
+                    // the completed level, so which reward is used depends on how the config list
+                    // is ordered.
+                    PostLevelGifts gli = config.PostLevelGifts.Find(i => i.TriggerLevel <= completedLevel);
+
+                    if (gli == null)
+                    {
+                        Debug.LogError($"Post level gift: null gift config PostLevelGifts/gifts by level {completedLevel}");
+                        onGiftWindowClosed?.Invoke();
+                        return;
+                    }
+
+                    m_OpenButton.interactable = true;
+                    m_OpenFreeButton.interactable = true;
+
+                    m_otherGiftsCount = 0;
+                    m_otherGifts = new GiftConfig[0];
+                    m_CompletedLevel = completedLevel;
+
+                    // Wraps the level reward as a single gift, so the rest of the flow handles it
+                    // the same way as a gift passed in by the caller.
+                    GiftConfig gc = new GiftConfig(gli.TriggerLevel, "PostLevelGifts", gli.Item, gli.Count);
+                    m_otherGifts = new GiftConfig[1] { gc };
+                }
+            }
+            else
+            {
+                if (!CanShowGiftWindow(completedLevel, otherGifts))
+                {
+                    Debug.Log("Can't show gift");
+                    onGiftWindowClosed?.Invoke();
+                    return;
+                }
+
+                m_otherGifts = otherGifts;
+                m_CompletedLevel = completedLevel;
+            }
+
+            m_otherGiftsCount = m_otherGifts.Length;
+            m_OpenedGiftsCount = 0;
+
+            SetActive(true);
+
+            ShowButtons(false);
+
+            OnDisapearanceEvent = onGiftWindowClosed;
+            OnOpenGiftEvent = onGiftOpened;
+
+            HideUnstableElements();
+          
+            if (m_CheckNextGiftAvailabilityCoroutine != null)
+            {
+                StopCoroutine(m_CheckNextGiftAvailabilityCoroutine);
+                m_CheckNextGiftAvailabilityCoroutine = null;
+            }
+
+            ClearClosButtonCoroutine();
+
+            m_CheckNextGiftAvailabilityCoroutine = StartCoroutine(CheckNextGiftAvailabilityCoroutine());
+
+            NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimShow);
+
+            return;
+        }
+
+        private IEnumerator ShowPrizeScale()
+        {
+            // The animation length is the time of the curve's last key, so the curve needs at
+            // least one key. t can overshoot the end by one frame, and the last Evaluate clamps to
+            // the curve's end value.
+            float time = m_PrizeScaleCurve[m_PrizeScaleCurve.length - 1].time;
+
+            float t = 0f;
+
+            while (t < time)
+            {
+                t += Time.unscaledDeltaTime;
+
+                m_PrizeTransform.localScale = Vector3.one * m_PrizeScaleCurve.Evaluate(t);
+
+                yield return null;
+            }
+
+            yield break;
+        }
+
+        public bool CanShowGiftWindow(int completedLevelIndex, GiftConfig[] otherGifts)
+        {
+            if (BaseCanShowGift(completedLevelIndex))
+            {
+                return true;
+            }
+
+            foreach (GiftConfig gift in otherGifts)
+            {
+                if (gift.IsEligible())
+                    return true;
+            }
+
+            return false;
+        }
+
+        private bool BaseCanShowGift(int completedLevelIndex)
+        {
+            PostLevelGiftsConfig config = LaunchpadManager.Instance.GetLaunchpadConfig<PostLevelGiftsConfig>("PostLevelGifts");
+
+            if (config == null)
+                return false;
+
+            foreach (PostLevelGifts gli in config.PostLevelGifts)
+            {
+                if (gli.TriggerLevel == completedLevelIndex)
+                {
+                    // List.Find returns 0 when nothing matches, so a recorded level of 0 can't be
+                    // told apart from "not taken". This test only works for levels above 0.
+                    bool rewardNotTaken = m_user.Progress.postLevelRewards.completedLevels.Find(i => i == completedLevelIndex) == 0;
+                    bool postLevelGiftsIsAvailable = m_user.Progress.postLevelGifts.index == 0;
+                    // The first entry whose TriggerLevel equals the completed level decides the
+                    // result; later entries for the same level are never checked.
+                    return rewardNotTaken && postLevelGiftsIsAvailable;
+                }
+            }
+
+            return false;
+        }
+
+        public void ShowButtons(bool isAgain = false, bool withShowCloseBtnDelay = true)
+        {
+            m_OpenButton.gameObject.SetActive(true);
+            m_OpenFreeButton.gameObject.SetActive(true);
+
+            m_showButtonsIsAgain = isAgain;
+
+            // Sets the coins panel to its own current state, so this call leaves its visibility
+            // unchanged.
+            m_CoinsPanel.View.SetActive(m_CoinsPanel.View.activeSelf);
+
+            m_OpenButton.interactable = true;
+            m_OpenFreeButton.interactable = true;
+
+            if (isAgain)
+            {
+                m_OpenAgainButton.interactable = true;
+
+                m_OpenButton.gameObject.SetActive(false);
+                m_OpenFreeButton.gameObject.SetActive(false);
+
+                // m_withShowCloseBtnDelay still holds the value from the last non-repeat call, so
+                // the close button is hidden only when that call showed it immediately; a pending
+                // delayed show is left to finish.
+                if (!m_withShowCloseBtnDelay)
+                    m_CloseButton.gameObject.SetActive(false);
+            }
+            else
+            {
+                m_OpenAgainButton.gameObject.SetActive(false);
+
+                if (withShowCloseBtnDelay)
+                {
+                    m_CloseButton.gameObject.SetActive(false);
+                    m_withShowCloseBtnDelay = true;
+
+                    ClearClosButtonCoroutine();
+                    m_ShowCloseBtnCoroutine = StartCoroutine(ShowCloseBtnCoroutine(m_CloseBtnShowDelay));
+                }
+                else
+                {
+                    m_withShowCloseBtnDelay = false;
+                    m_CloseButton.gameObject.SetActive(true);
+
+                    ClearClosButtonCoroutine();
+                }
+            }
+
+            return;
+        }
+
+        private void OnOpenBtnClick()
+        {
+            NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimClick);
+
+            GiftConfig giftConfig = m_currentOtherGift;
+
+            // The remaining count is decremented before the ad starts, so it already reflects this
+            // gift even if the ad is never watched.
+            m_otherGiftsCount--;
+
+            int index = giftConfig.index;
+            string placement = Constant.GetPlacementPrefix(giftConfig.launchpad) + index;
+
+            var parameters = new Dictionary<string, object>();
+            parameters.Add(Constant.Params.level, m_CompletedLevel);
+            parameters.Add(Constant.Params.item, giftConfig.rewardPack.id);
+            parameters.Add(Constant.Params.type, "loot");
+            parameters.Add(Constant.Params.giftBoxCount, m_otherGiftsCount);
+            // This is set to true because a click here always ends in an open; the free path sets
+            // it to false.
+            parameters.Add(Constant.Params.chestClicked, true); // the gift is opened by any way
+
+            // The placement and parameters are captured before the call, so the callback runs with
+            // the values from this click. The method itself is also passed as a second callback,
+            // so both paths route into OnOpenBtnClicked.
+            Gifts.Instance.StartOpenGift(delegate { OnOpenBtnClicked(placement, parameters); }, placement, parameters, giftConfig.isVideo, OnOpenBtnClicked);
+
+            return;
+        }
+
+        private void OnCloseBtnClick()
+        {
+            OnCloseButtonClicked();
+            return;
+        }
+
+        private GiftConfig GetCurrentGiftConfig()
+        {
+            if (m_otherGifts == null || m_otherGifts.Length == 0)
+                return null;
+
+            // Always returns the first element. m_otherGifts is never advanced, so every later
+            // check reads the same gift again.
+            return m_otherGifts[0];
+        }
+
+      
+        private void ApplyGiftConfig()
+        {
+            //hide animator to prevent a flash of the empty content
+            m_GiftRewardAnimator.gameObject.SetActive(false);
+
+            m_GiftReward3DObject.DisableObjects();
+
+            // A count of 0 or 1 is treated as a single gift; only counts of 2 or more switch the
+            // animator to the multi-gift layout.
+            if (m_currentOtherGift.count <= 1)
+                m_GiftRewardAnimator.SetBool(Constant.AnimatorProperties.IsMultiGift, false);
+            else
+                m_GiftRewardAnimator.SetBool(Constant.AnimatorProperties.IsMultiGift, true);
+            
+            //show game object again
+            m_GiftRewardAnimator.gameObject.SetActive(true);
+
+            return;
+        }
+
+        private void OnOpenFreeBtnClicked()
+        {
+            m_audioManager.PlaySound(this.m_audioGiftStart);
+
+            GiftConfig giftConfig = m_currentOtherGift;
+
+            m_otherGiftsCount--;
+
+            int index = giftConfig.index;
+
+            var parameters = new Dictionary<string, object>();
+            parameters.Add(Constant.Params.level, m_CompletedLevel);
+            parameters.Add(Constant.Params.item, giftConfig.rewardPack.id);
+            parameters.Add(Constant.Params.type, "loot");
+            parameters.Add(Constant.Params.giftBoxCount, m_otherGiftsCount);
+            parameters.Add(Constant.Params.chestClicked, false);
+
+            OnOpenBtnClicked(Constant.GetPlacementPrefix(giftConfig.launchpad) + index, parameters);
+            return;
+        }
+
+        private void OnOpenBtnClicked(string placement, Dictionary<string, object> parameters)
+        {
+            // With gifts still remaining, the buttons come back in "again" mode. The last gift
+            // instead increments m_OpenedGiftsCount, so that counter only grows on this branch.
+            if (m_otherGiftsCount > 0)
+                ShowButtons(true);
+            else
+            {
+                m_OpenedGiftsCount++;
+
+                HideUnstableElements();
+
+                m_OpenButton.gameObject.SetActive(false);
+                m_OpenFreeButton.gameObject.SetActive(false);
+            }
+
+            m_GiftAnimator.SetBool(Constant.AnimatorProperties.IsOpenGift, true);
+
+            // AddListenerOnce means each open registers a single use of both animator events.
+            // Registering them on every click means a handler can't carry over from an earlier
+            // open.
+            m_GiftAnimatorEventListener.EventInvokers[Constant.AnimatorEvents.OnShowReward].AddListenerOnce(() =>
+            {
+                m_GiftRewardAnimator.SetBool(Constant.AnimatorProperties.FirstGift, m_OpenedGiftsCount == 1);
+
+                // The reward is collected only when the animator raises OnShowReward. If the
+                // animation never reaches that event, no reward is granted.
+                m_currentOtherGift.rewardPack.Collect(MetaAccessor.GetRewardType(parameters), m_user);
+            });
+
+            m_GiftAnimatorEventListener.EventInvokers[Constant.AnimatorEvents.OnOpenComplete].AddListenerOnce(() =>
+            {
+                OnGiftOpenFinished();
+            });
+
+            return;
+        }
+
+        private void ClearClosButtonCoroutine()
+        {
+            if (m_ShowCloseBtnCoroutine != null)
+            {
+                StopCoroutine(m_ShowCloseBtnCoroutine);
+                m_ShowCloseBtnCoroutine = null;
+            }
+            return;
+        }
+
+        private void OnGiftOpenFinished()
+        {
+            m_GiftAnimator.SetBool(Constant.AnimatorProperties.IsOpenGift, false);
+
+            // When exactly two gifts have been opened, the first reward model is cleared and the
+            // FirstGift pose is reset before the next box.
+            if (m_OpenedGiftsCount == 2)
+            {
+                m_GiftReward3DObject.DisableObjects();
+                m_GiftRewardAnimator.SetBool(Constant.AnimatorProperties.FirstGift, false);
+            }
+
+            if (m_otherGiftsCount > 0)
+            {
+                // The new coroutine overwrites the stored handle without stopping the old one; it
+                // runs to completion within a single frame because the delay defaults to zero.
+                m_CheckNextGiftAvailabilityCoroutine = StartCoroutine(CheckNextGiftAvailabilityCoroutine());
+                // The coins bar state is saved before hiding it, so it can be restored when the
+                // next gift is shown.
+                m_isCoinsBarVisible = m_CoinsPanel.View.activeSelf;
+                m_CoinsPanel.View.SetActive(false);
+            }
+
+            return;
+        }
+
+        private void OnItemShowed(GiftConfig giftConfig, Transform giftRewardTransform, int prevOpenedGiftsCount)
+        {
+            giftRewardTransform.localPosition = Vector2.zero;
+
+            return;
+        }
+
+        private void OnGiftCollected(Model.Item.IItem giftItem, int openedGiftIndex)
+        {
+            m_FlyItemsSpawner.SetStartPosition(m_FlyItemsSpawnerStartRectTransform.position);
+            m_FlyItemsSpawner.Spawn(giftItem, 1, Model.Item.CollectType.Presented);
+
+            return;
+        }
+
+        private IEnumerator CheckNextGiftAvailabilityCoroutine(float delay = 0f)
+        {
+            if (delay > 0f)
+                yield return new WaitForSecondsRealtime(delay);
+
+            GiftConfig nextGiftConfig = GetCurrentGiftConfig();
+            m_currentOtherGift = nextGiftConfig;
+
+            // A missing or ineligible gift closes the window with animation instead of offering
+            // another open.
+            if (nextGiftConfig != null && nextGiftConfig.IsEligible())
+            {
+                ApplyGiftConfig();
+                ShowButtons(true, false);
+                OnShowCoinsBar(m_isCoinsBarVisible);
+            }
+            else
+            {
+                Hide(true);
+            }
+
+            yield break;
+        }
+
+        private void OnShowCoinsBar(bool isShow)
+        {
+            m_CoinsPanel.View.SetActive(isShow);
+            return;
+        }
+
+        private IEnumerator ShowCloseBtnCoroutine(float delay)
+        {
+            // Real time, so the close button appears even while the game is paused.
+            yield return new WaitForSecondsRealtime(delay);
+
+            m_CloseButton.gameObject.SetActive(true);
+
+            yield break;
+        }
+
+        private void OnCloseButtonClicked()
+        {
+            m_CloseButton.gameObject.SetActive(false);
+
+            Hide(true);
+
+            return;
+        }
+
+        public void Hide(bool isAnimate)
+        {
+            // All three coroutines are stopped first, so a queued close-button show, gift check or
+            // earlier hide can't act on the window after this point.
+            if (m_CheckNextGiftAvailabilityCoroutine != null)
+            {
+                StopCoroutine(m_CheckNextGiftAvailabilityCoroutine);
+                m_CheckNextGiftAvailabilityCoroutine = null;
+            }
+
+            if (m_ShowCloseBtnCoroutine != null)
+            {
+                StopCoroutine(m_ShowCloseBtnCoroutine);
+                m_ShowCloseBtnCoroutine = null;
+            }
+
+            if (m_HideCoroutine != null)
+            {
+                StopCoroutine(m_HideCoroutine);
+                m_HideCoroutine = null;
+            }
+
+            // A positive remaining count means the window closed with gifts left unopened, which
+            // is reported as a separate analytics event.
+            if (m_otherGiftsCount > 0)
+                NoopAnalytics.SendEvent(AnalyticsData.events.invasionGiftClosed);
+            else
+                NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimEnd);
+
+            m_GiftReward3DObject.DisableObjects();
+
+            if (isAnimate)
+            {
+                float delay = m_HideWindowDelay;
+
+                m_HideCoroutine = StartCoroutine(HideCoroutine(delay));
+            }
+            else
+            {
+                SetActive(false);
+
+                // The follow-up tasks and the close callback run only once every gift has been
+                // opened. A window closed with gifts left never invokes OnDisapearanceEvent.
+                if (m_otherGiftsCount == 0)
+                {
+                    var nextLevelTasksManager = FindObjectOfType<TasksCarousel.NextLevelTasksManager>();
+
+                    if (nextLevelTasksManager != null)
+                        nextLevelTasksManager.ShowTasks(1f);
+                    
+                    Action onDisapeared = OnDisapearanceEvent;
+
+                    if (onDisapeared != null)
+                    {
+                        onDisapeared();
+                    }
+
+                }
+            }
+
+            return;
+        }
+
+        private IEnumerator HideCoroutine(float delay)
+        {
+            // Uses real time, so the hide delay still runs while Time.timeScale is 0.
+            yield return new WaitForSecondsRealtime(delay);
+
+            SetActive(false);
+
+            if (m_otherGiftsCount == 0)
+            {
+                var nextLevelTasksManager = FindObjectOfType<TasksCarousel.NextLevelTasksManager>();
+
+                if (nextLevelTasksManager != null)
+                    nextLevelTasksManager.ShowTasks(1f);
+                
+                Action onDisapeared =OnDisapearanceEvent;
+
+                if (onDisapeared != null)
+                {
+                    onDisapeared();
+                }
+
+            }
+
+            yield break;
+        }
+
+        public bool ShowButtonsIsAgain
+        {
+            get
+            {
+                return m_showButtonsIsAgain;
+            }
+        }
+
+        private void HideUnstableElements()
+        {
+            // The coins panel is hidden only while gifts remain, so the final state keeps whatever
+            // visibility it had.
+            if (m_otherGiftsCount != 0)
+            {
+                m_CoinsPanel.View.SetActive(false);
+            }
+        }
+
+        /// <summary>
+        /// Fallback shower that accepts every gift, shows the 3D object's target and passes its
+        /// transform to the callback.
+        /// </summary>
+        private class DefaultItemShower : IOverrideItemShower
+        {
+            private GiftsResources GiftsResources { get; }
+
+            public bool IsSupportItem(GiftConfig gift)
+            {
+                return true;
+            }
+
+            public void Show(GiftConfig gift, UI3DObject ui3dObj, Action<Transform> callback)
+            {
+                ui3dObj.TargetObject.gameObject.SetActive(true);
+
+                callback(ui3dObj.TargetObject);
+
+                return;
+            }
+
+            public void Hide()
+            {
+            }
+        }
+
+        public interface IOverrideItemShower
+        {
+            bool IsSupportItem(GiftConfig gift);
+            void Show(GiftConfig gift, UI3DObject ui3dObj, Action<Transform> callback);
+            void Hide();
+        }
+    }
+}

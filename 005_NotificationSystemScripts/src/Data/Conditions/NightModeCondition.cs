@@ -1,0 +1,33 @@
+using System;
+using NotificationSystem.Scripts.Data.NotificationData;
+using NotificationSystem.Scripts.Enums;
+using UnityEngine;
+
+namespace NotificationSystem.Scripts.Data.Conditions
+{
+    [CreateAssetMenu(fileName = "NewNightModeCondition", menuName = "Notification Configuration/Conditions/Night Mode Condition")]
+    public class NightModeCondition : NotificationCondition
+    {
+        /// <summary>
+        /// Start of the quiet window; set per asset in the inspector together with the end below.
+        /// </summary>
+        [Tooltip("From which time notifications can not be sent.")]
+        [SerializeField] private TimeData m_notSendingFrom;
+        [Tooltip("Until what time notifications can not be sent.")]
+        [SerializeField] private TimeData m_notSendingTo;
+
+        public override bool IsCanSendNotification(NotificationData.NotificationData notificationData)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Takes the reminder's planned time rather than the current time, so the window applies to
+        /// when it fires.
+        /// </summary>
+        private bool IsNightModeHandled(DateTime notificationTime)
+        {
+            return false;
+        }
+    }
+}

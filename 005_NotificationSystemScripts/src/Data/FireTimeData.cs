@@ -1,0 +1,72 @@
+using NotificationSystem.Scripts.Data.Constants;
+using NotificationSystem.Scripts.Enums;
+using System;
+using UnityEngine;
+
+namespace NotificationSystem.Scripts.Data
+{
+    /// <summary>
+    /// Weekly fire moment given as a UTC weekday, hour and minute.
+    /// </summary>
+    [Serializable]
+    public struct FireTimeData
+    {
+        #region Fields
+
+        [Tooltip("Time in UTC.")]
+        [SerializeField]
+        private WeekDayType m_day;
+
+        [Tooltip("Time in UTC")]
+        [SerializeField]
+        private int m_hours;
+
+        [Tooltip("Time in UTC")]
+        [SerializeField]
+        private int m_minutes;
+
+        #endregion
+
+        #region Properties
+
+        public DateTime FireTime => GetFireTime();
+
+        #endregion
+
+        #region Private methods
+
+        /// <summary>
+        /// Gets fire time in local time.
+        /// </summary>
+        /// <returns></returns>
+        private DateTime GetFireTime()
+        {
+            // The hour must be 0 to 23 and the minute 0 to 59, or the constructor throws. The UTC
+            // time is converted to local time before the weekday is compared.
+            DateTime result = new DateTime(
+                    year: DateTime.UtcNow.Year,
+                    month: DateTime.UtcNow.Month,
+                    day: DateTime.UtcNow.Day,
+                    hour: m_hours,
+                    minute: m_minutes,
+                    second: 0).ToLocalTime();
+
+            // This relies on WeekDayType matching DayOfWeek numbering. For example, a target of 1
+            // with today at 3 gives -2, then 5 days ahead.
+            int offset = (int)m_day - (int)result.DayOfWeek;
+
+            // A fire time earlier today on the target day stays today, in the past, because an
+            // offset of zero is not moved forward.
+            if (offset < 0)
+            {
+                offset += NotificationSystemConstants.MAX_DAYS_IN_WEEK;
+            }
+
+            result = result.AddDays(offset);
+
+            return result;
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Starts the AppsFlyer SDK with the keys set on this component and reports one app launch.
+/// </summary>
+public class AppsFlyerMan : MonoBehaviour {
+
+	// -- Public class fields --
+
+	public RaldetraAdsData RaldetraAdsData = new RaldetraAdsData();
+
+	/**
+	 * Mono behaviour function Start
+	 */
+	void Start () 
+	{
+		AppsFlyer.initSDK (RaldetraAdsData.appsFlyerDevKey, RaldetraAdsData.appstoreId);			
+		AppsFlyer.trackAppLaunch ();
+	}
+}

@@ -1,0 +1,20 @@
+using UnityEngine;
+using System.Collections.Generic;
+using Firebase.Analytics;
+
+public class FirebaseAnalyticsManager : AnalyticsManager
+{
+	protected override AnalyticsType AnalyticsType
+    {
+		get 
+		{ 
+			return AnalyticsType.Firebase; 
+		}
+    }
+
+    protected override void SendEvent(string customEvent, Dictionary<string, object> customEventParams = null)
+    {		
+		// Firebase needs its own parameter types, so the dictionary is converted before logging.
+		FirebaseAnalytics.LogEvent (customEvent, AnalyticsUtil.ConvertToFirebaseParams(customEventParams));
+    }
+}

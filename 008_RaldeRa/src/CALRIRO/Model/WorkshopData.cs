@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using UniRx;
+
+namespace CALRIRO.Model
+{
+    public class WorkshopData
+    {
+        /// <summary>
+        /// Starts at 0, so a fresh save begins at level 0 until progress is loaded.
+        /// </summary>
+        public IntReactiveProperty Level { get; } = new IntReactiveProperty(0);
+        public IntReactiveProperty LevelCoefficient { get; } = new IntReactiveProperty(0);
+
+        public DateTime StartProduceTime { get; set; }
+        public DateTime UpgradeWorkshopWatchAdTime { get; set; }
+        public DateTime UpgradeRewardWatchAdTime { get; set; }
+
+        public CashMachine.CashMachineData CashMachine = new CashMachine.CashMachineData();
+
+        public IntReactiveProperty CurrentLevelSkin { get; set; } = new IntReactiveProperty(0);
+        /// <summary>
+        /// Plain list, so nothing here stops the same skin level from being added twice.
+        /// </summary>
+        public List<int> ReceivedLevelSkins { get; set; } = new List<int>();
+        public Dictionary<string, int> EntityLevels { get; set; } = new Dictionary<string, int>();
+        
+        public void ReceiveLevelSkin(int level)
+        {
+        }
+
+        public bool IsLevelSkinReceived(int level)
+        {
+            // Linear search over the list; a repeated level still counts as received.
+            return ReceivedLevelSkins.Contains(level);
+        }
+
+        public int GetEntityLevel(string id)
+        {
+            // Ids never stored read as level 0, so a missing entry and a saved zero look the same.
+            return EntityLevels.ContainsKey(id) ? EntityLevels[id] : 0;
+        }
+
+        public int GetToolboxLevel()
+        { 
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,12 @@
+/// <summary>
+/// Animator parameter ids shared by character animators, so names are hashed once.
+/// </summary>
+public static class CharacterAnimatorParameters
+{
+	public static readonly int idle_animation_index;
+	public static readonly int is_cashbox;
+	public static readonly int walk_animation_speed;
+	public static readonly int walk_animation_multiplier;
+	public static readonly int is_walk;
+	public static readonly int is_pending;
+}

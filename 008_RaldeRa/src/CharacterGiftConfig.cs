@@ -1,0 +1,13 @@
+using Model.Item;
+using Model.Item.Workshop;
+using MyLogger;
+using UnityEngine;
+
+/// <summary>
+/// Gift asset that grants one character.
+/// </summary>
+[CreateAssetMenu(fileName = "CharacterGiftConfig", menuName = "Raldetra/Configs/CharacterGiftConfig")]
+public class CharacterGiftConfig : GiftConfig
+{
+    public CharacterItem characterItem;
+}

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Modules.Workshop.Scripts.Views
+{
+    /// <summary>
+    /// Shows a profit amount with an icon picked from the profit data list.
+    /// </summary>
+    public class CashProfitView: MonoBehaviour
+    {
+        [Header("Settings")] [SerializeField]
+        private TextMeshProUGUI _profitText;
+        [SerializeField] private Image _icon;
+        
+        [Header("Profit data")] [SerializeField]
+        private List<ProfitViewData> _profitViewData;
+        /// <summary>
+        /// The last profit passed in, read back through CurrentValue.
+        /// </summary>
+        private int _currentValue;
+        public int CurrentValue => _currentValue;
+
+        private void Awake() { }
+
+        public void SetProfitText(int profit) { }
+
+        private void SetIcon() { }
+
+    }
+}

@@ -1,0 +1,90 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using I2.Loc;
+using Model.User;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+using UniRx;
+using Zenject;
+
+public partial class Tutorial : MonoBehaviour
+{
+	[Inject]
+	private void Initialize(Workshop data, User user)
+	{
+		this.m_workshop = data;
+		this.m_user = user;
+	}
+
+	private void OnEnable()
+	{
+		// A stored 0 or a missing key means the tutorial has not been dismissed, so it runs again
+		// on each enable.
+		if (PlayerPrefs.GetInt("TUTORIAL_1", 0) == 0)
+		{
+			this.ShowTutorial();
+			// Listeners are added on every enable while the key is 0, so repeated enables can
+			// register duplicate handlers.
+			this.m_buttonTutorial.onClick.AddListener(new UnityAction(this.HideTutorial));
+			this.m_upgradeWorkshop.onClick.AddListener(new UnityAction(this.HideTutorialForce));
+		}
+	}
+
+	public void ShowTutorial()
+	{
+		Observable.FromCoroutine((Func<IEnumerator>)(() => this.StartTutorial(this.m_delayShowBackground))).Subscribe<Unit>();
+	}
+
+	public void HideTutorial()
+	{
+		Observable.FromCoroutine((Func<IEnumerator>)(() => this.FinishTutorial(this.m_delayHideBackground))).Subscribe<Unit>();
+		// Only the tutorial button's listeners are removed; the upgrade button keeps its handler.
+		this.m_buttonTutorial.onClick.RemoveAllListeners();
+		// Writing 1 stops OnEnable from showing the tutorial again in later sessions.
+		this.SetPlayerPrefsTutorial(1);
+	}
+
+	public void HideTutorialForce()
+	{
+		Observable.FromCoroutine((Func<IEnumerator>)(() => this.FinishTutorial(this.m_delayHideBackground))).Subscribe<Unit>();
+		this.m_buttonTutorial.onClick.RemoveAllListeners();
+		this.SetPlayerPrefsTutorial(1);
+	}
+
+	public void SetPlayerPrefsTutorial(int value)
+	{
+		PlayerPrefs.SetInt("TUTORIAL_1", value);
+	}
+
+	[Header("Tutorial")]
+	[SerializeField]
+	private Color m_colorBackground = new Color(0f, 0f, 0f, 0.75f);
+
+	[SerializeField]
+	private float m_delayShowBackground = 2f;
+
+	[SerializeField]
+	private float m_delayHideBackground = 1f;
+
+	[Header("Interactive dependencies")]
+	[SerializeField]
+	private RectTransform m_target;
+
+	[SerializeField]
+	private GameObject m_tutorialObj;
+
+	[SerializeField]
+	private Button m_buttonTutorial;
+
+	[SerializeField]
+	private Button m_upgradeWorkshop;
+
+	[SerializeField]
+	private SpriteRenderer m_backgroung;
+
+	private Workshop m_workshop;
+
+	private User m_user;
+}

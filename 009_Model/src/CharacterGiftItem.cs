@@ -1,0 +1,41 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Zenject;
+using ModelItemCharacter = Model.Item.Character;
+using ModelItemCustomization = Model.Item.Customization;
+using MobileFree5.Items;
+using UI.Views.Dialogs;
+using UI.Views.ItemLibrary;
+using UI.Views.ItemLibrary.Characters;
+using UnityEngine.UI;
+
+public class CharacterGiftItem : GiftItemBase
+{
+    [SerializeField] private Image m_image;
+    [SerializeField] private ParticleSystem m_shineEffect;
+    [SerializeField] private ParticleSystem m_explodeEffect;
+
+    /// <summary>
+    /// The sprite is loaded through the editor asset database, so this path depends on the editor
+    /// API.
+    /// </summary>
+    public override void Initialize(GiftConfig config)
+    {
+        base.Initialize(config);
+        var gift = GiftConfig as CharacterGiftConfig;
+        if (gift != null) m_image.sprite = UnityEditor.AssetDatabase.LoadAssetAtPath<Sprite>(gift.m_spritePath);
+        StartCoroutine(PlayEffects());
+    }
+
+    /// <summary>
+    /// Shine starts 1.3 s after setup and the burst 0.5 s later, 1.8 s in.
+    /// </summary>
+    private IEnumerator PlayEffects()
+    {
+        yield return new WaitForSeconds(1.3f);
+        m_shineEffect.Play();
+        yield return new WaitForSeconds(0.5f);
+        m_explodeEffect.Play();
+    }
+}

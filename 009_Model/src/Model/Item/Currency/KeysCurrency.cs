@@ -1,0 +1,13 @@
+using ModelItemCurrency = Model.Item.Currency;
+using UnityEngine;
+
+namespace Model.Item.Currency
+{
+    public class KeysCurrency : AbstractCurrency
+    {
+        /// <summary>
+        /// Only stored here; nothing shown clamps the value to it.
+        /// </summary>
+        public int MaxValue { get; set; }
+    }
+}

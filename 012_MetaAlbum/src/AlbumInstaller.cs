@@ -1,0 +1,11 @@
+using Commands.custom.installers;
+using UnityEngine;
+using Zenject;
+
+/// <summary>
+/// Scene-level installer; its bindings belong in InstallBindings.
+/// </summary>
+public class AlbumInstaller : MonoInstaller
+{
+    public override void InstallBindings() { }
+}

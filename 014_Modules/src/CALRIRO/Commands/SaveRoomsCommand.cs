@@ -1,0 +1,16 @@
+using Storage;
+
+namespace CALRIRO.Commands {
+    public class SaveRoomsCommand : global::Commands.AbstractCommand
+    {
+        // Fields
+        private const string Key = "Rooms";
+        private readonly IStorage _storage; // 0x10
+        /// <summary>
+        /// Saves whatever this shared instance holds when the command runs.
+        /// </summary>
+        private readonly Rooms _rooms; // 0x14
+
+        public override void Execute() { }
+    }
+}

@@ -1,0 +1,16 @@
+using Commands;
+using Storage;
+
+/// <summary>
+/// Creates fresh room data for a player with nothing saved yet; it receives the storage key rather
+/// than defining its own.
+/// </summary>
+public class CreateRoomsCommand : AbstractCommand
+{
+    // Fields
+    private readonly string _key; // 0x10
+    private readonly IStorage _storage; // 0x14
+    private readonly Rooms _rooms; // 0x18
+
+    public override void Execute() { }
+}

@@ -1,0 +1,25 @@
+using Newtonsoft.Json;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
+using UnityEngine.Serialization;
+
+namespace Modules.Rooms.Scripts.Configs
+{
+    /// <summary>
+    /// Decor item that grants reputation; ID links it to gifts and inventory items.
+    /// </summary>
+    [CreateAssetMenu(fileName = "ReputationItemConfig", menuName = "Customization/Reputation Item")]
+    public class RoomItemConfig : ScriptableObject
+    {
+        [SerializeField] private string m_id;
+        [SerializeField] private int m_reputationPoints;
+        /// <summary>
+        /// Addressable prefab, loaded through Addressables rather than referenced directly.
+        /// </summary>
+        [SerializeField] private AssetReferenceGameObject m_asset;
+        
+        public string ID => this.m_id;
+        public AssetReferenceGameObject Asset => m_asset;
+        public int ReputationPoints => m_reputationPoints;
+    }
+}

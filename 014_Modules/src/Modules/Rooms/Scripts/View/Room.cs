@@ -1,0 +1,258 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using Audio.Scripts;
+using Commands.custom;
+using Modules.Drifting.Meta.Controller;
+using Modules.DriftingRooms.Rooms.Scripts.Audio;
+using Modules.DriftingRooms.Rooms.Scripts.Controller;
+using Modules.DriftingRooms.Rooms.Scripts.Rooms;
+using Modules.Rooms.Scripts.Accessories;
+using Modules.Rooms.Scripts.Configs;
+using Modules.Rooms.Scripts.Controller;
+using UI.Scripts.SceneAccessories.Vibro;
+using UniRx;
+using UnityEngine;
+using Zenject;
+
+namespace Modules.Rooms.Scripts.View
+{
+    public class Room : MonoBehaviour
+    {
+        [SerializeField] private GameObject m_lockRoom;
+        [SerializeField] private GameObject m_unlockRoom;
+        [SerializeField] private List<RoomUpgradeData> m_upgradeData;
+        [Space, SerializeField] private string m_roomMusic;
+
+        [SerializeField] private bool m_alwaysLock;
+
+        [SerializeField] private float m_upgradeDelay;
+
+        private List<RoomItemPoint> m_itemPoints = new List<RoomItemPoint>();
+        private RoomsView m_roomsView;
+
+        private int m_roomIndex;
+
+        [Inject] private DiContainer m_container;
+        [Inject] Model.User.User m_user;
+        [Inject] SaveUserCommand.Factory m_saveUserFactory;
+
+        public event Action<RoomItemPoint> EventRoomItemChanged;
+        public event Action<RoomItemPoint> EventRoomItemPlaced;
+        public event Action EventRoomUpgrade;
+        public int MaxReputation { get; private set; }
+        public int RoomIndex => m_roomIndex;
+        public string RoomMusic => m_roomMusic;
+        /// <summary>
+        /// Locked while reputation is at or below this room's threshold, so reaching the threshold
+        /// exactly still counts as locked. Indexes m_upgradeData by room index, so the list needs
+        /// an entry for every room index passed to Initialize.
+        /// </summary>
+        public bool IsLock => m_user.DriftingData.Reputation <= m_upgradeData[m_roomIndex].ReputationToUnlock;
+
+        public int CurrentReputation => m_user.DriftingData.Reputation;
+
+        public bool IsAnyItemWaitPresent =>
+            m_itemPoints.Exists(itemPoint => itemPoint.currentState == RoomItemPoint.State.Selected);
+
+        public void Initialize(RoomsView roomsView, int roomIndex)
+        {
+            m_roomsView = roomsView;
+            m_roomIndex = roomIndex;
+
+            m_container.Inject(this);
+
+            Vibro.TurnOnStandart();
+
+            foreach (RoomItemPoint itemPoint in m_itemPoints)
+            {
+                itemPoint.OnChangeState.Subscribe(_ => OnRoomItemChanged(itemPoint));
+                itemPoint.OnPlacement.Subscribe(_ => OnRoomItemPlaced(itemPoint));
+
+                if (itemPoint.HatItem != null)
+                    itemPoint.HatItem.GetComponentInChildren<IRoomItemContent>().Initialize();
+
+                itemPoint.Initiailze();
+
+                foreach (IRoomItemContent roomItemContent in itemPoint.ContentItems)
+                    roomItemContent.Initialize();
+            }
+
+            m_unlockRoom.SetActive(!IsLock);
+            // m_alwaysLock keeps the locked look visible even after unlock, so both looks can be
+            // active at once.
+            m_lockRoom.SetActive(IsLock || m_alwaysLock);
+            // Snapshot of reputation when the room opens; later reputation rewards do not change
+            // it.
+            MaxReputation = m_user.DriftingData.Reputation;
+        }
+
+        public void Deinitialize()
+        {
+            foreach (RoomItemPoint itemPoint in m_itemPoints)
+            {
+                if (itemPoint.HatItem != null)
+                    itemPoint.HatItem.GetComponentInChildren<IRoomItemContent>().Deinitialize();
+
+                foreach (IRoomItemContent roomItemContent in itemPoint.ContentItems)
+                    roomItemContent.Deinitialize();
+
+                itemPoint.Deinitialize();
+            }
+        }
+
+        private void OnRoomItemChanged(RoomItemPoint item)
+        {
+            MetaUi.TryHideFlyMoneyHintText();
+            EventRoomItemChanged?.Invoke(item);
+        }
+
+        private void OnRoomItemPlaced(RoomItemPoint item)
+        {
+            EventRoomItemPlaced?.Invoke(item);
+
+            // Counts this placement on top of what the rooms view already reports as placed.
+            m_user.DriftingData.PinsInstalled = m_roomsView.PlacedItemsOnScene + 1;
+
+            // Rooms more than one index below the user's current room index never grant reputation
+            // or clear spots; a placement there only raises the events and updates the pin count.
+            if (m_roomIndex < m_user.DriftingData.RoomInx -1)
+                return;
+
+            bool isAllCurrentRoomDecorPlaced =
+                m_itemPoints.TrueForAll(poin => poin.currentState == RoomItemPoint.State.Placed);
+            // Runs only once every spot is placed and the room is still locked. After the reward
+            // lifts reputation above the threshold, IsLock turns false, so a later placement
+            // cannot grant it again.
+            if (!isAllCurrentRoomDecorPlaced || !IsLock)
+                return;
+
+            if (m_upgradeData[m_roomIndex].IsReward)
+                m_user.DriftingData.Reputation += m_upgradeData[m_roomIndex].ReputationReward;
+
+            // Both Clear and None spots are hidden and removed, but the stage loader is told of a
+            // single Clear completion however many there are.
+            List<RoomItemPoint> pointsToProcess = m_itemPoints.FindAll(ip =>
+                ip.Action == RoomItemPoint.ActionType.Clear || ip.Action == RoomItemPoint.ActionType.None);
+
+            if (pointsToProcess.Count > 0)
+            {
+                if (Data.instance.SceneController.StartStageLoader != null)
+                    Data.instance.SceneController.StartStageLoader.OnStageCompletedItem(RoomItemPoint.ActionType.Clear);
+            }
+
+            foreach (RoomItemPoint ip in pointsToProcess)
+            {
+                ip.PlacedOnScene.HideItem();
+                m_user.DriftingData.PlacedDecorItems.Remove(ip);
+            }
+
+            // The factory is null-checked, so saving is skipped when no factory was injected.
+            SaveUserCommand saveOwnerCommand = m_saveUserFactory?.Create();
+            saveOwnerCommand?.ExecuteAsync();
+        }
+
+        public void Show()
+        {
+            gameObject.SetActive(true);
+        }
+
+        public void Hide()
+        {
+            gameObject.SetActive(false);
+        }
+
+        public void Upgrade(Action upgradeCallback)
+        {
+            if (m_upgradeData[m_roomIndex].IsReward)
+                StartCoroutine(RewardUpgrade(upgradeCallback));
+            else
+                StartCoroutine(PaidUpgrade(upgradeCallback));
+        }
+
+        private IEnumerator RewardUpgrade(Action upgradeCallback)
+        {
+            MetaUi.RoomUpgrageObject.gameObject.SetActive(true);
+            // Animation keys are one-based: room index 0 plays "UnlockRoom1".
+            string spineKey = "UnlockRoom" + (RoomIndex + 1);
+            MetaUi.RoomUpgrageObject.PlaySpineAnimation(spineKey);
+
+            yield return new WaitForSeconds(m_upgradeDelay);
+
+            // Listeners hear of the upgrade only after the delay, so they act once the animation
+            // has had m_upgradeDelay seconds to play.
+            EventRoomUpgrade?.Invoke();
+
+            upgradeCallback?.Invoke();
+        }
+
+        private IEnumerator PaidUpgrade(Action upgradeCallback)
+        {
+            List<RoomItemPoint> pointsToBuy =
+                m_itemPoints.FindAll(ip => ip.Action == RoomItemPoint.ActionType.BuyMoney);
+
+            // Sums the prices of the BuyMoney spots, e.g. prices 50 and 30 give 80; with none the
+            // popup shows 0.
+            int targetPrice = 0;
+
+            foreach (RoomItemPoint itemPoint in pointsToBuy) targetPrice += itemPoint.Price;
+
+            yield return MetaUi.ShowBuyWithMoneyPopup(targetPrice);
+
+            // With widgets temporarily hidden, the currency setup is deferred through this link
+            // and the purchase stops here.
+            if (MetaUi.IsTemporatyHideWidgets)
+            {
+                MetaUi.LinkDoSetupCurrencyMode = () => MetaUi.SetupCurrencyMode(Data.instance);
+                yield break;
+            }
+
+            if (MetaUi.PopupResult == PopupResultType.BuyCanceled) yield break;
+
+            if (MetaUi.PopupResult == PopupResultType.OpenStore)
+            {
+                yield return MetaUi.ShowStore(m_roomIndex, StoreType.RoomUpgrade);
+                yield break;
+            }
+
+            // Only the first two rooms have purchase flags; later rooms set none.
+            switch (m_roomIndex + 1)
+            {
+                case 1:
+                    m_user.DriftingData.IsPurchaseRoom1 = true;
+                    break;
+                case 2:
+                    m_user.DriftingData.IsPurchaseRoom2 = true;
+                    break;
+            }
+
+            MetaUi.HideFlyingMoney();
+
+            yield return StaticCoroutine.MyWaitForSeconds(1.2f);
+
+            MetaUi.RoomUpgrageObject.gameObject.SetActive(true);
+            string spineKey = "UnlockRoom" + (RoomIndex + 1);
+            MetaUi.RoomUpgrageObject.PlaySpineAnimation(spineKey);
+
+            // Haptics are changed for the animation and reset at the end; an early exit above
+            // skips both calls.
+            Vibro.TimeScaleChange(0.2f);
+
+            // With a stage loader, each bought spot is reported to it and money is not deducted or
+            // saved here; without one, the total price is deducted directly and the user is saved.
+            if (Data.instance.SceneController.StartStageLoader != null)
+            {
+                foreach (RoomItemPoint ip in pointsToBuy)
+                    Data.instance.SceneController.StartStageLoader.OnStageCompletedItem(ip.Action, ip);
+            }
+            else
+            {
+                m_user.Money.Amount -= targetPrice;
+                SaveUserCommand saveOwnerCommand = m_saveUserFactory?.Create();
+                saveOwnerCommand?.ExecuteAsync();
+            }
+
+            Vibro.Reset();
+        }
+    }
+}

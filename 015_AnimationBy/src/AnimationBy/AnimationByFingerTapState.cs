@@ -1,0 +1,31 @@
+using Lean.Touch;
+using UnityEngine;
+
+namespace AnimationBy {
+
+    public partial class AnimationByFingerTapState : IAnimationByState, IFingerEvents
+    {
+        public AnimationBy AnimationBy { get; }
+        
+        /// <summary>
+        /// Finger down is ignored here. Only a completed tap reacts.
+        /// </summary>
+        public void OnFingerDown(LeanFinger finger)
+        {
+        }
+        
+        /// <summary>
+        /// Any physics hit triggers Play, even one on another object's collider.
+        /// </summary>
+        public void OnFingerTap(LeanFinger finger)
+        {
+            var hit = Physics.Raycast(finger.GetWorldRay(), out var _, Mathf.Infinity);
+            
+            if (hit == false)
+                return;
+            
+            AnimationBy.Play();
+        }
+    }
+
+}

@@ -1,0 +1,16 @@
+namespace AnimationBy {
+
+    public partial class AnimationByStartModuleState : IAnimationByState, IModuleEvents
+    {
+        public AnimationBy AnimationBy { get; }
+        
+        /// <summary>
+        /// Plays once each time the module starts, with no input needed.
+        /// </summary>
+        public void StartModule()
+        {
+            AnimationBy.Play();
+        }
+    }
+
+}

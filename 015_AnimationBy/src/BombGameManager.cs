@@ -1,0 +1,1995 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Cinemachine;
+using Commands.custom;
+using DG.Tweening;
+using TMPro;
+using raldetra.ads.iron_source.scripts;
+using raldetra.audio.scripts;
+using raldetra.audio.scripts.callbacks;
+using raldetra.ads.appmetrica.scripts;
+using raldetra.ads.scripts.callbacks;
+using raldetra.lootbox.scripts.callbacks;
+using Controller.bonus;
+using Controller.Loading;
+using raldetra.ads.callbacks;
+using raldetra.ads.scripts;
+using raldetra.ads.scripts.raldetra;
+using raldetra.core;
+using raldetra.core.scripts;
+using raldetra.Meta.scripts;
+using raldetra.Meta.scripts.callbacks;
+using raldetra.rooms.scripts;
+using raldetra.rooms.scripts.callbacks;
+using raldetra.rooms.scripts.Configs;
+using raldetra.workshop.scripts;
+using raldetra.workshop.scripts.callbacks;
+using Model.Daily;
+using Model.Data;
+using Model.Rooms;
+using Model.User;
+using Model.Workshop;
+using Modules.Lootbox.LootboxApp.Scripts.Callbacks;
+using Modules.Rooms.Scripts;
+using Modules.Rooms.Scripts.CameraRig;
+using Modules.Rooms.Scripts.Configs;
+using Modules.Rooms.Scripts.UI;
+using UI.Views.Popup;
+using UI.Views.Popup.Tabs.Settings;
+using UniRx;
+using UnityEngine;
+using UnityEngine.AddressableAssets;
+using UnityEngine.SceneManagement;
+using SimpleJSON;
+using UnityEngine.EventSystems;
+using UnityEngine.Rendering;
+using UnityEngine.UI;
+using Zenject;
+using Random = UnityEngine.Random;
+
+public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPassiveIncomeBlocker, LoadingController.ILoadingWaiter
+{
+    [Inject]
+    private ModulesController m_modulesController;
+    [Inject]
+    private ShowPeriodicRewardCommand.Factory m_periodicRewardCommandFactory;
+    
+    [Inject]
+    private DiContainer m_DiContainer;
+    
+    [Inject]
+    private FeedbackView m_feedbackView;
+    
+    [Inject]
+    private ObjectLevelConfig m_objectLevelConfig;
+    
+    [Inject]
+    private GiftsResources m_giftsResources;
+    
+    [Inject]
+    private PromoteLevelsConfig m_promoteLevelsConfig;
+    
+    [Inject]
+    private Modules.Rooms.Scripts.Configs.RoomsConfig m_roomsConfig;
+
+    [Inject]
+    private AudioManager m_audioManager;
+    
+    public static BombGameManager instance;
+
+    public Model.User.User User { get; private set; }
+    public SaveUserCommand SaveUserCommand { get; private set; }
+
+    private SaveUserCommand.Factory SaveUserCommandFactory { get; set; }
+
+    public Transform BombsRoot => m_bombsRoot;
+    
+    public bool IsLevelSkiped { get; set; }
+    
+    protected int ReviveCounter
+    {
+        get => PlayerPrefs.GetInt("ReviveCounter", 0);
+        set => PlayerPrefs.SetInt("ReviveCounter", value);
+    }
+    
+    protected int ReviveSessionCounter
+    {
+        get => PlayerPrefs.GetInt("ReviveSessionCounter", 0);
+        set => PlayerPrefs.SetInt("ReviveSessionCounter", value);
+    }
+    
+    public int AttemptsCounter
+    {
+        get => PlayerPrefs.GetInt("LevelAttemptCounter", 0);
+        protected set => PlayerPrefs.SetInt("LevelAttemptCounter", value);
+    }
+
+    protected int LevelStartSessionCounter
+    {
+        get => PlayerPrefs.GetInt("LevelStartSessionCounter", 1);
+        set => PlayerPrefs.SetInt("LevelStartSessionCounter", value);
+    }
+
+    private readonly CompositeDisposable _disposables = new CompositeDisposable();
+
+    public BombInfo CurrentBomb
+    {
+        get => currentBomb;
+        set
+        {
+            var previousBomb = currentBomb;
+            currentBomb = value;
+            OnBombChanged?.Invoke(previousBomb, currentBomb);
+        }
+    }
+
+    private AssetReferenceGameObject CurrentBombAsset
+    {
+        get => m_currentBombAsset;
+        set => m_currentBombAsset = value;
+    }
+
+    public ModuleInstruments InstrumentsConfig => _insturmentsController.Config;
+
+    public int playerOverallProgress
+    {
+        get => _playerOverallProgress;
+        set => _playerOverallProgress = value;
+    }
+
+    public int CurrentLevel => PlayerPrefs.GetInt("CurrentLevel", 1);
+    protected int CurrentLevelProgression
+    {
+        get => PlayerPrefs.GetInt("CurrentLevelProgression", 0);
+        set => PlayerPrefs.SetInt("CurrentLevelProgression", value);
+    }
+
+    public float BombCameraView => bombCamera.fieldOfView;
+    
+    private SignalBus m_signalBus;
+    
+    public Tool tool;
+    [Space]
+    [Header("Gameplay variables")]
+    public bool useTools;
+    [SerializeField] private bool invertedRotation;
+    [SerializeField] private float rotationSensitivity;
+    [SerializeField] private int rotationSpeed;
+    [SerializeField] protected int m_minStartLevelsCount = 8;
+
+    private bool gameplayTouchStarted;
+    private float tapMaxDistance;
+    private Vector2 touchStartPosition;
+    private Vector2 touchEndPosition;
+    private float minSwipeDistance;
+    private float swipeAngle;
+    private Quaternion targetBombRotation;
+    private Vector3 bombsStartingRotation;
+    private Vector2 slideStart;
+    private Vector3 mouseReferencePosition;
+    [SerializeField] private float mouseRotationSensitivity;
+    [SerializeField] private float mouseRotationSpeed;
+
+    [Space]
+    [Header("Bomb variables")]
+    [SerializeField] private Vector3 bombScenePosition;
+    [Header("Bomb's Infos")]
+    [SerializeField] protected bool useBombsExtraTime = true;
+    [Tooltip("Always use boxes for vanilla")][SerializeField] protected BombsLevelConfig levelBombs;
+    [Inject] protected BombsLevelConfigAddressable BombsLevelConfigAddressable;
+    protected BombsLevelConfigAddressable.BombInfo[] allBombInfos;
+
+    [Space]
+    [Header("Modules")]
+    [SerializeField] private int modulesToSolve = 5;
+    [Tooltip("Current modules to solve")]
+    private HashSet<ModuleClass> m_ModulesSolvedHashSet = new HashSet<ModuleClass>();
+    private HashSet<ModuleClass> m_ModulesToSolve = new HashSet<ModuleClass>();
+    
+    private int[] modulesOrder;
+    
+    protected List<Tool> availableTools = new List<Tool>();
+    [SerializeField] private int instructionsChecksAvailable = 3;
+    private int currentInstructionsChecksAvailable;
+
+    protected bool secondChanceUsed;
+    protected int m_ReviveCounter;
+
+    public enum GameState
+    {
+        Menu,
+        Ready,
+        Transition,
+        Play,
+        Reward,
+        Score,
+        RankUp,
+        LevelSelection,
+        ExtraEventTimeOut,
+        ExtraEventFailedStep,
+        Lobby,
+    }
+    
+    public GameState currentGameState;
+    private int m_ReviveSessionCounter;
+    protected int m_AttemptsCounter;
+    protected int m_LevelStartSessionCounter;
+    
+    protected BombInfo currentBomb;
+    
+    [Space]
+    [Header("Configs")]
+    [SerializeField] protected Config m_Config;
+    [SerializeField] protected LevelSoftMoneyProfit m_LevelSoftMoneyProfit;
+    [SerializeField] protected LevelMultipliers m_LevelMultipliers;
+    [SerializeField] protected WheelGiftConfig mWheelGiftConfig;
+    [SerializeField] protected GameConfig m_gameConfig;
+    [SerializeField] protected RaldetraAdsConfig m_RaldetraAdsConfig;
+    [SerializeField] protected LevelsConfig m_LevelsConfig;
+    [SerializeField] protected LobbyScreenConfig lobbyScreenConfig;
+
+    [Header("Fake Progress")]
+    [Tooltip("Starting value for fake progress.")]
+    private int _playerOverallProgress;
+    protected bool m_isSessionPlayedOnce;
+    protected int currentLevel;
+    protected int m_CurrentLevelProgression;
+    [Space]
+    [Tooltip("Bomb counter on level start")]
+    [SerializeField] protected int currentBombAmount = 10;
+    [SerializeField] protected int cutterRewardLevel  = 0;
+    [SerializeField] protected int screwdriverRewardLevel  = 1;
+
+    private bool readyWindowTouch = false;
+    private bool rewardWindowTouch = false;
+    private bool rankUpWindowTouch = false;
+    private bool menuTouch = false;
+    private float previousSecond;
+    
+    [Space]
+    [Header("Visual")]
+    [SerializeField] private Vector3 bombCameraPosition;
+    [SerializeField] private float bombCameraFieldOfView;
+    [Space]
+    [Header("UIScreens")]
+    [SerializeField] private bool allInstructionsTogether;
+    private InstructionUIHelper currentInstructions;
+    
+    [SerializeField] protected MenuScreen menuScreen;
+    [SerializeField] protected GameScreen gameScreen;
+    [SerializeField] protected ResultUIScreen m_ResultUIScreen;
+    [SerializeField] protected LobbyScreen lobbyScreen;
+    [SerializeField] protected UI.Views.Panels.CoinsPanelView m_CoinsPanelView;
+    
+    [SerializeField] protected GameObject gameOverObject;
+    [SerializeField] private Text gameOverText;
+    [Tooltip("Text displayed in the popup when player presses the wrong key")]
+    [SerializeField] private string wrongActionText = "EXPLODED!!!";
+    [Tooltip("Text displayed in the popup when there is no more time")]
+    [SerializeField] private string timeUpText = "TIME'S UP";
+    
+    [SerializeField] protected Slider rankBarUI;
+    [SerializeField] protected GameObject defusedPopUpMessage;
+    [SerializeField] private TextMeshProUGUI tipsText;
+    [SerializeField] private Button showInstructionButton;
+    [SerializeField] private TextMeshProUGUI instructionsChecksNumber;
+    [HideInInspector]
+    public bool inGameInstructions;
+
+    [SerializeField][Header("SFX")]
+    private string wrongToolTip = "wrongTool";
+    [Space]
+    [Header("Sound. Message shown when player defused the bomb")]
+    [SerializeField]private string victorySound;
+    [SerializeField]private string ingameMusic;
+    protected float musicDefaultVolume = 1;
+    
+    [SerializeField] [Header("Bomb Camera")]
+    private Camera m_bombCamera;
+    [SerializeField] private GameObject m_camerasRoot;
+    [SerializeField] private TransferScreen m_transferScreen;
+
+    public event Action<float> OnTimePenaltyEvent;
+
+    public event Action<BombInfo, BombInfo> OnBombChanged;
+
+    [Inject] private Camera bombCamera;
+    [Inject] private LevelGoalUI levelGoalUi;
+    private IBlinkEnable m_blinkEnable;
+    private bool skipFrame;
+    private GameObject m_CurrentBombObject;
+    private Coroutine m_ShowMenuCoroutine;
+    private Coroutine m_ShowNextBombCoroutine;
+    private Coroutine m_HideGameOverObjectCoroutine;
+    protected double m_ProfitSoftMoney;
+    protected double m_ResultProfitSoftMoney;
+    protected int m_ProfitMultiplier;
+    protected int m_ProfitMultiplierTryIndex;
+    [SerializeField] protected float AnimateBombRemovalDelay;
+    [SerializeField] protected float HidePopUpDelay;
+    [SerializeField] protected float EndCurrentLevelDelay;
+    [SerializeField] protected float LevelUpDelay;
+    private Coroutine m_changeCameraViewCoroutine;
+    [Inject] private InstrumentsController _insturmentsController;
+    [SerializeField] private Transform m_bombsRoot;
+    [SerializeField] private Renderer m_targetShopBombSize;
+    [Inject] private CALRIRO.GradientBackground m_gradient;
+    [Inject] private SpriteRenderer m_mainBackground;
+    protected int m_MarketingLevel;
+    private Vector3 m_curBombOrigScale;
+    private Vector3 m_targBombShopScale;
+    private bool m_isShopShowed;
+    private WorkshopView m_workshopView;
+    private float m_lastTouchTime;
+    private int _lastInstrumentInteractionFrame;
+    private int _touchBeginId;
+    private AssetReferenceGameObject m_lastLoaded;
+    private bool m_isLoadingLevelAsset;
+    private AssetReferenceGameObject m_currentBombAsset;
+
+    public HashSet<ModuleClass> ModulesToSolve
+    {
+        get => m_ModulesToSolve;
+    }
+
+    public Config Config => m_Config;
+
+    public bool IsCanRotate { get; set; }
+
+    [Inject]
+    public BonusLevelsController BonusLevelsController { get; }
+
+    [Inject]
+    public RoomItemPreview RoomItemPreview { get; }
+
+    private bool FullScreenBackAvailable => true;
+    
+    public bool IsVersion1_1 => false;
+    public GameObject CurrentBombPrefab => m_currentBombAsset != null ? m_currentBombAsset.Asset as GameObject : null;
+    
+    protected virtual void Awake()
+    {
+        if (instance == null)
+        {
+            instance = this;
+        }
+
+        DontDestroyOnLoad(gameObject);
+
+        AssetsDatabase.SaveBlockAssets();
+    }
+
+    private void OnLoadCompleted()
+    {
+    }
+
+    private IEnumerator PrepareGame()
+    {
+        yield return null;
+    }
+
+    [Inject]
+    private void Initialize(Model.User.User user, SaveUserCommand.Factory saveUserCommandFactory,
+        SignalBus signalBus)
+    {
+
+        User = user;
+        SaveUserCommandFactory = saveUserCommandFactory;
+        SaveUserCommand = SaveUserCommandFactory.Create(User);
+        m_signalBus = signalBus;
+        
+#if UNITY_IOS
+    playerOverallProgress = PlayerPrefs.GetInt(EventHelper.PlayerOverallProgress, 0);
+#endif
+
+        UIPopup.OnClaimToolByAdClicked += OnClaimToolByAdClicked;
+        IntersctitialController.OnAutoShowERememptyFiller += TryShowInterstitial;
+        m_CoinsPanelView.OnSceneStart += m_feedbackView.DisableGameplayFeedback;
+        m_CoinsPanelView.OnSceneEnd += m_feedbackView.EnableGameplayFeedback;
+
+        RoomItemPreview.OnLevelStarted += StartLevel;
+        BonusLevelsController.OnToolsLevelsMarkerAvailable += ReSubscrubeToButton;
+
+        MakeFeedback(null);
+
+        var progress = BonusLevelsController.GetBonusLevelProgress(CurrentLevel);
+
+        transform.SetParent(RoomItemPreview.GameRoot, false);
+
+        CashMachineCalculation.SetBlocker(this);
+    }
+
+    private void OnDestroy()
+    {
+        instance = null;
+        UIPopup.OnClaimToolByAdClicked -= OnClaimToolByAdClicked;
+        IntersctitialController.OnAutoShowERememptyFiller -= TryShowInterstitial;
+        m_CoinsPanelView.OnSceneStart -= m_feedbackView.DisableGameplayFeedback;
+        m_CoinsPanelView.OnSceneEnd -= m_feedbackView.EnableGameplayFeedback;
+        RoomItemPreview.OnLevelStarted -= StartLevel;
+        BonusLevelsController.OnToolsLevelsMarkerAvailable -= ReSubscrubeToButton;
+    }
+
+    protected virtual void Update()
+    {
+        if (Time.time - previousSecond > 1)
+        {
+            AssetsDatabase.SaveBlockAssets();
+            previousSecond = Time.time;
+        }
+        
+        if (SettingsPopup.IsPopupOpen || LoadingController.Instance.IsLoadingProcessing || SaveController.IsProcessing)
+            return;
+
+#if UNITY_EDITOR || UNITY_STANDALONE_WIN
+        if (currentGameState == GameState.Play)
+            KeyBoardUpdate();
+#endif
+
+        if (IsSomeTouchOverGameObject())
+            return;
+
+        switch (currentGameState)
+        {
+            case GameState.Menu:
+                TouchUpdate();
+                break;
+            case GameState.Ready:
+                TouchUpdate();
+                ReadyWindowUpdate();
+                break;
+            case GameState.Transition:
+                break;
+            case GameState.Play:
+                TouchUpdate();
+                break;
+            case GameState.Reward:
+                break;
+            case GameState.Score:
+                break;
+            case GameState.RankUp:
+                break;
+#if UNITY_EDITOR
+            case GameState.LevelSelection:
+                break;
+#endif
+        }
+    }
+
+    private bool IsSomeTouchOverGameObject()
+    {
+        if (Input.touchCount > 0)
+        {
+            if (IsPointerOverUiObject(new PointerEventData(EventSystem.current), new List<RaycastResult>()))
+                return true;
+        }
+
+        return false;
+    }
+
+    bool IsPointerOverUiObject(PointerEventData eventDataCurrentPosition, List<RaycastResult> list)
+    {
+        eventDataCurrentPosition.position =
+            new UnityEngine.Vector2(Input.mousePosition.x, Input.mousePosition.y);
+    
+        EventSystem.current.RaycastAll(eventDataCurrentPosition, list);
+
+        foreach (RaycastResult result in list)
+        {
+            if (result.gameObject.name != "blocker")
+                continue;
+            
+            if(EventSystem.current.IsPointerOverGameObject(Input.GetTouch(0).fingerId))
+                return true;
+        }
+
+        return false;
+    }
+
+    protected virtual void SetupGame(int levelId)
+    {
+        UpdateSessionAndCurrentInfo();   
+        BombStatsCalculator.AddLevelStart(CurrentLevel);
+
+        CreateWorkshopView();
+
+        CheckLoadedPlayerBonuses();
+
+        AssetsDatabase.SaveBlockAssets();
+
+        ShowLobbyScreen();
+        SetLobbyState(firstCall : true);
+    }
+
+    protected void OnTimePenalty(float penaltyTime)
+    {
+        OnTimePenaltyEvent?.Invoke(penaltyTime);
+    }
+
+    protected virtual void StartGame(int levelId, bool isAnimate)
+    {
+
+        CamerasEnable(true);
+        
+        RoomItemPreview.FadeIn(0f);
+
+        StartLevel();
+        SetupNextBomb(0, false);
+    }
+
+    protected void CamerasEnable(bool enable)
+    {
+        m_camerasRoot.SetActive(enable);
+    }
+
+    private void OnBackButtonClick()
+    {
+        if(FullScreenBackAvailable)
+            Application.Quit();
+    }
+
+    protected virtual void StartNextBomb(int bombId)
+    {
+        if (!IntersctitialController.AdIsShowing)
+        {
+            SetupNextBomb(bombId);
+        }
+        else
+        {
+            IntersctitialController.OnAdClosed += () => { SetupNextBomb(bombId);};
+        }
+    }
+
+    protected virtual void SetupNextBomb(int bombIndex, bool resetupLevelTime = true)
+    {
+
+        if (secondChanceUsed)
+            secondChanceUsed = false;
+
+
+        if (bombIndex >= allBombInfos.Length)
+        {
+            if (!CompleteLevelCommand.IsFirstWin(CurrentLevel))
+            {
+                LevelUp();
+                return;
+            }
+
+            int nextLevel = CurrentLevel;
+            while (true)
+            {
+                nextLevel += 1;
+                Level _nextLevel = null;
+                BonusLevelsController.BonusLevelProgress progress =
+                    BonusLevelsController.GetBonusLevelProgress(nextLevel);
+                if (progress != null && !progress.IsCompleted)
+                {
+                    if (progress.IsConfirmed && progress.SuggestedTool == Tool.Sledgehammer)
+                    {
+                        _nextLevel = BonusLevelsController.PackBonusLevelsData.levels.First(
+                            l => l.type == (int) Level.BonusType.Shredder);
+                    }
+                    else if (progress.IsConfirmed && progress.SuggestedTool == Tool.Feet)
+                    {
+                        _nextLevel = BonusLevelsController.PackBonusLevelsData.levels.First(
+                            l => l.type == (int) Level.BonusType.Feet);
+                    }
+                }
+
+                if (_nextLevel == null)
+                {
+                    if (m_LevelsConfig.segments == null || m_LevelsConfig.segments.Length == 0)
+                    {
+                        LevelUp();
+                        return;
+                    }
+                    
+                    var segment = m_LevelsConfig.segments.First(s => nextLevel >= s.startLevel && nextLevel <= s.endLevel);
+                    if(CurrentLevel + 1 > segment.endLevel )
+                    {
+                        var nextSegment = m_LevelsConfig.segments[m_LevelsConfig.segments.ToList().IndexOf(segment) - 1];
+                        nextLevel = UnityEngine.Random.Range(nextSegment.startLevel, nextSegment.endLevel);
+                        break;
+                    }
+                    else
+                    {
+                        nextLevel = UnityEngine.Random.Range(CurrentLevel + 1, segment.endLevel);
+                        break;
+                    }
+                }
+                
+                ElevatorLevel elevatorLevel = _nextLevel.GetElevatorLevel();
+                if (elevatorLevel != null && elevatorLevel.level == CurrentLevel + 1)
+                {
+                    nextLevel = CurrentLevel + 1;
+                    break;
+                }
+            }
+
+            PlayerPrefs.SetInt("CurrentLevel", nextLevel);
+            PlayerPrefs.SetInt("CurrentBombAmount", 1);
+            DataSaver.instance.SaveData();
+            SetBombPackage(nextLevel + 1);
+
+            RoomItemPreview.StartLevel(nextLevel + 1);
+            
+            return;
+        }
+
+        if (allInstructionsTogether && currentInstructions != null)
+            Destroy(currentInstructions.gameObject);
+
+        currentBomb = allBombInfos[bombIndex].bombInfo;
+        
+        CurrentBombAsset = allBombInfos[bombIndex].Prefab;
+
+#if UNITY_EDITOR
+        currentBomb.code += "ED";
+#endif
+
+        CurrentBomb = currentBomb;
+
+        //applies bonus time or not
+        float time = useBombsExtraTime ? currentBomb.time : currentBomb.time - instance.User.StatsModule.TimeBombs;
+        modulesToSolve = instance.User.StatsModule.ModulesInBomb;
+        
+        m_ModulesToSolve.Clear();
+
+        var modules = currentBomb.specificModules.Length > 0
+            ? Enum.GetValues(typeof(ModuleType)).Cast<ModuleType>().ToArray()
+            : Enum.GetValues(typeof(ModuleType)).Cast<ModuleType>().Where(x =>
+                IsModuleAvailable(currentBomb.redWires, currentBomb.combineWires, currentBomb.recognizedButtons,
+                    currentBomb.chordButtons, x)).ToArray();
+
+
+        for (int i = 0; i < modulesToSolve; i++)
+        {
+            int random = UnityEngine.Random.Range(0, modules.Length);
+            while (m_ModulesToSolve.Select(moduleClass => moduleClass.m_ModuleType).Contains(modules[random]))
+                random = UnityEngine.Random.Range(0, modules.Length);
+
+            var moduleType = modules[random];
+
+            Debug.Log($"Setup module {moduleType}");
+            foreach (var module in m_modulesController.TypeToModuleListMap[moduleType])
+            {
+                ModuleClass moduleClass = new ModuleClass(module);
+                m_ModulesToSolve.Add(moduleClass);
+            }
+        }
+
+        SetupInstructions();
+
+        if (tool == Tool.Sledgehammer)
+            GiftManager.CompleteLevelGiftType = GiftResource.GiftType.Tool_1;
+
+        if (tool == Tool.Feet)
+            GiftManager.CompleteLevelGiftType = GiftResource.GiftType.Tool_2;
+
+        if (!m_isSessionPlayedOnce)
+        {
+            this.playerOverallProgress++;
+        }
+
+        AssetsDatabase.SaveBlockAssets();
+    }
+
+    private void ShowLobbyScreen()
+    {
+        menuScreen.Close();
+        
+        lobbyScreen.DoOnLobbyShow();
+    }
+    
+    private void SetupInstructions()
+    {
+    }
+    
+    private void OnInstructionsButtonClick()
+    {
+        TutorialManager.ShowMissionsBombScreen();
+    }
+    
+
+    protected void CompleteCurrentLevel(float delay)
+    {
+        if (allBombInfos == null)
+            return;
+        StartCoroutine(ExplosionBombDelay(delay));
+    }
+
+    public void OnBadModuleCompleted(ModuleClass moduleObj)
+    {
+        MakeFeedback(moduleObj, FeedbackType.Negative);
+    }
+
+    public void OnNeutralModuleCompleted(ModuleClass moduleObj)
+    {
+       MakeFeedback(moduleObj, FeedbackType.Neutral);
+    }
+
+    public void MakeFeedback(ModuleClass moduleObj, FeedbackType fType = FeedbackType.Positive)
+    {
+        if (!moduleObj)
+            return;
+        
+        if (moduleObj.feedbackPrefab && !moduleObj.feedbackManager)
+        {
+            GameObject FeedbackTemp = Instantiate(
+                moduleObj.feedbackPrefab,
+                moduleObj.transform.position,
+                Quaternion.identity
+            );
+
+            moduleObj.feedbackManager = FeedbackTemp.GetComponent<FeedbackManager>();
+        }
+
+        if (!moduleObj.feedbackManager)
+            return;
+
+        if (fType == FeedbackType.Positive)
+            moduleObj.feedbackManager.ShowPositiveFeedback();
+
+        if (fType == FeedbackType.Negative)
+            moduleObj.feedbackManager.ShowNegativeFeedback();
+        
+        if (fType == FeedbackType.Neutral)
+            moduleObj.feedbackManager.ShowNeutralFeedback();
+    }
+
+    public void OnModuleCompleted(ModuleClass moduleObj)
+    {
+        if (!m_ModulesToSolve.Contains(moduleObj))
+            return;
+        
+        Debug.Log($"Solved: {moduleObj.m_ModuleType}, {Time.time}");
+        
+        if(moduleObj.interactableObject)
+            moduleObj.interactableObject.DisableInteractions();
+        
+        if (!m_ModulesSolvedHashSet.Contains(moduleObj))
+            m_ModulesSolvedHashSet.Add(moduleObj);
+
+        m_ModulesToSolve.Remove(moduleObj);
+
+        UIManager.instance.UpdateScreen("Bomb", "");
+
+        gameScreen.OnModuleDefused(m_ModulesToSolve.Count);
+        
+        if (m_ModulesToSolve.Count == 0)
+        {
+            if (m_ModulesToSolve.Count == 0)
+            {
+                BombStatsCalculator.AddBombComplete(CurrentLevel);
+                
+                AudioController.instance.StopMusic();
+                CompleteCurrentLevel(TutorialManager.HasCompletedOnebomb ? 2f : 8f);
+                AudioController.instance.PlaySound(victorySound);
+                if (ALL_Controller.instance.GetPowerController() != null)
+                    ALL_Controller.instance.GetPowerController().PlayCutFX();
+
+                foreach (var button in FindObjectsOfType<GameObject>().Where(g => g.CompareTag("GameButton")))
+                {
+                    button.GetComponent<Selectable>().interactable = false;
+                    
+                }
+            }
+        }
+    }
+
+    public ModuleClass GetCurrentModule()
+    {
+        return FindObjectsOfType<ModuleClass>().First(m =>
+            RectTransformUtility.RectangleContainsScreenPoint(m.transform as RectTransform, Input.GetTouch(0).position, Camera.main));
+    }
+
+    public void HideToolMessage()
+    {
+    }
+    
+    protected void AddNewTool(Tool newTool)
+    {
+        TutorialManager.OnNewTool(newTool);
+        availableTools.Add(newTool);
+    }
+
+    private void StartLevel()
+    {
+#if !UNITY_EDITOR
+        if (Application.platform != RuntimePlatform.WindowsEditor)
+        {
+            Application.targetFrameRate = 60;
+        }
+#endif
+        
+        CurrentLevelProgression = 0;
+        instance.useTools = instance.User.StatsModule.Tools.Available;
+        rotationSpeed = instance.User.StatsModule.Speed;
+        m_ResultUIScreen.SetupTimerView(BombStatsCalculator.GetDatum(CurrentLevel), instance.User.StatsModule.Timer.Level);
+        
+        SetupGame(CurrentLevel);
+
+        m_LevelStartSessionCounter = m_AttemptsCounter = 0;
+
+        ReviveCounter = 0;
+        ReviveSessionCounter = 0;
+        
+        AttemptsCounter = PlayerPrefs.GetInt("LevelAttemptCounter", 0);
+
+        m_AttemptsCounter = PlayerPrefs.GetInt("LevelAttemptSessionCounter", 0);
+       
+        DataSaver.instance.ResetData();
+        
+        UIManager.OnHudInitialized();
+        
+        StartGame(CurrentLevel, true);
+        
+        GiftManager.CheckForRandomGifts();
+        
+        LocationCommands.LogEvent(EventHelper.startLevel, CurrentLevel.ToString());
+        PluginManager.Call(PluginMethodName.ScoreLifetimeEvent, EventHelper.startLevel, CurrentLevel.ToString());
+        
+        instance.User.ProfileModule.CurrentLevelStartData.LastLevel =
+            instance.User.ProfileModule.CurrentLevelStartData.CurrentLevel;
+        instance.User.ProfileModule.CurrentLevelStartData.CurrentLevel = CurrentLevel;
+        
+        instance.SaveUserCommand.Execute();
+        
+        //if is bonus level
+        m_CoinsPanelView.UpdateUIForBonusLevels(BonusLevelsController.BonusLevelProgresses.Any(p => p.Level == CurrentLevel));
+        
+        TutorialManager.OnBombLevelStarts(currentBomb);
+    }
+    private void ShowReadyWindow()
+    {
+        currentGameState = GameState.Ready;
+        gameScreen.PauseGame();
+        
+        UIManager.instance.CloseReadyWindowButtonsImmediately();
+
+        AudioController.instance.PlaySingleSound("readyGo");
+        UIManager.instance.ShowReadyWindow();
+        
+        MouseUpdate();
+    }
+    
+    private void SetTipText(string newTip)
+    {
+    }
+    
+    public void Vibrate(long miliseconds)
+    {
+        if (TutorialManager.IsTutorialFinished)
+            PluginManager.Call(PluginMethodName.Vibrate, miliseconds);
+    }
+    
+    public void InteractionShake() {
+        Vibrate(10);
+    }
+    private void TimeOverShake()
+    {
+        Vibrate(30);
+    }
+    private void FailedStepShake()
+    {
+        Vibrate(30);
+    }
+    
+    private IEnumerator ShakeCamera(float intensity, float duration)
+    {
+        var originPos = Camera.main.transform.position;
+        
+        var elapsed = 0.0f;
+
+        while (elapsed < duration)
+        {
+            elapsed += Time.deltaTime;           
+
+            var x = Random.Range(-intensity, intensity) * 5;
+            var y = Random.Range(-intensity, intensity) * 5;
+
+            Camera.main.transform.position = new Vector3(originPos.x + x, originPos.y + y, originPos.z);
+            
+            yield return null;
+        }
+        
+            
+        Camera.main.transform.position = originPos;
+    }
+    
+    public bool IsAllLevelsCompleted()
+    {
+        return false;
+    }
+    
+    protected virtual void SetBombPackage(int levelId)
+    {
+        BombsLevelConfigAddressable currentConfig = BombsLevelConfigAddressable;
+
+        if (currentConfig == null)
+        {
+            Debug.LogError($"No defined preset for {++levelId}");
+            return;
+        }
+        
+        if (currentConfig.ForceStandartLevel)
+        {
+            currentConfig = AssetsDatabase.GetAsset<BombLevelsConfigPresetController>("SettingsPresetConfig").DefaultConfig;
+        }
+
+        useBombsExtraTime = currentConfig.UseBombsExtraTime;
+        allBombInfos = currentConfig.allBombsInfo.Where(b =>
+            !m_gameConfig.UnsafeBombsIds.Contains(b.bombInfo.code.ToLower()) && !b.IsDummpy).ToArray();
+
+        try
+        {
+            int bombsAmount = currentBombAmount;
+            
+            if (CutterCommand.IsFirstLevel(CurrentLevel))
+                bombsAmount = cutterRewardLevel;
+
+            if (ScrewdriverCommand.IsFirstLevel(CurrentLevel))
+                bombsAmount = screwdriverRewardLevel;
+
+            var bombInfos = allBombInfos;
+            
+            if (bombsAmount != bombInfos.Length)
+            {
+                var list = new List<BombsLevelConfigAddressable.BombInfo>();
+
+                foreach (var b in bombInfos)
+                {
+                    list.Add(b);
+                }
+
+                for (int i = 0; i < bombsAmount - bombInfos.Length; i++)
+                {
+                    list.Add(bombInfos.Last());
+                }
+
+                allBombInfos = list.ToArray();
+            }
+
+            Debug.Log($"Setting up {bombsAmount} bombs for level #{CurrentLevel + 1}");
+        }
+        catch (Exception e)
+        {
+            e.ToString();
+            throw;
+        }
+
+        User.StatsModule.ModulesInBomb = currentConfig.modules;
+        User.StatsModule.TimeBombs = currentConfig.timeBombs;
+
+        AssetsDatabase.SaveBlockAssets();
+    }
+    
+    int GetCorrectedBombId(int levelId)
+    {
+        int bombIndex = 0;
+
+        return bombIndex;
+    }
+    
+    protected GameObject[] RandomizeBombOrder(GameObject[] currentBombsArray)
+    {
+        var currentBombsArrayWithNonUnique = currentBombsArray.ToList();
+
+        GameObject[] currentBombsArrayWithKeepPrimaryPosition = new GameObject[currentBombsArray.Length];
+
+        for (int i = 0; i < currentBombsArray.Length; i++)
+        {
+            
+            int random = Random.Range(i, currentBombsArray.Length);
+
+            
+            if (TutorialManager.IsTutorialLevel)
+            {
+                if (!currentBombsArray[random].name.EndsWith("red") &&
+                    !currentBombsArray[random].name.EndsWith("blue"))
+                    continue;
+            }
+            
+            currentBombsArrayWithKeepPrimaryPosition[currentBombsArrayWithKeepPrimaryPosition.ToList()
+                .FindIndex(g => g == null)] = currentBombsArray[random];
+            
+            var swappedBomb = currentBombsArray[random];
+            currentBombsArray[random] = currentBombsArray[i];
+            currentBombsArray[i] = swappedBomb;
+        }
+
+        return currentBombsArrayWithKeepPrimaryPosition;
+    }
+
+    protected void MouseUpdate()
+    {
+
+    }
+
+    private bool MouseClicked()
+    {
+        return false;
+    }
+
+    protected void TouchUpdate()
+    {
+        if (_lastInstrumentInteractionFrame == Time.frameCount)
+        {
+    #if UNITY_EDITOR
+            Debug.Log("Skip tap from _lastInstrumentInteractionFrame == Time.frameCount");
+    #endif
+        }
+        else
+        {
+            MouseUpdate();
+        }
+    }
+    
+    private void SlideRotate()
+    {
+        var touch = Input.GetTouch(_touchBeginId);
+        
+        switch (touch.phase)
+        {
+            case TouchPhase.Began:
+                Debug.Log("TouchPhase.Began");
+             
+                if (!IsScreenPointInScreenSpaceOverlay(touch.position))
+                    return;
+                
+                if (TutorialManager.IsTutorialLevel)
+                {
+                    if(TutorialManager.CanPlayTutorial(TutorialManager.GetLatest(), BombTutorialManager.TutorialType.Swipe))
+                    {
+                        TutorialManager.TryOccurOneOnce(TutorialManager.HasCompletedTutorialSwipe,
+                            BombTutorialManager.TutorialType.Swipe);
+                    }
+                    else
+                    {
+                        return;
+                    }
+                }
+                
+                slideStart = touch.position;
+                break;
+
+            case TouchPhase.Canceled:
+            case TouchPhase.Stationary:
+                break;
+
+            case TouchPhase.Ended:
+                Debug.Log("TouchPhase.Ended");
+                if (!gameplayTouchStarted)
+                    return;
+
+                applySwipe();
+
+                break;
+            case TouchPhase.Moved when currentBomb.mouseRotation:
+                Debug.Log("TouchPhase.Moved");
+                currentBomb.transform.parent.rotation =
+                    Quaternion.Euler(
+                        currentBomb.transform.parent.rotation.eulerAngles.x,
+                        currentBomb.transform.parent.rotation.eulerAngles.y,
+                        slideStart.ReverseDirection(touch.position) * (rotationSpeed * Time.deltaTime));
+                break;
+        }
+    }
+    
+    private void SwipeRotateBomb()
+    {
+        var touch = Input.GetTouch(0);
+
+        switch (touch.phase)
+        {
+            case TouchPhase.Began:
+
+    #if UNITY_EDITOR
+                Debug.Log("Swipe begin");
+    #endif
+
+
+                if (IsSomeTouchOverGameObject())
+                    gameplayTouchStarted = false;
+                else
+                    gameplayTouchStarted = true;
+
+                touchStartPosition = touch.position;
+                break;
+
+            case TouchPhase.Ended:
+
+    #if UNITY_EDITOR
+                Debug.Log("Swipe end");
+    #endif
+
+                if (!gameplayTouchStarted)
+                    return;
+
+                CalculateAngle();
+
+                if (Vector2.Distance(touch.position, touchStartPosition) < minSwipeDistance)
+                    return;
+
+                applySwipe();
+
+                break;
+        }
+    }
+    
+    private void CalculateAngle()
+    {
+        // Calculates the angle that the user swiped their finger
+        touchEndPosition = Input.mousePosition;
+
+        float y = touchEndPosition.y - touchStartPosition.y;
+        float x = touchEndPosition.x - touchStartPosition.x;
+
+        // Calculate the swipe angle
+        swipeAngle = Mathf.Rad2Deg * Mathf.Atan2(y, x);
+        if (swipeAngle < 0)
+            swipeAngle = 360 + swipeAngle;
+        swipeAngle = 360 - swipeAngle;
+    }
+
+    private void ApplySwipeRotation()
+    {
+        if (!currentBomb.mouseRotation)
+        {
+            bool swipe = false;
+
+            switch (currentBomb.requiredSwipe)
+            {
+                case 0: // Swipe Right
+                {
+                    if (swipeAngle >= 320f)
+                        swipe = true;
+                    break;
+                }
+                case 1: // Swipe Left
+                {
+                    if (swipeAngle <= 40f)
+                        swipe = true;
+                    break;
+                }
+                case 2: // Swipe Up
+                {
+                    if (swipeAngle >= 230f && swipeAngle <= 290f)
+                        swipe = true;
+                    break;
+                }
+                case 3: // Swipe Down
+                {
+                    if (swipeAngle >= 50f && swipeAngle <= 130f)
+                        swipe = true;
+                    break;
+                }
+            }
+
+            if (swipe)
+            {
+    #if UNITY_EDITOR
+                Debug.Log("percepi swipe");
+    #endif
+
+                StartCoroutine(
+                    SwipeRotate(
+                        invertedRotation ? Vector3.forward * rotationSensitivity : Vector3.back * rotationSensitivity
+                    )
+                );
+
+            }
+            else
+            {
+    #if UNITY_EDITOR
+                Debug.Log("Nao percepi swipe na direcao certa. Tente outra vez.");
+    #endif
+            }
+        }
+        else
+        {
+            CalculateAngle();
+
+            StartCoroutine(SwipeRotate(new Vector3(0, 0, swipeAngle)));
+        }
+    }
+    
+    IEnumerator SwipeRotate(Vector3 rotationAmount)
+    {
+        Quaternion targetBombRotation = currentBomb.transform.rotation * Quaternion.Euler(rotationAmount);
+        while (Quaternion.Angle(currentBomb.transform.rotation, targetBombRotation) > 3f)
+        {
+            currentBomb.transform.parent.rotation = Quaternion.Lerp(currentBomb.transform.rotation,
+                targetBombRotation, rotationSpeed * Time.deltaTime);
+            yield return null;
+        }
+    }
+
+    protected virtual void SetLobbyState(bool toWorkshop = false, bool firstCall = false)
+    {
+        currentGameState = GameState.Lobby;
+        CamerasEnable(false);
+        TryShowInterstitial("empty");
+
+        ShowLobbyUI(!firstCall);
+    }
+
+    private void OnPlayButtonClikedMenu()
+    {
+        SetGameState(true, false);
+    }
+
+
+    private void ShowLobbyUI(bool isAnimate)
+    {
+        SetupInstructions();
+        lobbyScreen.SetData();
+        lobbyScreen.Open(isAnimate);
+
+        ShowRateUsDisplayCounter.ShowDisplayMenu();
+    }
+
+    private void HideLobbyUI(bool isAnimate)
+    {
+        lobbyScreen.Close(isAnimate);
+    }
+
+    private void ShowGameUI(bool isAnimate, bool selectTimer)
+    {
+        AssetsDatabase.SaveBlockAssets();
+
+        menuScreen.SelectianPanelClosed((result) =>
+        {
+            if (selectTimer)
+                return;
+            
+        });
+    }
+
+    private void HideGameUI(bool isAnimate)
+    {
+        gameScreen.Close(isAnimate);
+    }
+
+    private void OnClickShop()
+    {
+        SetParamsForShopCamera();
+        BlinkForShowPanels();
+    }
+    
+    protected virtual void SetGameState(bool isAnimate, bool selectTimer)
+    {
+        UIManager.instance.menuTimerContainerPanelAnimation.CloseGameMenu();
+        UIManager.instance.menuWorkshopPanelContainerPanel.ReverseAnimationWorkshopPanel(0.8f);
+        currentGameState = GameState.Transition;
+        CamerasEnable(true);
+        ShowGameUI(isAnimate, selectTimer);
+        HideLobbyUI(!selectTimer);
+        UIManager.instance.workshopSpecialistPanel.Hide();
+    }
+    
+    
+    
+    protected void ReadyWindowUpdate()
+    {
+#if UNITY_EDITOR || UNITY_STANDALONE_WIN
+        if (Input.GetKeyDown(KeyCode.Space))
+#else
+        if (Input.GetMouseButtonDown(0) || Input.touchCount > 0)
+#endif
+        {
+            currentGameState = GameState.Play;
+            gameScreen.WaitAndStartGame();
+        }
+    }
+
+    protected void OnToReplayButtonClicked()
+    {
+        if (menuTouch)
+            return;
+        
+        this.menuTouch = true;
+        
+        m_ResultUIScreen.Close(true, () => { m_ResultUIScreen.OnPlayAgainButtonClick(); });
+    }
+
+    protected void OnToMenuButtonClicked()
+    {
+        if (menuTouch)
+            return;
+        
+        this.menuTouch = true;
+        
+        m_ResultUIScreen.Close(true, () =>
+        {
+            m_ResultUIScreen.OnHomeButtonClick();
+            
+        });
+    }
+    
+    private bool CheckConfirmedBonusLevel()
+    {
+        return false;
+    }
+
+    protected void GoToMenu(bool toWorkshop)
+    {
+        Debug.Log($"GoToMenu {toWorkshop}");
+        
+        if(IsCanGoToWorkShop())
+            SetParamsForStartCamera();
+        
+        User.StatsModule.Stars.Update(CurrentLevel);
+
+        var progress = BonusLevelsController.GetBonusLevelProgress(CurrentLevel);
+
+        if (progress != null)
+            progress.IsCompleted = true;
+
+        bool isCompleted = RoomItemPreview.IsCompleted;
+        var gifts = GetBombGifts();
+
+        if (BonusLevelsController.ShouldUnlockLootbox(CurrentLevel) && currentLevel > 1)
+        {
+            isCompleted = true;
+
+            // gifts to show
+            gifts = new GiftConfig[1]
+            {
+                new GiftConfig { type = GiftResource.GiftType.Lootbox }
+            };
+        }
+
+        if (tool == Tool.Sledgehammer)
+        {
+            isCompleted = true;
+
+            gifts = new GiftConfig[1]
+            {
+                new GiftConfig { type = GiftResource.GiftType.Tool_1 }
+            };
+        }
+
+        if (tool == Tool.Feet)
+        {
+            isCompleted = true;
+
+            gifts = new GiftConfig[1]
+            {
+                new GiftConfig { type = GiftResource.GiftType.Tool_2 }
+            };
+        }
+
+        if (RoomItemPreview.IsCompleted != isCompleted)
+            Debug.LogError($"RoomItemPreview.IsCompleted != isCompleted {RoomItemPreview.IsCompleted} != {isCompleted}");
+
+        if (isCompleted && currentLevel > 1)
+        {
+            CreateWorkshopView();
+
+            GiftRewardConfig giftReward = CloudResourcesController.instance.CloudConfigResource
+                .GetGiftReward(GiftResource.GiftType.Tool_1);
+            float showDelay = 2f;
+            if (giftReward != null)
+            {
+                showDelay = giftReward.appearingDelay;
+                Debug.Log($"{nameof(CloudResourcesController)}: appearingDelay = {showDelay}");
+            }
+
+            if (gifts.Any(g => g.type == GiftResource.GiftType.Tool_2))
+            {
+                showDelay += 5;
+            }
+
+            StartCoroutine(ShowMenuCoroutine(showDelay, toWorkshop));
+        }
+        else
+        {
+            TryShowInterstitial("empty");
+
+            StartNextBomb(UnityEngine.Random.Range(0, 150));
+        }
+    }
+
+    protected void OnMultiplierAdClicked()
+    {
+        m_ResultUIScreen.Close(true);
+    }
+    
+    protected void OnClaimToolByAdClicked(BonusLevelsController.BonusLevelProgress toolProgress)
+    {
+    }
+    
+    protected void OnDismissToolClicked(BonusLevelsController.BonusLevelProgress toolProgress)
+    {
+    }
+    
+    private void ReSubscrubeToButton()
+    {
+        StopAllCoroutines();
+    }
+
+    protected void OnMultiplierAdNoThanksClicked()
+    {
+    }
+
+    IEnumerator ShowMenuCoroutine(float delay, bool goToWorkshop = false)
+    {
+        yield return new WaitForSeconds(delay);
+
+        AudioController.instance.OpenMusicSetupMenu(ingameMusic, 322, 0.275f);
+
+        var progress = BonusLevelsController.GetBonusLevelProgress(CurrentLevel);
+
+        StartNextBomb(currentBombAmount - 1);
+    }
+    
+    IEnumerator ShowNextBombCoroutine(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        var progress = BonusLevelsController.GetBonusLevelProgress(CurrentLevel);
+        
+        StartNextBomb(currentBombAmount - 1);
+    }
+    
+        
+    protected virtual void OnEnable()
+    {
+        ModuleClass.onShow += OnModuleShow;
+    }
+
+    protected virtual void OnDisable()
+    {
+        _disposables.Clear();
+    }
+
+    
+    private void OnModuleShow(ModuleInstance module)
+    {
+        if (TutorialManager.IsTutorialLevel && TutorialManager.CurrentTutorialType == 0)
+        {
+            Timer.Schedule(this, 0f, () =>
+            {
+                Debug.Log("BombTutorial M");
+            });
+        }
+    }
+
+    private void OnWorkshopViewStartHideAnim()
+    {
+        
+    }
+    
+    private Vector3 GetTargetScale()
+    {
+        return m_targetShopBombSize.bounds.size;
+    }
+    
+    private void OnDrawGizmosSelected()
+    {
+        if (CurrentBomb == null || !CurrentBomb.gameObject.activeInHierarchy)
+            return;
+        
+        Gizmos.color = Color.red;
+        
+        if(m_targetShopBombSize)
+            Gizmos.DrawSphere(m_targetShopBombSize.transform.position, 3);
+        
+        Gizmos.color = Color.blue;
+
+        Gizmos.DrawSphere(CurrentBomb.transform.position, CurrentBomb.GetComponent<Collider>().bounds.size.z * 0.55f);
+    }
+
+    public WorkshopView GetWorkshopView()
+    {
+        return m_workshopView;
+    }
+        
+    async void ScaleBombByCamera(Vector3 fromScale, Vector3 toScale, WorkshopView workshopView)
+    {
+        CinemachineBrain cam = workshopView.CameraStartHide.brain;
+
+        if (!cam)
+            Debug.LogWarning($"No {nameof(Camera)}");
+
+        while (cam.IsBlending || cam.ActiveVirtualCamera != workshopView.CameraHideAfterScaleBomb.virtualCamera)
+        {
+            await Task.Yield();
+        }
+        
+        ApplyScaleToBomb(toScale);
+        gameScreen.DoOnMenuOpen();
+        
+        SetupInstructions();
+    }
+
+    private void ApplyScaleToBomb(Vector3 targScale)
+    {
+        void HideChildren(Transform transform, bool show)
+        {
+            if (transform.gameObject.name.Contains("rigidbody"))
+                return;
+
+            if (transform.gameObject.layer == LayerMask.NameToLayer("Highlight"))
+                return;
+
+            for (var i = 0; i < transform.childCount; i++)
+            {
+                HideChildren(transform.GetChild(i),
+                    show && transform.gameObject.activeInHierarchy);
+            }
+
+            transform.gameObject.SetActive(show);
+        }
+
+        var workshopViewRenderer = m_targetShopBombSize;
+
+        StopCurBombRigidbody();
+
+        HideChildren(CurrentBomb.transform, false);
+
+        CurrentBomb.transform.parent.SetParent(BombsRoot.transform, false);
+        CurrentBomb.transform.parent.localPosition = Vector3.zero;
+        CurrentBomb.transform.parent.localRotation = Quaternion.identity;
+
+        GameObject boxInstance =
+            Instantiate(CurrentBomb.originalBox, CurrentBomb.transform, false);
+
+        boxInstance.name = "Box"; 
+        
+        boxInstance.transform.localPosition = Vector3.zero;
+        boxInstance.transform.localRotation = Quaternion.identity;
+        boxInstance.layer = LayerMask.NameToLayer("Default");
+        boxInstance.SetActive(true);
+        
+        if (boxInstance.GetComponentInChildren<Renderer>())
+            boxInstance.GetComponentInChildren<Renderer>().enabled = true;
+        
+        Vector3 originBombScale = boxInstance.transform.localScale;
+        
+        boxInstance.transform.DOScale(
+                targScale,
+                1.8f)
+            .OnStart(() =>
+            {
+            })
+            .OnComplete(() =>
+            {
+                HideChildren(workshopViewRenderer.transform, false);
+
+                CurrentBomb.transform.localPosition = m_targetShopBombSize.transform.position;
+
+                boxInstance.transform.localScale = originBombScale;
+
+                void ShowBombContent()
+                {
+                    HideChildren(CurrentBomb.transform, true);
+
+                    boxInstance.transform.SetParent(CurrentBomb.transform, true);
+
+                    StartCurBombRigidbody();
+                }
+
+                if (m_workshopView != null)
+                {
+                    m_workshopView.FadeOut(0.8f, ShowBombContent);
+                }
+                else
+                {
+                    ShowBombContent();
+                }
+            });
+    }
+
+    private IEnumerator HideGameOverObjectCoroutine(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+
+        gameOverObject.SetActive(false);
+    }
+
+    private IEnumerator ExplosionBombDelay(float delay)
+    {
+        yield return new WaitForSeconds(delay);
+        
+        CurrentBomb.transform.parent.GetComponent<ExplosionController>()?.ExplosionBomb();
+    }
+
+    public void UseSecondChance(float extraTime)
+    {
+        secondChanceUsed = true;
+        
+        UIManager.instance.AddTimeInGame(extraTime);
+    }
+    
+    public void SkipCurrentLevel(float delay)
+    {
+        IsLevelSkiped = true;
+        
+        SetupNextBomb(allBombInfos.Length, false);
+        
+        UIManager.instance.ToggleInGameUI(false, () =>
+        {
+            gameScreen.SkipEvent(delay);
+        });
+    }
+    
+    public void RefuseSecondChance()
+    {
+        GameOver();
+    }
+
+    protected virtual void EndCurrentLevel()
+    {
+        IsLevelSkiped = false;
+        
+
+        DataSaver.savedModules = new List<bool>() { false, false, false, false, false, false, false, false, false, false, false };
+        
+        SaveData();
+
+        UIManager.instance.UpdateWorkshop(TutorialManager.Level, playerOverallProgress);
+
+        UIManager.instance.menu.StartUITutorial();
+
+        LocationCommands.LogEvent(EventHelper.endLevel, CurrentLevel.ToString());
+        PluginManager.Call(PluginMethodName.ScoreLifetimeEvent, EventHelper.endLevel, CurrentLevel.ToString());
+
+        currentGameState = GameState.Reward;
+        AudioController.instance.StopMusic();
+
+        // update profile levelStart bank
+        instance.User.ProfileModule.DailyBank.AddLevelStart();
+        instance.User.ProfileModule.SpecialsBank.AddLevelStart();
+        
+        gameScreen.PauseGame();
+        
+        gameScreen.Close(false);
+
+        var value = Mathf.Clamp(allBombInfos.Length - currentBombAmount + 1, 1, allBombInfos.Length);
+        
+        BonusLevelsController.TryDoubleTool();
+
+        BonusLevelsController.TryAssignTool(CurrentLevel + 1);
+
+        CurrentLevelProgression = CompleteLevelBombCount();
+            
+        TryResetTimeForFirstLevel();
+        
+        MenuScreen.MenuStatus menuStatus = MenuScreen.MenuStatus.Bus;
+
+        if (allBombInfos.Length > 0)
+        {
+            if (IsGiveFreeGift(CurrentLevel + 1))
+            {
+                menuStatus = MenuScreen.MenuStatus.Chest;
+            }
+            else
+            {
+                menuStatus = value == allBombInfos.Length ? MenuScreen.MenuStatus.Lootbox : MenuScreen.MenuStatus.Plain;
+            }
+        }
+        
+        menuScreen.menuStatus = menuStatus;
+        
+        m_ResultUIScreen.Open(true);
+
+        PluginManager.Call(PluginMethodName.CompleteLevel, CurrentLevel);
+        PluginManager.Call(PluginMethodName.ScoreLifetimeEvent, EventHelper.completeLevel, CurrentLevel.ToString());
+        
+        MakeFeedback(null);
+        
+        BonusLevelsController.OnLevelCompleted();
+    }
+    
+    protected bool IsCanGoToWorkShop()
+    {
+        return CauldronCommand.IsCauldron(CurrentLevel);
+    }
+    
+    public bool IsCanShowBonusTimeRv()
+    {
+        return false;
+    }
+
+    protected virtual void AnimateBombRemoval()
+    { 
+        ExplodeBomb();
+    }
+
+    private void ExplodeBomb()
+    {
+        CurrentBomb.transform.parent.GetComponent<ExplosionController>()?.ExplosionBomb();
+    }
+
+    protected virtual void LevelUp()
+    {
+        //Show FullScreen Ad
+        TryShowInterstitial("empty");
+        
+        PlayerPrefs.SetInt("CurrentLevel", CurrentLevel + 1);
+        PlayerPrefs.SetInt("CurrentBombAmount", 1);
+
+        AwardLevelGift();
+        UIManager.instance.ResetCurrentWindowsGifts();
+        RestartGame(false);
+    }
+
+    protected void AwardLevelGift()
+    { 
+        var gifts = GetBombGifts();
+
+        if (gifts == null || gifts.Length == 0)
+        {
+            Debug.Log($"AwardLevelGift 0");
+            return;
+        }
+
+        var currentLevel = CurrentLevel;
+
+#if UNITY_EDITOR
+        SimulateAllGiftsReceiving(gifts);
+#else
+        SimulateAllGiftsReceiving(gifts);
+#endif
+        
+    }
+
+    protected GiftConfig[] GetBombGifts()
+    {
+        GiftResource.GiftType giftType;
+
+        if (tool == Tool.Sledgehammer)
+            giftType = GiftResource.GiftType.Tool_1;
+        else if (tool == Tool.Feet)
+            giftType = GiftResource.GiftType.Tool_2;
+        else
+            return null;
+
+        return m_gameConfig.AwardConfig.Where(config => config.level == CurrentLevel).Select(config => new GiftConfig()
+        {
+            level = config.level,
+            type = giftType,
+            view = config.view,
+        }).ToArray();
+    }
+
+    protected virtual void IncreasePlayerOverallProgress()
+    {
+
+    }
+
+    protected virtual void CompleteLevel()
+    {
+
+    }
+
+    private void TryShowInterstitial(string placement)
+    {
+#if UNITY_EDITOR
+        IntersctitialController.InterstitialPlacement = placement;
+        return;
+#endif
+        if (TutorialManager.IsTutorialLevel)
+        {
+            Debug.Log("BombTutorial Sequence - NO INTERSTITIAL - PRIORITY FOR FIRST LEVEL!");
+            return;
+        }
+
+        if(!ShowAdsController.CanShowAd)
+            return;
+    }
+    
+    public void GameOver()
+    {
+        TryShowInterstitial("empty");
+        
+        UIManager.menuStatus = UIManager.MenuStatus.Restart;
+
+        gameOverObject.SetActive(true);
+
+        rankBarUI.GetComponent<ProgressBarController>().ResetValues();
+        currentLevel = CurrentLevel;
+
+        if (tool == Tool.Feet)
+        {
+            m_ResultUIScreen.ForceSetViewUsed("feet");
+        }
+
+        m_ResultUIScreen.Open(true, !IsBonusLevel(), true);
+    }
+
+    protected virtual void RestartGame(bool toWorkshop = false)
+    {
+
+    }
+    
+    public void ChangeBombCameraView(float view, float time)
+    {
+        StopChangeCameraViewCoroutine();
+        var start = bombCamera.fieldOfView;
+        m_changeCameraViewCoroutine = StartCoroutine(ChangeCameraViewCoroutine(start, view, time));
+    }
+
+    private IEnumerator ChangeCameraViewCoroutine(float start, float end, float time)
+    {
+        var pass = 0f;
+        while (true)
+        {
+            var value = (end - start) * pass / time + start;
+            bombCamera.fieldOfView = value;
+            if (end > start && value >= end || end < start && value <= end) 
+            {
+                bombCamera.fieldOfView = end;
+                yield break;
+            }
+            yield return null;
+            pass += Time.deltaTime;
+        }
+    }
+    
+    void StopChangeCameraViewCoroutine() {
+        if(m_changeCameraViewCoroutine != null)
+            StopCoroutine(m_changeCameraViewCoroutine);
+    }
+
+    protected virtual void SaveData()
+    {
+
+    }
+    
+    public static int GetSavedPlayerOverallProgress()
+    {
+        int playerOverallProgress = DataSaver.instance.playerOverallProgress;
+
+        return playerOverallProgress;
+    }
+    
+    protected virtual void LoadData()
+    {
+
+    }    
+    
+    private void CheckLoadedPlayerBonuses()
+    {
+    }
+    
+    public void ResetData()
+    {
+        DataSaver.instance.SaveData();
+    }
+
+    public virtual void ReturnToLevelSelection()
+    {
+        
+    }
+
+    private void SetBombCameraSettings(Vector3 position, float fieldOfView)
+    {
+        bombCameraPosition = position;
+        bombCameraFieldOfView = fieldOfView;
+    }
+
+    public void TryStopInteract(ModuleClass moduleClass, GameObject interactObject, bool force = false)
+    {
+        if (!force && m_blinkEnable != null && m_blinkEnable.m_BlinkCoroutine == null)
+            return;
+
+        if(InstrumentsConfig == null)
+            return;
+        if(force)
+        {
+            InstrumentsConfig.CurrentModule = null;
+            InstrumentsConfig.InteractObject = null;
+        }
+        
+        CamerasEnable(true);
+        
+        currentBomb.gameObject.SetActive(true);
+        moduleClass.InstrumentMode = false;
+        
+        Debug.Log("TryStopInteract " + InstrumentsConfig.CurrentModule?.SpecificModule + ", Time: " + Time.time);
+        
+        if (m_blinkEnable != null) 
+        {
+            m_blinkEnable.StopBlink();
+            m_blinkEnable = null;
+        }
+    }
+    
+    public bool TryStartInteract(ModuleClass moduleClass, GameObject interactObject)
+    {
+        currentBomb.gameObject.SetActive(false);
+        moduleClass.InstrumentMode = true;
+        return true;
+    }
+    
+    public void ResetRotationByInstrumentUsing() =>
+        _lastInstrumentInteractionFrame = Time.frameCount;
+    
+    public ModuleInstruments.ToolProgress GetSolderingIronProgress(int completedLevel)
+    {
+        var solderingIronProgress = InstrumentsConfig.CompletedToolLevels.FirstOrDefault(progress => progress.LevelAvailable == completedLevel);
+
+        return solderingIronProgress;
+    }
+    
+    public BonusLevelsController.BonusLevelProgress GetBonusLevelProgress(int completedLevel)
+    {
+        return null;
+    }
+    public void AddSolderingItem(int completedLevel)
+    {
+        var bonusProgress = GetBonusLevelProgress(completedLevel);
+        var progress = bonusProgress != null && bonusProgress.IsConfirmed && bonusProgress.SuggestedTool == Tool.Screwdriver;
+
+        var p = InstrumentsConfig.AddSolderingIronLevel(completedLevel);
+        if (p != null)
+        {
+            return;
+        }
+        
+        var gifts = new [] {new GiftViewConfig() { giftName = ToolIds.CloseSolderingIronCtBonus }};
+        DebugLogger.Log($"SolderingIronReward: Fail to add soldering iron, roll back, gifts:{string.Join(",",gifts.Select(v => v.giftName))}");
+        BonusLevelsController.RollBackSolderingIronReward(gifts);
+
+        if (progress)
+        {
+            BonusLevelsController.CompleteCurrentMarker();
+        }
+        
+        if (GiftManager.BonusLevelWithRewardSolderingIron == completedLevel)
+            BonusLevelsController.OccurCompletedToolLevelPlaying();
+    }
+
+    private int GetGiftLevelsBetweenLevel(int fromLevel, int toLevel)
+    {
+        var result = m_gameConfig.AwardConfig.Where(
+            gift => 
+                gift.triggerType == (int) GiftTriggerType.Level &&
+                (gift.level > fromLevel || gift.level == fromLevel && gift.isInBetween == 1) &&
+                (gift.level <= toLevel)
+        ).ToArray();
+
+        foreach (var gift in result)
+        {
+            if(gift.type == (int)GiftResource.GiftType.Tool_2)
+                BonusLevelsController.RebaseSolderingLevelForward();
+        }
+        
+        return result.Length;
+    }
+    
+    public float GetSpeed(ModuleType moduleType)
+    {
+        if (moduleType == ModuleType.ChambersTrap)
+            return rotationSpeed / (3.1f * 6f);
+
+        return rotationSpeed / 6f;
+    }
+
+    public bool NeedWaitLoadingScreen()
+    {
+        return false;
+    }
+
+    public int GetLevelNumber()
+    {
+        return CurrentLevel;
+    }
+
+    public bool IsBonusLevel()
+    {
+        return BonusLevelsController.GetBonusLevelProgress(CurrentLevel) != null ||
+                CurrentLevel + 1 == BonusLevelsController.NextGiftLevel;
+    }
+    
+    public bool HasAnyNextBonusLevel()
+    {
+        return CloudResourcesController.instance.CloudConfigResource.LootboxSegmentLevels.Contains(CurrentLevel + 1) ||
+                CurrentLevel == 0;
+    }
+}

@@ -1,0 +1,139 @@
+using System.Collections;
+using Raldetra.Ads;
+using UI.Framework;
+using DG.Tweening;
+using I2.Loc;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+public class ExtraLifeWindow : MonoBehaviour
+{
+    [Inject] UIManager m_uiManager;
+
+    [SerializeField] private TextMeshProUGUI timeText;
+    [SerializeField] private Image timerImage;
+
+    [SerializeField] private Button m_ReviveAdButton;
+    [SerializeField] private Animator m_ReviveAdButtonAnimator;
+    [SerializeField] private Button m_ReviveNoThanksButton;
+    
+    private float m_offerDuration;
+    private float m_offerTime;
+    private float m_timeToAdd;
+    private float m_showNoThanksBtnDelay;
+
+    [SerializeField]
+    protected RaldetraAdsConfig m_RaldetraAdsConfig;
+
+    private bool used;
+
+    private string m_placement;
+    
+    private Coroutine m_ShowNoThanksBtnCoroutine;
+
+    public void Show(float offerDuration, float timeTimeAdd, float showNoThanksBtnDelay, string placement)
+    {
+        m_placement = placement;
+        
+        m_ReviveNoThanksButton.gameObject.SetActive(false);
+
+        m_offerDuration = offerDuration;
+        timeText.text = FormatTime(offerDuration);
+
+        this.m_timeToAdd = timeTimeAdd;
+
+        m_showNoThanksBtnDelay = showNoThanksBtnDelay;
+
+        var rectTransform = GetComponent<RectTransform>();
+        var size = rectTransform.rect;
+        // Stretches the window to the full screen, converted into canvas units by CANVAS_SCALE.
+        size.height = Screen.height * GlobalConstants.CANVAS_SCALE;
+        size.width = Screen.width * GlobalConstants.CANVAS_SCALE;
+        rectTransform.sizeDelta = size.size;
+
+        m_ShowNoThanksBtnCoroutine = StartCoroutine(ShowNoThanksBtnCoroutine(m_showNoThanksBtnDelay));
+
+        UIManager.Instance.ShowUI(ToString(),ShowType.Popup, Hide, (manager, type, id) => OnShowAnimationFinished());
+    }
+    
+    /// <summary>
+    /// The countdown starts only once the show animation finishes. Until then m_offerTime stays at
+    /// 0, so Update does not tick it.
+    /// </summary>
+    private void OnShowAnimationFinished()
+    {
+        m_offerTime = m_offerDuration;
+    }
+    
+    /// <summary>
+    /// The decline button stays hidden for the delay, then is enabled and shown.
+    /// </summary>
+    private IEnumerator ShowNoThanksBtnCoroutine(float delay)
+    {
+        m_ReviveNoThanksButton.gameObject.SetActive(false);
+        yield return new WaitForSeconds(delay);
+        m_ReviveNoThanksButton.enabled = true;
+        m_ReviveNoThanksButton.gameObject.SetActive(true);
+    }
+    
+    public void Hide()
+    {
+        gameObject.SetActive(false);
+    }
+
+    void Update()
+    {
+        if (m_offerTime > 0f)
+        {
+            m_offerTime -= Time.deltaTime;
+
+            // The used check stops an offer that was already rewarded or refused from being
+            // refused again when the timer runs out.
+            if (m_offerTime <= 0f && !used)
+                Refuse();
+        }
+
+        // Fill is the remaining share of the offer, e.g. 3 s left of 10 gives 0.3.
+        timerImage.fillAmount = m_offerTime / m_offerDuration;
+    }
+
+    public void Refuse()
+    {
+        UIManager.Instance.HideUI(ToString());
+        used = true;
+        RaldetraAdsManager.Instance.Refuse();
+    }
+
+    public void Use()
+    {
+        // Does nothing when no ad is available or the offer is already settled.
+        if (!RaldetraAdsManager.Instance.IsAvailable() ||
+            used) return;
+
+        // Either callback settles the offer on a finished or rewarded result. It marks it used,
+        // hides the window and records a powerup action. Any other result leaves the offer open.
+        RaldetraAdsManager.Instance.TryShowRewarded((showResult) =>
+        {
+            if (showResult == ShowResult.Finished)
+            {
+                Debug.Log("Used extra life !");
+
+                used = true;
+                
+                UIManager.Instance.HideUI(ToString());
+                PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
+            }
+        }, (result) =>
+            {
+                if (result == ShowOfferResult.Rewarded)
+                {
+                    used = true;
+                    
+                    UIManager.Instance.HideUI(ToString());
+                    PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
+                };
+            },ToString());
+    }
+}

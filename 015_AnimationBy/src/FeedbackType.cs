@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Positive is 0, so an unset FeedbackType reads as Positive.
+/// </summary>
+public enum FeedbackType
+{
+    Positive,
+    Negative
+}

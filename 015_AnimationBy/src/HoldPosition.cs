@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class HoldPosition : MonoBehaviour
+{
+    [SerializeField] private Transform root;
+
+    private Vector3 startPos;
+
+    private Quaternion startRot;
+
+    private void Start()
+    {
+        var transform1 = root.transform;
+        startPos = transform1.position;
+        startRot = transform1.rotation;
+    }
+
+    private void Update()
+    {
+        // Only rotation is held; startPos is stored but never applied here.
+        transform.rotation = startRot;
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InstructionStepItemOpenCrate : InstructionStepItem
+{
+    /// <summary>
+    /// A second InstructionStepItem referenced alongside this one.
+    /// </summary>
+    public InstructionStepItem baseItem;
+}

@@ -1,0 +1,407 @@
+using System;
+using DG.Tweening;
+using Lean.Touch;
+using UnityEngine;
+using Utilities;
+using Zenject;
+using Random = System.Random;
+
+public abstract partial class ModuleClass : MonoBehaviour
+{
+    public abstract ModuleType ModuleType { get; }
+    public bool IsLockRotation { get; protected set; }
+    public bool IsModuleActive { get; protected set; }
+    public Transform ShowFeedbackPoint => m_showFeedbackPoint;
+
+    public event Action<float> OnProgressChangeEvent;
+    public event Action<Vector3, float> OnApplyPosition;
+    public event Action<float> OnResetPosition;
+    public event Action<Quaternion, float> OnApplyRotation;
+    public event Action<bool, Vector3, float> OnApplyZoom;
+
+    protected bool completed;
+
+    protected GameObject[] interactableObjects;
+
+    public Action<ModuleClass> OnCompleted;
+    public Action<ModuleClass> OnFailed;
+
+    private BombInfo m_bombInfo;
+
+    protected BombInfo BombInfo
+    {
+        get
+        {
+            // Looked up lazily from the parents and cached. DeactivateModule clears the cache, so
+            // the next access searches the hierarchy again.
+            if (m_bombInfo == null)
+                m_bombInfo = GetComponentInParent<BombInfo>();
+            return m_bombInfo;
+        }
+    }
+
+    public bool IsHasBlink => blinkingObjectsLogic != null;
+
+    [SerializeField]
+    private BlinkingObjectsConfig blinkingObjectsConfig;
+
+    private BlinkingObjectsLogic blinkingObjectsLogic;
+    private CameraBlinkingObjects cameraBlinkingObjects;
+
+    private BlinkingObject[] blinkingObjects;
+
+    [SerializeField]
+    private UnityEventBool m_eventStart;
+    [SerializeField]
+    private UnityEventBool m_eventCompleted;
+
+    [SerializeField]
+    private bool m_showInstrument;
+    [SerializeField]
+    private Transform m_showFeedbackPoint;
+
+    [Header("Audio")]
+    [SerializeField]
+    private string m_soundOnComplete;
+
+    [SerializeField]
+    private string m_soundOnUse;
+
+    [Inject]
+    protected Camera m_mainCamera;
+
+    [Inject]
+    protected AudioManager m_audioManager;
+
+    protected Vector2 m_startTouchPosition;
+    protected int m_touchId;
+
+    private float m_startCameraView;
+    private float m_progression;
+
+    public float Progression
+    {
+        get => m_progression;
+        set
+        {
+            // Every assignment raises the event, even when the value is unchanged.
+            m_progression = value;
+            OnProgressChangeEvent?.Invoke(value);
+        }
+    }
+
+    private RaycastHit m_hit;
+
+    protected virtual void Awake()
+    {
+    }
+
+    protected void OnDestroy()
+    {
+        LeanTouch.OnFingerDown -= OnFingerDown;
+        LeanTouch.OnFingerUp -= OnFingerUp;
+        LeanTouch.OnFingerTap -= OnFingerTap;
+    }
+
+    public virtual void StartModule()
+    {
+        StartBlinking();
+
+        // Subscribing again on a second StartModule call without a destroy in between adds the
+        // handlers twice.
+        LeanTouch.OnFingerDown += OnFingerDown;
+        LeanTouch.OnFingerUp += OnFingerUp;
+        LeanTouch.OnFingerTap += OnFingerTap;
+
+        m_eventStart?.Invoke(m_showInstrument);
+    }
+
+    public virtual void DeactivateModule()
+    {
+        m_bombInfo = null;
+        IsModuleActive = false;
+        StopAllCoroutines();
+    }
+
+    private void OnFingerDown(LeanFinger finger)
+    {
+
+    }
+
+    private void OnFingerUp(LeanFinger finger)
+    {
+
+    }
+
+    private void OnFingerTap(LeanFinger finger)
+    {
+        if (!IsModuleActive)
+            return;
+
+        // Only a tap with index -2 becomes an interaction; Lean Touch uses that index for the
+        // simulated mouse finger, so real touch fingers (index 0 and up) never reach Tap here.
+        if (finger.Index == -2)
+        {
+            Vector3 mousePosition = finger.ScreenPosition;
+            Tap(mousePosition);
+        }
+    }
+
+    protected virtual void Start()
+    {
+
+    }
+
+    public virtual void Update()
+    {
+
+    }
+
+    public virtual void Demine()
+    {
+
+    }
+
+    public bool IsCompleted => completed;
+
+    protected virtual void StartTap(LeanFinger finger)
+    {
+        var touchPosition = (Vector3)finger.ScreenPosition;
+
+        var touchObject = TryGetInteractableObjectByScreenPos(touchPosition);
+        if (touchObject != null)
+        {
+            // TryStartInteract already calls Interact with this object on success, so Interact
+            // runs twice with the same object on a successful start.
+            if (TryStartInteract(touchObject))
+            {
+                m_startTouchPosition = touchPosition;
+                m_touchId = finger.Index;
+                Interact(touchObject);
+            }
+        }
+    }
+
+    protected virtual void EndTap(LeanFinger finger)
+    {
+        if (finger.Index == m_touchId)
+            Interact(null);
+    }
+
+    /// <summary>
+    /// A tap runs as a press and an immediate release. The release uses a default LeanFinger, so
+    /// EndTap clears the interaction only when its index equals the stored m_touchId.
+    /// </summary>
+    protected virtual void Tap(Vector3 touchPosition)
+    {
+        StartTap(new LeanFinger { ScreenPosition = touchPosition });
+        EndTap(new LeanFinger());
+    }
+
+    public virtual bool InteractionControlled => false;
+
+    protected GameObject TryGetInteractableObjectByScreenPos(Vector3 touchPosition)
+    {
+        var ray = m_mainCamera.ScreenPointToRay(touchPosition);
+        // The ray reaches at most 100 world units. A hit counts only when it lands on a collider
+        // whose own GameObject is in interactableObjects; a hit on a child of a listed part
+        // returns null.
+        if (Physics.Raycast(ray, out m_hit, 100)
+            && interactableObjects.Length > 0
+            && interactableObjects.CheckContainsObject(m_hit.transform.gameObject))
+        {
+            return m_hit.transform.gameObject;
+        }
+
+        return null;
+    }
+
+    protected void StopBlinking()
+    {
+        if (!IsHasBlink)
+            return;
+
+        blinkingObjectsLogic.StopBlinking();
+    }
+
+    protected void StartBlinking()
+    {
+        if (!IsHasBlink)
+            return;
+
+        blinkingObjectsLogic.StartBlinking();
+    }
+
+    protected void RestartBlinking()
+    {
+        if (!IsHasBlink)
+            return;
+
+        blinkingObjectsLogic.RestartBlinking();
+    }
+
+    public void ApplyPosition(Vector3 position, float time)
+    {
+        OnApplyPosition?.Invoke(position, time);
+    }
+
+    public void ResetPosition(float time = 0)
+    {
+        OnResetPosition?.Invoke(time);
+    }
+
+    public void ApplyRotation(Vector3 rotation, float time)
+    {
+        OnApplyRotation?.Invoke(Quaternion.Euler(rotation), time);
+    }
+
+    public void ApplyZoom(bool isZoomIn, Vector3 zoomOffset, float zoomTime)
+    {
+        OnApplyZoom?.Invoke(isZoomIn, zoomOffset, zoomTime);
+    }
+
+    /// <summary>
+    /// Requires a Collider on this GameObject; GetInnerPartBounds likewise requires one on each
+    /// part.
+    /// </summary>
+    public Bounds GetColliderBounds()
+    {
+        Bounds bounds = gameObject.GetComponent<Collider>().bounds;
+        return bounds;
+    }
+
+    public int GetInnerPartsCount() => interactableObjects.Length;
+    public Bounds GetInnerPartBounds(int i) => interactableObjects[i].GetComponent<Collider>().bounds;
+
+    protected virtual void Interact(GameObject interactObject) { }
+
+    protected float GetSpeed()
+    {
+        // Drag length in pixels since the touch start, scaled down: a 1000 px drag gives 1000 *
+        // 0.0000085 = 0.0085.
+        return (Input.mousePosition - (Vector3)m_startTouchPosition).magnitude * 0.0000085f;
+    }
+
+    public bool TryStartInteract(GameObject interactObject)
+    {
+        if (BombInfo.TryIterationInteract(this))
+        {
+            Interact(interactObject);
+            return true;
+        }
+
+        return false;
+    }
+
+    public void TryStopInteract(GameObject interactObject, bool force = false)
+    {
+        BombInfo.UnregisterInteractModule(this, force);
+        Interact(null);
+    }
+
+    protected virtual void SetInteractionArray(GameObject[] newArray)
+    {
+        interactableObjects = newArray;
+    }
+
+    public void ChangeBombCameraView(float distance, float time = 0)
+    {
+        // The current distance is stored before the change so ResetBombCameraView can restore it.
+        // A second call before a reset overwrites the stored value with the already changed
+        // distance.
+        m_startCameraView = BombInfo.DistanceFromBomb;
+        BombInfo.SetDistanceFromBomb(distance, time);
+    }
+
+    public void ResetBombCameraView(float time = 0)
+    {
+        BombInfo.SetDistanceFromBomb(m_startCameraView, time);
+    }
+
+    public virtual void ForceCompleteModule() { }
+
+    /// <summary>
+    /// Sets the flag before raising events so handlers of OnCompleted already see IsCompleted as
+    /// true.
+    /// </summary>
+    protected virtual void CompletedModule()
+    {
+        completed = true;
+        m_eventCompleted?.Invoke(m_showInstrument);
+        OnCompleted?.Invoke(this);
+    }
+
+    public virtual void SetupModuleLayers() { }
+
+    public virtual void ResetModule() { }
+
+
+    public void InitBlinkingObjects()
+    {
+        // Collects every BlinkingObject in the loaded scenes, not only those under this module.
+        blinkingObjects = FindObjectsOfType<BlinkingObject>();
+        // The serialized config is replaced by the resource named after the type; when that load
+        // fails the field becomes null and no blinking logic is created.
+        blinkingObjectsConfig = Resources.Load(nameof(BlinkingObjectsConfig)) as BlinkingObjectsConfig;
+        if (blinkingObjectsConfig != null)
+        {
+            // Assumes the injected camera carries a CameraBlinkingObjects component; the length
+            // check below runs on it without a null test.
+            cameraBlinkingObjects = m_mainCamera.gameObject.GetComponent<CameraBlinkingObjects>();
+            blinkingObjectsLogic = gameObject.AddComponent<BlinkingObjectsLogic>();
+
+            blinkingObjectsLogic.SetConfig(blinkingObjectsConfig);
+
+            if (gameObject.GetComponent<BlinkingObject>() != null)
+                blinkingObjectsLogic.AddBlinkingObject(gameObject.GetComponent<BlinkingObject>());
+
+            // Only parts already set by SetInteractionArray are added, so that array must be
+            // filled before this call.
+            if (interactableObjects != null && interactableObjects.Length > 0)
+                blinkingObjectsLogic.AddBlinkingObjects(interactableObjects);
+
+            if (cameraBlinkingObjects.BlinkingObjects != null && cameraBlinkingObjects.BlinkingObjects.Length > 0)
+                blinkingObjectsLogic.AddBlinkingObjects(cameraBlinkingObjects.BlinkingObjects);
+        }
+    }
+
+    public virtual void Validate() { }
+
+    public virtual void PlayAudioComplete()
+    {
+        AudioManager.PlayAudio(m_soundOnComplete);
+    }
+
+    public virtual void PlayAudioUse()
+    {
+        AudioManager.PlayAudio(m_soundOnUse);
+    }
+
+    public virtual void PlayAudioUse(float time)
+    {
+        AudioManager.PlayAudio(m_soundOnUse, time);
+    }
+
+    public virtual void PlayAudioByNameWithPitch(string name, float pitch)
+    {
+        AudioManager.PlayAudioByNameWithPitch(name, pitch);
+    }
+
+    public virtual void PlayAudioByNameWithPitch(string name, float pitch, float time)
+    {
+        AudioManager.PlayAudioByNameWithPitch(name, pitch, time);
+    }
+
+    /// <summary>
+    /// A plain play by name uses pitch 1.
+    /// </summary>
+    public virtual void PlayAudioByName(string name)
+    {
+        AudioManager.PlayAudioByNameWithPitch(name, 1);
+    }
+
+    public virtual void PlayAudioByName(string name, float time)
+    {
+        AudioManager.PlayAudioByNameWithPitch(name, 1, time);
+    }
+}

@@ -1,0 +1,17 @@
+using Runtime.Audio;
+using Runtime.Machinery.CoreMinigames.Base;
+using UnityEngine;
+
+public class ShowIosRateUs : MonoBehaviour
+{
+    
+    public void Show()
+    {
+        // The iOS slot may be null, and then Show does nothing.
+        var nativeRateUs = NativeRateUSController.Instance.NativeRateUSInstances[(int)NativeRateUSController.RatingType.IOS];
+        if (nativeRateUs != null)
+        {
+            nativeRateUs.InitRateUS();
+        }
+    }
+}

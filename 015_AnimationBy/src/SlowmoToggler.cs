@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class SlowmoToggler : MonoBehaviour
+{
+	public void Slowmo(bool slowmo)
+	{
+	}
+}

@@ -1,0 +1,178 @@
+using raldetra.meta.runtime;
+using raldetra.workshop.runtime;
+using Lean.Touch;
+using UnityEngine;
+
+namespace Valve
+{
+    /// <summary>
+    /// A valve turned by dragging; each grab may only turn it while timer is below time.
+    /// </summary>
+    public class Valve : ModuleClass
+    {
+        [Header("Settings")] [SerializeField] private Direction direction;
+        [SerializeField] private float rotationSpeed;
+        [SerializeField] private float time;
+
+        private IAngleLogic angleLogic;
+
+        private bool isSelected;
+        private RaycastHit hit;
+        private float currentAngle;
+
+        private float lastAngle;
+        private float timer;
+
+        public override ModuleType ModuleType => ModuleType.Valve;
+
+        protected override void Awake()
+        {
+            CreateInteractionArray();
+            InitAngleLogic();
+        }
+
+        public override void StartModule()
+        {
+            LeanTouch.OnFingerDown += OnFingerDown;
+            LeanTouch.OnFingerSet += OnFingerSet;
+            LeanTouch.OnFingerUp += OnFingerUp;
+        }
+
+        public override void DeactivateModule()
+        {
+            LeanTouch.OnFingerDown -= OnFingerDown;
+            LeanTouch.OnFingerSet -= OnFingerSet;
+            LeanTouch.OnFingerUp -= OnFingerUp;
+        }
+
+        private void CreateInteractionArray()
+        {
+            if (gameObject.TryGetComponent(out MeshCollider meshCollider))
+            {
+                Mesh cachedMesh = meshCollider.sharedMesh;
+
+                MeshCollider tempMeshCollider = gameObject.AddComponent<MeshCollider>();
+                tempMeshCollider.sharedMesh = cachedMesh;
+
+                // The collider is replaced by a fresh one with the same mesh, then the old one is
+                // removed immediately so raycasts see only one.
+                DestroyImmediate(meshCollider);
+            }
+        }
+
+        public override void Demine() { }
+
+        public override void ResetModule()
+        {
+            timer = 0;
+        }
+
+        private void Select(Vector2 point)
+        {
+            bool isSelected = IsHit(Camera.main.ScreenPointToRay(point));
+            if (isSelected)
+            {
+                angleLogic = CreateAngleLogic();
+                currentAngle = GetDeltaAngle(hit.textureCoord);
+                lastAngle = currentAngle;
+            }
+        }
+
+        private void RotateValve()
+        {
+            var deltaAngle = GetDeltaAngle(hit.textureCoord);
+
+            // Clockwise valves negate the delta so both directions share one sign convention.
+            if (direction == Direction.CW)
+            {
+                angleLogic.ApplyAngle(-deltaAngle);
+            }
+            else
+            {
+                angleLogic.ApplyAngle(deltaAngle);
+            }
+        }
+
+        private void UpdateTimer()
+        {
+            // Once the time window elapses, angles and timer reset so the next grab starts from
+            // zero.
+            if (timer >= time)
+            {
+                currentAngle = 0;
+                lastAngle = 0;
+                timer = 0;
+                return;
+            }
+
+            timer += Time.deltaTime;
+        }
+
+        private float GetDeltaAngle(Vector2 hitPoint)
+        {
+            currentAngle = angleLogic.GetCurrentAngle(hitPoint);
+
+            var deltaAngle = 0f;
+            // Past the time window no rotation is reported.
+            if (timer >= time)
+            {
+                deltaAngle = 0;
+            }
+            else if (angleLogic.IsCreationLogicAngle(deltaAngle) == false)
+            {
+                angleLogic = CreateAngleLogic();
+                deltaAngle = 0;
+            }
+            else
+            {
+                // Argument order gives lastAngle minus currentAngle, wrapped into -180..180.
+                deltaAngle = Mathf.DeltaAngle(currentAngle, lastAngle);
+            }
+
+            Debug.Log("currentAngle=" + currentAngle + " lastAngle=" + lastAngle + "deltaAngle = " + deltaAngle);
+            return deltaAngle;
+        }
+
+        private bool IsHit(Ray ray)
+        {
+            var isHit = Physics.Raycast(ray, out hit);
+            isSelected = isHit;
+            return isHit;
+        }
+
+        private void InitAngleLogic()
+        {
+            // Direction chooses which logic, and so which rotation sign, the valve uses.
+            angleLogic = direction == Direction.CCW ? new CcwAngleLogic(transform) : new CwAngleLogic(transform);
+        }
+
+        private void HandleCompleteModule()
+        {
+            TryCompleteModule();
+            // Disabling stops further updates after completion.
+            enabled = false;
+        }
+
+        private void OnFingerDown(LeanFinger finger)
+        {
+            Select(finger.ScreenPosition);
+            lastAngle = currentAngle;
+        }
+
+        private void OnFingerSet(LeanFinger finger)
+        {
+            if (!isSelected || timer >= time)
+                return;
+
+            RotateValve();
+            // Recomputes the angle after rotating so it is stored as currentAngle for the next
+            // frame.
+            currentAngle = GetDeltaAngle(hit.textureCoord);
+        }
+
+        private void OnFingerUp(LeanFinger finger)
+        {
+            isSelected = false;
+        }
+    }
+}
