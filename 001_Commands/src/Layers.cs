@@ -37,7 +37,9 @@ public static class Layers
 	/// </summary>
 	public static void SetLayerOnAll(GameObject obj, int layer)
 	{
-		
+		obj.layer = layer;
+		foreach (Transform child in obj.transform)
+			SetLayerOnAll(child.gameObject, layer);
 	}
 	
 	
@@ -46,6 +48,13 @@ public static class Layers
 	/// </summary>
 	static Layers()
 	{
-		
+		DEFAULT_INDEX = LayerMask.NameToLayer(DEFAULT);
+		UI_INDEX = LayerMask.NameToLayer(UI);
+		UI3D_INDEX = LayerMask.NameToLayer(UI3D);
+		BOMB_INDEX = LayerMask.NameToLayer(BOMB);
+		FLY_ITEM_INDEX = LayerMask.NameToLayer(FLY_ITEM);
+		HOURGLASS_INDEX = LayerMask.NameToLayer(HOURGLASS);
+		HOURGLASS_BALL_INDEX = LayerMask.NameToLayer(HOURGLASS_BALL);
+		TRANSPARENT_FX_INDEX = LayerMask.NameToLayer(TRANSPARENT_FX);
 	}
 }

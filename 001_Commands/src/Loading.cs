@@ -9,8 +9,17 @@ public abstract class Loading : MonoBehaviour
 	private string m_name;
 	public string Name
 	{
-		get {return null;}
+		get {return m_name;}
 	}
+
+	public bool IsLoading { get; private set; }
+
+	public bool IsLoaded { get; private set; }
+
+	/// <summary>
+	/// From 0 to 1 while the module loads.
+	/// </summary>
+	public float Progress { get; protected set; }
 
 	
 	/// <summary>
@@ -27,6 +36,23 @@ public abstract class Loading : MonoBehaviour
 	/// </summary>
 	public void Load(bool onStart = false)
 	{
-		
+		IsLoading = true;
+		Progress = 0f;
+		Run();
+	}
+
+	/// <summary>
+	/// Run calls this when the module's loading has ended well.
+	/// </summary>
+	protected void NextLoading()
+	{
+		Progress = 1f;
+		IsLoaded = true;
+		IsLoading = false;
+	}
+
+	protected void LoadingFailed()
+	{
+		IsLoading = false;
 	}
 }

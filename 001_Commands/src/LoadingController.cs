@@ -68,7 +68,7 @@ public class LoadingController : MonoBehaviour
     {
         // Picks the first loader with this name that is not loaded yet; the loading coroutine
         // starts even when none matches.
-        Loading loader = m_loaders.Where(l => l.nameLevel == loaderName)
+        Loading loader = m_loaders.Where(l => l.Name == loaderName)
             .FirstOrDefault(l => l.IsLoaded == false);
 
         if (loader != null)
@@ -121,9 +121,8 @@ public class LoadingController : MonoBehaviour
 
     private void LoadModules()
     {
-        // Only loaders that are not loading are passed to UnloadModule, which has an empty body.
-        foreach (Loading l in m_loaders.Where(l => l.IsLoading == false))
-            UnloadModule(l.nameLevel);
+        foreach (Loading l in m_loaders.Where(l => l.IsLoading == false && l.IsLoaded == false))
+            l.Load();
     }
 
     private IEnumerator WaitForLoaders()
@@ -139,7 +138,7 @@ public class LoadingController : MonoBehaviour
             // Progress is only pushed while the loading screen is not deactivating.
             if (!m_loadingScreenController.IsDeactivation)
             {
-                m_loadingScreenController.SetProgress(progress);
+                m_loadingScreenController.ChangeProgress(progress);
             }
 
             yield return null;

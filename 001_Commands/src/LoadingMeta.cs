@@ -18,8 +18,15 @@ public class LoadingMeta : Loading
     /// </summary>
     protected override void Run()
     {
-        var command = _initAppCommandFactory.Create();
+        var command = _initAppCommandFactory.Create(m_scenes);
 
+        command.Completed += (completedCommand, result) =>
+        {
+            if (result)
+                NextLoading();
+            else
+                LoadingFailed();
+        };
         command.Execute();
     }
     

@@ -8,12 +8,25 @@ using UnityEngine.UI;
 /// </summary>
 public class LoadingScreenController : MonoBehaviour
 {
+	/// <summary>
+	/// True once the screen is being taken down; progress is no longer pushed to it.
+	/// </summary>
+	public bool IsDeactivation { get; private set; }
+
+	private void Awake()
+	{
+		Initialize();
+	}
+
 	public void Initialize()
 	{
+		this.IsDeactivation = false;
+		this.m_progressBar.value = 0f;
 	}
 
 	public void DeInitialize()
 	{
+		this.IsDeactivation = true;
 		this.StopUpdateCoroutine();
 	}
 

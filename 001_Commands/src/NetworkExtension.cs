@@ -1,6 +1,7 @@
 using System;
 
 using UniRx;
+using UnityEngine;
 
 public static class NetworkExtension
 {
@@ -10,6 +11,6 @@ public static class NetworkExtension
 	/// </summary>
 	public static void CheckInternetConnection(Action<bool> action)
 	{
-		
+		action(Application.internetReachability != NetworkReachability.NotReachable);
 	}
 }

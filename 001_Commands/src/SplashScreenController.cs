@@ -19,8 +19,26 @@ public class SplashScreenController : MonoBehaviour
 		}
 	}
 
+	public static SplashScreenController Instance { get; private set; }
+
+	private void Awake()
+	{
+		Instance = this;
+		Initialize();
+	}
+
 	public void Initialize()
 	{
+		this.m_showScreensCoroutine = base.StartCoroutine(this.ShowScreensCoroutine());
+	}
+
+	/// <summary>
+	/// Ends the splash now, once loading has completed.
+	/// </summary>
+	public void Remove()
+	{
+		this.DeInitialize();
+		UnityEngine.Object.Destroy(base.gameObject);
 	}
 
 	public void DeInitialize()

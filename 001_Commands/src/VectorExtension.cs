@@ -8,6 +8,7 @@ public static class VectorExtension
 	/// </summary>
 	public static Vector3 GetBezierCurvePoint(Vector3 p0, Vector3 p1, Vector3 p2, float t)
 	{
-		return default(Vector3);
+		float u = 1f - t;
+		return u * u * p0 + 2f * u * t * p1 + t * t * p2;
 	}
 }

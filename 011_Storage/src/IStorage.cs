@@ -4,13 +4,9 @@ namespace Storage
 {
     public interface IStorage
     {
-        /// <summary>
-        /// Results come through observables, so callers subscribe instead of reading a value
-        /// directly.
-        /// </summary>
-        IObservable<bool> HasProperty(string propertyName);
-        IObservable<Boolean> Load<T>(T loadingObject, string keyName) where T : IPersistence;
-        void Save<T>(T savingObject,String keyName)where T : IPersistence;
+        bool HasKey(string keyName);
+        T Load<T>(string keyName);
+        void Save(String keyName, object savingObject);
 
     }
 }

@@ -2,30 +2,36 @@ using System;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
+using UnityEngine;
 using Zenject;
 
 namespace Storage
 {
     /// <summary>
-    /// Implements IStorage; the generic constraint means only IPersistence objects can be loaded or
-    /// saved.
+    /// Implements IStorage over PlayerPrefs: each key holds its object as JSON, with the types
+    /// named so that an object read back as object has its own type again.
     /// </summary>
     public class Storage : IStorage
     {
-        public IObservable<bool> HasProperty(string propertyName)
+        private static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {
-            return null;
+            TypeNameHandling = TypeNameHandling.Auto
+        };
+
+        public bool HasKey(string keyName)
+        {
+            return PlayerPrefs.HasKey(keyName);
         }
 
-        public IObservable<bool> Load<T>(T loadingObject, string keyName) where T : IPersistence
+        public T Load<T>(string keyName)
         {
-            return null;
+            return JsonConvert.DeserializeObject<T>(PlayerPrefs.GetString(keyName), Settings);
         }
 
-        public void Save<T>(T savingObject, string keyName) where T : IPersistence
+        public void Save(string keyName, object savingObject)
         {
+            PlayerPrefs.SetString(keyName, JsonConvert.SerializeObject(savingObject, typeof(object), Settings));
         }
-        
     }
 
 
@@ -34,6 +40,7 @@ namespace Storage
     {
         public override void InstallBindings()
         {
+            Container.Bind<IStorage>().To<Storage>().AsSingle();
         }
     }
     /// <summary>
@@ -44,9 +51,14 @@ namespace Storage
     {
         readonly DiContainer _container;
 
+        public CustomConverter(DiContainer container)
+        {
+            _container = container;
+        }
+
         public override T Create(Type objectType)
         {
-            return default(T);
+            return (T)_container.Instantiate(objectType);
         }
     }
 }

@@ -9,7 +9,13 @@ namespace Commands
     {
         public MacroCommand Create(MacroCommandType commandType)
         {
-            return null;
+            switch (commandType)
+            {
+                case MacroCommandType.Parallel:
+                    return new ParallelCommand();
+                default:
+                    return new SequenceCommand();
+            }
         }
     }
 }

@@ -10,6 +10,7 @@ namespace Model
     {
         public override void InstallBindings()
         {
+            Container.Bind<User.User>().AsSingle();
         }
     }
 }

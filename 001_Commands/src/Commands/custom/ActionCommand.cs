@@ -19,5 +19,9 @@ namespace Commands.custom
             // Completion depends entirely on the action calling this callback.
             m_action.Invoke(OnCompleted);
         }
+
+        public class Factory : Zenject.PlaceholderFactory<Action<Action<bool>>, ActionCommand>
+        {
+        }
     }
 }

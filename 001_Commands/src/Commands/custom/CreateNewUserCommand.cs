@@ -27,5 +27,9 @@ namespace Commands.custom
 
             OnCompleted(true);   
         }
+
+        public class Factory : Zenject.PlaceholderFactory<CreateNewUserCommand>
+        {
+        }
     }
 }

@@ -39,5 +39,12 @@ namespace Commands.custom
             
             commandCommand.Execute();
         }
+
+        /// <summary>
+        /// Takes the scenes of the loader that runs the command.
+        /// </summary>
+        public class Factory : Zenject.PlaceholderFactory<List<SceneLoadingSettings>, InitAppCommand>
+        {
+        }
     }
 }

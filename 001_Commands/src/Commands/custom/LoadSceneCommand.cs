@@ -27,5 +27,9 @@ namespace Commands.custom
             SceneManager.sceneLoaded -= OnSceneLoaded;
             OnCompleted(true);
         }
+
+        public class Factory : Zenject.PlaceholderFactory<SceneLoadingSettings, LoadSceneCommand>
+        {
+        }
     }
 }

@@ -52,5 +52,9 @@ namespace Commands.custom
             var localUserDataObject = _storage.Load<object>(USER_KEY);
             _user.Load(localUserDataObject);
         }
+
+        public class Factory : Zenject.PlaceholderFactory<LoadUserCommand>
+        {
+        }
     }
 }

@@ -23,5 +23,9 @@ namespace Commands.custom
             _storage.Save(UserId.LocalUser, _user.Save());
             OnCompleted(true);
         }
+
+        public class Factory : Zenject.PlaceholderFactory<SaveUserCommand>
+        {
+        }
     }
 }

@@ -5,10 +5,7 @@ namespace Model.Item
 	public abstract class Item : IItem
 	{
 		private string id;
-		/// <summary>
-		/// Never assigned in the code here, so ReactiveValue can be null.
-		/// </summary>
-		private readonly DoubleReactiveProperty reactiveValue;
+		private readonly DoubleReactiveProperty reactiveValue = new DoubleReactiveProperty();
 		private double _value;
 
 		public string Id { get => id; set => id = value; }
@@ -18,12 +15,15 @@ namespace Model.Item
         public double Value
         {
             get => _value;
-            set => _value = value;
+            set
+            {
+                _value = value;
+                reactiveValue.Value = value;
+            }
         }
 
         public override string ToString()
         {
-            // Prints the reactive value, not Value, and the two are never kept in sync here.
             return ReactiveValue.Value.ToString();
         }
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Model.Item;
 using Storage;
 
@@ -10,39 +11,81 @@ namespace Model.User
     /// </summary>
     public class User : IPersistence
     {
-        public UserModel UserModel { get; set; }
+        public UserModel UserModel { get; set; } = new UserModel();
         
         /// <summary>
         /// Untyped so that any storage object can be kept here.
         /// </summary>
         public object Persistence { get; set; }
 
+        public string Name
+        {
+            get => UserModel.Id;
+            set => UserModel.Id = value;
+        }
+
+        /// <summary>
+        /// The state to store: the user's model.
+        /// </summary>
+        public object Save()
+        {
+            Persistence = UserModel;
+            return Persistence;
+        }
+
+        public void Load(object persistence)
+        {
+            Persistence = persistence;
+            UserModel = (UserModel)persistence;
+            UserModel.AfterLoad();
+        }
+
         public IItem GetItem<T>() where T : IItem
         {
-            return null;
+            return UserModel.Items.FirstOrDefault(item => item is T);
         }
         
         public bool HasItem(string itemId)
         {
-            return default;
+            return GetItem(itemId) != null;
         }
         
         public IItem GetItem(string itemId)
         {
-            return null;
+            return UserModel.Items.FirstOrDefault(item => item.Id == itemId);
         }
 
+        /// <summary>
+        /// A stackable item adds its value to the one already owned; any other item is owned once.
+        /// </summary>
         public void AddItem<T>(T addItem) where T : IItem
         {
+            var owned = FindOwned(addItem);
+            if (owned == null)
+                UserModel.Items.Add(addItem);
+            else if (owned.Stackable)
+                owned.Value += addItem.Value;
         }
 
         public void DecreaseItem<T>(T addItem) where T : IItem
         {
+            var owned = FindOwned(addItem);
+            if (owned == null)
+                return;
+            if (owned.Stackable)
+                owned.Value -= addItem.Value;
+            else
+                UserModel.Items.Remove(owned);
+        }
+
+        private IItem FindOwned(IItem item)
+        {
+            return UserModel.Items.FirstOrDefault(owned => owned.GetType() == item.GetType() && owned.Id == item.Id);
         }
 
         public List<IItem> GetItems<T>() where T : IItem
         {
-            return null;
+            return UserModel.Items.Where(item => item is T).ToList();
         }
 
         /// <summary>
@@ -50,7 +93,7 @@ namespace Model.User
         /// </summary>
         public IItem GetEquippedItem(Type type)
         {
-            return null;
+            return GetEquippedItems(type).FirstOrDefault();
         }
 
         /// <summary>
@@ -58,7 +101,7 @@ namespace Model.User
         /// </summary>
         public List<IItem> GetEquippedItems(Type type)
         {
-            return null;
+            return UserModel.EquippedItems.Where(type.IsInstanceOfType).ToList();
         }
 
         /// <summary>
@@ -66,14 +109,22 @@ namespace Model.User
         /// </summary>
         public void UnequipItem(IItem item)
         {
+            UnequipItem(item.Id);
         }
         
         public void UnequipItem(string itemId)
         {
+            UserModel.EquippedItems.RemoveAll(item => item.Id == itemId);
         }
         
+        /// <summary>
+        /// Equips an owned item; an item the user does not own is not equipped.
+        /// </summary>
         public void EquipItem(string itemId)
         {
+            var item = GetItem(itemId);
+            if (item != null && !UserModel.EquippedItems.Any(equipped => equipped.Id == itemId))
+                UserModel.EquippedItems.Add(item);
         }
     }
 }

@@ -12,8 +12,8 @@ namespace Model.User
 	public class UserModel
 	{
 		private readonly BoolReactiveProperty isBonusTimeActive = new BoolReactiveProperty ();
-		public List <IItem> Items;
-        public List <IItem> EquippedItems;
+		public List <IItem> Items = new List<IItem>();
+        public List <IItem> EquippedItems = new List<IItem>();
 
 		private readonly IntReactiveProperty xp = new IntReactiveProperty ();
 		private string id;

@@ -7,6 +7,11 @@ namespace Model.Item.Currency
 		protected AbstractCurrency()
 		{
 		}
+
+		/// <summary>
+		/// Currency is counted: adding more raises the amount owned.
+		/// </summary>
+		public override bool Stackable => true;
 	}
 	public class CoinsCurrency : AbstractCurrency
 	{

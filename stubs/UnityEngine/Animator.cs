@@ -1,0 +1,31 @@
+// UnityEngine.Animator: plain stand-in that keeps state only (triggers and parameters are recorded).
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public class Animator : Behaviour
+	{
+		public readonly List<string> Triggers = new List<string>();
+		private readonly Dictionary<string, object> m_parameters = new Dictionary<string, object>();
+
+		public float speed { get; set; } = 1f;
+
+		public void SetTrigger(string name) => Triggers.Add(name);
+
+		public void ResetTrigger(string name) => Triggers.Remove(name);
+
+		public void SetBool(string name, bool value) => m_parameters[name] = value;
+
+		public bool GetBool(string name) => m_parameters.TryGetValue(name, out object v) && (bool)v;
+
+		public void SetInteger(string name, int value) => m_parameters[name] = value;
+
+		public int GetInteger(string name) => m_parameters.TryGetValue(name, out object v) ? (int)v : 0;
+
+		public void SetFloat(string name, float value) => m_parameters[name] = value;
+
+		public float GetFloat(string name) => m_parameters.TryGetValue(name, out object v) ? (float)v : 0f;
+
+		public void Play(string stateName) => Triggers.Add(stateName);
+	}
+}

@@ -1,0 +1,70 @@
+// UnityEngine.MonoBehaviour: working replacement (lifecycle flags and coroutines, run by EngineHost).
+using System.Collections;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public class MonoBehaviour : Behaviour
+	{
+		internal bool m_awoken;
+		internal bool m_onEnableCalled;
+		internal bool m_started;
+
+		public bool useGUILayout { get; set; } = true;
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			if (!gameObject.activeInHierarchy)
+			{
+				Debug.LogError($"Coroutine couldn't be started because the the game object '{name}' is inactive!");
+				return null;
+			}
+			return EngineHost.StartCoroutine(this, routine);
+		}
+
+		public void StopCoroutine(Coroutine routine)
+		{
+			if (routine != null)
+				EngineHost.StopCoroutine(routine);
+		}
+
+		public void StopCoroutine(IEnumerator routine)
+		{
+			foreach (Coroutine c in EngineHost.Coroutines.Where(c => c.m_owner == this && c.m_root == routine).ToList())
+				EngineHost.StopCoroutine(c);
+		}
+
+		public void StopAllCoroutines()
+		{
+			foreach (Coroutine c in EngineHost.Coroutines.Where(c => c.m_owner == this).ToList())
+				EngineHost.StopCoroutine(c);
+		}
+
+		public void Invoke(string methodName, float time) => StartCoroutine(InvokeRoutine(methodName, time, -1f));
+
+		public void InvokeRepeating(string methodName, float time, float repeatRate) => StartCoroutine(InvokeRoutine(methodName, time, repeatRate));
+
+		public void CancelInvoke()
+		{
+			foreach (Coroutine c in EngineHost.Coroutines.Where(c => c.m_owner == this && c.m_invoke != null).ToList())
+				EngineHost.StopCoroutine(c);
+		}
+
+		public bool IsInvoking(string methodName) => EngineHost.Coroutines.Any(c => c.m_owner == this && c.m_invoke == methodName);
+
+		private IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
+		{
+			EngineHost.Coroutines.Last(c => c.m_owner == this).m_invoke = methodName;
+			yield return new WaitForSeconds(time);
+			do
+			{
+				EngineHost.Call(this, methodName);
+				if (repeatRate >= 0f)
+					yield return new WaitForSeconds(repeatRate);
+			}
+			while (repeatRate >= 0f);
+		}
+
+		public static void print(object message) => Debug.Log(message);
+	}
+}

@@ -1,0 +1,107 @@
+using System.Collections.Generic;
+using System.Linq;
+using Commands.custom;
+using Model.Item.Currency;
+using Model.User;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Core
+{
+	public class StartTests
+	{
+		/// <summary>A loader that takes a few frames, reporting its progress, as the slower modules do.</summary>
+		private class SlowLoading : Loading
+		{
+			protected override void Run() => StartCoroutine(Step());
+
+			private System.Collections.IEnumerator Step()
+			{
+				Progress = 0.5f;
+				yield return new WaitForSeconds(0.5f);
+				NextLoading();
+			}
+		}
+
+		[Fact]
+		public void StartLoadsTheModulesThenRemovesTheSplashAndLoadsTheScenes()
+		{
+			Player.Start();
+
+			Assert.True(Object.FindObjectOfType<LoadingMeta>().IsLoaded);
+			Assert.False(Object.FindObjectOfType<LoadingController>().IsLoading);
+			EngineHost.RunFrames(3);
+			Assert.Null(Object.FindObjectOfType<SplashScreenController>());
+			Assert.True(SceneManager.GetSceneByName("Meta").isLoaded);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void LoadingBarShowsTheAverageProgressOfTheRunningLoaders()
+		{
+			Player.Start();
+			var controller = Object.FindObjectOfType<LoadingController>();
+			var slow = new GameObject("Slow").AddComponent<SlowLoading>();
+			Player.Field<List<Loading>>(controller, "m_loaders").Add(slow);
+			bool completed = false;
+			controller.OnLoadCompleteEvent += () => completed = true;
+
+			controller.LoadModule("Slow");
+
+			var bar = Object.FindObjectOfType<UnityEngine.UI.Slider>();
+			Assert.True(controller.IsLoading);
+			Assert.Equal(0.25f, bar.value, 3);
+			EngineHost.Frame();
+			Assert.Equal(0.375f, bar.value, 3);
+			Assert.True(EngineHost.RunUntil(() => completed, 5f));
+			Assert.True(slow.IsLoaded);
+		}
+
+		[Fact]
+		public void FirstStartCreatesANamedUserAndSavesIt()
+		{
+			Player.Start();
+
+			var user = Player.Resolve<User>();
+			Assert.False(string.IsNullOrEmpty(user.Name));
+			Assert.True(PlayerPrefs.HasKey(UserId.LocalUser));
+		}
+
+		[Fact]
+		public void SecondStartLoadsTheSavedUser()
+		{
+			string folder = Player.NewDataFolder();
+			Player.Start(folder);
+			var first = Player.Resolve<User>();
+			first.AddItem(new CoinsCurrency { Value = 40 });
+			first.UserModel.XP.Value = 7;
+			Player.Resolve<SaveUserCommand.Factory>().Create().Execute();
+			string name = first.Name;
+
+			Player.Start(folder);
+
+			var second = Player.Resolve<User>();
+			Assert.NotSame(first, second);
+			Assert.Equal(name, second.Name);
+			Assert.Equal(40, second.GetItem<CoinsCurrency>().Value);
+			Assert.Equal(7, second.UserModel.XP.Value);
+		}
+
+		[Fact]
+		public void ChangeActiveSceneLoadsTheNamedScene()
+		{
+			Player.Start();
+			var loaded = new List<string>();
+			SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);
+
+			Object.FindObjectOfType<LoadingController>().ChangeActiveScene("Meta");
+			EngineHost.RunFrames(3);
+
+			Assert.Equal("Meta", SceneManager.GetActiveScene().name);
+			Assert.Contains("Meta", loaded);
+			Assert.NotNull(Object.FindObjectOfType<LoadingController>());
+		}
+	}
+}

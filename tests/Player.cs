@@ -1,0 +1,49 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using Zenject;
+using Object = UnityEngine.Object;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>
+	/// Starts the game as the start does, on a data folder of its own, and reaches into the scene.
+	/// </summary>
+	public static class Player
+	{
+		public static string NewDataFolder()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			return folder;
+		}
+
+		/// <summary>Starts the game on the given data folder (a new one by default) and runs until its modules are loaded.</summary>
+		public static void Start(string dataFolder = null)
+		{
+			Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", dataFolder ?? NewDataFolder());
+			global::Start.Program.Boot();
+			bool loaded = false;
+			Object.FindObjectOfType<LoadingController>().OnLoadCompleteEvent += () => loaded = true;
+			Assert.True(EngineHost.RunUntil(() => loaded, 30f), "the modules did not load");
+		}
+
+		public static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;
+
+		public static T Resolve<T>() => Container.Resolve<T>();
+
+		public static T Field<T>(object target, string name)
+		{
+			for (Type t = target.GetType(); t != null; t = t.BaseType)
+			{
+				var field = t.GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly);
+				if (field != null)
+					return (T)field.GetValue(target);
+			}
+			throw new ArgumentException(name);
+		}
+	}
+}
