@@ -15,7 +15,11 @@ namespace Start
 	/// scene context, loading controller, loaders, splash and loading screens and Main; the scenes the
 	/// loaders load; the project's layers and the Resources assets.
 	/// </summary>
-	public static class StartScene
+	/// <remarks>
+	/// Each part that joins the game adds its scene objects and assets in a file of its own,
+	/// StartScene.PartName.cs, and one call here.
+	/// </remarks>
+	public static partial class StartScene
 	{
 		public const string Name = "Start";
 		public const string MetaScene = "Meta";
