@@ -33,6 +33,7 @@ namespace Start
 			EngineHost.LayerNames[12] = Layers.HOURGLASS_BALL;
 
 			EngineHost.RegisterResource("Splashscreen", SplashPrefab());
+			RegisterAudio();
 			EngineHost.RegisterScene(Name, Build);
 			EngineHost.RegisterScene(MetaScene, () => { });
 		}
@@ -54,7 +55,8 @@ namespace Start
 			{
 				installers.AddComponent<MetaInstaller>(),
 				installers.AddComponent<ModelInstaller>(),
-				installers.AddComponent<StorageInstaller>()
+				installers.AddComponent<StorageInstaller>(),
+				installers.AddComponent<AudioInstaller>().Set("audioManager", s_audioManager)
 			};
 
 			var loaders = new GameObject("Loaders");

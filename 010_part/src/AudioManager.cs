@@ -1,5 +1,6 @@
 using System.Collections;
 using UnityEngine;
+using Zenject;
 #pragma warning disable IDE1006
 
 public class AudioManager : MonoBehaviour {
@@ -14,7 +15,15 @@ public class AudioManager : MonoBehaviour {
 	[SerializeField] private SoundDatabase soundDatabase;
 	[SerializeField] private SoundDatabase musicDatabase;
 
-	public bool IsCanPlay { get; set; }
+	[Inject] private Model.User.User m_user;
+
+	/// <summary>
+	/// The user's sound setting: sounds play only while it is on.
+	/// </summary>
+	public bool IsCanPlay {
+		get => m_user.UserModel.SoundEnabled;
+		set => m_user.UserModel.SoundEnabled = value;
+	}
 
 	/// <summary>
 	/// Both volumes fall back to 1 when no saved setting exists.

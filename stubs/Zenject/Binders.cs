@@ -50,8 +50,11 @@ namespace Zenject
 
 		public ConcreteBinder<TContract> FromNew() => this;
 
+		/// <summary>The instance is also queued for injection, which the scene context runs after its installers.</summary>
 		public ConcreteBinder<TContract> FromInstance(object instance)
 		{
+			if (!(instance is DiContainer))
+				m_container.QueuedForInject.Add(instance);
 			m_binding.Create = () => instance;
 			m_binding.Single = true;
 			return this;

@@ -48,6 +48,8 @@ namespace Zenject
 
 		public DiContainer Parent { get; }
 
+		internal readonly List<object> QueuedForInject = new List<object>();
+
 		internal void Register(Type contract, Binding binding)
 		{
 			if (!m_bindings.TryGetValue(contract, out List<Binding> list))

@@ -83,10 +83,11 @@ namespace Zenject
 				Container.Inject(installer);
 				installer.InstallBindings();
 			}
+			var injectables = new List<object>(Container.QueuedForInject);
 			foreach (GameObject root in gameObject.scene.GetRootGameObjects())
-				foreach (MonoBehaviour behaviour in root.GetComponentsInChildren<MonoBehaviour>(true))
-					if (!(behaviour is MonoInstaller) && behaviour != this)
-						Container.Inject(behaviour);
+				injectables.AddRange(root.GetComponentsInChildren<MonoBehaviour>(true).Where(b => !(b is MonoInstaller) && b != this));
+			foreach (object injectable in injectables.Distinct())
+				Container.Inject(injectable);
 			foreach (IInitializable initializable in Container.ResolveAll<IInitializable>())
 				initializable.Initialize();
 			m_tickables = Container.ResolveAll<ITickable>();
