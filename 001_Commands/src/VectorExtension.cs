@@ -11,4 +11,9 @@ public static class VectorExtension
 		float u = 1f - t;
 		return u * u * p0 + 2f * u * t * p1 + t * t * p2;
 	}
+
+	/// <summary>
+	/// A scale from a 2D one: x and y as given, z as x.
+	/// </summary>
+	public static Vector3 ToV3X(this Vector2 v) => new Vector3(v.x, v.y, v.x);
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UniRx;
 using UnityEngine;
  
@@ -14,6 +15,35 @@ public class BlinkingObjectsLogic
 
     private BlinkingObjectsConfig config;
     private CompositeDisposable compositeDisposable;
+    private readonly List<BlinkingObject> blinkingObjects = new List<BlinkingObject>();
+
+    public void SetConfig(BlinkingObjectsConfig blinkingConfig)
+    {
+        config = blinkingConfig;
+    }
+
+    public void AddBlinkingObject(BlinkingObject blinkingObject)
+    {
+        if (blinkingObject == null || blinkingObjects.Contains(blinkingObject))
+            return;
+        blinkingObjects.Add(blinkingObject);
+        OnStartBlinking += () => blinkingObject.SetBlinking(true);
+        OnStopBlinking += () => blinkingObject.SetBlinking(false);
+    }
+
+    public void AddBlinkingObjects(IEnumerable<BlinkingObject> objects)
+    {
+        foreach (var blinkingObject in objects)
+            AddBlinkingObject(blinkingObject);
+    }
+
+    /// <summary>The BlinkingObject components of the given parts.</summary>
+    public void AddBlinkingObjects(IEnumerable<GameObject> objects)
+    {
+        foreach (var part in objects)
+            if (part != null)
+                AddBlinkingObject(part.GetComponent<BlinkingObject>());
+    }
 
     public void StartLogic()
     {

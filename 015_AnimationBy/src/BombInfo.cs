@@ -2,9 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Coffee.UIExtensions;
 using DG.Tweening;
-using Raldatia.Inputs;
 using I2.Loc;
 using CALRIRO;
 using UnityEngine;
@@ -54,6 +52,14 @@ public class BombInfo : MonoBehaviour
 
 	[Inject]
 	private LevelGoalUI _levelGoalUi;
+
+	[Inject]
+	private InstrumentsController m_instrumentsController;
+
+	[Inject]
+	private Camera m_camera;
+
+	private ModuleClass m_interactModule;
 
 	private int m_curSquenceIndex;
 
@@ -178,23 +184,102 @@ public class BombInfo : MonoBehaviour
 				}
 			}
 		}
-		// Only modules inside sequences are counted, but the divisor also counts bad and neutral
-		// modules, so the ratio stays below 1 whenever those arrays are non-empty. Example: 6
-		// completed of 6 sequence modules plus 1 bad and 1 neutral gives 6 / 8 = 0.75.
-		return num / (float)AllModules.Count();
+		// Only modules inside sequences are counted, against the number of sequence modules.
+		// Example: 6 completed of 6 sequence modules gives 1, whatever the bad and neutral modules.
+		return num / (float)m_moduleSequences.Sum(sequence => sequence.Modules.Length);
 	}
 
 	public void SetupModuleCompletion(Action<ModuleClass> onSuccess, Action<ModuleClass> onBadModuleSuccess, Action<ModuleClass> onNeutralSuccess)
 	{
 		// Assignment replaces every earlier subscriber, including the empty default delegates. A
 		// null argument leaves that event null, so raising it in CheckCurrentSequence would throw.
-		this.OnModuleCompleted = onSuccess;
+		this.OnModuleCompleted = (bomb, module) => onSuccess(module);
 		this.BadModuleCompleted = onBadModuleSuccess;
 		// Failure handlers are always the internal ones that deactivate the module. Callers cannot
 		// supply their own.
 		this.BadModuleFailed = OnBadModuleFailed;
 		this.NeutralModuleCompleted = onNeutralSuccess;
 		this.NeutralModuleFailed = OnNeutralModuleFailed;
+
+		// Each module reports its completion and failure to the bomb, and moves the bomb.
+		foreach (ModuleSequence moduleSequence in m_moduleSequences)
+		{
+			foreach (ModuleClass module in moduleSequence.Modules)
+			{
+				module.OnCompleted -= OnSequenceModuleCompleted;
+				module.OnCompleted += OnSequenceModuleCompleted;
+			}
+		}
+		foreach (ModuleClass module in m_badModules)
+		{
+			module.OnCompleted = x => BadModuleCompleted(x);
+			module.OnFailed = x => BadModuleFailed(x);
+		}
+		foreach (ModuleClass module in m_neutralModules)
+		{
+			module.OnCompleted = x => NeutralModuleCompleted(x);
+			module.OnFailed = x => NeutralModuleFailed(x);
+		}
+		foreach (ModuleClass module in AllModules)
+		{
+			module.OnApplyPosition -= OnApplyPosition;
+			module.OnApplyPosition += OnApplyPosition;
+			module.OnResetPosition -= OnResetPosition;
+			module.OnResetPosition += OnResetPosition;
+			module.OnApplyRotation -= OnApplyRotation;
+			module.OnApplyRotation += OnApplyRotation;
+		}
+	}
+
+	private void OnSequenceModuleCompleted(ModuleClass module)
+	{
+		OnModuleCompleted?.Invoke(this, module);
+		CheckCurrentSequence();
+	}
+
+	/// <summary>
+	/// One module interacts at a time: the module that starts interacting holds the bomb (and shows
+	/// its tool) until it stops.
+	/// </summary>
+	public bool TryIterationInteract(ModuleClass module, GameObject interactObject = null)
+	{
+		if (m_interactModule != null && m_interactModule != module)
+		{
+			return false;
+		}
+		m_interactModule = module;
+		if (m_instrumentsController != null)
+		{
+			m_instrumentsController.TryStartInteract(module, interactObject);
+		}
+		return true;
+	}
+
+	public void UnregisterInteractModule(ModuleClass module, bool force = false)
+	{
+		if (m_interactModule == module || force)
+		{
+			m_interactModule = null;
+		}
+		if (m_instrumentsController != null)
+		{
+			m_instrumentsController.TryStopInteract(module, null, force);
+		}
+	}
+
+	/// <summary>The camera's distance from the bomb.</summary>
+	public float DistanceFromBomb => Vector3.Distance(m_camera.transform.position, base.transform.position);
+
+	/// <summary>Moves the camera along its view to the given distance from the bomb.</summary>
+	public void SetDistanceFromBomb(float distance, float time = 0f)
+	{
+		Vector3 target = base.transform.position - m_camera.transform.forward * distance;
+		if (time <= 0f)
+		{
+			m_camera.transform.position = target;
+			return;
+		}
+		m_camera.transform.DOMove(target, time);
 	}
 
 	public void SetupLevelGoal()
@@ -207,7 +292,8 @@ public class BombInfo : MonoBehaviour
 		}
 		if (_levelGoalUi != null)
 		{
-			_levelGoalUi.Show(_goalText, _goalIcon, _startShowTime);
+			_levelGoalUi.SetGoalInfo(_goalIcon, _goalText);
+			_levelGoalUi.Init(_startShowTime);
 		}
 	}
 
@@ -225,21 +311,21 @@ public class BombInfo : MonoBehaviour
 			ModuleClass[] modules = moduleSequence.Modules;
 			foreach (ModuleClass moduleClass in modules)
 			{
-				moduleClass.OnSuccess = null;
-				moduleClass.OnFail = null;
+				moduleClass.OnCompleted = null;
+				moduleClass.OnFailed = null;
 			}
 		}
 		ModuleClass[] badModules = m_badModules;
 		foreach (ModuleClass moduleClass2 in badModules)
 		{
-			moduleClass2.OnSuccess = null;
-			moduleClass2.OnFail = null;
+			moduleClass2.OnCompleted = null;
+			moduleClass2.OnFailed = null;
 		}
 		ModuleClass[] neutralModules = m_neutralModules;
 		foreach (ModuleClass moduleClass3 in neutralModules)
 		{
-			moduleClass3.OnSuccess = null;
-			moduleClass3.OnFail = null;
+			moduleClass3.OnCompleted = null;
+			moduleClass3.OnFailed = null;
 		}
 	}
 
@@ -261,7 +347,7 @@ public class BombInfo : MonoBehaviour
 
 	private void OnBadModuleFailed(ModuleClass module)
 	{
-		module.Deactivate();
+		module.DeactivateModule();
 	}
 
 	private void OnNeutralModuleCompleted(ModuleClass module)
@@ -282,7 +368,7 @@ public class BombInfo : MonoBehaviour
 
 	private void OnNeutralModuleFailed(ModuleClass module)
 	{
-		module.Deactivate();
+		module.DeactivateModule();
 	}
 
 	private void CheckCurrentSequence()
@@ -328,7 +414,7 @@ public class BombInfo : MonoBehaviour
 			}
 			if (m_blinkEnable != null)
 			{
-				m_blinkEnable.EnableBlink();
+				m_blinkEnable.SetPostEffectEnabled(true);
 			}
 		}
 	}
@@ -337,7 +423,7 @@ public class BombInfo : MonoBehaviour
 	{
 		if (m_blinkEnable != null)
 		{
-			m_blinkEnable.DisableBlink();
+			m_blinkEnable.SetPostEffectEnabled(false);
 		}
 		StartNextSequence(0);
 	}
@@ -460,7 +546,7 @@ public class BombInfo : MonoBehaviour
 			// touch id. This runs even when rotation is then refused.
 			for (int i = LevelManager.Instance.RotationTouchID + 1; i < Input.touchCount; i++)
 			{
-				if (MF_Layers.Default.HasMask(UI.UIElementUnderPoint(Input.GetTouch(i).position)))
+				if (MF_Layers.Default.HasMask(UIElementUnderPoint.Find(Input.GetTouch(i).position)))
 				{
 					LevelManager.Instance.RotationTouchID = -1;
 				}

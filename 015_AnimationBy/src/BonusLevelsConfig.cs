@@ -1,5 +1,5 @@
 using System;
-using Fly.AI.Fortune_Wheel.Structs;
+using System.Linq;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -18,8 +18,15 @@ public class BonusLevelsConfig : ScriptableObject
 
         [GiftId, JsonProperty("GiftId")]
         public string m_giftId;
+
+        /// <summary>How many bonus levels follow the level.</summary>
+        [JsonProperty("AmountOfLevels")]
+        public int AmountOfLevels = 1;
     }
 
     [RemoteJSONField]
     public BonusLevelConfig[] BonusLevels;
+
+    /// <summary>The bonus levels by level number.</summary>
+    public BonusLevelConfig[] SortedBonusLevels => BonusLevels.OrderBy(bl => bl.m_levelNumber).ToArray();
 }

@@ -1,8 +1,5 @@
-using Instrument;
-using Model.GamePlay;
+using static Instrument;
 using Model.User;
-using Sirenix.OdinInspector;
-using Sirenix.Serialization;
 using System;
 using System.Linq;
 using UnityEngine;
@@ -30,7 +27,7 @@ public partial class BonusLevelsController {
       // Assumes SortedBonusLevels is non-empty and ordered by Level; Last() throws on an empty
       // list. Example: last bonus at Level 50 with 5 levels gives MaxLevel 55.
       return m_bonusLevelConfig.SortedBonusLevels.Last().AmountOfLevels +
-             m_bonusLevelConfig.SortedBonusLevels.Last().Level;
+             m_bonusLevelConfig.SortedBonusLevels.Last().m_levelNumber;
     }
   }
 
@@ -47,7 +44,7 @@ public partial class BonusLevelsController {
       // Subtracts the length of every bonus block that starts before this number. Example: blocks
       // at 10 (3 levels) and 20 (2 levels), overall 25 gives 25 - 3 - 2 = 20.
       foreach (BonusLevelsConfig.BonusLevelConfig bl in m_bonusLevelConfig.SortedBonusLevels.Where(
-                   bl => bl.Level < overallLevelNumber)) {
+                   bl => bl.m_levelNumber < overallLevelNumber)) {
         result -= bl.AmountOfLevels;
       }
 
@@ -63,11 +60,11 @@ public partial class BonusLevelsController {
   public bool IsBonusLevelNumber(int levelNumber) {
     // Проходимся по каждому бонусному уровню конфига и проверяем, попадает ли номер в его диапазон
     foreach (BonusLevelsConfig.BonusLevelConfig bl in
-             m_bonusLevelConfig.SortedBonusLevels.Where(bl => bl.Level <= levelNumber)) {
+             m_bonusLevelConfig.SortedBonusLevels.Where(bl => bl.m_levelNumber <= levelNumber)) {
       // A block occupies the numbers after its Level, so Level itself is a normal level. Example:
       // Level 10 with 3 levels marks 11, 12 and 13 as bonus.
-      if ((levelNumber > bl.Level) &&
-          (levelNumber <= bl.Level + bl.AmountOfLevels)) {
+      if ((levelNumber > bl.m_levelNumber) &&
+          (levelNumber <= bl.m_levelNumber + bl.AmountOfLevels)) {
         return true;
       }
     }
@@ -83,7 +80,7 @@ public partial class BonusLevelsController {
     // True when at least one bonus block starts at or before levelNumber, despite the "Next" in
     // the name.
     return m_bonusLevelConfig.SortedBonusLevels.Any(
-        bl => bl.Level <= levelNumber);
+        bl => bl.m_levelNumber <= levelNumber);
   }
 
   /// <summary>
@@ -94,7 +91,7 @@ public partial class BonusLevelsController {
     // Найти бонусные уровни которые планируются в будущем
     BonusLevelsConfig.BonusLevelConfig nextBonus =
         m_bonusLevelConfig.SortedBonusLevels
-            .Where(x => x.Level > completedLevel)
+            .Where(x => x.m_levelNumber > completedLevel)
             .FirstOrDefault();
 
     // Если бонусных уровней нет
@@ -104,21 +101,31 @@ public partial class BonusLevelsController {
 
     // Находим подключенные префабы чтобы достать картинки на бонусном уровне
     BonusLevelGiftsToIcons.BonusLevelGiftToIcons configIcons =
-        m_bonusLevelGiftsToIcons.BonusPrefabs
-            .Where(c => nextBonus.Name == c.LevelName)
+        m_bonusLevelGiftsToIcons.Configs
+            .Where(c => nextBonus.m_giftId == c.m_giftId)
             .FirstOrDefault();
 
 
     // Вычисляем прогресс
     return new BonusLevelProgress {
-        Level = nextBonus.Level,
+        Level = nextBonus.m_levelNumber,
         config = nextBonus,
         configIcons = configIcons,
         // Получить позицию относительно прошлого бонусного уровня
         currentProgress = GetPreviousLevel(completedLevel),
         // Позиция следующего бонуса
-        nextProgress = nextBonus.Level,
+        nextProgress = nextBonus.m_levelNumber,
     };
+  }
+
+  /// <summary>
+  /// The level where the last bonus block before the level ends (0 when there is none), so the
+  /// progress runs from it to the next bonus level.
+  /// </summary>
+  private int GetPreviousLevel(int completedLevel) {
+    BonusLevelsConfig.BonusLevelConfig previous =
+        m_bonusLevelConfig.SortedBonusLevels.LastOrDefault(bl => bl.m_levelNumber <= completedLevel);
+    return previous == null ? 0 : previous.m_levelNumber + previous.AmountOfLevels;
   }
 
   [Serializable] public class BonusLevelProgress {

@@ -43,7 +43,7 @@ public class CameraBlinkingObjects : MonoBehaviour, IBlinkEnable
     {
         // Cached in statics, so each Awake overwrites them with the same values for every
         // instance.
-        MaskTexPropertyID = Shader.PropertyToID("MaskTex");
+        MaskTexPropertyID = Shader.PropertyToID("_MaskTex");
         RenderTextureMask = LayerMask.GetMask("RenderTextureMask");
         camera = GetComponent<Camera>();
         // A per-instance copy keeps SetTexture calls off the shared asset.
@@ -87,7 +87,7 @@ public class CameraBlinkingObjects : MonoBehaviour, IBlinkEnable
         // it is removed and rebuilt.
         if (commandBuffer == null)
         {
-            useFinalMaterialForBlitting = true;
+            useFinalMaterialForBlitting = false;
             StartCoroutine(UseFinalMaterialForBlitting());
             this.SetCommandBuffer();
         }
@@ -139,7 +139,7 @@ public class CameraBlinkingObjects : MonoBehaviour, IBlinkEnable
 
         // Passes the temporary target by its identifier; the texture itself exists only while the
         // buffer executes.
-        newFinalMaterial.SetTexture(MaskTexPropertyID, commandBuffer.renderTarget);
+        commandBuffer.SetGlobalTexture(MaskTexPropertyID, maskTexSharaderID);
 
         // Release is recorded in the buffer, so it runs after the draws above during execution,
         // not now.

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Raldetra.Meta;
 using UnityEngine;
 
 [CreateAssetMenu(menuName = "Configs/FeedbackConfig")]

@@ -6,5 +6,6 @@ using UnityEngine;
 public enum FeedbackType
 {
     Positive,
-    Negative
+    Negative,
+    Random
 }

@@ -1,4 +1,3 @@
-using Raldetra.Meta;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -107,7 +106,7 @@ public class FeedbackView : MonoBehaviour
         var particle = config == m_positiveFeedback ? m_positiveParticle : m_negativeParticle;
         particle.transform.position = target.transform.position;
         particle.Play();
-        m_audioManager?.Play(config.SoundEffect, false);
+        m_audioManager?.TryPlaySound(config.SoundEffect);
 
         string tempText = config.GetRandomFeedback();
 

@@ -1,6 +1,5 @@
 using Commands.custom;
 using Model.User;
-using Model.User.Inventory.ItemsInventory;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -18,12 +17,17 @@ public class GetInstrumentGift : GetGift
     [Inject]
     private void Initialize(User data, SaveUserCommand.Factory saveUserCommandFactory)
     {
-       
+        m_user = data;
+        m_saveUserCommand = saveUserCommandFactory;
     }
 
+    /// <summary>
+    /// Adds the tool to the user and saves.
+    /// </summary>
     public override void Apply(GiftConfig config)
     {
-        
+        m_user.AddItem(config.GetGiftItem());
+        m_saveUserCommand.Create().Execute();
     }
 
     /// <summary>
@@ -31,6 +35,6 @@ public class GetInstrumentGift : GetGift
     /// </summary>
     public override void Apply(GiftConfig config, string placement)
     {
-        
+        Apply(config);
     }
 }

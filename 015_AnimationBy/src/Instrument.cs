@@ -6,7 +6,6 @@ using UnityEngine;
 
 using UniRx;
 using DG.Tweening;
-using Galvenix;
 
 public class Instrument : MonoBehaviour
 {

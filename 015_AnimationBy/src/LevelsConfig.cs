@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using Remote.Extensions;
-using Remote.Extensions.Attributes;
 using UnityEngine;
 
 [CreateAssetMenu]

@@ -2,7 +2,6 @@ using System;
 using DG.Tweening;
 using Lean.Touch;
 using UnityEngine;
-using Utilities;
 using Zenject;
 using Random = System.Random;
 
@@ -25,6 +24,32 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     public Action<ModuleClass> OnCompleted;
     public Action<ModuleClass> OnFailed;
+
+    private bool m_isStarted;
+
+    /// <summary>
+    /// Set by the bomb when the module's sequence comes up: the first set starts the module.
+    /// </summary>
+    public bool IsStarted
+    {
+        get => m_isStarted;
+        set
+        {
+            if (value && !m_isStarted)
+            {
+                m_isStarted = true;
+                StartModule();
+            }
+            m_isStarted = value;
+        }
+    }
+
+    /// <summary>A bad or neutral module may stay in success when the bomb allows it.</summary>
+    public bool AllowStaySuccess { get; set; }
+
+    public bool IsResetEnabled => m_isResetEnabled;
+
+    protected bool Tracking { get; set; }
 
     private BombInfo m_bombInfo;
 
@@ -56,6 +81,9 @@ public abstract partial class ModuleClass : MonoBehaviour
     private UnityEventBool m_eventCompleted;
 
     [SerializeField]
+    private bool m_isResetEnabled;
+
+    [SerializeField]
     private bool m_showInstrument;
     [SerializeField]
     private Transform m_showFeedbackPoint;
@@ -72,6 +100,9 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     [Inject]
     protected AudioManager m_audioManager;
+
+    [Inject]
+    private FeedbackView m_feedbackView;
 
     protected Vector2 m_startTouchPosition;
     protected int m_touchId;
@@ -113,6 +144,7 @@ public abstract partial class ModuleClass : MonoBehaviour
         LeanTouch.OnFingerUp += OnFingerUp;
         LeanTouch.OnFingerTap += OnFingerTap;
 
+        IsModuleActive = true;
         m_eventStart?.Invoke(m_showInstrument);
     }
 
@@ -123,28 +155,30 @@ public abstract partial class ModuleClass : MonoBehaviour
         StopAllCoroutines();
     }
 
+    /// <summary>
+    /// A module whose interaction is controlled follows the finger from down to up; any other
+    /// module takes the tap.
+    /// </summary>
     private void OnFingerDown(LeanFinger finger)
     {
-
+        if (InteractionControlled && IsModuleActive && !completed)
+            StartTap(finger);
     }
 
     private void OnFingerUp(LeanFinger finger)
     {
-
+        if (InteractionControlled && IsModuleActive)
+            EndTap(finger);
     }
 
     private void OnFingerTap(LeanFinger finger)
     {
-        if (!IsModuleActive)
+        if (!IsModuleActive || completed || InteractionControlled)
             return;
 
-        // Only a tap with index -2 becomes an interaction; Lean Touch uses that index for the
-        // simulated mouse finger, so real touch fingers (index 0 and up) never reach Tap here.
-        if (finger.Index == -2)
-        {
-            Vector3 mousePosition = finger.ScreenPosition;
-            Tap(mousePosition);
-        }
+        // Any finger taps: the mouse finger (index -2) and the touch fingers (index 0 and up).
+        Vector3 mousePosition = finger.ScreenPosition;
+        Tap(mousePosition);
     }
 
     protected virtual void Start()
@@ -162,7 +196,20 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     }
 
-    public bool IsCompleted => completed;
+    /// <summary>
+    /// Setting it true completes the module as CompletedModule does.
+    /// </summary>
+    public bool IsCompleted
+    {
+        get => completed;
+        set
+        {
+            if (value && !completed)
+                CompletedModule();
+            else
+                completed = value;
+        }
+    }
 
     protected virtual void StartTap(LeanFinger finger)
     {
@@ -171,13 +218,11 @@ public abstract partial class ModuleClass : MonoBehaviour
         var touchObject = TryGetInteractableObjectByScreenPos(touchPosition);
         if (touchObject != null)
         {
-            // TryStartInteract already calls Interact with this object on success, so Interact
-            // runs twice with the same object on a successful start.
+            // TryStartInteract calls Interact with this object on success.
             if (TryStartInteract(touchObject))
             {
                 m_startTouchPosition = touchPosition;
                 m_touchId = finger.Index;
-                Interact(touchObject);
             }
         }
     }
@@ -185,7 +230,7 @@ public abstract partial class ModuleClass : MonoBehaviour
     protected virtual void EndTap(LeanFinger finger)
     {
         if (finger.Index == m_touchId)
-            Interact(null);
+            TryStopInteract(null);
     }
 
     /// <summary>
@@ -221,7 +266,7 @@ public abstract partial class ModuleClass : MonoBehaviour
         if (!IsHasBlink)
             return;
 
-        blinkingObjectsLogic.StopBlinking();
+        blinkingObjectsLogic.StopLogic();
     }
 
     protected void StartBlinking()
@@ -229,7 +274,7 @@ public abstract partial class ModuleClass : MonoBehaviour
         if (!IsHasBlink)
             return;
 
-        blinkingObjectsLogic.StartBlinking();
+        blinkingObjectsLogic.StartLogic();
     }
 
     protected void RestartBlinking()
@@ -237,7 +282,7 @@ public abstract partial class ModuleClass : MonoBehaviour
         if (!IsHasBlink)
             return;
 
-        blinkingObjectsLogic.RestartBlinking();
+        blinkingObjectsLogic.RestartLogic();
     }
 
     public void ApplyPosition(Vector3 position, float time)
@@ -284,7 +329,7 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     public bool TryStartInteract(GameObject interactObject)
     {
-        if (BombInfo.TryIterationInteract(this))
+        if (BombInfo.TryIterationInteract(this, interactObject))
         {
             Interact(interactObject);
             return true;
@@ -329,6 +374,71 @@ public abstract partial class ModuleClass : MonoBehaviour
         completed = true;
         m_eventCompleted?.Invoke(m_showInstrument);
         OnCompleted?.Invoke(this);
+        ShowFeedback(FeedbackType.Positive);
+        PlayAudioComplete();
+    }
+
+    /// <summary>
+    /// A wrong action: raises OnFailed and shows the failure feedback.
+    /// </summary>
+    public void OnModuleFailed()
+    {
+        OnFailed?.Invoke(this);
+        ShowFeedback(FeedbackType.Negative);
+    }
+
+    public void OnModuleSuccess()
+    {
+        if (!completed)
+            CompletedModule();
+    }
+
+    protected virtual void FailSequence()
+    {
+        ResetTracking();
+        OnModuleFailed();
+    }
+
+    private void ShowFeedback(FeedbackType feedbackType)
+    {
+        if (m_feedbackView != null)
+            m_feedbackView.ShowFeedback(m_showFeedbackPoint != null ? m_showFeedbackPoint : transform, feedbackType);
+    }
+
+    /// <summary>
+    /// Arms a bad or neutral module: after the delay it starts and the callback runs.
+    /// </summary>
+    public void SetupBomb(float delay, Action onSetup)
+    {
+        DOVirtual.DelayedCall(delay, () =>
+        {
+            IsStarted = true;
+            onSetup?.Invoke();
+        });
+    }
+
+    protected void ResetTracking()
+    {
+        Tracking = false;
+    }
+
+    /// <summary>Shows or hides the module's parts (its children).</summary>
+    protected void ToggleView(bool isVisible)
+    {
+        foreach (Transform child in transform)
+            child.gameObject.SetActive(isVisible);
+    }
+
+    /// <summary>After completing: the bomb zooms back out.</summary>
+    protected void HandleScaling()
+    {
+        ApplyZoom(false, Vector3.zero, 0.5f);
+    }
+
+    /// <summary>After the completion feedback: the module stops.</summary>
+    protected void CloseFeedback()
+    {
+        DeactivateModule();
     }
 
     public virtual void SetupModuleLayers() { }
@@ -346,9 +456,10 @@ public abstract partial class ModuleClass : MonoBehaviour
         if (blinkingObjectsConfig != null)
         {
             // Assumes the injected camera carries a CameraBlinkingObjects component; the length
-            // check below runs on it without a null test.
+            // check below runs on it without a null test. The camera's post effect blinks with the
+            // logic.
             cameraBlinkingObjects = m_mainCamera.gameObject.GetComponent<CameraBlinkingObjects>();
-            blinkingObjectsLogic = gameObject.AddComponent<BlinkingObjectsLogic>();
+            blinkingObjectsLogic = new BlinkingObjectsLogic();
 
             blinkingObjectsLogic.SetConfig(blinkingObjectsConfig);
 
@@ -362,6 +473,9 @@ public abstract partial class ModuleClass : MonoBehaviour
 
             if (cameraBlinkingObjects.BlinkingObjects != null && cameraBlinkingObjects.BlinkingObjects.Length > 0)
                 blinkingObjectsLogic.AddBlinkingObjects(cameraBlinkingObjects.BlinkingObjects);
+
+            blinkingObjectsLogic.OnStartBlinking += () => cameraBlinkingObjects.SetPostEffectEnabled(true);
+            blinkingObjectsLogic.OnStopBlinking += () => cameraBlinkingObjects.SetPostEffectEnabled(false);
         }
     }
 
@@ -369,27 +483,27 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     public virtual void PlayAudioComplete()
     {
-        AudioManager.PlayAudio(m_soundOnComplete);
+        m_audioManager.TryPlaySound(m_soundOnComplete);
     }
 
     public virtual void PlayAudioUse()
     {
-        AudioManager.PlayAudio(m_soundOnUse);
+        m_audioManager.TryPlaySound(m_soundOnUse);
     }
 
     public virtual void PlayAudioUse(float time)
     {
-        AudioManager.PlayAudio(m_soundOnUse, time);
+        m_audioManager.TryPlaySound(m_soundOnUse, time);
     }
 
     public virtual void PlayAudioByNameWithPitch(string name, float pitch)
     {
-        AudioManager.PlayAudioByNameWithPitch(name, pitch);
+        m_audioManager.TryPlaySoundWithPich(name, pitch);
     }
 
     public virtual void PlayAudioByNameWithPitch(string name, float pitch, float time)
     {
-        AudioManager.PlayAudioByNameWithPitch(name, pitch, time);
+        m_audioManager.TryPlaySoundWithPich(name, pitch, time);
     }
 
     /// <summary>
@@ -397,11 +511,11 @@ public abstract partial class ModuleClass : MonoBehaviour
     /// </summary>
     public virtual void PlayAudioByName(string name)
     {
-        AudioManager.PlayAudioByNameWithPitch(name, 1);
+        m_audioManager.TryPlaySoundWithPich(name, 1);
     }
 
     public virtual void PlayAudioByName(string name, float time)
     {
-        AudioManager.PlayAudioByNameWithPitch(name, 1, time);
+        m_audioManager.TryPlaySoundWithPich(name, 1, time);
     }
 }

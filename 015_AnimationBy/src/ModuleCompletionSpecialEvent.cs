@@ -26,7 +26,7 @@ using UnityEngine;
          {
              // The completed module passed in is ignored; any completion triggers a check of the
              // next module in order.
-             modules[x].OnComplete += (completedModule) => OnModuleCompletion();
+             modules[x].OnCompleted += (completedModule) => OnModuleCompletion();
          }
      }
  
@@ -42,7 +42,7 @@ using UnityEngine;
      {
          // Only the module at the current index is checked, so modules finishing out of order
          // advance the index one step per completion event.
-         bool hasCompleted = modules[m_LastCompletedModuleIndex].Completed();
+         bool hasCompleted = modules[m_LastCompletedModuleIndex].IsCompleted;
  
          if (hasCompleted == false)
          {

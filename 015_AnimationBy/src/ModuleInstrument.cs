@@ -1,9 +1,5 @@
 using System;
-using Raldetra.IngameShop.Model.Bundles;
-using Model.CurrencyBank;
-using Model.DialogQueue;
 using Model.Item;
-using Model.TutorialSystem;
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.Serialization;
@@ -44,8 +40,8 @@ public class ModuleInstrument : GiftConfig
 	{
 		return new InstrumentData()
 		{
-			Amount = Amount,
-			ItemConfigID = ItemConfigID,
+			Id = m_id,
+			Value = 1,
 			MultipleScale = m_multipleScale,
 			NeedOverrideRotation = m_needOverrideRotation,
 			OverrideRotation = m_overrideRotation

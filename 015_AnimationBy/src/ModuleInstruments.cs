@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Gifts.View;
 using UnityEngine;
 
 [CreateAssetMenu]
@@ -25,7 +24,7 @@ public class ModuleInstruments : ScriptableObject
 		{
 			if (_solderingConfigs == null)
 			{
-				_solderingConfigs = Configs.FindAll(p => p.ModuleType == ModuleType.ManualSolder);
+				_solderingConfigs = Configs.FindAll(p => p.ModuleType == ModuleType.SolderingIron);
 				_solderingConfigs.Sort((x, y) => x.LevelId.CompareTo(y.LevelId));
 			}
 
@@ -33,13 +32,20 @@ public class ModuleInstruments : ScriptableObject
 		}
 	}
 
+	/// <summary>
+	/// The highest-level tool of the module type that the tool box level reaches, or null.
+	/// </summary>
 	public ModuleInstrument GetTool(ModuleType moduleType, int toolBoxLevel)
 	{
-		return null;
+		if (!_listSorted)
+			SortConfigs();
+		return Configs.LastOrDefault(c => c.ModuleType == moduleType && c.InstrumentLevel <= toolBoxLevel);
 	}
 
 	private void OnEnable()
 	{
+		_listSorted = false;
+		_solderingConfigs = null;
 	}
 
 	/// <summary>
@@ -49,7 +55,7 @@ public class ModuleInstruments : ScriptableObject
 	public ToolProgress GetSolderingIronProgress(int levelId, Func<int, int, int> getGiftLevelsBetweenLevel)
 	{
 		var levelInfo = new ToolProgress();
-		var tool = Configs.Where(p => p.ModuleType == ModuleType.ManualSolder).Where(s => s.LevelId < levelId)
+		var tool = Configs.Where(p => p.ModuleType == ModuleType.SolderingIron).Where(s => s.LevelId < levelId)
 			.OrderBy(s => s.LevelId).LastOrDefault();
 		// Before the first soldering level the result is all zero with no tool.
 		if (tool == null)
@@ -63,7 +69,7 @@ public class ModuleInstruments : ScriptableObject
 		levelInfo.tool = tool;
 		// Example: 3 levels gained with scale 6 gives 50.
 		levelInfo.currentProgress = (levelInfo.Level / multipleScale) * 100;
-		var ntol = Configs.Where(p => p.ModuleType == ModuleType.ManualSolder).Where(s => s.LevelId > tool.LevelId)
+		var ntol = Configs.Where(p => p.ModuleType == ModuleType.SolderingIron).Where(s => s.LevelId > tool.LevelId)
 			.OrderBy(s => s.LevelId).FirstOrDefault()?.LevelId ?? -1;
 		// nextProgress is the percent still to go to the next soldering config; with none left it
 		// is always zero.
@@ -80,16 +86,20 @@ public class ModuleInstruments : ScriptableObject
 	[ContextMenu("SortConfigs")]
 	private void SortConfigs()
 	{
+		Configs.Sort(SortByLevelIndex);
+		_listSorted = true;
 	}
 
+	/// <summary>By instrument level, then by the level that gives the tool.</summary>
 	private int SortByLevelIndex(ModuleInstrument x, ModuleInstrument y)
 	{
-		return 0;
+		int byLevel = x.InstrumentLevel.CompareTo(y.InstrumentLevel);
+		return byLevel != 0 ? byLevel : SortByLevelId(x, y);
 	}
 
 	private int SortByLevelId(ModuleInstrument x, ModuleInstrument y)
 	{
-		return 0;
+		return x.LevelId.CompareTo(y.LevelId);
 	}
 
 	[Serializable]
@@ -103,7 +113,6 @@ public class ModuleInstruments : ScriptableObject
 
 	public ModuleInstrument GetItemById(string id)
 	{
-
-		return null;
+		return Configs.FirstOrDefault(c => c.m_id == id);
 	}
 }

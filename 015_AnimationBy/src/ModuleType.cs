@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Values are positional, from None 0 to TimerModule 37. Inserting a member mid-list renumbers
-/// every member after it.
+/// Values are positional, from None 0 to TimerModule 37, then the technical and feedback
+/// modules. Inserting a member mid-list renumbers every member after it.
 /// </summary>
 public enum ModuleType
 {
@@ -43,5 +43,12 @@ public enum ModuleType
     ConnectAPlug,
     Cable,
     FixedPlugs,
-    TimerModule
+    TimerModule,
+    HealthBar,
+    KillMark,
+    Door,
+    Switch,
+    MonkeyBarsLever,
+    LeverExtension,
+    Feedback
 }

@@ -6,7 +6,7 @@ public class TimerModule : ModuleClass
 	[SerializeField]
 	private float time;
 
-	public override ModuleType ModuleType => ModuleType.Default;
+	public override ModuleType ModuleType => ModuleType.None;
 
 	public override void StartModule()
 	{

@@ -12,6 +12,17 @@ namespace UnityEngine
 
 		public void SetTrigger(string name) => Triggers.Add(name);
 
+		public void SetTrigger(int id) => Triggers.Add(s_names.TryGetValue(id, out string name) ? name : id.ToString());
+
+		private static readonly Dictionary<int, string> s_names = new Dictionary<int, string>();
+
+		public static int StringToHash(string name)
+		{
+			int hash = name.GetHashCode();
+			s_names[hash] = name;
+			return hash;
+		}
+
 		public void ResetTrigger(string name) => Triggers.Remove(name);
 
 		public void SetBool(string name, bool value) => m_parameters[name] = value;
@@ -27,5 +38,7 @@ namespace UnityEngine
 		public float GetFloat(string name) => m_parameters.TryGetValue(name, out object v) ? (float)v : 0f;
 
 		public void Play(string stateName) => Triggers.Add(stateName);
+
+		public void Play(string stateName, int layer, float normalizedTime) => Triggers.Add(stateName);
 	}
 }

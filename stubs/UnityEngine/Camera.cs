@@ -1,4 +1,4 @@
-// Rendering components (Camera, Renderer): plain stand-ins that keep state only; Renderer.bounds is what the host sets.
+// Rendering components (Camera, Renderer): plain stand-ins that keep state only; Renderer.bounds is what the host sets; the camera's screen/world projection is real.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -14,6 +14,42 @@ namespace UnityEngine
 		public int cullingMask { get; set; } = -1;
 
 		public float depth { get; set; }
+
+		public DepthTextureMode depthTextureMode { get; set; }
+
+		public float aspect => (float)Screen.width / Screen.height;
+
+		private float TanHalfFov => (float)System.Math.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
+
+		/// <summary>The ray from the camera through a screen point (pixels, origin bottom left).</summary>
+		public Ray ScreenPointToRay(Vector3 position)
+		{
+			float x = position.x / Screen.width * 2f - 1f, y = position.y / Screen.height * 2f - 1f;
+			if (orthographic)
+				return new Ray(transform.TransformPoint(new Vector3(x * orthographicSize * aspect, y * orthographicSize, 0f)), transform.forward);
+			return new Ray(transform.position, transform.rotation * new Vector3(x * TanHalfFov * aspect, y * TanHalfFov, 1f));
+		}
+
+		/// <summary>The screen point (pixels) of a world point; z is its depth before the camera.</summary>
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			float x = orthographic ? local.x / (orthographicSize * aspect) : local.x / (local.z * TanHalfFov * aspect);
+			float y = orthographic ? local.y / orthographicSize : local.y / (local.z * TanHalfFov);
+			return new Vector3((x + 1f) * 0.5f * Screen.width, (y + 1f) * 0.5f * Screen.height, local.z);
+		}
+
+		public void AddCommandBuffer(Rendering.CameraEvent evt, Rendering.CommandBuffer buffer) => buffer.Attached = true;
+
+		public void RemoveCommandBuffer(Rendering.CameraEvent evt, Rendering.CommandBuffer buffer) => buffer.Attached = false;
+	}
+
+	public enum DepthTextureMode
+	{
+		None = 0,
+		Depth = 1,
+		DepthNormals = 2,
+		MotionVectors = 4
 	}
 
 	public class Renderer : Component
@@ -21,6 +57,18 @@ namespace UnityEngine
 		public bool enabled { get; set; } = true;
 
 		public Bounds bounds { get; set; }
+
+		public Material sharedMaterial { get; set; }
+
+		public Material material
+		{
+			get => sharedMaterial;
+			set => sharedMaterial = value;
+		}
+
+		public Material[] materials { get; set; } = new Material[0];
+
+		public string sortingLayerName { get; set; } = "Default";
 	}
 
 	public class MeshRenderer : Renderer

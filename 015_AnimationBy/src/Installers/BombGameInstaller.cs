@@ -4,8 +4,8 @@ using Zenject;
 namespace Installers
 {
     /// <summary>
-    /// This asset appears in the editor's Create menu. The referenced controller is serialized, but
-    /// no bindings are installed.
+    /// This asset appears in the editor's Create menu. It binds the serialized instruments
+    /// controller for the bomb, its modules and the instrument gifts.
     /// </summary>
     [CreateAssetMenu(fileName = nameof(BombGameInstaller),
         menuName = "Installers/" + nameof(BombGameInstaller))]
@@ -17,7 +17,8 @@ namespace Installers
         
         public override void InstallBindings()
         {
-
+            Container.BindInstance(instrumentsController);
+            instrumentsController.Init();
         }
     }
 }

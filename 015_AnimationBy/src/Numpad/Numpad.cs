@@ -60,7 +60,7 @@ namespace Numpad
 					// unpressed sequence pad that is hit plays the sound.
 					if (AnySequencePadIsPressed())
 					{
-						MetaServices.Audio.Play(soundPressPad);
+						m_audioManager.TryPlaySound(soundPressPad);
 						return true;
 					}
 				}
@@ -93,7 +93,7 @@ namespace Numpad
 				// allPads and sequencePads are matched by index, so the first sequencePads.Length
 				// entries of allPads must line up with sequencePads.
 				sequencePads[i].IsPressed = true;
-				MetaServices.Audio.Play(soundPressPad);
+				m_audioManager.TryPlaySound(soundPressPad);
 				return true;
 			}
 

@@ -1,6 +1,4 @@
-using _Game._Scripts.Horror;
 using Lean.Touch;
-using ModulesLogic;
 using UnityEngine;
 
 namespace RemoveScreenProtector

@@ -16,6 +16,12 @@ namespace Lean.Touch
 			ScreenPercentage
 		}
 
+		[System.Serializable] public class LeanFingerEvent : UnityEvent<LeanFinger> {}
+		[System.Serializable] public class FloatEvent : UnityEvent<float> {}
+		[System.Serializable] public class Vector2Event : UnityEvent<Vector2> {}
+		[System.Serializable] public class Vector3Event : UnityEvent<Vector3> {}
+		[System.Serializable] public class Vector3Vector3Event : UnityEvent<Vector3, Vector3> {}
+
 		/// <summary>If you want this component to ignore fingers that began over the GUI, then set this to true.</summary>
 		[Tooltip("Ignore fingers that began over the GUI?")]
 		public bool IgnoreStartedOverGui;

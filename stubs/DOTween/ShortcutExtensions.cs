@@ -1,0 +1,43 @@
+// DOTween's ShortcutExtensions (DG.Tweening): working replacement of the transform, rect transform and material shortcuts the code calls.
+using UnityEngine;
+
+namespace DG.Tweening
+{
+	public static class ShortcutExtensions
+	{
+		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
+			DOTween.To(() => target.localScale, v => target.localScale = v, endValue, duration);
+
+		public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(Vector3.one * endValue, duration);
+
+		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
+			DOTween.To(() => target.position, v => target.position = v, endValue, duration);
+
+		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
+			DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration);
+
+		public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) =>
+			DOTween.To(() => target.localPosition.z, z => target.localPosition = new Vector3(target.localPosition.x, target.localPosition.y, z), endValue, duration);
+
+		public static Tweener DOLocalRotateQuaternion(this Transform target, Quaternion endValue, float duration) =>
+			DOTween.To(() => target.localRotation, v => target.localRotation = v, endValue, duration);
+
+		public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration) =>
+			DOTween.To(() => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration);
+
+		public static Tweener DOAnchorMin(this RectTransform target, Vector2 endValue, float duration) =>
+			DOTween.To(() => target.anchorMin, v => target.anchorMin = v, endValue, duration);
+
+		public static Tweener DOAnchorMax(this RectTransform target, Vector2 endValue, float duration) =>
+			DOTween.To(() => target.anchorMax, v => target.anchorMax = v, endValue, duration);
+
+		public static Tweener DOPivot(this RectTransform target, Vector2 endValue, float duration) =>
+			DOTween.To(() => target.pivot, v => target.pivot = v, endValue, duration);
+
+		public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration) =>
+			DOTween.To(() => target.sizeDelta, v => target.sizeDelta = v, endValue, duration);
+
+		public static Tweener DOColor(this Material target, Color endValue, float duration) =>
+			DOTween.To(() => target.color, c => target.color = c, endValue, duration);
+	}
+}

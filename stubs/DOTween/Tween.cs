@@ -1,0 +1,67 @@
+// DOTween's Tween (DG.Tweening): working replacement; a tween advanced by the engine's time eases its value from start to end, then runs its callbacks.
+namespace DG.Tweening
+{
+	public abstract class Tween
+	{
+		internal float Duration;
+		internal float Elapsed;
+		internal float Delay;
+		internal Ease EaseType = Ease.OutQuad;
+		internal bool Playing = true;
+		internal bool Killed;
+		internal TweenCallback OnCompleteCallback;
+		internal TweenCallback OnUpdateCallback;
+		internal TweenCallback OnKillCallback;
+		internal Sequence Owner;
+
+		/// <summary>Moves the tween's value to the given share (0..1) of its run.</summary>
+		internal abstract void Apply(float position);
+
+		/// <summary>Advances the tween by the given seconds; tells whether it has come to its end.</summary>
+		internal bool Advance(float deltaTime)
+		{
+			if (Killed)
+				return true;
+			if (!Playing)
+				return false;
+			if (Delay > 0f)
+			{
+				Delay -= deltaTime;
+				if (Delay > 0f)
+					return false;
+				deltaTime = -Delay;
+				Delay = 0f;
+			}
+			Elapsed += deltaTime;
+			bool done = Elapsed >= Duration;
+			Apply(Duration <= 0f ? 1f : System.Math.Min(Elapsed / Duration, 1f));
+			OnUpdateCallback?.Invoke();
+			if (done)
+				Complete();
+			return done;
+		}
+
+		internal void Complete()
+		{
+			if (Killed)
+				return;
+			Killed = true;
+			OnCompleteCallback?.Invoke();
+			OnKillCallback?.Invoke();
+		}
+
+		internal void Kill(bool complete)
+		{
+			if (Killed)
+				return;
+			if (complete)
+			{
+				Apply(1f);
+				Complete();
+				return;
+			}
+			Killed = true;
+			OnKillCallback?.Invoke();
+		}
+	}
+}

@@ -1,0 +1,10 @@
+// I2 Localization's LocalizationManager (I2.Loc): small replacement; with no language source loaded, a term translates to itself.
+namespace I2.Loc
+{
+	public static class LocalizationManager
+	{
+		public static string CurrentLanguage { get; set; } = "English";
+
+		public static string GetTranslation(string Term) => Term;
+	}
+}

@@ -1,0 +1,25 @@
+// Lean Touch's LeanFinger: plain stand-in holding the finger data that the host sets and the code reads.
+using UnityEngine;
+
+namespace Lean.Touch
+{
+	public class LeanFinger
+	{
+		public int Index;
+		public Vector2 StartScreenPosition;
+		public Vector2 LastScreenPosition;
+		public Vector2 ScreenPosition;
+		public bool Set;
+		public bool Up;
+		public int TapCount;
+		public bool StartedOverGui;
+
+		public bool IsOverGui => false;
+
+		public Vector2 ScreenDelta => ScreenPosition - LastScreenPosition;
+
+		public Vector2 ScaledDelta => ScreenDelta;
+
+		public Vector2 SnapshotScreenPosition => StartScreenPosition;
+	}
+}

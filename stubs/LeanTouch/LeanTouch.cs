@@ -1,0 +1,70 @@
+// Lean Touch's LeanTouch: plain stand-in; its static finger events are raised by the host (the start or a test) as the device's touches would.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Lean.Touch
+{
+	public class LeanTouch : MonoBehaviour
+	{
+		public const string HelpUrlPrefix = "https://carloswilkes.com/Documentation/LeanTouch#";
+		public const string PlusHelpUrlPrefix = "https://carloswilkes.com/Documentation/LeanTouchPlus#";
+		public const string ComponentPathPrefix = "Lean/Touch/";
+
+		public static event Action<LeanFinger> OnFingerDown;
+		public static event Action<LeanFinger> OnFingerSet;
+		public static event Action<LeanFinger> OnFingerUp;
+		public static event Action<LeanFinger> OnFingerTap;
+
+		/// <summary>The fingers now on the screen.</summary>
+		public static readonly List<LeanFinger> Fingers = new List<LeanFinger>();
+
+		static LeanTouch() => EngineHost.Resetting += Reset;
+
+		public static void EnsureExists()
+		{
+		}
+
+		/// <summary>Host: a finger touches the screen at the given point.</summary>
+		public static LeanFinger Down(int index, Vector2 screenPosition)
+		{
+			var finger = new LeanFinger { Index = index, StartScreenPosition = screenPosition, LastScreenPosition = screenPosition, ScreenPosition = screenPosition, Set = true };
+			Fingers.Add(finger);
+			OnFingerDown?.Invoke(finger);
+			OnFingerSet?.Invoke(finger);
+			return finger;
+		}
+
+		/// <summary>Host: a finger on the screen moves to the given point.</summary>
+		public static void Move(LeanFinger finger, Vector2 screenPosition)
+		{
+			finger.LastScreenPosition = finger.ScreenPosition;
+			finger.ScreenPosition = screenPosition;
+			OnFingerSet?.Invoke(finger);
+		}
+
+		/// <summary>Host: a finger leaves the screen; a finger that stayed near its start is also a tap.</summary>
+		public static void Up(LeanFinger finger, bool tap = true)
+		{
+			finger.Set = false;
+			finger.Up = true;
+			Fingers.Remove(finger);
+			OnFingerUp?.Invoke(finger);
+			if (tap)
+			{
+				finger.TapCount = 1;
+				OnFingerTap?.Invoke(finger);
+			}
+		}
+
+		/// <summary>Host: a short touch and release at one point.</summary>
+		public static void Tap(Vector2 screenPosition, int index = 0) => Up(Down(index, screenPosition));
+
+		/// <summary>Host: forgets every subscriber and finger, as a fresh start of the player does.</summary>
+		public static void Reset()
+		{
+			OnFingerDown = OnFingerSet = OnFingerUp = OnFingerTap = null;
+			Fingers.Clear();
+		}
+	}
+}

@@ -1,0 +1,20 @@
+// UnityEngine.RaycastHit: working replacement of what a physics query reports.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+		public Vector3 point { get; set; }
+
+		public Vector3 normal { get; set; }
+
+		public float distance { get; set; }
+
+		public Vector2 textureCoord { get; set; }
+
+		public Collider collider { get; set; }
+
+		public Transform transform => collider == null ? null : collider.transform;
+
+		public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
+	}
+}

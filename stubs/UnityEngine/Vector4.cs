@@ -1,0 +1,18 @@
+// UnityEngine.Vector4: working replacement of the value type (components and text form).
+namespace UnityEngine
+{
+	public struct Vector4
+	{
+		public float x, y, z, w;
+
+		public Vector4(float x, float y, float z, float w)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+			this.w = w;
+		}
+
+		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2}, {w:F2})";
+	}
+}
