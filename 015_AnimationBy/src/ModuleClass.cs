@@ -20,7 +20,7 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     protected bool completed;
 
-    protected GameObject[] interactableObjects;
+    protected GameObject[] interactableObjects = new GameObject[0];
 
     public Action<ModuleClass> OnCompleted;
     public Action<ModuleClass> OnFailed;
@@ -136,6 +136,8 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     public virtual void StartModule()
     {
+        if (!IsHasBlink)
+            InitBlinkingObjects();
         StartBlinking();
 
         // Subscribing again on a second StartModule call without a destroy in between adds the
@@ -374,6 +376,7 @@ public abstract partial class ModuleClass : MonoBehaviour
         completed = true;
         m_eventCompleted?.Invoke(m_showInstrument);
         OnCompleted?.Invoke(this);
+        StopBlinking();
         ShowFeedback(FeedbackType.Positive);
         PlayAudioComplete();
     }

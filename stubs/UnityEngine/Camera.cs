@@ -3,7 +3,8 @@ namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public static Camera main => FindObjectOfType<Camera>();
+		/// <summary>The camera tagged MainCamera, else the first camera.</summary>
+		public static Camera main => System.Linq.Enumerable.FirstOrDefault(FindObjectsOfType<Camera>(), c => c.CompareTag("MainCamera")) ?? FindObjectOfType<Camera>();
 
 		public float fieldOfView { get; set; } = 60f;
 
@@ -66,7 +67,10 @@ namespace UnityEngine
 			set => sharedMaterial = value;
 		}
 
-		public Material[] materials { get; set; } = new Material[0];
+		[SerializeField]
+		private Material[] m_Materials = new Material[0];
+
+		public Material[] materials { get => m_Materials; set => m_Materials = value; }
 
 		public string sortingLayerName { get; set; } = "Default";
 	}

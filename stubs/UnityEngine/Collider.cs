@@ -3,9 +3,15 @@ namespace UnityEngine
 {
 	public class Collider : Component
 	{
-		public bool enabled { get; set; } = true;
+		[SerializeField]
+		private bool m_Enabled = true;
 
-		public bool isTrigger { get; set; }
+		[SerializeField]
+		private bool m_IsTrigger;
+
+		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
+
+		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
 		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
@@ -15,9 +21,15 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center { get; set; }
+		[SerializeField]
+		private Vector3 m_Center;
 
-		public Vector3 size { get; set; } = Vector3.one;
+		[SerializeField]
+		private Vector3 m_Size = Vector3.one;
+
+		public Vector3 center { get => m_Center; set => m_Center = value; }
+
+		public Vector3 size { get => m_Size; set => m_Size = value; }
 
 		public override Bounds bounds
 		{

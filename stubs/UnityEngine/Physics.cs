@@ -31,7 +31,7 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider collider in Colliders(layerMask))
 			{
-				float? distance = Intersect(ray, collider.bounds, radius);
+				float? distance = radius > 0f ? Sweep(ray, collider.bounds, radius) : Intersect(ray, collider.bounds, 0f);
 				if (distance.HasValue && distance.Value <= best)
 				{
 					best = distance.Value;
@@ -47,6 +47,23 @@ namespace UnityEngine
 				.Where(go => go.activeInHierarchy && ((1 << go.layer) & layerMask) != 0)
 				.SelectMany(go => go.GetComponents<Collider>())
 				.Where(c => c.enabled && !c.isTrigger);
+
+		/// <summary>Distance along the ray at which a sphere of the radius first touches the box, or null when it misses.</summary>
+		private static float? Sweep(Ray ray, Bounds bounds, float radius)
+		{
+			float? enter = Intersect(ray, bounds, radius);
+			if (!enter.HasValue)
+				return null;
+			float step = radius / 50f;
+			for (float t = enter.Value; t <= enter.Value + 4f * radius + bounds.size.magnitude; t += step)
+			{
+				Vector3 p = ray.GetPoint(t);
+				Vector3 nearest = Vector3.Max(bounds.min, Vector3.Min(bounds.max, p));
+				if ((p - nearest).magnitude <= radius)
+					return t;
+			}
+			return null;
+		}
 
 		/// <summary>Distance along the ray to the box grown by the radius (slab test), or null when it misses.</summary>
 		private static float? Intersect(Ray ray, Bounds bounds, float radius)

@@ -1,0 +1,194 @@
+using System.Collections.Generic;
+using System.Linq;
+using Lean.Touch;
+using Model.User;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Start.StartScene;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Bomb
+{
+	public class BombTests
+	{
+		private static BombInfo Bomb => Object.FindObjectOfType<BombInfo>();
+
+		private static GameModeModule Panel => Bomb.GetComponentInChildren<GameModeModule>();
+
+		private static Numpad.Numpad Numpad => Bomb.GetComponentInChildren<Numpad.Numpad>();
+
+		private static GameObject Part(string name) => Bomb.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+
+		/// <summary>The player taps where the part is seen on the screen.</summary>
+		private static void TapOn(GameObject part) => LeanTouch.Tap(Camera.main.WorldToScreenPoint(part.transform.position));
+
+		private static List<ModuleClass> Solve()
+		{
+			var solved = new List<ModuleClass>();
+			Bomb.SetupModuleCompletion(solved.Add, m => { }, m => { });
+			Bomb.StartSolveBomb();
+			return solved;
+		}
+
+		private static string LastSound() => Player.Field<AudioSource>(Player.Resolve<AudioManager>(), "soundSource").PlayedOneShots.LastOrDefault()?.name;
+
+		[Fact]
+		public void BombStartsItsFirstSequenceSetsItsGoalAndSaysWhetherItMayRotate()
+		{
+			Player.Start();
+
+			Assert.False(Panel.IsStarted);
+			Solve();
+			Assert.True(Panel.IsStarted && Panel.IsModuleActive);
+			Assert.False(Numpad.IsStarted);
+			Assert.False(Part("Pad0").activeInHierarchy);
+
+			Bomb.SetupLevelGoal();
+			var goal = Object.FindObjectOfType<LevelGoalUI>();
+			Assert.Equal(BombLevel.GoalText, goal.GetComponentInChildren<TMP_Text>().text);
+			Assert.Equal("GoalIcon", goal.GetComponentInChildren<Image>().sprite.name);
+
+			Assert.True(Bomb.CanRotate());
+			LevelManager.Instance.Paused = true;
+			Assert.False(Bomb.CanRotate());
+		}
+
+		[Fact]
+		public void TapReachesTheModuleUnderTheFingerOnceWhileItIsActive()
+		{
+			Player.Start();
+			GameObject zoomButton = Part("ZoomButton");
+
+			TapOn(zoomButton);
+			Assert.Equal(GameModeModule.ZoomState.ZoomedOut, Panel.CurZoomState);
+
+			Solve();
+			TapOn(zoomButton);
+			Assert.Equal(GameModeModule.ZoomState.ZoomedIn, Panel.CurZoomState);
+
+			LeanTouch.Tap(new Vector2(10f, 10f));
+			Assert.Equal(GameModeModule.ZoomState.ZoomedIn, Panel.CurZoomState);
+
+			Panel.IsCompleted = true;
+			TapOn(zoomButton);
+			Assert.Equal(GameModeModule.ZoomState.ZoomedIn, Panel.CurZoomState);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void CompletingEachModuleShowsFeedbackAndAdvancesTheBombUntilItIsDefused()
+		{
+			Player.Start();
+			var solved = Solve();
+			EngineHost.RunFrames(2);
+
+			Panel.IsCompleted = true;
+			Assert.Equal(new ModuleClass[] { Panel }, solved);
+			var feedback = Object.FindObjectOfType<FeedbackView>();
+			Assert.Contains(feedback.GetComponentInChildren<TextMeshProUGUI>().text, new[] { "GREAT!", "3 USES!", "4 USES!", "5 USES!", "6 USES!", "7 USES!", "8 USES!", "9 USES!" });
+			Assert.True(feedback.GetComponentsInChildren<ParticleSystem>().Single(p => p.name.StartsWith("Positive")).isPlaying);
+			Assert.Equal("sound_5", LastSound());
+			Assert.Equal(0.5f, Bomb.GetCompletedProgress());
+
+			Assert.True(Numpad.IsStarted);
+			Assert.True(Part("Pad0").activeInHierarchy);
+			Numpad.Demine();
+			Assert.Equal(new ModuleClass[] { Panel, Numpad }, solved);
+			Assert.Equal(1f, Bomb.GetCompletedProgress());
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void AWrongPadFailsTheModuleAndShowsTheFailureFeedback()
+		{
+			Player.Start();
+			Solve();
+			Panel.IsCompleted = true;
+			EngineHost.RunFrames(2);
+			var failed = new List<ModuleClass>();
+			Numpad.OnFailed += failed.Add;
+
+			TapOn(Part("Pad0"));
+			Assert.Empty(failed);
+			TapOn(Part("Pad2"));
+
+			Assert.Equal(new ModuleClass[] { Numpad }, failed);
+			var feedback = Object.FindObjectOfType<FeedbackView>();
+			Assert.Equal("WRONG!", feedback.GetComponentInChildren<TextMeshProUGUI>().text);
+			Assert.True(feedback.GetComponentsInChildren<ParticleSystem>().Single(p => p.name.StartsWith("Negative")).isPlaying);
+			Assert.False(Numpad.IsCompleted);
+		}
+
+		[Fact]
+		public void ZoomGatedModuleIsPlayedOnlyZoomedIn()
+		{
+			Player.Start();
+			Solve();
+			Assert.True(Panel.ZoomSupported);
+			Assert.True(Panel.NeedZoomIn);
+
+			TapOn(Part("ZoomButton"));
+			Assert.False(Panel.NeedZoomIn);
+
+			Panel.RotateAndZoom(false);
+			Assert.Equal(GameModeModule.ZoomState.ZoomOutProcess, Panel.CurZoomState);
+			TapOn(Part("ZoomButton"));
+			Assert.Equal(GameModeModule.ZoomState.ZoomOutProcess, Panel.CurZoomState);
+			EngineHost.RunFor(1f);
+			Assert.Equal(GameModeModule.ZoomState.ZoomedOut, Panel.CurZoomState);
+			Assert.True(Panel.NeedZoomIn);
+		}
+
+		[Fact]
+		public void ModuleShowsItsToolMovesItWithTheFingerAndRemovesItAfter()
+		{
+			Player.Start();
+			Solve();
+			var controller = Player.Resolve<InstrumentsController>();
+			GameObject lever = Part("Lever");
+
+			Assert.True(Panel.TryStartInteract(lever));
+			Instrument tool = controller.CurrentInstrument;
+			Assert.StartsWith(ScrewdriverId, tool.name);
+			Assert.True(tool.IsInteraction.Value);
+
+			LeanFinger finger = LeanTouch.Down(0, Camera.main.WorldToScreenPoint(lever.transform.position));
+			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(Part("ZoomButton").transform.position));
+			Assert.Equal(Part("ZoomButton").transform.position.y, tool.transform.position.y, 3);
+
+			Panel.TryStopInteract(lever);
+			Assert.Null(controller.CurrentInstrument);
+			EngineHost.RunFor(0.5f);
+			Assert.True(tool == null);
+
+			var golden = controller.InstrumentsConfig.GetItemById(GoldenScrewdriverId);
+			Assert.Equal(new[] { ScrewdriverId, GoldenScrewdriverId }, controller.InstrumentsConfig.Configs.Select(c => c.m_id));
+			Object.FindObjectOfType<GetInstrumentGift>().Apply(golden);
+			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
+			Panel.TryStartInteract(lever);
+			Assert.StartsWith(GoldenScrewdriverId, controller.CurrentInstrument.name);
+		}
+
+		[Fact]
+		public void BlinkingObjectsBlinkOnTheirTimerWithTheCameraEffect()
+		{
+			Player.Start();
+			Solve();
+			var blinking = Part("Lever").GetComponent<BlinkingObject>();
+			var effect = Camera.main.GetComponent<CameraBlinkingObjects>();
+
+			EngineHost.RunFor(0.9f);
+			Assert.False(blinking.IsBlinking);
+			EngineHost.RunFor(0.2f);
+			Assert.True(blinking.IsBlinking);
+			Assert.True(effect.IsEnable);
+
+			EngineHost.RunFor(0.5f);
+			Assert.False(blinking.IsBlinking);
+			EngineHost.RunFor(0.5f);
+			Assert.False(effect.IsEnable);
+		}
+	}
+}
