@@ -1,7 +1,14 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
 using Firebase;
+using Firebase.Analytics;
 using Firebase.Extensions;
+using Firebase.RemoteConfig;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UniRx;
 using UnityEngine;
 
@@ -9,8 +16,9 @@ public class RemoteBoolField : RemoteField
 {
     public override bool TryParse(string stringValue, out object convertedValue)
     {
-        convertedValue = default(bool);
-        return false;
+        bool isParsed = bool.TryParse(stringValue, out bool value);
+        convertedValue = value;
+        return isParsed;
     }
 }
 
@@ -20,8 +28,8 @@ public class RemoteEnumField : RemoteField
 
     public override bool TryParse(string stringValue, out object convertedValue)
     {
-        convertedValue = default(bool);
-        return false;
+        convertedValue = null;
+        return EnumType != null && Enum.TryParse(EnumType, stringValue, true, out convertedValue);
     }
 }
 
@@ -39,8 +47,9 @@ public class RemoteFloatField : RemoteField
 {
     public override bool TryParse(string stringValue, out object convertedValue)
     {
-        convertedValue = default(bool);
-        return false;
+        bool isParsed = float.TryParse(stringValue, NumberStyles.Float, CultureInfo.InvariantCulture, out float value);
+        convertedValue = value;
+        return isParsed;
     }
 }
 
@@ -48,17 +57,28 @@ public class RemoteIntField : RemoteField
 {
     public override bool TryParse(string stringValue, out object convertedValue)
     {
-        convertedValue = default(bool);
-        return false;
+        bool isParsed = int.TryParse(stringValue, NumberStyles.Integer, CultureInfo.InvariantCulture, out int value);
+        convertedValue = value;
+        return isParsed;
     }
 }
 
 public class RemoteIntListField : RemoteField
 {
+    /// <summary>
+    /// A list of ints written "1,2,3" or "[1,2,3]".
+    /// </summary>
     public override bool TryParse(string stringValue, out object convertedValue)
     {
-        convertedValue = default(bool);
-        return false;
+        var values = new List<int>();
+        convertedValue = values;
+        foreach (string item in (stringValue ?? "").Trim('[', ']', ' ').Split(',', StringSplitOptions.RemoveEmptyEntries))
+        {
+            if (!int.TryParse(item.Trim(), NumberStyles.Integer, CultureInfo.InvariantCulture, out int value))
+                return false;
+            values.Add(value);
+        }
+        return true;
     }
 }
 
@@ -66,26 +86,77 @@ public class RemoteJSONField : RemoteField
 {
     private Type ObjectType { get; set; }
 
+    /// <summary>
+    /// Hands on the remote JSON text when it is well-formed; the config reads it into its field
+    /// through SetJSON.
+    /// </summary>
     public override bool TryParse(string remoteValue, out object convertedValue)
     {
-        convertedValue = default(bool);
-        return false;
+        convertedValue = remoteValue;
+        try
+        {
+            JToken.Parse(remoteValue);
+            return true;
+        }
+        catch (JsonException)
+        {
+            return false;
+        }
     }
 }
 
 public static class ConfigMapper
 {
+    private const BindingFlags FieldFlags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
+
+    /// <summary>
+    /// Applies the received value of each remote field through the parser of its attribute; a value
+    /// that does not parse leaves the field as it is. Each setting whose received value differs from
+    /// the applied one is recorded as an affected parameter.
+    /// </summary>
     public static void SetRemappedData(FirebaseConfig origin)
     {
+        foreach (FieldInfo field in GetRemoteFields(origin))
+        {
+            RemoteField attribute = field.GetCustomAttribute<RemoteField>(true);
+            if (!attribute.TryParse(FirebaseManager.Instance.GetConfig(GetKey(field)), out object value))
+                continue;
+            if (attribute is RemoteJSONField)
+                origin.SetJSON(field.Name, (string)value);
+            else
+                field.SetValue(origin, field.FieldType.IsPrimitive ? Convert.ChangeType(value, field.FieldType, CultureInfo.InvariantCulture) : value);
+        }
+
+        foreach (KeyValuePair<string, string> applied in GetRemappedData(origin))
+        {
+            string received = FirebaseManager.Instance.GetConfig(applied.Key);
+            if (received != applied.Value)
+                FirebaseEventsHandler.AddAffectedParameter(new AffectedParameter { parameterName = applied.Key, receivedValue = received, appliedValue = applied.Value });
+        }
     }
 
     public static void SetJSON(FirebaseConfig origin, string fieldName, string value)
     {
+        FieldInfo field = origin.GetType().GetField(fieldName, FieldFlags);
+        field.SetValue(origin, JsonConvert.DeserializeObject(value, field.FieldType));
     }
 
+    /// <summary>
+    /// The remote fields' current values as remote config strings, by remote key.
+    /// </summary>
     public static Dictionary<string, string> GetRemappedData(FirebaseConfig origin)
     {
-        return null;
+        return GetRemoteFields(origin).ToDictionary(GetKey, field => JsonConvert.SerializeObject(field.GetValue(origin)));
+    }
+
+    private static IEnumerable<FieldInfo> GetRemoteFields(FirebaseConfig origin)
+    {
+        return origin.GetType().GetFields(FieldFlags).Where(field => field.IsDefined(typeof(RemoteField), true));
+    }
+
+    private static string GetKey(FieldInfo field)
+    {
+        return field.GetCustomAttribute<RemoteField>(true).Name ?? field.Name;
     }
 }
 
@@ -93,15 +164,17 @@ public abstract class FirebaseConfig : ScriptableObject
 {
     public virtual void UpdateConfig()
     {
+        ConfigMapper.SetRemappedData(this);
     }
 
     public string GetConfigJSON()
     {
-        return null;
+        return JsonConvert.SerializeObject(ConfigMapper.GetRemappedData(this));
     }
 
     public virtual void SetJSON(string fieldName, string value)
     {
+        ConfigMapper.SetJSON(this, fieldName, value);
     }
 }
 
@@ -118,17 +191,24 @@ public class FirebaseConfigsManager : ScriptableObject
     {
         get
         {
-            return null;
+            return m_firebaseConfigs;
         }
     }
 
     public void AddConfig(string path, FirebaseConfig config)
     {
+        m_configsPathes.Add(path);
+        m_firebaseConfigs.Add(config);
     }
 
     public bool RemoveConfig(string path)
     {
-        return false;
+        int index = m_configsPathes.IndexOf(path);
+        if (index < 0)
+            return false;
+        m_configsPathes.RemoveAt(index);
+        m_firebaseConfigs.RemoveAt(index);
+        return true;
     }
 }
 
@@ -154,25 +234,38 @@ public static class FirebaseEventsHandler
 
     public static void AddAffectedParameter(AffectedParameter affectedParameter)
     {
+        m_affectedParameters.Add(affectedParameter);
     }
 
     /// <summary>
     /// The isTimeOut flag lets the caller report whether the parameters arrived before or after the
-    /// timeout.
+    /// timeout: in time they are applied, after it they are only received.
     /// </summary>
     public static void LogRemoteConfigParametersEvent(bool isTimeOut)
     {
+        LogEvent(isTimeOut ? REMOTE_CONFIG_RECEIVED : REMOTE_CONFIG_APPLIED);
+        TryLogAffectedParameters(isTimeOut);
     }
 
     public static void LogTimeOutEvent()
     {
+        LogEvent(REMOTE_CONFIG_TIMEOUT);
     }
     private static void LogEvent(string eventName)
     { 
+        FirebaseAnalytics.LogEvent(eventName);
     }
     
+    /// <summary>
+    /// One report for the settings recorded since the last one, which are then forgotten.
+    /// </summary>
     private static void TryLogAffectedParameters(bool isTimeOut = false)
     {
+        if (m_affectedParameters.Count == 0)
+            return;
+        var issue = new RemoteConfigIssue { applicationVersion = Application.version, affectedParameters = new List<AffectedParameter>(m_affectedParameters) };
+        m_affectedParameters.Clear();
+        FirebaseAnalytics.LogEvent(ERROR_NAME, new Parameter("issue", JsonConvert.SerializeObject(issue)), new Parameter("is_timeout", isTimeOut ? "true" : "false"));
     }
 }
 
@@ -217,7 +310,7 @@ public class FirebaseManager : MonoBehaviour
     {
         get
         {
-            return false;
+            return m_needFetch;
         }
     }
 
@@ -225,26 +318,34 @@ public class FirebaseManager : MonoBehaviour
     {
         get
         {
-            return null;
+            return GetConfig(FirebaseGroupId);
         }
     }
 
     private void Awake()
     {
+        Instance = this;
+        AppVersion = Application.version;
+        IsFetched = new BoolReactiveProperty();
+        IsFetchTried = new BoolReactiveProperty();
     }
 
     private void Start()
     {
+        CheckAndFixDependencies();
     }
 
+    /// <summary>
+    /// The remote value of the key, or its default when no remote value came.
+    /// </summary>
     public string GetConfig(string key)
     {
-        return null;
+        return FirebaseRemoteConfig.DefaultInstance.GetValue(key).StringValue;
     }
 
     public string GetDefaultConfig(string key)
     {
-        return null;
+        return m_defaultConfigs != null && m_defaultConfigs.TryGetValue(key, out string value) ? value : null;
     }
 
     /// <summary>
@@ -253,29 +354,74 @@ public class FirebaseManager : MonoBehaviour
     /// </summary>
     public void UpdateConfigs(bool isTimeOut = false)
     {
+        foreach (FirebaseConfig config in m_firebaseConfigManagers.FirebaseConfigs)
+            config.UpdateConfig();
+        FirebaseEventsHandler.LogRemoteConfigParametersEvent(isTimeOut);
     }
     
     public void SetDefaultValue(string key, string value)
     {
+        m_defaultConfigs[key] = value;
+        SaveDefaultConfigs();
     }
 
     private void CheckAndFixDependencies()
     {
+        FirebaseApp.CheckAndFixDependenciesAsync().ContinueWithOnMainThread(task =>
+        {
+            if (task.Result != DependencyStatus.Available)
+            {
+                Debug.LogError($"Could not resolve all Firebase dependencies: {task.Result}");
+                IsFetchTried.Value = true;
+                return;
+            }
+            FirebaseApp = FirebaseApp.DefaultInstance;
+            IsReady = true;
+            PrepareDefaultConfigs();
+            FetchConfig();
+        });
     }
 
     private void GetTokenAsync()
     {
     }
 
+    /// <summary>
+    /// IsFetched is raised before IsFetchTried, so a waiter sees the fetched values first.
+    /// </summary>
     private void FetchConfig()
     {
+        FirebaseRemoteConfig.DefaultInstance.FetchAsync(TimeSpan.Zero).ContinueWithOnMainThread(fetch =>
+        {
+            if (fetch.IsFaulted || fetch.IsCanceled)
+            {
+                Debug.LogWarning("Remote config fetch failed");
+                IsFetchTried.Value = true;
+                return;
+            }
+            FirebaseRemoteConfig.DefaultInstance.ActivateAsync().ContinueWithOnMainThread(activate =>
+            {
+                IsFetched.Value = !activate.IsFaulted;
+                IsFetchTried.Value = true;
+            });
+        });
     }
 
+    /// <summary>
+    /// The configs' own values are the defaults that stand wherever no remote value comes.
+    /// </summary>
     private void PrepareDefaultConfigs()
     {
+        m_defaultConfigs = new Dictionary<string, string>();
+        foreach (FirebaseConfig config in m_firebaseConfigManagers.FirebaseConfigs)
+            foreach (KeyValuePair<string, string> pair in ConfigMapper.GetRemappedData(config))
+                m_defaultConfigs[pair.Key] = pair.Value;
+        SaveDefaultConfigs();
     }
 
     private void SaveDefaultConfigs()
     {
+        PlayerPrefs.SetString(DefaultConfigsKey, JsonConvert.SerializeObject(m_defaultConfigs));
+        FirebaseRemoteConfig.DefaultInstance.SetDefaultsAsync(m_defaultConfigs.ToDictionary(pair => pair.Key, pair => (object)pair.Value));
     }
 }

@@ -15,5 +15,12 @@ namespace RaldeRa
 
     public static class Index2DExt
     {
+        /// <summary>
+        /// A value from Min to Max, both included.
+        /// </summary>
+        public static int Random(this Index2D index)
+        {
+            return UnityEngine.Random.Range(index.Min, index.Max + 1);
+        }
     }
 }

@@ -9,14 +9,18 @@ namespace MetaPeriodicReward.Model
     public class PeriodicRewardData
     {
         /// <summary>
-        /// Nothing in this class raises the event, even when CurrentRewardId is set.
+        /// Raised each time CurrentRewardId is set.
         /// </summary>
         public event Action OnCurrentRewardChanged;
         
         public int CurrentRewardId
         {
             get => m_currentRewardId;
-            set => m_currentRewardId = value;
+            set
+            {
+                m_currentRewardId = value;
+                OnCurrentRewardChanged?.Invoke();
+            }
         }
         
         public int RewardCount { get; set; }

@@ -1,0 +1,14 @@
+// UnityEngine.UI.Button: plain stand-in; a click (onClick.Invoke, as the host's tap does) runs its listeners.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class Button : MonoBehaviour
+	{
+		public Button.ButtonClickedEvent onClick { get; set; } = new Button.ButtonClickedEvent();
+
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+	}
+}
