@@ -56,6 +56,7 @@ namespace Start
 				installers.AddComponent<ModelInstaller>(),
 				installers.AddComponent<StorageInstaller>()
 			};
+			BuildUI(context);
 
 			var loaders = new GameObject("Loaders");
 			var meta = loaders.AddComponent<LoadingMeta>()

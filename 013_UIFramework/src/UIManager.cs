@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UI.Framework.Core;
 using UI.Framework.Core.Factory;
+using UI.Framework.Core.Factory.Config;
 using UI.Framework.Core.Properties;
 using UI.Framework.Core.Windows;
 using UI.Framework.Signals;
@@ -30,15 +31,18 @@ namespace UI.Framework
         private List<AbstractView> _openingViews;
         private SignalBus _signalBus;
         private ViewFactory _viewFactory;
+        private ViewsConfig _viewsConfig;
 
         [Inject]
-        private void Initialize(SignalBus signalBus, ViewFactory viewsFactory)
+        private void Initialize(SignalBus signalBus, ViewFactory viewsFactory, ViewsConfig viewsConfig)
         {
             _signalBus = signalBus;
             _viewFactory = viewsFactory;
-            // Every view fired through ViewCreatedSignal is parented, initialized and tracked
-            // here.
+            _viewsConfig = viewsConfig;
+            // Every view fired through ViewCreatedSignal is parented, activated, initialized and
+            // tracked here.
             _signalBus.Subscribe<ViewCreatedSignal>(OnViewCreated);
+            _signalBus.Subscribe<ViewClosedSignal>(OnViewClosedSignal);
         }
 
         private void OnViewCreated(ViewCreatedSignal signal)
@@ -48,6 +52,7 @@ namespace UI.Framework
             signal.View.transform.SetParent(signal.View is WindowView
                 ? windowsLayer
                 : panelsLayer);
+            signal.View.gameObject.SetActive(true);
             signal.View.Initialize();
 
             _openingViews.Add(signal.View);
@@ -84,7 +89,12 @@ namespace UI.Framework
 
         public void ShowWindow(string windowId)
         {
-            _viewFactory.Create(windowId);
+            ShowWindow(windowId, new WindowProperties());
+        }
+
+        public bool IsWindowOpened(string windowId)
+        {
+            return _openingViews.Any(view => view is WindowView && view.ViewId == windowId);
         }
 
         public void ShowWindow<T>(string windowId, T properties) where T : IWindowProperties
@@ -105,7 +115,7 @@ namespace UI.Framework
 
         public void ShowPanel(string panelId)
         {
-            _viewFactory.Create(panelId);
+            ShowPanel(panelId, new PanelProperties());
         }
 
         public void ShowPanel<T>(string panelId, T properties) where T : IPanelProperties
@@ -115,6 +125,19 @@ namespace UI.Framework
             CreateView(panelId, properties);
         }
 
+        /// <summary>
+        /// An open panel of the same id gives way to the new one.
+        /// </summary>
+        private void PanelsReplacementLogic<T>(string panelId, T properties) where T : IPanelProperties
+        {
+            var opennedPanel = _openingViews.FirstOrDefault(view => !(view is WindowView) && view.ViewId == panelId);
+            if (opennedPanel is null)
+                return;
+
+            _openingViews.Remove(opennedPanel);
+            opennedPanel.Destroy();
+        }
+
         public void UpdatePanel<T>(string panelId, T properties) where T : IPanelProperties
         {
             // Matches by ViewId alone, so a window with the same id would be found too.
@@ -122,6 +145,7 @@ namespace UI.Framework
             if (opennedPanel is null)
                 return;
 
+            properties.ViewConfig = _viewsConfig.GetViewConfigData(panelId);
             opennedPanel.Properties = properties;
             opennedPanel.Initialize();
         }
@@ -130,16 +154,17 @@ namespace UI.Framework
 
         private void CreateView<T>(string viewId, T properties) where T : IViewProperties
         {
-            // Ids missing from views are logged and nothing is created.
-            var prefab = views.FirstOrDefault(prefabView => prefabView.ViewId == viewId);
-            if (prefab is null)
+            // Ids missing from the views config are logged and nothing is created.
+            var config = _viewsConfig.GetViewConfigData(viewId);
+            if (config is null)
             {
                 Debug.LogError("Can't find view with id " + viewId);
                 return;
             }
 
-            var view = Instantiate(prefab);
+            var view = _viewFactory.Create(viewId);
 
+            properties.ViewConfig = config;
             view.Properties = properties;
 
             // Kept inactive until the signal handler parents and initializes it.
@@ -159,6 +184,19 @@ namespace UI.Framework
 
             fade.SetActive(false);
             view.CloseEvent -= OnViewClosed;
+        }
+
+        /// <summary>
+        /// A view's close button closes the open view of the signal's id.
+        /// </summary>
+        private void OnViewClosedSignal(ViewClosedSignal signal)
+        {
+            var view = _openingViews.FirstOrDefault(openView => openView.ViewId == signal.ViewConfig.Id);
+            if (view is null)
+                return;
+
+            _openingViews.Remove(view);
+            view.Destroy();
         }
 
         public void CloseWindow(string windowId)

@@ -17,6 +17,7 @@ namespace UI.Framework.Core
         [SerializeField] private Button closeButton;
         protected IPresenter Presenter;
         private SignalBus _signalBus;
+        private IDisposable _closeSubscription;
 
         [Inject]
         private void Construct(SignalBus signalBus)
@@ -30,13 +31,13 @@ namespace UI.Framework.Core
         public event Action<IView> CloseEvent;
 
         /// <summary>
-        /// Called again on each UpdatePanel, so each call adds one more click subscription to the
-        /// close button.
+        /// Called again on each UpdatePanel; the close button keeps one click subscription.
         /// </summary>
         public virtual void Initialize()
         {
             // Properties must be set before a click, since the signal reads its ViewConfig.
-            closeButton?.OnClickAsObservable()
+            _closeSubscription?.Dispose();
+            _closeSubscription = closeButton?.OnClickAsObservable()
                 .Subscribe(_ => _signalBus.Fire(new ViewClosedSignal(Properties.ViewConfig)));
         }
 

@@ -10,7 +10,7 @@ namespace UI.Framework.Core.Factory
     /// </summary>
     public class CustomViewFactory : IFactory<IViewProperties, GameObject, AbstractView>
     {
-        private readonly DiContainer _container;
+        [Inject] private readonly DiContainer _container;
 
         public AbstractView Create(IViewProperties viewProperties, GameObject prefab)
         {

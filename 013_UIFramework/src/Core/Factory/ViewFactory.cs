@@ -11,11 +11,13 @@ namespace UI.Framework.Core.Factory
     {
         private readonly PrefabFactory _prefabFactory;
         private readonly ViewsConfig _viewsConfig;
+        private readonly DiContainer _container;
 
-        public ViewFactory(PrefabFactory prefabFactory, ViewsConfig viewsConfig)
+        public ViewFactory(PrefabFactory prefabFactory, ViewsConfig viewsConfig, DiContainer container)
         {
             _prefabFactory = prefabFactory;
             _viewsConfig = viewsConfig;
+            _container = container;
         }
 
         public AbstractView Create(string param)
@@ -24,7 +26,8 @@ namespace UI.Framework.Core.Factory
             var config = _viewsConfig.GetViewConfigData(param);
 
             var prefab = _prefabFactory.GetViewPrefab(config.ResourceName);
-            var gameObject = Object.Instantiate(prefab);
+            // Through the container, so the view's [Inject] Construct receives its presenter.
+            var gameObject = _container.InstantiatePrefab(prefab);
             var viewWindow = gameObject.GetComponent<AbstractView>();
 
             // Left inactive so Awake-time setup and Start wait until the caller activates it.

@@ -1,15 +1,12 @@
 using Model.Item;
-using Model.Item.Button;
-using Systems.UISystem.Factory;
 using UI.Framework;
 using UI.Framework.Core;
-using UI.Framework.Enums;
-using UI.Framework.Settings;
+using UI.Views;
 using UI.Views.Panels;
-using UI.Windows.Shop;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
+using Zenject;
 
 namespace UI.Presenters.Panels
 {
@@ -18,15 +15,17 @@ namespace UI.Presenters.Panels
     /// </summary>
     public class ButtonsPanelPresenter : AbstractPresenter
     {
-        private readonly UIManager _uiManager;
+        [Inject] private readonly UIManager _uiManager;
         private ButtonsPanelView _view;
         /// <summary>
         /// Holds the panel's subscriptions so they can be disposed together.
         /// </summary>
-        private readonly CompositeDisposable _disposables;
+        private readonly CompositeDisposable _disposables = new CompositeDisposable();
 
         public override void Init(AbstractView view)
         {
+            _view = (ButtonsPanelView)view;
+            _view.ShopButton.OnClickAsObservable().Subscribe(OnShopButtonClick).AddTo(_disposables);
         }
 
         /// <summary>
@@ -34,10 +33,12 @@ namespace UI.Presenters.Panels
         /// </summary>
         private void OnShopButtonClick(Unit unit)
         {
+            _uiManager.ShowWindow(WindowIds.ShopWindow);
         }
 
         public override void Destroy()
         {
+            _disposables.Dispose();
         }
     }
 }

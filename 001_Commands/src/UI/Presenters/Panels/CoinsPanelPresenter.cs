@@ -1,9 +1,11 @@
 using System.Collections;
+using Model.Item.Currency;
 using Model.User;
 using UI.Framework.Core;
 using UI.Views.Panels;
 using UniRx;
 using UnityEngine;
+using Zenject;
 
 namespace UI.Presenters.Panels
 {
@@ -12,14 +14,29 @@ namespace UI.Presenters.Panels
     /// </summary>
     public class CoinsPanelPresenter : AbstractPresenter
     {
-        private readonly User _user;
+        [Inject] private readonly User _user;
         private CoinsPanelView _view;
-        private readonly CompositeDisposable _disposables;
+        private readonly CompositeDisposable _disposables = new CompositeDisposable();
 
         private Coroutine m_AnimateCounterCoroutine;
 
         public override void Init(AbstractView view)
         {
+            _view = (CoinsPanelView)view;
+            var coins = _user.GetItem<CoinsCurrency>();
+            if (coins == null)
+                _user.AddItem(coins = new CoinsCurrency());
+
+            _view.text = coins.Value;
+            coins.ReactiveValue.Subscribe(value =>
+            {
+                if (value > _view.text)
+                    _view.ShowIncreaseFX();
+                if (m_AnimateCounterCoroutine != null)
+                    _view.StopCoroutine(m_AnimateCounterCoroutine);
+                m_AnimateCounterCoroutine = _view.StartCoroutine(
+                    AnimateCounterCoroutine(_view.text, value, 0f, _view.updateDuration));
+            }).AddTo(_disposables);
         }
 
         /// <summary>
@@ -28,7 +45,16 @@ namespace UI.Presenters.Panels
         /// </summary>
         private IEnumerator AnimateCounterCoroutine(double oldValue, double newValue, float delay, float duration)
         {
-            return null;
+            yield return new WaitForSeconds(delay);
+
+            for (var time = 0f; time < duration; time += Time.deltaTime)
+            {
+                _view.text = Lerp(oldValue, newValue, time / duration);
+                yield return null;
+            }
+
+            _view.text = newValue;
+            m_AnimateCounterCoroutine = null;
         }
 
         /// <summary>
@@ -37,11 +63,12 @@ namespace UI.Presenters.Panels
         /// </summary>
         public static double Lerp(double a, double b, float t)
         {
-            return default;
+            return a + (b - a) * t;
         }
 
         public override void Destroy()
         {
+            _disposables.Dispose();
         }
     }
 }

@@ -3,6 +3,7 @@ using UI.Framework.Core;
 using UI.Views.Panels;
 using UniRx;
 using UnityEngine;
+using Zenject;
 
 namespace UI.Presenters.Panels
 {
@@ -12,10 +13,11 @@ namespace UI.Presenters.Panels
     public class NotificationPanelPresenter : AbstractPresenter
     {
         private NotificationPanelView _view;
-        private readonly User _user;
+        [Inject] private readonly User _user;
 
         public override void Init(AbstractView view)
         {
+            _view = (NotificationPanelView)view;
         }
     }
 }

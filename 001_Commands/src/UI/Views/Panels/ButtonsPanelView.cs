@@ -9,11 +9,12 @@ namespace UI.Views.Panels
 		/// </summary>
 		public UnityEngine.UI.Button ShopButton;
 
-		public override string ViewId => null;
+		public override string ViewId => PanelIds.ButtonsPanel;
 
 		[Zenject.Inject]
 		private void Construct(Presenters.Panels.ButtonsPanelPresenter presenter)
 		{
+			Presenter = presenter;
 		}
 	}
 }

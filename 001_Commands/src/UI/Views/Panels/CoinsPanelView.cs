@@ -19,17 +19,23 @@ namespace UI.Views.Panels
 
         public double text
         {
-            get => 0;
-            set { }
+            get => m_coinsCount;
+            set
+            {
+                m_oldCoinsCount = m_coinsCount;
+                m_coinsCount = (int)value;
+                foreach (var counter in m_coinsCounters)
+                    counter.text = m_coinsCount.ToString(format);
+            }
         }
 
         #endregion
 
         #region Public
 
-        public Image IconImage => default(Image);
+        public Image IconImage => m_IconImage;
 
-        public Transform RewardTag => default(Transform);
+        public Transform RewardTag => m_RewardTag;
         
         #endregion
 
@@ -81,7 +87,7 @@ namespace UI.Views.Panels
 
         #region Properties
 
-		public override string ViewId => default(string);
+		public override string ViewId => PanelIds.CoinsPanel;
 		
 		#endregion
 
@@ -90,7 +96,7 @@ namespace UI.Views.Panels
 		[Inject]
         private void Construct(Presenters.Panels.CoinsPanelPresenter presenter)
         {
-
+            Presenter = presenter;
         }
         
         #endregion
@@ -99,7 +105,7 @@ namespace UI.Views.Panels
 
         public void ShowIncreaseFX()
         {
-
+            increaseFX.Play();
         }
 
         /// <summary>
@@ -108,17 +114,26 @@ namespace UI.Views.Panels
         /// </summary>
         public void OnDisable()
         {
-
+            m_isForceShow = false;
+            m_HideCoinsBarCoroutine = null;
         }
 
         public void ForceShowCoinsBar()
         {
-
+            m_isForceShow = true;
+            if (m_HideCoinsBarCoroutine != null)
+                StopCoroutine(m_HideCoinsBarCoroutine);
+            OnShowCoinsBarEvent?.Invoke(true);
         }
 
         public void ShowCoinsBar()
         {
-            
+            OnShowCoinsBarEvent?.Invoke(true);
+            if (m_isForceShow)
+                return;
+            if (m_HideCoinsBarCoroutine != null)
+                StopCoroutine(m_HideCoinsBarCoroutine);
+            m_HideCoinsBarCoroutine = StartCoroutine(HideCoinsBarCoroutine());
         }
 
         #endregion
@@ -131,7 +146,9 @@ namespace UI.Views.Panels
         /// </summary>
         private IEnumerator HideCoinsBarCoroutine()
         {
-            yield break;
+            yield return new WaitForSeconds(updateDuration);
+            m_HideCoinsBarCoroutine = null;
+            OnShowCoinsBarEvent?.Invoke(false);
         }
 
         #endregion

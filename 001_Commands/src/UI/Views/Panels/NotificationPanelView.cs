@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using Systems.UISystem.Factory;
 using TMPro;
 using UI.Framework.Core.Panels;
+using UI.Framework.Core.Properties;
 using UI.Presenters.Panels;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,27 +29,40 @@ namespace UI.Views.Panels
         /// </summary>
         private Coroutine m_notificationCoroutine;
 
-        public override string ViewId => null;
+        public override string ViewId => PanelIds.NotificationPanel;
 
         [Inject]
         private void Construct(NotificationPanelPresenter presenter)
         {
+            Presenter = presenter;
         }
 
         private void Awake()
         {
+            m_defaultText = m_text.text;
         }
 
+        /// <summary>
+        /// Shows the message the panel is opened or updated with.
+        /// </summary>
         public override void Initialize()
         {
+            base.Initialize();
+            if (Properties is NotificationPanelProperties properties)
+                ShowNotification(properties.Message);
         }
 
         public void OnDisable()
         {
+            m_notificationCoroutine = null;
         }
 
         public void HideNotification()
         {
+            if (m_notificationCoroutine != null)
+                StopCoroutine(m_notificationCoroutine);
+            m_text.text = m_outline_text.text = m_defaultText;
+            gameObject.SetActive(false);
         }
 
         /// <summary>
@@ -57,11 +70,20 @@ namespace UI.Views.Panels
         /// </summary>
         public void ShowNotification(string text, float? showTime = null)
         {
+            m_text.text = m_outline_text.text = text;
+            gameObject.SetActive(true);
+            if (m_notificationCoroutine != null)
+                StopCoroutine(m_notificationCoroutine);
+            m_notificationCoroutine = StartCoroutine(ShowNotificationCoroutine(showTime ?? m_time));
         }
 
         private IEnumerator ShowNotificationCoroutine(float showTime)
         {
-            return null;
+            for (m_currentTime = showTime; m_currentTime > 0f; m_currentTime -= Time.deltaTime)
+                yield return null;
+
+            m_notificationCoroutine = null;
+            HideNotification();
         }
     }
 }

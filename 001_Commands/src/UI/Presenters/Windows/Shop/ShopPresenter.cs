@@ -15,6 +15,8 @@ namespace UI.Presenters.Windows.Shop
 
         public override void Init(AbstractView view)
         {
+            _view = (ShopView)view;
+            _view.ShowItems();
         }
     }
 }

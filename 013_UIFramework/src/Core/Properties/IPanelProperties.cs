@@ -1,0 +1,6 @@
+namespace UI.Framework.Core.Properties
+{
+    public interface IPanelProperties : IViewProperties
+    {
+    }
+}

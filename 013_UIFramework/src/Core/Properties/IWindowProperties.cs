@@ -1,0 +1,6 @@
+namespace UI.Framework.Core.Properties
+{
+    public interface IWindowProperties : IViewProperties
+    {
+    }
+}

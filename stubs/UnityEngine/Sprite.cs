@@ -1,0 +1,7 @@
+// UnityEngine.Sprite: plain stand-in; a blank image asset.
+namespace UnityEngine
+{
+	public class Sprite : Object
+	{
+	}
+}
