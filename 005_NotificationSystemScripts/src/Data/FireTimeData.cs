@@ -52,14 +52,13 @@ namespace NotificationSystem.Scripts.Data
                     second: 0).ToLocalTime();
 
             // This relies on WeekDayType matching DayOfWeek numbering. For example, a target of 1
-            // with today at 3 gives -2, then 5 days ahead.
-            int offset = (int)m_day - (int)result.DayOfWeek;
+            // with today at 3 gives -2, then 5 days ahead. AnyDay targets today.
+            int offset = m_day == WeekDayType.AnyDay ? 0 : (int)m_day - (int)result.DayOfWeek;
 
-            // A fire time earlier today on the target day stays today, in the past, because an
-            // offset of zero is not moved forward.
-            if (offset < 0)
+            // A fire time already past today moves to the next target day.
+            if (offset < 0 || (offset == 0 && result <= DateTime.Now))
             {
-                offset += NotificationSystemConstants.MAX_DAYS_IN_WEEK;
+                offset += m_day == WeekDayType.AnyDay ? 1 : NotificationSystemConstants.MAX_DAYS_IN_WEEK;
             }
 
             result = result.AddDays(offset);

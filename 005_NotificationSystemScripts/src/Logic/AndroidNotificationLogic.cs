@@ -4,6 +4,7 @@ using UnityEngine;
 using Unity.Notifications.Android;
 using NotificationSystem.Scripts.Data.NotificationData;
 using NotificationSystem.Scripts.Enums;
+using NotificationSystem.Scripts.Extensions;
 
 namespace NotificationSystem.Scripts.Logic
 {
@@ -35,10 +36,12 @@ namespace NotificationSystem.Scripts.Logic
         }
 
         /// <summary>
-        /// Notification access is not requested on this platform.
+        /// Notification access is granted without asking on this platform.
         /// </summary>
         public override IEnumerator CheckNotificationAccess()
         {
+            NotificationStatistics.IsAllowStatusChecked = true;
+            NotificationEvents.OnAccessStatusChecked?.Invoke(SubscriptionStatus.Yes);
             yield break;
         }
 
@@ -52,6 +55,7 @@ namespace NotificationSystem.Scripts.Logic
             if (notificationIntentData != null)
             {
                 NotificationAnalytics.SendNotificationResult(NotificationResultType.Complete);
+                NotificationEvents.OnOpenFromNotification?.Invoke();
             }
         }
 

@@ -59,6 +59,7 @@ namespace NotificationSystem.Scripts.Managers
             }
             else
             {
+                IsNeedToResetDailyStatistics();
                 HandleStatistics();
             }
         }
@@ -75,7 +76,7 @@ namespace NotificationSystem.Scripts.Managers
             InitializeNotificationLogic();
 
             m_notificationLogic.RegisterNotificationChannel();
-            m_notificationLogic.CheckNotificationAccess();
+            StartCoroutine(m_notificationLogic.CheckNotificationAccess());
             m_notificationLogic.CheckIfOpenFromNotification();
             // Cancelling before sending keeps repeated pauses from stacking duplicate reminders.
             m_notificationLogic.CancelAllLocalNotifications();

@@ -8,6 +8,9 @@ namespace NotificationSystem.Scripts.Data.Conditions
     [CreateAssetMenu(menuName = "NotificationSystem/Conditions/DidntPlayedCondition", fileName = "DidntPlayedCondition")]
     public class DidntPlayedCondition : NotificationCondition
     {
+        [Tooltip("Hours since the last pause within which the notification can be sent.")]
+        public int periodInHours;
+
         #region Public methods
 
         public override bool IsCanSendNotification(NotificationData.NotificationData notificationData)

@@ -1,5 +1,7 @@
 using NotificationSystem.Scripts.Data.NotificationData;
 using NotificationSystem.Scripts.Enums;
+using NotificationSystem.Scripts.Extensions;
+using System;
 using UnityEngine;
 
 namespace NotificationSystem.Scripts.Data.Conditions
@@ -11,9 +13,18 @@ namespace NotificationSystem.Scripts.Data.Conditions
     [CreateAssetMenu(fileName = "NewFirstDailySessionCondition", menuName = "Notification Configuration/Conditions/First Daily Session Condition")]
     public class FirstDailySessionCondition : NotificationCondition
     {
+        private const string DELIVERED_DATE_KEY = "NS_delivered_date_";
+
         public override bool IsCanSendNotification(NotificationData.NotificationData notificationData)
         {
-            return false;
+            bool result = IsFirstDailySession() && !IsNotificationWasDelivered(notificationData);
+
+            if (result)
+            {
+                NotificationStatistics.SetDateTime(DELIVERED_DATE_KEY + notificationData.name, notificationData.FireTimeData.FireTime);
+            }
+
+            return result;
         }
 
         /// <summary>
@@ -21,7 +32,7 @@ namespace NotificationSystem.Scripts.Data.Conditions
         /// </summary>
         private bool IsFirstDailySession()
         {
-            return false;
+            return NotificationStatistics.DailySessionsCount == 1;
         }
 
         /// <summary>
@@ -30,7 +41,10 @@ namespace NotificationSystem.Scripts.Data.Conditions
         /// </summary>
         private bool IsNotificationWasDelivered(NotificationData.NotificationData notificationData)
         {
-            return false;
+            // The fire time of the last send: delivered today once it is today and has passed.
+            DateTime deliveredDate = NotificationStatistics.GetDateTime(DELIVERED_DATE_KEY + notificationData.name, DateTime.MinValue);
+
+            return deliveredDate.Date == DateTime.Today && deliveredDate <= DateTime.Now;
         }
     }
 }

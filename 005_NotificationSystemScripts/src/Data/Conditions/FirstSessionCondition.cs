@@ -1,5 +1,6 @@
 using NotificationSystem.Scripts.Data.NotificationData;
 using NotificationSystem.Scripts.Enums;
+using NotificationSystem.Scripts.Extensions;
 using UnityEngine;
 
 namespace NotificationSystem.Scripts.Data.Conditions
@@ -12,12 +13,12 @@ namespace NotificationSystem.Scripts.Data.Conditions
     {
         public override bool IsCanSendNotification(NotificationData.NotificationData notificationData)
         {
-            return false;
+            return IsFirstSession();
         }
 
         private bool IsFirstSession()
         {
-            return false;
+            return NotificationStatistics.SessionsCount <= 1;
         }
     }
 }

@@ -18,7 +18,7 @@ namespace NotificationSystem.Scripts.Data.Conditions
 
         public override bool IsCanSendNotification(NotificationData.NotificationData notificationData)
         {
-            return false;
+            return !IsNightModeHandled(notificationData.FireTimeData.FireTime);
         }
 
         /// <summary>
@@ -27,7 +27,12 @@ namespace NotificationSystem.Scripts.Data.Conditions
         /// </summary>
         private bool IsNightModeHandled(DateTime notificationTime)
         {
-            return false;
+            int time = notificationTime.Hour * 60 + notificationTime.Minute;
+            int from = m_notSendingFrom.hours * 60 + m_notSendingFrom.minutes;
+            int to = m_notSendingTo.hours * 60 + m_notSendingTo.minutes;
+
+            // A window that ends before it starts runs across midnight.
+            return from <= to ? (time >= from && time < to) : (time >= from || time < to);
         }
     }
 }

@@ -2,6 +2,7 @@ using NotificationSystem.Scripts.Data.Conditions;
 using NotificationSystem.Scripts.Data.FormattingLogic;
 using NotificationSystem.Scripts.Data.NotificationData;
 using NotificationSystem.Scripts.Enums;
+using NotificationSystem.Scripts.Logic;
 using Unity.Notifications.Android;
 using UnityEngine;
 
@@ -22,5 +23,17 @@ namespace NotificationSystem.Scripts.Data.Configs
         /// </summary>
         [Tooltip("Notifications will not return before the indicated amount of time passes.")]
         public int endSessionTimer;
+
+        /// <summary>
+        /// Gets the notification logic of the platform the game is built for.
+        /// </summary>
+        public NotificationLogic GetNotificationLogic()
+        {
+#if UNITY_ANDROID
+            return new AndroidNotificationLogic();
+#else
+            return null;
+#endif
+        }
     }
 }

@@ -18,9 +18,9 @@ namespace NotificationSystem.Scripts.Data.NotificationData
         #endregion
         #region Properties
 
-        public override string Title => m_formattingLogic.GetFormattedData(m_title);
+        public override string Title => m_formattingLogic.GetFormattedText(m_title);
 
-        public override string SubTitle => m_formattingLogic.GetFormattedData(m_subTitle);
+        public override string SubTitle => m_formattingLogic.GetFormattedText(m_subTitle);
 
         #endregion
     }

@@ -1,0 +1,4 @@
+namespace NotificationSystem.Scripts.Enums
+{
+    public enum NotificationResultType { Complete }
+}
