@@ -32,7 +32,7 @@ namespace UnityEngine
 				EngineHost.AddRoot(this);
 		}
 
-		public Transform transform { get; }
+		public Transform transform { get; private set; }
 
 		public GameObject gameObject => this;
 
@@ -67,6 +67,19 @@ namespace UnityEngine
 
 		internal Component AddComponentOfType(Type type, bool awake)
 		{
+			if (typeof(Transform).IsAssignableFrom(type))
+			{
+				// A RectTransform takes the place of the Transform, as in the engine.
+				if (!type.IsInstanceOfType(transform))
+				{
+					var replacement = (Transform)Activator.CreateInstance(type, true);
+					replacement.Attach(this);
+					transform.MoveTo(replacement);
+					m_components[m_components.IndexOf(transform)] = replacement;
+					transform = replacement;
+				}
+				return transform;
+			}
 			var component = (Component)Activator.CreateInstance(type, true);
 			component.Attach(this);
 			m_components.Add(component);

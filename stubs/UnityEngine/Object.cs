@@ -108,6 +108,7 @@ namespace UnityEngine
 		private static GameObject CloneHierarchy(GameObject source, Dictionary<Object, Object> map)
 		{
 			var clone = new GameObject(source.name, detached: true);
+			clone.AddComponentOfType(source.transform.GetType(), awake: false);
 			map[source] = clone;
 			map[source.transform] = clone.transform;
 			clone.SetActiveSilently(source.activeSelf);

@@ -64,6 +64,20 @@ namespace UnityEngine
 				EngineHost.HierarchyActiveChanged(gameObject, !wasActive);
 		}
 
+		internal void MoveTo(Transform replacement)
+		{
+			replacement.localPosition = localPosition;
+			replacement.localRotation = localRotation;
+			replacement.localScale = localScale;
+			replacement.m_parent = m_parent;
+			if (m_parent != null)
+				m_parent.m_children[m_parent.m_children.IndexOf(this)] = replacement;
+			foreach (Transform child in m_children)
+				child.m_parent = replacement;
+			replacement.m_children.AddRange(m_children);
+			m_children.Clear();
+		}
+
 		private static float Div(float a, float b) => b == 0f ? 0f : a / b;
 
 		public Vector3 position
