@@ -33,6 +33,7 @@ namespace Start
 			EngineHost.LayerNames[12] = Layers.HOURGLASS_BALL;
 
 			EngineHost.RegisterResource("Splashscreen", SplashPrefab());
+			RegisterAudio();
 			EngineHost.RegisterScene(Name, Build);
 			EngineHost.RegisterScene(MetaScene, () => { });
 		}
@@ -54,8 +55,10 @@ namespace Start
 			{
 				installers.AddComponent<MetaInstaller>(),
 				installers.AddComponent<ModelInstaller>(),
-				installers.AddComponent<StorageInstaller>()
+				installers.AddComponent<StorageInstaller>(),
+				installers.AddComponent<AudioInstaller>().Set("audioManager", s_audioManager)
 			};
+			BuildUI(context);
 
 			var loaders = new GameObject("Loaders");
 			var meta = loaders.AddComponent<LoadingMeta>()
@@ -89,6 +92,7 @@ namespace Start
 
 			PeriodicReward();
 			new GameObject("Main").AddComponent<Main>();
+			BuildNotifications();
 		}
 	}
 }

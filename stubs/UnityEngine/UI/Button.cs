@@ -5,6 +5,8 @@ namespace UnityEngine.UI
 {
 	public class Button : MonoBehaviour
 	{
+		public bool interactable { get; set; } = true;
+
 		public Button.ButtonClickedEvent onClick { get; set; } = new Button.ButtonClickedEvent();
 
 		public class ButtonClickedEvent : UnityEvent
