@@ -259,6 +259,9 @@ public class GameManager : MonoBehaviour
 
     void PopUpCountdown()
     {
+        timeSeeingPopup += Time.deltaTime;
+        if (timeSeeingPopup >= GetLevelTimeToShowWireOrder(currentLevel))
+            OnClickPlayPopup();
     }
 
     void StartLevel(int index)
@@ -282,6 +285,7 @@ public class GameManager : MonoBehaviour
         {
             time = GetLevelTime(index);
             enableCountdown = true;
+            clockText.gameObject.SetActive(true);
         }
         else
         {
@@ -289,21 +293,21 @@ public class GameManager : MonoBehaviour
         }
 
         enablePopupCountdown = false;
-        PlayExplosion();
 
-        // This loop runs over every wire slot, but finalOrder only has wireAmount entries, so
-        // wires.Length must not exceed the smallest wireAmount a level can produce or
-        // finalOrder[i] goes out of range.
+        // This loop runs over every wire slot; finalOrder only has wireAmount entries, so only
+        // the shown wires are coloured. Wires cut in the last level are shown whole again.
         for (int i = 0; i < wires.Length; i++)
         {
-            wiresButtons[i].image.color = colors[finalOrder[i]].colorData;
-            wiresCut[i].GetComponent<Image>().color = colors[finalOrder[i]].colorData;
-            wiresCutTips[i].GetComponent<Image>().color = colors[finalOrder[i]].colorData;
-            wiresCutTipsBack[i].GetComponent<Image>().color = colors[finalOrder[i]].colorData;
+            wires[i].transform.GetChild(0).gameObject.SetActive(true);
+            wiresCut[i].SetActive(false);
             if (i < wireAmount)
             {
+                wiresButtons[i].image.color = colors[finalOrder[i]].colorData;
+                wiresCut[i].GetComponent<Image>().color = colors[finalOrder[i]].colorData;
+                wiresCutTips[i].GetComponent<Image>().color = colors[finalOrder[i]].colorData;
+                wiresCutTipsBack[i].GetComponent<Image>().color = colors[finalOrder[i]].colorData;
                 wiresButtons[i].gameObject.SetActive(true);
-                // wireCut is counted up once per visible wire and counted down per click in
+                // wireCut is counted up once per visible wire and counted down per right cut in
                 // OnWireClick, so it holds the number of wires still uncut.
                 wireCut++;
             }
@@ -369,10 +373,6 @@ public class GameManager : MonoBehaviour
         wireCurrent.transform.GetChild(0).gameObject.SetActive(false);
         wireCurrentCut.SetActive(true);
 
-        // This is decremented before any checks, so cutting the last remaining wire always takes
-        // the "time cut" lose path below and the inner win branch at wireCut == 0 is never
-        // reached.
-        wireCut--;
         //Phase One
         if (wireCut == 0)
         {
@@ -390,6 +390,8 @@ public class GameManager : MonoBehaviour
                 //Phase Two - check wire color
                 if (wireCurrent.GetComponent<Image>().color.Equals(colors[finalOrder[wireIndex]].colorData))
                 {
+                    // A right cut counts down the wires still uncut; the last one wins.
+                    wireCut--;
                     //Win at phase 3
                     if (wireCut == 0)
                     {
@@ -417,9 +419,9 @@ public class GameManager : MonoBehaviour
                 //Lose at phase 1
                 enableCountdown = false;
 
-                // On a wrong cut every wire whose colour matches its finalOrder colour is shown as
-                // cut before the game-over animation.
-                for (int i = 0; i < wires.Length; i++)
+                // On a wrong cut every shown wire whose colour matches its finalOrder colour is
+                // shown as cut before the game-over animation.
+                for (int i = 0; i < wireAmount; i++)
                 {
                     GameObject wireVerify = wires[i];
                     if (wireVerify.GetComponent<Image>().color.Equals(colors[finalOrder[i]].colorData))
@@ -477,6 +479,7 @@ public class GameManager : MonoBehaviour
 
     void ResetPoints()
     {
+        gamePoints.text = initialPoints.ToString();
     }
 
     void SetInitialClockText()
@@ -568,13 +571,14 @@ public class GameManager : MonoBehaviour
     {
         popUpCanvas.SetActive(false);
         gameCanvas.SetActive(true);
-        EnableCurrentCamera();
+        // StartLevel makes the game the current screen, which is then shown.
         StartLevel(currentLevel);
+        EnableCurrentCamera();
     }
 
     public void OnClickPlayMenu()
     {
-        // timeSeeingPopup is reset here but PopUpCountdown does not use it.
+        // PopUpCountdown counts timeSeeingPopup up and starts the level once the order was shown long enough.
         enablePopupCountdown = true;
         timeSeeingPopup = 0;
 
@@ -607,8 +611,7 @@ public class GameManager : MonoBehaviour
 
     private void PlayWireCut()
     {
-        PlaySound sound = new PlaySound("sound_5", 0.25f);
-        sound.Execute();
+        wiresAudioPlayer.PlayOneShot(cutWire);
     }
 
     private void RestartFromMenu()
@@ -626,6 +629,24 @@ public class GameManager : MonoBehaviour
         currentCamera = Cameras.Menu;
 
         ShowMenu();
+    }
+
+    void ShowMenu()
+    {
+        DisableCurrentCamera();
+        Menu.SetActive(true);
+    }
+
+    void ShowGame()
+    {
+        DisableCurrentCamera();
+        Game.SetActive(true);
+    }
+
+    void ShowScore()
+    {
+        DisableCurrentCamera();
+        Score.SetActive(true);
     }
 
     public void SetGameCameraOn()
@@ -728,6 +749,9 @@ public class GameManager : MonoBehaviour
         //HERE IS THE LEADERBOARD POPULATION
         //CREATE PLAYERS LIST
         var players = new Dictionary<string, int>();
+        foreach (Players player in fakePlayers)
+            players[player.name] = player.score;
+        players[playerName] = currentScore;
 
         //ORGANIZE THE PLAYER LIST
         var items = players.OrderByDescending(entry => entry.Value).ToList();

@@ -11,7 +11,18 @@ namespace Model.User
     /// </summary>
     public class User : IPersistence
     {
+        public enum PerkType
+        {
+            Coin
+        }
+
         public UserModel UserModel { get; set; } = new UserModel();
+
+        public UserTutorial Tutorial => UserModel.Tutorial;
+
+        public UserMeta Meta { get; } = new UserMeta();
+
+        public UserPerks Perks => new UserPerks(this);
         
         /// <summary>
         /// Untyped so that any storage object can be kept here.

@@ -49,6 +49,7 @@ namespace Model.User
 		public List<int> SolderinIronLevel;
 		public Dictionary<int, int> RoomsLevels;
 		public int UnlockRoomNumber;
+		public UserTutorial Tutorial = new UserTutorial();
         public void AfterLoad()
 		{
 			// A save that lacks a bonus leaves this field null after loading, so it is set to an

@@ -1,0 +1,8 @@
+// UnityEngine.AnimationClip: plain stand-in that keeps its length in seconds.
+namespace UnityEngine
+{
+	public class AnimationClip : Object
+	{
+		public float length { get; set; }
+	}
+}

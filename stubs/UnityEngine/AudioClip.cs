@@ -1,0 +1,7 @@
+// UnityEngine.AudioClip: plain stand-in, a named blank clip.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+	}
+}

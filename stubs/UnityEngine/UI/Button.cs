@@ -1,0 +1,19 @@
+// UnityEngine.UI.Button: plain stand-in that keeps its values and raises onClick.
+using UnityEngine.Events;
+
+namespace UnityEngine.UI
+{
+	public class Button : MonoBehaviour
+	{
+		public bool interactable { get; set; } = true;
+
+		/// <summary>The button's target graphic, as the scene sets it.</summary>
+		public Image image { get; set; }
+
+		public Button.ButtonClickedEvent onClick { get; set; } = new Button.ButtonClickedEvent();
+
+		public class ButtonClickedEvent : UnityEvent
+		{
+		}
+	}
+}
