@@ -35,6 +35,7 @@ namespace Start
 			EngineHost.RegisterResource("Splashscreen", SplashPrefab());
 			EngineHost.RegisterScene(Name, Build);
 			EngineHost.RegisterScene(MetaScene, () => { });
+			RegisterMiniGame();
 		}
 
 		private static GameObject SplashPrefab()
@@ -62,7 +63,8 @@ namespace Start
 				.Set("m_name", MetaScene)
 				.Set("m_scenes", new List<SceneLoadingSettings>
 				{
-					new SceneLoadingSettings { m_name = MetaScene, m_mode = LoadSceneMode.Additive }
+					new SceneLoadingSettings { m_name = MetaScene, m_mode = LoadSceneMode.Additive },
+					new SceneLoadingSettings { m_name = BombScene, m_mode = LoadSceneMode.Additive }
 				});
 
 			var loadingScreen = new GameObject("LoadingScreen");

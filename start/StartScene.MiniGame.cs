@@ -1,0 +1,173 @@
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Start
+{
+	/// <summary>
+	/// The wire-cut mini-game's scene, "Bomb": the GameManager with its menu, wire-order popup, game with four
+	/// wire slots, score and ranking screens, its sounds and its level config.
+	/// </summary>
+	public static partial class StartScene
+	{
+		public const string BombScene = "Bomb";
+
+		private static readonly (string name, Color32 color)[] WireColors =
+		{
+			("Red", new Color32(184, 12, 12, 255)),
+			("Yellow", new Color32(239, 239, 77, 255)),
+			("Green", new Color32(33, 167, 33, 255)),
+			("Blue", new Color32(63, 109, 202, 255))
+		};
+
+		private static void RegisterMiniGame()
+		{
+			// A fresh start has no earlier scene's container to build on.
+			SceneContext.ParentContainer = null;
+			EngineHost.RegisterScene(BombScene, BuildBomb);
+		}
+
+		private static void BuildBomb()
+		{
+			// The scene's context builds on the start scene's container (the user); a reload of this scene
+			// after the start scene is gone keeps the one it had.
+			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
+			if (startContext != null)
+				SceneContext.ParentContainer = startContext.Container;
+			new GameObject("SceneContext").AddComponent<SceneContext>();
+
+			var manager = new GameObject("GameManager").AddComponent<GameManager>();
+
+			GameObject menu = Child(null, "Menu");
+			GameObject game = Child(null, "Game");
+			game.SetActive(false);
+			GameObject score = Child(null, "Score");
+			score.SetActive(false);
+			GameObject ranking = Child(null, "Ranking");
+
+			GameObject popUp = Child(null, "PopUpCanvas");
+			popUp.SetActive(false);
+			GameObject[] popUpWires = Enumerable.Range(0, 4).Select(i => Child(popUp, "PopUpWire" + i, typeof(Image))).ToArray();
+
+			GameObject gameCanvas = Child(game, "GameCanvas");
+			gameCanvas.SetActive(false);
+			GameObject gameScore = Child(gameCanvas, "GameScore");
+			gameScore.SetActive(false);
+			Text gamePoints = Child(gameScore, "Points", typeof(Text)).GetComponent<Text>();
+			gamePoints.text = "0";
+			GameObject gameOver = Child(gameCanvas, "GameOver", typeof(Animator));
+			gameOver.SetActive(false);
+
+			var wires = new GameObject[4];
+			var wiresCut = new GameObject[4];
+			var wiresCutTips = new GameObject[4];
+			var wiresCutTipsBack = new GameObject[4];
+			for (int i = 0; i < wires.Length; i++)
+			{
+				// Each wire's button has the wire's own image as its target graphic, and calls OnWireClick
+				// with its slot.
+				wires[i] = Child(gameCanvas, "Wire" + i, typeof(Image), typeof(Button));
+				Child(wires[i], "Whole");
+				var button = wires[i].GetComponent<Button>();
+				button.image = wires[i].GetComponent<Image>();
+				int slot = i;
+				button.onClick.AddListener(() => manager.OnWireClick(slot));
+				wiresCut[i] = Child(gameCanvas, "WireCut" + i, typeof(Image));
+				wiresCut[i].SetActive(false);
+				wiresCutTips[i] = Child(wiresCut[i], "Tip", typeof(Image));
+				wiresCutTipsBack[i] = Child(gameCanvas, "TipBack" + i, typeof(Image));
+			}
+
+			var ranks = Enumerable.Range(0, 6).Select(i => new GameManager.RankingFields
+			{
+				name = Child(ranking, "Name" + i, typeof(Text)).GetComponent<Text>(),
+				score = Child(ranking, "Score" + i, typeof(Text)).GetComponent<Text>()
+			}).ToArray();
+
+			manager
+				.Set("Menu", menu)
+				.Set("Game", game)
+				.Set("Score", score)
+				.Set("Ranking", ranking)
+				.Set("menuPlayButton", Child(menu, "PlayButton", typeof(Button)).GetComponent<Button>())
+				.Set("popUpCanvas", popUp)
+				.Set("popUpWires", popUpWires)
+				.Set("popUpPlayButton", Child(popUp, "PlayButton", typeof(Button)).GetComponent<Button>())
+				.Set("gameCanvas", gameCanvas)
+				.Set("pointsPerLevel", 10)
+				.Set("gameScore", gameScore)
+				.Set("gamePoints", gamePoints)
+				.Set("pointsAnimator", gameScore.AddComponent<Animator>())
+				.Set("winAudioSource", manager.gameObject.AddComponent<AudioSource>())
+				.Set("clockText", Child(gameCanvas, "Clock", typeof(Text)).GetComponent<Text>())
+				.Set("wires", wires)
+				.Set("wiresButtons", wires.Select(w => w.GetComponent<Button>()).ToArray())
+				.Set("wiresCut", wiresCut)
+				.Set("wiresCutTips", wiresCutTips)
+				.Set("wiresCutTipsBack", wiresCutTipsBack)
+				.Set("colors", WireColors.Select(c => new GameManager.ColorData { colorName = c.name, colorData = c.color }).ToArray())
+				.Set("animGameOver", gameOver)
+				.Set("gameOverAnimation", new AnimationClip { name = "GameOver", length = 1.5f })
+				.Set("scorePoints", Child(score, "Points", typeof(Text)).GetComponent<Text>())
+				.Set("playAgainButton", Child(score, "PlayAgainButton", typeof(Button)).GetComponent<Button>())
+				.Set("facebookShare", Child(score, "FacebookShareButton", typeof(Button)).GetComponent<Button>())
+				.Set("bombAudioPlayer", Child(game, "BombAudio", typeof(AudioSource)).GetComponent<AudioSource>())
+				.Set("wiresAudioPlayer", Child(game, "WiresAudio", typeof(AudioSource)).GetComponent<AudioSource>())
+				.Set("explosion", new AudioClip { name = "explosion" })
+				.Set("cutWire", new AudioClip { name = "cut_wire" })
+				.Set("bombTimer", new AudioClip { name = "bomb_timer" })
+				.Set("levels", MiniGameLevels())
+				.Set("openRankingButtons", new[]
+				{
+					Child(menu, "RankingButton", typeof(Button)).GetComponent<Button>(),
+					Child(score, "RankingButton", typeof(Button)).GetComponent<Button>()
+				})
+				.Set("closeRankingButton", Child(ranking, "CloseButton", typeof(Button)).GetComponent<Button>())
+				.Set("playerName", "You")
+				.Set("rankingFields", ranks)
+				.Set("fakePlayers", new[]
+				{
+					new GameManager.Players { name = "Lena", score = 250 },
+					new GameManager.Players { name = "Marco", score = 900 },
+					new GameManager.Players { name = "Aiko", score = 600 },
+					new GameManager.Players { name = "Tom", score = 400 },
+					new GameManager.Players { name = "Sara", score = 750 }
+				});
+		}
+
+		private static LevelConfig MiniGameLevels()
+		{
+			var config = ScriptableObject.CreateInstance<LevelConfig>();
+			config.Levels = new[]
+			{
+				MiniGameLevel(3, 4, new Vector2(25f, 30f), 3f, 100, 50),
+				MiniGameLevel(4, 4, new Vector2(20f, 25f), 2.5f, 150, 75),
+				MiniGameLevel(4, 4, new Vector2(15f, 20f), 2f, 200, 100)
+			};
+			return config;
+		}
+
+		private static LevelConfig.Level MiniGameLevel(int minWires, int maxWires, Vector2 time, float showOrder, int points, int coins) =>
+			new LevelConfig.Level
+			{
+				minWireAmount = minWires,
+				maxWireAmount = maxWires,
+				forcedFirstWireIndex = 0,
+				useTimerForLevel = true,
+				levelTimeRange = time,
+				timeToShowWireOrder = showOrder,
+				pointsWin = points,
+				winCoins = coins,
+				lostAtNSecondsRemaining = (int)time.y
+			};
+
+		private static GameObject Child(GameObject parent, string name, params System.Type[] components)
+		{
+			var child = new GameObject(name, components);
+			if (parent != null)
+				child.transform.SetParent(parent.transform);
+			return child;
+		}
+	}
+}
