@@ -39,24 +39,24 @@ namespace Start
 
 			var manager = new GameObject("GameManager").AddComponent<GameManager>();
 
-			GameObject menu = Child(null, "Menu");
-			GameObject game = Child(null, "Game");
+			GameObject menu = MiniGameObject(null, "Menu");
+			GameObject game = MiniGameObject(null, "Game");
 			game.SetActive(false);
-			GameObject score = Child(null, "Score");
+			GameObject score = MiniGameObject(null, "Score");
 			score.SetActive(false);
-			GameObject ranking = Child(null, "Ranking");
+			GameObject ranking = MiniGameObject(null, "Ranking");
 
-			GameObject popUp = Child(null, "PopUpCanvas");
+			GameObject popUp = MiniGameObject(null, "PopUpCanvas");
 			popUp.SetActive(false);
-			GameObject[] popUpWires = Enumerable.Range(0, 4).Select(i => Child(popUp, "PopUpWire" + i, typeof(Image))).ToArray();
+			GameObject[] popUpWires = Enumerable.Range(0, 4).Select(i => MiniGameObject(popUp, "PopUpWire" + i, typeof(Image))).ToArray();
 
-			GameObject gameCanvas = Child(game, "GameCanvas");
+			GameObject gameCanvas = MiniGameObject(game, "GameCanvas");
 			gameCanvas.SetActive(false);
-			GameObject gameScore = Child(gameCanvas, "GameScore");
+			GameObject gameScore = MiniGameObject(gameCanvas, "GameScore");
 			gameScore.SetActive(false);
-			Text gamePoints = Child(gameScore, "Points", typeof(Text)).GetComponent<Text>();
+			Text gamePoints = MiniGameObject(gameScore, "Points", typeof(Text)).GetComponent<Text>();
 			gamePoints.text = "0";
-			GameObject gameOver = Child(gameCanvas, "GameOver", typeof(Animator));
+			GameObject gameOver = MiniGameObject(gameCanvas, "GameOver", typeof(Animator));
 			gameOver.SetActive(false);
 
 			var wires = new GameObject[4];
@@ -67,22 +67,22 @@ namespace Start
 			{
 				// Each wire's button has the wire's own image as its target graphic, and calls OnWireClick
 				// with its slot.
-				wires[i] = Child(gameCanvas, "Wire" + i, typeof(Image), typeof(Button));
-				Child(wires[i], "Whole");
+				wires[i] = MiniGameObject(gameCanvas, "Wire" + i, typeof(Image), typeof(Button));
+				MiniGameObject(wires[i], "Whole");
 				var button = wires[i].GetComponent<Button>();
 				button.image = wires[i].GetComponent<Image>();
 				int slot = i;
 				button.onClick.AddListener(() => manager.OnWireClick(slot));
-				wiresCut[i] = Child(gameCanvas, "WireCut" + i, typeof(Image));
+				wiresCut[i] = MiniGameObject(gameCanvas, "WireCut" + i, typeof(Image));
 				wiresCut[i].SetActive(false);
-				wiresCutTips[i] = Child(wiresCut[i], "Tip", typeof(Image));
-				wiresCutTipsBack[i] = Child(gameCanvas, "TipBack" + i, typeof(Image));
+				wiresCutTips[i] = MiniGameObject(wiresCut[i], "Tip", typeof(Image));
+				wiresCutTipsBack[i] = MiniGameObject(gameCanvas, "TipBack" + i, typeof(Image));
 			}
 
 			var ranks = Enumerable.Range(0, 6).Select(i => new GameManager.RankingFields
 			{
-				name = Child(ranking, "Name" + i, typeof(Text)).GetComponent<Text>(),
-				score = Child(ranking, "Score" + i, typeof(Text)).GetComponent<Text>()
+				name = MiniGameObject(ranking, "Name" + i, typeof(Text)).GetComponent<Text>(),
+				score = MiniGameObject(ranking, "Score" + i, typeof(Text)).GetComponent<Text>()
 			}).ToArray();
 
 			manager
@@ -90,17 +90,17 @@ namespace Start
 				.Set("Game", game)
 				.Set("Score", score)
 				.Set("Ranking", ranking)
-				.Set("menuPlayButton", Child(menu, "PlayButton", typeof(Button)).GetComponent<Button>())
+				.Set("menuPlayButton", MiniGameObject(menu, "PlayButton", typeof(Button)).GetComponent<Button>())
 				.Set("popUpCanvas", popUp)
 				.Set("popUpWires", popUpWires)
-				.Set("popUpPlayButton", Child(popUp, "PlayButton", typeof(Button)).GetComponent<Button>())
+				.Set("popUpPlayButton", MiniGameObject(popUp, "PlayButton", typeof(Button)).GetComponent<Button>())
 				.Set("gameCanvas", gameCanvas)
 				.Set("pointsPerLevel", 10)
 				.Set("gameScore", gameScore)
 				.Set("gamePoints", gamePoints)
 				.Set("pointsAnimator", gameScore.AddComponent<Animator>())
 				.Set("winAudioSource", manager.gameObject.AddComponent<AudioSource>())
-				.Set("clockText", Child(gameCanvas, "Clock", typeof(Text)).GetComponent<Text>())
+				.Set("clockText", MiniGameObject(gameCanvas, "Clock", typeof(Text)).GetComponent<Text>())
 				.Set("wires", wires)
 				.Set("wiresButtons", wires.Select(w => w.GetComponent<Button>()).ToArray())
 				.Set("wiresCut", wiresCut)
@@ -109,21 +109,21 @@ namespace Start
 				.Set("colors", WireColors.Select(c => new GameManager.ColorData { colorName = c.name, colorData = c.color }).ToArray())
 				.Set("animGameOver", gameOver)
 				.Set("gameOverAnimation", new AnimationClip { name = "GameOver", length = 1.5f })
-				.Set("scorePoints", Child(score, "Points", typeof(Text)).GetComponent<Text>())
-				.Set("playAgainButton", Child(score, "PlayAgainButton", typeof(Button)).GetComponent<Button>())
-				.Set("facebookShare", Child(score, "FacebookShareButton", typeof(Button)).GetComponent<Button>())
-				.Set("bombAudioPlayer", Child(game, "BombAudio", typeof(AudioSource)).GetComponent<AudioSource>())
-				.Set("wiresAudioPlayer", Child(game, "WiresAudio", typeof(AudioSource)).GetComponent<AudioSource>())
+				.Set("scorePoints", MiniGameObject(score, "Points", typeof(Text)).GetComponent<Text>())
+				.Set("playAgainButton", MiniGameObject(score, "PlayAgainButton", typeof(Button)).GetComponent<Button>())
+				.Set("facebookShare", MiniGameObject(score, "FacebookShareButton", typeof(Button)).GetComponent<Button>())
+				.Set("bombAudioPlayer", MiniGameObject(game, "BombAudio", typeof(AudioSource)).GetComponent<AudioSource>())
+				.Set("wiresAudioPlayer", MiniGameObject(game, "WiresAudio", typeof(AudioSource)).GetComponent<AudioSource>())
 				.Set("explosion", new AudioClip { name = "explosion" })
 				.Set("cutWire", new AudioClip { name = "cut_wire" })
 				.Set("bombTimer", new AudioClip { name = "bomb_timer" })
 				.Set("levels", MiniGameLevels())
 				.Set("openRankingButtons", new[]
 				{
-					Child(menu, "RankingButton", typeof(Button)).GetComponent<Button>(),
-					Child(score, "RankingButton", typeof(Button)).GetComponent<Button>()
+					MiniGameObject(menu, "RankingButton", typeof(Button)).GetComponent<Button>(),
+					MiniGameObject(score, "RankingButton", typeof(Button)).GetComponent<Button>()
 				})
-				.Set("closeRankingButton", Child(ranking, "CloseButton", typeof(Button)).GetComponent<Button>())
+				.Set("closeRankingButton", MiniGameObject(ranking, "CloseButton", typeof(Button)).GetComponent<Button>())
 				.Set("playerName", "You")
 				.Set("rankingFields", ranks)
 				.Set("fakePlayers", new[]
@@ -162,7 +162,7 @@ namespace Start
 				lostAtNSecondsRemaining = (int)time.y
 			};
 
-		private static GameObject Child(GameObject parent, string name, params System.Type[] components)
+		private static GameObject MiniGameObject(GameObject parent, string name, params System.Type[] components)
 		{
 			var child = new GameObject(name, components);
 			if (parent != null)

@@ -33,6 +33,7 @@ namespace Start
 			EngineHost.LayerNames[12] = Layers.HOURGLASS_BALL;
 
 			EngineHost.RegisterResource("Splashscreen", SplashPrefab());
+			RegisterAudio();
 			EngineHost.RegisterScene(Name, Build);
 			EngineHost.RegisterScene(MetaScene, () => { });
 			RegisterMiniGame();
@@ -55,8 +56,10 @@ namespace Start
 			{
 				installers.AddComponent<MetaInstaller>(),
 				installers.AddComponent<ModelInstaller>(),
-				installers.AddComponent<StorageInstaller>()
+				installers.AddComponent<StorageInstaller>(),
+				installers.AddComponent<AudioInstaller>().Set("audioManager", s_audioManager)
 			};
+			BuildUI(context);
 
 			var loaders = new GameObject("Loaders");
 			var meta = loaders.AddComponent<LoadingMeta>()
@@ -90,6 +93,7 @@ namespace Start
 				.Set("m_loadingScreenController", loadingScreenController);
 
 			new GameObject("Main").AddComponent<Main>();
+			BuildNotifications();
 		}
 	}
 }

@@ -10,6 +10,7 @@ using Zenject;
 public class GameManager : MonoBehaviour
 {
     [Inject] Model.User.User m_user;
+    [Inject] AudioManager m_audioManager;
 
     [Header("Menus")]
     [SerializeField] private GameObject Menu;
@@ -611,7 +612,7 @@ public class GameManager : MonoBehaviour
 
     private void PlayWireCut()
     {
-        wiresAudioPlayer.PlayOneShot(cutWire);
+        m_audioManager.TryPlaySound("sound_5", 0.25f);
     }
 
     private void RestartFromMenu()

@@ -62,7 +62,7 @@ namespace Game.Tests.MiniGame
 			Assert.InRange(shown, 3, 4);
 			Assert.Equal(shown, Get<GameObject[]>(game, "popUpWires").Count(w => w.activeSelf));
 			Assert.Matches("^00:00:(2[4-9]|30)$", Get<Text>(game, "clockText").text);
-			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedClips);
+			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
@@ -83,11 +83,12 @@ namespace Game.Tests.MiniGame
 
 			Assert.Equal(50, user.GetItem<CoinsCurrency>().Value);
 			Assert.False(Get<GameObject>(game, "gameCanvas").activeSelf);
-			Assert.Equal(wires, Get<AudioSource>(game, "wiresAudioPlayer").PlayedClips.Count);
+			var sounds = Player.Field<AudioSource>(Player.Resolve<AudioManager>(), "soundSource").PlayedOneShots;
+			Assert.Contains(sounds, clip => clip.name == "sound_5");
 			EngineHost.RunFor(1f);
 			Assert.True(Get<GameObject>(game, "Score").activeSelf);
 			Assert.Equal("100", Get<Text>(game, "scorePoints").text);
-			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedClips);
+			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
@@ -143,7 +144,7 @@ namespace Game.Tests.MiniGame
 			EngineHost.RunFor(32f);
 
 			Assert.Equal("00:00:00", Get<Text>(game, "clockText").text);
-			Assert.Contains(Get<AudioSource>(game, "bombAudioPlayer").PlayedClips, clip => clip.name == "explosion");
+			Assert.Contains(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots, clip => clip.name == "explosion");
 			Assert.True(Get<GameObject>(game, "Ranking").activeSelf);
 			Assert.False(Get<GameObject>(game, "gameCanvas").activeSelf);
 			Assert.Empty(EngineHost.Exceptions);

@@ -1,4 +1,4 @@
-// UnityEngine.UI.Button: plain stand-in that keeps its values and raises onClick.
+// UnityEngine.UI.Button: plain stand-in; a click (onClick.Invoke, as the host's tap does) runs its listeners.
 using UnityEngine.Events;
 
 namespace UnityEngine.UI

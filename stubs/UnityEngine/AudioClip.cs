@@ -1,7 +1,0 @@
-// UnityEngine.AudioClip: plain stand-in, a named blank clip.
-namespace UnityEngine
-{
-	public class AudioClip : Object
-	{
-	}
-}
