@@ -54,6 +54,7 @@ namespace Start
 			gameCanvas.SetActive(false);
 			GameObject gameScore = MiniGameObject(gameCanvas, "GameScore");
 			gameScore.SetActive(false);
+			gameScore.AddComponent<PointsAnimationManager>();
 			Text gamePoints = MiniGameObject(gameScore, "Points", typeof(Text)).GetComponent<Text>();
 			gamePoints.text = "0";
 			GameObject gameOver = MiniGameObject(gameCanvas, "GameOver", typeof(Animator));

@@ -14,6 +14,6 @@ public class PointsAnimationManager : MonoBehaviour
 
     void GameManagerNextLevel()
     {
-        
+        FindObjectOfType<GameManager>().NextLevel();
     }
 }

@@ -64,6 +64,10 @@ namespace Game.Tests.MiniGame
 			Assert.Matches("^00:00:(2[4-9]|30)$", Get<Text>(game, "clockText").text);
 			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots);
 			Assert.Empty(EngineHost.Exceptions);
+
+			// The points animation's end event moves the game on to the next level.
+			Get<Animator>(game, "pointsAnimator").GetComponent<PointsAnimationManager>().NextLevel();
+			Assert.Equal(1, Get<int>(game, "currentLevel"));
 		}
 
 		[Fact]
