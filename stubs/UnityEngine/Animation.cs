@@ -1,4 +1,4 @@
-// UnityEngine.Animation, AnimationState and AnimationClip: plain stand-ins; a played clip counts as playing for its length of the engine's time.
+// UnityEngine.Animation and AnimationState: plain stand-ins; a played clip counts as playing for its length of the engine's time.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -36,10 +36,5 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 
 		public AnimationClip clip { get; set; }
-	}
-
-	public class AnimationClip : Object
-	{
-		public float length { get; set; }
 	}
 }
