@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Installers;
 using TMPro;
 using UnityEngine;
@@ -10,8 +11,8 @@ namespace Start
 	public static partial class StartScene
 	{
 		/// <summary>
-		/// The level config the start builds the bomb from: the level's name and its modules, sequence
-		/// by sequence, then its bad and neutral modules, as the level's prefab holds them.
+		/// The level the start builds the bomb for (its LevelsConfig entry) and its modules, sequence by
+		/// sequence, then its bad and neutral modules, as the level's prefab holds them.
 		/// </summary>
 		public static class BombLevel
 		{
@@ -29,7 +30,10 @@ namespace Start
 		public const string ScrewdriverId = "tool_screwdriver_1";
 		public const string GoldenScrewdriverId = "tool_screwdriver_2";
 
-		/// <summary>The config assets, the tool prefabs and the level prefab, as the asset files hold them.</summary>
+		/// <summary>
+		/// The config assets (tools, levels, bonus levels and their gifts' icons), the tool prefabs and the
+		/// level's prefab, as the asset files hold them.
+		/// </summary>
 		private static BombGameInstaller BombAssets(out GameObject levelPrefab)
 		{
 			var blinking = ScriptableObject.CreateInstance<BlinkingObjectsConfig>()
@@ -46,9 +50,28 @@ namespace Start
 				Tool(GoldenScrewdriverId, ModuleType.RotationModule, 1, 10),
 				Tool(ScrewdriverId, ModuleType.RotationModule, 0, 0)
 			};
-			levelPrefab = LevelPrefab();
+			var levels = ScriptableObject.CreateInstance<LevelsConfig>();
+			levels.levels = new List<Level> { new Level { level_number = 1, level_name = BombLevel.Name } };
+			levelPrefab = LevelPrefab(levels.levels[0].level_name);
+
+			var bonusLevels = ScriptableObject.CreateInstance<BonusLevelsConfig>();
+			bonusLevels.BonusLevels = new[]
+			{
+				new BonusLevelsConfig.BonusLevelConfig { m_levelNumber = 12, m_giftId = ScrewdriverId, AmountOfLevels = 1 },
+				new BonusLevelsConfig.BonusLevelConfig { m_levelNumber = 5, m_giftId = GoldenScrewdriverId, AmountOfLevels = 2 }
+			};
+			var giftsToIcons = ScriptableObject.CreateInstance<BonusLevelGiftsToIcons>();
+			giftsToIcons.Configs = new[] { ScrewdriverId, GoldenScrewdriverId }.Select(id => new BonusLevelGiftsToIcons.BonusLevelGiftToIcons
+			{
+				m_giftId = id,
+				m_progressBackgroundSprite = new Sprite { name = id + "_back" },
+				m_progressFillSprite = new Sprite { name = id + "_fill" }
+			}).ToArray();
+
 			return ScriptableObject.CreateInstance<BombGameInstaller>()
-				.Set("instrumentsController", new InstrumentsController().Set("_insturmentsConfig", instruments));
+				.Set("instrumentsController", new InstrumentsController().Set("_insturmentsConfig", instruments))
+				.Set("bonusLevelsConfig", bonusLevels)
+				.Set("bonusLevelGiftsToIcons", giftsToIcons);
 		}
 
 		private static ModuleInstrument Tool(string id, ModuleType moduleType, int level, int levelId)
@@ -68,9 +91,9 @@ namespace Start
 		/// The level's prefab: the bomb with its modules, each with its colliding parts, laid out before
 		/// the game camera (the panel left, the numpad right).
 		/// </summary>
-		private static GameObject LevelPrefab()
+		private static GameObject LevelPrefab(string name)
 		{
-			GameObject level = EngineHost.CreatePrefab(BombLevel.Name);
+			GameObject level = EngineHost.CreatePrefab(name);
 			level.layer = 9;
 
 			GameObject panel = Child(level, BombLevel.PanelModule, new Vector3(-2f, 0f, 0f));
@@ -167,7 +190,7 @@ namespace Start
 			managers.AddComponent<VFXManager>();
 			managers.AddComponent<GetInstrumentGift>();
 
-			Object.Instantiate(levelPrefab).name = BombLevel.Name;
+			Object.Instantiate(levelPrefab).name = levelPrefab.name;
 		}
 
 		private static void FeedbackView(GameObject canvas, RectTransform canvasRect, Camera camera)

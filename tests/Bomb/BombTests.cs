@@ -190,5 +190,26 @@ namespace Game.Tests.Bomb
 			EngineHost.RunFor(0.5f);
 			Assert.False(effect.IsEnable);
 		}
+
+		[Fact]
+		public void BonusLevelsAreCountedBetweenTheLevelsWithTheirProgressAndGiftIcons()
+		{
+			Player.Start();
+			var bonus = Player.Resolve<BonusLevelsController>();
+
+			Assert.Equal("Level_1", Bomb.name);
+			Assert.False(bonus.IsBonusLevelNumber(5));
+			Assert.True(bonus.IsBonusLevelNumber(7));
+			Assert.False(bonus.IsBonusLevelNumber(8));
+			Assert.Equal(13, bonus.MaxLevel);
+			Assert.Equal(8, bonus.GetLevelNumberWithoutBonusLevels(10));
+
+			var progress = bonus.GetBonusLevelProgress(9);
+			Assert.Equal(12, progress.Level);
+			Assert.Equal(7f, progress.currentProgress);
+			Assert.Equal(12f, progress.nextProgress);
+			Assert.Equal(ScrewdriverId + "_fill", progress.configIcons.m_progressFillSprite.name);
+			Assert.Null(bonus.GetBonusLevelProgress(12));
+		}
 	}
 }

@@ -5,8 +5,8 @@ namespace Installers
 {
     /// <summary>
     /// This asset appears in the editor's Create menu. It binds, for the bomb, its modules and the
-    /// instrument gifts: the serialized instruments controller, the main camera, the feedback view
-    /// and the level goal.
+    /// instrument gifts: the serialized instruments controller, the bonus levels with their configs,
+    /// the main camera, the feedback view and the level goal.
     /// </summary>
     [CreateAssetMenu(fileName = nameof(BombGameInstaller),
         menuName = "Installers/" + nameof(BombGameInstaller))]
@@ -14,11 +14,20 @@ namespace Installers
     {
         [SerializeField]
         private InstrumentsController instrumentsController;
+
+        [SerializeField]
+        private BonusLevelsConfig bonusLevelsConfig;
+
+        [SerializeField]
+        private BonusLevelGiftsToIcons bonusLevelGiftsToIcons;
         
         
         public override void InstallBindings()
         {
             Container.BindInstance(instrumentsController);
+            Container.BindInstance(bonusLevelsConfig);
+            Container.BindInstance(bonusLevelGiftsToIcons);
+            Container.Bind<BonusLevelsController>().AsSingle();
             Container.Bind<Camera>().FromInstance(Camera.main);
             Container.Bind<FeedbackView>().FromComponentInHierarchy().AsSingle();
             Container.Bind<LevelGoalUI>().FromComponentInHierarchy().AsSingle();
