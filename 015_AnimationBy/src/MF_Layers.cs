@@ -6,7 +6,6 @@ using UnityEngine;
 public static class MF_Layers
 {
     public static readonly Layer Default = new Layer(0);
-    public static readonly Layer UI = new Layer(5);
 
     public readonly struct Layer
     {

@@ -50,11 +50,6 @@ namespace DG.Tweening
 			s_runner = null;
 		}
 
-		public static int Kill(object targetOrId, bool complete = false)
-		{
-			return 0;
-		}
-
 		internal static T Add<T>(T tween) where T : Tween
 		{
 			if (s_runner == null)
@@ -65,10 +60,6 @@ namespace DG.Tweening
 			s_tweens.Add(tween);
 			return tween;
 		}
-
-		internal static void Detach(Tween tween) => s_tweens.Remove(tween);
-
-		internal static bool IsRunning(Tween tween) => !tween.Killed;
 
 		internal static void Update(float deltaTime)
 		{

@@ -8,19 +8,11 @@ namespace DG.Tweening
 		public static Tweener DOScale(this Transform target, Vector3 endValue, float duration) =>
 			DOTween.To(() => target.localScale, v => target.localScale = v, endValue, duration);
 
-		public static Tweener DOScale(this Transform target, float endValue, float duration) => target.DOScale(Vector3.one * endValue, duration);
-
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
 			DOTween.To(() => target.position, v => target.position = v, endValue, duration);
 
-		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
-			DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration);
-
 		public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) =>
 			DOTween.To(() => target.localPosition.z, z => target.localPosition = new Vector3(target.localPosition.x, target.localPosition.y, z), endValue, duration);
-
-		public static Tweener DOLocalRotateQuaternion(this Transform target, Quaternion endValue, float duration) =>
-			DOTween.To(() => target.localRotation, v => target.localRotation = v, endValue, duration);
 
 		public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration) =>
 			DOTween.To(() => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration);

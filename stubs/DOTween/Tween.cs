@@ -5,14 +5,10 @@ namespace DG.Tweening
 	{
 		internal float Duration;
 		internal float Elapsed;
-		internal float Delay;
 		internal Ease EaseType = Ease.OutQuad;
 		internal bool Playing = true;
 		internal bool Killed;
 		internal TweenCallback OnCompleteCallback;
-		internal TweenCallback OnUpdateCallback;
-		internal TweenCallback OnKillCallback;
-		internal Sequence Owner;
 
 		/// <summary>Moves the tween's value to the given share (0..1) of its run.</summary>
 		internal abstract void Apply(float position);
@@ -24,18 +20,9 @@ namespace DG.Tweening
 				return true;
 			if (!Playing)
 				return false;
-			if (Delay > 0f)
-			{
-				Delay -= deltaTime;
-				if (Delay > 0f)
-					return false;
-				deltaTime = -Delay;
-				Delay = 0f;
-			}
 			Elapsed += deltaTime;
 			bool done = Elapsed >= Duration;
 			Apply(Duration <= 0f ? 1f : System.Math.Min(Elapsed / Duration, 1f));
-			OnUpdateCallback?.Invoke();
 			if (done)
 				Complete();
 			return done;
@@ -47,7 +34,6 @@ namespace DG.Tweening
 				return;
 			Killed = true;
 			OnCompleteCallback?.Invoke();
-			OnKillCallback?.Invoke();
 		}
 
 		internal void Kill(bool complete)
@@ -61,7 +47,6 @@ namespace DG.Tweening
 				return;
 			}
 			Killed = true;
-			OnKillCallback?.Invoke();
 		}
 	}
 }

@@ -5,22 +5,6 @@ namespace DG.Tweening
 	{
 		public static bool IsActive(this Tween t) => t != null && !t.Killed;
 
-		public static bool IsPlaying(this Tween t) => t.IsActive() && t.Playing;
-
-		public static T Play<T>(this T t) where T : Tween
-		{
-			t.Playing = true;
-			return t;
-		}
-
-		public static T Pause<T>(this T t) where T : Tween
-		{
-			t.Playing = false;
-			return t;
-		}
-
 		public static void Kill(this Tween t, bool complete = false) => t.Kill(complete);
-
-		public static void Complete(this Tween t) => t.Kill(true);
 	}
 }

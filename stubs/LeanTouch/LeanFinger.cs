@@ -9,9 +9,7 @@ namespace Lean.Touch
 		public Vector2 StartScreenPosition;
 		public Vector2 LastScreenPosition;
 		public Vector2 ScreenPosition;
-		public bool Set;
 		public bool Up;
-		public int TapCount;
 		public bool StartedOverGui;
 
 		public bool IsOverGui => false;
@@ -19,7 +17,5 @@ namespace Lean.Touch
 		public Vector2 ScreenDelta => ScreenPosition - LastScreenPosition;
 
 		public Vector2 ScaledDelta => ScreenDelta;
-
-		public Vector2 SnapshotScreenPosition => StartScreenPosition;
 	}
 }

@@ -28,7 +28,7 @@ namespace Lean.Touch
 		/// <summary>Host: a finger touches the screen at the given point.</summary>
 		public static LeanFinger Down(int index, Vector2 screenPosition)
 		{
-			var finger = new LeanFinger { Index = index, StartScreenPosition = screenPosition, LastScreenPosition = screenPosition, ScreenPosition = screenPosition, Set = true };
+			var finger = new LeanFinger { Index = index, StartScreenPosition = screenPosition, LastScreenPosition = screenPosition, ScreenPosition = screenPosition };
 			Fingers.Add(finger);
 			OnFingerDown?.Invoke(finger);
 			OnFingerSet?.Invoke(finger);
@@ -46,13 +46,11 @@ namespace Lean.Touch
 		/// <summary>Host: a finger leaves the screen; a finger that stayed near its start is also a tap.</summary>
 		public static void Up(LeanFinger finger, bool tap = true)
 		{
-			finger.Set = false;
 			finger.Up = true;
 			Fingers.Remove(finger);
 			OnFingerUp?.Invoke(finger);
 			if (tap)
 			{
-				finger.TapCount = 1;
 				OnFingerTap?.Invoke(finger);
 			}
 		}

@@ -5,8 +5,6 @@ namespace UniRx
 {
 	public static class Disposable
 	{
-		public static readonly IDisposable Empty = Create(() => { });
-
 		public static IDisposable Create(Action disposeAction) => System.Reactive.Disposables.Disposable.Create(disposeAction);
 	}
 }

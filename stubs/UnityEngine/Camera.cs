@@ -61,12 +61,6 @@ namespace UnityEngine
 
 		public Material sharedMaterial { get; set; }
 
-		public Material material
-		{
-			get => sharedMaterial;
-			set => sharedMaterial = value;
-		}
-
 		[SerializeField]
 		private Material[] m_Materials = new Material[0];
 

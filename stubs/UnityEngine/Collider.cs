@@ -13,8 +13,6 @@ namespace UnityEngine
 
 		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
-		public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
-
 		/// <summary>The world-space box of the collider; a plain collider is a point at its transform.</summary>
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 	}

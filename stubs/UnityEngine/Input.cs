@@ -16,8 +16,6 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
-
 		public Vector2 position { get; set; }
 	}
 }

@@ -11,18 +11,8 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Cast(ray, 0f, out hitInfo, maxDistance, layerMask);
 
-		public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			Cast(ray, 0f, out _, maxDistance, layerMask);
-
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Cast(ray, radius, out hitInfo, maxDistance, layerMask);
-
-		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
-			Colliders(layerMask)
-				.Select(c => (collider: c, distance: Intersect(ray, c.bounds, 0f)))
-				.Where(h => h.distance.HasValue && h.distance.Value <= maxDistance)
-				.Select(h => new RaycastHit { collider = h.collider, distance = h.distance.Value, point = ray.GetPoint(h.distance.Value) })
-				.ToArray();
 
 		private static bool Cast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{

@@ -1,12 +1,7 @@
-// UnityEngine.Rigidbody: plain stand-in that keeps its state only (no simulation).
+// UnityEngine.Rigidbody: plain stand-in; the body is not simulated.
 namespace UnityEngine
 {
 	public class Rigidbody : Component
 	{
-		public bool isKinematic { get; set; }
-
-		public bool useGravity { get; set; } = true;
-
-		public Vector3 velocity { get; set; }
 	}
 }

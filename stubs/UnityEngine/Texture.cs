@@ -3,9 +3,6 @@ namespace UnityEngine
 {
 	public class Texture : Object
 	{
-		public int width { get; set; }
-
-		public int height { get; set; }
 	}
 
 	public class RenderTexture : Texture

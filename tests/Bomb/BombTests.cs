@@ -144,7 +144,8 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void ModuleShowsItsToolMovesItWithTheFingerAndRemovesItAfter()
 		{
-			Player.Start();
+			string data = Player.NewDataFolder();
+			Player.Start(data);
 			Solve();
 			var controller = Player.Resolve<InstrumentsController>();
 			GameObject lever = Part("Lever");
@@ -169,6 +170,9 @@ namespace Game.Tests.Bomb
 			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
 			Panel.TryStartInteract(lever);
 			Assert.StartsWith(GoldenScrewdriverId, controller.CurrentInstrument.name);
+
+			Player.Start(data);
+			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
 		}
 
 		[Fact]
