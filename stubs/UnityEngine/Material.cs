@@ -27,7 +27,6 @@ namespace UnityEngine
 			color = source.color;
 			mainTexture = source.mainTexture;
 		}
-
 	}
 
 	public class Shader : Object

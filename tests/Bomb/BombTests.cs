@@ -97,6 +97,8 @@ namespace Game.Tests.Bomb
 			Numpad.Demine();
 			Assert.Equal(new ModuleClass[] { Panel, Numpad }, solved);
 			Assert.Equal(1f, Bomb.GetCompletedProgress());
+			EngineHost.RunFor(3f);
+			Assert.False(Part("Pad0").activeInHierarchy);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
