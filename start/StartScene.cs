@@ -90,6 +90,7 @@ namespace Start
 				.Set("m_loadingScreenController", loadingScreenController);
 
 			new GameObject("Main").AddComponent<Main>();
+			BuildAds();
 		}
 	}
 }

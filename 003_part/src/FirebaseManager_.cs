@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Firebase;
-using Firebase.Extensions;
 using UniRx;
 using UnityEngine;
 

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using Storage;
 using UnityEngine;
 
@@ -67,7 +68,7 @@ public partial class AdManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 		// Falls back to a 60-second cooldown when no config is assigned on the component at this
 		// point.
-		InterstitialTimer = RaldetraAdsConfig?.InterstitialStartCooldown ?? 60;
+		InterstitialTimer = RaldetraAdsConfig?.startInterstitialTimeout ?? 60;
 		RaldetraAdsData = RaldetraDataController.Instance.RaldetraAdsData;
 		RaldetraAdsConfig = ScriptableSingleton<RaldetraAllConfigData>.Instance.RaldetraAdsConfig;
 		InitAdManager();
@@ -102,10 +103,30 @@ public partial class AdManager : MonoBehaviour
 
 	private void OnEnable()
 	{
+		MaxManager maxManager = MaxManager.Instance;
+		maxManager.OnRewardedVideoAdOpenedEvent += RewardedVideoAdOpenedEvent;
+		maxManager.OnRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
+		maxManager.OnRewardedVideoAdShowFailedEvent += RewardedVideoAdShowFailedEvent;
+		maxManager.OnInterstitialAdReadyEvent += InterstitialAdReadyEvent;
+		maxManager.OnInterstitialAdLoadFailedEvent += InterstitialAdLoadFailedEvent;
+		maxManager.OnInterstitialAdShowSucceededEvent += InterstitialAdShowSucceededEvent;
+		maxManager.OnInterstitialAdShowFailedEvent += InterstitialAdShowFailedEvent;
+		maxManager.OnBannerAdLoadedEvent += BannerAdLoadedEvent;
+		maxManager.OnBannerAdLoadFailedEvent += BannerAdLoadFailedEvent;
 	}
 
 	private void OnDisable()
 	{
+		MaxManager maxManager = MaxManager.Instance;
+		maxManager.OnRewardedVideoAdOpenedEvent -= RewardedVideoAdOpenedEvent;
+		maxManager.OnRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
+		maxManager.OnRewardedVideoAdShowFailedEvent -= RewardedVideoAdShowFailedEvent;
+		maxManager.OnInterstitialAdReadyEvent -= InterstitialAdReadyEvent;
+		maxManager.OnInterstitialAdLoadFailedEvent -= InterstitialAdLoadFailedEvent;
+		maxManager.OnInterstitialAdShowSucceededEvent -= InterstitialAdShowSucceededEvent;
+		maxManager.OnInterstitialAdShowFailedEvent -= InterstitialAdShowFailedEvent;
+		maxManager.OnBannerAdLoadedEvent -= BannerAdLoadedEvent;
+		maxManager.OnBannerAdLoadFailedEvent -= BannerAdLoadFailedEvent;
 	}
 
 	internal void ShowRewardedVideo(Action closedCommonAction, Action finishedCommonAction, Action finishedSuccessAction, Action<IronSourceError> errorAction, string placement)
@@ -114,7 +135,8 @@ public partial class AdManager : MonoBehaviour
 		OnRewardedVideoAdFinishedCommonAction = finishedCommonAction;
 		OnRewardedVideoAdFinishedSuccessAction = finishedSuccessAction;
 		OnRewardedVideoAdErrorAction = errorAction;
-		MaxManager.Instance.ShowRewardedVideo(finishedSuccessAction, placement);
+		m_rewardedPlacement = placement;
+		MaxManager.Instance.ShowRewardedVideo(RewardedVideoAdClosedEvent, placement);
 	}
 
 	private void RewardedVideoAdOpenedEvent()
@@ -123,6 +145,7 @@ public partial class AdManager : MonoBehaviour
 		// before close.
 		m_RewardedVideoAdClosed = false;
 		m_RewardedVideoAdRewarded = false;
+		MuteAudio(isPaused: true);
 		AnalyticsSendRewardedShow();
 	}
 
@@ -173,7 +196,9 @@ public partial class AdManager : MonoBehaviour
 
 	private void RewardedVideoAdShowFailedEvent(IronSourceError error)
 	{
+		Action<IronSourceError> onRewardedVideoAdErrorAction = OnRewardedVideoAdErrorAction;
 		CommonRewardedFinish(success: false);
+		onRewardedVideoAdErrorAction?.Invoke(error);
 		AnalyticsEvent analyticsEvent = new AnalyticsEvent("ads_error");
 		analyticsEvent.AddParameter("operation", "show");
 		analyticsEvent.AddParameter("code", error.getCode());
@@ -187,12 +212,15 @@ public partial class AdManager : MonoBehaviour
 
 	private void InterstitialAdShowSucceededEvent()
 	{
+		ApplicationHandler.IsInterstitialShow = true;
 	}
 
 	private void InterstitialAdShowFailedEvent(IronSourceError error)
 	{
 		MaxManager.Instance.LoadInterstitial();
+		Action<IronSourceError> onInterstitialAdErrorAction = OnInterstitialAdErrorAction;
 		CommonInterstitialFinish();
+		onInterstitialAdErrorAction?.Invoke(error);
 		AnalyticsEvent analyticsEvent = new AnalyticsEvent("ads_error");
 		analyticsEvent.AddParameter("operation", "show");
 		analyticsEvent.AddParameter("code", error.getCode());
@@ -211,6 +239,7 @@ public partial class AdManager : MonoBehaviour
 
 	private void InterstitialAdReadyEvent()
 	{
+		OnInterstitialAdReadyEvent?.Invoke();
 	}
 
 	private void InterstitialAdOpenedEvent()
@@ -315,13 +344,19 @@ public partial class AdManager : MonoBehaviour
 		{
 			return false;
 		}
+		// The first request starts the start cooldown; none shows until the timer has run out.
+		m_WasFirstInterstitialCountdown = true;
+		if (InterstitialTimer > 0f)
+		{
+			return false;
+		}
 		m_InterstitialPlacement = placement;
-		// Audio is muted before showing and restored only through pause handling. It changes only
+		// Audio is muted before showing and restored when the ad finishes. It changes only
 		// when ApplicationHandler.MuteMusic is set.
 		MuteAudio(isPaused: true);
 		OnInterstitialAdClosedCommonAction = onInterstitialClosed;
 		OnInterstitialAdErrorAction = onInterstitialShowError;
-		m_WasFirstInterstitialCountdown = true;
+		InterstitialTimer = RaldetraAdsConfig?.interstitialTimeout ?? 60;
 		MaxManager.Instance.ShowInterstitial(InterstitialAdClosedEvent, placement);
 		return true;
 	}
@@ -329,7 +364,7 @@ public partial class AdManager : MonoBehaviour
 	public void ClearInterstitialTimer()
 	{
 		m_WasFirstInterstitialCountdown = false;
-		InterstitialTimer = RaldetraAdsConfig?.InterstitialStartCooldown ?? 60;
+		InterstitialTimer = RaldetraAdsConfig?.startInterstitialTimeout ?? 60;
 	}
 
 	public bool ShowInterstitialStartSession(Action onInterstitialClosed = null, Action<IronSourceError> onInterstitialShowError = null, string placement = "")
@@ -355,6 +390,7 @@ public partial class AdManager : MonoBehaviour
 
 	private void CommonRewardedFinish(bool success)
 	{
+		MuteAudio(isPaused: false);
 		// Each callback has its own try, so one that throws still lets the next run. A failure
 		// reloads the banner.
 		try
@@ -404,6 +440,7 @@ public partial class AdManager : MonoBehaviour
 	{
 		// Reset before the callback runs, so the flag is cleared even if the callback throws.
 		ApplicationHandler.IsInterstitialShow = false;
+		MuteAudio(isPaused: false);
 		try
 		{
 			OnInterstitialAdClosedCommonAction?.Invoke();
@@ -415,7 +452,7 @@ public partial class AdManager : MonoBehaviour
 		}
 	}
 
-	private void MuteAudio(bool isPaused)
+	internal static void MuteAudio(bool isPaused)
 	{
 		if (ApplicationHandler.MuteMusic)
 		{
@@ -427,5 +464,16 @@ public partial class AdManager : MonoBehaviour
 	internal bool isInterstitialReady()
 	{
 		return MaxManager.Instance.isInterstitialReady();
+	}
+
+	private IEnumerator AnalyticSendRewardedClosedCoroutine()
+	{
+		// Sent a frame after the close, once the callbacks of the ad have run.
+		yield return null;
+		AnalyticsEvent analyticsEvent = new AnalyticsEvent("video_closed");
+		analyticsEvent.AddParameter("placement", m_rewardedPlacement);
+		analyticsEvent.AddParameter("rewarded", m_RewardedVideoAdRewarded);
+		AnalyticsManager.EmitEvent(analyticsEvent, true);
+		m_AnalyticSendRewardedClosedCoroutine = null;
 	}
 }

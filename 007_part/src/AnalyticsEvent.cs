@@ -37,6 +37,12 @@ public struct AnalyticsEvent
 		m_parameters = new Dictionary<string, object>();
 	}
 
+	public AnalyticsEvent(string name, Dictionary<string, object> parameters)
+	{
+		m_name = name;
+		m_parameters = parameters;
+	}
+
 	public void AddParameter(string parameterName, object value)
 	{
 		// default(AnalyticsEvent) or a null Parameters assignment leaves no dictionary, so one is

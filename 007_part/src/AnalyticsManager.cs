@@ -30,8 +30,8 @@ public abstract class AnalyticsManager : MonoBehaviour
     public void CustomEvent(string customEvent, AnalyticsType analyticsType, Dictionary<string, object> customEventParams = null)
     {
         // Every registered manager receives every broadcast, so this filter is what keeps an event
-        // from reaching the wrong service.
-        if (analyticsType != AnalyticsType)
+        // from reaching the wrong service. The type is a set of flags: UA and All name several services.
+        if ((analyticsType & AnalyticsType) == 0)
         {
             return;
         }
@@ -46,7 +46,7 @@ public abstract class AnalyticsManager : MonoBehaviour
 
     public void CustomEvent(AnalyticsEvent analyticsEvent, AnalyticsType analyticsType)
     {
-        if (analyticsType != AnalyticsType)
+        if ((analyticsType & AnalyticsType) == 0)
         {
             return;
         }
@@ -75,6 +75,14 @@ public abstract class AnalyticsManager : MonoBehaviour
 		}
 		Debug.Log ("[" + analyticsEvent.GetType().Name +  "] - Event: " +  analyticsEvent.Name + ", Parameters: " + eventParams );
 	}
+
+    /// <summary>
+    /// Sends the event through RaldetraAdsAnalytics to its default service, with or without the static parameters.
+    /// </summary>
+    public static void EmitEvent(AnalyticsEvent analyticsEvent, bool useStaticParams)
+    {
+        RaldetraAdsAnalytics.Instance.CustomEvent(analyticsEvent, useStaticParams: useStaticParams);
+    }
 
     private void RegisterAnalyticsManager()
     {

@@ -7,14 +7,14 @@ public class AppsFlyerMan : MonoBehaviour {
 
 	// -- Public class fields --
 
-	public RaldetraAdsData RaldetraAdsData = new RaldetraAdsData();
+	public RaldetraAdsData RaldetraAdsData;
 
 	/**
 	 * Mono behaviour function Start
 	 */
 	void Start () 
 	{
-		AppsFlyer.initSDK (RaldetraAdsData.appsFlyerDevKey, RaldetraAdsData.appstoreId);			
+		AppsFlyer.initSDK (RaldetraAdsData.AppsFlyerKey, RaldetraAdsData.AppstoreAppID);			
 		AppsFlyer.trackAppLaunch ();
 	}
 }

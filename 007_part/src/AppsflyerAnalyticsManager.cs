@@ -1,5 +1,8 @@
 using UnityEngine;
+using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
 
 public class AppsflyerAnalyticsManager : AnalyticsManager
 {
@@ -13,7 +16,7 @@ public class AppsflyerAnalyticsManager : AnalyticsManager
 
     protected override void SendEvent(string customEvent, Dictionary<string, object> customEventParams = null)
     {   
-		// The dictionary is passed unconverted, unlike the Firebase and AppMetrica managers.
-		AppsFlyer.trackRichEvent (customEvent, customEventParams);
+		// AppsFlyer takes text values, so each value is written as text.
+		AppsFlyer.trackRichEvent (customEvent, customEventParams?.ToDictionary (p => p.Key, p => Convert.ToString (p.Value, CultureInfo.InvariantCulture)));
     }
 }

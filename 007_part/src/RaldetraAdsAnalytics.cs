@@ -48,6 +48,7 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 		{
 			Debug.Log ("pause");
 			SessionPauseTimestampMilliseconds = NowTimestampMilliseconds;
+			SendSessionEndEvent (new Dictionary<string, object> ());
 		} 
 		else 
 		{
@@ -64,6 +65,11 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 				sessionId = 0;
 			}
 		}
+	}
+
+	private void OnApplicationQuit()
+	{
+		SendSessionEndEvent (new Dictionary<string, object> ());
 	}
 
 	public bool SendSessionEndEvent(Dictionary<string, object> parameters)
@@ -113,8 +119,6 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 	public void CustomEvent(string customEvent, Dictionary<string, object> customEventParams = null, AnalyticsType analyticsType = AnalyticsType.AppMetrica)
 	{
 		customEventParams = SetDefaultParameters (customEventParams);
-		// Throws if no manager has registered yet, because the list is created only on first
-		// registration.
 		foreach (var manager in m_managers) 
 		{
 			// Every manager gets the call; each drops it unless the type matches its own.
@@ -138,6 +142,21 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 	}
 
 	// -- Private methods --
+
+	/// <summary>
+	/// Adds the second dictionary's entries to the first; on a shared key the second's value wins.
+	/// </summary>
+	private static Dictionary<string, object> UnionDictionaries (Dictionary<string, object> first, Dictionary<string, object> second)
+	{
+		if (second != null) 
+		{
+			foreach (var keyValue in second) 
+			{
+				first[keyValue.Key] = keyValue.Value;
+			}
+		}
+		return first;
+	}
 
 	private Dictionary<string, object> SetDefaultParameters (Dictionary<string, object> customEventParams = null)
 	{
@@ -168,5 +187,5 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 	private int sessionId;
 	//The common params which should be in each user event
 	public Func<Dictionary<string, object>> GetStaticParamsFunc;
-	private List<AnalyticsManager> m_managers;		
+	private List<AnalyticsManager> m_managers = new List<AnalyticsManager> ();		
 }

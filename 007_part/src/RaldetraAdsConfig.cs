@@ -48,4 +48,16 @@ public class RaldetraAdsConfig : FirebaseConfig
 	[Token(Token = "0x4000030")]
 	[FieldOffset(Offset = "0x1C")]
 	public bool loadBannerOnStart;
+
+	/// <summary>
+	/// Delay before a failed banner load is tried again.
+	/// </summary>
+	public int ReloadBannerAdInSeconds;
+
+	/// <summary>
+	/// Where the banner stands on the screen, from 0 (left, bottom) to 1 (right, top).
+	/// </summary>
+	public float BannerHorizontalAlignment;
+
+	public float BannerVerticalAlignment;
 }

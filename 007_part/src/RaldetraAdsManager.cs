@@ -7,6 +7,48 @@ public partial class RaldetraAdsManager : MonoBehaviour
 
 	public static RaldetraAdsManager Instance { get; private set; }
 
+	// -- Fields --
+
+	/// <summary>
+	/// In force test mode no ad network is used: shows report success at once.
+	/// </summary>
+	[SerializeField] private bool m_isForceTestEnabled;
+
+	/// <summary>
+	/// A PostOffersManager shown when no interstitial is ready.
+	/// </summary>
+	[SerializeField] private MonoBehaviour m_postOffer;
+
+	private InterstitialIronSourceCallbacks m_interstitialIronSourceCallbacks = new InterstitialIronSourceCallbacks ();
+
+	private RewardVideoIronSourceCallbacks m_rewardVideoIronSourceCallbacks = new RewardVideoIronSourceCallbacks ();
+
+	private bool m_isRewarded;
+
+	/// <summary>
+	/// The callers' actions for the interstitial being shown.
+	/// </summary>
+	private class InterstitialIronSourceCallbacks
+	{
+		public Action InterstitialOnClosed;
+		public Action<IronSourceError> InterstitialShowError;
+		public string CurrentPlacement;
+	}
+
+	/// <summary>
+	/// The callers' actions for the rewarded video being shown; none is waiting once it has closed or failed.
+	/// </summary>
+	private class RewardVideoIronSourceCallbacks
+	{
+		public Action CommonClosedAction;
+		public Action CommonFinishedAction;
+		public Action FinishedSuccessAction;
+		public Action<IronSourceError> ErrorAction;
+		public string CurrentPlacement;
+
+		public bool IsWaiting => CommonClosedAction != null || CommonFinishedAction != null || FinishedSuccessAction != null || ErrorAction != null;
+	}
+
 	// -- Mono behaviour functions --
 	void Awake()
 	{
@@ -20,6 +62,79 @@ public partial class RaldetraAdsManager : MonoBehaviour
 		{
 			return;
 		}
+
+		RaldetraAdsData data = RaldetraDataController.Instance.RaldetraAdsData;
+#if UNITY_ANDROID
+		IronSource.Agent.init (data.IronSourceAndroidKey);
+#else
+		IronSource.Agent.init (data.IronSourceIosKey);
+#endif
+		IronSourceEvents.onRewardedVideoAdOpenedEvent += RewardedVideoAdOpenedEvent;
+		IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
+		IronSourceEvents.onRewardedVideoAdClosedEvent += RewardedVideoAdClosedEvent;
+		IronSourceEvents.onRewardedVideoAdShowFailedEvent += RewardedVideoAdShowFailedEvent;
+		IronSourceEvents.onInterstitialAdClosedEvent += InterstitialAdClosedEvent;
+		IronSourceEvents.onInterstitialAdShowFailedEvent += InterstitialAdShowFailedEvent;
+	}
+
+	// -- ironSource callbacks: each acts only on an ad this manager was asked to show --
+
+	private void RewardedVideoAdOpenedEvent()
+	{
+		if (m_rewardVideoIronSourceCallbacks.IsWaiting) 
+		{
+			m_isRewarded = false;
+			AdManager.MuteAudio (true);
+			AdsAnalytics.VideoShow ("ironSource", m_rewardVideoIronSourceCallbacks.CurrentPlacement);
+		}
+	}
+
+	private void RewardedVideoAdRewardedEvent(IronSourcePlacement placement)
+	{
+		m_isRewarded = true;
+	}
+
+	private void RewardedVideoAdClosedEvent()
+	{
+		var callbacks = m_rewardVideoIronSourceCallbacks;
+		if (!callbacks.IsWaiting) 
+		{
+			return;
+		}
+		m_rewardVideoIronSourceCallbacks = new RewardVideoIronSourceCallbacks ();
+		AdManager.MuteAudio (false);
+		callbacks.CommonClosedAction?.Invoke ();
+		if (m_isRewarded) 
+		{
+			callbacks.FinishedSuccessAction?.Invoke ();
+		}
+		callbacks.CommonFinishedAction?.Invoke ();
+	}
+
+	private void RewardedVideoAdShowFailedEvent(IronSourceError error)
+	{
+		var callbacks = m_rewardVideoIronSourceCallbacks;
+		if (!callbacks.IsWaiting) 
+		{
+			return;
+		}
+		m_rewardVideoIronSourceCallbacks = new RewardVideoIronSourceCallbacks ();
+		AdManager.MuteAudio (false);
+		callbacks.ErrorAction?.Invoke (error);
+	}
+
+	private void InterstitialAdClosedEvent()
+	{
+		var callbacks = m_interstitialIronSourceCallbacks;
+		m_interstitialIronSourceCallbacks = new InterstitialIronSourceCallbacks ();
+		callbacks.InterstitialOnClosed?.Invoke ();
+	}
+
+	private void InterstitialAdShowFailedEvent(IronSourceError error)
+	{
+		var callbacks = m_interstitialIronSourceCallbacks;
+		m_interstitialIronSourceCallbacks = new InterstitialIronSourceCallbacks ();
+		callbacks.InterstitialShowError?.Invoke (error);
 	}
 
 	/**

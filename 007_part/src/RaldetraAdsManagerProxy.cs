@@ -9,11 +9,28 @@ using UnityEngine;
 [Token(Token = "0x2000010")]
 public static class RaldetraAdsManagerProxy
 {
+	/// <summary>
+	/// Seconds after a rewarded video closes during which no other one starts.
+	/// </summary>
+	private const float ShowingCooldownSeconds = 5f;
+
 	[Token(Token = "0x6000078")]
 	[Address(RVA = "0x141D468", Offset = "0x141D468", VA = "0x141D468")]
 	public static CantShowReason GetCantShow()
 	{
-		return default(CantShowReason);
+		if (IsUnderShowing)
+		{
+			return CantShowReason.UnderShowing;
+		}
+		if (Time.realtimeSinceStartup - LastShowingTime < ShowingCooldownSeconds)
+		{
+			return CantShowReason.Timer;
+		}
+		if (RaldetraAdsManager.Instance == null || !RaldetraAdsManager.Instance.IsRewardedVideoAvailable())
+		{
+			return CantShowReason.NotAvailable;
+		}
+		return CantShowReason.None;
 	}
 
 	/// <summary>
@@ -24,7 +41,8 @@ public static class RaldetraAdsManagerProxy
 	[Address(RVA = "0x141D65C", Offset = "0x141D65C", VA = "0x141D65C")]
 	public static bool CantShowByTimerOrUnderShowing()
 	{
-		return false;
+		CantShowReason reason = GetCantShow();
+		return reason == CantShowReason.Timer || reason == CantShowReason.UnderShowing;
 	}
 
 	/// <summary>
@@ -35,6 +53,28 @@ public static class RaldetraAdsManagerProxy
 	[Address(RVA = "0x141D6DC", Offset = "0x141D6DC", VA = "0x141D6DC")]
 	public static void TryShowRewardedVideo(Action closedCommonAction, Action finishedCommonAction, Action finishedSuccessAction, Action<IronSourceError> errorAction, string placement)
 	{
+		CantShowReason reason = GetCantShow();
+		if (reason != CantShowReason.None)
+		{
+			errorAction?.Invoke(new IronSourceError(2, "Can't show: " + reason));
+			return;
+		}
+		IsUnderShowing = true;
+		// The ad's end is stamped by whichever of its callbacks comes first.
+		Action ended = () =>
+		{
+			if (IsUnderShowing)
+			{
+				IsUnderShowing = false;
+				LastShowingTime = Time.realtimeSinceStartup;
+			}
+		};
+		RaldetraAdsManager.Instance.ShowRewardedVideo(
+			() => { ended(); closedCommonAction?.Invoke(); },
+			() => { ended(); finishedCommonAction?.Invoke(); },
+			finishedSuccessAction,
+			error => { IsUnderShowing = false; errorAction?.Invoke(error); },
+			placement);
 	}
 
 	[Token(Token = "0x17000016")]
@@ -67,6 +107,8 @@ public static class RaldetraAdsManagerProxy
 	[Address(RVA = "0x141DCFC", Offset = "0x141DCFC", VA = "0x141DCFC")]
 	static RaldetraAdsManagerProxy()
 	{
+		IsUnderShowing = false;
+		LastShowingTime = float.NegativeInfinity;
 	}
 
 	/// <summary>

@@ -27,7 +27,7 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	/// </summary>
 	[Token(Token = "0x400003D")]
 	[FieldOffset(Offset = "0x10")]
-	private int m_logSessionsDays;
+	private int m_logSessionsDays = 3;
 
 	/// <summary>
 	/// Session counts that trigger a log event. m_setsForLog and m_watchAdsForLog play the same
@@ -35,15 +35,15 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	/// </summary>
 	[Token(Token = "0x400003E")]
 	[FieldOffset(Offset = "0x14")]
-	private int[] m_sessionsForLog;
+	private int[] m_sessionsForLog = { 2, 3, 5, 10 };
 
 	[Token(Token = "0x400003F")]
 	[FieldOffset(Offset = "0x18")]
-	private int[] m_setsForLog;
+	private int[] m_setsForLog = { 5, 10, 20, 50 };
 
 	[Token(Token = "0x4000040")]
 	[FieldOffset(Offset = "0x1C")]
-	private int[] m_watchAdsForLog;
+	private int[] m_watchAdsForLog = { 1, 5, 10, 20 };
 
 	/// <summary>
 	/// Play time gathered for the long-session check. It is kept while m_pause is set.
@@ -71,6 +71,11 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	private const string SavePath = "AnalyticsData";
 
 	/// <summary>
+	/// Play time after which a session counts as long.
+	/// </summary>
+	private const float LongSessionSeconds = 600f;
+
+	/// <summary>
 	/// IPersistence hook through which Storage reads and writes the saved data.
 	/// </summary>
 	[Token(Token = "0x17000018")]
@@ -80,12 +85,13 @@ public class UAEventsController : MonoBehaviour, IPersistence
 		[Address(RVA = "0x141E1B8", Offset = "0x141E1B8", VA = "0x141E1B8", Slot = "4")]
 		get
 		{
-			return null;
+			return Data;
 		}
 		[Token(Token = "0x6000081")]
 		[Address(RVA = "0x141E1C0", Offset = "0x141E1C0", VA = "0x141E1C0", Slot = "5")]
 		set
 		{
+			Data = (AnalyticsData)value;
 		}
 	}
 
@@ -96,12 +102,13 @@ public class UAEventsController : MonoBehaviour, IPersistence
 		[Address(RVA = "0x141E26C", Offset = "0x141E26C", VA = "0x141E26C")]
 		get
 		{
-			return null;
+			return m_instance;
 		}
 		[Token(Token = "0x6000083")]
 		[Address(RVA = "0x141E2C4", Offset = "0x141E2C4", VA = "0x141E2C4")]
 		set
 		{
+			m_instance = value;
 		}
 	}
 
@@ -122,12 +129,27 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	[Address(RVA = "0x141E338", Offset = "0x141E338", VA = "0x141E338")]
 	private void OnEnable()
 	{
+		IronSourceEvents.onBannerAdClickedEvent += BannerAdClickedEvent;
+		IronSourceEvents.onInterstitialAdClosedEvent += InterstitialAdClosedEvent;
+		IronSourceEvents.onInterstitialAdClickedEvent += InterstitialAdClickedEvent;
+		IronSourceEvents.onRewardedVideoAdClickedEvent += RewardedVideoAdClickedEvent;
+		IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
 	}
 
 	[Token(Token = "0x6000087")]
 	[Address(RVA = "0x141E4B8", Offset = "0x141E4B8", VA = "0x141E4B8")]
 	private void Awake()
 	{
+		Instance = this;
+		m_storage = new Storage.Storage();
+		if (m_storage.HasKey(SavePath))
+		{
+			Persistence = m_storage.Load<AnalyticsData>(SavePath);
+		}
+		else
+		{
+			Data = new AnalyticsData { m_firstLaunch = DateTime.Now };
+		}
 	}
 
 	[Token(Token = "0x6000088")]
@@ -135,7 +157,21 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	[Attribute(Name = "IteratorStateMachineAttribute", RVA = "0x506DF0", Offset = "0x506DF0")]
 	private IEnumerator Start()
 	{
-		return null;
+		yield return new WaitUntil(() => FirebaseManager.Instance != null && FirebaseManager.Instance.IsReady);
+		OnFirebaseManagerInited();
+		// Play time counts while the app is in front, until the long-session event has gone.
+		while (!m_loggedLongSession)
+		{
+			yield return null;
+			if (!m_pause)
+			{
+				m_currentLogSessionTime += Time.unscaledDeltaTime;
+			}
+			if (m_currentLogSessionTime >= LongSessionSeconds)
+			{
+				LongSessionEvent();
+			}
+		}
 	}
 
 	/// <summary>
@@ -145,6 +181,10 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	[Address(RVA = "0x141E6B8", Offset = "0x141E6B8", VA = "0x141E6B8")]
 	private void OnFirebaseManagerInited()
 	{
+		Data.m_sessionsCount++;
+		SessionStartEvent();
+		DayOneSessionEvent();
+		Save();
 	}
 
 	[Token(Token = "0x600008A")]
@@ -161,18 +201,26 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	[Address(RVA = "0x141ECA0", Offset = "0x141ECA0", VA = "0x141ECA0")]
 	private void OnApplicationFocus(bool hasFocus)
 	{
+		m_pause = !hasFocus;
 	}
 
 	[Token(Token = "0x600008C")]
 	[Address(RVA = "0x141ECAC", Offset = "0x141ECAC", VA = "0x141ECAC")]
 	private void OnApplicationPause(bool pauseStatus)
 	{
+		m_pause = pauseStatus;
 	}
 
 	[Token(Token = "0x600008D")]
 	[Address(RVA = "0x141ECB4", Offset = "0x141ECB4", VA = "0x141ECB4")]
 	private void OnDisable()
 	{
+		IronSourceEvents.onBannerAdClickedEvent -= BannerAdClickedEvent;
+		IronSourceEvents.onInterstitialAdClosedEvent -= InterstitialAdClosedEvent;
+		IronSourceEvents.onInterstitialAdClickedEvent -= InterstitialAdClickedEvent;
+		IronSourceEvents.onRewardedVideoAdClickedEvent -= RewardedVideoAdClickedEvent;
+		IronSourceEvents.onRewardedVideoAdRewardedEvent -= RewardedVideoAdRewardedEvent;
+		Save();
 	}
 
 	[Token(Token = "0x600008E")]
@@ -185,30 +233,35 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	[Address(RVA = "0x141EE38", Offset = "0x141EE38", VA = "0x141EE38")]
 	private void BannerAdClickedEvent()
 	{
+		AdsClickedEvent();
 	}
 
 	[Token(Token = "0x6000090")]
 	[Address(RVA = "0x141EE3C", Offset = "0x141EE3C", VA = "0x141EE3C")]
 	private void InterstitialAdClosedEvent()
 	{
+		WatchAdsEvent();
 	}
 
 	[Token(Token = "0x6000091")]
 	[Address(RVA = "0x141F124", Offset = "0x141F124", VA = "0x141F124")]
 	private void InterstitialAdClickedEvent()
 	{
+		AdsClickedEvent();
 	}
 
 	[Token(Token = "0x6000092")]
 	[Address(RVA = "0x141F128", Offset = "0x141F128", VA = "0x141F128")]
 	private void RewardedVideoAdClickedEvent(IronSourcePlacement obj)
 	{
+		AdsClickedEvent();
 	}
 
 	[Token(Token = "0x6000093")]
 	[Address(RVA = "0x141F12C", Offset = "0x141F12C", VA = "0x141F12C")]
 	private void RewardedVideoAdRewardedEvent(IronSourcePlacement obj)
 	{
+		WatchAdsEvent();
 	}
 
 	/// <summary>
@@ -218,24 +271,36 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	[Address(RVA = "0x141F130", Offset = "0x141F130", VA = "0x141F130")]
 	public void LevelCompleted(int level)
 	{
+		SetEndEvent(level);
 	}
 
 	[Token(Token = "0x6000095")]
 	[Address(RVA = "0x141E844", Offset = "0x141E844", VA = "0x141E844")]
 	private void SessionStartEvent()
 	{
+		if (DaysSinceFirstLaunch() < m_logSessionsDays)
+		{
+			Data.m_loggedSession = LogThreshold("session_", Data.m_sessionsCount, Data.m_loggedSession, m_sessionsForLog);
+		}
 	}
 
 	[Token(Token = "0x6000096")]
 	[Address(RVA = "0x141EA70", Offset = "0x141EA70", VA = "0x141EA70")]
 	private void DayOneSessionEvent()
 	{
+		if (!Data.m_dayOneEventSended && DaysSinceFirstLaunch() == 1)
+		{
+			Data.m_dayOneEventSended = true;
+			SendEvent("day_one_session");
+		}
 	}
 
 	[Token(Token = "0x6000097")]
 	[Address(RVA = "0x141F20C", Offset = "0x141F20C", VA = "0x141F20C")]
 	private void SetEndEvent(int level)
 	{
+		Data.m_loggedSet = LogThreshold("set_end_", level, Data.m_loggedSet, m_setsForLog);
+		Save();
 	}
 
 	/// <summary>
@@ -251,11 +316,78 @@ public class UAEventsController : MonoBehaviour, IPersistence
 	[Address(RVA = "0x141EE40", Offset = "0x141EE40", VA = "0x141EE40")]
 	private void WatchAdsEvent()
 	{
+		Data.m_watchedAdsCount++;
+		Data.m_loggedWatchedAds = LogThreshold("watch_ads_", Data.m_watchedAdsCount, Data.m_loggedWatchedAds, m_watchAdsForLog);
+		Save();
 	}
 
 	[Token(Token = "0x600009A")]
 	[Address(RVA = "0x141FA38", Offset = "0x141FA38", VA = "0x141FA38")]
 	private void AdsClickedEvent()
 	{
+		Data.m_adsClickedCount++;
+		Save();
+	}
+
+	/// <summary>
+	/// Once a run: the first long session ever, and the first of each of days one to three after the first launch.
+	/// </summary>
+	private void LongSessionEvent()
+	{
+		m_loggedLongSession = true;
+		if (!Data.m_longSessionSended)
+		{
+			Data.m_longSessionSended = true;
+			SendEvent("long_session");
+		}
+		int day = DaysSinceFirstLaunch();
+		if (day == 1 && !Data.m_dayOneLongSessionSended)
+		{
+			Data.m_dayOneLongSessionSended = true;
+			SendEvent("day_one_long_session");
+		}
+		else if (day == 2 && !Data.m_dayTwoLongSessionSended)
+		{
+			Data.m_dayTwoLongSessionSended = true;
+			SendEvent("day_two_long_session");
+		}
+		else if (day == 3 && !Data.m_dayThreeLongSessionSended)
+		{
+			Data.m_dayThreeLongSessionSended = true;
+			SendEvent("day_three_long_session");
+		}
+		Save();
+	}
+
+	/// <summary>
+	/// Sends the event of each threshold that the count has reached and that is above the last one sent;
+	/// gives the last threshold sent.
+	/// </summary>
+	private int LogThreshold(string eventPrefix, int count, int logged, int[] thresholds)
+	{
+		foreach (int threshold in thresholds)
+		{
+			if (count >= threshold && logged < threshold)
+			{
+				SendEvent(eventPrefix + threshold);
+				logged = threshold;
+			}
+		}
+		return logged;
+	}
+
+	private int DaysSinceFirstLaunch()
+	{
+		return (DateTime.Now.Date - Data.m_firstLaunch.Date).Days;
+	}
+
+	private void SendEvent(string eventName)
+	{
+		RaldetraAdsAnalytics.Instance.CustomEvent(eventName, null, AnalyticsType.UA);
+	}
+
+	private void Save()
+	{
+		m_storage.Save(SavePath, Persistence);
 	}
 }

@@ -1,0 +1,176 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Firebase.Analytics;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Ads
+{
+	public class AdsTests
+	{
+		private static bool Sent(string eventName, string text = "") =>
+			AppMetrica.Reported.Any(e => e.message == eventName && e.json.Contains(text));
+
+		private static int FirebaseCount(string eventName) => FirebaseAnalytics.Logged.Count(e => e.name == eventName);
+
+		[Fact]
+		public void RewardedVideoRewardsTheCallerMutesWhileShowingAndReportsItsPlacement()
+		{
+			Player.Start();
+			var volumes = new List<float>();
+			IronSourceEvents.onRewardedVideoAdOpenedEvent += () => volumes.Add(AudioListener.volume);
+			int rewards = 0;
+			var errors = new List<IronSourceError>();
+
+			AdManager.Instance.ShowRewardedVideo(null, null, () => rewards++, errors.Add, "extra_life");
+			RaldetraAdsManager.Instance.ShowRewardedVideo(null, null, () => rewards++, errors.Add, "gift_box");
+			EngineHost.RunFrames(2);
+
+			Assert.Equal(2, rewards);
+			Assert.Empty(errors);
+			Assert.Equal(new[] { 0f, 0f }, volumes);
+			Assert.Equal(1f, AudioListener.volume);
+			Assert.True(Sent("video_show", "\"placement\":\"extra_life\""));
+			Assert.True(Sent("video_show", "\"placement\":\"gift_box\""));
+
+			IronSource.Agent.HasFill = false;
+			AdManager.Instance.ShowRewardedVideo(null, null, () => rewards++, errors.Add, "extra_life");
+			RaldetraAdsManager.Instance.ShowRewardedVideo(null, null, () => rewards++, errors.Add, "gift_box");
+			Assert.Equal(2, rewards);
+			Assert.Equal(2, errors.Count);
+			Assert.Equal(1f, AudioListener.volume);
+		}
+
+		[Fact]
+		public void InterstitialShowsOnlyAfterTheStartCooldownAndThenAfterEachTimeout()
+		{
+			Player.Start();
+			int closed = 0;
+
+			Assert.False(AdManager.Instance.ShowInterstitial(() => closed++));
+			EngineHost.RunFor(29f);
+			Assert.False(AdManager.Instance.ShowInterstitial(() => closed++));
+			EngineHost.RunFor(2f);
+			Assert.True(AdManager.Instance.ShowInterstitial(() => closed++));
+			Assert.Equal(1, closed);
+
+			Assert.False(AdManager.Instance.ShowInterstitial(() => closed++));
+			EngineHost.RunFor(46f);
+			Assert.True(AdManager.Instance.ShowInterstitial(() => closed++));
+			Assert.Equal(2, closed);
+			Assert.Equal(1f, AudioListener.volume);
+		}
+
+		[Fact]
+		public void InterstitialIsRefusedDuringTheTutorial()
+		{
+			Player.Start();
+			GameSession.isTutorialGoing = true;
+			try
+			{
+				EngineHost.RunFor(40f);
+				Assert.False(AdManager.Instance.ShowInterstitial());
+			}
+			finally
+			{
+				GameSession.isTutorialGoing = false;
+			}
+		}
+
+		[Fact]
+		public void BannerShowsAndHidesAndAFailedLoadIsRetriedAfterTheConfigDelay()
+		{
+			Player.Start();
+			IronSource.Agent.HasFill = false;
+
+			AdManager.Instance.ShowBanner();
+			Assert.False(IronSource.Agent.IsBannerLoaded);
+
+			IronSource.Agent.HasFill = true;
+			EngineHost.RunFor(19f);
+			Assert.False(IronSource.Agent.IsBannerLoaded);
+			EngineHost.RunFor(8f);
+			Assert.True(IronSource.Agent.IsBannerLoaded && IronSource.Agent.IsBannerDisplayed);
+			Assert.True(Sent("banner_show"));
+
+			AdManager.Instance.HideBanner();
+			Assert.False(IronSource.Agent.IsBannerDisplayed);
+		}
+
+		[Fact]
+		public void ProxyRefusesWhileShowingAndWithinTheCooldownElseShows()
+		{
+			typeof(RaldetraAdsManagerProxy).TypeInitializer.Invoke(null, null);
+			Player.Start();
+			var during = new List<RaldetraAdsManagerProxy.CantShowReason>();
+			IronSourceEvents.onRewardedVideoAdOpenedEvent += () => during.Add(RaldetraAdsManagerProxy.GetCantShow());
+			int rewards = 0, errors = 0;
+
+			Assert.Equal(RaldetraAdsManagerProxy.CantShowReason.None, RaldetraAdsManagerProxy.GetCantShow());
+			RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () => rewards++, e => errors++, "skip_level");
+			Assert.Equal(1, rewards);
+			Assert.Equal(new[] { RaldetraAdsManagerProxy.CantShowReason.UnderShowing }, during);
+
+			Assert.Equal(RaldetraAdsManagerProxy.CantShowReason.Timer, RaldetraAdsManagerProxy.GetCantShow());
+			Assert.True(RaldetraAdsManagerProxy.CantShowByTimerOrUnderShowing());
+			RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () => rewards++, e => errors++, "skip_level");
+			Assert.Equal((1, 1), (rewards, errors));
+
+			EngineHost.RunFor(5.1f);
+			IronSource.Agent.HasFill = false;
+			Assert.Equal(RaldetraAdsManagerProxy.CantShowReason.NotAvailable, RaldetraAdsManagerProxy.GetCantShow());
+			Assert.False(RaldetraAdsManagerProxy.CantShowByTimerOrUnderShowing());
+
+			IronSource.Agent.HasFill = true;
+			RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () => rewards++, e => errors++, "skip_level");
+			Assert.Equal((2, 1), (rewards, errors));
+		}
+
+		[Fact]
+		public void CustomEventReachesTheBackendsOfItsTypeWithTheStaticParametersAndTheSessionEndsOnPauseAndQuit()
+		{
+			Player.Start();
+			var analytics = RaldetraAdsAnalytics.Instance;
+			analytics.GetStaticParamsFunc = () => new Dictionary<string, object> { { "ab_group", "b" } };
+
+			analytics.CustomEvent("ua_event", new Dictionary<string, object> { { "level", 3 } }, AnalyticsType.UA);
+			var firebase = FirebaseAnalytics.Logged.Single(e => e.name == "ua_event").parameters;
+			Assert.Contains(firebase, p => p.Name == "level" && (long)p.Value == 3);
+			Assert.Contains(firebase, p => p.Name == "ab_group" && (string)p.Value == "b");
+			Assert.Contains(firebase, p => p.Name == AEP.SESSION_ID);
+			Assert.Equal("3", AppsFlyer.Tracked.Single(e => e.name == "ua_event").values["level"]);
+			Assert.DoesNotContain(FB.Logged, e => e.name == "ua_event");
+			Assert.False(Sent("ua_event"));
+
+			analytics.CustomEvent("all_event", null, AnalyticsType.All);
+			Assert.Equal(1, FirebaseCount("all_event"));
+			Assert.Single(AppsFlyer.Tracked, e => e.name == "all_event");
+			Assert.Single(FB.Logged, e => e.name == "all_event");
+			Assert.True(Sent("all_event", "\"ab_group\":\"b\""));
+
+			EngineHost.Broadcast("OnApplicationPause", true);
+			Assert.Single(AppMetrica.Reported, e => e.message == AE.CUSTOM_SESSION_END);
+			Application.Quit();
+			Assert.Equal(2, AppMetrica.Reported.Count(e => e.message == AE.CUSTOM_SESSION_END));
+		}
+
+		[Fact]
+		public void AppsFlyerStartsWithTheKeysOfItsConfig()
+		{
+			Player.Start();
+
+			Assert.Equal("appsflyer-dev-key", AppsFlyer.DevKey);
+			Assert.Equal("1000000000", AppsFlyer.AppId);
+			Assert.Equal(1, AppsFlyer.Launches);
+		}
+
+		[Fact]
+		public void DebugToolOpensTheAdNetworkTestSuite()
+		{
+			Player.Start();
+
+			Assert.True(IronSource.Agent.IsTestSuiteLaunched);
+		}
+	}
+}
