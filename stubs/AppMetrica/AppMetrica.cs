@@ -1,20 +1,26 @@
-// AppMetrica analytics SDK: plain stand-in; each reported event is kept in memory and written to the log.
+// AppMetrica analytics SDK: plain stand-in; reported events are kept in memory and logged.
 using System.Collections.Generic;
 using UnityEngine;
 
-public static class AppMetrica
+public class AppMetrica
 {
-	/// <summary>The events reported since the player started, with their parameters as JSON.</summary>
-	public static readonly List<(string message, string json)> Reported = new List<(string, string)>();
+	public static AppMetrica Instance { get; } = new AppMetrica();
 
-	static AppMetrica()
+	public readonly List<string> ReportedEvents = new List<string>();
+
+	/// <summary>Not the SDK's API: the events reported with parameters, each with its parameters as JSON.</summary>
+	public readonly List<(string message, string json)> ReportedParameters = new List<(string, string)>();
+
+	public void ReportEvent(string message)
 	{
-		EngineHost.Resetting += Reported.Clear;
+		ReportedEvents.Add(message);
+		Debug.Log($"AppMetrica event: {message}");
 	}
 
-	public static void ReportEvent(string message, string json)
+	public void ReportEvent(string message, string json)
 	{
-		Reported.Add((message, json));
-		Debug.Log("[AppMetrica] " + message + " " + json);
+		ReportedEvents.Add(message);
+		ReportedParameters.Add((message, json));
+		Debug.Log($"AppMetrica event: {message} {json}");
 	}
 }

@@ -1,36 +1,43 @@
-// Firebase Analytics (Firebase.Analytics): plain stand-in; each logged event is kept in memory and written to the log.
+// Firebase Analytics (Firebase.Analytics): plain stand-in; the events are kept in memory and logged to the console.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
 namespace Firebase.Analytics
 {
+	public sealed class Parameter
+	{
+		public Parameter(string parameterName, string parameterValue)
+		{
+			Name = parameterName;
+			Value = parameterValue;
+		}
+
+		public Parameter(string parameterName, long parameterValue) : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
+		{
+		}
+
+		public Parameter(string parameterName, double parameterValue) : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
+		{
+		}
+
+		public string Name { get; }
+
+		public string Value { get; }
+	}
+
 	public static class FirebaseAnalytics
 	{
-		/// <summary>The events logged since the player started, with their parameters.</summary>
-		public static readonly List<(string name, Parameter[] parameters)> Logged = new List<(string, Parameter[])>();
+		/// <summary>Not the SDK's API: the events logged so far, each with its parameters.</summary>
+		public static readonly List<(string name, Parameter[] parameters)> LoggedEvents = new List<(string, Parameter[])>();
 
-		static FirebaseAnalytics()
-		{
-			EngineHost.Resetting += Logged.Clear;
-		}
+		public static void LogEvent(string name) => LogEvent(name, new Parameter[0]);
 
 		public static void LogEvent(string name, params Parameter[] parameters)
 		{
-			Logged.Add((name, parameters));
-			Debug.Log("[FirebaseAnalytics] " + name + " " + string.Join(", ", parameters.Select(p => p.Name + "=" + p.Value)));
+			LoggedEvents.Add((name, parameters));
+			Debug.Log($"Analytics: {name} {string.Join(", ", parameters.Select(p => p.Name + "=" + p.Value))}");
 		}
-	}
-
-	public class Parameter
-	{
-		public string Name { get; }
-		public object Value { get; }
-
-		public Parameter(string parameterName, string parameterValue) { Name = parameterName; Value = parameterValue; }
-
-		public Parameter(string parameterName, long parameterValue) { Name = parameterName; Value = parameterValue; }
-
-		public Parameter(string parameterName, double parameterValue) { Name = parameterName; Value = parameterValue; }
 	}
 }

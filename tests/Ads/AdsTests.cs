@@ -10,14 +10,23 @@ namespace Game.Tests.Ads
 	public class AdsTests
 	{
 		private static bool Sent(string eventName, string text = "") =>
-			AppMetrica.Reported.Any(e => e.message == eventName && e.json.Contains(text));
+			AppMetrica.Instance.ReportedParameters.Any(e => e.message == eventName && e.json.Contains(text));
 
-		private static int FirebaseCount(string eventName) => FirebaseAnalytics.Logged.Count(e => e.name == eventName);
+		private static int FirebaseCount(string eventName) => FirebaseAnalytics.LoggedEvents.Count(e => e.name == eventName);
+
+		/// <summary>Starts the game and forgets what the analytics SDKs got so far.</summary>
+		private static void Start()
+		{
+			Player.Start();
+			AppMetrica.Instance.ReportedEvents.Clear();
+			AppMetrica.Instance.ReportedParameters.Clear();
+			FirebaseAnalytics.LoggedEvents.Clear();
+		}
 
 		[Fact]
 		public void RewardedVideoRewardsTheCallerMutesWhileShowingAndReportsItsPlacement()
 		{
-			Player.Start();
+			Start();
 			var volumes = new List<float>();
 			IronSourceEvents.onRewardedVideoAdOpenedEvent += () => volumes.Add(AudioListener.volume);
 			int rewards = 0;
@@ -45,7 +54,7 @@ namespace Game.Tests.Ads
 		[Fact]
 		public void InterstitialShowsOnlyAfterTheStartCooldownAndThenAfterEachTimeout()
 		{
-			Player.Start();
+			Start();
 			int closed = 0;
 
 			Assert.False(AdManager.Instance.ShowInterstitial(() => closed++));
@@ -65,7 +74,7 @@ namespace Game.Tests.Ads
 		[Fact]
 		public void InterstitialIsRefusedDuringTheTutorial()
 		{
-			Player.Start();
+			Start();
 			GameSession.isTutorialGoing = true;
 			try
 			{
@@ -81,7 +90,7 @@ namespace Game.Tests.Ads
 		[Fact]
 		public void BannerShowsAndHidesAndAFailedLoadIsRetriedAfterTheConfigDelay()
 		{
-			Player.Start();
+			Start();
 			IronSource.Agent.HasFill = false;
 
 			AdManager.Instance.ShowBanner();
@@ -102,7 +111,7 @@ namespace Game.Tests.Ads
 		public void ProxyRefusesWhileShowingAndWithinTheCooldownElseShows()
 		{
 			typeof(RaldetraAdsManagerProxy).TypeInitializer.Invoke(null, null);
-			Player.Start();
+			Start();
 			var during = new List<RaldetraAdsManagerProxy.CantShowReason>();
 			IronSourceEvents.onRewardedVideoAdOpenedEvent += () => during.Add(RaldetraAdsManagerProxy.GetCantShow());
 			int rewards = 0, errors = 0;
@@ -130,14 +139,14 @@ namespace Game.Tests.Ads
 		[Fact]
 		public void CustomEventReachesTheBackendsOfItsTypeWithTheStaticParametersAndTheSessionEndsOnPauseAndQuit()
 		{
-			Player.Start();
+			Start();
 			var analytics = RaldetraAdsAnalytics.Instance;
 			analytics.GetStaticParamsFunc = () => new Dictionary<string, object> { { "ab_group", "b" } };
 
 			analytics.CustomEvent("ua_event", new Dictionary<string, object> { { "level", 3 } }, AnalyticsType.UA);
-			var firebase = FirebaseAnalytics.Logged.Single(e => e.name == "ua_event").parameters;
-			Assert.Contains(firebase, p => p.Name == "level" && (long)p.Value == 3);
-			Assert.Contains(firebase, p => p.Name == "ab_group" && (string)p.Value == "b");
+			var firebase = FirebaseAnalytics.LoggedEvents.Single(e => e.name == "ua_event").parameters;
+			Assert.Contains(firebase, p => p.Name == "level" && p.Value == "3");
+			Assert.Contains(firebase, p => p.Name == "ab_group" && p.Value == "b");
 			Assert.Contains(firebase, p => p.Name == AEP.SESSION_ID);
 			Assert.Equal("3", AppsFlyer.Tracked.Single(e => e.name == "ua_event").values["level"]);
 			Assert.DoesNotContain(FB.Logged, e => e.name == "ua_event");
@@ -150,15 +159,15 @@ namespace Game.Tests.Ads
 			Assert.True(Sent("all_event", "\"ab_group\":\"b\""));
 
 			EngineHost.Broadcast("OnApplicationPause", true);
-			Assert.Single(AppMetrica.Reported, e => e.message == AE.CUSTOM_SESSION_END);
+			Assert.Single(AppMetrica.Instance.ReportedEvents, e => e == AE.CUSTOM_SESSION_END);
 			Application.Quit();
-			Assert.Equal(2, AppMetrica.Reported.Count(e => e.message == AE.CUSTOM_SESSION_END));
+			Assert.Equal(2, AppMetrica.Instance.ReportedEvents.Count(e => e == AE.CUSTOM_SESSION_END));
 		}
 
 		[Fact]
 		public void AppsFlyerStartsWithTheKeysOfItsConfig()
 		{
-			Player.Start();
+			Start();
 
 			Assert.Equal("appsflyer-dev-key", AppsFlyer.DevKey);
 			Assert.Equal("1000000000", AppsFlyer.AppId);
@@ -168,7 +177,7 @@ namespace Game.Tests.Ads
 		[Fact]
 		public void DebugToolOpensTheAdNetworkTestSuite()
 		{
-			Player.Start();
+			Start();
 
 			Assert.True(IronSource.Agent.IsTestSuiteLaunched);
 		}

@@ -8,24 +8,23 @@ namespace Game.Tests.Ads
 {
 	public class UAEventsTests
 	{
-		/// <summary>Firebase reports it is ready, as its manager does once its dependencies are checked.</summary>
-		private static void FirebaseReady()
+		/// <summary>Starts the game on the folder and runs until Firebase is ready and the session has counted.</summary>
+		private static void Start(string folder)
 		{
-			var firebase = FirebaseManager.Instance != null ? FirebaseManager.Instance : new GameObject("FirebaseManager").AddComponent<FirebaseManager>();
-			typeof(FirebaseManager).GetProperty(nameof(FirebaseManager.Instance)).SetValue(null, firebase);
-			typeof(FirebaseManager).GetProperty(nameof(FirebaseManager.IsReady)).SetValue(firebase, true);
+			FirebaseAnalytics.LoggedEvents.Clear();
+			Player.Start(folder);
+			Assert.True(EngineHost.RunUntil(() => FirebaseManager.Instance != null && FirebaseManager.Instance.IsReady, 5f));
 			EngineHost.RunFrames(2);
 		}
 
 		private static int Sent(string eventName) =>
-			FirebaseAnalytics.Logged.Count(e => e.name == eventName) + AppsFlyer.Tracked.Count(e => e.name == eventName);
+			FirebaseAnalytics.LoggedEvents.Count(e => e.name == eventName) + AppsFlyer.Tracked.Count(e => e.name == eventName);
 
 		[Fact]
 		public void SessionsAdsLevelsAndPlayTimeAreCountedSavedAndEachThresholdIsSentOnce()
 		{
 			string folder = Player.NewDataFolder();
-			Player.Start(folder);
-			FirebaseReady();
+			Start(folder);
 
 			RaldetraAdsManager.Instance.ShowRewardedVideo(null, null, () => { }, null, "gift_box");
 			UAEventsController.Instance.LevelCompleted(5);
@@ -38,8 +37,7 @@ namespace Game.Tests.Ads
 			Assert.Equal(2, Sent("set_end_5"));
 			Assert.Equal(2, Sent("long_session"));
 
-			Player.Start(folder);
-			FirebaseReady();
+			Start(folder);
 			UAEventsController.Instance.LevelCompleted(5);
 			for (int i = 0; i < 601; i++)
 				EngineHost.Frame(1f);
