@@ -95,6 +95,7 @@ namespace Start
 			PeriodicReward();
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
+			BuildAds();
 			BuildBomb(context);
 		}
 	}
