@@ -163,10 +163,11 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The game's objects: its camera (with the blink effect), the feedback view and level goal on
-		/// their canvas, the level's managers, the instrument gift and the level built from its prefab.
+		/// The game scene's bomb level: its installer, its camera (with the blink effect), the feedback
+		/// view and level goal on their canvas, the level's managers, the instrument gift and the level
+		/// built from its prefab.
 		/// </summary>
-		private static void BuildBomb(SceneContext context)
+		private static void BuildBombLevel(SceneContext context)
 		{
 			context.ScriptableObjectInstallers = new List<ScriptableObjectInstaller> { BombAssets(out GameObject levelPrefab) };
 

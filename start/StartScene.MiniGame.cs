@@ -35,7 +35,8 @@ namespace Start
 			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
 			if (startContext != null)
 				SceneContext.ParentContainer = startContext.Container;
-			new GameObject("SceneContext").AddComponent<SceneContext>();
+			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+			BuildBombLevel(context);
 
 			var manager = new GameObject("GameManager").AddComponent<GameManager>();
 

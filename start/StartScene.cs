@@ -96,7 +96,6 @@ namespace Start
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
 			BuildAds();
-			BuildBomb(context);
 		}
 	}
 }

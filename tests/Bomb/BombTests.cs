@@ -15,6 +15,16 @@ namespace Game.Tests.Bomb
 	{
 		private static BombInfo Bomb => Object.FindObjectOfType<BombInfo>();
 
+		/// <summary>The game starts and loads its game scene with the level's bomb.</summary>
+		private static void StartGame(string dataFolder = null)
+		{
+			Player.Start(dataFolder);
+			Assert.True(EngineHost.RunUntil(() => Bomb != null, 5f), "the game scene did not load");
+		}
+
+		/// <summary>The game scene's container, where the bomb game installer binds.</summary>
+		private static T Resolve<T>() => Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene).Container.Resolve<T>();
+
 		private static GameModeModule Panel => Bomb.GetComponentInChildren<GameModeModule>();
 
 		private static Numpad.Numpad Numpad => Bomb.GetComponentInChildren<Numpad.Numpad>();
@@ -37,7 +47,7 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void BombStartsItsFirstSequenceSetsItsGoalAndSaysWhetherItMayRotate()
 		{
-			Player.Start();
+			StartGame();
 
 			Assert.False(Panel.IsStarted);
 			Solve();
@@ -58,7 +68,7 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void TapReachesTheModuleUnderTheFingerOnceWhileItIsActive()
 		{
-			Player.Start();
+			StartGame();
 			GameObject zoomButton = Part("ZoomButton");
 
 			TapOn(zoomButton);
@@ -80,7 +90,7 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void CompletingEachModuleShowsFeedbackAndAdvancesTheBombUntilItIsDefused()
 		{
-			Player.Start();
+			StartGame();
 			var solved = Solve();
 			EngineHost.RunFrames(2);
 
@@ -105,7 +115,7 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void AWrongPadFailsTheModuleAndShowsTheFailureFeedback()
 		{
-			Player.Start();
+			StartGame();
 			Solve();
 			Panel.IsCompleted = true;
 			EngineHost.RunFrames(2);
@@ -126,7 +136,7 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void ZoomGatedModuleIsPlayedOnlyZoomedIn()
 		{
-			Player.Start();
+			StartGame();
 			Solve();
 			Assert.True(Panel.ZoomSupported);
 			Assert.True(Panel.NeedZoomIn);
@@ -147,9 +157,9 @@ namespace Game.Tests.Bomb
 		public void ModuleShowsItsToolMovesItWithTheFingerAndRemovesItAfter()
 		{
 			string data = Player.NewDataFolder();
-			Player.Start(data);
+			StartGame(data);
 			Solve();
-			var controller = Player.Resolve<InstrumentsController>();
+			var controller = Resolve<InstrumentsController>();
 			GameObject lever = Part("Lever");
 
 			Assert.True(Panel.TryStartInteract(lever));
@@ -173,14 +183,14 @@ namespace Game.Tests.Bomb
 			Panel.TryStartInteract(lever);
 			Assert.StartsWith(GoldenScrewdriverId, controller.CurrentInstrument.name);
 
-			Player.Start(data);
+			StartGame(data);
 			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
 		}
 
 		[Fact]
 		public void BlinkingObjectsBlinkOnTheirTimerWithTheCameraEffect()
 		{
-			Player.Start();
+			StartGame();
 			Solve();
 			var blinking = Part("Lever").GetComponent<BlinkingObject>();
 			var effect = Camera.main.GetComponent<CameraBlinkingObjects>();
@@ -200,8 +210,8 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void BonusLevelsAreCountedBetweenTheLevelsWithTheirProgressAndGiftIcons()
 		{
-			Player.Start();
-			var bonus = Player.Resolve<BonusLevelsController>();
+			StartGame();
+			var bonus = Resolve<BonusLevelsController>();
 
 			Assert.Equal("Level_1", Bomb.name);
 			Assert.False(bonus.IsBonusLevelNumber(5));
