@@ -1,4 +1,5 @@
-using Instrument;
+using static Instrument;
+using DG.Tweening;
 using UnityEngine;
 
 public class ConnectableWireScript : ModuleClass, IInteractable
@@ -7,6 +8,9 @@ public class ConnectableWireScript : ModuleClass, IInteractable
 
     [SerializeField] private GameObject _normalVersionMesh;
     [SerializeField] private GameObject _connectedVersionMesh;
+    [SerializeField] private ParticleSystem touchParticles;
+    [SerializeField] private Light Light;
+    private ModuleType _moduleType;
     public Color color;
 
     public override bool InteractionControlled => false;
@@ -14,7 +18,7 @@ public class ConnectableWireScript : ModuleClass, IInteractable
     /// The wire stays interactable until either mesh is fully dissolved to exactly 0, or once it is
     /// complete; a null connected mesh counts as not dissolved.
     /// </summary>
-    public bool IsInteractable => _normalVersionMesh.GetComponent<MeshRenderer>().material.GetFloat("_DissolveSliderCenter") != 0 && (_connectedVersionMesh == null || _connectedVersionMesh.GetComponent<MeshRenderer>().material.GetFloat("_DissolveSliderCenter") != 0)||complete == true;
+    public bool IsInteractable => _normalVersionMesh.GetComponent<MeshRenderer>().material.GetFloat("_DissolveSliderCenter") != 0 && (_connectedVersionMesh == null || _connectedVersionMesh.GetComponent<MeshRenderer>().material.GetFloat("_DissolveSliderCenter") != 0)||completed == true;
     /// <summary>
     /// Unlike IsInteractable, this reads the connected mesh without a null check, so it needs that
     /// mesh assigned.
@@ -42,13 +46,14 @@ public class ConnectableWireScript : ModuleClass, IInteractable
             _connectedVersionMesh.GetComponent<MeshRenderer>().material.SetColor("_DissolveColor", Color.white);
             
         }
+        completed = false;
     }
 
     protected override void Interact(GameObject interactObject)
     {
         // Guard makes a second connect a no-op, so the dissolve and light change run once until
         // ResetModule.
-        if (!complete)
+        if (!completed)
         {
             _normalVersionMesh.GetComponent<MeshRenderer>().material.DODissolveTime("_DissolveSliderCenter", -100,
                 0.75f);
@@ -62,7 +67,7 @@ public class ConnectableWireScript : ModuleClass, IInteractable
             Light.intensity = 2;
             Light.range = 2;
             
-            Complete();
+            CompletedModule();
         }
     }
 
@@ -77,6 +82,6 @@ public class ConnectableWireScript : ModuleClass, IInteractable
     private void CreateInteractionArray()
     {
         // Empty array: the wire is driven directly by Interact, not through linked objects.
-        interactionArray = new MonoBehaviour[0];
+        SetInteractionArray(new GameObject[0]);
     }
 }

@@ -22,30 +22,49 @@ public class WireScript : ModuleClass
 
     protected override void Awake()
     {
+        base.Awake();
+        CreateInteractionArray();
     }
 
+    /// <summary>The whole wire is the part a tap cuts.</summary>
     private void CreateInteractionArray()
     {
+        SetInteractionArray(new[] { normalVersionMesh });
     }
 
     public override void Demine()
     {
+        CutWire();
     }
 
     protected override void Interact(GameObject interactObject)
     {
+        // The release of a tap interacts with no object; only the wire itself is cut.
+        if (interactObject == normalVersionMesh && !completed)
+            CutWire();
     }
 
     public Color GetColor()
     {
-        return default(Color);
+        return color;
     }
 
+    /// <summary>Swaps the whole wire for its cut version and completes the module.</summary>
     public void CutWire()
     {
+        if (completed)
+            return;
+        normalVersionMesh.SetActive(false);
+        cutVersionMesh.SetActive(true);
+        PlayAudioUse();
+        CompletedModule();
     }
 
     public override void ResetModule()
     {
+        base.ResetModule();
+        normalVersionMesh.SetActive(true);
+        cutVersionMesh.SetActive(false);
+        completed = false;
     }
 }

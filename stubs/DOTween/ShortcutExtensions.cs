@@ -11,6 +11,12 @@ namespace DG.Tweening
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
 			DOTween.To(() => target.position, v => target.position = v, endValue, duration);
 
+		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
+			DOTween.To(() => target.rotation, q => target.rotation = q, Quaternion.Euler(endValue), duration);
+
+		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
+			DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration);
+
 		public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) =>
 			DOTween.To(() => target.localPosition.z, z => target.localPosition = new Vector3(target.localPosition.x, target.localPosition.y, z), endValue, duration);
 
@@ -31,5 +37,8 @@ namespace DG.Tweening
 
 		public static Tweener DOColor(this Material target, Color endValue, float duration) =>
 			DOTween.To(() => target.color, c => target.color = c, endValue, duration);
+
+		public static Tweener DOColor(this Material target, Color endValue, string property, float duration) =>
+			DOTween.To(() => target.GetColor(property), c => target.SetColor(property, c), endValue, duration);
 	}
 }

@@ -66,6 +66,9 @@ namespace UnityEngine
 
 		public Material[] materials { get => m_Materials; set => m_Materials = value; }
 
+		/// <summary>The first material.</summary>
+		public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
+
 		public string sortingLayerName { get; set; } = "Default";
 	}
 

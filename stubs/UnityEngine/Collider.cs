@@ -1,4 +1,4 @@
-// UnityEngine.Collider and BoxCollider: working replacement; a collider is the world box of its bounds, which physics queries test.
+// UnityEngine.Collider, BoxCollider and MeshCollider: working replacement; a collider is the world box of its bounds, which physics queries test.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -15,6 +15,15 @@ namespace UnityEngine
 
 		/// <summary>The world-space box of the collider; a plain collider is a point at its transform.</summary>
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
+
+		/// <summary>A ray against this collider alone.</summary>
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
+		{
+			float? distance = Physics.Intersect(ray, bounds, 0f);
+			bool hit = distance.HasValue && distance.Value <= maxDistance;
+			hitInfo = hit ? new RaycastHit { collider = this, distance = distance.Value, point = ray.GetPoint(distance.Value) } : default;
+			return hit;
+		}
 	}
 
 	public class BoxCollider : Collider
@@ -40,5 +49,13 @@ namespace UnityEngine
 				return box;
 			}
 		}
+	}
+
+	/// <summary>A mesh collider tests the renderer's bounds of its object, else a point.</summary>
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
+
+		public override Bounds bounds => GetComponent<Renderer>() is Renderer renderer && renderer.bounds.size != Vector3.zero ? renderer.bounds : base.bounds;
 	}
 }

@@ -1,4 +1,4 @@
-// UnityEngine.Material and Shader: plain stand-ins that keep their colour and texture only; shader property names get ids.
+// UnityEngine.Material and Shader: plain stand-ins that keep their colour, texture and shader property values only; shader property names get ids.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +19,22 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 
+		private readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
+		private readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
+		private readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
+
+		public float GetFloat(string name) => m_floats.TryGetValue(name, out float value) ? value : 0f;
+
+		public void SetFloat(string name, float value) => m_floats[name] = value;
+
+		public void SetInt(string name, int value) => m_floats[name] = value;
+
+		public Color GetColor(string name) => m_colors.TryGetValue(name, out Color value) ? value : default;
+
+		public void SetColor(string name, Color value) => m_colors[name] = value;
+
+		public void SetTexture(string name, Texture value) => m_textures[name] = value;
+
 		public void CopyPropertiesFromMaterial(Material source)
 		{
 			if (source is null)
@@ -26,6 +42,12 @@ namespace UnityEngine
 			shader = source.shader;
 			color = source.color;
 			mainTexture = source.mainTexture;
+			foreach (var pair in source.m_floats)
+				m_floats[pair.Key] = pair.Value;
+			foreach (var pair in source.m_colors)
+				m_colors[pair.Key] = pair.Value;
+			foreach (var pair in source.m_textures)
+				m_textures[pair.Key] = pair.Value;
 		}
 	}
 

@@ -14,6 +14,17 @@ namespace UnityEngine
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Cast(ray, radius, out hitInfo, maxDistance, layerMask);
 
+		/// <summary>The colliders (triggers too) whose bounds touch the box; the box's rotation is not applied.</summary>
+		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers)
+		{
+			var box = new Bounds(center, halfExtents * 2f);
+			return EngineHost.AllGameObjects()
+				.Where(go => go.activeInHierarchy && ((1 << go.layer) & layerMask) != 0)
+				.SelectMany(go => go.GetComponents<Collider>())
+				.Where(c => c.enabled && c.bounds.Intersects(box))
+				.ToArray();
+		}
+
 		private static bool Cast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default;
@@ -21,6 +32,9 @@ namespace UnityEngine
 			bool found = false;
 			foreach (Collider collider in Colliders(layerMask))
 			{
+				// As in Unity, a ray that starts inside a collider does not detect it.
+				if (radius <= 0f && collider.bounds.Contains(ray.origin))
+					continue;
 				float? distance = radius > 0f ? Sweep(ray, collider.bounds, radius) : Intersect(ray, collider.bounds, 0f);
 				if (distance.HasValue && distance.Value <= best)
 				{
@@ -56,7 +70,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Distance along the ray to the box grown by the radius (slab test), or null when it misses.</summary>
-		private static float? Intersect(Ray ray, Bounds bounds, float radius)
+		internal static float? Intersect(Ray ray, Bounds bounds, float radius)
 		{
 			Vector3 min = bounds.min - Vector3.one * radius, max = bounds.max + Vector3.one * radius;
 			float tMin = 0f, tMax = float.PositiveInfinity;

@@ -39,6 +39,8 @@ namespace MatchCables
 
 		public override void StartModule()
 		{
+			// The parts are shown first: hidden objects are not found.
+			ToggleView(true);
 			// Runs again at start because objects found in Start may have changed since then.
 			InitCables();
 
@@ -47,8 +49,6 @@ namespace MatchCables
 			LeanTouch.OnFingerDown += OnFingerDown;
 			LeanTouch.OnFingerSet += OnFingerSet;
 			LeanTouch.OnFingerUp += OnFingerUp;
-
-			ToggleView(true);
 		}
 
 		public override void DeactivateModule()
@@ -176,8 +176,7 @@ namespace MatchCables
 
 		private void HandleFeedback(Slot slot)
 		{
-			// The slot's world position is passed as if it were a screen point.
-			var ray = Camera.main.ScreenPointToRay(slot.transform.position);
+			var ray = Camera.main.ScreenPointToRay(Camera.main.WorldToScreenPoint(slot.transform.position));
 			if (!Physics.Raycast(ray, out var hit))
 				return;
 
@@ -188,6 +187,15 @@ namespace MatchCables
 			if (matchCable == null || !matchCable.IsMatched)
 				return;
 
+			// The module counts as complete only once every cable is matched.
+			IsCompleted = cables.All(c => c.IsMatched);
+			if (IsCompleted)
+				HandleCompleteModule();
+		}
+
+		/// <summary>After completing: the bomb zooms back out, then the module closes after its feedback.</summary>
+		private void HandleCompleteModule()
+		{
 			var seconds = 0.6f;
 			var seq = DOTween.Sequence();
 			seq.InsertCallback(1f * seconds, () =>
@@ -195,13 +203,6 @@ namespace MatchCables
 				HandleScaling();
 			});
 			seq.InsertCallback(4f * seconds, () => CloseFeedback());
-
-			// The module counts as complete only once every cable is matched.
-			IsCompleted = cables.All(c => c.IsMatched);
-		}
-
-		private void HandleCompleteModule()
-		{
 		}
 
 		private void PlugToClosestSlot()

@@ -17,6 +17,8 @@ namespace MatchCables
 
         private Vector3 originMeshLocalPosition;
         public PlugSettings Settings => settings;
+        /// <summary>The slot the plug is in, or null while it is out.</summary>
+        public Slot Slot { get; set; }
 
         private void Awake()
         { 
@@ -39,8 +41,7 @@ namespace MatchCables
 
             mesh
                 .transform
-                .DOLocalMove(originMeshLocalPosition, settings.SlotSettings.EffectSettings.Duration)
-                .SetEase(settings.SlotSettings.EffectSettings.Ease)
+                .DOLocalMove(originMeshLocalPosition, settings.plugSpeed)
                 .OnComplete(() => onCompleted?.Invoke())
                 .Play();
         } 
@@ -49,15 +50,13 @@ namespace MatchCables
         {
             // Offset is added to the current local position, so an unplug started mid-tween starts
             // from wherever the mesh is.
-            var localPos = mesh.transform.localPosition + settings.UnplugOriginPosition;
-            var duration = settings.UnplugMoveSettings.Duration;
-            var ease = settings.UnplugMoveSettings.Ease;
+            var localPos = mesh.transform.localPosition + settings.unplugOffset;
+            var duration = settings.unplugSpeed;
 
             // Jumps the mesh out by the offset first, then eases it back to rest.
             mesh.transform.localPosition = localPos;
             mesh.transform
                 .DOLocalMove(originMeshLocalPosition, duration)
-                .SetEase(ease)
                 .OnComplete(() => onCompleted?.Invoke())
                 .Play();
         } 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using UI;
 using UnityEngine;
 
 namespace Mechanics.ConnectAPlug.FixedPlugs
@@ -18,22 +17,22 @@ namespace Mechanics.ConnectAPlug.FixedPlugs
         [SerializeField] private PlugDragSettings m_plugDragSettings;
         [SerializeField] PlugInsertSettings m_plugInsertSettings;
         
-        public override ModuleType ModuleType => ModuleType.FixedPlugsModule;
+        public override ModuleType ModuleType => ModuleType.FixedPlugs;
 
-        public ZoomState ZoomState => ZoomState.FixedPlugs;
+        public ZoomState ZoomState => CurZoomState;
 
         public override void StartModule()
         {
             base.StartModule();
 
+            FixedPlug.OnPlugInsert -= OnPlugInsert;
+            FixedPlug.OnPlugInsert += OnPlugInsert;
             foreach (FixedPlug plug in m_fixedPlugs)
             {
                 // Settings are pushed onto the plugs here, so changes to the module's fields after
                 // start do not reach them.
-                plug.m_plugInsertSettings = m_plugInsertSettings;
-                plug.m_plugDragSettings = m_plugDragSettings;
+                plug.InitPlug(this, m_plugDragSettings, m_plugInsertSettings);
                 plug.clickEnabled = true;
-                plug.OnPlugInsert += OnPlugInsert;
             }
         }
         
@@ -41,8 +40,7 @@ namespace Mechanics.ConnectAPlug.FixedPlugs
         {
             base.DeactivateModule();
             
-            foreach (FixedPlug plug in m_fixedPlugs)
-                plug.OnPlugInsert -= OnPlugInsert;
+            FixedPlug.OnPlugInsert -= OnPlugInsert;
         }
 
         protected override void Interact(GameObject interactObject)
@@ -70,6 +68,8 @@ namespace Mechanics.ConnectAPlug.FixedPlugs
         {
             // An inserted plug stops accepting clicks; the other plugs are untouched.
             plug.clickEnabled = false;
+            if (!completed && m_fixedPlugs.All(p => p.IsInserted))
+                CompletedModule();
         }
     }
 }

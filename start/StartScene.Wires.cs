@@ -1,0 +1,169 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Start
+{
+	/// <summary>
+	/// The wire and plug level: a bomb whose one sequence holds the wire and plug modules, laid out before
+	/// the game camera, as the level's prefab holds them. The game scene builds the level the player plays.
+	/// </summary>
+	public static partial class StartScene
+	{
+		public static class WiresLevel
+		{
+			public const string Name = "Level_Wires";
+			public const string Wire = "WireModule";
+			public const string ConnectableWire = "ConnectableWireModule";
+			public const string FixedPlugs = "FixedPlugsModule";
+			public const string MatchCables = "MatchCablesModule";
+			/// <summary>The layer of the parts the cables' plugs are picked and dropped on.</summary>
+			public const int InteractiveLayer = 14;
+			/// <summary>The layer of the surface the plugs are dragged over.</summary>
+			public const int DragLayer = 13;
+		}
+
+		/// <summary>The level the game scene builds (its LevelsConfig name); the first level by default.</summary>
+		public static string PlayedLevel = BombLevel.Name;
+
+		/// <summary>Adds the wire level to the levels; its prefab replaces the level's when it is the one played.</summary>
+		private static void AddWireLevels(LevelsConfig levels, ref GameObject levelPrefab)
+		{
+			EngineHost.LayerNames[WiresLevel.InteractiveLayer] = "Interactive";
+			levels.levels.Add(new Level { level_number = levels.levels.Count + 1, level_name = WiresLevel.Name });
+			if (PlayedLevel == WiresLevel.Name)
+				levelPrefab = WiresLevelPrefab();
+		}
+
+		private static GameObject WiresLevelPrefab()
+		{
+			GameObject level = EngineHost.CreatePrefab(WiresLevel.Name);
+			level.layer = 9;
+			var modules = new List<ModuleClass>
+			{
+				WireModule(Child(level, WiresLevel.Wire, new Vector3(-1.5f, 3.5f, 0f))),
+				ConnectableWireModule(Child(level, WiresLevel.ConnectableWire, new Vector3(1.5f, 3.5f, 0f))),
+				FixedPlugsModule(Child(level, WiresLevel.FixedPlugs, new Vector3(0f, 1.5f, 0f))),
+				MatchCablesModule(Child(level, WiresLevel.MatchCables, Vector3.zero))
+			};
+
+			level.AddComponent<BombInfo>()
+				.Set("m_moduleSequences", new[] { new BombInfo.ModuleSequence().Set("m_modules", modules.ToArray()) })
+				.Set("m_badModules", new ModuleClass[] { Child(level, BombLevel.BadModule, new Vector3(0f, -4f, 0f)).AddComponent<TimerModule>().Set("time", 5f) })
+				.Set("m_neutralModules", new ModuleClass[] { Child(level, BombLevel.NeutralModule, new Vector3(0f, 4f, 0f)).AddComponent<TimerModule>().Set("time", 5f) })
+				.Set("_goalText", BombLevel.GoalText)
+				.Set("_startShowTime", 60f)
+				.Set("m_bombAnimator", level.AddComponent<Animator>())
+				.Set("m_endAnimator", level.AddComponent<Animator>());
+			return level;
+		}
+
+		private static Material DissolveMaterial()
+		{
+			var material = new Material((Shader)null) { name = "Dissolve" };
+			material.SetFloat("_DissolveSliderCenter", 100f);
+			return material;
+		}
+
+		/// <summary>A wire to cut: the whole wire is tapped, the cut one shows after.</summary>
+		private static ModuleClass WireModule(GameObject module)
+		{
+			GameObject whole = Part(module, "WireWhole", Vector3.zero);
+			whole.transform.localScale = new Vector3(2f, 0.3f, 0.3f);
+			GameObject cut = Child(module, "WireCut", Vector3.zero);
+			cut.SetActive(false);
+			var wire = module.AddComponent<WireScript>()
+				.Set("normalVersionMesh", whole)
+				.Set("cutVersionMesh", cut)
+				.Set("m_soundOnComplete", "sound_5")
+				.Set("m_soundOnUse", "ButtonClick");
+			wire.color = new Color(1f, 0f, 0f);
+			wire.colorName = "Red";
+			return wire;
+		}
+
+		/// <summary>A wire to connect: its dissolving mesh, the light it colours and its touch particles.</summary>
+		private static ModuleClass ConnectableWireModule(GameObject module)
+		{
+			GameObject whole = Part(module, "ConnectableWireWhole", Vector3.zero);
+			whole.transform.localScale = new Vector3(2f, 0.3f, 0.3f);
+			whole.AddComponent<MeshRenderer>().materials = new[] { DissolveMaterial() };
+			GameObject connected = Part(module, "ConnectableWireConnected", new Vector3(0f, -0.5f, 0f));
+			connected.AddComponent<MeshRenderer>().materials = new[] { DissolveMaterial() };
+			var wire = module.AddComponent<ConnectableWireScript>()
+				.Set("_normalVersionMesh", whole)
+				.Set("_connectedVersionMesh", connected)
+				.Set("touchParticles", Child(module, "TouchParticles", Vector3.zero).AddComponent<ParticleSystem>())
+				.Set("Light", Child(module, "Light", new Vector3(0f, 0f, -1f)).AddComponent<Light>())
+				.Set("m_soundOnComplete", "sound_5");
+			wire.color = new Color(0f, 0f, 1f);
+			return wire;
+		}
+
+		/// <summary>
+		/// Two plugs on ropes fixed at the left, each with its socket on the right, over the surface they
+		/// are dragged on; the lower plug's rope is too short to be pulled past its socket.
+		/// </summary>
+		private static ModuleClass FixedPlugsModule(GameObject module)
+		{
+			GameObject surface = Child(module, "PlugSurface", new Vector3(0f, 0f, 0.5f));
+			surface.layer = WiresLevel.DragLayer;
+			surface.AddComponent<BoxCollider>().size = new Vector3(6f, 2f, 0.1f);
+
+			var plugs = new List<FixedPlug>();
+			for (int i = 0; i < 2; i++)
+			{
+				float y = i == 0 ? 0.6f : -0.6f;
+				GameObject rope = Child(module, "Rope" + i, new Vector3(-2.5f, y, 0f));
+				GameObject socket = Child(module, "Socket" + i, new Vector3(1.5f, y, 0f));
+				Transform point = Child(socket, "ConnectablePoint", Vector3.zero).transform;
+				GameObject plug = Part(module, "Plug" + i, new Vector3(-1.5f, y, 0f));
+				plug.GetComponent<BoxCollider>().size = new Vector3(0.5f, 0.5f, 0.5f);
+				plugs.Add(plug.AddComponent<FixedPlug>()
+					.Set("m_fixedSocket", socket.AddComponent<Mechanics.ConnectAPlug.FixedPlugs.FixedSocket>().Set("_connectablePoint", point))
+					.Set("m_optionalWire", rope.AddComponent<Obi.ObiRope>())
+					.Set("m_maxLength", i == 0 ? 5f : 4.6f));
+			}
+			return module.AddComponent<Mechanics.ConnectAPlug.FixedPlugs.FixedPlugs>()
+				.Set("m_fixedPlugs", plugs)
+				.Set("m_plugDragSettings", new Mechanics.ConnectAPlug.FixedPlugs.PlugDragSettings { layerMask = 1 << WiresLevel.DragLayer, speed = 60f, backRotationSpeed = 60f, upMultiple = 0.2f })
+				.Set("m_plugInsertSettings", new Mechanics.ConnectAPlug.FixedPlugs.PlugInsertSettings { animTime = 0.3f, timeToResetEnabled = 0.5f })
+				.Set("m_workWithoutButtonOnStart", true)
+				.Set("m_soundOnComplete", "sound_5");
+		}
+	
+		/// <summary>
+		/// Four slots in a row on the ground line; the first cable's plug starts in the first slot and
+		/// matches in the second, the second cable's starts in the last and matches in the third.
+		/// </summary>
+		private static ModuleClass MatchCablesModule(GameObject module)
+		{
+			var slots = new MatchCables.Slot[4];
+			for (int i = 0; i < slots.Length; i++)
+			{
+				GameObject slot = Part(module, "Slot" + i, new Vector3(-2f + 4f / 3f * i, 0f, 0f));
+				slot.layer = WiresLevel.InteractiveLayer;
+				slot.GetComponent<BoxCollider>().size = new Vector3(0.8f, 0.8f, 0.2f);
+				slots[i] = slot.AddComponent<MatchCables.Slot>();
+			}
+			MatchCables.Cable Cable(string name, MatchCables.Slot start, MatchCables.Slot target)
+			{
+				GameObject plug = Child(start.gameObject, name + "Plug", Vector3.zero);
+				GameObject mesh = Part(plug, name + "PlugMesh", new Vector3(0f, 0f, -0.3f));
+				mesh.layer = WiresLevel.InteractiveLayer;
+				mesh.GetComponent<BoxCollider>().size = new Vector3(0.4f, 0.4f, 0.4f);
+				var settings = new MatchCables.PlugSettings { movementSpeed = 1f, plugSpeed = 0.2f, unplugSpeed = 0.2f, unplugOffset = new Vector3(0f, 0f, -0.3f) };
+				GameObject light = Child(module, name + "Light", target.transform.localPosition + new Vector3(0f, 0.7f, 0f));
+				return Child(module, name, Vector3.zero).AddComponent<MatchCables.Cable>()
+					.Set("plugs", new[] { plug.AddComponent<MatchCables.Plug>().Set("mesh", mesh).Set("settings", settings) })
+					.Set("targetSlots", new[] { target })
+					.Set("light", light.AddComponent<MatchCables.Light>());
+			}
+			Cable("CableA", slots[0], slots[1]);
+			Cable("CableB", slots[3], slots[2]);
+			return module.AddComponent<MatchCables.MatchCables>()
+				.Set("stand", Child(module, "Stand", Vector3.zero))
+				.Set("m_workWithoutButtonOnStart", true)
+				.Set("m_soundOnComplete", "sound_5");
+		}
+	}
+}

@@ -1,0 +1,147 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Lean.Touch;
+using UnityEngine;
+using Xunit;
+using static Start.StartScene;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Wires
+{
+	/// <summary>The player plays the wire level: its bomb's modules start and are solved with the finger.</summary>
+	public class WireTests : IDisposable
+	{
+		private static BombInfo Bomb => Object.FindObjectOfType<BombInfo>();
+
+		private readonly List<ModuleClass> m_solved = new List<ModuleClass>();
+
+		public WireTests()
+		{
+			PlayedLevel = WiresLevel.Name;
+			Player.Start();
+			Assert.True(EngineHost.RunUntil(() => Bomb != null, 5f), "the game scene did not load");
+			Bomb.SetupModuleCompletion(m_solved.Add, m => { }, m => { });
+			Bomb.StartSolveBomb();
+			EngineHost.RunFrames(2);
+		}
+
+		public void Dispose() => PlayedLevel = BombLevel.Name;
+
+		private static T Module<T>() where T : ModuleClass => Bomb.GetComponentInChildren<T>();
+
+		private static GameObject Part(string name) => Bomb.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+
+		private static Vector2 ScreenOf(GameObject part) => Camera.main.WorldToScreenPoint(part.transform.position);
+
+		/// <summary>The player taps where the part is seen on the screen.</summary>
+		private static void TapOn(GameObject part) => LeanTouch.Tap(ScreenOf(part));
+
+		/// <summary>The player drags the part with one finger to the world point and lets it go.</summary>
+		private static void Drag(GameObject part, Vector3 to)
+		{
+			LeanFinger finger = LeanTouch.Down(0, ScreenOf(part));
+			EngineHost.Frame();
+			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(to));
+			EngineHost.Frame();
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+		}
+
+		[Fact]
+		public void TappingTheWireCutsItAndCompletesTheModuleUntilItIsReset()
+		{
+			var wire = Module<WireScript>();
+			TapOn(Part("WireWhole"));
+
+			Assert.False(Part("WireWhole").activeSelf);
+			Assert.True(Part("WireCut").activeSelf);
+			Assert.True(wire.IsCompleted);
+			Assert.Contains(wire, m_solved);
+			Assert.Equal(new Color(1f, 0f, 0f), wire.GetColor());
+
+			wire.ResetModule();
+			Assert.True(Part("WireWhole").activeSelf);
+			Assert.False(Part("WireCut").activeSelf);
+			Assert.False(wire.IsCompleted);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void TappingTheConnectableWireDissolvesItLightsItsColourAndCompletesUntilItIsReset()
+		{
+			var wire = Module<ConnectableWireScript>();
+			Material material = Part("ConnectableWireWhole").GetComponent<MeshRenderer>().material;
+			TapOn(Part("ConnectableWireWhole"));
+			EngineHost.RunFor(1f);
+
+			Assert.Equal(-100f, material.GetFloat("_DissolveSliderCenter"), 3);
+			Assert.Equal(wire.color, material.GetColor("_DissolveColor"));
+			var light = wire.GetComponentInChildren<Light>();
+			Assert.Equal(wire.color, light.color);
+			Assert.Equal(2f, light.intensity);
+			Assert.True(wire.GetComponentInChildren<ParticleSystem>().isPlaying);
+			Assert.True(wire.IsCompleted);
+			Assert.Contains(wire, m_solved);
+
+			wire.ResetModule();
+			Assert.Equal(100f, material.GetFloat("_DissolveSliderCenter"));
+			Assert.Equal(Color.white, material.GetColor("_DissolveColor"));
+			Assert.False(wire.IsCompleted);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	
+		[Fact]
+		public void EachPlugDraggedToItsSocketGoesInWithinItsRopeElseBackAndAllInCompleteTheModule()
+		{
+			var module = Module<Mechanics.ConnectAPlug.FixedPlugs.FixedPlugs>();
+			GameObject plug0 = Part("Plug0"), plug1 = Part("Plug1");
+			Vector3 start1 = plug1.transform.position;
+
+			Drag(plug1, Part("Plug0").transform.position + Vector3.up * 0.6f);
+			Assert.Equal(start1, plug1.transform.position);
+			LeanFinger finger = LeanTouch.Down(0, ScreenOf(plug1));
+			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(Part("Socket1").transform.position + Vector3.right * 1.3f));
+			Assert.Equal(4.6f, (plug1.transform.position - Part("Rope1").transform.position).magnitude, 3);
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+			Assert.Equal(start1, plug1.transform.position);
+			Assert.False(plug1.GetComponent<FixedPlug>().IsInserted);
+
+			Drag(plug0, Part("Socket0").transform.position);
+			Assert.True(plug0.GetComponent<FixedPlug>().IsInserted);
+			Assert.Equal(Part("Socket0").transform.position, plug0.transform.position);
+			Assert.False(module.IsCompleted);
+
+			Drag(plug1, Part("Socket1").transform.position);
+			Assert.True(plug1.GetComponent<FixedPlug>().IsInserted);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, m_solved);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	
+		[Fact]
+		public void PlugsDraggedIntoEmptySlotsLightTheirCablesWhenMatchedAndCompleteWhenAllMatch()
+		{
+			var module = Module<MatchCables.MatchCables>();
+			var cables = module.GetComponentsInChildren<MatchCables.Cable>();
+			Assert.True(Part("Slot0").activeInHierarchy);
+
+			Drag(Part("CableAPlugMesh"), Part("Slot1").transform.position);
+			Assert.Same(Part("Slot1").transform, Part("CableAPlug").transform.parent);
+			Assert.True(cables[0].Light.IsActive);
+			Assert.False(cables[1].Light.IsActive);
+			Assert.False(module.IsCompleted);
+
+			// Dropped on the first cable's plug, the plug goes into the nearest empty slot in sight.
+			Drag(Part("CableBPlugMesh"), Part("Slot1").transform.position);
+			Assert.Same(Part("Slot2").transform, Part("CableBPlug").transform.parent);
+			Assert.True(cables[1].Light.IsActive);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, m_solved);
+			EngineHost.RunFor(3f);
+			Assert.False(Part("Slot0").activeInHierarchy);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
+}
