@@ -28,15 +28,28 @@ public class AlbumCellUIController : MonoBehaviour
     /// <summary>
     /// Sets the icon and the unlocked and equipped state together in one call.
     /// </summary>
-    public void Setup(Sprite iconSprite, bool isAvailable, bool isEquipped) { }
+    public void Setup(Sprite iconSprite, bool isAvailable, bool isEquipped)
+    {
+        m_IconImage.sprite = iconSprite;
+        IsAvailable = isAvailable;
+        m_BlockGroupRectTransform.gameObject.SetActive(!isAvailable);
+        SetIsEquipped(isEquipped);
+        SetIsSelected(false);
+        m_CellButton.onClick.RemoveListener(OnCellClicked);
+        m_CellButton.onClick.AddListener(OnCellClicked);
+    }
 
-    public void PlayOpenFX() { }
+    public void PlayOpenFX() => m_OpenItemParticleSystem.Play();
 
-    public void PlayEqippedFX() { }
+    public void PlayEqippedFX() => m_EqippedItemParticleSystem.Play();
 
-    public void SetIsEquipped(bool isEquipped) { }
+    public void SetIsEquipped(bool isEquipped)
+    {
+        IsEquipped = isEquipped;
+        m_EquipGroupRectTransform.gameObject.SetActive(isEquipped);
+    }
 
-    public void SetIsSelected(bool isSelected) { }
+    public void SetIsSelected(bool isSelected) => m_SelectGroupRectTransform.gameObject.SetActive(isSelected);
 
-    private void OnCellClicked() { }
+    private void OnCellClicked() => OnCellClickEvent?.Invoke(this);
 }

@@ -1,10 +1,12 @@
-using zinstaIOC.viewmodel;
 using Zenject;
 
 /// <summary>
-/// Installer for the collection screen's UI bindings.
+/// Installer for the collection screen's UI bindings: the equip signal that the screen and the album view follow.
 /// </summary>
 public class AlbumUiInstaller : MonoInstaller
 {
-    public override void InstallBindings() { }
+    public override void InstallBindings()
+    {
+        Container.DeclareSignal<EquipItemSignal>();
+    }
 }

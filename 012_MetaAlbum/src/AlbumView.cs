@@ -1,9 +1,7 @@
 using System;
 using Commands.custom;
 using DG.Tweening;
-using DG.Tweening.Core;
-using DG.Tweening.Plugins.Options;
-using EasyButtons;
+using Model.Item;
 using Model.User;
 using UnityEngine;
 using Zenject;
@@ -44,29 +42,46 @@ public class AlbumView : MonoBehaviour
     
     private void Start()
     {
-        // Subscribed in Start and released in OnDestroy, so the handlers last as long as the view.
+        // Subscribed in Start and released in OnDestroy, so the handlers last as long as the view:
+        // an item equipped while the module is hidden is shown too.
         m_moduleRegistrar.ModuleInitedEvent += OnModuleInited;
-        m_moduleRegistrar.ModuleShowedEvent += OnModuleShow;
-        m_moduleRegistrar.ModuleHidedEvent += OnModuleHide;
+        _signalBus.Subscribe<EquipItemSignal>(OnItemEquiped);
     }
 
     private void OnDestroy()
     {
         m_moduleRegistrar.ModuleInitedEvent -= OnModuleInited;
-        m_moduleRegistrar.ModuleShowedEvent -= OnModuleShow;
-        m_moduleRegistrar.ModuleHidedEvent -= OnModuleHide;
+        _signalBus.Unsubscribe<EquipItemSignal>(OnItemEquiped);
     }
 
-    void OnModuleInited() { }
     /// <summary>
-    /// Equip signals are handled only while the module is shown. Each Hide must follow a Show,
-    /// since Zenject's Unsubscribe throws for a handler it does not hold.
+    /// Shows the models of the items the user has equipped.
     /// </summary>
-    void OnModuleHide() => _signalBus.Unsubscribe<EquipItemSignal>(OnItemEquiped);
-    void OnModuleShow() => _signalBus.Subscribe<EquipItemSignal>(OnItemEquiped);
+    void OnModuleInited()
+    {
+        foreach (var item in _user.GetEquippedItems(typeof(IItem)))
+            OnItemEquiped(new EquipItemSignal { newItemId = item.Id });
+    }
     
-    
+    /// <summary>
+    /// A welding item's model stands on the board anchor, any other on the knife anchor, in place of the
+    /// model there; an item without a model changes nothing.
+    /// </summary>
     private void OnItemEquiped(EquipItemSignal equipItemSignal)
     {
+        var prefab = _GiftsResources.GetItemModelPrefab(equipItemSignal.newItemId);
+        if (prefab == null)
+            return;
+        if (_user.GetItem(equipItemSignal.newItemId) is WeldingItem)
+            m_BoardGameObject = ReplaceModel(m_BoardGameObject, prefab, m_BoardAnchorTransform);
+        else
+            m_KnifeGameObject = ReplaceModel(m_KnifeGameObject, prefab, m_KnifeAnchorTransform);
+    }
+
+    private static GameObject ReplaceModel(GameObject model, GameObject prefab, Transform anchor)
+    {
+        if (model != null)
+            Destroy(model);
+        return Instantiate(prefab, anchor);
     }
 }

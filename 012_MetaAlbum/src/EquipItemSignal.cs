@@ -1,5 +1,5 @@
 /// <summary>
-/// Fired only after User.EquippedGiftID already holds newItemId.
+/// Fired only after the user has newItemId equipped in place of oldItemId (null when none was).
 /// </summary>
 public class EquipItemSignal
 {

@@ -1,5 +1,4 @@
 using TMPro;
-using UISpriteRenderer;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -29,7 +28,18 @@ public class GridLayoutCellsScaler : MonoBehaviour
         SetupCellsCount(m_LastCellsCount);
     }
 
+    /// <summary>
+    /// Fits m_CellsCount square cells across the grid's width with at least m_SpacingMin between them;
+    /// a page with fewer cells spreads them over the width.
+    /// </summary>
     public void SetupCellsCount(int pageCellsCount)
     {
+        m_LastCellsCount = pageCellsCount;
+        var width = ((RectTransform) m_GridLayout.transform).rect.width;
+        var cellSize = (width - m_SpacingMin.x * (m_CellsCount - 1)) / m_CellsCount;
+        var columns = Mathf.Clamp(pageCellsCount, 1, m_CellsCount);
+        var spacingX = columns > 1 ? (width - cellSize * columns) / (columns - 1) : m_SpacingMin.x;
+        m_GridLayout.cellSize = new Vector2(cellSize, cellSize);
+        m_GridLayout.spacing = new Vector2(spacingX, m_SpacingMin.y);
     }
 }

@@ -1,4 +1,3 @@
-using zeus.log;
 using Zenject;
 
 public class LoadingAlbum : Loading
@@ -9,7 +8,25 @@ public class LoadingAlbum : Loading
     /// Zenject calls this private method after construction to supply the factory.
     /// </summary>
     [Inject]
-    private void Initialize(InitAlbumCommand.Factory commandFactory) { }
+    private void Initialize(InitAlbumCommand.Factory commandFactory)
+    {
+        _initAlbumcourtCommandFactory = commandFactory;
+    }
 
-    protected override void Run() { }
+    /// <summary>
+    /// The album is loaded once InitAlbumCommand has loaded its scenes.
+    /// </summary>
+    protected override void Run()
+    {
+        var command = _initAlbumcourtCommandFactory.Create(m_scenes);
+
+        command.Completed += (completedCommand, result) =>
+        {
+            if (result)
+                NextLoading();
+            else
+                LoadingFailed();
+        };
+        command.Execute();
+    }
 }

@@ -19,16 +19,24 @@ public class PaginatorButtonUIController : MonoBehaviour
 
     public void Setup(bool isSelected)
     {
+        m_Button.onClick.RemoveListener(OnPaginatorButtonClick);
+        m_Button.onClick.AddListener(OnPaginatorButtonClick);
+        SetSelection(isSelected);
     }
 
+    /// <summary>
+    /// The button of the page shown is not clickable.
+    /// </summary>
     public void SetSelection(bool isSelected)
     {
+        m_Button.interactable = !isSelected;
     }
 
     #region UI Callbacks
 
     private void OnPaginatorButtonClick()
     {
+        OnPaginatorButtonClickEvent?.Invoke(this);
     }
 
     #endregion

@@ -35,16 +35,24 @@ public class TabUIController : MonoBehaviour
 
     public void Setup(Sprite sprite, bool isSelected)
     {
+        _activeImage.sprite = sprite;
+        _noActiveImage.sprite = sprite;
+        m_ActiveGroupButton.onClick.RemoveListener(OnTabButtonClick);
+        m_ActiveGroupButton.onClick.AddListener(OnTabButtonClick);
+        SetTabSelection(isSelected);
     }
 
     public void SetTabSelection(bool isSelected)
     {
+        m_ActiveGroupRectTransform.gameObject.SetActive(isSelected);
+        m_NoactiveGroupRectTransform.gameObject.SetActive(!isSelected);
     }
 
     #region Button
 
     private void OnTabButtonClick()
     {
+        OnTabButtonClickEvent?.Invoke(this);
     }                
 
     #endregion

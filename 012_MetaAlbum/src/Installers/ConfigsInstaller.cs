@@ -16,8 +16,9 @@ namespace Installers
         
         public override void InstallBindings()
         {
+            // Each config is bound under its own type, so a class that injects that config gets it.
             foreach (var config in m_otherConfigs)
-                Container.BindInstance(config).AsSingle();
+                Container.Bind(config.GetType()).FromInstance(config).AsSingle();
         }
 
         public T Get<T>() where T : ScriptableObject

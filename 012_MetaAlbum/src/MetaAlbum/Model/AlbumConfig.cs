@@ -15,7 +15,7 @@ namespace MetaAlbum.Model
         /// </summary>
         public AlbumItem GetAlbumItem(string itemId)
         {
-            return AlbumItemsDatas.SelectMany(aid => aid.AlbumItems).FirstOrDefault(ai => ai.giftConfig.itemID == itemId);
+            return AlbumItemsDatas.SelectMany(aid => aid.AlbumItems).FirstOrDefault(ai => ai.giftConfig.m_id == itemId);
         }
 
         [Serializable]
@@ -29,7 +29,7 @@ namespace MetaAlbum.Model
 
             public override string ToString()
             {
-                return $"ItemId[{giftConfig.itemID}] order[{order}]";
+                return $"ItemId[{giftConfig.m_id}] order[{order}]";
             }
         }
 
