@@ -93,6 +93,7 @@ namespace Start
 				.Set("m_loadingScreenController", loadingScreenController);
 
 			PeriodicReward();
+			BuildAlbum(context);
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
 		}

@@ -543,9 +543,13 @@ public class AlbumUIManager : MonoBehaviour
         OnPageIndexChanged();
     }
 
+    /// <summary>
+    /// Closes the album, back to the module it was opened over.
+    /// </summary>
     public void OnBackClick()
     {
         HideBoardPreviewObject();
+        m_controller.Back();
     }
 
     /// <summary>
