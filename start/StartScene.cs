@@ -96,6 +96,7 @@ namespace Start
 			BuildAlbum(context);
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
+			BuildAds();
 		}
 	}
 }
