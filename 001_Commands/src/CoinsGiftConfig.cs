@@ -1,4 +1,5 @@
 using Model.Item;
+using Model.Item.Currency;
 
 using UnityEngine;
 
@@ -14,6 +15,6 @@ public class CoinsGiftConfig : GiftConfig
 	
 	public override IItem GetGiftItem()
 	{
-		return null;
+		return new CoinsCurrency { Value = m_value };
 	}
 }

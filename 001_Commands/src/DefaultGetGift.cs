@@ -1,7 +1,6 @@
 using Commands.custom;
 
 using Model.Item;
-using Model.Level;
 using Model.User;
 
 using Zenject;
@@ -21,7 +20,8 @@ public class DefaultGetGift : GetGift
 	[Inject]
 	private void Initialize(User data, SaveUserCommand.Factory saveUserCommandFactory)
 	{
-		
+		m_user = data;
+		m_saveUserCommand = saveUserCommandFactory;
 	}
 	
 	/// <summary>
@@ -29,12 +29,13 @@ public class DefaultGetGift : GetGift
 	/// </summary>
 	public static void Apply(User user, SaveUserCommand.Factory saveUserCommand, GiftConfig config)
 	{
-		
+		user.AddItem(config.GetGiftItem());
+		saveUserCommand.Create().Execute();
 	}
 	
 	public override void Apply(GiftConfig config)
 	{
-		
+		DefaultGetGift.Apply(m_user, m_saveUserCommand, config);
 	}
 	
 	/// <summary>
@@ -42,6 +43,6 @@ public class DefaultGetGift : GetGift
 	/// </summary>
 	public override void Apply(GiftConfig config, string placement)
 	{
-		
+		Apply(config);
 	}
 }

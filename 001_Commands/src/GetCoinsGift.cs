@@ -19,12 +19,13 @@ public class GetCoinsGift : GetGift
 	[Inject]
 	private void Initialize(User data, SaveUserCommand.Factory saveUserCommandFactory)
 	{
-		
+		m_user = data;
+		m_saveUserCommand = saveUserCommandFactory;
 	}
 	
 	public override void Apply(GiftConfig config)
 	{
-		
+		DefaultGetGift.Apply(m_user, m_saveUserCommand, config);
 	}
 
 	
@@ -33,6 +34,6 @@ public class GetCoinsGift : GetGift
 	/// </summary>
 	public override void Apply(GiftConfig config, string placement)
 	{
-		
+		Apply(config);
 	}
 }

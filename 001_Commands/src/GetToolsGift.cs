@@ -19,12 +19,13 @@ public class GetToolsGift : GetGift
 	[Inject]
 	private void Initialize(User data, SaveUserCommand.Factory saveUserCommandFactory)
 	{
-		
+		m_user = data;
+		m_saveUserCommand = saveUserCommandFactory;
 	}
 	
 	public override void Apply(GiftConfig config)
 	{
-		
+		DefaultGetGift.Apply(m_user, m_saveUserCommand, config);
 	}
 	
 	/// <summary>
@@ -32,6 +33,6 @@ public class GetToolsGift : GetGift
 	/// </summary>
 	public override void Apply(GiftConfig config, string placement)
 	{
-		
+		Apply(config);
 	}
 }

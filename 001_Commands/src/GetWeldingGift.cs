@@ -20,12 +20,13 @@ public class GetWeldingGift : GetGift
 	[Inject]
 	private void Initialize(User data, SaveUserCommand.Factory saveUserCommandFactory)
 	{
-		
+		m_user = data;
+		m_saveUserCommand = saveUserCommandFactory;
 	}
 	
 	public override void Apply(GiftConfig config)
 	{
-		
+		DefaultGetGift.Apply(m_user, m_saveUserCommand, config);
 	}
 	
 	/// <summary>
@@ -33,6 +34,6 @@ public class GetWeldingGift : GetGift
 	/// </summary>
 	public override void Apply(GiftConfig config, string placement)
 	{
-		
+		Apply(config);
 	}
 }

@@ -17,6 +17,6 @@ public abstract class GiftConfig : ScriptableObject
 	
 	public override string ToString()
 	{
-		return null;
+		return m_id;
 	}
 }

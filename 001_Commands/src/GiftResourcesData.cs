@@ -12,9 +12,16 @@ public class GiftResourcesData
 	public Sprite giftIconSprite;
 	
 	public Sprite giftSmallIconSprite;
+
+	/// <summary>
+	/// Resources paths of the item's model and of its model for the UI.
+	/// </summary>
+	public string itemModelPrefabPath;
+
+	public string itemModelForUIPrefabPath;
 	
 	public override string ToString()
 	{
-		return null;
+		return $"{giftConfig}";
 	}
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 [CreateAssetMenu(fileName = "GiftsResources", menuName = "UI/Resources/GiftsResources", order = 0)]
@@ -11,7 +12,7 @@ public class GiftsResources : ScriptableObject
 	/// </summary>
 	public GiftsResourcesGroup[] GiftsResourcesGroups
 	{
-		get {return null;}
+		get {return m_GiftsResourcesGroups;}
 	}
 	
 	/// <summary>
@@ -19,12 +20,12 @@ public class GiftsResources : ScriptableObject
 	/// </summary>
 	public GiftConfig GetGiftConfig(string giftName)
 	{
-		return null;
+		return GetData(giftName)?.giftConfig;
 	}
 	
 	public GameObject GetItemModelPrefab(string itemId)
 	{
-		return null;
+		return LoadPrefab(GetItemModelPrefabPath(itemId));
 	}
 	
 	/// <summary>
@@ -32,26 +33,41 @@ public class GiftsResources : ScriptableObject
 	/// </summary>
 	public string GetItemModelPrefabPath(string itemId)
 	{
-		return null;
+		return GetData(itemId)?.itemModelPrefabPath;
 	}
 	
 	public GameObject GetItemModelForUIPrefab(string itemId)
 	{
-		return null;
+		return LoadPrefab(GetItemModelForUIPrefabPath(itemId));
 	}
 	
 	public string GetItemModelForUIPrefabPath(string itemId)
 	{
-		return null;
+		return GetData(itemId)?.itemModelForUIPrefabPath;
 	}
 	
 	public Sprite GetItemIconSprite(string itemId)
 	{
-		return null;
+		return GetData(itemId)?.giftIconSprite;
 	}
 	
 	public Sprite GetItemSmallIconSprite(string itemId)
 	{
-		return null;
+		return GetData(itemId)?.giftSmallIconSprite;
+	}
+
+	private static GameObject LoadPrefab(string path)
+	{
+		return string.IsNullOrEmpty(path) ? null : Resources.Load<GameObject>(path);
+	}
+
+	/// <summary>
+	/// The first entry, across the groups in order, whose gift config has this id.
+	/// </summary>
+	private GiftResourcesData GetData(string id)
+	{
+		return m_GiftsResourcesGroups
+			.SelectMany(group => group.giftResourcesDatas)
+			.FirstOrDefault(data => data.giftConfig != null && data.giftConfig.m_id == id);
 	}
 }

@@ -8,6 +8,6 @@ public class ToolsConfig : GiftConfig
 	
 	public override IItem GetGiftItem()
 	{
-		return null;
+		return new ToolsItem { Id = m_id };
 	}
 }

@@ -3,6 +3,6 @@ public class ToolsItem : Model.Item.Item
 	public override string ToString()
 	{
 		// Displays the underlying item's name.
-		return base.Item.name;
+		return Id;
 	}
 }

@@ -8,6 +8,6 @@ public class WeldingConfig : GiftConfig
 	
 	public override IItem GetGiftItem()
 	{
-		return null;
+		return new WeldingItem { Id = m_id };
 	}
 }
