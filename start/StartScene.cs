@@ -36,6 +36,7 @@ namespace Start
 			RegisterAudio();
 			EngineHost.RegisterScene(Name, Build);
 			EngineHost.RegisterScene(MetaScene, () => { });
+			RegisterMiniGame();
 		}
 
 		private static GameObject SplashPrefab()
@@ -65,7 +66,8 @@ namespace Start
 				.Set("m_name", MetaScene)
 				.Set("m_scenes", new List<SceneLoadingSettings>
 				{
-					new SceneLoadingSettings { m_name = MetaScene, m_mode = LoadSceneMode.Additive }
+					new SceneLoadingSettings { m_name = MetaScene, m_mode = LoadSceneMode.Additive },
+					new SceneLoadingSettings { m_name = BombScene, m_mode = LoadSceneMode.Additive }
 				});
 
 			var loadingScreen = new GameObject("LoadingScreen");
@@ -84,12 +86,13 @@ namespace Start
 			controller.AddComponent<MacroCommandController>()
 				.Set("m_macros", new List<MacroCommandController.Macro> { new MacroCommandController.Macro { m_name = "UPDATE_SAFE_AREA" } });
 			controller.AddComponent<LoadingController>()
-				.Set("m_waiters", new List<Waiting>())
+				.Set("m_waiters", new List<Waiting> { RemoteConfig() })
 				.Set("m_loaders", new List<Loading> { meta })
 				.Set("m_camera", camera)
 				.Set("m_useCustomSplashScreen", false)
 				.Set("m_loadingScreenController", loadingScreenController);
 
+			PeriodicReward();
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
 		}

@@ -7,6 +7,9 @@ namespace UnityEngine.UI
 	{
 		public bool interactable { get; set; } = true;
 
+		/// <summary>The button's target graphic, as the scene sets it.</summary>
+		public Image image { get; set; }
+
 		public Button.ButtonClickedEvent onClick { get; set; } = new Button.ButtonClickedEvent();
 
 		public class ButtonClickedEvent : UnityEvent
