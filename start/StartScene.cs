@@ -60,6 +60,7 @@ namespace Start
 				installers.AddComponent<AudioInstaller>().Set("audioManager", s_audioManager)
 			};
 			BuildUI(context);
+			BuildGifts(context);
 
 			var loaders = new GameObject("Loaders");
 			var meta = loaders.AddComponent<LoadingMeta>()

@@ -3,21 +3,15 @@ namespace RaldeRa.Gifts
     using System;
     using System.Collections;
     using System.Collections.Generic;
+    using System.Linq;
     using Commands.custom;
     using Ext.Noop;
-    using UI.Attributes;
-    using UI.Views.Extensions;
     using UI.Views.Panels;
     using Model.User;
-    using Model.Meta;
-    using UI.Buttons;
-    using UI.Delayed;
     using UnityEngine;
     using UnityEngine.UI;
-    using AssetManager.launchpad;
-    using RaldeRa.Ad;
-    using AnimatorEventSender;
-    using Loading;
+    using Zenject;
+    using static Loading;
 
     public class GiftsManager : MonoBehaviour
     {
@@ -143,6 +137,28 @@ namespace RaldeRa.Gifts
         private GiftConfig[] m_otherGifts;
         private GiftConfig m_currentOtherGift;
 
+        private bool m_isVideo;
+
+        private bool m_isPostLevelGift;
+
+        private void Awake()
+        {
+            m_OpenButton.onClick.AddListener(OnOpenBtnClick);
+            m_OpenAgainButton.onClick.AddListener(OnOpenBtnClick);
+            m_OpenFreeButton.onClick.AddListener(OnOpenFreeBtnClicked);
+            m_CloseButton.onClick.AddListener(OnCloseBtnClick);
+        }
+
+        /// <summary>
+        /// A gift is worth showing when it grants an item the user can still get: any amount of a
+        /// stackable item, or an item the user does not own yet.
+        /// </summary>
+        private bool IsEligible(GiftConfig gift)
+        {
+            Model.Item.IItem item = gift.GetGiftItem();
+            return item != null && (item.Stackable || !m_user.HasItem(item.Id));
+        }
+
         public void Show(GiftConfig[] otherGifts, int completedLevel, Action onGiftOpened, Action onGiftWindowClosed)
         {
             // An empty gift list with a positive level takes the post-level path, which skips
@@ -150,7 +166,7 @@ namespace RaldeRa.Gifts
             // check.
             if (otherGifts.Length == 0 && completedLevel > 0)
             {
-                PostLevelGiftsConfig config = LaunchpadManager.Instance.GetLaunchpadConfig<PostLevelGiftsConfig>("PostLevelGifts");
+                GiftsConfig config = m_GiftsConfig;
 
                 if (config == null)
                 {
@@ -162,14 +178,12 @@ namespace RaldeRa.Gifts
                 }
                 else
                 {
-                    // Find returns the first entry in list order whose TriggerLevel is at or below
-                    // the completed level, so which reward is used depends on how the config list
-                    // is ordered.
-                    PostLevelGifts gli = config.PostLevelGifts.Find(i => i.TriggerLevel <= completedLevel);
+                    // The gift of the completed level, unless it was taken already.
+                    PostLevelGifts gli = config.postLevelsGifts.Find(i => i.level_number == completedLevel);
 
-                    if (gli == null)
+                    if (gli == null || !BaseCanShowGift(completedLevel))
                     {
-                        Debug.LogError($"Post level gift: null gift config PostLevelGifts/gifts by level {completedLevel}");
+                        Debug.Log($"Post level gift: no gift to take for level {completedLevel}");
                         onGiftWindowClosed?.Invoke();
                         return;
                     }
@@ -181,10 +195,11 @@ namespace RaldeRa.Gifts
                     m_otherGifts = new GiftConfig[0];
                     m_CompletedLevel = completedLevel;
 
-                    // Wraps the level reward as a single gift, so the rest of the flow handles it
-                    // the same way as a gift passed in by the caller.
-                    GiftConfig gc = new GiftConfig(gli.TriggerLevel, "PostLevelGifts", gli.Item, gli.Count);
-                    m_otherGifts = new GiftConfig[1] { gc };
+                    // The configured gifts, up to the level's count, go through the same flow as
+                    // gifts passed in by the caller; a free level gift opens without an ad.
+                    m_otherGifts = config.m_gifts.Take(gli.max_gifts_count ?? config.m_gifts.Count).ToArray();
+                    m_isVideo = !gli.is_free;
+                    m_isPostLevelGift = true;
                 }
             }
             else
@@ -198,12 +213,14 @@ namespace RaldeRa.Gifts
 
                 m_otherGifts = otherGifts;
                 m_CompletedLevel = completedLevel;
+                m_isVideo = true;
+                m_isPostLevelGift = false;
             }
 
             m_otherGiftsCount = m_otherGifts.Length;
             m_OpenedGiftsCount = 0;
 
-            SetActive(true);
+            gameObject.SetActive(true);
 
             ShowButtons(false);
 
@@ -257,7 +274,7 @@ namespace RaldeRa.Gifts
 
             foreach (GiftConfig gift in otherGifts)
             {
-                if (gift.IsEligible())
+                if (IsEligible(gift))
                     return true;
             }
 
@@ -266,22 +283,19 @@ namespace RaldeRa.Gifts
 
         private bool BaseCanShowGift(int completedLevelIndex)
         {
-            PostLevelGiftsConfig config = LaunchpadManager.Instance.GetLaunchpadConfig<PostLevelGiftsConfig>("PostLevelGifts");
+            GiftsConfig config = m_GiftsConfig;
 
             if (config == null)
                 return false;
 
-            foreach (PostLevelGifts gli in config.PostLevelGifts)
+            foreach (PostLevelGifts gli in config.postLevelsGifts)
             {
-                if (gli.TriggerLevel == completedLevelIndex)
+                if (gli.level_number == completedLevelIndex)
                 {
-                    // List.Find returns 0 when nothing matches, so a recorded level of 0 can't be
-                    // told apart from "not taken". This test only works for levels above 0.
-                    bool rewardNotTaken = m_user.Progress.postLevelRewards.completedLevels.Find(i => i == completedLevelIndex) == 0;
-                    bool postLevelGiftsIsAvailable = m_user.Progress.postLevelGifts.index == 0;
-                    // The first entry whose TriggerLevel equals the completed level decides the
+                    bool rewardNotTaken = !m_user.UserModel.PostLevelRewardsCompletedLevels.Contains(completedLevelIndex);
+                    // The first entry whose level equals the completed level decides the
                     // result; later entries for the same level are never checked.
-                    return rewardNotTaken && postLevelGiftsIsAvailable;
+                    return rewardNotTaken;
                 }
             }
 
@@ -297,7 +311,7 @@ namespace RaldeRa.Gifts
 
             // Sets the coins panel to its own current state, so this call leaves its visibility
             // unchanged.
-            m_CoinsPanel.View.SetActive(m_CoinsPanel.View.activeSelf);
+            m_CoinsPanel.gameObject.SetActive(m_CoinsPanel.gameObject.activeSelf);
 
             m_OpenButton.interactable = true;
             m_OpenFreeButton.interactable = true;
@@ -305,6 +319,7 @@ namespace RaldeRa.Gifts
             if (isAgain)
             {
                 m_OpenAgainButton.interactable = true;
+                m_OpenAgainButton.gameObject.SetActive(true);
 
                 m_OpenButton.gameObject.SetActive(false);
                 m_OpenFreeButton.gameObject.SetActive(false);
@@ -349,12 +364,12 @@ namespace RaldeRa.Gifts
             // gift even if the ad is never watched.
             m_otherGiftsCount--;
 
-            int index = giftConfig.index;
-            string placement = Constant.GetPlacementPrefix(giftConfig.launchpad) + index;
+            int index = Array.IndexOf(m_otherGifts, giftConfig);
+            string placement = Constant.GetPlacementPrefix(giftConfig.m_id) + index;
 
             var parameters = new Dictionary<string, object>();
             parameters.Add(Constant.Params.level, m_CompletedLevel);
-            parameters.Add(Constant.Params.item, giftConfig.rewardPack.id);
+            parameters.Add(Constant.Params.item, giftConfig.m_id);
             parameters.Add(Constant.Params.type, "loot");
             parameters.Add(Constant.Params.giftBoxCount, m_otherGiftsCount);
             // This is set to true because a click here always ends in an open; the free path sets
@@ -362,9 +377,9 @@ namespace RaldeRa.Gifts
             parameters.Add(Constant.Params.chestClicked, true); // the gift is opened by any way
 
             // The placement and parameters are captured before the call, so the callback runs with
-            // the values from this click. The method itself is also passed as a second callback,
-            // so both paths route into OnOpenBtnClicked.
-            Gifts.Instance.StartOpenGift(delegate { OnOpenBtnClicked(placement, parameters); }, placement, parameters, giftConfig.isVideo, OnOpenBtnClicked);
+            // the values from this click. The method itself is also passed for a gift that opens
+            // without an ad, so either path routes into OnOpenBtnClicked, once.
+            Gifts.Instance.StartOpenGift(delegate { OnOpenBtnClicked(placement, parameters); }, placement, parameters, m_isVideo, OnOpenBtnClicked);
 
             return;
         }
@@ -380,9 +395,8 @@ namespace RaldeRa.Gifts
             if (m_otherGifts == null || m_otherGifts.Length == 0)
                 return null;
 
-            // Always returns the first element. m_otherGifts is never advanced, so every later
-            // check reads the same gift again.
-            return m_otherGifts[0];
+            // The first gift not opened yet: the remaining count drops as each gift is opened.
+            return m_otherGifts[m_otherGifts.Length - m_otherGiftsCount];
         }
 
       
@@ -395,7 +409,7 @@ namespace RaldeRa.Gifts
 
             // A count of 0 or 1 is treated as a single gift; only counts of 2 or more switch the
             // animator to the multi-gift layout.
-            if (m_currentOtherGift.count <= 1)
+            if (m_otherGifts.Length <= 1)
                 m_GiftRewardAnimator.SetBool(Constant.AnimatorProperties.IsMultiGift, false);
             else
                 m_GiftRewardAnimator.SetBool(Constant.AnimatorProperties.IsMultiGift, true);
@@ -408,35 +422,35 @@ namespace RaldeRa.Gifts
 
         private void OnOpenFreeBtnClicked()
         {
-            m_audioManager.PlaySound(this.m_audioGiftStart);
+            m_audioManager.TryPlaySound(this.m_audioGiftStart);
 
             GiftConfig giftConfig = m_currentOtherGift;
 
             m_otherGiftsCount--;
 
-            int index = giftConfig.index;
+            int index = Array.IndexOf(m_otherGifts, giftConfig);
 
             var parameters = new Dictionary<string, object>();
             parameters.Add(Constant.Params.level, m_CompletedLevel);
-            parameters.Add(Constant.Params.item, giftConfig.rewardPack.id);
+            parameters.Add(Constant.Params.item, giftConfig.m_id);
             parameters.Add(Constant.Params.type, "loot");
             parameters.Add(Constant.Params.giftBoxCount, m_otherGiftsCount);
             parameters.Add(Constant.Params.chestClicked, false);
 
-            OnOpenBtnClicked(Constant.GetPlacementPrefix(giftConfig.launchpad) + index, parameters);
+            OnOpenBtnClicked(Constant.GetPlacementPrefix(giftConfig.m_id) + index, parameters);
             return;
         }
 
         private void OnOpenBtnClicked(string placement, Dictionary<string, object> parameters)
         {
-            // With gifts still remaining, the buttons come back in "again" mode. The last gift
-            // instead increments m_OpenedGiftsCount, so that counter only grows on this branch.
+            // Counts every opened gift. With gifts still remaining, the buttons come back in
+            // "again" mode.
+            m_OpenedGiftsCount++;
+
             if (m_otherGiftsCount > 0)
                 ShowButtons(true);
             else
             {
-                m_OpenedGiftsCount++;
-
                 HideUnstableElements();
 
                 m_OpenButton.gameObject.SetActive(false);
@@ -453,8 +467,13 @@ namespace RaldeRa.Gifts
                 m_GiftRewardAnimator.SetBool(Constant.AnimatorProperties.FirstGift, m_OpenedGiftsCount == 1);
 
                 // The reward is collected only when the animator raises OnShowReward. If the
-                // animation never reaches that event, no reward is granted.
-                m_currentOtherGift.rewardPack.Collect(MetaAccessor.GetRewardType(parameters), m_user);
+                // animation never reaches that event, no reward is granted. A level's gift is
+                // recorded as taken in the same save.
+                if (m_isPostLevelGift && !m_user.UserModel.PostLevelRewardsCompletedLevels.Contains(m_CompletedLevel))
+                    m_user.UserModel.PostLevelRewardsCompletedLevels.Add(m_CompletedLevel);
+                DefaultGetGift.Apply(m_user, m_SaveUserCommandFactory, m_currentOtherGift);
+                OnGiftCollected(m_currentOtherGift.GetGiftItem(), m_OpenedGiftsCount);
+                OnOpenGiftEvent?.Invoke();
             });
 
             m_GiftAnimatorEventListener.EventInvokers[Constant.AnimatorEvents.OnOpenComplete].AddListenerOnce(() =>
@@ -494,8 +513,8 @@ namespace RaldeRa.Gifts
                 m_CheckNextGiftAvailabilityCoroutine = StartCoroutine(CheckNextGiftAvailabilityCoroutine());
                 // The coins bar state is saved before hiding it, so it can be restored when the
                 // next gift is shown.
-                m_isCoinsBarVisible = m_CoinsPanel.View.activeSelf;
-                m_CoinsPanel.View.SetActive(false);
+                m_isCoinsBarVisible = m_CoinsPanel.gameObject.activeSelf;
+                m_CoinsPanel.gameObject.SetActive(false);
             }
 
             return;
@@ -510,8 +529,8 @@ namespace RaldeRa.Gifts
 
         private void OnGiftCollected(Model.Item.IItem giftItem, int openedGiftIndex)
         {
-            m_FlyItemsSpawner.SetStartPosition(m_FlyItemsSpawnerStartRectTransform.position);
-            m_FlyItemsSpawner.Spawn(giftItem, 1, Model.Item.CollectType.Presented);
+            m_FlyItemsSpawner.StartPosition = m_FlyItemsSpawnerStartRectTransform.position;
+            m_FlyItemsSpawner.Play();
 
             return;
         }
@@ -526,10 +545,12 @@ namespace RaldeRa.Gifts
 
             // A missing or ineligible gift closes the window with animation instead of offering
             // another open.
-            if (nextGiftConfig != null && nextGiftConfig.IsEligible())
+            if (nextGiftConfig != null && IsEligible(nextGiftConfig))
             {
                 ApplyGiftConfig();
-                ShowButtons(true, false);
+                // The first gift keeps the buttons Show set up; the next ones come in "again" mode.
+                if (m_OpenedGiftsCount > 0)
+                    ShowButtons(true, false);
                 OnShowCoinsBar(m_isCoinsBarVisible);
             }
             else
@@ -542,7 +563,7 @@ namespace RaldeRa.Gifts
 
         private void OnShowCoinsBar(bool isShow)
         {
-            m_CoinsPanel.View.SetActive(isShow);
+            m_CoinsPanel.gameObject.SetActive(isShow);
             return;
         }
 
@@ -604,24 +625,23 @@ namespace RaldeRa.Gifts
             }
             else
             {
-                SetActive(false);
+                gameObject.SetActive(false);
 
-                // The follow-up tasks and the close callback run only once every gift has been
-                // opened. A window closed with gifts left never invokes OnDisapearanceEvent.
+                // The follow-up tasks run only once every gift has been opened; the close
+                // callback always runs, so the caller's flow goes on.
                 if (m_otherGiftsCount == 0)
                 {
                     var nextLevelTasksManager = FindObjectOfType<TasksCarousel.NextLevelTasksManager>();
 
                     if (nextLevelTasksManager != null)
                         nextLevelTasksManager.ShowTasks(1f);
-                    
-                    Action onDisapeared = OnDisapearanceEvent;
+                }
 
-                    if (onDisapeared != null)
-                    {
-                        onDisapeared();
-                    }
+                Action onDisapeared = OnDisapearanceEvent;
 
+                if (onDisapeared != null)
+                {
+                    onDisapeared();
                 }
             }
 
@@ -633,7 +653,7 @@ namespace RaldeRa.Gifts
             // Uses real time, so the hide delay still runs while Time.timeScale is 0.
             yield return new WaitForSecondsRealtime(delay);
 
-            SetActive(false);
+            gameObject.SetActive(false);
 
             if (m_otherGiftsCount == 0)
             {
@@ -641,14 +661,13 @@ namespace RaldeRa.Gifts
 
                 if (nextLevelTasksManager != null)
                     nextLevelTasksManager.ShowTasks(1f);
-                
-                Action onDisapeared =OnDisapearanceEvent;
+            }
 
-                if (onDisapeared != null)
-                {
-                    onDisapeared();
-                }
+            Action onDisapeared =OnDisapearanceEvent;
 
+            if (onDisapeared != null)
+            {
+                onDisapeared();
             }
 
             yield break;
@@ -668,7 +687,7 @@ namespace RaldeRa.Gifts
             // visibility it had.
             if (m_otherGiftsCount != 0)
             {
-                m_CoinsPanel.View.SetActive(false);
+                m_CoinsPanel.gameObject.SetActive(false);
             }
         }
 

@@ -49,6 +49,8 @@ namespace Model.User
 		public List<int> SolderinIronLevel;
 		public Dictionary<int, int> RoomsLevels;
 		public int UnlockRoomNumber;
+		/// <summary>The levels whose post-level gift was taken.</summary>
+		public List<int> PostLevelRewardsCompletedLevels = new List<int>();
 		public UserTutorial Tutorial = new UserTutorial();
         public void AfterLoad()
 		{
