@@ -235,8 +235,6 @@ namespace RaldeRa.Gifts
                 m_CheckNextGiftAvailabilityCoroutine = null;
             }
 
-            ClearClosButtonCoroutine();
-
             m_CheckNextGiftAvailabilityCoroutine = StartCoroutine(CheckNextGiftAvailabilityCoroutine());
 
             NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimShow);
