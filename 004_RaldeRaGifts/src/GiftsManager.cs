@@ -161,9 +161,9 @@ namespace RaldeRa.Gifts
 
         public void Show(GiftConfig[] otherGifts, int completedLevel, Action onGiftOpened, Action onGiftWindowClosed)
         {
-            // An empty gift list with a positive level takes the post-level path, which skips
-            // CanShowGiftWindow. Any other input, including level 0 or below, must pass that
-            // check.
+            // An empty gift list with a positive level takes the post-level path, which checks
+            // only the level's own gift. Any other input, including level 0 or below, must pass
+            // CanShowGiftWindow.
             if (otherGifts.Length == 0 && completedLevel > 0)
             {
                 GiftsConfig config = m_GiftsConfig;
