@@ -96,6 +96,7 @@ namespace Start
 			PeriodicReward();
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
+			BuildAds();
 		}
 	}
 }
