@@ -376,8 +376,9 @@ namespace RaldeRa.Gifts
 
             // The placement and parameters are captured before the call, so the callback runs with
             // the values from this click. The method itself is also passed for a gift that opens
-            // without an ad, so either path routes into OnOpenBtnClicked, once.
-            Gifts.Instance.StartOpenGift(delegate { OnOpenBtnClicked(placement, parameters); }, placement, parameters, m_isVideo, OnOpenBtnClicked);
+            // without an ad, so either path routes into OnOpenBtnClicked, once; an ad that can't be
+            // shown is reported through OnCantClaimEvent.
+            Gifts.Instance.StartOpenGift(delegate { OnOpenBtnClicked(placement, parameters); }, placement, parameters, m_isVideo, OnOpenBtnClicked, () => OnCantClaimEvent?.Invoke());
 
             return;
         }

@@ -23,6 +23,13 @@ namespace Game.Tests.Gifts
 
 		private static Button WindowButton(GiftsManager window, string field) => Player.Field<Button>(window, field);
 
+		/// <summary>A fresh start, with no rewarded video shown lately.</summary>
+		private static void Start(string folder = null)
+		{
+			typeof(RaldetraAdsManagerProxy).TypeInitializer.Invoke(null, null);
+			Player.Start(folder);
+		}
+
 		/// <summary>The gift animation reaches its reward, then its end, as the animation clip's events do.</summary>
 		private static void PlayOpenAnimation(GiftsManager window)
 		{
@@ -112,7 +119,7 @@ namespace Game.Tests.Gifts
 		public void GiftWindowOpensTheGiftsOneAfterAnotherIntoTheUserThenClosesThroughItsCloseButton()
 		{
 			string folder = Player.NewDataFolder();
-			Player.Start(folder);
+			Start(folder);
 			var window = Window();
 			int opened = 0, closed = 0;
 
@@ -129,12 +136,12 @@ namespace Game.Tests.Gifts
 			var openAgain = WindowButton(window, "m_OpenAgainButton");
 			Assert.True(openAgain.gameObject.activeSelf);
 			Assert.False(WindowButton(window, "m_OpenButton").gameObject.activeSelf);
+			EngineHost.RunFor(5.1f);
 			openAgain.onClick.Invoke();
 			PlayOpenAnimation(window);
 			Assert.NotNull(Player.Resolve<User>().GetItem<ToolsItem>());
 			Assert.Equal(2, opened);
 
-			EngineHost.RunFor(2f);
 			WindowButton(window, "m_CloseButton").onClick.Invoke();
 			EngineHost.RunFor(0.6f);
 			Assert.False(window.gameObject.activeSelf);
@@ -159,6 +166,23 @@ namespace Game.Tests.Gifts
 
 			Assert.NotNull(Player.Resolve<User>().GetItem("welding_torch"));
 			Assert.False(WindowButton(window, "m_OpenFreeButton").gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void OpenButtonWithNoRewardedVideoReportsItCantClaimAndGrantsNothing()
+		{
+			Start();
+			var window = Window();
+			int cantClaim = 0;
+			window.OnCantClaimEvent += () => cantClaim++;
+			IronSource.Agent.HasFill = false;
+
+			window.Show(new[] { Gift("coins_100") }, 1, null, null);
+			WindowButton(window, "m_OpenButton").onClick.Invoke();
+
+			Assert.Equal(1, cantClaim);
+			Assert.False(Player.Field<Animator>(window, "m_GiftAnimator").GetBool(Constant.AnimatorProperties.IsOpenGift));
+			Assert.Equal(0, Coins);
 		}
 
 		[Fact]
