@@ -22,7 +22,7 @@ namespace RaldeRa.Gifts
                 onOpenedWithoutVideo(placement, parameters);
                 return;
             }
-            RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, onOpened, error =>
+            RaldetraAdsManager.Instance.ShowRewardedVideo(null, null, onOpened, error =>
             {
                 Debug.Log($"Gift {placement}: no rewarded video ({error})");
                 onCantOpen?.Invoke();

@@ -23,13 +23,6 @@ namespace Game.Tests.Gifts
 
 		private static Button WindowButton(GiftsManager window, string field) => Player.Field<Button>(window, field);
 
-		/// <summary>A fresh start, with no rewarded video shown lately.</summary>
-		private static void Start(string folder = null)
-		{
-			typeof(RaldetraAdsManagerProxy).TypeInitializer.Invoke(null, null);
-			Player.Start(folder);
-		}
-
 		/// <summary>The gift animation reaches its reward, then its end, as the animation clip's events do.</summary>
 		private static void PlayOpenAnimation(GiftsManager window)
 		{
@@ -119,7 +112,7 @@ namespace Game.Tests.Gifts
 		public void GiftWindowOpensTheGiftsOneAfterAnotherIntoTheUserThenClosesThroughItsCloseButton()
 		{
 			string folder = Player.NewDataFolder();
-			Start(folder);
+			Player.Start(folder);
 			var window = Window();
 			int opened = 0, closed = 0;
 
@@ -136,7 +129,7 @@ namespace Game.Tests.Gifts
 			var openAgain = WindowButton(window, "m_OpenAgainButton");
 			Assert.True(openAgain.gameObject.activeSelf);
 			Assert.False(WindowButton(window, "m_OpenButton").gameObject.activeSelf);
-			EngineHost.RunFor(5.1f);
+			EngineHost.RunFor(2f);
 			openAgain.onClick.Invoke();
 			PlayOpenAnimation(window);
 			Assert.NotNull(Player.Resolve<User>().GetItem<ToolsItem>());
@@ -171,7 +164,7 @@ namespace Game.Tests.Gifts
 		[Fact]
 		public void OpenButtonWithNoRewardedVideoReportsItCantClaimAndGrantsNothing()
 		{
-			Start();
+			Player.Start();
 			var window = Window();
 			int cantClaim = 0;
 			window.OnCantClaimEvent += () => cantClaim++;
