@@ -1,15 +1,9 @@
-// UnityEngine.Vector4: working replacement holding four components.
-using System;
-
+// UnityEngine.Vector4: working replacement of the value type (components and text form).
 namespace UnityEngine
 {
-	[Serializable]
 	public struct Vector4
 	{
-		public float x;
-		public float y;
-		public float z;
-		public float w;
+		public float x, y, z, w;
 
 		public Vector4(float x, float y, float z, float w)
 		{
@@ -18,5 +12,7 @@ namespace UnityEngine
 			this.z = z;
 			this.w = w;
 		}
+
+		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2}, {w:F2})";
 	}
 }

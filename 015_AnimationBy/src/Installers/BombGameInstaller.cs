@@ -4,8 +4,9 @@ using Zenject;
 namespace Installers
 {
     /// <summary>
-    /// This asset appears in the editor's Create menu. The referenced controller is serialized, but
-    /// no bindings are installed.
+    /// This asset appears in the editor's Create menu. It binds, for the bomb, its modules and the
+    /// instrument gifts: the serialized instruments controller, the bonus levels with their configs,
+    /// the main camera, the feedback view and the level goal.
     /// </summary>
     [CreateAssetMenu(fileName = nameof(BombGameInstaller),
         menuName = "Installers/" + nameof(BombGameInstaller))]
@@ -13,11 +14,24 @@ namespace Installers
     {
         [SerializeField]
         private InstrumentsController instrumentsController;
+
+        [SerializeField]
+        private BonusLevelsConfig bonusLevelsConfig;
+
+        [SerializeField]
+        private BonusLevelGiftsToIcons bonusLevelGiftsToIcons;
         
         
         public override void InstallBindings()
         {
-
+            Container.BindInstance(instrumentsController);
+            Container.BindInstance(bonusLevelsConfig);
+            Container.BindInstance(bonusLevelGiftsToIcons);
+            Container.Bind<BonusLevelsController>().AsSingle();
+            Container.Bind<Camera>().FromInstance(Camera.main);
+            Container.Bind<FeedbackView>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<LevelGoalUI>().FromComponentInHierarchy().AsSingle();
+            instrumentsController.Init();
         }
     }
 }
