@@ -41,13 +41,31 @@ namespace Start
 				{
 					new SceneLoadingSettings { m_name = AlbumScene, m_mode = LoadSceneMode.Additive }
 				});
-			var controller = GameObject.Find("LoadingController").GetComponent<LoadingController>();
-			var loaders = (List<Loading>)typeof(LoadingController)
-				.GetField("m_loaders", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-				.GetValue(controller);
-			loaders.Add(loader);
+			SerializedField<List<Loading>>(GameObject.Find("LoadingController").GetComponent<LoadingController>(), "m_loaders").Add(loader);
+
+			// The gifts' resources hold the album items' icons and models.
+			var resources = SerializedField<GiftsResources>(GameObject.Find("Gifts").GetComponent<GiftsInstaller>(), "m_GiftsResources");
+			var albumResources = new GiftsResourcesGroup
+			{
+				giftResourcesDatas = s_albumConfig.AlbumItemsDatas.SelectMany(tab => tab.AlbumItems).Select(item =>
+				{
+					string id = item.giftConfig.m_id;
+					EngineHost.RegisterResource("Album/Models/" + id, EngineHost.CreatePrefab(id + "Model"));
+					return new GiftResourcesData
+					{
+						giftConfig = item.giftConfig,
+						giftIconSprite = new Sprite { name = id + "_icon" },
+						giftSmallIconSprite = new Sprite { name = id + "_small_icon" },
+						itemModelPrefabPath = "Album/Models/" + id
+					};
+				}).ToArray()
+			};
+			resources.Set("m_GiftsResourcesGroups", resources.GiftsResourcesGroups.Append(albumResources).ToArray());
 			EngineHost.RegisterScene(AlbumScene, BuildAlbumScene);
 		}
+
+		private static T SerializedField<T>(object target, string field) =>
+			(T)target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(target);
 
 		/// <summary>
 		/// Two tabs: tools (four to unlock at random over two pages, two sold) and welding (two to unlock

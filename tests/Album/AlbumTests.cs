@@ -90,7 +90,7 @@ namespace Game.Tests.Album
 			Assert.False(Player.Field<RectTransform>(tabs[0], "m_ActiveGroupRectTransform").gameObject.activeSelf);
 			Assert.Equal(2, screen.GetComponentsInChildren<GridLayoutCellsScaler>().Length);
 			Assert.Equal(new[] { "board_blue", "board_gold", "board_green" }, Cells(screen).Keys.Select(item => item.giftConfig.m_id).OrderBy(id => id));
-			Assert.Equal("200", screen.GetComponentsInChildren<Text>().Single(text => text.name == "Price").text);
+			Assert.Equal("200", screen.GetComponentsInChildren<Text>(true).Single(text => text.name == "Price").text);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
@@ -198,8 +198,9 @@ namespace Game.Tests.Album
 			Assert.Single(user.GetEquippedItems(typeof(ToolsItem)));
 			Assert.True(Cell(screen, "knife_gold").IsEquipped);
 			Assert.False(Cell(screen, "knife_red").IsEquipped);
+			EngineHost.Frame();
 			var knife = Player.Field<Transform>(Object.FindObjectOfType<AlbumView>(), "m_KnifeAnchorTransform");
-			Assert.Equal(1, knife.childCount);
+			Assert.Equal("knife_goldModel(Clone)", knife.Cast<Transform>().Single().gameObject.name);
 
 			Player.Start(folder);
 			Assert.Equal("knife_gold", Player.Resolve<User>().GetEquippedItem(typeof(ToolsItem)).Id);

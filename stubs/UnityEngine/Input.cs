@@ -1,0 +1,36 @@
+// UnityEngine.Input and Touch: plain stand-in; the host sets the mouse position, the mouse buttons and the touches.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Input
+	{
+		public static Vector3 mousePosition { get; set; }
+
+		public static readonly List<Touch> Touches = new List<Touch>();
+
+		public static int touchCount => Touches.Count;
+
+		public static Touch GetTouch(int index) => Touches[index];
+
+		private static readonly Dictionary<int, int> s_mouseButtonsDownFrame = new Dictionary<int, int>();
+
+		/// <summary>The host presses or releases a mouse button; a button pressed is down in the next frame.</summary>
+		public static void SetMouseButton(int button, bool pressed)
+		{
+			if (!pressed)
+				s_mouseButtonsDownFrame.Remove(button);
+			else if (!s_mouseButtonsDownFrame.ContainsKey(button))
+				s_mouseButtonsDownFrame[button] = Time.frameCount + 1;
+		}
+
+		public static bool GetMouseButton(int button) => s_mouseButtonsDownFrame.ContainsKey(button);
+
+		public static bool GetMouseButtonDown(int button) => s_mouseButtonsDownFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
+	}
+
+	public struct Touch
+	{
+		public Vector2 position { get; set; }
+	}
+}
