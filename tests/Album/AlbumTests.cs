@@ -42,7 +42,7 @@ namespace Game.Tests.Album
 
 		private class ConfigUser
 		{
-			[Inject] public AlbumConfig Config;
+			[Inject] public AlbumConfig Config { get; set; }
 		}
 
 		[Fact]
@@ -202,8 +202,11 @@ namespace Game.Tests.Album
 			var knife = Player.Field<Transform>(Object.FindObjectOfType<AlbumView>(), "m_KnifeAnchorTransform");
 			Assert.Equal("knife_goldModel(Clone)", knife.Cast<Transform>().Single().gameObject.name);
 
+			// The next start shows the equipped item's model once the modules have loaded.
 			Player.Start(folder);
 			Assert.Equal("knife_gold", Player.Resolve<User>().GetEquippedItem(typeof(ToolsItem)).Id);
+			knife = Player.Field<Transform>(Object.FindObjectOfType<AlbumView>(), "m_KnifeAnchorTransform");
+			Assert.Equal("knife_goldModel(Clone)", knife.Cast<Transform>().Single().gameObject.name);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
