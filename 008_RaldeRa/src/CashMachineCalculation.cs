@@ -1,13 +1,11 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using CALRIRO.Model;
-using MF.UI.Views.Popups;
-using MF.UI.Views.Windows.Interfaces;
-using MF.Utils.Providers.Interfaces;
-using Modules.UniversalUiSystem.Scripts.Views.Interfaces;
+using Model.Item.Workshop;
 using Modules.Workshop.Scripts.Views;
-using Modules.Workshop.Scripts.Views.Popups;
+using UniRx;
 using UnityEngine;
 using Zenject;
 using Button = UnityEngine.UI.Button;
@@ -46,6 +44,11 @@ public class CashMachineCalculation : MonoBehaviour
     private IPassiveIncomeBlocker _passiveIncomeBlocker;
     [Inject]
     private Modules.Workshop.Scripts.Views.CashProfitView _cashProfitView;
+    /// <summary>
+    /// Shows the notification panel.
+    /// </summary>
+    [Inject]
+    private UI.Framework.UIManager _uiManager;
     /// <summary>
     /// Static, so its value outlives this component and is shared by every instance.
     /// </summary>
@@ -86,24 +89,50 @@ public class CashMachineCalculation : MonoBehaviour
         m_user = user;
     }
 
+    /// <summary>
+    /// Trigger the popup opens with when the cash machine is tapped.
+    /// </summary>
+    private const string ShowTrigger = "Show";
+
     private void Start()
     {
+        UpdateSetting();
+        m_buttonOpenCashMachine.onClick.AddListener(() => ShowPopup(ShowTrigger, true));
     }
 
     private void OnEnable()
     {
+        m_viewShowDisposable = m_workshopView.IsShowed.Subscribe(OnWorkshopShowed);
     }
 
+    /// <summary>
+    /// Each showing of the workshop reads the current levels' settings and offers the tutorial.
+    /// </summary>
     private void OnWorkshopShowed(bool isShowed)
     {
+        if (!isShowed)
+            return;
+        UpdateSetting();
+        CheckTutorialShow();
     }
 
     private void OnDisable()
     {
+        m_viewShowDisposable?.Dispose();
+        if (m_openableCoroutine != null)
+            StopCoroutine(m_openableCoroutine);
+        m_openableCoroutine = null;
     }
 
+    /// <summary>
+    /// The tutorial popup shows once, at the first check of a game where the tutorial is on.
+    /// </summary>
     public void CheckTutorialShow()
     {
+        if (!m_isTutorialShow || s_isFirstStart)
+            return;
+        s_isFirstStart = true;
+        ShowTutorialPopup();
     }
 
     public float GetTotalIncome()
@@ -125,11 +154,11 @@ public class CashMachineCalculation : MonoBehaviour
     /// </summary>
     public void ShowPopup(string triggerName, bool showNotEnoughMoneyNotification)
     {
-        if (m_workshopSettings.Income < 1)
+        if (m_workshopSettings.m_incomeValue < 1)
         {
             if (showNotEnoughMoneyNotification)
             {
-                NotificationPanelView.ShowInfoText("Not Enough Money");
+                _uiManager.ShowPanel(UI.Views.PanelIds.NotificationPanel, new UI.Framework.Core.Properties.NotificationPanelProperties { Message = "Not Enough Money" });
             }
         }
         else
@@ -140,40 +169,89 @@ public class CashMachineCalculation : MonoBehaviour
             // The reset and the new visit time must follow the capture, or the payout would read
             // zeroed values.
             this.ResetIncome();
-            this.m_workshop.SetLastProfitVisitTime();
-            // The popup itself opens through the workshop view's animator trigger.
-            this.m_workshopView.SetAnimatorTrigger(triggerName);
+            this.m_workshop.WorkshopData.StartProduceTime = DateTime.Now;
+            this.m_incomePopup.Show(this.m_income, triggerName);
         }
     }
     public void ShowTutorialPopup()
     {
+        m_incomePopup.ShowTutorial((int)GetTotalIncome());
     }
 
+    /// <summary>
+    /// Starts the openable effect's replays, once.
+    /// </summary>
     public void PlayAnimation()
     {
+        if (m_openableCoroutine == null)
+            m_openableCoroutine = StartCoroutine(OpenableCoroutine());
     }
 
+    /// <summary>
+    /// Reads the settings of the workshop's and cash machine's current levels, and the per-minute rates of
+    /// the workshop, the cash machine and the user's characters (income value per period of minutes).
+    /// </summary>
     public void UpdateSetting()
     {
+        WorkshopData data = m_workshop.WorkshopData;
+        m_workshopSettings = m_workshopView.Config.GetLevel(data.Level.Value);
+        m_cashSettings = m_workshopView.CashMachineConfig.GetLevel(data.CashMachine.Level);
+        m_workshopIncomePerMinute = (float)m_workshopSettings.m_incomeValue / m_workshopSettings.m_incomePeriod;
+        m_cashIncomePerMinute = (float)m_cashSettings.m_incomeValue / m_cashSettings.m_incomePeriod;
+        m_charactersIncomePerMinute = m_user.GetItems<CharacterItem>().Cast<CharacterItem>()
+            .Sum(character => (float)character.m_incomeValue / character.m_incomePeriod);
     }
 
+    /// <summary>
+    /// Income since the workshop started producing: the workshop's and the cash machine's up to their caps,
+    /// the characters' without one.
+    /// </summary>
     private void CalculationIncome()
     {
+        m_delta = DateTime.Now - m_workshop.WorkshopData.StartProduceTime;
+        float minutes = (float)m_delta.TotalMinutes;
+        m_workshopIncome = Mathf.Min(m_workshopIncomePerMinute * minutes, m_workshopSettings.m_incomeCap);
+        m_cashIncome = Mathf.Min(m_cashIncomePerMinute * minutes, m_cashSettings.m_incomeCap);
+        m_charactersIncome = m_charactersIncomePerMinute * minutes;
     }
+
+    /// <summary>
+    /// Shows a changed whole income in the profit view and the cash machine's income view; the openable effect
+    /// plays while there is income to take.
+    /// </summary>
     private void ChangeProfitView()
     {
+        int income = (int)GetTotalIncome();
+        IsOpenable = income >= 1;
+        if (IsOpenable)
+            PlayAnimation();
+        if (income == _cashProfitView.CurrentValue)
+            return;
+        _cashProfitView.SetProfitText(income);
+        GetComponent<UpdatingEnvironment>().SetIncomeView(income);
     }
 
     private void ResetIncome()
     {
+        m_workshopIncome = 0;
+        m_cashIncome = 0;
+        m_charactersIncome = 0;
     }
+
+    /// <summary>
+    /// A tap on the cash machine opens its popup, unless it is over the interface or the blocker holds it back.
+    /// </summary>
     private void OnMouseDown()
     {
+        if (IsSomeTouchOverGameObject() || _passiveIncomeBlocker != null && !_passiveIncomeBlocker.IsCanShowPopup)
+            return;
+        ShowPopup(ShowTrigger, true);
     }
 
     private bool IsSomeTouchOverGameObject()
     {
-        return false;
+        return IsPointerOverUiObject(new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current),
+            new List<UnityEngine.EventSystems.RaycastResult>());
     }
 
     /// <summary>
@@ -192,6 +270,8 @@ public class CashMachineCalculation : MonoBehaviour
 
     private void Update()
     {
+        CalculationIncome();
+        ChangeProfitView();
     }
 
     /// <summary>

@@ -1,6 +1,5 @@
 using Model.Item;
 using Model.Item.Workshop;
-using MyLogger;
 using UnityEngine;
 
 /// <summary>
@@ -10,4 +9,9 @@ using UnityEngine;
 public class CharacterGiftConfig : GiftConfig
 {
     public CharacterItem characterItem;
+
+    public override IItem GetGiftItem()
+    {
+        return characterItem;
+    }
 }

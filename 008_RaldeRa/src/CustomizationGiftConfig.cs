@@ -6,9 +6,11 @@ using UnityEngine;
 [CreateAssetMenu(fileName = "CustomizationGiftConfig", menuName = "Raldetra/Configs/CustomizationGiftConfig")]
 public class CustomizationGiftConfig : GiftConfig
 {
-    /// <summary>
-    /// Private and not serialized, so it is not set from the inspector.
-    /// </summary>
-    private CustomizationItem customizationItem;
+    public CustomizationItem customizationItem;
     public GameObject m_prefab;
+
+    public override IItem GetGiftItem()
+    {
+        return customizationItem;
+    }
 }

@@ -13,6 +13,7 @@ public class DynamicObject : MonoBehaviour
 
 	protected virtual void Activate()
 	{
+		gameObject.SetActive(m_houseRequires);
 	}
 
 	[SerializeField]

@@ -1,5 +1,4 @@
 using Commands.custom;
-using MyLogger;
 using Zenject;
 
 /// <summary>
@@ -14,10 +13,13 @@ public class GetCharacterGift : GetGift
     [Inject]
     private void Initialize(Model.User.User data, SaveUserCommand.Factory saveUserCommandFactory)
     {
+        m_user = data;
+        m_saveUserCommand = saveUserCommandFactory;
     }
 
     public override void Apply(GiftConfig config)
     {
+        DefaultGetGift.Apply(m_user, m_saveUserCommand, config);
     }
 
     /// <summary>
@@ -25,5 +27,6 @@ public class GetCharacterGift : GetGift
     /// </summary>
     public override void Apply(GiftConfig config, string placement)
     {
+        Apply(config);
     }
 }

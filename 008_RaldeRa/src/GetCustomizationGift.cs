@@ -1,6 +1,5 @@
 using Commands.custom;
 using Model;
-using MyLogger;
 using Zenject;
 
 /// <summary>
@@ -15,10 +14,13 @@ public class GetCustomizationGift : GetGift
     [Inject]
     private void Initialize(Model.User.User data, SaveUserCommand.Factory saveUserCommandFactory)
     {
+        m_user = data;
+        m_saveUserCommand = saveUserCommandFactory;
     }
 
     public override void Apply(GiftConfig config)
     {
+        DefaultGetGift.Apply(m_user, m_saveUserCommand, config);
     }
 
     /// <summary>
@@ -26,5 +28,6 @@ public class GetCustomizationGift : GetGift
     /// </summary>
     public override void Apply(GiftConfig config, string placement)
     {
+        Apply(config);
     }
 }

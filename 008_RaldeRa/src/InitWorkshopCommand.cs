@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Commands;
 using Commands.custom;
 using Model;
-using MyLogger;
 using UnityEngine;
 using Zenject;
 
@@ -20,14 +19,34 @@ public class InitWorkshopCommand : AbstractCommand
     /// </summary>
     private List<SceneLoadingSettings> _scenes;
 
-    public override void Execute()
+    public InitWorkshopCommand(List<SceneLoadingSettings> scenes, MacroCommandsFactory macroCommandsFactory,
+        LoadWorkshopCommand.Factory loadWorkshopCommandFactory, LoadSceneCommand.Factory loadSceneCommandFactory)
     {
+        _scenes = scenes;
+        _macroCommandsFactory = macroCommandsFactory;
+        _loadWorkshopCommandFactory = loadWorkshopCommandFactory;
+        _loadSceneCommandFactory = loadSceneCommandFactory;
     }
 
     /// <summary>
-    /// Zenject factory for creating this start-up command.
+    /// Loads the workshop's data, then requests its scenes and completes.
     /// </summary>
-    public class Factory : PlaceholderFactory<InitWorkshopCommand>
+    public override void Execute()
+    {
+        var loadWorkshop = _loadWorkshopCommandFactory.Create();
+        loadWorkshop.Completed += (completedCommand, result) =>
+        {
+            foreach (var scene in _scenes)
+                _loadSceneCommandFactory.Create(scene).Execute();
+            OnCompleted(true);
+        };
+        loadWorkshop.Execute();
+    }
+
+    /// <summary>
+    /// Zenject factory for creating this start-up command; it takes the scenes of the loader that runs it.
+    /// </summary>
+    public class Factory : PlaceholderFactory<List<SceneLoadingSettings>, InitWorkshopCommand>
     {
     }
 }

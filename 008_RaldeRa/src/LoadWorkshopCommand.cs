@@ -16,9 +16,26 @@ public class LoadWorkshopCommand : AbstractCommand
     private readonly Workshop _workshop;
     private readonly CreateWorkshopCommand.Factory _createWorkshopFactory;
 
+    public LoadWorkshopCommand(IStorage storage, Workshop workshop, CreateWorkshopCommand.Factory createWorkshopFactory)
+    {
+        _storage = storage;
+        _workshop = workshop;
+        _createWorkshopFactory = createWorkshopFactory;
+    }
 
     public override void Execute()
     {
+        if (_storage.HasKey(Key))
+        {
+            LoadWorkshop();
+            OnCompleted(true);
+        }
+        else
+        {
+            var command = _createWorkshopFactory.Create(Key);
+            command.Completed += OnCreatedUserResult;
+            command.Execute();
+        }
     }
 
     /// <summary>
@@ -26,10 +43,14 @@ public class LoadWorkshopCommand : AbstractCommand
     /// </summary>
     private void OnCreatedUserResult(ICommand command, bool result)
     {
+        command.Completed -= OnCreatedUserResult;
+        LoadWorkshop();
+        OnCompleted(true);
     }
 
     private void LoadWorkshop()
     {
+        _workshop.Persistence = _storage.Load<object>(Key);
     }
 
     public class Factory : PlaceholderFactory<LoadWorkshopCommand>

@@ -1,8 +1,5 @@
 using Commands;
 using CALRIRO.Model;
-using MF.Utils.Managers.Scenes.Scripts;
-using MF.Utils.Managers.Scenes.Scripts.Configs;
-using MF.Utils.Scenes.Scripts.Controllers;
 using Zenject;
 
 /// <summary>
@@ -16,6 +13,7 @@ public class LoadingWorkshop : Loading
     [Inject]
     private void Initialize(InitWorkshopCommand.Factory commandFactory)
     {
+        _initWorkshopCommandFactory = commandFactory;
     }
 
     /// <summary>
@@ -23,5 +21,14 @@ public class LoadingWorkshop : Loading
     /// </summary>
     protected override void Run()
     {
+        var command = _initWorkshopCommandFactory.Create(m_scenes);
+        command.Completed += (completedCommand, result) =>
+        {
+            if (result)
+                NextLoading();
+            else
+                LoadingFailed();
+        };
+        command.Execute();
     }
 }

@@ -9,14 +9,22 @@ public class UpdatingCustomEnvironment : MonoBehaviour
 	[Inject]
 	private void Initialize(User data, SaveUserCommand.Factory saveUserCommandFactory)
 	{
+		m_user = data;
+		m_saveUserCommand = saveUserCommandFactory;
 	}
 
 	private void Start()
 	{
+		RefreshCustomItem();
 	}
 
+	/// <summary>
+	/// Shows the customization's prefab once the user owns its item.
+	/// </summary>
 	private void Update()
 	{
+		if (m_environmentObject == null && m_user.HasItem(m_configItem.GetGiftItem().Id))
+			m_environmentObject = Instantiate(m_configItem.m_prefab, transform);
 	}
 
 	/// <summary>
@@ -29,14 +37,18 @@ public class UpdatingCustomEnvironment : MonoBehaviour
 
 	private void ClearItem()
 	{
+		if (m_environmentObject != null)
+			Destroy(m_environmentObject);
+		m_environmentObject = null;
 	}
 
 	public void PlayEffect()
 	{
+		GetComponentInChildren<ParticleSystem>()?.Play();
 	}
 
 	/// <summary>
-	/// Assigned in the Inspector; the refresh does not read it.
+	/// Assigned in the Inspector; the refresh does not read it, the update shows its prefab.
 	/// </summary>
 	[SerializeField]
 	internal CustomizationGiftConfig m_configItem;

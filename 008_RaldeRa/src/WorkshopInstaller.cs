@@ -1,6 +1,5 @@
-using MF.Root.Services.Zenject;
-using MF.Utils.Statistics;
-using Modules.AudioManager;
+using System.Collections.Generic;
+using CALRIRO.Commands;
 using UniRx;
 using Zenject;
 
@@ -12,5 +11,10 @@ public class WorkshopInstaller : MonoInstaller
 
     public override void InstallBindings()
     {
+        Container.Bind<Workshop>().AsSingle();
+        Container.BindFactory<SaveWorkshopCommand, SaveWorkshopCommand.Factory>();
+        Container.BindFactory<string, CreateWorkshopCommand, CreateWorkshopCommand.Factory>();
+        Container.BindFactory<LoadWorkshopCommand, LoadWorkshopCommand.Factory>();
+        Container.BindFactory<List<SceneLoadingSettings>, InitWorkshopCommand, InitWorkshopCommand.Factory>();
     }
 }

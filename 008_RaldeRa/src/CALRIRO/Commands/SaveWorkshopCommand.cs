@@ -14,7 +14,19 @@ namespace CALRIRO.Commands
         private readonly IStorage _storage;
         private readonly Workshop _workshop;
 
+        public SaveWorkshopCommand(IStorage storage, Workshop workshop)
+        {
+            _storage = storage;
+            _workshop = workshop;
+        }
+
         public override void Execute()
+        {
+            _storage.Save(Key, _workshop.Persistence);
+            OnCompleted(true);
+        }
+
+        public class Factory : Zenject.PlaceholderFactory<SaveWorkshopCommand>
         {
         }
     }

@@ -7,6 +7,11 @@ namespace CALRIRO.Model
     public class WorkshopData
     {
         /// <summary>
+        /// Id of the toolbox among the upgradable entities.
+        /// </summary>
+        private const string ToolboxId = "toolbox";
+
+        /// <summary>
         /// Starts at 0, so a fresh save begins at level 0 until progress is loaded.
         /// </summary>
         public IntReactiveProperty Level { get; } = new IntReactiveProperty(0);
@@ -27,6 +32,8 @@ namespace CALRIRO.Model
         
         public void ReceiveLevelSkin(int level)
         {
+            if (!ReceivedLevelSkins.Contains(level))
+                ReceivedLevelSkins.Add(level);
         }
 
         public bool IsLevelSkinReceived(int level)
@@ -43,7 +50,7 @@ namespace CALRIRO.Model
 
         public int GetToolboxLevel()
         { 
-            return 0;
+            return GetEntityLevel(ToolboxId);
         }
     }
 }

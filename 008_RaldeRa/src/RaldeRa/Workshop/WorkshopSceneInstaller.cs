@@ -1,3 +1,4 @@
+using Modules.Workshop.Scripts.Views;
 using Zenject;
 
 namespace RaldeRa.Workshop
@@ -7,6 +8,14 @@ namespace RaldeRa.Workshop
     /// </summary>
     public class WorkshopSceneInstaller:MonoInstaller
     {
-        public override void InstallBindings() { }
+        /// <summary>
+        /// The scene's profit view, and the passive-income blocker among the loaded scenes' objects (none while
+        /// no such object is loaded).
+        /// </summary>
+        public override void InstallBindings()
+        {
+            Container.Bind<CashProfitView>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<CashMachineCalculation.IPassiveIncomeBlocker>().FromComponentInHierarchy();
+        }
     }
 }

@@ -10,7 +10,7 @@ namespace Modules.Workshop.Scripts.Views
     /// </summary>
     public class CashIncomeView : MonoBehaviour
     {
-        public bool IsActive { get; }
+        public bool IsActive { get; private set; } = true;
         [Header("Settings")] [SerializeField]
         private Vector3 _textRotation;
         [Header("Settings")] [SerializeField]
@@ -28,17 +28,66 @@ namespace Modules.Workshop.Scripts.Views
         /// the view is disabled.
         /// </summary>
         private Coroutine _coroutine;
-        private void OnEnable() { }
-        private void OnDisable() { }
-        public void Init() { }
-        public void SetIncomeView(int income) { }
-        public void SetViewEnabled(bool isEnable) { }
+        private void OnEnable()
+        {
+            Init();
+        }
 
-        private void InitText() { }
+        private void OnDisable()
+        {
+            StopShow();
+        }
+
+        public void Init()
+        {
+            _textAnimator = GetComponentInChildren<Animator>(true);
+            InitText();
+        }
+
+        /// <summary>
+        /// Shows the income as "+income" for the set seconds, restarting a show under way; nothing while the
+        /// view is disabled.
+        /// </summary>
+        public void SetIncomeView(int income)
+        {
+            _incomeText = "+" + income;
+            if (!IsActive || !isActiveAndEnabled)
+                return;
+            StopShow();
+            _coroutine = StartCoroutine(PlayShowAnimation());
+        }
+
+        public void SetViewEnabled(bool isEnable)
+        {
+            IsActive = isEnable;
+            if (!isEnable)
+                StopShow();
+        }
+
+        private void InitText()
+        {
+            _text = GetComponentInChildren<TextMeshPro>(true);
+            _text.transform.localEulerAngles = _textRotation;
+            _text.gameObject.SetActive(false);
+        }
+
+        private void StopShow()
+        {
+            if (_coroutine != null)
+                StopCoroutine(_coroutine);
+            _coroutine = null;
+            if (_text != null)
+                _text.gameObject.SetActive(false);
+        }
 
         private IEnumerator PlayShowAnimation()
         {
-            yield break;
+            _text.text = _incomeText;
+            _text.gameObject.SetActive(true);
+            _textAnimator.SetTrigger(Play);
+            yield return new WaitForSeconds(_secondsToShow);
+            _text.gameObject.SetActive(false);
+            _coroutine = null;
         }
     }
 }

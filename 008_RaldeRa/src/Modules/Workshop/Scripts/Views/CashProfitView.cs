@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -22,11 +23,26 @@ namespace Modules.Workshop.Scripts.Views
         private int _currentValue;
         public int CurrentValue => _currentValue;
 
-        private void Awake() { }
+        private void Awake()
+        {
+            SetProfitText(_currentValue);
+        }
 
-        public void SetProfitText(int profit) { }
+        public void SetProfitText(int profit)
+        {
+            _currentValue = profit;
+            _profitText.text = profit.ToString();
+            SetIcon();
+        }
 
-        private void SetIcon() { }
+        /// <summary>
+        /// The icon of the highest threshold the profit reaches; none below the lowest.
+        /// </summary>
+        private void SetIcon()
+        {
+            _icon.sprite = _profitViewData.Where(data => data.minProfit <= _currentValue)
+                .OrderBy(data => data.minProfit).LastOrDefault()?.sprite;
+        }
 
     }
 }
