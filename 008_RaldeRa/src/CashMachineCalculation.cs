@@ -94,8 +94,14 @@ public class CashMachineCalculation : MonoBehaviour
     /// </summary>
     private const string ShowTrigger = "Show";
 
+    /// <summary>
+    /// The cash machine shows its level's look and its income view.
+    /// </summary>
     private void Start()
     {
+        var machine = GetComponent<UpdatingEnvironment>();
+        machine.Init();
+        machine.RefreshItem(m_workshop.WorkshopData.CashMachine.Level);
         UpdateSetting();
         m_buttonOpenCashMachine.onClick.AddListener(() => ShowPopup(ShowTrigger, true));
     }
