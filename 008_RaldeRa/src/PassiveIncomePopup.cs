@@ -140,7 +140,7 @@ public class PassiveIncomePopup : MonoBehaviour
 		{
 			m_IncomeValue = m_income * 3;
 			ApplyPassiveIncome();
-		}, null, RewardedPlacement);
+		}, OnRewardedVideoAdShowFailed, RewardedPlacement);
 	}
 	/// <summary>
 	/// Adds the income to the user's coins, restarts the income from now, saves the user and the workshop,
@@ -174,12 +174,10 @@ public class PassiveIncomePopup : MonoBehaviour
 	{
 		RemoveAdEventListeners();
 		IronSourceEvents.onRewardedVideoAvailabilityChangedEvent += OnRewardedVideoAvailabilityChanged;
-		IronSourceEvents.onRewardedVideoAdShowFailedEvent += OnRewardedVideoAdShowFailed;
 	}
 	private void RemoveAdEventListeners()
 	{
 		IronSourceEvents.onRewardedVideoAvailabilityChangedEvent -= OnRewardedVideoAvailabilityChanged;
-		IronSourceEvents.onRewardedVideoAdShowFailedEvent -= OnRewardedVideoAdShowFailed;
 	}
 	/// <summary>
 	/// The triple is to be had when free or while a rewarded video is available.

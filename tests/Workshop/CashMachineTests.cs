@@ -1,0 +1,179 @@
+using System;
+using Model.Item.Currency;
+using Model.Item.Workshop;
+using Model.User;
+using Modules.Workshop.Scripts.Views;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Object = UnityEngine.Object;
+using static Game.Tests.Workshop.WorkshopTests;
+
+namespace Game.Tests.Workshop
+{
+	public class CashMachineTests
+	{
+		private static CashMachineCalculation Machine => Object.FindObjectOfType<CashMachineCalculation>();
+
+		private static PassiveIncomePopup Popup => Machine.IncomePopup;
+
+		private static double Coins => Player.Resolve<User>().GetItem<CoinsCurrency>()?.Value ?? 0;
+
+		private static Button PopupButton(string name) => Popup.transform.Find(name).GetComponent<Button>();
+
+		/// <summary>The player was away for the minutes: the workshop started producing that long ago.</summary>
+		private static void AwayFor(double minutes)
+		{
+			Data.StartProduceTime = DateTime.Now.AddMinutes(-minutes);
+			EngineHost.Frame();
+		}
+
+		private static void Tap() => EngineHost.Call(Machine, "OnMouseDown");
+
+		[Fact]
+		public void IncomeAccruesAtTheLevelsRatesUpToTheirCapsAndShowsInTheProfitAndIncomeViews()
+		{
+			StartWorkshop();
+			var profit = Object.FindObjectOfType<CashProfitView>();
+			var incomeText = Machine.GetComponentInChildren<TextMeshPro>(true);
+
+			AwayFor(2);
+			Assert.Equal(30, profit.CurrentValue);
+			Assert.Equal("30", Player.Field<TMP_Text>(profit, "_profitText").text);
+			Assert.Equal("profit_0", Player.Field<Image>(profit, "_icon").sprite.name);
+			Assert.Equal("+30", incomeText.text);
+			Assert.True(incomeText.gameObject.activeSelf);
+			EngineHost.RunFor(1.6f);
+			Assert.False(incomeText.gameObject.activeSelf);
+
+			AwayFor(100);
+			Assert.Equal(150, profit.CurrentValue);
+			Assert.Equal("profit_50", Player.Field<Image>(profit, "_icon").sprite.name);
+
+			Data.Level.Value = 1;
+			Data.CashMachine.Level = 1;
+			Player.Resolve<User>().AddItem(new CharacterItem { Id = "character_robot", m_incomeValue = 6, m_incomePeriod = 2 });
+			Machine.UpdateSetting();
+			AwayFor(100);
+			Assert.Equal(200 + 100 + 300, profit.CurrentValue);
+			Assert.Equal("profit_200", Player.Field<Image>(profit, "_icon").sprite.name);
+		}
+
+		[Fact]
+		public void ATapOpensThePopupAndCloseTakesTheIncomeOnceSavesAndFliesTheCoins()
+		{
+			string folder = Player.NewDataFolder();
+			StartWorkshop(folder);
+			AwayFor(2);
+
+			Tap();
+
+			Assert.True(Popup.IsShowed && Popup.gameObject.activeSelf);
+			Assert.Equal("30", Player.Field<TMP_Text>(Popup, "m_incomeText").text);
+			Assert.Equal("90", Player.Field<TMP_Text>(Popup, "m_incomeTextx3").text);
+			var closeBack = Player.Field<Image>(Popup, "m_closeButtonBack").gameObject;
+			EngineHost.Frame();
+			Assert.False(closeBack.activeSelf);
+			EngineHost.RunFor(2.1f);
+			Assert.True(closeBack.activeSelf);
+
+			PopupButton("CloseButton").onClick.Invoke();
+
+			Assert.Equal(30, Coins);
+			Assert.False(Popup.gameObject.activeSelf);
+			Assert.InRange(Data.StartProduceTime, DateTime.Now.AddSeconds(-5), DateTime.Now);
+			var spawner = Object.FindObjectOfType<FlyItemsSpawner>();
+			Assert.True(spawner.IsPlaying);
+			Assert.True(EngineHost.RunUntil(() => !spawner.IsPlaying, 3f));
+			DateTime restarted = Data.StartProduceTime;
+
+			StartWorkshop(folder);
+			Assert.Equal(30, Coins);
+			Assert.Equal(restarted, Data.StartProduceTime);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void CollectTakesTheTripleThroughARewardedVideo()
+		{
+			StartWorkshop();
+			AwayFor(2);
+			Tap();
+			EngineHost.Frame();
+			Assert.True(Player.Field<CanvasGroup>(Popup, "m_collectButton").interactable);
+
+			PopupButton("CollectButton").onClick.Invoke();
+			EngineHost.RunFrames(2);
+
+			Assert.Equal(90, Coins);
+			Assert.False(Popup.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void WithNoVideoTheTripleIsNotToBeHadAndTheCloseButtonShowsAtOnce()
+		{
+			StartWorkshop();
+			IronSource.Agent.HasFill = false;
+			AwayFor(2);
+			Tap();
+			EngineHost.Frame();
+			Assert.False(Player.Field<CanvasGroup>(Popup, "m_collectButton").interactable);
+
+			PopupButton("CollectButton").onClick.Invoke();
+			EngineHost.Frame();
+
+			Assert.Equal(0, Coins);
+			Assert.True(Popup.gameObject.activeSelf);
+			Assert.True(Player.Field<Image>(Popup, "m_closeButtonBack").gameObject.activeSelf);
+			IronSource.Agent.HasFill = true;
+			Assert.True(Player.Field<CanvasGroup>(Popup, "m_collectButton").interactable);
+		}
+
+		[Fact]
+		public void ATapOverTheInterfaceOrHeldBackByTheBlockerOpensNothing()
+		{
+			StartWorkshop();
+			AwayFor(2);
+			var profit = (RectTransform)Object.FindObjectOfType<CashProfitView>().transform;
+			profit.position = new Vector3(100f, 100f, 0f);
+			profit.sizeDelta = new Vector2(200f, 80f);
+
+			Input.mousePosition = new Vector3(150f, 110f, 0f);
+			Tap();
+			Assert.False(Popup.gameObject.activeSelf);
+
+			Input.mousePosition = new Vector3(400f, 400f, 0f);
+			var blocker = new GameObject("Blocker").AddComponent<Blocker>();
+			WorkshopContainer.Inject(Machine);
+			Tap();
+			Assert.False(Popup.gameObject.activeSelf);
+
+			blocker.CanShow = true;
+			Tap();
+			Assert.True(Popup.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void AWorkshopLevelWithoutIncomeShowsNotEnoughMoneyInsteadOfThePopup()
+		{
+			StartWorkshop();
+			AwayFor(2);
+			Player.Field<CALRIRO.Model.WorkshopConfig>(Object.FindObjectOfType<WorkshopView>(), "m_config").GetLevel(0).m_incomeValue = 0;
+			Machine.UpdateSetting();
+
+			Tap();
+			EngineHost.Frame();
+
+			Assert.False(Popup.gameObject.activeSelf);
+			Assert.Equal("Not Enough Money", Object.FindObjectOfType<UI.Views.Panels.NotificationPanelView>().GetComponentInChildren<TMP_Text>().text);
+		}
+
+		private class Blocker : MonoBehaviour, CashMachineCalculation.IPassiveIncomeBlocker
+		{
+			public bool CanShow;
+
+			public bool IsCanShowPopup => CanShow;
+		}
+	}
+}
