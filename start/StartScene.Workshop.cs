@@ -62,13 +62,15 @@ namespace Start
 			var canvas = ui.AddComponent<Canvas>();
 			var profit = WorkshopObject(ui, "CashProfit", typeof(RectTransform));
 			profit.AddComponent<CashProfitView>()
-				.Set("_profitText", WorkshopObject(profit, "Text", typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>())
-				.Set("_icon", WorkshopObject(profit, "Icon", typeof(Image)).GetComponent<Image>())
+				.Set("_profitText", WorkshopObject(profit, "Text", typeof(RectTransform), typeof(TextMeshProUGUI)).GetComponent<TextMeshProUGUI>())
+				.Set("_icon", WorkshopObject(profit, "Icon", typeof(RectTransform), typeof(Image)).GetComponent<Image>())
 				.Set("_profitViewData", ProfitIcons(0, 50, 200));
 			var openButton = WorkshopObject(ui, "OpenCashMachineButton", typeof(Button)).GetComponent<Button>();
 			PassiveIncomePopup popup = IncomePopup(ui, canvas);
 
+			// The workshop stands apart from the bomb, which shares the world with it.
 			var machine = new GameObject("CashMachine");
+			machine.transform.position = new Vector3(100f, 0f, 100f);
 			machine.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
 			var incomeView = WorkshopObject(machine, "IncomeView", typeof(Animator));
 			incomeView.AddComponent<CashIncomeView>()
@@ -97,12 +99,15 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The income popup, inactive until shown, with its texts, video icon, collect and close buttons, and the
-		/// spawner that flies the coins to the coins panel beside it.
+		/// The income popup, inactive until shown, with its texts, video icon, collect and close buttons and coins panel,
+		/// and the spawner beside it that flies the coins to that panel.
 		/// </summary>
 		private static PassiveIncomePopup IncomePopup(GameObject ui, Canvas canvas)
 		{
-			var coinsBar = WorkshopObject(ui, "CoinsBar");
+			var window = WorkshopObject(ui, "PassiveIncomePopup", typeof(Animator));
+			window.SetActive(false);
+			var popup = window.AddComponent<PassiveIncomePopup>();
+			var coinsBar = WorkshopObject(window, "CoinsBar");
 			var coinsIcon = WorkshopObject(coinsBar, "Icon", typeof(RectTransform), typeof(Image));
 			coinsBar.AddComponent<UI.Views.Panels.CoinsPanelView>()
 				.Set("m_coinsBarAnim", coinsBar.AddComponent<Animator>())
@@ -128,9 +133,6 @@ namespace Start
 				.Set("m_FlyDuration", new Vector2(0.5f, 0.8f))
 				.Set("m_FlyOffsetPositions", new Vector4(100f, 100f, 50f, 150f));
 
-			var window = WorkshopObject(ui, "PassiveIncomePopup", typeof(Animator));
-			window.SetActive(false);
-			var popup = window.AddComponent<PassiveIncomePopup>();
 			var collect = WorkshopObject(window, "CollectButton", typeof(RectTransform), typeof(Image), typeof(Button), typeof(CanvasGroup));
 			collect.GetComponent<Button>().onClick.AddListener(popup.OnCollectClick);
 			var close = WorkshopObject(window, "CloseButton", typeof(RectTransform), typeof(Image), typeof(Button));

@@ -135,9 +135,9 @@ namespace Game.Tests.Workshop
 		{
 			StartWorkshop();
 			AwayFor(2);
-			var profit = (RectTransform)Object.FindObjectOfType<CashProfitView>().transform;
-			profit.position = new Vector3(100f, 100f, 0f);
-			profit.sizeDelta = new Vector2(200f, 80f);
+			var icon = (RectTransform)Player.Field<Image>(Object.FindObjectOfType<CashProfitView>(), "_icon").transform;
+			icon.position = new Vector3(100f, 100f, 0f);
+			icon.sizeDelta = new Vector2(200f, 80f);
 
 			Input.mousePosition = new Vector3(150f, 110f, 0f);
 			Tap();
@@ -152,6 +152,7 @@ namespace Game.Tests.Workshop
 			blocker.CanShow = true;
 			Tap();
 			Assert.True(Popup.gameObject.activeSelf);
+			Input.mousePosition = Vector3.zero;
 		}
 
 		[Fact]
@@ -166,7 +167,7 @@ namespace Game.Tests.Workshop
 			EngineHost.Frame();
 
 			Assert.False(Popup.gameObject.activeSelf);
-			Assert.Equal("Not Enough Money", Object.FindObjectOfType<UI.Views.Panels.NotificationPanelView>().GetComponentInChildren<TMP_Text>().text);
+			Assert.Equal("Not Enough Money", Object.FindObjectOfType<global::UI.Views.Panels.NotificationPanelView>().GetComponentInChildren<TMP_Text>().text);
 		}
 
 		private class Blocker : MonoBehaviour, CashMachineCalculation.IPassiveIncomeBlocker

@@ -121,17 +121,17 @@ namespace Game.Tests.Workshop
 		{
 			StartWorkshop();
 			var machine = Object.FindObjectOfType<CashMachineCalculation>().GetComponent<UpdatingEnvironment>();
-			Assert.Equal(new[] { "CashMachine0(Clone)" }, Children(machine.transform));
+			Assert.Equal(new[] { "CashMachine0" }, Children(machine.transform, "CashMachine"));
 
 			Assert.True(machine.LevelUpItem(1));
 			EngineHost.Frame();
-			Assert.Equal(new[] { "CashMachine1(Clone)" }, Children(machine.transform));
+			Assert.Equal(new[] { "CashMachine1" }, Children(machine.transform, "CashMachine"));
 			Assert.False(machine.LevelUpItem(7));
-			Assert.Equal(new[] { "CashMachine1(Clone)" }, Children(machine.transform));
+			Assert.Equal(new[] { "CashMachine1" }, Children(machine.transform, "CashMachine"));
 
 			var workshop = Object.FindObjectsOfType<UpdatingEnvironment>().First(e => e.EnvironmentType == UpdatingEnvironment.TypeEnvironment.WorkshopItem);
 			workshop.RefreshItem(2);
-			Assert.Equal(new[] { "Workshop2(Clone)" }, Children(workshop.transform));
+			Assert.Equal(new[] { "Workshop2" }, Children(workshop.transform, "Workshop"));
 
 			var poster = Object.FindObjectOfType<DynamicObject>();
 			poster.Show(1, 0);
@@ -146,15 +146,15 @@ namespace Game.Tests.Workshop
 			string folder = Player.NewDataFolder();
 			StartWorkshop(folder);
 			var lamp = Object.FindObjectOfType<UpdatingCustomEnvironment>();
-			Assert.Empty(Children(lamp.transform));
+			Assert.Empty(Children(lamp.transform, "Lamp"));
 
 			Player.Resolve<GetCustomizationGift>().Apply(Player.Field<CustomizationGiftConfig>(lamp, "m_configItem"), "workshop");
 			EngineHost.Frame();
 
-			Assert.Equal(new[] { "Lamp(Clone)" }, Children(lamp.transform));
+			Assert.Equal(new[] { "Lamp" }, Children(lamp.transform, "Lamp"));
 			Assert.True(Player.Resolve<User>().HasItem("customization_lamp"));
 			StartWorkshop(folder);
-			Assert.Equal(new[] { "Lamp(Clone)" }, Children(Object.FindObjectOfType<UpdatingCustomEnvironment>().transform));
+			Assert.Equal(new[] { "Lamp" }, Children(Object.FindObjectOfType<UpdatingCustomEnvironment>().transform, "Lamp"));
 		}
 
 		[Fact]
@@ -171,7 +171,8 @@ namespace Game.Tests.Workshop
 			Assert.Equal(CharacterItem.ECharacterRare.rare, robot.characterRare);
 		}
 
-		private static string[] Children(Transform parent) =>
-			Enumerable.Range(0, parent.childCount).Select(parent.GetChild).Where(c => c.name.EndsWith("(Clone)")).Select(c => c.name).ToArray();
+		/// <summary>The names of the children made from the prefabs named with the prefix.</summary>
+		private static string[] Children(Transform parent, string prefix) =>
+			Enumerable.Range(0, parent.childCount).Select(parent.GetChild).Where(c => c.name.StartsWith(prefix)).Select(c => c.name).ToArray();
 	}
 }

@@ -23,7 +23,8 @@ namespace UnityEngine.EventSystems
 
 		/// <summary>
 		/// Adds every active UI image or text of the loaded scenes whose RectTransform's rectangle (its position, less
-		/// the pivot's share of its scaled size) holds the position; the position and the rectangles are in pixels.
+		/// the pivot's share of its scaled size) holds the position; the position and the rectangles are in pixels, and a
+		/// rectangle of no size holds nothing.
 		/// </summary>
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
@@ -35,7 +36,7 @@ namespace UnityEngine.EventSystems
 				var size = new Vector2(rect.sizeDelta.x * scale.x, rect.sizeDelta.y * scale.y);
 				float minX = rect.position.x - rect.pivot.x * size.x, minY = rect.position.y - rect.pivot.y * size.y;
 				Vector2 p = eventData.position;
-				if (p.x >= minX && p.x <= minX + size.x && p.y >= minY && p.y <= minY + size.y)
+				if (p.x >= minX && p.x < minX + size.x && p.y >= minY && p.y < minY + size.y)
 					raycastResults.Add(new RaycastResult { gameObject = go });
 			}
 		}
