@@ -125,9 +125,7 @@ public class CashMachineCalculation : MonoBehaviour
     private void OnDisable()
     {
         m_viewShowDisposable?.Dispose();
-        if (m_openableCoroutine != null)
-            StopCoroutine(m_openableCoroutine);
-        m_openableCoroutine = null;
+        StopAnimation();
     }
 
     /// <summary>
@@ -193,6 +191,13 @@ public class CashMachineCalculation : MonoBehaviour
             m_openableCoroutine = StartCoroutine(OpenableCoroutine());
     }
 
+    private void StopAnimation()
+    {
+        if (m_openableCoroutine != null)
+            StopCoroutine(m_openableCoroutine);
+        m_openableCoroutine = null;
+    }
+
     /// <summary>
     /// Reads the settings of the workshop's and cash machine's current levels, and the per-minute rates of
     /// the workshop, the cash machine and the user's characters (income value per period of minutes).
@@ -231,6 +236,8 @@ public class CashMachineCalculation : MonoBehaviour
         IsOpenable = income >= 1;
         if (IsOpenable)
             PlayAnimation();
+        else
+            StopAnimation();
         if (income == _cashProfitView.CurrentValue)
             return;
         _cashProfitView.SetProfitText(income);
