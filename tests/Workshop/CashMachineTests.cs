@@ -8,7 +8,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 using Object = UnityEngine.Object;
-using static Game.Tests.Workshop.WorkshopTests;
+using static Game.Tests.Workshop.WorkshopPlayer;
 
 namespace Game.Tests.Workshop
 {

@@ -11,24 +11,12 @@ using UnityEngine;
 using Xunit;
 using Zenject;
 using Object = UnityEngine.Object;
+using static Game.Tests.Workshop.WorkshopPlayer;
 
 namespace Game.Tests.Workshop
 {
 	public class WorkshopTests
 	{
-		/// <summary>Starts the game and runs until the workshop scene's scripts have started.</summary>
-		public static void StartWorkshop(string folder = null)
-		{
-			Player.Start(folder);
-			Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<CashMachineCalculation>() != null, 5f), "the workshop scene did not load");
-			EngineHost.Frame();
-		}
-
-		public static WorkshopData Data => Player.Resolve<global::Workshop>().WorkshopData;
-
-		public static DiContainer WorkshopContainer =>
-			Object.FindObjectsOfType<SceneContext>().First(c => c.gameObject.scene.name == Start.StartScene.WorkshopScene).Container;
-
 		[Fact]
 		public void AFreshStartCreatesAndSavesTheWorkshopThenLoadsItsScene()
 		{
