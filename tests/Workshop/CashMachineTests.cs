@@ -131,6 +131,22 @@ namespace Game.Tests.Workshop
 		}
 
 		[Fact]
+		public void TheTutorialPopupGivesTheTripleWithoutAVideo()
+		{
+			StartWorkshop();
+			IronSource.Agent.HasFill = false;
+			AwayFor(2);
+
+			Machine.ShowTutorialPopup();
+			EngineHost.Frame();
+			Assert.False(Player.Field<Image>(Popup, "m_iconVideoX3").gameObject.activeSelf);
+			Assert.True(Player.Field<CanvasGroup>(Popup, "m_collectButton").interactable);
+			PopupButton("CollectButton").onClick.Invoke();
+
+			Assert.Equal(90, Coins);
+		}
+
+		[Fact]
 		public void ATapOverTheInterfaceOrHeldBackByTheBlockerOpensNothing()
 		{
 			StartWorkshop();
