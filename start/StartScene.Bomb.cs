@@ -191,6 +191,7 @@ namespace Start
 			managers.AddComponent<RoomsController>();
 			managers.AddComponent<VFXManager>();
 			managers.AddComponent<GetInstrumentGift>();
+			managers.AddComponent<Core.LeanTouchEvents>();
 
 			Object.Instantiate(levelPrefab).name = levelPrefab.name;
 		}

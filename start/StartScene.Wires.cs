@@ -45,6 +45,7 @@ namespace Start
 				FixedPlugsModule(Child(level, WiresLevel.FixedPlugs, new Vector3(0f, 1.5f, 0f))),
 				MatchCablesModule(Child(level, WiresLevel.MatchCables, Vector3.zero))
 			};
+			modules.AddRange(AnimationTriggers(Child(level, "AnimationTriggers", new Vector3(0f, -2f, 0f))));
 
 			level.AddComponent<BombInfo>()
 				.Set("m_moduleSequences", new[] { new BombInfo.ModuleSequence().Set("m_modules", modules.ToArray()) })
@@ -164,6 +165,58 @@ namespace Start
 				.Set("stand", Child(module, "Stand", Vector3.zero))
 				.Set("m_workWithoutButtonOnStart", true)
 				.Set("m_soundOnComplete", "sound_5");
+		}
+	
+		/// <summary>
+		/// The level's animation triggers, in a row, each on its part: a clip played at the module's start,
+		/// an animator's trigger on a tap, an event on a finger down, objects toggled on a tap and
+		/// components enabled at the start.
+		/// </summary>
+		private static IEnumerable<ModuleClass> AnimationTriggers(GameObject row)
+		{
+			GameObject Trigger(string name, float x)
+			{
+				GameObject trigger = Child(row, name, new Vector3(x, 0f, 0f));
+				Part(trigger, name + "Part", Vector3.zero).transform.localScale = new Vector3(0.8f, 0.8f, 0.8f);
+				return trigger;
+			}
+
+			GameObject byAnimation = Trigger("AnimationByAnimation", -2.4f);
+			var animation = byAnimation.AddComponent<Animation>();
+			animation.AddClip(new AnimationClip { name = "Open", length = 1f }, "Open");
+			yield return byAnimation.AddComponent<AnimationBy.AnimationByAnimation>()
+				.Set("type", AnimationBy.AnimationBy.Type.StartModule)
+				.Set("_animation", animation)
+				.Set("_animName", "Open");
+
+			GameObject byAnimators = Trigger("AnimationByAnimators", -1.2f);
+			var animator = byAnimators.AddComponent<Animator>();
+			animator.StateLengths["Dance"] = 0.5f;
+			animator.Behaviours.Add(ScriptableObject.CreateInstance<AnimationBy.PlayAnimation>().Set("tag", "Dance"));
+			var settingsType = typeof(AnimationBy.AnimationByAnimators).GetNestedType("AnimatorSettings", System.Reflection.BindingFlags.NonPublic);
+			var settings = System.Array.CreateInstance(settingsType, 1);
+			settings.SetValue(System.Activator.CreateInstance(settingsType).Set("animator", animator).Set("trigger", "Dance"), 0);
+			yield return byAnimators.AddComponent<AnimationBy.AnimationByAnimators>()
+				.Set("type", AnimationBy.AnimationBy.Type.FingerTap)
+				.Set("animators", settings);
+
+			GameObject byEvent = Trigger("AnimationByEvent", 0f);
+			yield return byEvent.AddComponent<AnimationBy.AnimationByEvent>()
+				.Set("type", AnimationBy.AnimationBy.Type.FingerDown)
+				.Set("onPlay", new UnityEngine.Events.UnityEvent());
+
+			GameObject byObjects = Trigger("AnimationByGameObjects", 1.2f);
+			GameObject door = Child(byObjects, "Door", new Vector3(0f, 0.6f, 0f));
+			yield return byObjects.AddComponent<AnimationBy.AnimationByGameObjects>()
+				.Set("type", AnimationBy.AnimationBy.Type.FingerTap)
+				.Set("gameObjects", new[] { door });
+
+			GameObject byComponents = Trigger("AnimationByComponents", 2.4f);
+			var glow = Child(byComponents, "Glow", Vector3.zero).AddComponent<Light>();
+			glow.enabled = false;
+			yield return byComponents.AddComponent<AnimationBy.AnimationByComponents>()
+				.Set("type", AnimationBy.AnimationBy.Type.StartModule)
+				.Set("components", new Behaviour[] { glow });
 		}
 	}
 }

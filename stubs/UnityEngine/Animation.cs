@@ -3,9 +3,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Animation : Behaviour
+	public class Animation : Behaviour, System.Collections.IEnumerable
 	{
-		private readonly Dictionary<string, AnimationState> m_states = new Dictionary<string, AnimationState>();
+		[SerializeField]
+		private SharedTable m_states = new SharedTable();
+
+		/// <summary>The clips are assets: the animation's clones share them.</summary>
+		private class SharedTable : Dictionary<string, AnimationState>
+		{
+		}
 		private float m_endTime = float.NegativeInfinity;
 
 		public AnimationClip clip { get; set; }
@@ -15,7 +21,7 @@ namespace UnityEngine
 			get
 			{
 				if (!m_states.TryGetValue(name ?? "", out AnimationState state))
-					m_states[name ?? ""] = state = new AnimationState { clip = new AnimationClip { name = name } };
+					m_states[name ?? ""] = state = new AnimationState { name = name, clip = new AnimationClip { name = name } };
 				return state;
 			}
 		}
@@ -28,12 +34,23 @@ namespace UnityEngine
 			return clip != null;
 		}
 
+		/// <summary>Plays the named clip for its length.</summary>
+		public bool Play(string animation)
+		{
+			m_endTime = Time.time + this[animation].clip.length;
+			return true;
+		}
+
 		public bool isPlaying => Time.time < m_endTime;
+
+		public System.Collections.IEnumerator GetEnumerator() => m_states.Values.GetEnumerator();
 	}
 
 	public class AnimationState
 	{
 		public bool enabled { get; set; }
+
+		public string name { get; set; }
 
 		public AnimationClip clip { get; set; }
 	}

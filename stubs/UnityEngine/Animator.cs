@@ -1,5 +1,6 @@
-// UnityEngine.Animator: plain stand-in that keeps state only (triggers and parameters are recorded).
+// UnityEngine.Animator: plain stand-in that keeps state only (triggers and parameters are recorded); a trigger that leads to a state the host gave a length runs that state's behaviours over the engine's time.
 using System.Collections.Generic;
+using System.Linq;
 
 namespace UnityEngine
 {
@@ -10,7 +11,47 @@ namespace UnityEngine
 
 		public float speed { get; set; } = 1f;
 
-		public void SetTrigger(string name) => Triggers.Add(name);
+		/// <summary>Host: the behaviours on the controller's states, as the controller asset holds them.</summary>
+		public List<StateMachineBehaviour> Behaviours = new List<StateMachineBehaviour>();
+
+		/// <summary>Host: the states a trigger leads to, by trigger, with their clip lengths.</summary>
+		public Dictionary<string, float> StateLengths => m_StateLengths;
+
+		/// <summary>Part of the controller asset: its clones share it.</summary>
+		[SerializeField]
+		private SharedTable m_StateLengths = new SharedTable();
+
+		private class SharedTable : Dictionary<string, float>
+		{
+		}
+
+		private float m_stateLength;
+		private float m_stateTime;
+
+		public T[] GetBehaviours<T>() where T : StateMachineBehaviour => Behaviours.OfType<T>().ToArray();
+
+		public void SetTrigger(string name)
+		{
+			Triggers.Add(name);
+			if (!StateLengths.TryGetValue(name, out m_stateLength))
+				return;
+			m_stateTime = 0f;
+			foreach (StateMachineBehaviour behaviour in Behaviours.ToArray())
+				behaviour.OnStateEnter(this, new AnimatorStateInfo(), 0);
+			AnimatorRunner.Run(this);
+		}
+
+		/// <summary>Advances the running state; tells whether it is still running.</summary>
+		internal bool Advance(float deltaTime)
+		{
+			if (this == null || !isActiveAndEnabled)
+				return false;
+			m_stateTime += deltaTime * speed;
+			var info = new AnimatorStateInfo { normalizedTime = m_stateLength <= 0f ? 1f : m_stateTime / m_stateLength };
+			foreach (StateMachineBehaviour behaviour in Behaviours.ToArray())
+				behaviour.OnStateUpdate(this, info, 0);
+			return info.normalizedTime < 1f;
+		}
 
 		public void SetTrigger(int id) => Triggers.Add(s_names.TryGetValue(id, out string name) ? name : id.ToString());
 
@@ -40,5 +81,27 @@ namespace UnityEngine
 		public void Play(string stateName) => Triggers.Add(stateName);
 
 		public void Play(string stateName, int layer, float normalizedTime) => Triggers.Add(stateName);
+	}
+
+	/// <summary>The hidden object whose Update runs the animators' states.</summary>
+	internal class AnimatorRunner : MonoBehaviour
+	{
+		private static AnimatorRunner s_runner;
+		private readonly List<Animator> m_running = new List<Animator>();
+
+		static AnimatorRunner() => EngineHost.Resetting += () => s_runner = null;
+
+		internal static void Run(Animator animator)
+		{
+			if (s_runner == null)
+			{
+				s_runner = new GameObject("[Animators]").AddComponent<AnimatorRunner>();
+				DontDestroyOnLoad(s_runner.gameObject);
+			}
+			if (!s_runner.m_running.Contains(animator))
+				s_runner.m_running.Add(animator);
+		}
+
+		private void Update() => m_running.RemoveAll(animator => !animator.Advance(Time.deltaTime));
 	}
 }

@@ -143,5 +143,37 @@ namespace Game.Tests.Wires
 			Assert.False(Part("Slot0").activeInHierarchy);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+	
+		[Fact]
+		public void AnimationTriggersPlayOnModuleStartFingerDownOrTapAsTheirTypeSays()
+		{
+			Assert.True(Part("AnimationByAnimation").GetComponent<Animation>().isPlaying);
+			Assert.True(Part("Glow").GetComponent<Light>().enabled);
+
+			var animators = Module<AnimationBy.AnimationByAnimators>();
+			LeanTouch.Up(LeanTouch.Down(0, ScreenOf(Part("AnimationByAnimatorsPart"))), false);
+			Assert.Empty(animators.GetComponent<Animator>().Triggers);
+			TapOn(Part("AnimationByAnimatorsPart"));
+			Assert.Equal(new[] { "Dance" }, animators.GetComponent<Animator>().Triggers);
+			Assert.Equal(0, Player.Field<int>(animators, "countCompletedAnimations"));
+			EngineHost.RunFor(0.6f);
+			Assert.Equal(1, Player.Field<int>(animators, "countCompletedAnimations"));
+
+			int events = 0;
+			Player.Field<UnityEngine.Events.UnityEvent>(Module<AnimationBy.AnimationByEvent>(), "onPlay").AddListener(() => events++);
+			LeanTouch.Up(LeanTouch.Down(0, ScreenOf(Part("AnimationByEventPart"))), false);
+			Assert.Equal(1, events);
+			TapOn(Part("AnimationByAnimatorsPart"));
+			Assert.Equal(1, events);
+
+			Assert.True(Part("Door").activeSelf);
+			TapOn(Part("AnimationByGameObjectsPart"));
+			Assert.False(Part("Door").activeSelf);
+
+			Module<AnimationBy.AnimationByGameObjects>().Demine();
+			TapOn(Part("AnimationByGameObjectsPart"));
+			Assert.False(Part("Door").activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }

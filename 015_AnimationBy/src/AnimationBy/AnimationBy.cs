@@ -46,7 +46,7 @@ namespace AnimationBy {
             }
         }
 
-        public virtual void Start()
+        protected override void Start()
         {
             if (m_isRotationLock)
             {
@@ -77,6 +77,13 @@ namespace AnimationBy {
             // The colliders are cached here, so IsHit can only be called after StartModule.
             // Colliders added to children later are not seen.
             colliders = GetComponentsInChildren<Collider>();
+
+            if (State is IModuleEvents moduleEvents)
+                moduleEvents.StartModule();
+            if (type == Type.FingerDown)
+                LeanTouchEvents.Instance.OnFingerDown.AddListener(OnFingerDown);
+            if (type == Type.FingerTap)
+                LeanTouchEvents.Instance.OnFingerTap.AddListener(OnFingerTap);
         }
 
         public override void DeactivateModule()

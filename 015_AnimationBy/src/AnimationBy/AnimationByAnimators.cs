@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Core;
 using UnityEngine;
 
 namespace AnimationBy

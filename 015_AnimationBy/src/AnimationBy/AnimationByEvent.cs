@@ -1,4 +1,3 @@
-using Core;
 using Lean.Touch;
 using UnityEngine;
 using UnityEngine.Events;

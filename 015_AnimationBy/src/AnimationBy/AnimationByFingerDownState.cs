@@ -6,6 +6,11 @@ namespace AnimationBy {
     public partial class AnimationByFingerDownState : IAnimationByState, IFingerEvents
     {
         public AnimationBy AnimationBy { get; }
+
+        public AnimationByFingerDownState(AnimationBy animationBy)
+        {
+            AnimationBy = animationBy;
+        }
         
         /// <summary>
         /// Any physics hit triggers Play, whichever collider it is. Unlike the base handler, this

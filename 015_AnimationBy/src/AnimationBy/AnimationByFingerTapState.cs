@@ -6,6 +6,11 @@ namespace AnimationBy {
     public partial class AnimationByFingerTapState : IAnimationByState, IFingerEvents
     {
         public AnimationBy AnimationBy { get; }
+
+        public AnimationByFingerTapState(AnimationBy animationBy)
+        {
+            AnimationBy = animationBy;
+        }
         
         /// <summary>
         /// Finger down is ignored here. Only a completed tap reacts.

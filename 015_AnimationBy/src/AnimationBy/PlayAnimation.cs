@@ -17,14 +17,14 @@ namespace AnimationBy {
 
         public Action OnCompleted { get; set; }
 
-        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             // Entering the state resets the flag, so each pass through the state can report
             // completion once.
             wasCalledOnCompleted = false;
         }
         
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
+        public override void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
         {
             // normalizedTime reaches 1 at the end of the first loop, for example 1.0 for a 2 s
             // clip after 2 s. The flag stops repeat calls on later frames and loops.
