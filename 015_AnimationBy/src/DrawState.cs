@@ -3,4 +3,4 @@ using UnityEngine;
 /// <summary>
 /// Clean is 0, so an unset DrawState reads as Clean.
 /// </summary>
-public enum DrawState { Clean, Draw }
+public enum DrawState { Clean, Draw, WaterVisible }

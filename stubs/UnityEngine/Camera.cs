@@ -59,7 +59,6 @@ namespace UnityEngine
 
 		public Bounds bounds { get; set; }
 
-		public Material sharedMaterial { get; set; }
 
 		[SerializeField]
 		private Material[] m_Materials = new Material[0];
@@ -68,6 +67,9 @@ namespace UnityEngine
 
 		/// <summary>The first material.</summary>
 		public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
+
+		/// <summary>The first material (the stand-in makes no per-renderer copies).</summary>
+		public Material sharedMaterial { get => material; set => material = value; }
 
 		public string sortingLayerName { get; set; } = "Default";
 	}
@@ -78,6 +80,8 @@ namespace UnityEngine
 
 	public class SpriteRenderer : Renderer
 	{
+		public Sprite sprite { get; set; }
+
 		public Color color { get; set; } = Color.white;
 	}
 }

@@ -35,6 +35,8 @@ namespace UnityEngine
 
 		public void SetTexture(string name, Texture value) => m_textures[name] = value;
 
+		public void SetTexture(int nameID, Texture value) => m_textures["#" + nameID] = value;
+
 		public void CopyPropertiesFromMaterial(Material source)
 		{
 			if (source is null)

@@ -25,6 +25,9 @@ namespace UnityEngine
 				.ToArray();
 		}
 
+		private static Vector2 TextureCoord(Bounds bounds, Vector3 point) =>
+			new Vector2(bounds.size.x > 0f ? (point.x - bounds.min.x) / bounds.size.x : 0f, bounds.size.y > 0f ? (point.y - bounds.min.y) / bounds.size.y : 0f);
+
 		private static bool Cast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
 		{
 			hitInfo = default;
@@ -40,7 +43,7 @@ namespace UnityEngine
 				{
 					best = distance.Value;
 					found = true;
-					hitInfo = new RaycastHit { collider = collider, distance = best, point = ray.GetPoint(best) };
+					hitInfo = new RaycastHit { collider = collider, distance = best, point = ray.GetPoint(best), textureCoord = TextureCoord(collider.bounds, ray.GetPoint(best)) };
 				}
 			}
 			return found;

@@ -9,6 +9,9 @@ namespace UnityEngine
 
 		public Collider collider { get; set; }
 
+		/// <summary>Where the hit lies on the collider's front face (0..1 across its box in x and y).</summary>
+		public Vector2 textureCoord { get; set; }
+
 		public Transform transform => collider == null ? null : collider.transform;
 	}
 }

@@ -175,5 +175,47 @@ namespace Game.Tests.Wires
 			Assert.False(Part("Door").activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+	
+		[Fact]
+		public void TheWalkerFollowsItsSplineTheFingerWipesTheMaskAndTheSpriteSwitches()
+		{
+			var walker = Part("SplineWalker").GetComponent<SplineWalker>();
+			var spline = Part("Spline").GetComponent<BezierSpline>();
+			bool finished = false;
+			walker.OnWalkingFinished += () => finished = true;
+			walker.Initialize(1f);
+			EngineHost.RunFor(0.5f);
+			Assert.True((walker.transform.position - spline.GetPoint(walker.Progress)).magnitude < 1e-3f);
+			Assert.True(walker.transform.position.y > spline.GetPoint(0f).y);
+			EngineHost.RunFor(0.6f);
+			Assert.True(finished);
+			Assert.Equal(spline.GetPoint(0f), walker.transform.position);
+
+			var cleaner = Part("SpriteCleaner").GetComponent<SpriteCleaner.SpriteCleaner>();
+			cleaner.Init(DrawState.WaterVisible);
+			Assert.Equal(100f, cleaner.CurrentWaterVisiblePixelsPercent, 3);
+			LeanFinger finger = LeanTouch.Down(0, ScreenOf(cleaner.gameObject));
+			Physics.Raycast(finger.GetWorldRay(), out RaycastHit down);
+			cleaner.SetStartPosition(down);
+			cleaner.SetCleanerEnable(true);
+			LeanTouch.Move(finger, finger.ScreenPosition + new Vector2(20f, 0f));
+			Physics.Raycast(finger.GetWorldRay(), out RaycastHit moved);
+			cleaner.CleanSprite(moved);
+			float visible = cleaner.CurrentWaterVisiblePixelsPercent;
+			Assert.InRange(visible, 90f, 99.5f);
+			cleaner.SetCleanerEnable(false);
+			cleaner.CleanSprite(down);
+			Assert.Equal(visible, cleaner.CurrentWaterVisiblePixelsPercent);
+
+			var switcher = Part("SwitchSprite").GetComponent<SwitchSprite>();
+			var correct = new List<bool>();
+			Player.Field<UnityEventBool>(switcher, "m_onSetCorrect").AddListener(correct.Add);
+			switcher.Switch();
+			Assert.Equal("Right", switcher.GetComponent<SpriteRenderer>().sprite.name);
+			switcher.Switch();
+			Assert.Equal("Wrong", switcher.GetComponent<SpriteRenderer>().sprite.name);
+			Assert.Equal(new[] { true, false }, correct);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }

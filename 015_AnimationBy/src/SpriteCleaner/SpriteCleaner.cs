@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using raldetra.meta.runtime;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
