@@ -47,6 +47,7 @@ namespace Start
 			};
 			modules.AddRange(AnimationTriggers(Child(level, "AnimationTriggers", new Vector3(0f, -2f, 0f))));
 			SplineAndSprites(Child(level, "SplinesAndSprites", new Vector3(0f, -3.2f, 0f)));
+			Helpers(Child(level, "Helpers", new Vector3(0f, -6f, 0f)));
 
 			level.AddComponent<BombInfo>()
 				.Set("m_moduleSequences", new[] { new BombInfo.ModuleSequence().Set("m_modules", modules.ToArray()) })
@@ -250,6 +251,20 @@ namespace Start
 					new SwitchSprite.SpriteObject { Sprite = new Sprite { name = "Wrong" }, IsCorrect = false },
 					new SwitchSprite.SpriteObject { Sprite = new Sprite { name = "Right" }, IsCorrect = true }
 				});
+		}
+	
+		/// <summary>
+		/// The small helpers on the parts that use them: a trigger zone, a pointer area, a preview that
+		/// levitates, a part that flies off when removed, the blur effect and the slow motion switch.
+		/// </summary>
+		private static void Helpers(GameObject row)
+		{
+			Part(row, "TriggerZone", Vector3.zero).AddComponent<TriggerEventsWithoutStay>().GetComponent<BoxCollider>().isTrigger = true;
+			Child(row, "PointerArea", Vector3.zero).AddComponent<PointerHandler>();
+			Child(row, "Preview", Vector3.zero);
+			Child(row, "RemovablePart", Vector3.zero).AddComponent<ObjectVisualRemoval>();
+			Child(row, "Blur", Vector3.zero).AddComponent<PostEffectsBlur>();
+			Child(row, "Slowmo", Vector3.zero).AddComponent<SlowmoToggler>();
 		}
 	}
 }

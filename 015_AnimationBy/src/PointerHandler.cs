@@ -6,7 +6,7 @@ using UnityEngine.EventSystems;
 /// Forwards pointer down and up to delegates. Because they are public fields, plain assignment
 /// replaces any existing subscriber.
 /// </summary>
-public class PointerHandler: MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+public class PointerHandler: MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerClickHandler
 {
     public UnityAction<PointerEventData> onPointerDown;
 
@@ -20,5 +20,13 @@ public class PointerHandler: MonoBehaviour, IPointerDownHandler, IPointerUpHandl
     public void OnPointerUp(PointerEventData pointerEventData)
     {
         onPointerUp?.Invoke(pointerEventData);
+    }
+
+    /// <summary>Raised when the pointer goes down and up on the object.</summary>
+    public UnityEvent<PointerEventData> PointerClick = new UnityEvent<PointerEventData>();
+
+    public void OnPointerClick(PointerEventData pointerEventData)
+    {
+        PointerClick.Invoke(pointerEventData);
     }
 }

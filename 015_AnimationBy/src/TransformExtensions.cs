@@ -1,6 +1,4 @@
 using DG.Tweening;
-using RaldeRa.Workshop.Scripts.Tasks;
-using Tasks;
 using UnityEngine;
 
 public static class TransformExtensions

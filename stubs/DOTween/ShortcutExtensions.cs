@@ -17,6 +17,13 @@ namespace DG.Tweening
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
 			DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration);
 
+		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
+			DOTween.To(() => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z), endValue, duration);
+
+		/// <summary>Turns the local euler angles from where they are to the end value (beyond 360 too).</summary>
+		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast) =>
+			DOTween.To(() => target.localEulerAngles, v => target.localRotation = Quaternion.Euler(v), endValue, duration);
+
 		public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) =>
 			DOTween.To(() => target.localPosition.z, z => target.localPosition = new Vector3(target.localPosition.x, target.localPosition.y, z), endValue, duration);
 

@@ -9,6 +9,10 @@ namespace DG.Tweening
 		internal bool Playing = true;
 		internal bool Killed;
 		internal TweenCallback OnCompleteCallback;
+		internal float Delay;
+		internal int Loops = 1;
+		internal LoopType LoopType;
+		private int m_loop;
 
 		/// <summary>Moves the tween's value to the given share (0..1) of its run.</summary>
 		internal abstract void Apply(float position);
@@ -20,9 +24,23 @@ namespace DG.Tweening
 				return true;
 			if (!Playing)
 				return false;
+			if (Delay > 0f)
+			{
+				Delay -= deltaTime;
+				if (Delay > 0f)
+					return false;
+				deltaTime = -Delay;
+			}
 			Elapsed += deltaTime;
+			// A loop that ends starts the next one (backwards for a yoyo); -1 loops for ever.
+			while (Duration > 0f && Elapsed >= Duration && (Loops < 0 || m_loop < Loops - 1))
+			{
+				Elapsed -= Duration;
+				m_loop++;
+			}
 			bool done = Elapsed >= Duration;
-			Apply(Duration <= 0f ? 1f : System.Math.Min(Elapsed / Duration, 1f));
+			float position = Duration <= 0f ? 1f : System.Math.Min(Elapsed / Duration, 1f);
+			Apply(LoopType == LoopType.Yoyo && m_loop % 2 == 1 ? 1f - position : position);
 			if (done)
 				Complete();
 			return done;

@@ -5,6 +5,12 @@ namespace DG.Tweening
 	{
 		public static bool IsActive(this Tween t) => t != null && !t.Killed;
 
+		public static T Pause<T>(this T t) where T : Tween
+		{
+			t.Playing = false;
+			return t;
+		}
+
 		public static T Play<T>(this T t) where T : Tween
 		{
 			t.Playing = true;

@@ -14,5 +14,21 @@ namespace DG.Tweening
 			t.OnCompleteCallback = action;
 			return t;
 		}
+	
+		public static T SetLoops<T>(this T t, int loops, LoopType loopType = LoopType.Restart) where T : Tween
+		{
+			t.Loops = loops;
+			t.LoopType = loopType;
+			return t;
+		}
+
+		public static T SetDelay<T>(this T t, float delay) where T : Tween
+		{
+			t.Delay = delay;
+			return t;
+		}
+
+		/// <summary>The stand-in keeps every tween until it is killed or ends.</summary>
+		public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween => t;
 	}
 }

@@ -6,6 +6,8 @@ namespace UnityEngine
 		public static int BlitCount { get; private set; }
 
 		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) => BlitCount++;
+
+		public static void Blit(Texture source, RenderTexture dest) => BlitCount++;
 	}
 
 	public static class QualitySettings

@@ -10,6 +10,11 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
+		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture { width = width, height = height };
+
+		public static void ReleaseTemporary(RenderTexture temp)
+		{
+		}
 	}
 
 	public enum FilterMode

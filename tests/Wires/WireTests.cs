@@ -217,5 +217,71 @@ namespace Game.Tests.Wires
 			Assert.Equal(new[] { true, false }, correct);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+	
+		[Fact]
+		public void HelpersReportContactsAndPointersAndRunTheirTweensAndEffects()
+		{
+			var zone = Part("TriggerZone").GetComponent<TriggerEventsWithoutStay>();
+			var contacts = new List<string>();
+			zone.OnTriggerEntered += c => contacts.Add("entered " + c.name);
+			zone.OnTriggerExited += c => contacts.Add("exited " + c.name);
+			zone.SetCallbacks(null, c => contacts.Add("enter callback"), null);
+			Collider ball = Part("WireWhole").GetComponent<Collider>();
+			EngineHost.Broadcast("OnTriggerEnter", ball);
+			EngineHost.Broadcast("OnTriggerExit", ball);
+			Assert.Equal(new[] { "entered WireWhole", "enter callback", "exited WireWhole" }, contacts);
+
+			var pointer = Part("PointerArea").GetComponent<PointerHandler>();
+			var pointed = new List<string>();
+			pointer.onPointerDown = e => pointed.Add("down");
+			pointer.onPointerUp = e => pointed.Add("up");
+			pointer.PointerClick.AddListener(e => pointed.Add("click"));
+			var data = new UnityEngine.EventSystems.PointerEventData(null);
+			((UnityEngine.EventSystems.IPointerDownHandler)pointer).OnPointerDown(data);
+			((UnityEngine.EventSystems.IPointerUpHandler)pointer).OnPointerUp(data);
+			((UnityEngine.EventSystems.IPointerClickHandler)pointer).OnPointerClick(data);
+			Assert.Equal(new[] { "down", "up", "click" }, pointed);
+
+			Transform preview = Part("Preview").transform;
+			float startY = preview.localPosition.y;
+			var (rotate, bounce) = preview.RotateAndBounceAnimation(1f, 1f, 0.5f);
+			EngineHost.RunFor(0.3f);
+			Assert.Equal(startY, preview.localPosition.y);
+			DG.Tweening.TweenExtensions.Play(rotate);
+			DG.Tweening.TweenExtensions.Play(bounce);
+			EngineHost.RunFor(0.75f);
+			Assert.InRange(preview.localPosition.y - startY, 0.1f, 0.9f);
+			Assert.NotEqual(0f, preview.localEulerAngles.y);
+			EngineHost.RunFor(0.25f);
+			Assert.InRange(preview.localPosition.y - startY, 0.95f, 1f);
+			EngineHost.RunFor(0.5f);
+			Assert.InRange(preview.localPosition.y - startY, 0f, 0.05f);
+
+			var removable = Part("RemovablePart").GetComponent<ObjectVisualRemoval>();
+			Vector3 start = removable.transform.position;
+			removable.RemoveFromPlay();
+			EngineHost.RunFor(1f);
+			Assert.Equal(Vector3.zero, removable.transform.localScale);
+			Assert.True(removable.transform.position.z < start.z - 900f);
+			removable.Reset();
+			Assert.Equal(start, removable.transform.position);
+			Assert.Equal(Vector3.one, removable.transform.localScale);
+
+			var blur = Part("Blur").GetComponent<PostEffectsBlur>();
+			blur.SetupBlur(true, 64f, 1f, 0.5f);
+			EngineHost.RunFor(0.6f);
+			Assert.Equal(64f, blur.DownSampleCoeff);
+			Assert.True(Player.Field<bool>(blur, "m_IsActiveBlur"));
+			EngineHost.RunFor(1f);
+			Assert.False(Player.Field<bool>(blur, "m_IsActiveBlur"));
+
+			Assert.Equal(5, new[] { ShaderFields.GAMMA_POWER, ShaderFields.GAMMA_COEFF, ShaderFields.COLOR, ShaderFields.RIM_COLOR, ShaderFields.PRECOMPOSE_TEX }.Where(id => id != 0).Distinct().Count());
+			var slowmo = Part("Slowmo").GetComponent<SlowmoToggler>();
+			slowmo.Slowmo(true);
+			Assert.Equal(0.25f, Time.timeScale);
+			slowmo.Slowmo(false);
+			Assert.Equal(1f, Time.timeScale);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }
