@@ -1,3 +1,4 @@
+using CALRIRO.Model;
 using Commands;
 using Storage;
 
@@ -12,5 +13,21 @@ public class CreateRoomsCommand : AbstractCommand
     private readonly IStorage _storage; // 0x14
     private readonly Rooms _rooms; // 0x18
 
-    public override void Execute() { }
+    public CreateRoomsCommand(string key, IStorage storage, Rooms rooms)
+    {
+        _key = key;
+        _storage = storage;
+        _rooms = rooms;
+    }
+
+    public override void Execute()
+    {
+        _rooms.RoomsData = new RoomsData();
+        _storage.Save(_key, _rooms.Persistence);
+        OnCompleted(true);
+    }
+
+    public class Factory : Zenject.PlaceholderFactory<string, CreateRoomsCommand>
+    {
+    }
 }

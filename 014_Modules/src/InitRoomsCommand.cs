@@ -17,11 +17,40 @@ public class InitRoomsCommand : AbstractCommand
     /// </summary>
     private List<SceneLoadingSettings> _scenes; // 0x1C
 
-    public override void Execute() { }
+    public InitRoomsCommand(List<SceneLoadingSettings> scenes, MacroCommandsFactory macroCommandsFactory,
+        LoadRoomsCommand.Factory loadRoomsCommandFactory, LoadSceneCommand.Factory loadSceneCommandFactory)
+    {
+        _scenes = scenes;
+        _macroCommandsFactory = macroCommandsFactory;
+        _loadWorkshopCommandFactory = loadRoomsCommandFactory;
+        _loadSceneCommandFactory = loadSceneCommandFactory;
+    }
+
+    public override void Execute()
+    {
+        var sequence = _macroCommandsFactory.Create(MacroCommandType.Sequence);
+        sequence.Add(_loadWorkshopCommandFactory.Create());
+        foreach (var scene in _scenes)
+            sequence.Add(_loadSceneCommandFactory.Create(scene));
+
+        sequence.Completed += OnMacroCommandCompleted;
+        sequence.Execute();
+    }
 
     /// <summary>
     /// Receives the command and whether it succeeded, so a failed load can be told apart from a
     /// finished one.
     /// </summary>
-    private void OnMacroCommandCompleted(ICommand completedCommand, bool result) { }
+    private void OnMacroCommandCompleted(ICommand completedCommand, bool result)
+    {
+        completedCommand.Completed -= OnMacroCommandCompleted;
+        OnCompleted(result);
+    }
+
+    /// <summary>
+    /// Takes the scenes of the loader that runs the command.
+    /// </summary>
+    public class Factory : Zenject.PlaceholderFactory<List<SceneLoadingSettings>, InitRoomsCommand>
+    {
+    }
 }

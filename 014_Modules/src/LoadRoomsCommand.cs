@@ -12,11 +12,46 @@ public class LoadRoomsCommand : AbstractCommand
     /// </summary>
     private readonly CreateRoomsCommand.Factory _createWorkshopFactory; // 0x18
 
-    public override void Execute() { }
+    public LoadRoomsCommand(IStorage storage, Rooms rooms, CreateRoomsCommand.Factory createRoomsFactory)
+    {
+        _storage = storage;
+        _rooms = rooms;
+        _createWorkshopFactory = createRoomsFactory;
+    }
 
-    private void OnCreatedUserResult(ICommand command, bool result) { }
+    public override void Execute()
+    {
+        if (_storage.HasKey(Key))
+        {
+            LoadWorkshop();
+        }
+        else
+        {
+            var command = _createWorkshopFactory.Create(Key);
+            command.Completed += OnCreatedUserResult;
+            command.Execute();
+        }
+    }
 
-    private void LoadWorkshop() { }
+    private void OnCreatedUserResult(ICommand command, bool result)
+    {
+        command.Completed -= OnCreatedUserResult;
+        // Reads back what the create command saved.
+        LoadWorkshop();
+    }
 
-    private void OnWorkshopLoaded(bool result) { }
+    private void LoadWorkshop()
+    {
+        _rooms.Persistence = _storage.Load<object>(Key);
+        OnWorkshopLoaded(_rooms.RoomsData != null);
+    }
+
+    private void OnWorkshopLoaded(bool result)
+    {
+        OnCompleted(result);
+    }
+
+    public class Factory : Zenject.PlaceholderFactory<LoadRoomsCommand>
+    {
+    }
 }

@@ -9,7 +9,22 @@ public class LoadingRooms : Loading
     /// Zenject calls this after construction, so the factory is unset until injection runs.
     /// </summary>
     [Inject]
-    private void Initialize(InitRoomsCommand.Factory commandFactory) { }
+    private void Initialize(InitRoomsCommand.Factory commandFactory)
+    {
+        _initWorkshopCommandFactory = commandFactory;
+    }
 
-    protected override void Run() { }
+    protected override void Run()
+    {
+        var command = _initWorkshopCommandFactory.Create(m_scenes);
+
+        command.Completed += (completedCommand, result) =>
+        {
+            if (result)
+                NextLoading();
+            else
+                LoadingFailed();
+        };
+        command.Execute();
+    }
 }

@@ -8,5 +8,10 @@ public class Rooms : IPersistence
 {
     // Properties
     public RoomsData RoomsData { get; set; }
-    public object Persistence { get; set; }
+
+    public object Persistence
+    {
+        get => RoomsData;
+        set => RoomsData = value as RoomsData;
+    }
 }

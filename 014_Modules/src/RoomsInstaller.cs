@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using CALRIRO.Commands;
 using Zenject;
 
 /// <summary>
@@ -5,5 +7,12 @@ using Zenject;
 /// </summary>
 public class RoomsInstaller : MonoInstaller
 {
-    public override void InstallBindings() { }
+    public override void InstallBindings()
+    {
+        Container.Bind<Rooms>().AsSingle();
+        Container.BindFactory<List<SceneLoadingSettings>, InitRoomsCommand, InitRoomsCommand.Factory>();
+        Container.BindFactory<LoadRoomsCommand, LoadRoomsCommand.Factory>();
+        Container.BindFactory<string, CreateRoomsCommand, CreateRoomsCommand.Factory>();
+        Container.BindFactory<SaveRoomsCommand, SaveRoomsCommand.Factory>();
+    }
 }

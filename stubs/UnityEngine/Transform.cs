@@ -106,7 +106,11 @@ namespace UnityEngine
 
 		public Vector3 lossyScale => m_parent == null ? localScale : Vector3.Scale(m_parent.lossyScale, localScale);
 
-		public Vector3 forward => rotation * Vector3.forward;
+		public Vector3 forward
+		{
+			get => rotation * Vector3.forward;
+			set => rotation = Quaternion.LookRotation(value);
+		}
 
 		public Vector3 right => rotation * Vector3.right;
 

@@ -58,6 +58,28 @@ namespace UnityEngine
 		public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 		public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Math.Min(a.x, b.x), Math.Min(a.y, b.y), Math.Min(a.z, b.z));
 		public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Math.Max(a.x, b.x), Math.Max(a.y, b.y), Math.Max(a.z, b.z));
+		/// <summary>Turns current toward target by at most maxRadiansDelta, its length moving by at most maxMagnitudeDelta.</summary>
+		public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta)
+		{
+			float angle = (float)Math.Acos(Mathf.Clamp(Dot(current.normalized, target.normalized), -1f, 1f));
+			float t = angle < 1e-6f ? 1f : Mathf.Min(1f, maxRadiansDelta / angle);
+			return SlerpUnclamped(current.normalized, target.normalized, t).normalized * Mathf.MoveTowards(current.magnitude, target.magnitude, maxMagnitudeDelta);
+		}
+
+		/// <summary>Turns the direction of a toward b by t and interpolates the length.</summary>
+		public static Vector3 Slerp(Vector3 a, Vector3 b, float t) => SlerpUnclamped(a, b, Mathf.Clamp01(t));
+
+		private static Vector3 SlerpUnclamped(Vector3 a, Vector3 b, float t)
+		{
+			Vector3 from = a.normalized, to = b.normalized;
+			float dot = Mathf.Clamp(Dot(from, to), -1f, 1f);
+			Vector3 ortho = to - from * dot;
+			if (ortho.sqrMagnitude < 1e-12f)
+				return LerpUnclamped(a, b, t);
+			float theta = (float)Math.Acos(dot) * t;
+			return (from * Mathf.Cos(theta) + ortho.normalized * Mathf.Sin(theta)) * Mathf.LerpUnclamped(a.magnitude, b.magnitude, t);
+		}
+
 		public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
 		{
 			Vector3 d = target - current;

@@ -24,8 +24,23 @@ namespace Commands.custom
             OnCompleted(true);
         }
 
+        /// <summary>
+        /// Storage writes at once, so this completes before it returns.
+        /// </summary>
+        public void ExecuteAsync()
+        {
+            Execute();
+        }
+
         public class Factory : Zenject.PlaceholderFactory<SaveUserCommand>
         {
+            /// <summary>
+            /// The whole user is saved, whichever field changed.
+            /// </summary>
+            public SaveUserCommand Create(SaveFields fields)
+            {
+                return Create();
+            }
         }
     }
 }

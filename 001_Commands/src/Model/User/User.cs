@@ -23,6 +23,17 @@ namespace Model.User
         public UserMeta Meta { get; } = new UserMeta();
 
         public UserPerks Perks => new UserPerks(this);
+
+        public DriftingData DriftingData => UserModel.DriftingData;
+
+        /// <summary>
+        /// Index of the room shown last.
+        /// </summary>
+        public int CurrentRoom
+        {
+            get => UserModel.CurrentRoom;
+            set => UserModel.CurrentRoom = value;
+        }
         
         /// <summary>
         /// Untyped so that any storage object can be kept here.
@@ -92,6 +103,14 @@ namespace Model.User
         private IItem FindOwned(IItem item)
         {
             return UserModel.Items.FirstOrDefault(owned => owned.GetType() == item.GetType() && owned.Id == item.Id);
+        }
+
+        /// <summary>
+        /// Ids of the owned items, which the room's item points show when they hold one of them.
+        /// </summary>
+        public List<string> GetRoomLinks(int roomIndex)
+        {
+            return UserModel.Items.Select(item => item.Id).ToList();
         }
 
         public List<IItem> GetItems<T>() where T : IItem

@@ -49,6 +49,8 @@ namespace Model.User
 		public List<int> SolderinIronLevel;
 		public Dictionary<int, int> RoomsLevels;
 		public int UnlockRoomNumber;
+		public int CurrentRoom;
+		public DriftingData DriftingData = new DriftingData();
 		public UserTutorial Tutorial = new UserTutorial();
         public void AfterLoad()
 		{

@@ -11,6 +11,20 @@ namespace CALRIRO.Commands {
         /// </summary>
         private readonly Rooms _rooms; // 0x14
 
-        public override void Execute() { }
+        public SaveRoomsCommand(IStorage storage, Rooms rooms)
+        {
+            _storage = storage;
+            _rooms = rooms;
+        }
+
+        public override void Execute()
+        {
+            _storage.Save(Key, _rooms.Persistence);
+            OnCompleted(true);
+        }
+
+        public class Factory : Zenject.PlaceholderFactory<SaveRoomsCommand>
+        {
+        }
     }
 }

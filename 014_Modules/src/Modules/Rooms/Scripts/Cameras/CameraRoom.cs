@@ -1,6 +1,4 @@
 using System.Collections;
-using DG.Tweening;
-using Enums;
 using Modules.Rooms.Scripts.View;
 using UnityEngine;
 using UnityEngine.UI;
@@ -30,18 +28,27 @@ namespace Modules.Rooms.Scripts.Cameras
         private Vector3 startForward;
 
         /// <summary>
+        /// A bounce before any look-at returns to the pose the camera starts with.
+        /// </summary>
+        private void Awake()
+        {
+            startFOV = m_camera.fieldOfView;
+            startForward = m_camera.transform.forward;
+        }
+
+        /// <summary>
         /// RotateTowards with a 1000 radian limit turns fully to the target direction in one step.
         /// </summary>
         public void PlayLookAt(Vector3 position)
         {
             Vector3 direction = position - m_camera.transform.position;
             Vector3 targetDirection = Vector3.RotateTowards(m_camera.transform.forward, direction, 1000, 1000);
-            // The start FOV and facing are captured here and restored by Reset, so Bounce returns
+            // The start FOV and facing are captured here and restored by ResetPose, so Bounce returns
             // to the last look-at start.
             startFOV = m_camera.fieldOfView;
             startForward = m_camera.transform.forward;
 
-            // Stopping the running animation skips its Reset, so the new one starts from the
+            // Stopping the running animation skips its ResetPose, so the new one starts from the
             // current pose.
             if (animation != null)
             {
@@ -101,7 +108,7 @@ namespace Modules.Rooms.Scripts.Cameras
                 yield return null;
             }
             
-            Reset();
+            ResetPose();
         }
 
         private IEnumerator Bounce()
@@ -118,14 +125,14 @@ namespace Modules.Rooms.Scripts.Cameras
                 yield return null;
             }
             
-            Reset();
+            ResetPose();
         }
 
         /// <summary>
         /// Snaps back to the saved pose, since curve sampling may stop short of the exact end
         /// values.
         /// </summary>
-        private void Reset()
+        private void ResetPose()
         {
             m_camera.transform.forward = startForward;
             m_camera.fieldOfView = startFOV;

@@ -1,13 +1,7 @@
 using System;
-using Enums;
 using Model.Item;
-using Model.Item.Boosters;
 using Modules.Rooms.Scripts.Configs.Gifts;
 using Newtonsoft.Json;
-using UI.Popups.ItemPopup;
-using UI.Popups.ItemPopup.Json;
-using UI.Popups.ItemPopup.New;
-using UI.Utils;
 using UnityEngine;
 
 namespace Modules.Rooms.Scripts.Configs
@@ -23,6 +17,7 @@ namespace Modules.Rooms.Scripts.Configs
         /// Scale multiplier for the placed decor model, taken from the gift's override.
         /// </summary>
         public float MultipleScale { get; set; }
+        public ItemCategory Category { get; set; }
         [JsonIgnore]
         public bool NeedOverrideRotation { get; set; }
         [JsonIgnore]

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
-using UnityEngine.Serialization;
 
 namespace Modules.Rooms.Scripts.Configs
 {

@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Sirenix.OdinInspector;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
-using UnityEngine.Serialization;
 
 namespace Modules.Rooms.Scripts.Configs
 {
@@ -26,6 +25,23 @@ namespace Modules.Rooms.Scripts.Configs
 
         public List<RoomItem> Rooms => m_rooms;
         public List<RoomItemInfo> RoomInfos => m_roomInfos;
+
+        public AssetReferenceGameObject GetRoomFromIndex(int roomIndex)
+        {
+            return m_rooms[roomIndex].Asset;
+        }
+
+        /// <summary>
+        /// Keeps one room info per room, in room order; the reputation items of a kept room stay.
+        /// </summary>
+        private void GenerateRooms()
+        {
+            m_roomInfos ??= new List<RoomItemInfo>();
+            for (int i = m_roomInfos.Count; i < m_rooms.Count; i++)
+                m_roomInfos.Add(new RoomItemInfo { RoomIndex = i, ReputationItemConfigs = new List<RoomItemConfig>() });
+            if (m_roomInfos.Count > m_rooms.Count)
+                m_roomInfos.RemoveRange(m_rooms.Count, m_roomInfos.Count - m_rooms.Count);
+        }
         
         [Serializable]
         public class RoomUpgradeInfo

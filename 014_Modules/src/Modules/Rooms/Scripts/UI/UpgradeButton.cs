@@ -1,16 +1,8 @@
-using Db;
-using Enums;
-using Modules.Rooms.Scripts.RoomBuilder;
-using Modules.Rooms.Scripts.Upgrade;
 using Modules.Rooms.Scripts.View;
-using Patterns.DissolveVfx.Scripts;
 using TMPro;
-using UI;
-using UI.Utils;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
-using UtilsModules;
 using Zenject;
 
 namespace Modules.Rooms.Scripts.UI
@@ -47,7 +39,7 @@ namespace Modules.Rooms.Scripts.UI
 
         public void Setup()
         {
-            var price = 0;
+            var price = m_roomView.ActiveRoom.Price;
             var isFree = false;
             // The button counts as free while the current room index is below the debug menu's
             // free-upgrade threshold.
@@ -58,13 +50,12 @@ namespace Modules.Rooms.Scripts.UI
             m_priceRoot.SetActive(!isFree);
             m_lockRoot.SetActive(false);
             m_arrow.SetActive(true);
+            m_price.text = price.ToString();
             
             if(isCoin)
             {
                 isFree = AppData.User.DebugMenuConfig.FreeUpgradeCoins > UserConfigData.CurrentRoomIndex.Value;
                 
-                // The price shown is always zero, since price is never assigned a different value.
-                m_price.text = price.ToString();
                 m_freeRoot.SetActive(isFree);
                 m_priceRoot.SetActive(!isFree);
             }
@@ -80,7 +71,7 @@ namespace Modules.Rooms.Scripts.UI
                 UpgradeButtonAction.Upgrade();
             }
             
-            m_audioManager.PlaySfxWithVolume(UI_BUTTON_SOUND);
+            m_audioManager.TryPlaySound(UI_BUTTON_SOUND);
         }
     }
 }

@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Audio.Scripts;
+using System.Linq;
+using CALRIRO.Commands;
 using Commands.custom;
+using Model.Item.Currency;
 using Modules.Drifting.Meta.Controller;
-using Modules.DriftingRooms.Rooms.Scripts.Audio;
 using Modules.DriftingRooms.Rooms.Scripts.Controller;
-using Modules.DriftingRooms.Rooms.Scripts.Rooms;
 using Modules.Rooms.Scripts.Accessories;
 using Modules.Rooms.Scripts.Configs;
 using Modules.Rooms.Scripts.Controller;
@@ -36,6 +36,8 @@ namespace Modules.Rooms.Scripts.View
         [Inject] private DiContainer m_container;
         [Inject] Model.User.User m_user;
         [Inject] SaveUserCommand.Factory m_saveUserFactory;
+        [Inject] private global::Rooms m_rooms;
+        [Inject] private SaveRoomsCommand.Factory m_saveRoomsFactory;
 
         public event Action<RoomItemPoint> EventRoomItemChanged;
         public event Action<RoomItemPoint> EventRoomItemPlaced;
@@ -51,9 +53,30 @@ namespace Modules.Rooms.Scripts.View
         public bool IsLock => m_user.DriftingData.Reputation <= m_upgradeData[m_roomIndex].ReputationToUnlock;
 
         public int CurrentReputation => m_user.DriftingData.Reputation;
+        /// <summary>
+        /// How many times the room has been upgraded.
+        /// </summary>
+        public int Level => m_rooms.RoomsData.GetLevel(m_roomIndex);
+        /// <summary>
+        /// The paid upgrade's price: the sum of the BuyMoney spots' prices.
+        /// </summary>
+        public int Price => m_itemPoints.Where(ip => ip.Action == RoomItemPoint.ActionType.BuyMoney).Sum(ip => ip.Price);
 
         public bool IsAnyItemWaitPresent =>
             m_itemPoints.Exists(itemPoint => itemPoint.currentState == RoomItemPoint.State.Selected);
+
+        /// <summary>
+        /// Takes the room's item points; a point holds an item when its id is among the links.
+        /// </summary>
+        public void UpdateLinks(List<string> links)
+        {
+            m_itemPoints = GetComponentsInChildren<RoomItemPoint>(true).ToList();
+            foreach (RoomItemPoint itemPoint in m_itemPoints)
+            {
+                m_container.Inject(itemPoint);
+                itemPoint.HasItem = links.Contains(itemPoint.RoomItemConfig.ID);
+            }
+        }
 
         public void Initialize(RoomsView roomsView, int roomIndex)
         {
@@ -66,8 +89,8 @@ namespace Modules.Rooms.Scripts.View
 
             foreach (RoomItemPoint itemPoint in m_itemPoints)
             {
-                itemPoint.OnChangeState.Subscribe(_ => OnRoomItemChanged(itemPoint));
-                itemPoint.OnPlacement.Subscribe(_ => OnRoomItemPlaced(itemPoint));
+                itemPoint.EventRoomItemChanged += OnRoomItemChanged;
+                itemPoint.EventRoomItemPlaced += OnRoomItemPlaced;
 
                 if (itemPoint.HatItem != null)
                     itemPoint.HatItem.GetComponentInChildren<IRoomItemContent>().Initialize();
@@ -85,6 +108,9 @@ namespace Modules.Rooms.Scripts.View
             // Snapshot of reputation when the room opens; later reputation rewards do not change
             // it.
             MaxReputation = m_user.DriftingData.Reputation;
+
+            if (Level > 0)
+                m_upgradeData[m_roomIndex].Upgrade();
         }
 
         public void Deinitialize()
@@ -143,8 +169,8 @@ namespace Modules.Rooms.Scripts.View
 
             foreach (RoomItemPoint ip in pointsToProcess)
             {
-                ip.PlacedOnScene.HideItem();
-                m_user.DriftingData.PlacedDecorItems.Remove(ip);
+                ip.ClearItem();
+                m_user.DriftingData.PlacedDecorItems.Remove(ip.RoomItemConfig.ID);
             }
 
             // The factory is null-checked, so saving is skipped when no factory was injected.
@@ -178,6 +204,8 @@ namespace Modules.Rooms.Scripts.View
             MetaUi.RoomUpgrageObject.PlaySpineAnimation(spineKey);
 
             yield return new WaitForSeconds(m_upgradeDelay);
+
+            RaiseLevel();
 
             // Listeners hear of the upgrade only after the delay, so they act once the animation
             // has had m_upgradeDelay seconds to play.
@@ -247,12 +275,26 @@ namespace Modules.Rooms.Scripts.View
             }
             else
             {
-                m_user.Money.Amount -= targetPrice;
+                m_user.DecreaseItem(new CoinsCurrency { Value = targetPrice });
                 SaveUserCommand saveOwnerCommand = m_saveUserFactory?.Create();
                 saveOwnerCommand?.ExecuteAsync();
             }
 
             Vibro.Reset();
+
+            RaiseLevel();
+            EventRoomUpgrade?.Invoke();
+            upgradeCallback?.Invoke();
+        }
+
+        /// <summary>
+        /// Counts the upgrade, shows its changes and saves the rooms.
+        /// </summary>
+        private void RaiseLevel()
+        {
+            m_rooms.RoomsData.Levels[m_roomIndex] = Level + 1;
+            m_upgradeData[m_roomIndex].Upgrade();
+            m_saveRoomsFactory.Create().Execute();
         }
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using Modules.Rooms.Scripts.Accessories;
 using Modules.Rooms.Scripts.Configs;
 using UnityEngine;
+using UnityEngine.AddressableAssets;
 using Zenject;
 
 namespace Modules.Rooms.Scripts.View
@@ -12,8 +15,28 @@ namespace Modules.Rooms.Scripts.View
     /// </summary>
     public class RoomItemPoint : MonoBehaviour
     {
+        public enum State
+        {
+            Empty,
+            Selected,
+            Placed
+        }
+
+        /// <summary>
+        /// What the spot asks for when the room is completed or upgraded.
+        /// </summary>
+        public enum ActionType
+        {
+            None,
+            Clear,
+            BuyMoney
+        }
+
         [SerializeField] private RoomItemConfig m_configItem;
         [SerializeField] private bool m_isSkin;
+        [SerializeField] private ActionType m_action;
+        [SerializeField] private int m_price;
+        [SerializeField] private GameObject m_hatItem;
 
         private GameObject m_environmentObject;
         private Model.User.User m_user;
@@ -28,9 +51,17 @@ namespace Modules.Rooms.Scripts.View
 
         public event Action<RoomItemPoint> EventRoomItemPlaced;
         public RoomItemConfig RoomItemConfig => m_configItem;
-        public bool HasItem { get; private set; } = false;
+        public bool HasItem { get; internal set; } = false;
 
         public bool IsSkin => m_isSkin;
+        public ActionType Action => m_action;
+        /// <summary>
+        /// Coins a BuyMoney spot adds to the room's upgrade price.
+        /// </summary>
+        public int Price => m_price;
+        public GameObject HatItem => m_hatItem;
+        public State currentState { get; private set; } = State.Empty;
+        public IEnumerable<IRoomItemContent> ContentItems => GetComponentsInChildren<IRoomItemContent>(true);
 
         [Inject]
         private void Initialize(Model.User.User data)
@@ -56,14 +87,46 @@ namespace Modules.Rooms.Scripts.View
             StartCoroutine(PlaceItemAsync() );
         }
 
+        /// <summary>
+        /// Loads the item's Addressable, puts it on the spot in place of the one there, and tells the room.
+        /// </summary>
         private IEnumerator PlaceItemAsync()
         {
-            yield break;
+            IsLoading = true;
+            var handle = Addressables.LoadAssetAsync<GameObject>(m_configItem.Asset);
+            yield return handle;
+            IsLoading = false;
 
+            ClearItem();
+            m_environmentObject = Instantiate(handle.Result, transform);
+            currentState = State.Placed;
+            if (!string.IsNullOrEmpty(appearSound))
+                m_audioManager.TryPlaySound(appearSound);
+
+            EventRoomItemChanged?.Invoke(this);
+            EventRoomItemPlaced?.Invoke(this);
         }
 
-        private void ClearItem()
+        public void ClearItem()
         {
+            if (m_environmentObject != null)
+                Destroy(m_environmentObject);
+            m_environmentObject = null;
+            currentState = State.Empty;
+        }
+
+        /// <summary>
+        /// Shows the owned item when the room starts.
+        /// </summary>
+        public void Initiailze()
+        {
+            RefreshCustomItem(false);
+        }
+
+        public void Deinitialize()
+        {
+            StopAllCoroutines();
+            IsLoading = false;
         }
     }
 }

@@ -10,9 +10,29 @@ namespace Modules.Rooms.Scripts.View
         [SerializeField] private List<GameObject> m_objectsForDisable;
         [SerializeField] private List<GameObject> m_objectsForEnable;
         [SerializeField] private List<ChangeData> m_objectsForChange;
+        [SerializeField] private int m_reputationToUnlock;
+        [SerializeField] private bool m_isReward;
+        [SerializeField] private int m_reputationReward;
+
+        /// <summary>
+        /// The room stays locked while the reputation is at or below this.
+        /// </summary>
+        public int ReputationToUnlock => m_reputationToUnlock;
+        /// <summary>
+        /// A reward upgrade is unlocked by a rewarded video; placing all decor of a locked room
+        /// then gives ReputationReward.
+        /// </summary>
+        public bool IsReward => m_isReward;
+        public int ReputationReward => m_reputationReward;
 
         public void Upgrade()
         {
+            foreach (GameObject item in m_objectsForDisable)
+                item.SetActive(false);
+            foreach (GameObject item in m_objectsForEnable)
+                item.SetActive(true);
+            foreach (ChangeData change in m_objectsForChange)
+                change.Change();
         }
 
         /// <summary>
@@ -33,6 +53,8 @@ namespace Modules.Rooms.Scripts.View
 
             public void Change()
             {
+                m_objectForDisable.SetActive(false);
+                m_objectForEnable.SetActive(true);
             }
 
             public Vector3 GetPos()

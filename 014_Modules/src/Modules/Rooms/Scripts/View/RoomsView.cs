@@ -10,6 +10,7 @@ namespace Modules.Rooms.Scripts.View
     using UnityEngine;
     using Zenject;
     using System.Collections.Generic;
+    using System.Linq;
     using UnityEngine.AddressableAssets;
     using UnityEngine.ResourceManagement.AsyncOperations;
 
@@ -27,13 +28,23 @@ namespace Modules.Rooms.Scripts.View
         /// <summary>
         /// At least 1 even when the config lists no rooms.
         /// </summary>
-        public int MaxUnlockRooms => Mathf.Max(1, m_roomsConfig.Data.Length);
+        public int MaxUnlockRooms => Mathf.Max(1, m_roomsConfig.Rooms.Count);
         public int MaxShowRooms => MaxUnlockRooms;
         public Room ActiveRoom { get; private set; }
         public IntReactiveProperty ActiveRoomIndex { get; private set; }
         public IntReactiveProperty ActiveRoomReputation { get; private set; }
 
         public static Room s_ActiveRoom { get; private set; }
+
+        /// <summary>
+        /// Decor placed in the room shown.
+        /// </summary>
+        public int PlacedItemsOnScene => ActiveRoom == null ? 0 : ActiveRoom.GetComponentsInChildren<RoomItemPoint>(true).Count(point => point.currentState == RoomItemPoint.State.Placed);
+        /// <summary>
+        /// How far the camera's look-at has gone (0 to 1), and the slice shown once it ends.
+        /// </summary>
+        public float TranslationCycleValue { get; private set; }
+        public float SliceCycleValue { get; private set; }
 
         #endregion
 
@@ -52,6 +63,7 @@ namespace Modules.Rooms.Scripts.View
 
         private System.Collections.IEnumerator Start()
         {
+            Model.CoreScope.CoreMediator.RoomsView = this;
             ModuleRegistrar.s_Instance.EventModuleShow += OnModuleShow;
             ModuleRegistrar.s_Instance.EventModuleHide += OnModuleHide;
 
@@ -70,10 +82,22 @@ namespace Modules.Rooms.Scripts.View
 
         private void OnModuleHide(ModuleInstance obj)
         {
+            m_root.SetActive(false);
         }
 
         private void OnModuleShow(ModuleInstance obj)
         {
+            m_root.SetActive(true);
+        }
+
+        public void SetTranslationCycleValue(float value)
+        {
+            TranslationCycleValue = value;
+        }
+
+        public void SetSliceCycleValue(float value)
+        {
+            SliceCycleValue = value;
         }
 
         public System.Collections.IEnumerator ShowRoom(int roomIndex, Action callback = null)
@@ -89,16 +113,15 @@ namespace Modules.Rooms.Scripts.View
             // Throws KeyNotFoundException unless LoadRoomWithCache has already stored this index.
             var nextRoom = m_roomsInstances[roomIndex];
 
-            // Comparison is against the saved user room, not ActiveRoom, so on the first ShowRoom
-            // from Start with the saved room nothing is saved, no change event fires, and
-            // ActiveRoomIndex stays at 0.
-            if (roomIndex != prevRoomIndex)
+            // The first room shown, and any other than the saved user room, counts as a change.
+            if (ActiveRoom == null || roomIndex != prevRoomIndex)
             {
                 postDataThread = true;
                 if (ActiveRoom != null)
                 {
                     ActiveRoom.EventRoomItemChanged -= OnRoomItemChanged;
                     ActiveRoom.EventRoomItemPlaced -= OnRoomItemPlaced;
+                    ActiveRoom.EventRoomUpgrade -= OnRoomUpgrade;
                     ActiveRoom.gameObject.SetActive(false);
                 }
             }
@@ -114,12 +137,16 @@ namespace Modules.Rooms.Scripts.View
             ActiveRoom.EventRoomItemPlaced -= OnRoomItemPlaced;
             ActiveRoom.EventRoomItemPlaced += OnRoomItemPlaced;
 
+            ActiveRoom.EventRoomUpgrade -= OnRoomUpgrade;
+            ActiveRoom.EventRoomUpgrade += OnRoomUpgrade;
+            RefreshUserConfig();
+
             if (postDataThread
             ) // Because RoomChange() could be called many times having same roomNumber/postDataThread value.
             {
                 // Exposed as one-based: room index 0 is shown as 1.
                 ActiveRoomIndex.Value = roomIndex + 1;
-                ActiveRoomReputation.Value = (int) ActiveRoom.Reputation;
+                ActiveRoomReputation.Value = (int) ActiveRoom.CurrentReputation;
 
                 // Set before EventRoomChanged so listeners reading the static see the new room.
                 s_ActiveRoom = ActiveRoom;
@@ -127,10 +154,10 @@ namespace Modules.Rooms.Scripts.View
 
                 if (postDataThread)
                 {
-                    // Only the CurrentRoom field is saved, and only when the room actually
-                    // changed.
+                    // The room is saved only when it actually changed.
+                    m_user.CurrentRoom = roomIndex;
                     m_saveUserCommandFactory.Create(SaveFields.CurrentRoom).Execute(); // Save data.
-                    m_audioManager.NPCManager.SetAmbience();
+                    m_audioManager.TryChangeMusic(ActiveRoom.RoomMusic);
                 }
             }
 
@@ -169,7 +196,7 @@ namespace Modules.Rooms.Scripts.View
             m_container.Inject(r);
 
             r.UpdateLinks(m_user.GetRoomLinks(roomIndex));
-            r.Init();
+            r.Initialize(this, roomIndex);
 
             // Overwrites instead of Add so a second load of the same index, such as two
             // overlapping ShowRoom calls, does not throw on a duplicate key.
@@ -189,7 +216,14 @@ namespace Modules.Rooms.Scripts.View
 
         private void OnRoomUpgrade()
         {
+            RefreshUserConfig();
             EventRoomUpgrade?.Invoke();
+        }
+
+        private void RefreshUserConfig()
+        {
+            UserConfigData.CurrentRoomIndex.Value = ActiveRoom.RoomIndex;
+            UserConfigData.CurrentUpgradesCounter.Value = ActiveRoom.Level;
         }
     }
 }

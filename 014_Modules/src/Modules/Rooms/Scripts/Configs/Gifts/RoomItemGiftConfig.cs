@@ -1,13 +1,5 @@
 using Model.Item;
-using Model.Item.Capybara;
-using Model.Item.RoomItem;
 using Modules.Rooms.Scripts.Cameras;
-using Modules.Rooms.Scripts.Modules.Misc;
-using Modules.Rooms.UI.Popups;
-using UI.Popups.ItemPopup;
-using UI.Popups.ItemPopup.Json;
-using UI.Popups.ItemPopup.New;
-using UI.Upgrade;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 
@@ -37,7 +29,7 @@ namespace Modules.Rooms.Scripts.Configs.Gifts
             // Later inspector changes to the override fields are ignored once the item exists.
             m_itemConfig ??= new CustomizationRoomItem
             {
-                ID = m_roomItemConfig.ID,
+                Id = m_roomItemConfig.ID,
                 Category = ItemCategory.SpecialOffer,
                 MultipleScale = m_multipleScale,
                 NeedOverrideRotation = m_needOverrideRotation,

@@ -1,0 +1,10 @@
+namespace Model.Item
+{
+    /// <summary>
+    /// Where an item comes from.
+    /// </summary>
+    public enum ItemCategory
+    {
+        SpecialOffer
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Modules.Rooms.Scripts.UI
+{
+    /// <summary>
+    /// The coins shown beside the room's upgrade button.
+    /// </summary>
+    public class CoinsRoomView : MonoBehaviour
+    {
+    }
+}

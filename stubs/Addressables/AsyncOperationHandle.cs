@@ -1,0 +1,23 @@
+// UnityEngine.ResourceManagement.AsyncOperations.AsyncOperationHandle: working replacement; an Addressables load that is already done when it is returned.
+using System.Collections;
+
+namespace UnityEngine.ResourceManagement.AsyncOperations
+{
+	public struct AsyncOperationHandle<TObject> : IEnumerator
+	{
+		public AsyncOperationHandle(TObject result)
+		{
+			Result = result;
+		}
+
+		public TObject Result { get; }
+
+		object IEnumerator.Current => null;
+
+		bool IEnumerator.MoveNext() => false;
+
+		void IEnumerator.Reset()
+		{
+		}
+	}
+}
