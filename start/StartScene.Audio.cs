@@ -6,8 +6,8 @@ namespace Start
 	public static partial class StartScene
 	{
 		/// <summary>The sounds and music tracks that the game's callers name.</summary>
-		public static readonly string[] Sounds = { "ButtonClick", "sound_5" };
-		public static readonly string[] Music = { "Menu", "Game" };
+		public static readonly string[] Sounds = { "ButtonClick", "sound_5", "ui_button", "decor_appear" };
+		public static readonly string[] Music = { "Menu", "Game", "Room" };
 
 		private static GameObject s_audioManager;
 
