@@ -30,6 +30,9 @@ public class ModuleRegistrar : MonoBehaviour
         Module.OnModuleShowEvent += module => EventModuleShow?.Invoke(module);
         Module.OnModuleHideEvent += module => EventModuleHide?.Invoke(module);
         modulesController.Register(Module);
+        // A module whose scene root is on starts shown.
+        if (m_environment != null && m_environment.activeSelf)
+            Module.Show();
     }
 
     private void Awake()

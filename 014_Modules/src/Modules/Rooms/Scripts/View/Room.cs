@@ -198,6 +198,14 @@ namespace Modules.Rooms.Scripts.View
 
         private IEnumerator RewardUpgrade(Action upgradeCallback)
         {
+            // The upgrade is the video's reward: a video closed before its end, or none to show, upgrades nothing.
+            bool? rewarded = null;
+            RaldetraAdsManagerProxy.TryShowRewardedVideo(() => rewarded ??= false, null, () => rewarded = true,
+                error => rewarded = false, "room_upgrade");
+            yield return new WaitUntil(() => rewarded.HasValue);
+            if (rewarded == false)
+                yield break;
+
             MetaUi.RoomUpgrageObject.gameObject.SetActive(true);
             // Animation keys are one-based: room index 0 plays "UnlockRoom1".
             string spineKey = "UnlockRoom" + (RoomIndex + 1);
