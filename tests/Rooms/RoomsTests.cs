@@ -45,8 +45,10 @@ namespace Game.Tests.Rooms
 		private static void GiveCoins(int coins) => User.AddItem(new CoinsCurrency { Value = coins });
 
 		/// <summary>Runs until a rewarded video may be shown: ads keep a cooldown between them.</summary>
-		/// <summary>The cooldown is static, and an earlier start's ad is stamped with that start's time.</summary>
-		private static void ClearAdsCooldown() => typeof(RaldetraAdsManagerProxy).TypeInitializer.Invoke(null, null);
+		/// <summary>The ads' cooldown is static, and an ad of an earlier start is stamped with that start's clock.</summary>
+		private static void ClearAdsCooldown() => typeof(RaldetraAdsManagerProxy)
+			.GetProperty("LastShowingTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+			.SetValue(null, float.NegativeInfinity);
 
 		private static double Coins => User.GetItem<CoinsCurrency>()?.Value ?? 0;
 
