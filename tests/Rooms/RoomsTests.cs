@@ -115,8 +115,7 @@ namespace Game.Tests.Rooms
 			string folder = Player.NewDataFolder();
 			StartRooms(folder);
 			var gift = global::Start.StartScene.DecorGifts[1];
-			User.AddItem(gift.GetGiftItem());
-			Player.Resolve<Commands.custom.SaveUserCommand.Factory>().Create().Execute();
+			Object.FindObjectOfType<DefaultGetGift>().Apply(gift);
 			Assert.True(User.HasItem("decor_lamp"));
 
 			StartRooms(folder);

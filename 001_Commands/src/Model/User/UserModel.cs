@@ -51,6 +51,8 @@ namespace Model.User
 		public int UnlockRoomNumber;
 		public int CurrentRoom;
 		public DriftingData DriftingData = new DriftingData();
+		/// <summary>The levels whose post-level gift was taken.</summary>
+		public List<int> PostLevelRewardsCompletedLevels = new List<int>();
 		public UserTutorial Tutorial = new UserTutorial();
         public void AfterLoad()
 		{
