@@ -1,4 +1,5 @@
 using System.Collections;
+using DG.Tweening;
 using Modules.Rooms.Scripts.View;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,5 +1,6 @@
 using Modules.Rooms.Scripts.View;
 using TMPro;
+using UI;
 using UniRx;
 using UnityEngine;
 using UnityEngine.UI;

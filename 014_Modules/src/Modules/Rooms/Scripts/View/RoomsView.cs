@@ -192,7 +192,7 @@ namespace Modules.Rooms.Scripts.View
             var r = Instantiate(room, m_root.transform);
 
             // Instances made by Instantiate bypass Zenject, so fields marked Inject in the room
-            // are filled here, before UpdateLinks and Init use them.
+            // are filled here, before UpdateLinks and Initialize use them.
             m_container.Inject(r);
 
             r.UpdateLinks(m_user.GetRoomLinks(roomIndex));
