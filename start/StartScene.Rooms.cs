@@ -129,7 +129,7 @@ namespace Start
 			var registrar = module.AddComponent<ModuleRegistrar>()
 				.Set("m_name", RoomsScene)
 				.Set("m_camera", camera)
-				.Set("m_environment", root)
+				.Set("m_environment", camera.gameObject)
 				.Set("m_ui", ui);
 
 			var linear = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f));

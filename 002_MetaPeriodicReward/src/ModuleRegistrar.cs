@@ -3,8 +3,9 @@ using UnityEngine;
 using Zenject;
 
 /// <summary>
-/// Marks the module that a view belongs to; views hold it as a serialized reference.
-/// It registers its module with the ModulesController and tells its views when the module is shown or hidden.
+/// Marks the module that a view belongs to; views hold it as a serialized reference. It registers its
+/// module with the ModulesController and tells its views when the modules have loaded and when the module is
+/// shown or hidden.
 /// </summary>
 public class ModuleRegistrar : MonoBehaviour
 {
@@ -18,25 +19,42 @@ public class ModuleRegistrar : MonoBehaviour
     [SerializeField] private GameObject m_environment;
     [SerializeField] private GameObject m_ui;
 
+    private ModulesController m_modulesController;
+
+    public event Action ModuleInitedEvent;
     public event Action<ModuleInstance> EventModuleShow;
     public event Action<ModuleInstance> EventModuleHide;
-
-    public ModuleInstance Module { get; private set; }
-
-    [Inject]
-    private void Register(ModulesController modulesController)
-    {
-        Module = new ModuleInstance { Name = m_name, Camera = m_camera, Environment = m_environment, UI = m_ui };
-        Module.OnModuleShowEvent += module => EventModuleShow?.Invoke(module);
-        Module.OnModuleHideEvent += module => EventModuleHide?.Invoke(module);
-        modulesController.Register(Module);
-        // A module whose scene root is on starts shown.
-        if (m_environment != null && m_environment.activeSelf)
-            Module.Show();
-    }
 
     private void Awake()
     {
         s_Instance = this;
     }
+
+    [Inject]
+    private void Initialize(ModulesController modulesController)
+    {
+        m_modulesController = modulesController;
+    }
+
+    /// <summary>
+    /// The module's interface shows and hides with it.
+    /// </summary>
+    private void Start()
+    {
+        var module = new ModuleInstance { Name = m_name, Camera = m_camera, Environment = m_environment, UI = m_ui };
+        module.OnModuleShowUIEvent += () => m_ui.SetActive(true);
+        module.OnModuleHideUIEvent += () => m_ui.SetActive(false);
+        module.OnModuleShowEvent += shown => EventModuleShow?.Invoke(shown);
+        module.OnModuleHideEvent += hidden => EventModuleHide?.Invoke(hidden);
+        m_modulesController.Register(module);
+        LoadingController.Instance.OnLoadCompleteEvent += OnModulesLoaded;
+    }
+
+    private void OnDestroy()
+    {
+        if (LoadingController.Instance != null)
+            LoadingController.Instance.OnLoadCompleteEvent -= OnModulesLoaded;
+    }
+
+    private void OnModulesLoaded() => ModuleInitedEvent?.Invoke();
 }

@@ -102,10 +102,12 @@ namespace Game.Tests.Rooms
 			RoomsView view = StartRooms();
 			var root = Player.Field<GameObject>(view, "m_root");
 
-			Player.Resolve<ModulesController>().Show("Meta");
+			var modules = Player.Resolve<ModulesController>();
+			modules.ShowModule(global::Start.StartScene.RoomsScene);
+			modules.Back();
 			Assert.False(root.activeSelf);
 
-			Player.Resolve<ModulesController>().Show(global::Start.StartScene.RoomsScene);
+			modules.ShowModule(global::Start.StartScene.RoomsScene);
 			Assert.True(root.activeSelf);
 		}
 
@@ -189,20 +191,28 @@ namespace Game.Tests.Rooms
 		[Fact]
 		public void ARewardUpgradeIsGivenByARewardedVideoAndNotWithoutOne()
 		{
-			StartRooms();
-			ShowRoom(1);
-			ClearAdsCooldown();
-			IronSource.Agent.HasFill = false;
+			try
+			{
+				StartRooms();
+				ShowRoom(1);
+				ClearAdsCooldown();
+				IronSource.Agent.HasFill = false;
 
-			UpgradeButton.onClick.Invoke();
-			EngineHost.RunFor(3f);
-			Assert.Equal(0, View.ActiveRoom.Level);
+				UpgradeButton.onClick.Invoke();
+				EngineHost.RunFor(3f);
+				Assert.Equal(0, View.ActiveRoom.Level);
 
-			IronSource.Agent.HasFill = true;
-			UpgradeButton.onClick.Invoke();
-			Assert.True(EngineHost.RunUntil(() => View.ActiveRoom.Level == 1, 3f));
-			Assert.True(Part(View.ActiveRoom, "AfterUpgrade").activeSelf);
-			Assert.Equal(0, Coins);
+				IronSource.Agent.HasFill = true;
+				UpgradeButton.onClick.Invoke();
+				Assert.True(EngineHost.RunUntil(() => View.ActiveRoom.Level == 1, 3f));
+				Assert.True(Part(View.ActiveRoom, "AfterUpgrade").activeSelf);
+				Assert.Equal(0, Coins);
+			}
+			finally
+			{
+				// The next test's start finds no ad of this one's clock.
+				ClearAdsCooldown();
+			}
 		}
 
 		[Fact]
