@@ -10,7 +10,7 @@ using Zenject;
 public class ModuleRegistrar : MonoBehaviour
 {
     /// <summary>
-    /// The registrar that woke last, the one of the scene loaded last.
+    /// The first registrar woken; every module's show and hide are told through its events.
     /// </summary>
     public static ModuleRegistrar s_Instance { get; private set; }
 
@@ -25,9 +25,12 @@ public class ModuleRegistrar : MonoBehaviour
     public event Action<ModuleInstance> EventModuleShow;
     public event Action<ModuleInstance> EventModuleHide;
 
+    public ModuleInstance Module { get; private set; }
+
     private void Awake()
     {
-        s_Instance = this;
+        if (s_Instance == null)
+            s_Instance = this;
     }
 
     [Inject]
@@ -41,11 +44,11 @@ public class ModuleRegistrar : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        var module = new ModuleInstance { Name = m_name, Camera = m_camera, Environment = m_environment, UI = m_ui };
+        var module = Module = new ModuleInstance { Name = m_name, Camera = m_camera, Environment = m_environment, UI = m_ui };
         module.OnModuleShowUIEvent += () => m_ui.SetActive(true);
         module.OnModuleHideUIEvent += () => m_ui.SetActive(false);
-        module.OnModuleShowEvent += shown => EventModuleShow?.Invoke(shown);
-        module.OnModuleHideEvent += hidden => EventModuleHide?.Invoke(hidden);
+        module.OnModuleShowEvent += shown => s_Instance.EventModuleShow?.Invoke(shown);
+        module.OnModuleHideEvent += hidden => s_Instance.EventModuleHide?.Invoke(hidden);
         m_modulesController.Register(module);
         LoadingController.Instance.OnLoadCompleteEvent += OnModulesLoaded;
     }

@@ -1,8 +1,9 @@
-// Sirenix.OdinInspector.TableListAttribute: plain stand-in (an inspector attribute only).
+// Sirenix Odin Inspector (TableList): plain stand-in, an attribute only (an inspector layout mark with no behaviour in a player).
 using System;
 
 namespace Sirenix.OdinInspector
 {
+	[AttributeUsage(AttributeTargets.All)]
 	public class TableListAttribute : Attribute
 	{
 		public bool AlwaysExpanded { get; set; }

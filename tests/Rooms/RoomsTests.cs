@@ -97,7 +97,7 @@ namespace Game.Tests.Rooms
 		}
 
 		[Fact]
-		public void TheModuleHidingAndShowingHidesAndShowsTheRooms()
+		public void TheRoomsModuleHidingAndShowingHidesAndShowsTheRooms()
 		{
 			RoomsView view = StartRooms();
 			var root = Player.Field<GameObject>(view, "m_root");
@@ -108,6 +108,11 @@ namespace Game.Tests.Rooms
 			Assert.False(root.activeSelf);
 
 			modules.ShowModule(global::Start.StartScene.RoomsScene);
+			Assert.True(root.activeSelf);
+
+			// Another module's hiding leaves the rooms as they are.
+			modules.ShowModule(global::Start.StartScene.AlbumScene);
+			modules.Back();
 			Assert.True(root.activeSelf);
 		}
 

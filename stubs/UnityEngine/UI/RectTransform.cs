@@ -1,4 +1,4 @@
-// UnityEngine.RectTransform: plain stand-in; a Transform type for UI fields, layout is not computed.
+// UnityEngine.RectTransform: plain stand-in; a Transform type for UI fields that keeps its anchors, pivot and size (rect: sizeDelta around the pivot), layout is not computed.
 namespace UnityEngine
 {
 	public class RectTransform : Transform
@@ -12,5 +12,7 @@ namespace UnityEngine
 		public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
 		public Vector2 sizeDelta { get; set; }
+
+		public Rect rect => new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y);
 	}
 }

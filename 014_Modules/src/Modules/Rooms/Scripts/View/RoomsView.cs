@@ -82,12 +82,14 @@ namespace Modules.Rooms.Scripts.View
 
         private void OnModuleHide(ModuleInstance obj)
         {
-            m_root.SetActive(false);
+            if (obj == m_moduleRegistrar.Module)
+                m_root.SetActive(false);
         }
 
         private void OnModuleShow(ModuleInstance obj)
         {
-            m_root.SetActive(true);
+            if (obj == m_moduleRegistrar.Module)
+                m_root.SetActive(true);
         }
 
         public void SetTranslationCycleValue(float value)
