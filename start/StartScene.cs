@@ -37,6 +37,7 @@ namespace Start
 			EngineHost.RegisterScene(Name, Build);
 			EngineHost.RegisterScene(MetaScene, () => { });
 			RegisterMiniGame();
+			RegisterLootbox();
 		}
 
 		private static GameObject SplashPrefab()
@@ -87,7 +88,7 @@ namespace Start
 				.Set("m_macros", new List<MacroCommandController.Macro> { new MacroCommandController.Macro { m_name = "UPDATE_SAFE_AREA" } });
 			controller.AddComponent<LoadingController>()
 				.Set("m_waiters", new List<Waiting> { RemoteConfig() })
-				.Set("m_loaders", new List<Loading> { meta })
+				.Set("m_loaders", new List<Loading> { meta, LootboxData(loaders), Lootbox(context, loaders) })
 				.Set("m_camera", camera)
 				.Set("m_useCustomSplashScreen", false)
 				.Set("m_loadingScreenController", loadingScreenController);

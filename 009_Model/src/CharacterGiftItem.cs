@@ -2,12 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Zenject;
-using ModelItemCharacter = Model.Item.Character;
-using ModelItemCustomization = Model.Item.Customization;
-using MobileFree5.Items;
-using UI.Views.Dialogs;
-using UI.Views.ItemLibrary;
-using UI.Views.ItemLibrary.Characters;
 using UnityEngine.UI;
 
 public class CharacterGiftItem : GiftItemBase
@@ -17,14 +11,13 @@ public class CharacterGiftItem : GiftItemBase
     [SerializeField] private ParticleSystem m_explodeEffect;
 
     /// <summary>
-    /// The sprite is loaded through the editor asset database, so this path depends on the editor
-    /// API.
+    /// The sprite is the gift's icon from the gifts' resources.
     /// </summary>
     public override void Initialize(GiftConfig config)
     {
         base.Initialize(config);
         var gift = GiftConfig as CharacterGiftConfig;
-        if (gift != null) m_image.sprite = UnityEditor.AssetDatabase.LoadAssetAtPath<Sprite>(gift.m_spritePath);
+        if (gift != null) m_image.sprite = m_giftsResources.GetItemIconSprite(gift.m_id);
         StartCoroutine(PlayEffects());
     }
 

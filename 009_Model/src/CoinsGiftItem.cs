@@ -8,7 +8,7 @@ public class CoinsGiftItem : GiftItemBase
     public override void Initialize(GiftConfig config)
     {
         base.Initialize(config);
-        var gift = GiftConfig as CurrencyGiftConfig;
+        var gift = GiftConfig as CoinsGiftConfig;
         // Shows the amount only when the config is a currency gift; otherwise the text keeps its
         // template value.
         if(gift != null) m_text.text = gift.m_value.ToString();

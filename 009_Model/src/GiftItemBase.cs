@@ -1,11 +1,5 @@
 using UnityEngine;
 using Zenject;
-using ModelItemCharacter = Model.Item.Character;
-using ModelItemCustomization = Model.Item.Customization;
-using MobileFree5.Items;
-using UI.Views.Dialogs;
-using UI.Views.ItemLibrary;
-using UI.Views.ItemLibrary.Characters;
 
 /// <summary>
 /// Holds one gift config and grants it through GetGift when applied.
@@ -29,6 +23,6 @@ public class GiftItemBase : MonoBehaviour
     /// </summary>
     public void Apply()
     {
-        m_getGift.GetGift(m_config);
+        m_getGift.Apply(m_config);
     }
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Commands;
 using Commands.custom;
@@ -16,8 +17,35 @@ public class InitLootboxCommand : AbstractCommand
     private readonly LoadSceneCommand.Factory _loadSceneCommandFactory = null;
     private List<SceneLoadingSettings> _scenes = null;
 
+    public InitLootboxCommand(List<SceneLoadingSettings> scenes, MacroCommandsFactory macroCommandsFactory,
+        LoadSceneCommand.Factory loadSceneCommandFactory)
+    {
+        _scenes = scenes;
+        _macroCommandsFactory = macroCommandsFactory;
+        _loadSceneCommandFactory = loadSceneCommandFactory;
+    }
+
+    /// <summary>
+    /// Loads the scenes one after another and completes when the last has loaded.
+    /// </summary>
     public override void Execute()
     {
+        var loadScenes = _macroCommandsFactory.Create(MacroCommandType.Sequence);
+        foreach (var scene in _scenes)
+        {
+            loadScenes.Add(_loadSceneCommandFactory.Create(scene));
+        }
+        loadScenes.Completed += OnLoadScenesCompleted;
+        loadScenes.Execute();
+    }
+
+    /// <summary>
+    /// Executes the command and hands its result to the callback.
+    /// </summary>
+    public void Execute(Action<bool> callback)
+    {
+        Completed += (completedCommand, result) => callback(result);
+        Execute();
     }
 
     /// <summary>
@@ -25,6 +53,15 @@ public class InitLootboxCommand : AbstractCommand
     /// result flag.
     /// </summary>
     private void OnLoadScenesCompleted(ICommand completedCommand, bool result)
+    {
+        completedCommand.Completed -= OnLoadScenesCompleted;
+        OnCompleted(result);
+    }
+
+    /// <summary>
+    /// Takes the scenes of the loader that runs the command.
+    /// </summary>
+    public class Factory : PlaceholderFactory<List<SceneLoadingSettings>, InitLootboxCommand>
     {
     }
 }

@@ -17,7 +17,7 @@ public class LoadingLootbox : Loading
     /// </summary>
     protected override void Run()
     {
-        _initLootboxCommandFactory.Create().Execute(successCase =>
+        _initLootboxCommandFactory.Create(m_scenes).Execute(successCase =>
         {
             if (successCase)
             {

@@ -1,18 +1,10 @@
 using Commands;
 using Commands.custom;
-using Commands.Global.Item.Lootbox;
-using Commands.Global.Item.Lootbox.Free;
 using Model.Item;
 using Model.User;
-using UI.Controllers;
-using UI.Controllers.App;
-using UI.Controllers.UI;
-using UI.Views.Dialogs;
-using UI.Views.ItemLibrary;
 using UI.Views.Panels;
 using UniRx;
 using UnityEngine;
-using Utils.Extensions;
 using Zenject;
 using ModelItemCurrency = Model.Item.Currency;
 

@@ -15,6 +15,7 @@ public class LootboxChest : MonoBehaviour
     private GameObject m_chestDummy = null;
     [SerializeField]
     private ParticleSystem m_openFx = null;
+    private const float PreviewSpeed = 1000f;
     private Coroutine m_showPreviewCoroutine = null;
     private bool m_isClosed = false;
     /// <summary>
@@ -24,24 +25,53 @@ public class LootboxChest : MonoBehaviour
 
     public event Action<LootboxChest> OnOpenEvent;
 
-    public RectTransform GiftRoot => null;
-    public bool IsClosed => false;
-    public bool IsPreview => false;
+    public RectTransform GiftRoot => m_giftRoot;
+    public bool IsClosed => m_isClosed;
+    public bool IsPreview => m_showPreviewCoroutine != null;
 
+    private void Awake()
+    {
+        m_startPosition = transform.position;
+    }
+
+    /// <summary>
+    /// A click on a closed chest asks to open it; whoever handles OnOpenEvent decides.
+    /// </summary>
     public void OnClick()
     {
+        if (m_isClosed)
+        {
+            OnOpenEvent?.Invoke(this);
+        }
     }
 
     public void OpenChest()
     {
+        m_isClosed = false;
+        m_previewAmin.SetTrigger("Open");
+        m_openFx.Play();
     }
 
+    /// <summary>
+    /// A chest shown is a closed chest, ready to be opened.
+    /// </summary>
     public void ChangeChestVisible(bool isVisible, bool showAnim = false)
     {
+        m_isClosed = isVisible;
+        m_chestDummy.SetActive(isVisible);
+        if (showAnim)
+        {
+            m_previewAmin.SetTrigger(isVisible ? "Show" : "Hide");
+        }
     }
 
     public void ShowPreviewAnim(Transform target)
     {
+        if (m_showPreviewCoroutine != null)
+        {
+            StopCoroutine(m_showPreviewCoroutine);
+        }
+        m_showPreviewCoroutine = StartCoroutine(ShowPreviewAnimCoroutime(target.position, PreviewSpeed));
     }
 
     /// <summary>
@@ -50,6 +80,13 @@ public class LootboxChest : MonoBehaviour
     /// </summary>
     private IEnumerator ShowPreviewAnimCoroutime(Vector3 target, float speed)
     {
-        return null;
+        m_previewAmin.SetTrigger("Preview");
+        while (transform.position != target)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, target, speed * Time.deltaTime);
+            yield return null;
+        }
+        transform.position = m_startPosition;
+        m_showPreviewCoroutine = null;
     }
 }

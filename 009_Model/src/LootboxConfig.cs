@@ -2,7 +2,6 @@ using System;
 using Model.Item;
 using System.Collections.Generic;
 using UnityEngine;
-using ModelItemCust = Model.Item.Customization ;
 using Zenject;
 using Random = UnityEngine.Random;
 

@@ -18,14 +18,19 @@ public class LootboxKeyItem : MonoBehaviour
     private Coroutine m_fxCoroutine = null;
     private bool m_isActive = false;
 
-    public bool IsActive => false;
+    public bool IsActive => m_isActive;
 
     public void SetActive(bool isActive)
     {
+        m_isActive = isActive;
+        m_activeDummy.SetActive(isActive);
+        m_inactiveDummy.SetActive(!isActive);
     }
 
     public void ShowFx(float delay = 0f)
     {
+        StopFxCoroutine();
+        m_fxCoroutine = StartCoroutine(ShowFxCoroutine(delay));
     }
 
     /// <summary>
@@ -34,14 +39,22 @@ public class LootboxKeyItem : MonoBehaviour
     /// </summary>
     private void OnDisable()
     {
+        StopFxCoroutine();
     }
 
     private IEnumerator ShowFxCoroutine(float delay)
     {
-        return null;
+        yield return new WaitForSeconds(delay);
+        m_increaseFX.Play();
+        m_fxCoroutine = null;
     }
 
     private void StopFxCoroutine()
     {
+        if (m_fxCoroutine != null)
+        {
+            StopCoroutine(m_fxCoroutine);
+            m_fxCoroutine = null;
+        }
     }
 }

@@ -1,5 +1,6 @@
 using Commands.custom;
 using Model.Item;
+using Model.Item.Currency;
 using Model.User;
 using UnityEngine;
 using Zenject;
@@ -19,10 +20,16 @@ public class LootboxKeyObject : MonoBehaviour
     [Inject]
     private void Initialize(ModulesController controller, User user, SaveUserCommand.Factory saveUserCommandFactory)
     {
+        m_user = user;
+        m_saveUserCommand = saveUserCommandFactory.Create();
     }
 
-    private void Update()
+    /// <summary>
+    /// A tap on the key's collider.
+    /// </summary>
+    private void OnMouseDown()
     {
+        Tap(transform.position);
     }
 
     /// <summary>
@@ -30,9 +37,20 @@ public class LootboxKeyObject : MonoBehaviour
     /// </summary>
     protected virtual void Tap(Vector3 touchPosition)
     {
+        Interact();
     }
 
+    /// <summary>
+    /// Adds a key to the user's keys, up to the config's MaxKeys, saves, and takes the key out of the world.
+    /// </summary>
     private void Interact()
     {
+        m_itemKeys = m_user.GetItem<KeysCurrency>();
+        if (m_itemKeys.Value < m_config.MaxKeys)
+        {
+            m_itemKeys.Value++;
+        }
+        m_saveUserCommand.Execute();
+        gameObject.SetActive(false);
     }
 }

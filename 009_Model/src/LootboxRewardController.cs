@@ -22,6 +22,8 @@ public class LootboxRewardController : MonoBehaviour
     private GiftItemBase m_currentGift;
     private int m_rewardId;
 
+    public int RewardsCount => m_rewards.Count;
+
     public void Initialize(LootboxConfig config, int lootboxId)
     {
         m_config = config;
@@ -44,8 +46,7 @@ public class LootboxRewardController : MonoBehaviour
             // currency or customization prefix is looked up as a character.
             if (id[0] == AbstractConfig.CurrencyPrefix)
             {
-                // Indexing throws if the lootbox id or reward id is missing from the map.
-                var gift = m_GiftsResources.CurrencyMap[lootboxId][id];
+                var gift = m_GiftsResources.GetGiftConfig(id);
                 item = m_container.InstantiatePrefabForComponent<GiftItemBase>(
                     coinsItemPrefab,
                     transform
@@ -54,7 +55,7 @@ public class LootboxRewardController : MonoBehaviour
             }
             else if (id[0] == AbstractConfig.CustomizationPrefix)
             {
-                var gift = m_GiftsResources.CustomizationMap[lootboxId][id];
+                var gift = m_GiftsResources.GetGiftConfig(id);
                 item = m_container.InstantiatePrefabForComponent<GiftItemBase>(
                     customizationItemPrefab,
                     transform
@@ -63,7 +64,7 @@ public class LootboxRewardController : MonoBehaviour
             }
             else
             {
-                var gift = m_GiftsResources.CharacterMap[lootboxId][id];
+                var gift = m_GiftsResources.GetGiftConfig(id);
                 item = m_container.InstantiatePrefabForComponent<GiftItemBase>(
                     characterItemPrefab,
                     transform
@@ -109,7 +110,8 @@ public class LootboxRewardController : MonoBehaviour
         var randomId = m_rewards[m_rewardId];
         // First match by id, so the reward list is expected to hold no duplicate ids, which
         // GenerateRewards ensures.
-        m_currentGift = m_items.First(r => r.GiftConfig.Id == randomId);
+        m_currentGift = m_items.First(r => r.GiftConfig.m_id == randomId);
+        m_currentGift.transform.SetParent(root, false);
         m_rewardId++;
     }
 

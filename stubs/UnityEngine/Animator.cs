@@ -27,5 +27,7 @@ namespace UnityEngine
 		public float GetFloat(string name) => m_parameters.TryGetValue(name, out object v) ? (float)v : 0f;
 
 		public void Play(string stateName) => Triggers.Add(stateName);
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(Triggers.Count > 0 ? Triggers[Triggers.Count - 1] : null);
 	}
 }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using Model.Item;
@@ -7,15 +8,9 @@ using Commands.custom;
 using Model;
 using ModelItemCurrency = Model.Item.Currency;
 using UI.Views.Panels;
-using Commands.Global.Item.Lootbox.Free;
-using ModelFree5.Items.Lootboxes;
-using UI.Models;
-using UI.Views.Dialogs;
-using UI.Views.ItemLibrary.Lootboxes;
 using UnityEngine;
-using Utils;
+using UniRx;
 using Zenject;
-using MF.Gui.SSpot;
 using Commands;
 
 namespace UI.Views.Panels
@@ -29,6 +24,39 @@ namespace UI.Views.Panels
 
         private Coroutine m_HideKeysBarCoroutine;
         private Coroutine m_HideCoinsBarCoroutine;
+        private IDisposable m_keysSubscription;
+        private double m_keysCount = -1;
+
+        /// <summary>
+        /// Follows the user's keys: each key that comes fills the bar's slots and shows the bar.
+        /// </summary>
+        private void Start()
+        {
+            m_keysSubscription = m_user.GetItem<ModelItemCurrency.KeysCurrency>().ReactiveValue.Subscribe(OnKeysChanged);
+        }
+
+        private void OnDestroy()
+        {
+            m_keysSubscription?.Dispose();
+        }
+
+        private void OnKeysChanged(double count)
+        {
+            var isNewKey = m_keysCount >= 0 && count > m_keysCount;
+            m_keysCount = count;
+            for (var i = 0; i < m_keyItems.Count; i++)
+            {
+                m_keyItems[i].SetActive(i < count);
+            }
+            if (isNewKey)
+            {
+                ShowKeysBar();
+            }
+        }
+
+        private string GetOpenTrigger() => "Open";
+
+        private string GetHideTrigger() => "Hide";
 
         /// <summary>
         /// Restarting the timer keeps the bar open for 2 s after the latest call.

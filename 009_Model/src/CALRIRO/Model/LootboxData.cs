@@ -1,0 +1,9 @@
+namespace CALRIRO.Model
+{
+    /// <summary>
+    /// The lootbox item's data; cf. WorkshopData.
+    /// </summary>
+    public class LootboxData
+    {
+    }
+}

@@ -1,0 +1,114 @@
+using System.Collections.Generic;
+using System.Linq;
+using UI.Views.Panels;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Start
+{
+	/// <summary>
+	/// The lootbox: its installer and its two loaders (the data loader first, which gives the user their keys,
+	/// then the loader of the lootbox scene) in the start scene; the lootbox scene with its keys bar, key panel,
+	/// chests, world keys and reward controller; the lootbox config and the key gift config.
+	/// </summary>
+	public static partial class StartScene
+	{
+		public const string LootboxScene = "Lootbox";
+		public const string LootboxDataLoader = "LootboxData";
+
+		private static LootboxConfig s_lootboxConfig;
+
+		private static Loading LootboxData(GameObject loaders)
+		{
+			return loaders.AddComponent<LoadingLootboxData>().Set("m_name", LootboxDataLoader);
+		}
+
+		/// <summary>
+		/// The lootbox scene's loader, with the lootbox installer joining the scene context.
+		/// </summary>
+		private static Loading Lootbox(SceneContext context, GameObject loaders)
+		{
+			var installer = new GameObject("LootboxInstaller").AddComponent<LootboxInstaller>();
+			context.Installers = context.Installers.Append(installer);
+			return loaders.AddComponent<LoadingLootbox>()
+				.Set("m_name", LootboxScene)
+				.Set("m_scenes", new List<SceneLoadingSettings> { new SceneLoadingSettings { m_name = LootboxScene, m_mode = LoadSceneMode.Additive } });
+		}
+
+		private static void RegisterLootbox()
+		{
+			s_lootboxConfig = ScriptableObject.CreateInstance<LootboxConfig>();
+			s_lootboxConfig.MaxKeys = 3;
+			s_lootboxConfig.MaxChests = 1;
+			s_lootboxConfig.MaxAdViews = 2;
+			s_lootboxConfig.Enabled = true;
+			s_lootboxConfig.ShowPreview = false;
+			s_lootboxConfig.DefaultReward = "$coins_250";
+			s_lootboxConfig.Rewards = new List<LootboxReward>
+			{
+				new LootboxReward { rewards = new List<string> { "$coins_500", "$coins_1000" } },
+				new LootboxReward { rewards = new List<string> { "$keys_1" } }
+			};
+			EngineHost.RegisterScene(LootboxScene, BuildLootbox);
+		}
+
+		private static void BuildLootbox()
+		{
+			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
+			if (startContext != null)
+				SceneContext.ParentContainer = startContext.Container;
+			new GameObject("SceneContext").AddComponent<SceneContext>();
+
+			var root = new GameObject("Lootbox");
+
+			var keysBar = Child(root, "KeysBar");
+			keysBar.AddComponent<KeysPanelView>()
+				.Set("m_keysBarAnim", keysBar.AddComponent<Animator>())
+				.Set("m_keyItems", Enumerable.Range(0, s_lootboxConfig.MaxKeys).Select(i => KeyItem(Child(keysBar, "Key" + i), false)).ToList());
+
+			var keyPanel = Child(root, "KeyPanel");
+			var keyPrefab = EngineHost.CreatePrefab("Key");
+			KeyItem(keyPrefab, true);
+			var panel = keyPanel.AddComponent<KeyPanel>()
+				.Set("m_keyPanelRoot", Child(keyPanel, "Keys"))
+				.Set("m_key", keyPrefab);
+
+			var chest = Child(root, "Chest");
+			var giftRoot = Child(chest, "GiftRoot").AddComponent<RectTransform>();
+			var lootboxChest = chest.AddComponent<LootboxChest>()
+				.Set("m_previewAmin", chest.AddComponent<Animator>())
+				.Set("m_giftRoot", giftRoot)
+				.Set("m_chestDummy", Child(chest, "ChestDummy"))
+				.Set("m_openFx", chest.AddComponent<ParticleSystem>());
+			chest.AddComponent<Button>().onClick.AddListener(lootboxChest.OnClick);
+
+			for (var i = 0; i < s_lootboxConfig.MaxKeys; i++)
+				Child(root, "WorldKey" + i).AddComponent<LootboxKeyObject>().Set("m_config", s_lootboxConfig);
+
+			root.AddComponent<LootboxController>()
+				.Set("m_config", s_lootboxConfig)
+				.Set("m_keyPanel", panel)
+				.Set("m_chests", new List<LootboxChest> { lootboxChest })
+				.Set("m_rewardController", LootboxRewards(root));
+		}
+
+		/// <summary>
+		/// A key slot: its filled and empty looks and the effect of a key coming.
+		/// </summary>
+		private static LootboxKeyItem KeyItem(GameObject slot, bool prefab)
+		{
+			GameObject Part(string name) => prefab ? PrefabChild<Transform>(slot, name).gameObject : Child(slot, name);
+			return slot.AddComponent<LootboxKeyItem>()
+				.Set("m_activeDummy", Part("Active"))
+				.Set("m_inactiveDummy", Part("Inactive"))
+				.Set("m_increaseFX", slot.AddComponent<ParticleSystem>());
+		}
+
+		private static LootboxRewardController LootboxRewards(GameObject root)
+		{
+			return null;
+		}
+	}
+}
