@@ -29,7 +29,7 @@ public class LootboxKeyObject : MonoBehaviour
     /// </summary>
     private void OnMouseDown()
     {
-        Tap(transform.position);
+        Tap(Input.mousePosition);
     }
 
     /// <summary>
