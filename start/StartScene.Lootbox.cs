@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using TMPro;
 using UI.Views.Panels;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -106,9 +107,52 @@ namespace Start
 				.Set("m_increaseFX", slot.AddComponent<ParticleSystem>());
 		}
 
+		/// <summary>
+		/// The lootbox's reward controller with its gift templates (under an inactive parent, as scene
+		/// templates are kept) and the gift getters they grant through; its gift configs join the gifts'
+		/// resources.
+		/// </summary>
 		private static LootboxRewardController LootboxRewards(GameObject root)
 		{
-			return null;
+			var rewards = Child(root, "Rewards");
+			var templates = Child(rewards, "Templates");
+			templates.SetActive(false);
+
+			var coins = Child(templates, "CoinsGift");
+			coins.AddComponent<CoinsGiftItem>()
+				.Set("m_text", Child<TextMeshProUGUI>(coins, "Amount"))
+				.Set("m_getGift", rewards.AddComponent<GetCoinsGift>());
+
+			return rewards.AddComponent<LootboxRewardController>()
+				.Set("m_coinsTemplate", coins.GetComponent<GiftItemBase>());
+		}
+
+		/// <summary>
+		/// The lootbox's gifts as the gifts' resources hold them: coins and keys (currency ids) and a character.
+		/// </summary>
+		private static GiftsResourcesGroup LootboxGifts()
+		{
+			GiftResourcesData Data(GiftConfig config, string id)
+			{
+				config.m_id = id;
+				return new GiftResourcesData { giftConfig = config, giftIconSprite = new Sprite { name = id + "_icon" }, giftSmallIconSprite = new Sprite { name = id + "_small_icon" } };
+			}
+			CoinsGiftConfig Coins(double value)
+			{
+				var config = ScriptableObject.CreateInstance<CoinsGiftConfig>();
+				config.m_value = value;
+				return config;
+			}
+			var keys = ScriptableObject.CreateInstance<KeyGiftConfig>();
+			keys.m_value = 1;
+			return new GiftsResourcesGroup
+			{
+				giftResourcesDatas = new[]
+				{
+					Data(Coins(250), "$coins_250"), Data(Coins(500), "$coins_500"), Data(Coins(1000), "$coins_1000"),
+					Data(keys, "$keys_1")
+				}
+			};
 		}
 	}
 }

@@ -1,6 +1,8 @@
+using System.Collections.Generic;
 using System.Linq;
 using Model.Item.Currency;
 using Model.User;
+using TMPro;
 using UI.Views.Panels;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -111,6 +113,76 @@ namespace Game.Tests.Lootbox
 			Assert.True(Chest.IsClosed);
 			Assert.False(Player.Field<ParticleSystem>(Chest, "m_openFx").isPlaying);
 			Assert.Equal(2, Keys);
+		}
+
+		[Fact]
+		public void WithMaxKeysAClickOpensTheChestAndItsRewardsGoToTheUserOneAtATime()
+		{
+			string folder = Player.NewDataFolder();
+			Player.Start(folder);
+			var config = Player.Field<LootboxConfig>(Controller, "m_config");
+			var rewards = Player.Field<LootboxRewardController>(Controller, "m_rewardController");
+			var user = Player.Resolve<User>();
+			LootboxChest opened = null;
+			Chest.OnOpenEvent += chest => opened = chest;
+			PickUpKeys(config.MaxKeys);
+
+			Chest.GetComponent<Button>().onClick.Invoke();
+
+			Assert.Same(Chest, opened);
+			Assert.False(Chest.IsClosed);
+			Assert.True(Player.Field<ParticleSystem>(Chest, "m_openFx").isPlaying);
+			Assert.Equal(0, Keys);
+			var given = new List<GiftConfig>();
+			for (int i = 0; i < 3; i++)
+			{
+				GiftConfig gift = rewards.GetCurrentGift();
+				Assert.DoesNotContain(gift, given);
+				Assert.Contains(Chest.GiftRoot.GetComponentsInChildren<GiftItemBase>(), view => view.GiftConfig == gift);
+				Assert.Equal(given.OfType<CoinsGiftConfig>().Sum(c => c.m_value), user.GetItem<CoinsCurrency>()?.Value ?? 0);
+				given.Add(gift);
+				EngineHost.RunFor(2.05f);
+			}
+
+			Assert.Equal(config.DefaultReward, given[0].m_id);
+			Assert.Equal(given.OfType<CoinsGiftConfig>().Sum(c => c.m_value), user.GetItem<CoinsCurrency>().Value);
+			Assert.Equal(given.OfType<KeyGiftConfig>().Sum(k => k.m_value), Keys);
+			Assert.True(Chest.IsClosed);
+			Player.Start(folder);
+			Assert.Equal(given.OfType<CoinsGiftConfig>().Sum(c => c.m_value), Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void RewardsAreTheDefaultThenUpToTwoOthersWithoutRepeats()
+		{
+			Player.Start();
+			var config = Player.Field<LootboxConfig>(Controller, "m_config");
+
+			for (int i = 0; i < 20; i++)
+			{
+				var drawn = config.GenerateRewards();
+				Assert.Equal(config.DefaultReward, drawn[0]);
+				Assert.Equal(3, drawn.Distinct().Count());
+			}
+
+			config.Rewards = new List<LootboxReward> { new LootboxReward { rewards = new List<string> { config.DefaultReward } } };
+			Assert.Equal(new[] { config.DefaultReward }, config.GenerateRewards());
+		}
+
+		[Fact]
+		public void TheCoinsViewShowsItsAmountAndAppliesIt()
+		{
+			Player.Start();
+			var config = Player.Field<LootboxConfig>(Controller, "m_config");
+			PickUpKeys(config.MaxKeys);
+
+			Chest.GetComponent<Button>().onClick.Invoke();
+
+			var view = Chest.GiftRoot.GetComponentInChildren<CoinsGiftItem>();
+			Assert.Equal(((CoinsGiftConfig)view.GiftConfig).m_value.ToString(), view.GetComponentInChildren<TMP_Text>().text);
+			view.Apply();
+			Assert.Equal(((CoinsGiftConfig)view.GiftConfig).m_value, Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
 		}
 	}
 }
