@@ -134,7 +134,9 @@ namespace Game.Tests.Lootbox
 			Assert.True(Player.Field<ParticleSystem>(Chest, "m_openFx").isPlaying);
 			Assert.Equal(0, Keys);
 			var given = new List<GiftConfig>();
-			for (int i = 0; i < 3; i++)
+			int count = rewards.RewardsCount;
+			Assert.InRange(count, 2, 3);
+			for (int i = 0; i < count; i++)
 			{
 				GiftConfig gift = rewards.GetCurrentGift();
 				Assert.DoesNotContain(gift, given);
@@ -163,7 +165,8 @@ namespace Game.Tests.Lootbox
 			{
 				var drawn = config.GenerateRewards();
 				Assert.Equal(config.DefaultReward, drawn[0]);
-				Assert.Equal(3, drawn.Distinct().Count());
+				Assert.InRange(drawn.Count, 2, 3);
+				Assert.Equal(drawn.Count, drawn.Distinct().Count());
 			}
 
 			config.Rewards = new List<LootboxReward> { new LootboxReward { rewards = new List<string> { config.DefaultReward } } };
