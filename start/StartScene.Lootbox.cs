@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Model.Item.Workshop;
 using TMPro;
 using UI.Views.Panels;
 using UnityEngine;
@@ -50,7 +51,8 @@ namespace Start
 			s_lootboxConfig.Rewards = new List<LootboxReward>
 			{
 				new LootboxReward { rewards = new List<string> { "$coins_500", "$coins_1000" } },
-				new LootboxReward { rewards = new List<string> { "$keys_1" } }
+				new LootboxReward { rewards = new List<string> { "$keys_1" } },
+				new LootboxReward { rewards = new List<string> { "character_engineer" } }
 			};
 			EngineHost.RegisterScene(LootboxScene, BuildLootbox);
 		}
@@ -123,8 +125,16 @@ namespace Start
 				.Set("m_text", Child<TextMeshProUGUI>(coins, "Amount"))
 				.Set("m_getGift", rewards.AddComponent<GetCoinsGift>());
 
+			var character = Child(templates, "CharacterGift");
+			character.AddComponent<CharacterGiftItem>()
+				.Set("m_image", Child<Image>(character, "Image"))
+				.Set("m_shineEffect", Child<ParticleSystem>(character, "Shine"))
+				.Set("m_explodeEffect", Child<ParticleSystem>(character, "Explode"))
+				.Set("m_getGift", rewards.AddComponent<GetCharacterGift>());
+
 			return rewards.AddComponent<LootboxRewardController>()
-				.Set("m_coinsTemplate", coins.GetComponent<GiftItemBase>());
+				.Set("m_coinsTemplate", coins.GetComponent<GiftItemBase>())
+				.Set("m_characterTemplate", character.GetComponent<GiftItemBase>());
 		}
 
 		/// <summary>
@@ -145,12 +155,14 @@ namespace Start
 			}
 			var keys = ScriptableObject.CreateInstance<KeyGiftConfig>();
 			keys.m_value = 1;
+			var character = ScriptableObject.CreateInstance<CharacterGiftConfig>();
+			character.characterItem = new CharacterItem { Id = "character_engineer", m_incomeValue = 10, m_incomePeriod = 60, characterRare = CharacterItem.ECharacterRare.rare };
 			return new GiftsResourcesGroup
 			{
 				giftResourcesDatas = new[]
 				{
 					Data(Coins(250), "$coins_250"), Data(Coins(500), "$coins_500"), Data(Coins(1000), "$coins_1000"),
-					Data(keys, "$keys_1")
+					Data(keys, "$keys_1"), Data(character, "character_engineer")
 				}
 			};
 		}

@@ -149,6 +149,7 @@ namespace Game.Tests.Lootbox
 			Assert.Equal(config.DefaultReward, given[0].m_id);
 			Assert.Equal(given.OfType<CoinsGiftConfig>().Sum(c => c.m_value), user.GetItem<CoinsCurrency>().Value);
 			Assert.Equal(given.OfType<KeyGiftConfig>().Sum(k => k.m_value), Keys);
+			Assert.Equal(given.OfType<CharacterGiftConfig>().Any(), user.HasItem("character_engineer"));
 			Assert.True(Chest.IsClosed);
 			Player.Start(folder);
 			Assert.Equal(given.OfType<CoinsGiftConfig>().Sum(c => c.m_value), Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
@@ -174,18 +175,33 @@ namespace Game.Tests.Lootbox
 		}
 
 		[Fact]
-		public void TheCoinsViewShowsItsAmountAndAppliesIt()
+		public void TheRewardViewsShowTheirGiftAndApplyIt()
 		{
 			Player.Start();
 			var config = Player.Field<LootboxConfig>(Controller, "m_config");
+			config.Rewards = new List<LootboxReward> { new LootboxReward { rewards = new List<string> { "character_engineer" } } };
 			PickUpKeys(config.MaxKeys);
 
 			Chest.GetComponent<Button>().onClick.Invoke();
 
-			var view = Chest.GiftRoot.GetComponentInChildren<CoinsGiftItem>();
-			Assert.Equal(((CoinsGiftConfig)view.GiftConfig).m_value.ToString(), view.GetComponentInChildren<TMP_Text>().text);
-			view.Apply();
-			Assert.Equal(((CoinsGiftConfig)view.GiftConfig).m_value, Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
+			var coins = Chest.GiftRoot.GetComponentInChildren<CoinsGiftItem>();
+			Assert.Equal(config.DefaultReward, coins.GiftConfig.m_id);
+			Assert.Equal(((CoinsGiftConfig)coins.GiftConfig).m_value.ToString(), coins.GetComponentInChildren<TMP_Text>().text);
+			var character = Object.FindObjectOfType<CharacterGiftItem>();
+			Assert.Same(Player.Resolve<GiftsResources>().GetItemIconSprite("character_engineer"), character.GetComponentInChildren<Image>().sprite);
+			EngineHost.RunFor(1.35f);
+			Assert.True(Player.Field<ParticleSystem>(character, "m_shineEffect").isPlaying);
+			Assert.False(Player.Field<ParticleSystem>(character, "m_explodeEffect").isPlaying);
+			EngineHost.RunFor(0.5f);
+			Assert.True(Player.Field<ParticleSystem>(character, "m_explodeEffect").isPlaying);
+
+			EngineHost.RunFor(0.25f);
+			var user = Player.Resolve<User>();
+			Assert.Equal(((CoinsGiftConfig)coins.GiftConfig).m_value, user.GetItem<CoinsCurrency>().Value);
+			Assert.False(user.HasItem("character_engineer"));
+			EngineHost.RunFor(2f);
+			Assert.True(user.HasItem("character_engineer"));
+			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
 }
