@@ -95,6 +95,7 @@ namespace Start
 				.Set("m_loadingScreenController", loadingScreenController);
 
 			PeriodicReward();
+			BuildAlbum(context);
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
 			BuildAds();
