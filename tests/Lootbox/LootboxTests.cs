@@ -36,7 +36,9 @@ namespace Game.Tests.Lootbox
 
 			Assert.Equal(0, Keys);
 			Assert.True(SceneManager.GetSceneByName(Start.StartScene.LootboxScene).isLoaded);
-			Assert.All(Object.FindObjectsOfType<Loading>().Where(l => l.Name.StartsWith("Lootbox")), l => Assert.True(l.IsLoaded));
+			var loaders = Object.FindObjectsOfType<Loading>().Where(l => l is LoadingLootbox || l is LoadingLootboxData).ToList();
+			Assert.Equal(2, loaders.Count);
+			Assert.All(loaders, l => Assert.True(l.IsLoaded));
 
 			Player.Start(folder);
 			Assert.Single(Player.Resolve<User>().GetItems<KeysCurrency>());
