@@ -85,7 +85,7 @@ namespace Start
 				.Set("m_macros", new List<MacroCommandController.Macro> { new MacroCommandController.Macro { m_name = "UPDATE_SAFE_AREA" } });
 			controller.AddComponent<LoadingController>()
 				.Set("m_waiters", new List<Waiting> { RemoteConfig() })
-				.Set("m_loaders", new List<Loading> { meta })
+				.Set("m_loaders", new List<Loading> { meta, FortuneWheel(loaders) })
 				.Set("m_camera", camera)
 				.Set("m_useCustomSplashScreen", false)
 				.Set("m_loadingScreenController", loadingScreenController);

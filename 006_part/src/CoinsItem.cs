@@ -6,6 +6,7 @@ using Zenject;
 public class CoinsItem : WheelItem
 {
     [Inject] private GiftsResources m_GiftsResources;
+    [Inject] private AudioManager m_audioManager;
     [SerializeField] private Text m_amount;
     [SerializeField] private Image m_image;
     [SerializeField] private ParticleSystem m_explodeEffect;
@@ -20,7 +21,7 @@ public class CoinsItem : WheelItem
     public override void Initialize(GiftConfig config, float weight, int wheelStep)
     {
         base.Initialize(config, weight, wheelStep);
-        m_amount.text = $"{config.amountGifts}";
+        m_amount.text = $"{((CoinsGiftConfig)config).m_value}";
         m_check.gameObject.SetActive(false);
     }
 
@@ -38,7 +39,7 @@ public class CoinsItem : WheelItem
         yield return new WaitForSeconds(m_delayBetweenEffects);
             m_explodeEffect.gameObject.SetActive(true);
             m_explodeEffect.Play();
-        SoundService.PlayWheelItemSolar();
+        m_audioManager.TryPlaySound("WheelItemSolar");
     }
 
     /// <summary>
@@ -56,8 +57,8 @@ public class CoinsItem : WheelItem
     public override void UpdateItem()
     {
         base.UpdateItem();
-        // Any step above zero counts as collected.
-        if (m_item.rewardSystemStep > 0)
+        // Collected once its gift has been given.
+        if (m_applied)
         {
             m_check.gameObject.SetActive(true);
         }

@@ -27,10 +27,26 @@ private MacroCommandsFactory _macroCommandsFactory;
     [Address(RVA = "0x13F05E4", Offset = "0x13F05E4", VA = "0x13F05E4")]
     [Inject]
     private void Initialize(LoadSceneCommand.Factory commandFactory, MacroCommandsFactory macroCommandsFactory)
- { }
+ {
+		_loadSceneCommandFactory = commandFactory;
+		_macroCommandsFactory = macroCommandsFactory;
+ }
 
 	[Il2CppDummyDll.AddressAttribute(RVA = "0x13F0610", Offset = "0x13F0610", VA = "0x13F0610", Slot = "4")]
 	[Token(Token = "0x6000029")]
 	protected override void Run()
- { }
+ {
+		var command = _macroCommandsFactory.Create(MacroCommandType.Sequence);
+		foreach (var scene in m_scenes)
+			command.Add(_loadSceneCommandFactory.Create(scene));
+
+		command.Completed += (completedCommand, result) =>
+		{
+			if (result)
+				NextLoading();
+			else
+				LoadingFailed();
+		};
+		command.Execute();
+ }
 }

@@ -52,7 +52,11 @@ public class SkinItem : WheelItem
 	[Token(Token = "0x600002B")]
     [Address(RVA = "0x13F0750", Offset = "0x13F0750", VA = "0x13F0750", Slot = "4")]
 	public override void Initialize(GiftConfig config, float weight, int wheelStep)
- { }
+ {
+		base.Initialize(config, weight, wheelStep);
+		m_image.sprite = m_GiftsResources.GetItemIconSprite(config.m_id);
+		m_check.gameObject.SetActive(false);
+ }
 
 	/// <summary>
 	/// Starts the PlayEffects coroutine, so the component must be active when this is called.
@@ -60,17 +64,31 @@ public class SkinItem : WheelItem
 	[Address(RVA = "0x13F086C", Offset = "0x13F086C", VA = "0x13F086C", Slot = "7")]
 	[Token(Token = "0x600002C")]
 	public override void ShowFX()
- { }
+ {
+		StartCoroutine(PlayEffects());
+ }
 
 	[Il2CppDummyDll.AddressAttribute(RVA = "0x13F091C", Offset = "0x13F091C", VA = "0x13F091C", Slot = "5")]
 	[Token(Token = "0x600002D")]
 	public override void Clear()
- { }
+ {
+		base.Clear();
+		m_explodeEffect.gameObject.SetActive(false);
+		m_shineEffect.gameObject.SetActive(false);
+		m_explodeEffect.Stop();
+		m_shineEffect.Stop();
+ }
 
 	[Address(RVA = "0x13F09E8", Offset = "0x13F09E8", VA = "0x13F09E8", Slot = "6")]
 	[Token(Token = "0x600002E")]
 	public override void UpdateItem()
- { }
+ {
+		base.UpdateItem();
+		if (m_applied)
+		{
+			m_check.gameObject.SetActive(true);
+		}
+ }
 
 	/// <summary>
 	/// Coroutine, so it only advances while its MonoBehaviour is enabled and active.
@@ -78,7 +96,13 @@ public class SkinItem : WheelItem
 	[Token(Token = "0x600002F")]
     [Address(RVA = "0x13F0890", Offset = "0x13F0890", VA = "0x13F0890")]
     private IEnumerator PlayEffects()
- { return null; }
+ {
+		m_explodeEffect.gameObject.SetActive(true);
+		m_explodeEffect.Play();
+		yield return new WaitForSeconds(m_delayBetweenEffects);
+		m_shineEffect.gameObject.SetActive(true);
+		m_shineEffect.Play();
+ }
 
 	// Constructors
 

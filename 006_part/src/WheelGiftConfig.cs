@@ -61,7 +61,7 @@ public int TriggerLevel
 	{
 		[Il2CppDummyDll.AddressAttribute(RVA = "0x13F0E58", Offset = "0x13F0E58", VA = "0x13F0E58")]
 		[Token(Token = "0x6000033")]
-		get { return default(int); }
+		get { return m_openWheelLevel; }
 	}
 
 	// Methods
@@ -69,7 +69,7 @@ public int TriggerLevel
 	[Token(Token = "0x6000034")]
     [Address(RVA = "0x13F0F7C", Offset = "0x13F0F7C", VA = "0x13F0F7C")]
 	public bool HasWheelForLevel(int level)
- { return default(bool); }
+ { return postLevelsWheels != null && postLevelsWheels.Exists(wheel => wheel.level_number == level); }
 
 	/// <summary>
 	/// Gives the spin count for one wheel entry, which may fall back to the shared limits when that
@@ -78,7 +78,7 @@ public int TriggerLevel
 	[Token(Token = "0x6000035")]
     [Address(RVA = "0x13EE10C", Offset = "0x13EE10C", VA = "0x13EE10C")]
 	public int GetSpinCount(PostLevelWheels postLevelWheels)
- { return default(int); }
+ { return postLevelWheels.max_spin_count ?? (postLevelWheels.is_free ? m_maxTurnWheelCountFree : m_maxTurnWheelCount); }
 
 	// Nested Types
 
@@ -113,6 +113,6 @@ public string[] gifts;
 		[Token(Token = "0x6000087")]
         [Address(RVA = "0x13F11C0", Offset = "0x13F11C0", VA = "0x13F11C0", Slot = "3")]
 		public override string ToString()
- { return null; }
+ { return $"level {level_number}, spins {max_spin_count}, free {is_free}: {string.Join(", ", gifts ?? new string[0])}"; }
 	}
 }

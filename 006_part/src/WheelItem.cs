@@ -82,7 +82,7 @@ public int WheelStep
 	{
 		[Token(Token = "0x6000039")]
 		[Address(RVA = "0x13F15E0", Offset = "0x13F15E0", VA = "0x13F15E0")]
-		get { return default(int); }
+		get { return m_wheelStep; }
 	}
 
 	[Token(Token = "0x17000006")]
@@ -90,7 +90,7 @@ public GetGift GetGift
 	{
 		[Il2CppDummyDll.AddressAttribute(RVA = "0x13F15E8", Offset = "0x13F15E8", VA = "0x13F15E8")]
 		[Token(Token = "0x600003A")]
-		get { return null; }
+		get { return m_getGift; }
 	}
 
 	[Token(Token = "0x17000007")]
@@ -98,7 +98,7 @@ public GetGift GetGift
 	{
 		[Token(Token = "0x600003B")]
 		[Il2CppDummyDll.AddressAttribute(RVA = "0x13F15F0", Offset = "0x13F15F0", VA = "0x13F15F0")]
-		get { return null; }
+		get { return m_config; }
 	}
 
 	// Methods
@@ -106,22 +106,36 @@ public GetGift GetGift
 	[Token(Token = "0x600003C")]
     [Address(RVA = "0x13EAFAC", Offset = "0x13EAFAC", VA = "0x13EAFAC", Slot = "4")]
 	public virtual void Initialize(GiftConfig config, float weight = 1, int wheelStep = 0)
- { }
+ {
+		m_config = config;
+		Weight = weight;
+		m_wheelStep = wheelStep;
+		m_applied = false;
+		UpdateItem();
+ }
 
 	[Il2CppDummyDll.AddressAttribute(RVA = "0x13ECDE8", Offset = "0x13ECDE8", VA = "0x13ECDE8")]
 	[Token(Token = "0x600003D")]
 	public void ApplyColors(int i)
- { }
+ {
+		m_backgroundImage.color = m_colors[i].background;
+		m_checkImage.color = m_colors[i].check;
+ }
 
 	[Address(RVA = "0x13EB154", Offset = "0x13EB154", VA = "0x13EB154", Slot = "5")]
 	[Token(Token = "0x600003E")]
 	public virtual void Clear()
- { }
+ {
+		m_applied = false;
+		UpdateItem();
+ }
 
 	[Address(RVA = "0x13EB2A4", Offset = "0x13EB2A4", VA = "0x13EB2A4", Slot = "6")]
 	[Token(Token = "0x600003F")]
 	public virtual void UpdateItem()
- { }
+ {
+		m_checkImage.gameObject.SetActive(m_applied);
+ }
 
 	[Address(RVA = "0x13F15F8", Offset = "0x13F15F8", VA = "0x13F15F8", Slot = "7")]
 	[Token(Token = "0x6000040")]
@@ -131,12 +145,21 @@ public GetGift GetGift
 	[Token(Token = "0x6000041")]
     [Address(RVA = "0x13ED280", Offset = "0x13ED280", VA = "0x13ED280")]
 	public void SetChances(float chanceMin, float chanceMax)
- { }
+ {
+		m_chanceMin = chanceMin;
+		m_chanceMax = chanceMax;
+ }
 
 	[Token(Token = "0x6000042")]
     [Address(RVA = "0x13F15FC", Offset = "0x13F15FC", VA = "0x13F15FC", Slot = "8")]
 	public virtual void Apply()
- { }
+ {
+		if (m_applied)
+			return;
+		m_applied = true;
+		m_getGift.Apply(m_config);
+		UpdateItem();
+ }
 
 	/// <summary>
 	/// Says whether this slot is forced to win on the given spin, whatever the roll.
@@ -144,7 +167,7 @@ public GetGift GetGift
 	[Token(Token = "0x6000043")]
     [Address(RVA = "0x13EF104", Offset = "0x13EF104", VA = "0x13EF104")]
 	public bool IsForceItem(int wheelStep)
- { return default(bool); }
+ { return m_wheelStep > 0 && m_wheelStep == wheelStep; }
 
 	/// <summary>
 	/// Says whether the rolled chance falls inside this slot's m_chanceMin to m_chanceMax range.
@@ -152,7 +175,7 @@ public GetGift GetGift
 	[Il2CppDummyDll.AddressAttribute(RVA = "0x13EF1AC", Offset = "0x13EF1AC", VA = "0x13EF1AC")]
 	[Token(Token = "0x6000044")]
 	public bool IsTargetItem(float chance)
- { return default(bool); }
+ { return chance >= m_chanceMin && chance <= m_chanceMax; }
 
 	// Nested Types
 

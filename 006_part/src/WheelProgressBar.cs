@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using Il2CppDummyDll;
 using UnityEngine;
 using UnityEngine.UI;
@@ -53,7 +54,7 @@ public WheelGiftConfig Config
 	{
 		[Token(Token = "0x6000046")]
         [Address(RVA = "0x13F16A8", Offset = "0x13F16A8", VA = "0x13F16A8")]
-		get { return null; }
+		get { return m_config; }
 	}
 
 	// Methods
@@ -61,7 +62,18 @@ public WheelGiftConfig Config
 	[Token(Token = "0x6000047")]
     [Address(RVA = "0x13F16B0", Offset = "0x13F16B0", VA = "0x13F16B0")]
 	public void Show(int currentLevel, float fillTime = 2f, Action onFinished = null, bool crossEnable = false, bool checkEnable = false)
- { }
+ {
+		var levels = m_config.postLevelsWheels.Select(wheel => wheel.level_number).ToList();
+		int next = levels.Where(level => level >= currentLevel).DefaultIfEmpty(currentLevel).Min();
+		int previous = levels.Where(level => level < currentLevel).DefaultIfEmpty(0).Max();
+		float span = Mathf.Max(1, next - previous);
+		m_startFillLevel = Mathf.Clamp01((currentLevel - 1 - previous) / span);
+		m_endFillLevel = Mathf.Clamp01((currentLevel - previous) / span);
+		m_disabled.gameObject.SetActive(crossEnable);
+		m_check.gameObject.SetActive(checkEnable);
+		m_progress.fillAmount = m_startFillLevel;
+		StartCoroutine(Fill(fillTime, onFinished));
+ }
 
 	/// <summary>
 	/// Animates the fill over the given time and only then calls onFinished.
@@ -69,5 +81,19 @@ public WheelGiftConfig Config
 	[Token(Token = "0x6000048")]
     [Address(RVA = "0x13F1B38", Offset = "0x13F1B38", VA = "0x13F1B38")]
     private IEnumerator Fill(float time, Action onFinished)
- { return null; }
+ {
+		for (float t = 0f; t < time; t += Time.deltaTime)
+		{
+			SetFill(Mathf.Lerp(m_startFillLevel, m_endFillLevel, t / time));
+			yield return null;
+		}
+		SetFill(m_endFillLevel);
+		onFinished?.Invoke();
+ }
+
+	private void SetFill(float value)
+	{
+		m_progress.fillAmount = value;
+		m_progressPercent.text = $"{Mathf.RoundToInt(value * 100)}%";
+	}
 }

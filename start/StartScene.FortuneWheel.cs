@@ -1,0 +1,140 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Start
+{
+	public static partial class StartScene
+	{
+		public const string FortuneWheelScene = "FortuneWheel";
+
+		/// <summary>Plain wheels for a few levels: free ones on levels 3 and 6, a paid one on level 10.</summary>
+		public static WheelGiftConfig WheelGiftConfig { get; private set; }
+
+		/// <summary>The wheel's gifts, as the gifts' resources hold them: coins, and a tool for the skin sector.</summary>
+		public static readonly GiftConfig[] WheelGifts =
+		{
+			Coins("wheel_coins_50", 50), Coins("wheel_coins_100", 100), Coins("wheel_coins_200", 200),
+			Coins("wheel_coins_500", 500), ScriptableObject.CreateInstance<ToolsConfig>().Set("m_id", "wheel_tools")
+		};
+
+		private static GiftConfig Coins(string id, double value) =>
+			ScriptableObject.CreateInstance<CoinsGiftConfig>().Set("m_id", id).Set("m_value", value);
+
+		/// <summary>
+		/// The wheel's loader, which loads the wheel's scene; the scene holds the FortuneWheelManager (hidden
+		/// until a level's end opens it) with its sector templates, config and progress bar.
+		/// </summary>
+		private static Loading FortuneWheel(GameObject loaders)
+		{
+			string[] gifts = { "wheel_coins_50", "wheel_coins_100", "wheel_tools", "wheel_coins_200", "wheel_coins_50", "wheel_coins_500" };
+			WheelGiftConfig = ScriptableObject.CreateInstance<WheelGiftConfig>();
+			WheelGiftConfig.enabled = true;
+			WheelGiftConfig.m_openWheelLevel = 3;
+			WheelGiftConfig.m_maxTurnWheelCountFree = 1;
+			WheelGiftConfig.m_maxTurnWheelCount = 3;
+			WheelGiftConfig.showIntervalInRandomLevels = 5;
+			WheelGiftConfig.alternativeGiftsForDuplicates = new[] { "wheel_coins_100" };
+			WheelGiftConfig.postLevelsWheels = new List<WheelGiftConfig.PostLevelWheels>
+			{
+				new WheelGiftConfig.PostLevelWheels { level_number = 3, is_free = true, gifts = gifts },
+				new WheelGiftConfig.PostLevelWheels { level_number = 6, is_free = true, max_spin_count = 2, gifts = gifts },
+				new WheelGiftConfig.PostLevelWheels { level_number = 10, is_free = false, gifts = gifts }
+			};
+			EngineHost.RegisterScene(FortuneWheelScene, BuildFortuneWheelScene);
+
+			return loaders.AddComponent<LoadingFortuneWheel>()
+				.Set("m_name", FortuneWheelScene)
+				.Set("m_scenes", new List<SceneLoadingSettings>
+				{
+					new SceneLoadingSettings { m_name = FortuneWheelScene, m_mode = LoadSceneMode.Additive }
+				});
+		}
+
+		/// <summary>The wheel's scene: its context builds on the start scene's container.</summary>
+		private static void BuildFortuneWheelScene()
+		{
+			SceneContext.ParentContainer = Object.FindObjectOfType<SceneContext>().Container;
+			new GameObject("SceneContext").AddComponent<SceneContext>();
+
+			var wheel = new GameObject("FortuneWheel");
+			wheel.SetActive(false);
+			var circle = Child(wheel, "Circle");
+			var turnButton = Child<Button>(wheel, "TurnButton");
+			var closeButton = Child<Button>(wheel, "CloseButton");
+			var adIcon = Child(turnButton.gameObject, "AdIcon");
+			var reward = Child(wheel, "Reward");
+			var reward3D = Child(reward, "Reward3D");
+			Child(reward3D, "Target");
+			var manager = wheel.AddComponent<FortuneWheelManager>()
+				.Set("m_MainAnimator", wheel.AddComponent<Animator>())
+				.Set("m_CloseButton", closeButton)
+				.Set("m_CloseButtonAnimator", closeButton.gameObject.AddComponent<Animator>())
+				.Set("m_CloseButtonAppearanceDelay", 2f)
+				.Set("TurnButton", turnButton)
+				.Set("m_spinButtonText", Child<Text>(turnButton.gameObject, "Label"))
+				.Set("TurnButtonAnimator", turnButton.gameObject.AddComponent<Animator>())
+				.Set("TurnButtonAdIcon", adIcon)
+				.Set("Circle", circle)
+				.Set("m_wheelConfigs", new List<WheelGiftConfig> { WheelGiftConfig })
+				.Set("m_templates", new List<FortuneWheelManager.Templates> { WheelTemplates(6) })
+				.Set("m_fullCircles", 3)
+				.Set("m_maxLerpRotationTime", 4f)
+				.Set("m_Camera3DTransform", Child(wheel, "Camera3D").transform)
+				.Set("m_RewardUI3DObject", reward3D.AddComponent<UI3DObject>())
+				.Set("m_RewardAnimator", reward.AddComponent<Animator>())
+				.Set("m_RewardOpenParticleSystem", Child<ParticleSystem>(reward, "OpenFX"))
+				.Set("m_FlyItemsSpawner", Child<FlyItemsSpawner>(wheel, "FlyItems"))
+				.Set("m_pointer", Child(wheel, "Pointer").transform)
+				.Set("m_pointerMoveTime", 0.2f)
+				.Set("m_pointerMoveAngle", 20f)
+				.Set("m_showGiftDelay", 1f);
+			turnButton.onClick.AddListener(manager.TurnWheel);
+			closeButton.onClick.AddListener(manager.OnHideButtonClicked);
+
+			var bar = new GameObject("WheelProgressBar");
+			bar.AddComponent<WheelProgressBar>()
+				.Set("m_config", WheelGiftConfig)
+				.Set("m_check", Child<Image>(bar, "Check"))
+				.Set("m_progress", Child<Image>(bar, "Progress"))
+				.Set("m_disabled", Child<Image>(bar, "Disabled"))
+				.Set("m_progressPercent", Child<Text>(bar, "Percent"));
+		}
+
+		private static FortuneWheelManager.Templates WheelTemplates(int itemsCount) => new FortuneWheelManager.Templates
+		{
+			itemsCount = itemsCount,
+			defaultTemplate = WheelItemPrefab<SkinItem, DefaultGetGift>("SkinItem"),
+			coinsTemplate = WheelItemPrefab<CoinsItem, GetCoinsGift>("CoinsItem"),
+			characterTemplate = WheelItemPrefab<CharacterWheelItem, DefaultGetGift>("CharacterItem"),
+			customizationTemplate = WheelItemPrefab<CustomizationWheelItem, DefaultGetGift>("CustomizationItem"),
+			instrumentTemplate = WheelItemPrefab<InstrumentWheelItem, DefaultGetGift>("InstrumentItem")
+		};
+
+		/// <summary>A sector's prefab: its background and check images, two colour schemas, its gift getter and its views.</summary>
+		private static TItem WheelItemPrefab<TItem, TGetGift>(string name) where TItem : WheelItem where TGetGift : GetGift
+		{
+			var prefab = EngineHost.CreatePrefab(name);
+			prefab.AddComponent<Animator>();
+			var item = prefab.AddComponent<TItem>()
+				.Set("m_getGift", prefab.AddComponent<TGetGift>())
+				.Set("m_backgroundImage", Child<Image>(prefab, "Background"))
+				.Set("m_checkImage", Child<Image>(prefab, "CheckImage"))
+				.Set("m_colors", new List<WheelItem.ColorSchema>
+				{
+					new WheelItem.ColorSchema { background = new Color(1f, 0.8f, 0.2f), check = Color.white },
+					new WheelItem.ColorSchema { background = new Color(0.3f, 0.6f, 1f), check = Color.white }
+				})
+				.Set("m_image", Child<Image>(prefab, "Icon"))
+				.Set("m_explodeEffect", Child<ParticleSystem>(prefab, "ExplodeFX"))
+				.Set("m_shineEffect", Child<ParticleSystem>(prefab, "ShineFX"))
+				.Set("m_delayBetweenEffects", 0.3f)
+				.Set("m_check", Child(prefab, "Check").transform);
+			if (item is CoinsItem)
+				item.Set("m_amount", Child<Text>(prefab, "Amount"));
+			return item;
+		}
+	}
+}
