@@ -325,6 +325,10 @@ public class FortuneWheelManager : MonoBehaviour
         {
             RewardedTurnWheel();
         }
+        else
+        {
+            OnCantClaimEvent?.Invoke();
+        }
     }
 
     private bool GetIsCanInteract()
@@ -507,6 +511,7 @@ public class FortuneWheelManager : MonoBehaviour
     private void OnAnimationHideFinished()
     {
         gameObject?.SetActive(false);
+        OnDisapearanceEvent?.Invoke();
     }
 
     private void Update()
@@ -523,6 +528,7 @@ public class FortuneWheelManager : MonoBehaviour
                 }
 
                 GiveAwardByAngle();
+                OnSpinnedEvent?.Invoke();
                 return;
             }
 
