@@ -36,6 +36,7 @@ namespace Start
 			RegisterAudio();
 			EngineHost.RegisterScene(Name, Build);
 			EngineHost.RegisterScene(MetaScene, () => { });
+			RegisterMiniGame();
 		}
 
 		private static GameObject SplashPrefab()
@@ -65,7 +66,8 @@ namespace Start
 				.Set("m_name", MetaScene)
 				.Set("m_scenes", new List<SceneLoadingSettings>
 				{
-					new SceneLoadingSettings { m_name = MetaScene, m_mode = LoadSceneMode.Additive }
+					new SceneLoadingSettings { m_name = MetaScene, m_mode = LoadSceneMode.Additive },
+					new SceneLoadingSettings { m_name = BombScene, m_mode = LoadSceneMode.Additive }
 				});
 
 			var loadingScreen = new GameObject("LoadingScreen");
@@ -93,6 +95,7 @@ namespace Start
 			PeriodicReward();
 			new GameObject("Main").AddComponent<Main>();
 			BuildNotifications();
+			BuildAds();
 		}
 	}
 }

@@ -16,6 +16,6 @@ public class AppMetricaAnalyticsManager : AnalyticsManager
     {      
 		// AppMetrica takes its own parameter shape, so the dictionary is converted first; null
 		// parameters go straight to the converter.
-		AppMetrica.ReportEvent (eventName, AnalyticsUtil.ConvertToAppMetricaParams (parameters));
+		AppMetrica.Instance.ReportEvent (eventName, AnalyticsUtil.ConvertToAppMetricaParams (parameters));
     }
 }

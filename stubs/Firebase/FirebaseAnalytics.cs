@@ -1,5 +1,6 @@
 // Firebase Analytics (Firebase.Analytics): plain stand-in; the events are kept in memory and logged to the console.
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -11,6 +12,14 @@ namespace Firebase.Analytics
 		{
 			Name = parameterName;
 			Value = parameterValue;
+		}
+
+		public Parameter(string parameterName, long parameterValue) : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
+		{
+		}
+
+		public Parameter(string parameterName, double parameterValue) : this(parameterName, parameterValue.ToString(CultureInfo.InvariantCulture))
+		{
 		}
 
 		public string Name { get; }
