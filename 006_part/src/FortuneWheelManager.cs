@@ -454,7 +454,7 @@ public class FortuneWheelManager : MonoBehaviour
         m_RewardOpenParticleSystem.Play();
         yield return new WaitForSeconds(Time.fixedDeltaTime);
 
-        yield return m_RewardUI3DObject.Activate(0.0f);
+        m_RewardUI3DObject.DisableObjects();
         m_RewardUI3DObject.gameObject.SetActive(false);
 
         if(m_currentOverrideShowed != null)
