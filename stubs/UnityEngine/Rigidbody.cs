@@ -1,0 +1,7 @@
+// UnityEngine.Rigidbody: plain stand-in; the body is not simulated.
+namespace UnityEngine
+{
+	public class Rigidbody : Component
+	{
+	}
+}
