@@ -14,7 +14,7 @@ namespace Start
 		public static WheelGiftConfig WheelGiftConfig { get; private set; }
 
 		/// <summary>The wheel's gifts, as the gifts' resources hold them: coins, and a tool for the skin sector.</summary>
-		public static readonly GiftConfig[] WheelGifts =
+		private static GiftConfig[] WheelGifts() => new[]
 		{
 			Coins("wheel_coins_50", 50), Coins("wheel_coins_100", 100), Coins("wheel_coins_200", 200),
 			Coins("wheel_coins_500", 500), ScriptableObject.CreateInstance<ToolsConfig>().Set("m_id", "wheel_tools")
@@ -67,7 +67,12 @@ namespace Start
 			var adIcon = Child(turnButton.gameObject, "AdIcon");
 			var reward = Child(wheel, "Reward");
 			var reward3D = Child(reward, "Reward3D");
-			Child(reward3D, "Target");
+			var rewardTarget = Child(reward3D, "Target");
+			var coinsTarget = Child(wheel, "CoinsTarget");
+			coinsTarget.AddComponent<RectTransform>();
+			var flyItem = EngineHost.CreatePrefab("WheelFlyItem");
+			flyItem.AddComponent<RectTransform>();
+			flyItem.AddComponent<Image>();
 			var manager = wheel.AddComponent<FortuneWheelManager>()
 				.Set("m_MainAnimator", wheel.AddComponent<Animator>())
 				.Set("m_CloseButton", closeButton)
@@ -83,10 +88,22 @@ namespace Start
 				.Set("m_fullCircles", 3)
 				.Set("m_maxLerpRotationTime", 4f)
 				.Set("m_Camera3DTransform", Child(wheel, "Camera3D").transform)
-				.Set("m_RewardUI3DObject", reward3D.AddComponent<UI3DObject>())
+				.Set("m_RewardUI3DObject", reward3D.AddComponent<UI3DObject>().Set("m_TargetObject", rewardTarget.transform))
 				.Set("m_RewardAnimator", reward.AddComponent<Animator>())
 				.Set("m_RewardOpenParticleSystem", Child<ParticleSystem>(reward, "OpenFX"))
-				.Set("m_FlyItemsSpawner", Child<FlyItemsSpawner>(wheel, "FlyItems"))
+				.Set("m_FlyItemsSpawner", Child<FlyItemsSpawner>(wheel, "FlyItems")
+					.Set("m_FlyItemPrefab", flyItem.AddComponent<FlyItemToUI>())
+					.Set("m_Canvas", wheel.AddComponent<Canvas>())
+					.Set("m_EFlyItemStartPositionType", EFlyItemStartPositionType.Position)
+					.Set("m_EFlyItemFinishPositionType", EFlyItemFinishPositionType.UIElement)
+					.Set("m_UITargetElement", coinsTarget.transform)
+					.Set("m_SpawnMaxOffset", 30f)
+					.Set("m_SpawnItemsCount", 5)
+					.Set("m_Scale", Vector3.one)
+					.Set("m_AppearanceDuration", 0.2f)
+					.Set("m_FlyDelay", new Vector2(0f, 0.2f))
+					.Set("m_FlyDuration", new Vector2(0.5f, 0.8f))
+					.Set("m_FlyOffsetPositions", new Vector4(100f, 100f, 50f, 150f)))
 				.Set("m_pointer", Child(wheel, "Pointer").transform)
 				.Set("m_pointerMoveTime", 0.2f)
 				.Set("m_pointerMoveAngle", 20f)

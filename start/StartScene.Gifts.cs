@@ -47,7 +47,8 @@ namespace Start
 			var resources = ScriptableObject.CreateInstance<GiftsResources>().Set("m_GiftsResourcesGroups", new[]
 			{
 				new GiftsResourcesGroup { giftResourcesDatas = new[] { Data(coins, false) } },
-				new GiftsResourcesGroup { giftResourcesDatas = new[] { Data(tools, true), Data(welding, true) } }
+				new GiftsResourcesGroup { giftResourcesDatas = new[] { Data(tools, true), Data(welding, true) } },
+				new GiftsResourcesGroup { giftResourcesDatas = System.Array.ConvertAll(WheelGifts(), gift => Data(gift, false)) }
 			});
 
 			var giftsConfig = ScriptableObject.CreateInstance<GiftsConfig>();

@@ -694,7 +694,7 @@ namespace RaldeRa.Gifts
         /// Fallback shower that accepts every gift, shows the 3D object's target and passes its
         /// transform to the callback.
         /// </summary>
-        private class DefaultItemShower : IOverrideItemShower
+        public class DefaultItemShower : IOverrideItemShower
         {
             private GiftsResources GiftsResources { get; }
 

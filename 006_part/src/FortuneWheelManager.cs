@@ -6,6 +6,7 @@ using DG.Tweening;
 using Commands.custom;
 using Model.Item.Currency;
 using Model.User;
+using RaldeRa.Gifts;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -23,38 +24,6 @@ public class FortuneWheelManager : MonoBehaviour
     public event Action OnSpinnedEvent;
     public event Action OnDisapearanceEvent;
     public event Action OnCantClaimEvent;
-
-    public interface IOverrideItemShower
-    {
-        bool IsSupportItem(GiftConfig gift);
-
-        void Show(GiftConfig gift, UI3DObject ui3dObj, Action<Transform> callback);
-
-        void Hide();
-    }
-
-    private class DefaultItemShower : IOverrideItemShower
-    {
-        private readonly GiftsResources m_GiftsResources;
-
-        private GiftsResources GiftsResources
-        {
-            get { return m_GiftsResources; }
-        }
-
-        public bool IsSupportItem(GiftConfig gift)
-        {
-            return false;
-        }
-
-        public void Show(GiftConfig gift, UI3DObject ui3dObj, Action<Transform> callback)
-        {
-        }
-
-        public void Hide()
-        {
-        }
-    }
 
     [Serializable]
     public class Templates
@@ -94,7 +63,7 @@ public class FortuneWheelManager : MonoBehaviour
     private List<WheelItem> m_wheelItemsList;
     [SerializeField] protected FlyItemsSpawner m_FlyItemsSpawner;
 
-    [Inject] private List<IOverrideItemShower> _overrideGiftShowers;
+    [Inject] private List<GiftsManager.IOverrideItemShower> _overrideGiftShowers;
 
     [SerializeField] private Transform m_pointer;
     [SerializeField] private float m_pointerMoveTime;
@@ -112,7 +81,7 @@ public class FortuneWheelManager : MonoBehaviour
     private int m_CurrentSpinsCount;
     private WheelGiftConfig.PostLevelWheels m_postLevelWheels;
     private int m_currentConfigIndex;
-    private IOverrideItemShower m_currentOverrideShowed;
+    private GiftsManager.IOverrideItemShower m_currentOverrideShowed;
     private bool IsRewardVideoUnderShowing { get; set; }
 
     private bool m_AnalyticWheelShowSended;
@@ -413,7 +382,7 @@ public class FortuneWheelManager : MonoBehaviour
     private IEnumerator ShowRewardModelCoroutine(GiftConfig giftConfig, bool alreadyAdded = true)
     {
         var defaultGiftShower =
-            _overrideGiftShowers.FirstOrDefault(x => x.IsSupportItem(giftConfig)) ?? new DefaultItemShower();
+            _overrideGiftShowers.FirstOrDefault(x => x.IsSupportItem(giftConfig)) ?? new GiftsManager.DefaultItemShower();
         
         if(m_currentOverrideShowed != null)
         {

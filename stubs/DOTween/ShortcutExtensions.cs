@@ -14,6 +14,19 @@ namespace DG.Tweening
 		public static Tweener DOLocalMoveZ(this Transform target, float endValue, float duration) =>
 			DOTween.To(() => target.localPosition.z, z => target.localPosition = new Vector3(target.localPosition.x, target.localPosition.y, z), endValue, duration);
 
+		/// <summary>LocalAxisAdd turns by the end value from wherever the rotation is, so tweens at once add up.</summary>
+		public static Tweener DOLocalRotate(this Transform target, Vector3 endValue, float duration, RotateMode mode = RotateMode.Fast)
+		{
+			if (mode == RotateMode.Fast)
+				return DOTween.To(() => target.localRotation, q => target.localRotation = q, Quaternion.Euler(endValue), duration);
+			float applied = 0f;
+			return DOTween.To(() => 0f, t =>
+			{
+				target.localRotation = target.localRotation * Quaternion.Euler(endValue * (t - applied));
+				applied = t;
+			}, 1f, duration);
+		}
+
 		public static Tweener DOAnchorPos(this RectTransform target, Vector2 endValue, float duration) =>
 			DOTween.To(() => target.anchoredPosition, v => target.anchoredPosition = v, endValue, duration);
 

@@ -154,6 +154,26 @@ namespace Game.Tests.FortuneWheel
 		}
 
 		[Fact]
+		public void ASectorWhoseItemTheUserHasGivesTheAlternativeGiftInstead()
+		{
+			var wheel = Open(6);
+			var sectors = Sectors(wheel);
+			var tools = sectors.Single(item => item.GiftConfig is ToolsConfig);
+			foreach (var item in sectors)
+				item.SetChances(item == tools ? 0f : 2f, item == tools ? 1f : 2f);
+
+			Spin(wheel);
+			Assert.True(EngineHost.RunUntil(() => !Player.Field<bool>(wheel, "m_ShowRewardModel"), 10f), "the reward was not closed");
+			double before = Coins;
+			Spin(wheel);
+			EngineHost.RunFor(0.5f);
+
+			Assert.Equal(tools, Landed(wheel));
+			Assert.Single(Player.Resolve<User>().GetItems<ToolsItem>());
+			Assert.Equal(before + 100, Coins);
+		}
+
+		[Fact]
 		public void ASectorGivesItsGiftOnceAndPlaysItsEffects()
 		{
 			var wheel = Open(3);
