@@ -132,6 +132,7 @@ namespace Game.Tests.FortuneWheel
 			else
 				Assert.True(Player.Resolve<User>().HasItem(landed.GiftConfig.m_id));
 			Assert.True(Player.Field<ParticleSystem>(wheel, "m_RewardOpenParticleSystem").isPlaying);
+			Assert.True(Player.Field<FlyItemsSpawner>(wheel, "m_FlyItemsSpawner").IsPlaying);
 			Assert.False(TurnButton(wheel).interactable);
 			double after = Coins;
 
