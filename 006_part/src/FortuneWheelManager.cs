@@ -101,6 +101,7 @@ public class FortuneWheelManager : MonoBehaviour
 
     private void OnEnable()
     {
+        m_CurrentSpinsCount = 1;
         RefreshSpinButtonText();
         TurnButtonAnimator.SetFloat("AdOrTokenSwitcher", raldetraBackend.ServiceProvider.MainNativeParamsService
             .UnlimitedIntervalMaximumTokenPrices.Length == 0
@@ -114,8 +115,6 @@ public class FortuneWheelManager : MonoBehaviour
         Debug.Log($"is token or ad enabled? {isTokenOrAdEnabled} {isAdEnabled}");
         
         CalculateChances();
-
-        m_CurrentSpinsCount = 1;
         RefreshTurnButton(isAdEnabled);
     }
 
