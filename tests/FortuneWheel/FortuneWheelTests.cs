@@ -196,6 +196,7 @@ namespace Game.Tests.FortuneWheel
 			EngineHost.RunFor(0.5f);
 			Assert.True(Player.Field<ParticleSystem>(skinItem, "m_shineEffect").isPlaying);
 			Assert.Equal(new Color(1f, 0.8f, 0.2f), Player.Field<Image>(skinItem, "m_backgroundImage").color);
+			Assert.Equal("wheel_tools_icon", Player.Field<Image>(skinItem, "m_image").sprite.name);
 		}
 
 		[Fact]
