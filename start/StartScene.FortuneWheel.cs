@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Linq;
+using Model.Item.Workshop;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -10,14 +12,22 @@ namespace Start
 	{
 		public const string FortuneWheelScene = "FortuneWheel";
 
-		/// <summary>Plain wheels for a few levels: free ones on levels 3 and 6, a paid one on level 10.</summary>
+		/// <summary>Plain wheels of eight sectors for a few levels: free ones on levels 3 and 6, a paid one on level 10.</summary>
 		public static WheelGiftConfig WheelGiftConfig { get; private set; }
 
-		/// <summary>The wheel's gifts, as the gifts' resources hold them: coins, and a tool for the skin sector.</summary>
-		private static GiftConfig[] WheelGifts() => new[]
+		/// <summary>
+		/// The wheel's gifts, as the gifts' resources hold them: coins, a tool for the skin sector, a character, a
+		/// customization and an instrument.
+		/// </summary>
+		private static GiftConfig[] WheelGifts() => new GiftConfig[]
 		{
 			Coins("wheel_coins_50", 50), Coins("wheel_coins_100", 100), Coins("wheel_coins_200", 200),
-			Coins("wheel_coins_500", 500), ScriptableObject.CreateInstance<ToolsConfig>().Set("m_id", "wheel_tools")
+			Coins("wheel_coins_500", 500), ScriptableObject.CreateInstance<ToolsConfig>().Set("m_id", "wheel_tools"),
+			ScriptableObject.CreateInstance<CharacterGiftConfig>().Set("m_id", "wheel_character")
+				.Set("characterItem", new CharacterItem { Id = "wheel_character", m_incomeValue = 2, m_incomePeriod = 1 }),
+			ScriptableObject.CreateInstance<CustomizationGiftConfig>().Set("m_id", "wheel_customization")
+				.Set("customizationItem", new CustomizationItem { Id = "wheel_customization" }),
+			ScriptableObject.CreateInstance<ModuleInstrument>().Set("m_id", "wheel_instrument")
 		};
 
 		private static GiftConfig Coins(string id, double value) =>
@@ -29,7 +39,7 @@ namespace Start
 		/// </summary>
 		private static Loading FortuneWheel(GameObject loaders)
 		{
-			string[] gifts = { "wheel_coins_50", "wheel_coins_100", "wheel_tools", "wheel_coins_200", "wheel_coins_50", "wheel_coins_500" };
+			string[] gifts = { "wheel_coins_50", "wheel_coins_100", "wheel_tools", "wheel_character", "wheel_coins_200", "wheel_customization", "wheel_coins_500", "wheel_instrument" };
 			WheelGiftConfig = ScriptableObject.CreateInstance<WheelGiftConfig>();
 			WheelGiftConfig.enabled = true;
 			WheelGiftConfig.m_openWheelLevel = 3;
@@ -56,7 +66,7 @@ namespace Start
 		/// <summary>The wheel's scene: its context builds on the start scene's container.</summary>
 		private static void BuildFortuneWheelScene()
 		{
-			SceneContext.ParentContainer = Object.FindObjectOfType<SceneContext>().Container;
+			SceneContext.ParentContainer = Object.FindObjectsOfType<SceneContext>().First(c => c.gameObject.scene.name == Name).Container;
 			new GameObject("SceneContext").AddComponent<SceneContext>();
 
 			var wheel = new GameObject("FortuneWheel");
@@ -84,7 +94,7 @@ namespace Start
 				.Set("TurnButtonAdIcon", adIcon)
 				.Set("Circle", circle)
 				.Set("m_wheelConfigs", new List<WheelGiftConfig> { WheelGiftConfig })
-				.Set("m_templates", new List<FortuneWheelManager.Templates> { WheelTemplates(6) })
+				.Set("m_templates", new List<FortuneWheelManager.Templates> { WheelTemplates(8) })
 				.Set("m_fullCircles", 3)
 				.Set("m_maxLerpRotationTime", 4f)
 				.Set("m_Camera3DTransform", Child(wheel, "Camera3D").transform)
@@ -125,8 +135,8 @@ namespace Start
 			itemsCount = itemsCount,
 			defaultTemplate = WheelItemPrefab<SkinItem, DefaultGetGift>("SkinItem"),
 			coinsTemplate = WheelItemPrefab<CoinsItem, GetCoinsGift>("CoinsItem"),
-			characterTemplate = WheelItemPrefab<CharacterWheelItem, DefaultGetGift>("CharacterItem"),
-			customizationTemplate = WheelItemPrefab<CustomizationWheelItem, DefaultGetGift>("CustomizationItem"),
+			characterTemplate = WheelItemPrefab<CharacterWheelItem, GetCharacterGift>("CharacterItem"),
+			customizationTemplate = WheelItemPrefab<CustomizationWheelItem, GetCustomizationGift>("CustomizationItem"),
 			instrumentTemplate = WheelItemPrefab<InstrumentWheelItem, DefaultGetGift>("InstrumentItem")
 		};
 

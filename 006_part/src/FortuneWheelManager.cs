@@ -227,15 +227,15 @@ public class FortuneWheelManager : MonoBehaviour
     /// </summary>
     private static WheelItem TemplateFor(Templates templates, GiftConfig gift)
     {
-        switch (gift.GetType().Name)
+        switch (gift)
         {
-            case nameof(CoinsGiftConfig):
+            case CoinsGiftConfig _:
                 return templates.coinsTemplate;
-            case "CharacterGiftConfig":
+            case CharacterGiftConfig _:
                 return templates.characterTemplate;
-            case "CustomizationGiftConfig":
+            case CustomizationGiftConfig _:
                 return templates.customizationTemplate;
-            case "ModuleInstrument":
+            case ModuleInstrument _:
                 return templates.instrumentTemplate;
             default:
                 return templates.defaultTemplate;

@@ -93,13 +93,16 @@ namespace Game.Tests.FortuneWheel
 
 			var expected = StartScene.WheelGiftConfig.postLevelsWheels.First(w => w.level_number == 3).gifts;
 			Assert.Equal(expected, sectors.Select(item => item.GiftConfig.m_id));
-			Assert.Equal(5, sectors.Count(item => item is CoinsItem));
+			Assert.Equal(4, sectors.Count(item => item is CoinsItem));
 			Assert.IsType<SkinItem>(sectors.Single(item => item.GiftConfig is ToolsConfig));
+			Assert.IsType<CharacterWheelItem>(sectors.Single(item => item.GiftConfig is CharacterGiftConfig));
+			Assert.IsType<CustomizationWheelItem>(sectors.Single(item => item.GiftConfig is CustomizationGiftConfig));
+			Assert.IsType<InstrumentWheelItem>(sectors.Single(item => item.GiftConfig is ModuleInstrument));
 			Assert.Equal(0f, sectors[0].m_chanceMin);
 			Assert.Equal(1f, sectors.Last().m_chanceMax, 4);
 			for (int i = 1; i < sectors.Length; i++)
 				Assert.Equal(sectors[i - 1].m_chanceMax, sectors[i].m_chanceMin);
-			Assert.Equal(new[] { 0f, 60f, 120f, 180f, 240f, 300f }, sectors.Select(item => Mathf.Round(item.transform.localEulerAngles.z)));
+			Assert.Equal(new[] { 0f, 45f, 90f, 135f, 180f, 225f, 270f, 315f }, sectors.Select(item => Mathf.Round(item.transform.localEulerAngles.z)));
 		}
 
 		[Fact]
@@ -191,7 +194,7 @@ namespace Game.Tests.FortuneWheel
 			Assert.True(Player.Field<ParticleSystem>(coinsItem, "m_explodeEffect").isPlaying);
 			Assert.Equal(((CoinsGiftConfig)coinsItem.GiftConfig).m_value.ToString(), Player.Field<Text>(coinsItem, "m_amount").text);
 
-			var skinItem = Sectors(wheel).OfType<SkinItem>().Single();
+			var skinItem = Sectors(wheel).Single(item => item.GetType() == typeof(SkinItem));
 			skinItem.ShowFX();
 			EngineHost.RunFor(0.5f);
 			Assert.True(Player.Field<ParticleSystem>(skinItem, "m_shineEffect").isPlaying);
