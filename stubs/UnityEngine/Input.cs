@@ -1,4 +1,4 @@
-// UnityEngine.Input and Touch: plain stand-in; the host sets the mouse position and the touches.
+// UnityEngine.Input and Touch: plain stand-in; the host sets the mouse position, the mouse buttons and the touches.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -12,6 +12,21 @@ namespace UnityEngine
 		public static int touchCount => Touches.Count;
 
 		public static Touch GetTouch(int index) => Touches[index];
+
+		private static readonly Dictionary<int, int> s_mouseButtonsDownFrame = new Dictionary<int, int>();
+
+		/// <summary>The host presses or releases a mouse button; a button pressed is down in the next frame.</summary>
+		public static void SetMouseButton(int button, bool pressed)
+		{
+			if (!pressed)
+				s_mouseButtonsDownFrame.Remove(button);
+			else if (!s_mouseButtonsDownFrame.ContainsKey(button))
+				s_mouseButtonsDownFrame[button] = Time.frameCount + 1;
+		}
+
+		public static bool GetMouseButton(int button) => s_mouseButtonsDownFrame.ContainsKey(button);
+
+		public static bool GetMouseButtonDown(int button) => s_mouseButtonsDownFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
 	}
 
 	public struct Touch
