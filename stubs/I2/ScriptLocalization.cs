@@ -1,8 +1,0 @@
-// I2 Localization's ScriptLocalization: small working replacement; with no language source loaded a term translates to itself.
-namespace I2.Loc
-{
-	public static class ScriptLocalization
-	{
-		public static string Get(string Term) => Term;
-	}
-}
