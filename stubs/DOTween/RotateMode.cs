@@ -1,4 +1,4 @@
-// DOTween's RotateMode (DG.Tweening): working replacement; the stand-in turns the euler angles toward the end value in every mode.
+// DOTween's RotateMode (DG.Tweening): working replacement; how a rotation tween reads its end value.
 namespace DG.Tweening
 {
 	public enum RotateMode

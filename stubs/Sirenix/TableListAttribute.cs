@@ -6,5 +6,8 @@ namespace Sirenix.OdinInspector
 	[AttributeUsage(AttributeTargets.All)]
 	public class TableListAttribute : Attribute
 	{
+		public bool AlwaysExpanded { get; set; }
+
+		public bool HideToolbar { get; set; }
 	}
 }
