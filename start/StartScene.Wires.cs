@@ -16,6 +16,9 @@ namespace Start
 			public const string ConnectableWire = "ConnectableWireModule";
 			public const string FixedPlugs = "FixedPlugsModule";
 			public const string MatchCables = "MatchCablesModule";
+			public const string DrawLightUp = "DrawLightUpModule";
+			/// <summary>The layer of what a drawn wire may not pass through.</summary>
+			public const int WireObstacleLayer = 15;
 			/// <summary>The layer of the parts the cables' plugs are picked and dropped on.</summary>
 			public const int InteractiveLayer = 14;
 			/// <summary>The layer of the surface the plugs are dragged over.</summary>
@@ -29,6 +32,10 @@ namespace Start
 		private static void AddWireLevels(LevelsConfig levels, ref GameObject levelPrefab)
 		{
 			EngineHost.LayerNames[WiresLevel.InteractiveLayer] = "Interactive";
+			var gameplay = ScriptableObject.CreateInstance<Module.GameplayConfigsV2>();
+			gameplay.name = nameof(Module.GameplayConfigsV2);
+			gameplay.DrawingSettings.Mask = 1 << WiresLevel.WireObstacleLayer;
+			EngineHost.RegisterResource(nameof(Module.GameplayConfigsV2), gameplay);
 			levels.levels.Add(new Level { level_number = levels.levels.Count + 1, level_name = WiresLevel.Name });
 			if (PlayedLevel == WiresLevel.Name)
 				levelPrefab = WiresLevelPrefab();
@@ -43,7 +50,8 @@ namespace Start
 				WireModule(Child(level, WiresLevel.Wire, new Vector3(-1.5f, 3.5f, 0f))),
 				ConnectableWireModule(Child(level, WiresLevel.ConnectableWire, new Vector3(1.5f, 3.5f, 0f))),
 				FixedPlugsModule(Child(level, WiresLevel.FixedPlugs, new Vector3(0f, 1.5f, 0f))),
-				MatchCablesModule(Child(level, WiresLevel.MatchCables, Vector3.zero))
+				MatchCablesModule(Child(level, WiresLevel.MatchCables, Vector3.zero)),
+				DrawLightUpModule(Child(level, WiresLevel.DrawLightUp, new Vector3(0f, -4.6f, 0f)))
 			};
 			modules.AddRange(AnimationTriggers(Child(level, "AnimationTriggers", new Vector3(0f, -2f, 0f))));
 			SplineAndSprites(Child(level, "SplinesAndSprites", new Vector3(0f, -3.2f, 0f)));
@@ -265,6 +273,47 @@ namespace Start
 			Child(row, "RemovablePart", Vector3.zero).AddComponent<ObjectVisualRemoval>();
 			Child(row, "Blur", Vector3.zero).AddComponent<PostEffectsBlur>();
 			Child(row, "Slowmo", Vector3.zero).AddComponent<SlowmoToggler>();
+		}
+	
+		/// <summary>
+		/// Three wires to draw over a surface, each from its start dot to its end dot: two red rivals and a
+		/// blue one linked to the first red.
+		/// </summary>
+		private static ModuleClass DrawLightUpModule(GameObject module)
+		{
+			GameObject surface = Part(module, "DrawSurface", new Vector3(0f, 0f, 0.5f));
+			surface.GetComponent<BoxCollider>().size = new Vector3(6f, 1.4f, 0.1f);
+			Mechanics.DrawLightUp.ColorWireDrawing Wire(string name, Vector3 start, Vector3 end, Color color)
+			{
+				GameObject startDot = Part(module, name + "Start", start);
+				startDot.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+				GameObject endDot = Part(module, name + "End", end);
+				endDot.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+				GameObject mesh = Child(module, name + "Mesh", Vector3.zero);
+				mesh.AddComponent<MeshFilter>();
+				mesh.AddComponent<MeshClickListener>();
+				var collisions = mesh.AddComponent<Mechanics.DrawLightUp.MeshCollisionListener>();
+				return Child(module, name, start).AddComponent<Mechanics.DrawLightUp.ColorWireDrawing>()
+					.Set("m_meshDrawer", mesh.AddComponent<Module.ColorMeshDrawing>())
+					.Set("m_meshCollisionListener", collisions)
+					.Set("m_pointsMeshRenderer", new MeshRenderer[0])
+					.Set("particleSystems", new[] { Child(module, name + "Sparks", end).AddComponent<ParticleSystem>() })
+					.Set("m_plugStartMesh", startDot.AddComponent<MeshRenderer>().Set("m_Materials", new[] { new Material((Shader)null) }))
+					.Set("m_plugEndMesh", endDot.AddComponent<MeshRenderer>().Set("m_Materials", new[] { new Material((Shader)null) }))
+					.Set("m_lineStart", startDot.transform)
+					.Set("m_lineEnd", endDot.transform)
+					.Set("m_color", color)
+					.Set("_wireDrawingSettings", new Mechanics.SandBox.WireDrawingTrajectory.WireDrawingSettings { Distance = 0.25f });
+			}
+			var red = new Color(1f, 0f, 0f);
+			var first = Wire("RedWire", new Vector3(-2.5f, 0.3f, 0f), new Vector3(-0.5f, 0.3f, 0f), red);
+			var rival = Wire("RivalWire", new Vector3(0.5f, 0.3f, 0f), new Vector3(2.5f, 0.3f, 0f), red);
+			var blue = Wire("BlueWire", new Vector3(-2.5f, -0.4f, 0f), new Vector3(-0.5f, -0.4f, 0f), new Color(0f, 0f, 1f));
+			first.Set("m_connectedWires", new List<Mechanics.DrawLightUp.ColorWireDrawing> { blue });
+			return module.AddComponent<Mechanics.DrawLightUp.DrawLightUp>()
+				.Set("m_wireDrawings", new List<Mechanics.DrawLightUp.ColorWireDrawing> { first, rival, blue })
+				.Set("m_workWithoutButtonOnStart", true)
+				.Set("m_soundOnComplete", "sound_5");
 		}
 	}
 }

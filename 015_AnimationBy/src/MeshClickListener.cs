@@ -13,6 +13,7 @@ public class MeshClickListener : MonoBehaviour
 
 	public void SetColorWireDrawing(ColorWireDrawing colorWireDrawing)
 	{
+		m_colorWireDrawing = colorWireDrawing;
 	}
 
 	/// <summary>
@@ -20,5 +21,6 @@ public class MeshClickListener : MonoBehaviour
 	/// </summary>
 	private void OnMouseDown()
 	{
+		EventMeshClicked?.Invoke(m_colorWireDrawing);
 	}
 }

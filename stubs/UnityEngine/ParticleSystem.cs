@@ -1,4 +1,4 @@
-// UnityEngine.ParticleSystem: plain stand-in that keeps its playing state only.
+// UnityEngine.ParticleSystem: plain stand-in that keeps its playing state and start colour only.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
@@ -8,5 +8,20 @@ namespace UnityEngine
 		public void Play() => isPlaying = true;
 
 		public void Stop() => isPlaying = false;
+
+		[SerializeField]
+		private Color m_StartColor = Color.white;
+
+		public MainModule main => new MainModule(this);
+
+		/// <summary>The main settings: a view onto its particle system, as in Unity.</summary>
+		public struct MainModule
+		{
+			private readonly ParticleSystem m_system;
+
+			internal MainModule(ParticleSystem system) => m_system = system;
+
+			public Color startColor { get => m_system.m_StartColor; set => m_system.m_StartColor = value; }
+		}
 	}
 }

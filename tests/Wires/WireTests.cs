@@ -283,5 +283,37 @@ namespace Game.Tests.Wires
 			Assert.Equal(1f, Time.timeScale);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+	
+		[Fact]
+		public void DrawnWiresJoinTheirDotsHideTheirRivalsResetOnCollisionOrClickAndCompleteTheModule()
+		{
+			var module = Module<Mechanics.DrawLightUp.DrawLightUp>();
+			Mechanics.DrawLightUp.ColorWireDrawing Wire(string name) => Part(name).GetComponent<Mechanics.DrawLightUp.ColorWireDrawing>();
+			int Drawn(string name) => Part(name + "Mesh").GetComponent<Module.ColorMeshDrawing>().Points.Count;
+
+			Drag(Part("RedWireStart"), Part("RedWireEnd").transform.position);
+			Assert.True(Wire("RedWire").IsConnected);
+			Assert.True(Drawn("RedWire") > 2);
+			Assert.False(Part("RivalWire").activeSelf);
+			Assert.True(Part("BlueWire").activeSelf);
+			Assert.False(module.IsCompleted);
+
+			Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
+			Assert.False(Wire("BlueWire").IsConnected);
+			Assert.True(Drawn("BlueWire") > 2);
+			EngineHost.Broadcast("OnCollisionEnter", new Collision());
+			Assert.Equal(0, Drawn("BlueWire"));
+
+			Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
+			Assert.True(Drawn("BlueWire") > 2);
+			EngineHost.Call(Part("RedWireMesh").GetComponent<MeshClickListener>(), "OnMouseDown");
+			Assert.Equal(0, Drawn("BlueWire"));
+
+			Drag(Part("BlueWireStart"), Part("BlueWireEnd").transform.position);
+			Assert.True(Wire("BlueWire").IsConnected);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, m_solved);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }

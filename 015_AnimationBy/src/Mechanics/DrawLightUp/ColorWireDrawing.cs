@@ -1,5 +1,4 @@
 using System;
-using I2.Loc;
 using Mechanics.SandBox;
 using Module;
 using UnityEngine;

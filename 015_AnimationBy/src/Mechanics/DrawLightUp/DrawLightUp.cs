@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Events;
-using UnityEngine.Rendering;
 
 namespace Mechanics.DrawLightUp
 {
@@ -67,6 +65,10 @@ namespace Mechanics.DrawLightUp
                 if(drawLights.IsConnected == false)
                     drawLights.DisableColorWire();
             }
+
+            // The module is solved once every wire still shown is connected.
+            if (!completed && m_wireDrawings.Where(wire => wire.gameObject.activeSelf).All(wire => wire.IsConnected))
+                CompletedModule();
         }
     }
 }
