@@ -69,7 +69,7 @@ public class MeshDrawerCable : MonoBehaviour
 
     private MeshData m_wholeMeshData;
 
-    public MeshRenderer MeshRender => null;
+    public MeshRenderer MeshRender => m_meshRender;
 
     /// <summary>
     /// Empties the shown mesh and collider and resets all drawing state, so the next draw starts a

@@ -1,5 +1,3 @@
-using UnityEngine.Audio;
-
 public enum enColorchannels
 {
 	/// <summary>

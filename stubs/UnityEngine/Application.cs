@@ -7,6 +7,7 @@ namespace UnityEngine
 	public enum RuntimePlatform
 	{
 		OSXEditor = 0,
+		OSXPlayer = 1,
 		WindowsEditor = 7,
 		IPhonePlayer = 8,
 		Android = 11,

@@ -65,5 +65,15 @@ namespace UnityEngine
 		public static float Range(float min, float max) => min + (float)s_random.NextDouble() * (max - min);
 
 		public static float value => (float)s_random.NextDouble();
+
+		/// <summary>A random point inside the circle of radius 1.</summary>
+		public static Vector2 insideUnitCircle
+		{
+			get
+			{
+				double angle = s_random.NextDouble() * 2 * System.Math.PI, radius = System.Math.Sqrt(s_random.NextDouble());
+				return new Vector2((float)(radius * System.Math.Cos(angle)), (float)(radius * System.Math.Sin(angle)));
+			}
+		}
 	}
 }

@@ -34,6 +34,18 @@ namespace UnityEngine
 				EngineHost.StopCoroutine(c);
 		}
 
+		/// <summary>Starts the script's coroutine method of that name.</summary>
+		public Coroutine StartCoroutine(string methodName)
+		{
+			for (System.Type t = GetType(); t != null; t = t.BaseType)
+			{
+				var method = t.GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly, null, System.Type.EmptyTypes, null);
+				if (method != null)
+					return StartCoroutine((IEnumerator)method.Invoke(this, null));
+			}
+			return null;
+		}
+
 		public void StopAllCoroutines()
 		{
 			foreach (Coroutine c in EngineHost.Coroutines.Where(c => c.m_owner == this).ToList())

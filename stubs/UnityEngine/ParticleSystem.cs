@@ -9,6 +9,15 @@ namespace UnityEngine
 
 		public void Stop() => isPlaying = false;
 
+		public void Play(bool withChildren) => Play();
+
+		/// <summary>A system is alive while it plays (the stand-in emits no particles).</summary>
+		public bool IsAlive(bool withChildren) => isPlaying;
+
+		public void Simulate(float t, bool withChildren, bool restart)
+		{
+		}
+
 		[SerializeField]
 		private Color m_StartColor = Color.white;
 

@@ -174,6 +174,14 @@ namespace UnityEngine
 
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
+		public void Rotate(Vector3 eulers, Space relativeTo)
+		{
+			if (relativeTo == Space.Self)
+				Rotate(eulers);
+			else
+				rotation = Quaternion.Euler(eulers) * rotation;
+		}
+
 		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
 
 		public void LookAt(Transform target) => LookAt(target.position);

@@ -285,21 +285,6 @@ namespace Valve
 	}
 }
 
-/// <summary>
-/// RequireComponent adds a ParticleSystem when this component is added and blocks removing that
-/// ParticleSystem while this one stays on the object.
-/// </summary>
-[Token(Token = "0x200001E")]
-[RequireComponent(typeof(ParticleSystem))]
-public class CFX_AutoDestructShuriken : MonoBehaviour
-{
-}
-
-[Token(Token = "0x2000024")]
-public class CFX_ShurikenThreadFix : MonoBehaviour
-{
-}
-
 [Token(Token = "0x2000032")]
 public class AndroidRateUsUI : MonoBehaviour
 {
