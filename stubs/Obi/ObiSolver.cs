@@ -5,5 +5,9 @@ namespace Obi
 {
 	public class ObiSolver : MonoBehaviour
 	{
+		/// <summary>The contacts of one step of the solver.</summary>
+		public class ObiCollisionEventArgs : System.EventArgs
+		{
+		}
 	}
 }

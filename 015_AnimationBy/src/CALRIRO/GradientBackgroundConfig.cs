@@ -290,7 +290,3 @@ public class AndroidRateUsUI : MonoBehaviour
 {
 }
 
-[Token(Token = "0x200003C")]
-public class ObiActorTeleport : MonoBehaviour
-{
-}
