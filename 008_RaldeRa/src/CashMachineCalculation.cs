@@ -139,6 +139,18 @@ public class CashMachineCalculation : MonoBehaviour
         ShowTutorialPopup();
     }
 
+    /// <summary>
+    /// The cash machine's look, which follows its level.
+    /// </summary>
+    public UpdatingEnvironment MachineGameObject() => GetComponent<UpdatingEnvironment>();
+
+    /// <summary>
+    /// The effect of an upgraded cash machine.
+    /// </summary>
+    public void StartCashMachineEffect() => GetComponentInChildren<ParticleSystem>(true)?.Play();
+
+    public void StopCashMachineEffect() => GetComponentInChildren<ParticleSystem>(true)?.Stop();
+
     public float GetTotalIncome()
     {
         return m_cashIncome + m_charactersIncome + m_workshopIncome;

@@ -26,11 +26,9 @@ public class CharacterDefaultLogic
         m_TargetMonoBehaviour = targetMonoBehaviour;
         
         m_CharacterLogicData = characterLogicData;
-        // The object is activated before the null check, so a null target throws here rather than
-        // returning.
-        m_TargetMonoBehaviour.gameObject.SetActive(true);
         if (m_TargetMonoBehaviour == null)
             return;
+        m_TargetMonoBehaviour.gameObject.SetActive(true);
         
         
         // An Animator takes priority; the legacy Animation component is used only when no Animator
@@ -134,6 +132,11 @@ public class CharacterDefaultLogic
             }
             
             var item = m_TargetPointsQueue.Dequeue();
+
+            // The pose frozen at the end of the last turn moves again.
+            if (m_CharacterLogicData.m_Animator != null)
+                m_CharacterLogicData.m_Animator.speed = SelectAnimation.IsWalk(m_CharacterLogicData.m_AnimationState)
+                    ? m_CharacterLogicData.walk_animation_speed * m_CharacterLogicData.walk_animation_multiplier : 1f;
             
             // Stops any unfinished turn so two coroutines never fight over the rotation.
             if (m_SetTargetRotationCoroutine != null)
@@ -163,8 +166,7 @@ public class CharacterDefaultLogic
         
         if (m_CharacterLogicData.m_Animator != null)
         {
-            // Speed 0 freezes the current pose once the turn ends; the animation stays frozen
-            // until speed is set again.
+            // Speed 0 freezes the current pose once the turn ends, until the next step.
             m_CharacterLogicData.m_Animator.speed = 0;
         }
         else

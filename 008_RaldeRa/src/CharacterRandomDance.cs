@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Animator state behaviour; its enter hook currently does nothing when the state starts.
+/// Animator state behaviour; entering the state picks one of its dances at random.
 /// </summary>
 public class CharacterRandomDance : StateMachineBehaviour
 {
@@ -10,5 +10,6 @@ public class CharacterRandomDance : StateMachineBehaviour
 
     public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
+        animator.SetInteger(CharacterAnimatorParameters.idle_animation_index, Random.Range(0, m_DanceAnimationsCount));
     }
 }

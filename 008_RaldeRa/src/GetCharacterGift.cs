@@ -17,6 +17,11 @@ public class GetCharacterGift : GetGift
         m_saveUserCommand = saveUserCommandFactory;
     }
 
+    /// <summary>
+    /// Whether the user has a character yet.
+    /// </summary>
+    public bool IsCollected => m_user.GetItems<Model.Item.Workshop.CharacterItem>().Count > 0;
+
     public override void Apply(GiftConfig config)
     {
         DefaultGetGift.Apply(m_user, m_saveUserCommand, config);

@@ -53,6 +53,28 @@ public partial class Tutorial : MonoBehaviour
 		this.SetPlayerPrefsTutorial(1);
 	}
 
+	/// <summary>
+	/// After the delay the background darkens and the hint shows.
+	/// </summary>
+	private IEnumerator StartTutorial(float delay)
+	{
+		yield return new WaitForSeconds(delay);
+		this.m_backgroung.color = this.m_colorBackground;
+		this.m_backgroung.gameObject.SetActive(true);
+		this.m_tutorialObj.SetActive(true);
+	}
+
+	/// <summary>
+	/// The hint goes at once; the background clears after the delay.
+	/// </summary>
+	private IEnumerator FinishTutorial(float delay)
+	{
+		this.m_tutorialObj.SetActive(false);
+		yield return new WaitForSeconds(delay);
+		this.m_backgroung.color = Color.clear;
+		this.m_backgroung.gameObject.SetActive(false);
+	}
+
 	public void SetPlayerPrefsTutorial(int value)
 	{
 		PlayerPrefs.SetInt("TUTORIAL_1", value);

@@ -12,6 +12,7 @@ public class WorkshopInstaller : MonoInstaller
     public override void InstallBindings()
     {
         Container.Bind<Workshop>().AsSingle();
+        Container.DeclareSignal<MainWorkshopUpgradedSignal>();
         Container.BindFactory<SaveWorkshopCommand, SaveWorkshopCommand.Factory>();
         Container.BindFactory<string, CreateWorkshopCommand, CreateWorkshopCommand.Factory>();
         Container.BindFactory<LoadWorkshopCommand, LoadWorkshopCommand.Factory>();

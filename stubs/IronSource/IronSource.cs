@@ -59,6 +59,8 @@ public class IronSource
 		}
 		Debug.Log("[IronSource] rewarded video " + placementName);
 		IronSourceEvents.Raise(IronSourceEvents.onRewardedVideoAdOpenedEvent);
+		IronSourceEvents.Raise(IronSourceEvents.onRewardedVideoAdStartedEvent);
+		IronSourceEvents.Raise(IronSourceEvents.onRewardedVideoAdEndedEvent);
 		IronSourceEvents.Raise(IronSourceEvents.onRewardedVideoAdRewardedEvent, new IronSourcePlacement(placementName));
 		IronSourceEvents.Raise(IronSourceEvents.onRewardedVideoAdClosedEvent);
 	}

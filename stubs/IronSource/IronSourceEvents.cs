@@ -7,6 +7,8 @@ public static class IronSourceEvents
 	public static Action<bool> onRewardedVideoAvailabilityChangedEvent;
 	public static Action onRewardedVideoAdOpenedEvent;
 	public static Action onRewardedVideoAdClosedEvent;
+	public static Action onRewardedVideoAdStartedEvent;
+	public static Action onRewardedVideoAdEndedEvent;
 	public static Action<IronSourcePlacement> onRewardedVideoAdRewardedEvent;
 	public static Action<IronSourcePlacement> onRewardedVideoAdClickedEvent;
 	public static Action<IronSourceError> onRewardedVideoAdShowFailedEvent;

@@ -18,13 +18,22 @@ namespace UniRx
 		/// <summary>Runs the action each frame until the returned handle is disposed.</summary>
 		internal static IDisposable EveryUpdate(Action action)
 		{
-			if (s_instance == null)
-			{
-				s_instance = new GameObject("MainThreadDispatcher").AddComponent<MainThreadDispatcher>();
-				DontDestroyOnLoad(s_instance.gameObject);
-			}
+			_ = Instance;
 			s_update += action;
 			return System.Reactive.Disposables.Disposable.Create(() => s_update -= action);
+		}
+
+		internal static MainThreadDispatcher Instance
+		{
+			get
+			{
+				if (s_instance == null)
+				{
+					s_instance = new GameObject("MainThreadDispatcher").AddComponent<MainThreadDispatcher>();
+					DontDestroyOnLoad(s_instance.gameObject);
+				}
+				return s_instance;
+			}
 		}
 
 		private void Update() => s_update?.Invoke();

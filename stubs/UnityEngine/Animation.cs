@@ -29,6 +29,16 @@ namespace UnityEngine
 		}
 
 		public bool isPlaying => Time.time < m_endTime;
+
+		public bool Play(string name)
+		{
+			m_playing = name;
+			return Play();
+		}
+
+		public bool IsPlaying(string name) => isPlaying && m_playing == name;
+
+		private string m_playing;
 	}
 
 	public class AnimationState
@@ -36,5 +46,7 @@ namespace UnityEngine
 		public bool enabled { get; set; }
 
 		public AnimationClip clip { get; set; }
+
+		public float speed { get; set; } = 1f;
 	}
 }

@@ -4,5 +4,7 @@ namespace UnityEngine
 	public class AnimationClip : Object
 	{
 		public float length { get; set; }
+
+		public bool legacy { get; set; }
 	}
 }

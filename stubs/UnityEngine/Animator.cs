@@ -31,6 +31,8 @@ namespace UnityEngine
 
 		public void SetInteger(string name, int value) => m_parameters[name] = value;
 
+		public void SetInteger(int id, int value) => SetInteger(s_names.TryGetValue(id, out string name) ? name : id.ToString(), value);
+
 		public int GetInteger(string name) => m_parameters.TryGetValue(name, out object v) ? (int)v : 0;
 
 		public void SetFloat(string name, float value) => m_parameters[name] = value;
@@ -40,5 +42,7 @@ namespace UnityEngine
 		public void Play(string stateName) => Triggers.Add(stateName);
 
 		public void Play(string stateName, int layer, float normalizedTime) => Triggers.Add(stateName);
+
+		public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) => Triggers.Add(stateName);
 	}
 }

@@ -23,6 +23,15 @@ namespace Model.User
         public UserMeta Meta { get; } = new UserMeta();
 
         public UserPerks Perks => new UserPerks(this);
+
+        /// <summary>
+        /// The workshop's experience, kept in the user's model; null until the workshop first makes it.
+        /// </summary>
+        public ExperienceComponent Experience
+        {
+            get => UserModel.Experience;
+            set => UserModel.Experience = value;
+        }
         
         /// <summary>
         /// Untyped so that any storage object can be kept here.

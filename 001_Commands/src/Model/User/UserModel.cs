@@ -52,6 +52,7 @@ namespace Model.User
 		/// <summary>The levels whose post-level gift was taken.</summary>
 		public List<int> PostLevelRewardsCompletedLevels = new List<int>();
 		public UserTutorial Tutorial = new UserTutorial();
+		public ExperienceComponent Experience;
         public void AfterLoad()
 		{
 			// A save that lacks a bonus leaves this field null after loading, so it is set to an

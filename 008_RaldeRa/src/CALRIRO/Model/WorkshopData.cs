@@ -30,6 +30,32 @@ namespace CALRIRO.Model
         public List<int> ReceivedLevelSkins { get; set; } = new List<int>();
         public Dictionary<string, int> EntityLevels { get; set; } = new Dictionary<string, int>();
         
+        /// <summary>
+        /// The upgradable entities of the level, built from the config by Initialize; their levels are kept in
+        /// EntityLevels.
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public List<EntityData> EntityDataList { get; } = new List<EntityData>();
+
+        /// <summary>
+        /// Returns true when an entity of the config had no saved level yet (it starts at 0).
+        /// </summary>
+        public bool Initialize(RaldeRa.Workshop.UpgradeWorkshopEntitiesConfig config)
+        {
+            var changed = false;
+            EntityDataList.Clear();
+            foreach (var entity in config.entities)
+            {
+                if (!EntityLevels.ContainsKey(entity.id))
+                {
+                    EntityLevels[entity.id] = 0;
+                    changed = true;
+                }
+                EntityDataList.Add(new EntityData(entity, this));
+            }
+            return changed;
+        }
+
         public void ReceiveLevelSkin(int level)
         {
             if (!ReceivedLevelSkins.Contains(level))

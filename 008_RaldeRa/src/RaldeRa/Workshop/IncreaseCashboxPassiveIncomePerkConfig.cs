@@ -10,7 +10,7 @@ namespace RaldeRa.Workshop
     {
         [SerializeField]
         private float currencyMultiplier;
-        public override string Description { get; }
+        public override string Description => $"cashbox_passive_income x{currencyMultiplier}";
     }
     
     

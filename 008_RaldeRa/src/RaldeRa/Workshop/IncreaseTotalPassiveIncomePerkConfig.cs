@@ -11,6 +11,6 @@ namespace RaldeRa.Workshop
     {
         [SerializeField] 
         private float currencyMultiplier;
-        public override string Description { get; }
+        public override string Description => $"total_passive_income x{currencyMultiplier}";
     }
 }

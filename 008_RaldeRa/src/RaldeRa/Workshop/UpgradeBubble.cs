@@ -1,4 +1,5 @@
 using System;
+using Model;
 using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
@@ -9,11 +10,18 @@ namespace RaldeRa.Workshop
 	{
 		public Action OnButtonClick { get; set; }
 
+		/// <summary>
+		/// A tap on the bubble.
+		/// </summary>
+		public IObservable<Unit> OnFreeClicked => onFreeClicked;
+
 		[SerializeField]
 		private Image icon;
 
 		[SerializeField]
 		private Button button;
+
+		private readonly Subject<Unit> onFreeClicked = new Subject<Unit>();
 
 		private RectTransform rectTransform;
 
@@ -28,5 +36,48 @@ namespace RaldeRa.Workshop
 		/// Holds the UniRx subscriptions so they can be disposed together.
 		/// </summary>
 		private CompositeDisposable compositeDisposable;
+
+		private void Awake()
+		{
+			rectTransform = GetComponent<RectTransform>();
+			button.onClick.AddListener(() =>
+			{
+				OnButtonClick?.Invoke();
+				onFreeClicked.OnNext(Unit.Default);
+			});
+		}
+
+		public void SetParent(Transform target)
+		{
+			this.target = target;
+		}
+
+		/// <summary>
+		/// Shows the bubble over its entity.
+		/// </summary>
+		public void UpdateVisual(UpgradeWorkshopConfig config, UpgradeWorkshopEntity entity, ExperienceComponent experience)
+		{
+			compositeDisposable?.Dispose();
+			compositeDisposable = new CompositeDisposable();
+			gameObject.SetActive(true);
+		}
+
+		/// <summary>
+		/// Drops what the last visual subscribed.
+		/// </summary>
+		public void Deactivate()
+		{
+			compositeDisposable?.Dispose();
+			compositeDisposable = null;
+		}
+
+		private void LateUpdate()
+		{
+			if (target == null)
+				return;
+			camera ??= Camera.main;
+			if (camera != null && rectTransform != null)
+				rectTransform.position = camera.WorldToScreenPoint(target.position);
+		}
 	}
 }

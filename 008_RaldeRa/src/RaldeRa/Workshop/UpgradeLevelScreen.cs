@@ -1,4 +1,5 @@
 using System;
+using UniRx;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -15,6 +16,26 @@ namespace RaldeRa.Workshop
 		public Action OnUseButtonClick { get; set; }
 
 		public Action OnCloseButtonClick { get; set; }
+
+		public IObservable<Unit> OnBackButtonClicked => onBackButtonClicked;
+
+		/// <summary>
+		/// The buy (coins) or watch-ad button.
+		/// </summary>
+		public IObservable<Unit> OnBuyButtonClicked => onBuyButtonClicked;
+
+		/// <summary>
+		/// The skin's price in coins, as the screen was last set up.
+		/// </summary>
+		public int Price { get; private set; }
+
+		public GameObject ModelInstance { get; set; }
+
+		public Transform ModelParent => modelParent;
+
+		public UpgradeLevelLeftPanel LeftPanel => leftPanel;
+
+		public Transform Character => character;
 
 		private void Awake()
 		{
@@ -45,6 +66,7 @@ namespace RaldeRa.Workshop
 				{
 					this.OnCloseButtonClick();
 				}
+				this.onBackButtonClicked.OnNext(Unit.Default);
 			});
 		}
 
@@ -87,10 +109,10 @@ namespace RaldeRa.Workshop
 
 		public void ChangeLevelSkin(bool currencyActive, bool useActive, bool currencyEnabled, int currencyAmount, string perkDescription)
 		{
-			this.perkDescriptionText.text = I2.i18n.Localize(perkDescription, null, 1, false, true, false, 0, null);
-			// The ad button is shown unless ads are removed or the helper instance is null, so it
-			// appears in every mode, including use mode.
-			this.adButton.gameObject.SetActive((LoseAdsHelper.Instance == null || LoseAdsHelper.Instance.IsAdFree.Value) ? false : true);
+			this.Price = currencyAmount;
+			this.perkDescriptionText.text = I2.Loc.LocalizationManager.GetTranslation(perkDescription);
+			// The ad button is shown unless ads are removed or the skin is only to be used.
+			this.adButton.gameObject.SetActive(!useActive && !LoseAdsHelper.Instance.IsAdFree.Value);
 			this.currencyButton.gameObject.SetActive(currencyActive);
 			this.currencyButton.interactable = currencyEnabled;
 			// Listeners are replaced on each call so repeated calls do not stack handlers.
@@ -103,6 +125,7 @@ namespace RaldeRa.Workshop
 					// cannot tell which was pressed; in ad and use modes the amount is 0.
 					this.OnGetButtonClick(currencyAmount);
 				}
+				this.onBuyButtonClicked.OnNext(Unit.Default);
 			});
 			this.currencyButton.onClick.RemoveAllListeners();
 			this.currencyButton.onClick.AddListener(delegate()
@@ -111,6 +134,7 @@ namespace RaldeRa.Workshop
 				{
 					this.OnGetButtonClick(currencyAmount);
 				}
+				this.onBuyButtonClicked.OnNext(Unit.Default);
 			});
 			this.currencyButtonText.text = currencyAmount.ToString();
 			this.useButton.gameObject.SetActive(useActive);
@@ -138,5 +162,18 @@ namespace RaldeRa.Workshop
 		private Button closeButton;
 
 		private Text currencyButtonText;
+
+		[SerializeField]
+		private Transform modelParent;
+
+		[SerializeField]
+		private UpgradeLevelLeftPanel leftPanel;
+
+		[SerializeField]
+		private Transform character;
+
+		private readonly Subject<Unit> onBackButtonClicked = new Subject<Unit>();
+
+		private readonly Subject<Unit> onBuyButtonClicked = new Subject<Unit>();
 	}
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using CALRIRO.Model;
 using Model;
 using Model.Item.Currency;
@@ -32,6 +33,7 @@ namespace RaldeRa.Workshop
         [SerializeField] private Transform entitiesRoot;
 
         [SerializeField] private GameObject levelScreenPrefab;
+        [SerializeField] private GameObject entityPrefab;
         [SerializeField] private GameObject entityPopupPrefab;
         [SerializeField] private GameObject bubblePrefab;
         
@@ -63,12 +65,26 @@ namespace RaldeRa.Workshop
 
 
 
+        /// <summary>
+        /// The level's entities come with their bubbles, and the progress bar opens the level skin screen.
+        /// </summary>
         private void OnEnable()
         {
+            CreateEntities();
+            upgradeLevelProgressBar.OnButtonClick = OpenUpgradeLevelScreen;
         }
         
         private void OnDisable()
         {
+            upgradeLevelProgressBar.OnButtonClick = null;
+            foreach (var entityInfo in entities)
+            {
+                Destroy(entityInfo.entity.gameObject);
+                Destroy(entityInfo.bubble.gameObject);
+            }
+            entities.Clear();
+            compositeDisposable?.Dispose();
+            compositeDisposable = null;
         }
 
         
@@ -98,18 +114,12 @@ namespace RaldeRa.Workshop
         /// </summary>
         public void Init()
         {
+            compositeDisposable?.Dispose();
+            compositeDisposable = new CompositeDisposable();
+            userCoinsCurrency ??= (CoinsCurrency)user.GetItem<CoinsCurrency>();
+            CurrencyManager.Coins = userCoinsCurrency;
             
-            if (userCoinsCurrency == null)
-            {
-                userCoinsCurrency = user.Get<CoinsCurrency>();
-            }
-            else
-            {
-                userCoinsCurrency.Coins.Unsubscribe();
-                userCoinsCurrency.Coins.DisposeIt();
-            }
-            
-            userCoinsCurrency.Coins.Subscribe(currency => { }).DisposeWith(this);
+            userCoinsCurrency.ReactiveValue.Subscribe(currency => { }).AddTo(compositeDisposable);
             
             
             
@@ -123,30 +133,17 @@ namespace RaldeRa.Workshop
                 
                 saveUserCommand.Execute();
             }
-            else
-            {
-                user.Experience.Progress.Unsubscribe();
-            }
             
             // Any progress change redraws the upgrade bubbles.
-            user.Experience.Progress.Subscribe(xp => UpdateEntityBubbles()).DisposeWith(this);
+            user.Experience.Progress.Subscribe(xp => UpdateEntityBubbles()).AddTo(compositeDisposable);
             
             
             
             
             
-            // Level 1 draws the bar straight away. Higher levels first drop the previous level
-            // subscription.
-            if (user.Experience.Level.Value == 1)
-            {
-                UpdateLevelProgressBar(workshopConfig.GetLevelSkinProgress(1));
-            }
-            else
-            {
-                
-                user.Experience.Level.Unsubscribe();
-            }
-            user.Experience.Level.Subscribe(level => UpdateLevelProgressBar(workshopConfig.GetLevelSkinProgress(level))).DisposeWith(this);
+            // The bar is drawn straight away and on each level change, from the experience gathered.
+            UpdateLevelProgressBar(workshopConfig.GelLevelSkinProgress(user.Experience.Progress.Value));
+            user.Experience.Level.Subscribe(level => UpdateLevelProgressBar(workshopConfig.GelLevelSkinProgress(user.Experience.Progress.Value))).AddTo(compositeDisposable);
         }
 
 
@@ -160,7 +157,7 @@ namespace RaldeRa.Workshop
             
             foreach (var entityData in workshopData.EntityDataList)
             {
-                var monobehPrefab = Object.Instantiate(entityPopupPrefab);
+                var monobehPrefab = Object.Instantiate(entityPrefab);
                 var monoBeh = monobehPrefab.GetComponent<UpgradeWorkshopEntity>();
 
                 // Instances without an UpgradeWorkshopEntity get no mesh, no bubble and no list
@@ -170,6 +167,7 @@ namespace RaldeRa.Workshop
                     continue;
                 }
                 
+                monoBeh.Id = entityData.Entity.id;
                 monobehPrefab.transform.SetParent(entitiesRoot);
                 monobehPrefab.transform.localPosition = Vector3.zero;
                 monobehPrefab.transform.localRotation = Quaternion.identity;
@@ -248,7 +246,7 @@ namespace RaldeRa.Workshop
             screen.ModelInstance?.Destroy();
             screen.ModelInstance = Object.Instantiate(workshopConfig.GetActiveModel(), screen.ModelParent);
 
-            var currency = userCoinsCurrency.Coins.Value;
+            var currency = userCoinsCurrency.ReactiveValue.Value;
             var characterPosition = workshopConfig.GetCharacterPosition();
             var characterRotation = workshopConfig.GetCharacterRotation();
             var price = screen.Price;
@@ -278,6 +276,8 @@ namespace RaldeRa.Workshop
             var upgradeLevelScreenInstance = Object.Instantiate(levelScreenPrefab, uiRoot);
 
             var upgradeLevelScreen = upgradeLevelScreenInstance.GetComponent<UpgradeLevelScreen>();
+            var nextLevelSkin = workshopConfig.GelLevelSkin(workshopData.CurrentLevelSkin.Value + 1);
+            upgradeLevelScreen.InitAsCurrency(nextLevelSkin.PerkDescription, nextLevelSkin.currencyAmount.afterUnlock);
              
             void SpendTryOpenScreen()
             {
@@ -289,9 +289,10 @@ namespace RaldeRa.Workshop
                 
                 // Captured before the increment, so the animations below use the skin that was
                 // just replaced.
-                var currentLevelSkin = workshopData.CurrentLevelSkinReactiveProperty.Value;
+                var currentLevelSkin = workshopData.CurrentLevelSkin.Value;
                 
-                workshopData.CurrentLevelSkinReactiveProperty.Value++;
+                workshopData.CurrentLevelSkin.Value++;
+                workshopData.ReceiveLevelSkin(workshopData.CurrentLevelSkin.Value);
                 
                 // Saved right after the level change and before the animations start.
                 SaveProfile();
@@ -319,20 +320,20 @@ namespace RaldeRa.Workshop
             
             // Captured once, at opening. The handlers below compare against this value, not the
             // live one.
-            var currentLevelSkin = workshopData.CurrentLevelSkinReactiveProperty.Value;
+            var currentLevelSkin = workshopData.CurrentLevelSkin.Value;
             
             
             // Redraws when the skin level changes.
-            workshopData.CurrentLevelSkinReactiveProperty.Subscribe(newLevelSkin =>
+            workshopData.CurrentLevelSkin.Subscribe(newLevelSkin =>
             {
                 UpdateLevelSkinScreen(upgradeLevelScreen, newLevelSkin, currentLevelSkin);
             }).DisposeWith(upgradeLevelScreen);
             
             
             // Redraws when coins change, using the current skin level.
-            userCoinsCurrency.Coins.Subscribe(currency =>
+            userCoinsCurrency.ReactiveValue.Subscribe(currency =>
             {
-                var newLevelSkin = workshopData.CurrentLevelSkinReactiveProperty.Value;
+                var newLevelSkin = workshopData.CurrentLevelSkin.Value;
                 
                 UpdateLevelSkinScreen(upgradeLevelScreen, newLevelSkin, currentLevelSkin);
             }).DisposeWith(upgradeLevelScreen);
@@ -344,12 +345,10 @@ namespace RaldeRa.Workshop
         /// </summary>
         private bool TryOpenUpgradeEntityPopup(UpgradeWorkshopEntity entity, UpgradeBubble bubble)
         {
-            var nextLevel = entitiesConfig.GetEntity(entity.Id).Levels[0];
+            var nextLevel = entitiesConfig.GetEntity(entity.Id).levels[0];
             var entityConfig = entitiesConfig.GetEntity(entity.Id);
 
-            // The entity data is looked up by the config's entity type as an index. The data list
-            // order must follow that enum.
-            var entityData = workshopData.EntityDataList.GetAt((int)entityConfig.EntityType);
+            var entityData = workshopData.EntityDataList.Find(data => data.Entity.id == entity.Id);
 
             if (!entityData.Level.CanNextLevelUp())
             {
@@ -406,17 +405,18 @@ namespace RaldeRa.Workshop
         }
 
         /// <summary>
-        /// Level screen whose buy button closes it and opens the coin purchase screen in its place.
+        /// Level screen whose ad button shows a rewarded video, after which the next skin is the player's.
         /// </summary>
         private void OpenUpgradeLevelScreenAsWatchAd()
         {
             // Taken at opening. It marks a purchase made while this screen is open, the same way
             // as UpdateLevelSkinScreen.
-            var currentLevelSkin = workshopData.CurrentLevelSkinReactiveProperty.Value;
+            var currentLevelSkin = workshopData.CurrentLevelSkin.Value;
             
             var upgradeLevelScreenInstance = Object.Instantiate(levelScreenPrefab, uiRoot);
 
             var upgradeLevelScreen = upgradeLevelScreenInstance.GetComponent<UpgradeLevelScreen>();
+            upgradeLevelScreen.InitAsWatchAd(workshopConfig.GelLevelSkin(currentLevelSkin + 1).PerkDescription);
             
             upgradeLevelScreen.OnBackButtonClicked.Subscribe(_ =>
             {
@@ -428,25 +428,25 @@ namespace RaldeRa.Workshop
             
             upgradeLevelScreen.OnBuyButtonClicked.Subscribe(_ =>
             {
-                CloseCurrentOpenScreen(upgradeLevelScreenInstance);
-                        
-                CallOnAnyScreenClosed();
-                
-                // Opened after the closed event, so the opened state belongs to the new screen.
-                OpenUpgradeLevelScreenAsCurrency();
+                RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>
+                {
+                    workshopData.CurrentLevelSkin.Value++;
+                    workshopData.ReceiveLevelSkin(workshopData.CurrentLevelSkin.Value);
+                    SaveProfile();
+                }, null, "workshop_level_skin");
             }).DisposeWith(upgradeLevelScreen);
 
             
-            workshopData.CurrentLevelSkinReactiveProperty.Subscribe(newLevelSkin =>
+            workshopData.CurrentLevelSkin.Subscribe(newLevelSkin =>
             {
                 UpdateLevelSkinScreen(upgradeLevelScreen, newLevelSkin, currentLevelSkin);
             }).DisposeWith(upgradeLevelScreen);
             
             
             // Same redraw as UpdateLevelSkinScreen, written out here.
-            userCoinsCurrency.Coins.Subscribe(currency =>
+            userCoinsCurrency.ReactiveValue.Subscribe(currency =>
             {
-                var newLevel = workshopData.CurrentLevelSkinReactiveProperty.Value;
+                var newLevel = workshopData.CurrentLevelSkin.Value;
                 
                 
                 workshopConfig.ActivateModelBackground(newLevel);
@@ -475,13 +475,27 @@ namespace RaldeRa.Workshop
         }
         
         /// <summary>
-        /// Level screen where buying spends coins and saves, but does not change the skin level.
+        /// Level screen that pages through the skins received; use puts the shown skin's materials on.
         /// </summary>
         private void OpenUpgradeLevelScreenAsUseLevel()
         {
             var upgradeLevelScreenInstance = Object.Instantiate(levelScreenPrefab, uiRoot);
 
             var upgradeLevelScreen = upgradeLevelScreenInstance.GetComponent<UpgradeLevelScreen>();
+            var shownLevelSkin = workshopData.CurrentLevelSkin.Value;
+            upgradeLevelScreen.InitAsUse(workshopConfig.GelLevelSkin(shownLevelSkin).PerkDescription);
+
+            void ShowLevelSkin(int step)
+            {
+                var received = workshopData.ReceivedLevelSkins.Union(new[] { workshopData.CurrentLevelSkin.Value }).OrderBy(l => l).ToList();
+                shownLevelSkin = received[(received.IndexOf(shownLevelSkin) + step + received.Count) % received.Count];
+                upgradeLevelScreen.InitAsUse(workshopConfig.GelLevelSkin(shownLevelSkin).PerkDescription);
+                UpdateLevelSkinScreen(upgradeLevelScreen, shownLevelSkin, shownLevelSkin);
+            }
+
+            upgradeLevelScreen.OnNextSkinButtonClick = () => ShowLevelSkin(1);
+            upgradeLevelScreen.OnPreviousSkinButtonClick = () => ShowLevelSkin(-1);
+            upgradeLevelScreen.OnUseButtonClick = () => workshopConfig.GelLevelSkin(shownLevelSkin).ApplyMaterials();
             
             upgradeLevelScreen.OnBackButtonClicked.Subscribe(_ =>
             {
@@ -491,38 +505,40 @@ namespace RaldeRa.Workshop
             }).DisposeWith(upgradeLevelScreen);
             
             
-            void SpendTryOpenScreen()
-            {
-                if (!userCoinsCurrency.TrySpendCash(upgradeLevelScreen.Price))
-                {
-                    return;
-                }
-                
-                SaveProfile();
-            }
 
             
-            upgradeLevelScreen.OnBuyButtonClicked.Subscribe(_ => SpendTryOpenScreen()).DisposeWith(upgradeLevelScreen);
-            
-
-            
-            // Captured at opening. Since buying here does not raise the level, the one-level-above
-            // branch only runs if the level changes elsewhere.
-            var currentLevelSkin = workshopData.CurrentLevelSkinReactiveProperty.Value;
+            // Captured at opening; the one-level-above branch only runs if the level changes elsewhere.
+            var currentLevelSkin = workshopData.CurrentLevelSkin.Value;
             
             
-            workshopData.CurrentLevelSkinReactiveProperty.Subscribe(newLevelSkin =>
+            workshopData.CurrentLevelSkin.Subscribe(newLevelSkin =>
             {
                 UpdateLevelSkinScreen(upgradeLevelScreen, newLevelSkin, currentLevelSkin);
             }).DisposeWith(upgradeLevelScreen);
 
 
-            userCoinsCurrency.Coins.Subscribe(currency =>
+            userCoinsCurrency.ReactiveValue.Subscribe(currency =>
             {
-                var newLevelSkin = workshopData.CurrentLevelSkinReactiveProperty.Value;
+                var newLevelSkin = workshopData.CurrentLevelSkin.Value;
                 
                 UpdateLevelSkinScreen(upgradeLevelScreen, newLevelSkin, currentLevelSkin);
             }).DisposeWith(upgradeLevelScreen);
+        }
+
+        /// <summary>
+        /// The progress bar opens the level skin screen: to use the skins received when there is none
+        /// after them, to buy the next one once the experience reaches it, else to watch an ad for it.
+        /// </summary>
+        private void OpenUpgradeLevelScreen()
+        {
+            var nextLevelSkin = workshopConfig.levelSkins.Find(l => l.level == workshopData.CurrentLevelSkin.Value + 1);
+            if (nextLevelSkin == null)
+                OpenUpgradeLevelScreenAsUseLevel();
+            else if (user.Experience.Progress.Value >= nextLevelSkin.xp)
+                OpenUpgradeLevelScreenAsCurrency();
+            else
+                OpenUpgradeLevelScreenAsWatchAd();
+            CallOnAnyScreenOpened();
         }
 
         private void UpdateLevelProgressBar(UpgradeWorkshopConfig.LevelSkinProgress levelSkinProgress)

@@ -19,11 +19,30 @@ namespace RaldeRa.Workshop
         /// </summary>
         public LevelSkin GelLevelSkin(int level) => levelSkins.First(l => l.level == level);
 
-        // based on experience
+        /// <summary>
+        /// Skin level whose model, background and character pose the screens show.
+        /// </summary>
+        private int activeLevel;
+
+        // based on experience: the highest skin the xp reaches, and the share of the way to the next one
         public LevelSkinProgress GelLevelSkinProgress(int xp)
         {
-            return new LevelSkinProgress();
+            var ordered = levelSkins.OrderBy(l => l.xp).ToList();
+            var skin = ordered.LastOrDefault(l => l.xp <= xp) ?? ordered.FirstOrDefault();
+            var next = ordered.FirstOrDefault(l => l.xp > xp);
+            var progress = next == null || skin == null || next.xp == skin.xp ? 1f : Mathf.Clamp01((float)(xp - skin.xp) / (next.xp - skin.xp));
+            return new LevelSkinProgress { levelSkin = skin, progress = progress };
         }
+
+        public void ActivateModelBackground(int level) => activeLevel = level;
+
+        public GameObject GetActiveModel() => GelLevelSkin(activeLevel).model;
+
+        public Vector3 GetCharacterPosition(int level = -1) => GelLevelSkin(level < 0 ? activeLevel : level).characterPosition;
+
+        public Quaternion GetCharacterRotation(int level = -1) => Quaternion.Euler(GelLevelSkin(level < 0 ? activeLevel : level).characterRotation);
+
+        public UpgradeLevelSkinAnimation GetAnimationModel(int level = -1) => GelLevelSkin(level < 0 ? activeLevel : level).animationModel;
         [System.Serializable]
         public class LevelSkin
         {
@@ -36,14 +55,23 @@ namespace RaldeRa.Workshop
             public LevelSkinPerkConfig perkConfig;
             public List<SkinMaterial> materials;
             
-            public string PerkDescription { get; }
+            public GameObject model;
+            public Vector3 characterPosition;
+            public Vector3 characterRotation;
+            public UpgradeLevelSkinAnimation animationModel;
+
+            public string PerkDescription => perkConfig != null ? perkConfig.Description : string.Empty;
 
         
             /// <summary>
             /// Puts each listed texture onto its paired material, so edits reach the shared
             /// material assets.
             /// </summary>
-            public void ApplyMaterials() { }
+            public void ApplyMaterials()
+            {
+                foreach (var skinMaterial in materials)
+                    skinMaterial.material.mainTexture = skinMaterial.texture;
+            }
         
             [System.Serializable]
             public struct SkinMaterial

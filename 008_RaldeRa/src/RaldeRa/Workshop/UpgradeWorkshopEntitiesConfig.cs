@@ -37,5 +37,12 @@ namespace RaldeRa.Workshop
 			/// </summary>
 			public List<UpgradeWorkshopEntitiesConfig.Entity.Level> levels;
 		}
+
+		public Entity GetEntity(string id) => entities.Find(e => e.id == id);
+
+		/// <summary>
+		/// The mesh of the entity's level; a level with no entry shows the entity's first mesh.
+		/// </summary>
+		public GameObject GetMeshWorkshop(Entity entity, int level) => (entity.levels.Find(l => l.level == level) ?? entity.levels[0]).meshPrefab;
 	}
 }

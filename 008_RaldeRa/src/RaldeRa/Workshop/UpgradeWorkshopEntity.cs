@@ -15,7 +15,7 @@ namespace RaldeRa.Workshop
         /// <summary>
         /// Key used to find this item's entry in the entities config.
         /// </summary>
-        public string Id => id;
+        public string Id { get => id; set => id = value; }
         public Transform BubblePlaceholder => bubblePlaceholder;
         public GameObject MeshInstance { get; set; }
     }

@@ -15,6 +15,7 @@ namespace RaldeRa.Workshop
         public override void InstallBindings()
         {
             Container.Bind<CashProfitView>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<UpgradeWorkshop>().FromComponentInHierarchy().AsSingle();
             Container.Bind<CashMachineCalculation.IPassiveIncomeBlocker>().FromComponentInHierarchy();
         }
     }
