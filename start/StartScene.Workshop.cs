@@ -53,10 +53,11 @@ namespace Start
 			var view = new GameObject("WorkshopView").AddComponent<WorkshopView>()
 				.Set("m_config", workshopConfig)
 				.Set("m_cashmachineConfig", cashMachineConfig);
-			new GameObject("WorkshopStatusManager").AddComponent<WorkshopStatusManager>()
+			CoefficientConfig coefficients = CoefficientLevels();
+			var status = new GameObject("WorkshopStatusManager").AddComponent<WorkshopStatusManager>()
 				.Set("m_config", workshopConfig)
 				.Set("m_cashmachineConfig", cashMachineConfig)
-				.Set("m_coefficientConfig", CoefficientLevels());
+				.Set("m_coefficientConfig", coefficients);
 
 			var ui = new GameObject("WorkshopUI");
 			var canvas = ui.AddComponent<Canvas>();
@@ -80,22 +81,25 @@ namespace Start
 			machine.AddComponent<UpdatingEnvironment>()
 				.Set("m_configItem", EnvironmentLevels("CashMachine", cashMachineConfig.Levels.Select(l => l.m_level)))
 				.Set("m_typeEnvironment", UpdatingEnvironment.TypeEnvironment.Cashmachine);
-			machine.AddComponent<CashMachineCalculation>()
+			var calculation = machine.AddComponent<CashMachineCalculation>()
 				.Set("m_workshopView", view)
 				.Set("m_incomePopup", popup)
 				.Set("m_openableEffectAnim", WorkshopObject(machine, "OpenableEffect", typeof(Animator)).GetComponent<Animator>())
 				.Set("m_openableEffectDelay", 3f)
 				.Set("m_buttonOpenCashMachine", openButton);
 
-			new GameObject("WorkshopItem").AddComponent<UpdatingEnvironment>()
+			var workshopItem = new GameObject("WorkshopItem");
+			workshopItem.AddComponent<UpdatingEnvironment>()
 				.Set("m_configItem", EnvironmentLevels("Workshop", workshopConfig.Levels.Select(l => l.m_level)))
 				.Set("m_typeEnvironment", UpdatingEnvironment.TypeEnvironment.WorkshopItem);
 			var lamp = ScriptableObject.CreateInstance<CustomizationGiftConfig>();
 			lamp.m_id = "customization_lamp";
 			lamp.customizationItem = new CustomizationItem { Id = "customization_lamp" };
 			lamp.m_prefab = EngineHost.CreatePrefab("Lamp");
-			new GameObject("CustomLamp").AddComponent<UpdatingCustomEnvironment>().Set("m_configItem", lamp);
+			var customLamp = new GameObject("CustomLamp");
+			customLamp.AddComponent<UpdatingCustomEnvironment>().Set("m_configItem", lamp);
 			new GameObject("Poster").AddComponent<DynamicObject>().Set("m_levels", new List<int> { 2, 3 });
+			WorkshopScreen(view, calculation, status, coefficients, workshopItem, customLamp);
 		}
 
 		/// <summary>

@@ -129,7 +129,14 @@ public class WorkshopView : MonoBehaviour
     /// </summary>
     private Action m_rewardVideoSuccess;
 
-    private CoinsCurrency Coins => m_itemCoins ??= (CoinsCurrency)m_user.GetItem<CoinsCurrency>();
+    private CoinsCurrency Coins => m_itemCoins ??= (CoinsCurrency)m_user.GetItem<CoinsCurrency>() ?? AddCoins();
+
+    private CoinsCurrency AddCoins()
+    {
+        var coins = new CoinsCurrency();
+        m_user.AddItem(coins);
+        return coins;
+    }
 
     /// <summary>
     /// The highest workshop level of the config.

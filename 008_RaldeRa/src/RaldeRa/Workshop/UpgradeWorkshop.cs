@@ -117,6 +117,9 @@ namespace RaldeRa.Workshop
             compositeDisposable?.Dispose();
             compositeDisposable = new CompositeDisposable();
             userCoinsCurrency ??= (CoinsCurrency)user.GetItem<CoinsCurrency>();
+            // A user who never had coins gets an empty purse, as the coins panel gives one.
+            if (userCoinsCurrency == null)
+                user.AddItem(userCoinsCurrency = new CoinsCurrency());
             CurrencyManager.Coins = userCoinsCurrency;
             
             userCoinsCurrency.ReactiveValue.Subscribe(currency => { }).AddTo(compositeDisposable);
