@@ -137,8 +137,12 @@ namespace RaldeRa.Workshop
                 saveUserCommand.Execute();
             }
             
-            // Any progress change redraws the upgrade bubbles.
-            user.Experience.Progress.Subscribe(xp => UpdateEntityBubbles()).AddTo(compositeDisposable);
+            // Any progress change redraws the upgrade bubbles and moves the progress bar.
+            user.Experience.Progress.Subscribe(xp =>
+            {
+                UpdateEntityBubbles();
+                UpdateLevelProgressBar(workshopConfig.GelLevelSkinProgress(xp));
+            }).AddTo(compositeDisposable);
             
             
             
@@ -377,9 +381,10 @@ namespace RaldeRa.Workshop
                         return;
                     }
                     
-                    // The order is spend, upgrade, then save both the workshop and the user, so
-                    // the stored coins and level match.
+                    // The order is spend, upgrade (the level's experience goes to the user), then
+                    // save both the workshop and the user, so the stored coins and level match.
                     entityData.Level.Upgrade();
+                    user.Experience.Progress.Value += nextLevel.xp;
                     
                     saveWorkshopCommand.Execute();
                     saveUserCommand.Execute();

@@ -76,7 +76,7 @@ namespace RaldeRa.Workshop
         public static bool IsIn<T>(this T value, params T[] values) => values.Contains(value);
 
         /// <summary>
-        /// The number with two decimals and a K, M or B suffix from a thousand on: 1530 gives "1.53K".
+        /// The number with two decimals and a K, M or B suffix from a thousand on: 1530 gives "1.53K", 0.3 gives "0.3".
         /// </summary>
         public static string ToStringMetric(this double value) => Metric(value, "0.00");
 
@@ -94,8 +94,7 @@ namespace RaldeRa.Workshop
                 value /= 1000;
                 index++;
             }
-            return index == 0 ? Math.Round(value).ToString(System.Globalization.CultureInfo.InvariantCulture)
-                : value.ToString(format, System.Globalization.CultureInfo.InvariantCulture) + suffixes[index];
+            return value.ToString(index == 0 ? "0.##" : format, System.Globalization.CultureInfo.InvariantCulture) + suffixes[index];
         }
 
         private class DisposeOnDestroy : MonoBehaviour
