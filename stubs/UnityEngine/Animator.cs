@@ -44,5 +44,7 @@ namespace UnityEngine
 		public void Play(string stateName, int layer, float normalizedTime) => Triggers.Add(stateName);
 
 		public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity) => Triggers.Add(stateName);
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(Triggers.Count > 0 ? Triggers[Triggers.Count - 1] : null);
 	}
 }

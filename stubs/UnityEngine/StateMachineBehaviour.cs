@@ -1,4 +1,4 @@
-// UnityEngine.StateMachineBehaviour and AnimatorStateInfo: plain stand-ins; the host calls a state's enter hook.
+// UnityEngine.StateMachineBehaviour: plain stand-in; whoever drives the state calls its enter hook.
 namespace UnityEngine
 {
 	public abstract class StateMachineBehaviour : ScriptableObject
@@ -6,9 +6,5 @@ namespace UnityEngine
 		public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
 		{
 		}
-	}
-
-	public struct AnimatorStateInfo
-	{
 	}
 }
