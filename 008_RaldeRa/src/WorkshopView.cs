@@ -106,7 +106,6 @@ public class WorkshopView : MonoBehaviour
     public BoolReactiveProperty IsShowed { get; } = new BoolReactiveProperty();
     private List<UpdatingEnvironment>                       m_environmentObjects;
     private List<UpdatingCustomEnvironment>                 m_custom_environment;
-    private CoinsCurrency                                   m_itemCoins;
     private Coroutine                                       m_DeactivateWorkshopVirtualCamerasCoroutine;
     private readonly CompositeDisposable                    _disposables = new CompositeDisposable();
     private Dictionary<string, CharacterView>               m_CharacterViewsDictionary;
@@ -129,14 +128,10 @@ public class WorkshopView : MonoBehaviour
     /// </summary>
     private Action m_rewardVideoSuccess;
 
-    private CoinsCurrency Coins => m_itemCoins ??= (CoinsCurrency)m_user.GetItem<CoinsCurrency>() ?? AddCoins();
-
-    private CoinsCurrency AddCoins()
-    {
-        var coins = new CoinsCurrency();
-        m_user.AddItem(coins);
-        return coins;
-    }
+    /// <summary>
+    /// The user's coins; a user who never had coins has none to spend.
+    /// </summary>
+    private CoinsCurrency Coins => (CoinsCurrency)m_user.GetItem<CoinsCurrency>() ?? new CoinsCurrency();
 
     /// <summary>
     /// The highest workshop level of the config.
@@ -652,7 +647,7 @@ public class WorkshopView : MonoBehaviour
             m_buttonCoefRewardUI._(x => x.SetActive(false));
             m_buttonCashMachineRewardUI._(x => x.SetActive(false));
         }
-        else if (m_workshop?.WorkshopData != null && m_user != null)
+        else if (IsShowed.Value)
             UpdateButtons();
     }
     

@@ -52,7 +52,10 @@ namespace RaldeRa.Workshop
         private CALRIRO.Commands.SaveWorkshopCommand saveWorkshopCommand;
         private Commands.custom.SaveUserCommand saveUserCommand;
         
-        private CoinsCurrency userCoinsCurrency;
+        /// <summary>
+        /// The user's coins; a user who never had coins has none to spend.
+        /// </summary>
+        private CoinsCurrency UserCoins => (CoinsCurrency)user.GetItem<CoinsCurrency>() ?? new CoinsCurrency();
         
         private CompositeDisposable compositeDisposable;
         
@@ -116,13 +119,9 @@ namespace RaldeRa.Workshop
         {
             compositeDisposable?.Dispose();
             compositeDisposable = new CompositeDisposable();
-            userCoinsCurrency ??= (CoinsCurrency)user.GetItem<CoinsCurrency>();
-            // A user who never had coins gets an empty purse, as the coins panel gives one.
-            if (userCoinsCurrency == null)
-                user.AddItem(userCoinsCurrency = new CoinsCurrency());
-            CurrencyManager.Coins = userCoinsCurrency;
+            CurrencyManager.Coins = UserCoins;
             
-            userCoinsCurrency.ReactiveValue.Subscribe(currency => { }).AddTo(compositeDisposable);
+            UserCoins.ReactiveValue.Subscribe(currency => { }).AddTo(compositeDisposable);
             
             
             
@@ -253,7 +252,7 @@ namespace RaldeRa.Workshop
             screen.ModelInstance?.Destroy();
             screen.ModelInstance = Object.Instantiate(workshopConfig.GetActiveModel(), screen.ModelParent);
 
-            var currency = userCoinsCurrency.ReactiveValue.Value;
+            var currency = UserCoins.ReactiveValue.Value;
             var characterPosition = workshopConfig.GetCharacterPosition();
             var characterRotation = workshopConfig.GetCharacterRotation();
             var price = screen.Price;
@@ -289,7 +288,7 @@ namespace RaldeRa.Workshop
             void SpendTryOpenScreen()
             {
                 // Nothing changes unless the coins were actually spent.
-                if (!userCoinsCurrency.TrySpendCash(upgradeLevelScreen.Price))
+                if (!UserCoins.TrySpendCash(upgradeLevelScreen.Price))
                 {
                     return;
                 }
@@ -338,7 +337,7 @@ namespace RaldeRa.Workshop
             
             
             // Redraws when coins change, using the current skin level.
-            userCoinsCurrency.ReactiveValue.Subscribe(currency =>
+            UserCoins.ReactiveValue.Subscribe(currency =>
             {
                 var newLevelSkin = workshopData.CurrentLevelSkin.Value;
                 
@@ -376,7 +375,7 @@ namespace RaldeRa.Workshop
                 .Subscribe(currencyAmount =>
                 {
                     // Failed spending leaves the popup open and the level unchanged.
-                    if (!userCoinsCurrency.TrySpendCash(currencyAmount))
+                    if (!UserCoins.TrySpendCash(currencyAmount))
                     {
                         return;
                     }
@@ -452,7 +451,7 @@ namespace RaldeRa.Workshop
             
             
             // Same redraw as UpdateLevelSkinScreen, written out here.
-            userCoinsCurrency.ReactiveValue.Subscribe(currency =>
+            UserCoins.ReactiveValue.Subscribe(currency =>
             {
                 var newLevel = workshopData.CurrentLevelSkin.Value;
                 
@@ -525,7 +524,7 @@ namespace RaldeRa.Workshop
             }).DisposeWith(upgradeLevelScreen);
 
 
-            userCoinsCurrency.ReactiveValue.Subscribe(currency =>
+            UserCoins.ReactiveValue.Subscribe(currency =>
             {
                 var newLevelSkin = workshopData.CurrentLevelSkin.Value;
                 
