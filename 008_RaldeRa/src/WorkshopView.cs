@@ -858,7 +858,7 @@ public class WorkshopView : MonoBehaviour
     }
 
     /// <summary>
-    /// Copies every writable property (public and non-public) and every public instance field from
+    /// Copies every writable property (public and non-public) but the name and tag, and every public instance field from
     /// other onto comp, so comp ends up as a value clone of other; the transform is not covered
     /// here, which is why the caller copies position and rotation separately first.
     /// </summary>
@@ -869,7 +869,8 @@ public class WorkshopView : MonoBehaviour
         var pinfos = type.GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.GetProperty | System.Reflection.BindingFlags.SetProperty | System.Reflection.BindingFlags.NonPublic);
         foreach (var pinfo in pinfos) 
         {
-            if (pinfo.CanWrite) 
+            // The name and tag stay the target's own.
+            if (pinfo.CanWrite && pinfo.Name != "name" && pinfo.Name != "tag") 
             {
                 pinfo.SetValue(comp, pinfo.GetValue(other, null), null);
             }
