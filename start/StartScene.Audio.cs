@@ -6,7 +6,7 @@ namespace Start
 	public static partial class StartScene
 	{
 		/// <summary>The sounds and music tracks that the game's callers name.</summary>
-		public static readonly string[] Sounds = { "ButtonClick", "sound_5" };
+		public static readonly string[] Sounds = { "ButtonClick", "sound_5", "KeypadButton", "EnterCorrectCode", "KeypadCancel" };
 		public static readonly string[] Music = { "Menu", "Game" };
 
 		private static GameObject s_audioManager;

@@ -53,6 +53,7 @@ namespace Start
 			var levels = ScriptableObject.CreateInstance<LevelsConfig>();
 			levels.levels = new List<Level> { new Level { level_number = 1, level_name = BombLevel.Name } };
 			levelPrefab = LevelPrefab(levels.levels[0].level_name);
+			levels.levels.AddRange(ModuleLevelEntries());
 
 			var bonusLevels = ScriptableObject.CreateInstance<BonusLevelsConfig>();
 			bonusLevels.BonusLevels = new[]

@@ -396,7 +396,7 @@ public class BombInfo : MonoBehaviour
 			ModuleClass[] modules2 = m_moduleSequences[m_curSquenceIndex].Modules;
 			for (int i = 0; i < modules2.Length; i++)
 			{
-				modules2[i].IsStarted = true;
+				modules2[i].enabled = modules2[i].IsStarted = true;
 			}
 		}
 		// Once every sequence is done, completed bad and neutral modules are reported again
@@ -437,9 +437,8 @@ public class BombInfo : MonoBehaviour
 			// armed with no delay and no callback.
 			BadModules[0].SetupBomb(0f, null);
 		}
-		// Only modules already marked IsStarted are enabled. CheckCurrentSequence runs afterwards,
-		// so modules it starts at this point stay in their current enabled state until the next
-		// call.
+		// Only modules already marked IsStarted are enabled. CheckCurrentSequence runs afterwards
+		// and enables the modules it starts.
 		AllModules.ForEach(delegate(ModuleClass x)
 		{
 			x.enabled = x.IsStarted;

@@ -1,11 +1,9 @@
 using System.Collections;
 using System.Collections.Generic;
-using Assets.Scripts;
 using DG.Tweening;
 using Lean.Touch;
 using Model.User;
-using Sirenix.OdinInspector;
-using Instrument;
+using static Instrument;
 using UnityEngine;
 using UnityEngine.UI;
 using Zenject;
@@ -35,6 +33,9 @@ public class ButtonModuleScript : ModuleClass
     [SerializeField] private GameObject[] materialsToChangeColor;
     [SerializeField] private AudioSource holdButtonAudio;
     private ModuleType _moduleType;
+    [SerializeField] private ParticleSystem touchParticles;
+    [SerializeField] private string MusicFile;
+    private int curentState;
     private float startTouchTime;
     private float endTouchTime;
     private float touchTime;
@@ -59,6 +60,7 @@ public class ButtonModuleScript : ModuleClass
 
     public override void StartModule()
     {
+        base.StartModule();
         var buttonImage = GetComponentInChildren<MeshRenderer>();
 
         buttonImage.material.color = imageColor;
@@ -70,7 +72,7 @@ public class ButtonModuleScript : ModuleClass
         // dissolve and partStates is never gathered.
         if (Picker.Instance.selectedColors.ContainsKey(colorName))
         {
-            DeActivate();
+            DeactivateModule();
             partStates.SetActive(false);
 
             // Every renderer except the last gets a white dissolve colour; only the last is pushed
@@ -81,7 +83,7 @@ public class ButtonModuleScript : ModuleClass
                 else
                     materialsToChangeColor[i].GetComponent<MeshRenderer>().material.SetFloat("_DissolveSliderCenter", -100);
             
-            complete = true;
+            completed = true;
         }
         else
         {
@@ -97,7 +99,7 @@ public class ButtonModuleScript : ModuleClass
             if (holdingTimeTxt.TryGetComponent(out TextMesh textMesh))
                     textMesh.text = "";
         
-        Complete();
+        OnModuleSuccess();
         StartCoroutine(PlayCompletionEffect());
     }
 
@@ -188,8 +190,8 @@ public class ButtonModuleScript : ModuleClass
     
     private void CreateInteractionArray()
     {
-        // The button is its own interaction target; the second slot stays empty.
-        interactionArray = new MonoBehaviour[2] { this, null };
+        // The button is its own interaction target.
+        SetInteractionArray(new[] { gameObject });
     }
 
     protected override void Interact(GameObject interactObject)
@@ -246,13 +248,13 @@ public class ButtonModuleScript : ModuleClass
         
         // Reward chest is spawned only after the staged waits; the collider is disabled afterwards
         // so the button cannot be tapped again.
-        if (Instantiate(m_user.Data.TutorialData.CompletedChest)
+        if (Instantiate(Resources.Load<GameObject>("Prefabs/FinishButtonManager"))
                 .TryGetComponent(out TutorialModuleButtonScript leverManager))
         {
             leverManager.Initialize(this);
         }
       
-        SoundsManager.Get.PlayMusic(MusicFile);
+        m_audioManager.TryChangeMusic(MusicFile);
         gameObject.GetComponent<SphereCollider>().enabled = false;
         GetComponentInChildren<MeshRenderer>().material.DOColor(Color.white, "_FresnelColor", 2.5f);
     }
@@ -262,7 +264,7 @@ public class ButtonModuleScript : ModuleClass
         base.ResetModule();
         // Clears completion and hold progress so the button can be played again; dissolve is
         // pushed back to fully visible.
-        complete = false;
+        completed = false;
         holdedCorrectly = false;
         holdingTime = 0;
         foreach (GameObject material in materialsToChangeColor)

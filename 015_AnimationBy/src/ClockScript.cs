@@ -2,8 +2,7 @@ using DG.Tweening;
 using Lean.Touch;
 using UnityEngine;
 using UnityEngine.UI;
-using Instrument;
-using Sirenix.OdinInspector;
+using static Instrument;
 
 public class ClockScript : ModuleClass
 {
@@ -17,6 +16,7 @@ public class ClockScript : ModuleClass
 
     [SerializeField] private GameObject[] materialsToChangeColor;
     [SerializeField] private GameObject pressParticles;
+    private ModuleType _moduleType;
     public override ModuleType ModuleType => _moduleType;
 
     protected override void Awake()
@@ -30,7 +30,7 @@ public class ClockScript : ModuleClass
     {
         // Both referenced objects must carry ButtonModuleScript; the order matches the checks in
         // Interact.
-        interactionArray = new MonoBehaviour[2] { hourChangeButton.GetComponent<ButtonModuleScript>(), confirmButton.GetComponent<ButtonModuleScript>() };
+        SetInteractionArray(new[] { hourChangeButton, confirmButton });
     }
 
     protected override void Interact(GameObject interactObject)

@@ -50,7 +50,7 @@ public class CodeScanner : MonoBehaviour
         for (var j = builder.Length; j > 0; j--)
         {
             yield return new WaitForSeconds(0.25f);
-            builder.Length = j;
+            builder.Length = j - 1;
             displayText.text = builder.ToString();
         }
 

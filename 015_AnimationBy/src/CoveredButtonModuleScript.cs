@@ -1,8 +1,4 @@
 using DG.Tweening;
-using Raldetra.Ads;
-using Raldetra.Audio;
-using Raldetra.Meta;
-using Sirenix.Serialization;
 using UI.Framework;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,7 +6,7 @@ using Zenject;
 
 public class CoveredButtonModuleScript : ModuleClass
 {
-    public override ModuleType ModuleType => ModuleType.CoveredButtonModule;
+    public override ModuleType ModuleType => ModuleType.CoveredButton;
 
     [SerializeField] private GameObject buttonUp;
     [SerializeField] private GameObject buttonPressed;
@@ -27,6 +23,7 @@ public class CoveredButtonModuleScript : ModuleClass
         base.Awake();
 
         SetPressedButtonColor();
+        CreateInteractionArray();
     }
 
     private void SetPressedButtonColor()
@@ -41,19 +38,19 @@ public class CoveredButtonModuleScript : ModuleClass
     private void CreateInteractionArray()
     {
         if (instructionsName == "")
-            interactObjects = new GameObject[1]
+            SetInteractionArray(new GameObject[1]
             {
             buttonPressed
-            };
+            });
         else
         {
             var go = new GameObject();
 
-            interactObjects = new GameObject[2]
+            SetInteractionArray(new GameObject[2]
             {
             buttonPressed,
             go
-            };
+            });
         }
     }
 
@@ -71,7 +68,7 @@ public class CoveredButtonModuleScript : ModuleClass
         if (isCovered) coverAnimator.SetTrigger("cover");
         else coverAnimator.SetTrigger("uncover");
 
-        Used();
+        OnModuleSuccess();
     }
 
     public override void ResetModule()

@@ -1,5 +1,4 @@
 using System;
-using Assets.Scripts.UI;
 using UnityEngine;
 using Random = UnityEngine.Random;
 
@@ -21,11 +20,12 @@ public class KeyButtonScript : ModuleClass
         // Turns on the entry for currentState, which starts at 0, before base setup runs.
         states[currentState].SetActive(true);
         base.Awake();
+        CreateInteractionArray();
     }
 
     private void CreateInteractionArray()
     {
-        InteractionArray[0] = "buttonBase";
+        InteractionArray = new[] { "buttonBase" };
     }
 
     protected override void Interact(GameObject interactObject)

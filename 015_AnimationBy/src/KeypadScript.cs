@@ -1,7 +1,6 @@
 using System;
 using Assets.Scripts.SlotMachine;
 using UnityEngine;
-using UnityEngine.Assertions;
 using Random = UnityEngine.Random;
 
 public class KeypadScript : ModuleClass
@@ -37,6 +36,8 @@ public class KeypadScript : ModuleClass
 
     public override ModuleType ModuleType { get; }
 
+    private Action<KeypadScript>[] Randomizations => new Action<KeypadScript>[] { keypad => keypad.RandomizePassword() };
+
     protected override void Awake()
     {
         ModType = "Keypad";
@@ -54,7 +55,22 @@ public class KeypadScript : ModuleClass
         if (!string.IsNullOrEmpty(manualPassword) && CheckPassword() == false) m_password = manualPassword;
 
         GetKeypadButtons();
+        CreateInteractionArray();
         clueText.SetActive(false);
+    }
+
+    /// <summary>A pressed button sinks, rises and returns, then the keypad takes the next press.</summary>
+    public override void Update()
+    {
+        base.Update();
+        if (pressedButton == null) return;
+
+        AnimateButtonPress();
+        pressedDuration = pressedDuration == 0.25f ? 0.15f : pressedDuration - Time.deltaTime;
+        if (pressedDuration > 0f) return;
+
+        ReturnButtonToPosition();
+        pressedButton = null;
     }
 
     private void RandomizePassword()
@@ -63,7 +79,7 @@ public class KeypadScript : ModuleClass
         // Random.Range with ints excludes the maximum, so with 9 the digits run 0 to 8.
         for (var i = 0; i < m_RandoMaxNumber; i++)
             m_password += Convert.ToChar('0' + Random.Range(0, m_RandoMaxValue));
-        Interactables.PublishModuleState(new ModulePublishException($"NewPassword: {m_password}", this));
+        Debug.Log($"NewPassword: {m_password}");
     }
 
     private void CreateInteractionArray()
@@ -182,7 +198,7 @@ public class KeypadScript : ModuleClass
 
     public void AddInput(GameObject inputButton)
     {
-        if (solved) return;
+        if (IsCompleted) return;
 
         if (buttonPressedWasNumber)
         {
@@ -191,7 +207,7 @@ public class KeypadScript : ModuleClass
             if (pressedButton == null && input.Length <= 3)
             {
                 var digit = inputButton.name == "Button10" ? "*" : inputButton.name == "Button11" ? "#" : inputButton.name.Substring("Button".Length);
-                AudioManager.PlaySound(Sound.KeypadButton);
+                PlayAudioByName("KeypadButton");
                 input = input + digit;
                 UpdateInputText(input);
                 pressedButton = inputButton.gameObject.transform;
@@ -200,7 +216,7 @@ public class KeypadScript : ModuleClass
         }
         else
         {
-            AudioManager.PlaySound(Sound.KeypadButton);
+            PlayAudioByName("KeypadButton");
             if (pressedButton == null)
             {
                 if (inputButton.name == InteractionArray[10]) //Confirm
@@ -209,14 +225,14 @@ public class KeypadScript : ModuleClass
                     // redirect clue is defined, swaps the display for the clue text.
                     if (input == m_password)
                     {
-                        AudioManager.PlaySound(Sound.EnterCorrectCode);
-                        solved = true;
+                        PlayAudioByName("EnterCorrectCode");
+                        IsCompleted = true;
                         input = "";
                     }
                     else
                     {
                         input = "";
-                        Manager.StrikeEvent();
+                        OnModuleFailed();
                         GetComponent<AudioSource>().Play();
                         if (!string.IsNullOrEmpty(Definition.FailRedirectClue))
                         {
@@ -228,7 +244,7 @@ public class KeypadScript : ModuleClass
                 }
                 else if (inputButton.name == InteractionArray[11]) //Cancel
                 {
-                    AudioManager.PlaySound(Sound.KeypadCancel);
+                    PlayAudioByName("KeypadCancel");
                     input = "";
                 }
 

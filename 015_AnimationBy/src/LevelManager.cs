@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -27,6 +28,9 @@ public class LevelManager : MonoBehaviour
     public int RotationTouchID { get; set; } = -1;
 
     public bool Paused { get; set; }
+
+    /// <summary>The switches of the level, which register themselves on their start.</summary>
+    public List<ModuleClass> interactableButtonsInLevel = new List<ModuleClass>();
     public bool Complete { get; set; }
 
     private void Awake()

@@ -22,6 +22,17 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     protected GameObject[] interactableObjects = new GameObject[0];
 
+    /// <summary>The names of the module's interactive children, which a tap reaches as well.</summary>
+    protected string[] InteractionArray = new string[0];
+
+    public string ModType { get; protected set; }
+    public string RandomizeVariant { get; protected set; }
+
+    [SerializeField]
+    private ModuleDefinition m_definition = new ModuleDefinition();
+
+    public ModuleDefinition Definition => m_definition;
+
     public Action<ModuleClass> OnCompleted;
     public Action<ModuleClass> OnFailed;
 
@@ -251,11 +262,11 @@ public abstract partial class ModuleClass : MonoBehaviour
     {
         var ray = m_mainCamera.ScreenPointToRay(touchPosition);
         // The ray reaches at most 100 world units. A hit counts only when it lands on a collider
-        // whose own GameObject is in interactableObjects; a hit on a child of a listed part
-        // returns null.
+        // whose own GameObject is in interactableObjects, or on a child of the module named in
+        // InteractionArray; a hit on a child of a listed part returns null.
         if (Physics.Raycast(ray, out m_hit, 100)
-            && interactableObjects.Length > 0
-            && interactableObjects.CheckContainsObject(m_hit.transform.gameObject))
+            && (interactableObjects.CheckContainsObject(m_hit.transform.gameObject)
+                || (Array.IndexOf(InteractionArray, m_hit.transform.name) >= 0 && m_hit.transform.IsChildOf(transform))))
         {
             return m_hit.transform.gameObject;
         }
@@ -343,7 +354,6 @@ public abstract partial class ModuleClass : MonoBehaviour
     public void TryStopInteract(GameObject interactObject, bool force = false)
     {
         BombInfo.UnregisterInteractModule(this, force);
-        Interact(null);
     }
 
     protected virtual void SetInteractionArray(GameObject[] newArray)

@@ -26,5 +26,7 @@ public class TimerModule : ModuleClass
 			elapsedTime += Time.deltaTime;
 			yield return null;
 		}
+
+		OnModuleSuccess();
 	}
 }

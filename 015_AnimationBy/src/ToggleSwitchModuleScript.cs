@@ -1,4 +1,5 @@
 using TMPro;
+using UniRx;
 using UnityEngine;
 
 public class ToggleSwitchModuleScript : ModuleClass
@@ -7,7 +8,9 @@ public class ToggleSwitchModuleScript : ModuleClass
     [SerializeField]
     private TextMeshPro labelText;
 
-    public override ModuleType ModuleType => ModuleType.ToggleSwitch;
+    public override ModuleType ModuleType => ModuleType.Switch;
+
+    public Subject<SwitchClass> switchSubject = new Subject<SwitchClass>();
 
     [SerializeField]
     private GameObject OffState, OnState;
@@ -22,7 +25,7 @@ public class ToggleSwitchModuleScript : ModuleClass
     private void Start()
     {
         CreateInteractionArray();
-        labelText.gameObject.SetActive(IsActive);
+        labelText.gameObject.SetActive(IsModuleActive);
 
         // On stored level 1 the switch flips itself once at start, reporting its label and state
         // as a player tap would.
@@ -35,7 +38,8 @@ public class ToggleSwitchModuleScript : ModuleClass
 
     private void CreateInteractionArray()
     {
-        LevelController _levelController = FindObjectOfType<LevelController>();
+        SetInteractionArray(new[] { gameObject });
+        LevelManager _levelController = FindObjectOfType<LevelManager>();
 
         if (_levelController)
         {

@@ -29,6 +29,9 @@ namespace DG.Tweening
 		public static Tweener DOSizeDelta(this RectTransform target, Vector2 endValue, float duration) =>
 			DOTween.To(() => target.sizeDelta, v => target.sizeDelta = v, endValue, duration);
 
+		public static Tweener DOColor(this Material target, Color endValue, string property, float duration) =>
+			DOTween.To(() => target.GetColor(property), c => target.SetColor(property, c), endValue, duration);
+
 		public static Tweener DOColor(this Material target, Color endValue, float duration) =>
 			DOTween.To(() => target.color, c => target.color = c, endValue, duration);
 	}

@@ -30,6 +30,8 @@ namespace Lean.Touch
 		{
 			var finger = new LeanFinger { Index = index, StartScreenPosition = screenPosition, LastScreenPosition = screenPosition, ScreenPosition = screenPosition };
 			Fingers.Add(finger);
+			Input.mousePosition = screenPosition;
+			Input.SetMouseButton(0, true);
 			OnFingerDown?.Invoke(finger);
 			OnFingerSet?.Invoke(finger);
 			return finger;
@@ -40,6 +42,7 @@ namespace Lean.Touch
 		{
 			finger.LastScreenPosition = finger.ScreenPosition;
 			finger.ScreenPosition = screenPosition;
+			Input.mousePosition = screenPosition;
 			OnFingerSet?.Invoke(finger);
 		}
 
@@ -48,6 +51,7 @@ namespace Lean.Touch
 		{
 			finger.Up = true;
 			Fingers.Remove(finger);
+			Input.SetMouseButton(0, false);
 			OnFingerUp?.Invoke(finger);
 			if (tap)
 			{

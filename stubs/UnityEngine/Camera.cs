@@ -66,6 +66,23 @@ namespace UnityEngine
 
 		public Material[] materials { get => m_Materials; set => m_Materials = value; }
 
+		/// <summary>The renderer's first material (made when it has none).</summary>
+		public Material material
+		{
+			get
+			{
+				if (m_Materials.Length == 0)
+					m_Materials = new[] { new Material((Shader)null) };
+				return m_Materials[0];
+			}
+			set
+			{
+				if (m_Materials.Length == 0)
+					m_Materials = new Material[1];
+				m_Materials[0] = value;
+			}
+		}
+
 		public string sortingLayerName { get; set; } = "Default";
 	}
 

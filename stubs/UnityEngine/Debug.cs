@@ -25,6 +25,10 @@ namespace UnityEngine
 
 		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
+		{
+		}
+
 		public static void LogException(Exception exception) => Console.Error.WriteLine("Exception: " + exception);
 
 		public static void LogException(Exception exception, Object context) => LogException(exception);

@@ -19,6 +19,17 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 
+		private readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
+		private readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
+
+		public void SetColor(string name, Color value) => m_colors[name] = value;
+
+		public Color GetColor(string name) => m_colors.TryGetValue(name, out Color value) ? value : default;
+
+		public void SetFloat(string name, float value) => m_floats[name] = value;
+
+		public float GetFloat(string name) => m_floats.TryGetValue(name, out float value) ? value : 0f;
+
 		public void CopyPropertiesFromMaterial(Material source)
 		{
 			if (source is null)

@@ -11,6 +11,9 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Cast(ray, 0f, out hitInfo, maxDistance, layerMask);
 
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
+
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Cast(ray, radius, out hitInfo, maxDistance, layerMask);
 

@@ -168,6 +168,8 @@ namespace UnityEngine
 
 		public void Translate(Vector3 translation) => position += rotation * translation;
 
+		public void Translate(float x, float y, float z) => Translate(new Vector3(x, y, z));
+
 		public void Rotate(Vector3 eulers) => localRotation = localRotation * Quaternion.Euler(eulers);
 
 		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);

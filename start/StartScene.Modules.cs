@@ -1,0 +1,228 @@
+using System.Collections.Generic;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Start
+{
+	public static partial class StartScene
+	{
+		/// <summary>The levels after the first, each a bomb whose one sequence holds the modules of its kind.</summary>
+		public static class ModuleLevels
+		{
+			public const string Buttons = "Level_Buttons";
+			public const string HoldButton = "Level_HoldButton";
+			public const string Keypad = "Level_Keypad";
+			public const string Clock = "Level_Clock";
+			public const string Switches = "Level_Switches";
+			public const string Timer = "Level_Timer";
+
+			public const string KeypadPassword = "4213";
+			public const string KeypadClue = "LOOK AT THE SCANNER";
+			public const int ClockDesiredHour = 3;
+
+			/// <summary>The level prefabs by name, as the level files hold them.</summary>
+			public static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
+		}
+
+		/// <summary>
+		/// The module levels' prefabs and their LevelsConfig entries (numbered after the first level), and
+		/// the finish object the modules spawn on their completion.
+		/// </summary>
+		private static IEnumerable<Level> ModuleLevelEntries()
+		{
+			var finish = EngineHost.CreatePrefab("FinishButtonManager");
+			finish.AddComponent<TutorialModuleButtonScript>();
+			EngineHost.RegisterResource("Prefabs/FinishButtonManager", finish);
+			Configs.General = new GeneralConfig { pressedModuleColor = new Color(1f, 0.5f, 0f) };
+
+			ModuleLevels.Prefabs.Clear();
+			ModuleLevel(ModuleLevels.Buttons, level => new ModuleClass[]
+			{
+				ButtonModule(level, "Button", new Vector3(-2f, 0f, 0f), false, 1.6f),
+				CoveredButtonModule(level, new Vector3(2f, 0f, 0f))
+			});
+			ModuleLevel(ModuleLevels.HoldButton, level => new ModuleClass[] { ButtonModule(level, "HoldButton", Vector3.zero, true, 2f) });
+			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level), KeyButtonModule(level) });
+			ModuleLevel(ModuleLevels.Clock, level => new ModuleClass[] { ClockModule(level) });
+			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level) });
+			ModuleLevel(ModuleLevels.Timer, level => new ModuleClass[] { Child(level, "Timer", Vector3.zero).AddComponent<TimerModule>().Set("time", 2f) });
+
+			int number = 2;
+			foreach (string name in ModuleLevels.Prefabs.Keys)
+				yield return new Level { level_number = number++, level_name = name };
+		}
+
+		/// <summary>A level's bomb: its modules in one sequence, with a bad and a neutral timer.</summary>
+		private static void ModuleLevel(string name, System.Func<GameObject, ModuleClass[]> modules)
+		{
+			GameObject level = EngineHost.CreatePrefab(name);
+			level.layer = 9;
+			ModuleClass[] sequence = modules(level);
+			var bad = Child(level, "BadTimer", new Vector3(0f, -30f, 0f)).AddComponent<TimerModule>().Set("time", 60f);
+			var neutral = Child(level, "NeutralTimer", new Vector3(0f, 30f, 0f)).AddComponent<TimerModule>().Set("time", 60f);
+			level.AddComponent<BombInfo>()
+				.Set("m_moduleSequences", new[] { new BombInfo.ModuleSequence().Set("m_modules", sequence) })
+				.Set("m_badModules", new ModuleClass[] { bad })
+				.Set("m_neutralModules", new ModuleClass[] { neutral })
+				.Set("_goalText", BombLevel.GoalText)
+				.Set("_goalIcon", new Sprite { name = "GoalIcon" })
+				.Set("_startShowTime", 60f)
+				.Set("m_bombAnimator", level.AddComponent<Animator>())
+				.Set("m_endAnimator", level.AddComponent<Animator>());
+			ModuleLevels.Prefabs[name] = level;
+		}
+
+		private static MeshRenderer Mesh(GameObject owner, int materials = 1)
+		{
+			var renderer = owner.AddComponent<MeshRenderer>();
+			renderer.materials = new Material[materials];
+			for (int i = 0; i < materials; i++)
+				renderer.materials[i] = new Material((Shader)null);
+			return renderer;
+		}
+
+		private static GameObject Inactive(GameObject parent, string name, Vector3 localPosition = default)
+		{
+			GameObject child = Child(parent, name, localPosition);
+			child.SetActive(false);
+			return child;
+		}
+
+		/// <summary>A button with three part states to tap through, or a hold bar when it must be held.</summary>
+		private static ButtonModuleScript ButtonModule(GameObject level, string name, Vector3 position, bool haveToHold, float timeToHold)
+		{
+			GameObject button = Child(level, name, position);
+			button.AddComponent<SphereCollider>();
+			Mesh(Child(button, "Cap", Vector3.zero));
+			GameObject states = Child(button, "PartStates", Vector3.zero);
+			for (int i = 0; i < 3; i++)
+				Inactive(states, "State" + i);
+			GameObject bar = Inactive(button, "HoldBar");
+			var fill = Child(bar, "Fill", Vector3.zero).AddComponent<Image>();
+			var timeText = Child(button, "HoldTime", Vector3.zero);
+			timeText.AddComponent<TextMesh>();
+			return button.AddComponent<ButtonModuleScript>()
+				.Set("partStates", states)
+				.Set("usedState", Inactive(button, "Used"))
+				.Set("completionEffect", Inactive(button, "CompletionEffect"))
+				.Set("holdProgressionBar", fill)
+				.Set("imageColor", new Color(1f, 0f, 0f))
+				.Set("colorName", "Red")
+				.Set("haveToHold", haveToHold)
+				.Set("timeToHold", timeToHold)
+				.Set("coverAnimator", button.AddComponent<Animator>())
+				.Set("holdingTimeTxt", timeText)
+				.Set("materialsToChangeColor", new[] { Mesh(Child(button, "Ring", Vector3.zero)).gameObject, Mesh(Child(button, "Base", Vector3.zero)).gameObject })
+				.Set("touchParticles", Child(button, "TouchParticles", Vector3.zero).AddComponent<ParticleSystem>())
+				.Set("MusicFile", "sound_5")
+				.Set("m_soundOnComplete", "sound_5");
+		}
+
+		private static CoveredButtonModuleScript CoveredButtonModule(GameObject level, Vector3 position)
+		{
+			GameObject module = Child(level, "CoveredButton", position);
+			GameObject pressed = Part(module, "ButtonPressed", Vector3.zero);
+			Mesh(pressed, 5);
+			Mesh(Child(module, "Cover", Vector3.zero));
+			return module.AddComponent<CoveredButtonModuleScript>()
+				.Set("buttonUp", Child(module, "ButtonUp", Vector3.zero))
+				.Set("buttonPressed", pressed)
+				.Set("instructionsName", "")
+				.Set("coverAnimator", module.AddComponent<Animator>())
+				.Set("materialsToChangeColor", new[] { module.transform.Find("Cover").gameObject });
+		}
+
+		/// <summary>
+		/// The keypad: ten digit buttons in a grid, Confirm and Clear below, its display and clue; beside it a
+		/// scanner reading the code card that shows its password, and a key button.
+		/// </summary>
+		private static KeypadScript KeypadModule(GameObject level)
+		{
+			GameObject keypad = Child(level, "Keypad", new Vector3(-1f, 0f, 0f));
+			keypad.AddComponent<AudioSource>();
+			GameObject buttons = Child(keypad, "Buttons", Vector3.zero);
+			for (int i = 0; i < 10; i++)
+				Part(buttons, "Button" + i, new Vector3(-1f + (i % 3), 1.5f - (i / 3), 0f)).transform.localScale = Vector3.one * 0.8f;
+			GameObject display = Child(keypad, "Display", new Vector3(0f, 2.5f, 0f));
+			display.AddComponent<TextMesh>();
+			display.AddComponent<KeypadText>();
+			GameObject clue = Child(keypad, "Clue", new Vector3(0f, 2.5f, 0f));
+			clue.AddComponent<TextMesh>();
+			var module = keypad.AddComponent<KeypadScript>()
+				.Set("m_password", "")
+				.Set("input", "")
+				.Set("displayText", display)
+				.Set("clueText", clue)
+				.Set("buttons", buttons)
+				.Set("confirmButton", Part(keypad, "Confirm", new Vector3(0f, -2f, 0f)))
+				.Set("clearButton", Part(keypad, "Clear", new Vector3(1.5f, -2f, 0f)))
+				.Set("manualPassword", ModuleLevels.KeypadPassword)
+				.Set("m_definition", new ModuleDefinition { FailRedirectClue = ModuleLevels.KeypadClue })
+				.Set("m_soundOnComplete", "sound_5");
+
+			GameObject card = Part(level, "CodeCard", new Vector3(-1f, -6f, 5f));
+			card.AddComponent<CodeScanner_Code>().Set("code", ModuleLevels.KeypadPassword);
+			GameObject scanner = Child(level, "CodeScanner", new Vector3(-1f, -6f, 0f));
+			var screen = Child(scanner, "Screen", Vector3.zero).AddComponent<TextMeshPro>();
+			Part(level, "ScannerStand", new Vector3(-1f, -6f, -3f));
+			scanner.AddComponent<CodeScanner>()
+				.Set("displayText", screen)
+				.Set("targetPoint", Child(scanner, "TargetPoint", new Vector3(0f, 0f, 1f)).transform);
+			return module;
+		}
+
+		private static KeyButtonScript KeyButtonModule(GameObject level)
+		{
+			GameObject module = Child(level, "KeyButton", new Vector3(3f, 0f, 0f));
+			Part(module, "buttonBase", Vector3.zero);
+			var states = new GameObject[3];
+			for (int i = 0; i < states.Length; i++)
+				states[i] = Inactive(module, "KeyState" + i);
+			var particles = EngineHost.CreatePrefab("KeyPressParticles");
+			particles.AddComponent<ParticleSystem>();
+			return module.AddComponent<KeyButtonScript>()
+				.Set("states", states)
+				.Set("pressParticles", particles)
+				.Set("imageColor", new Color(0f, 0f, 1f))
+				.Set("colorName", "Blue");
+		}
+
+		/// <summary>The clock: its hand, the button that adds an hour and the confirm button.</summary>
+		private static ClockScript ClockModule(GameObject level)
+		{
+			GameObject clock = Child(level, "Clock", Vector3.zero);
+			var hand = new GameObject("HourPointer").AddComponent<RectTransform>();
+			hand.SetParent(clock.transform, false);
+			ButtonModuleScript ClockButton(string name, Vector3 position)
+			{
+				GameObject button = Part(clock, name, position);
+				Mesh(button);
+				return button.AddComponent<ButtonModuleScript>()
+					.Set("partStates", Child(button, "PartStates", Vector3.zero))
+					.Set("imageColor", new Color(0f, 1f, 0f))
+					.Set("colorName", "Green");
+			}
+			return clock.AddComponent<ClockScript>()
+				.Set("hourPosition", 12)
+				.Set("desiredHour", ModuleLevels.ClockDesiredHour)
+				.Set("hourPointer", hand.gameObject)
+				.Set("hourChangeButton", ClockButton("HourButton", new Vector3(-1f, -2f, 0f)).gameObject)
+				.Set("confirmButton", ClockButton("ConfirmButton", new Vector3(1f, -2f, 0f)).gameObject)
+				.Set("buttonUsedState", Inactive(clock, "Used"))
+				.Set("materialsToChangeColor", new[] { Mesh(Child(clock, "Face", Vector3.zero)).gameObject, Mesh(Child(clock, "Frame", Vector3.zero)).gameObject })
+				.Set("m_soundOnComplete", "sound_5");
+		}
+
+		private static ToggleSwitchModuleScript ToggleSwitchModule(GameObject level)
+		{
+			GameObject module = Part(level, "ToggleSwitch", Vector3.zero);
+			var label = Child(module, "Label", new Vector3(0f, 1f, 0f)).AddComponent<TextMeshPro>();
+			return module.AddComponent<ToggleSwitchModuleScript>()
+				.Set("switchLabel", "POWER")
+				.Set("labelText", label)
+				.Set("OffState", Child(module, "Off", Vector3.zero))
+				.Set("OnState", Inactive(module, "On"));
+		}
+	}
+}

@@ -1,0 +1,239 @@
+using System.Collections.Generic;
+using System.Linq;
+using Lean.Touch;
+using TMPro;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Start.StartScene;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Bomb
+{
+	/// <summary>Each module of the start's levels, played as a player does.</summary>
+	public class ModuleTests
+	{
+		private static BombInfo s_bomb;
+		private static List<ModuleClass> s_solved;
+
+		/// <summary>
+		/// The game starts, its game scene's level gives way to the named level, built from its prefab
+		/// by the scene's container, and the player starts solving its bomb.
+		/// </summary>
+		private static BombInfo Play(string level)
+		{
+			Player.Start();
+			Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<BombInfo>() != null, 5f), "the game scene did not load");
+			Object.Destroy(Object.FindObjectOfType<BombInfo>().gameObject);
+			EngineHost.Frame();
+			var context = Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene);
+			s_bomb = context.Container.InstantiatePrefab(ModuleLevels.Prefabs[level]).GetComponent<BombInfo>();
+			EngineHost.Frame();
+			s_solved = new List<ModuleClass>();
+			s_bomb.SetupModuleCompletion(s_solved.Add, m => { }, m => { });
+			s_bomb.StartSolveBomb();
+			EngineHost.Frame();
+			return s_bomb;
+		}
+
+		private static T Module<T>() where T : ModuleClass => s_bomb.GetComponentInChildren<T>();
+
+		private static GameObject Part(string name) => s_bomb.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+
+		private static Vector2 OnScreen(GameObject part) => Camera.main.WorldToScreenPoint(part.transform.position);
+
+		/// <summary>The player taps where the part is seen, then lets a few frames pass.</summary>
+		private static void TapOn(GameObject part)
+		{
+			LeanTouch.Tap(OnScreen(part));
+			EngineHost.RunFor(0.3f);
+		}
+
+		private static void TapOn(string part) => TapOn(Part(part));
+
+		private static string LastSound() => Player.Field<AudioSource>(Player.Resolve<AudioManager>(), "soundSource").PlayedOneShots.LastOrDefault()?.name;
+
+		private static string FeedbackText() => Object.FindObjectOfType<FeedbackView>().GetComponentInChildren<TextMeshProUGUI>().text;
+
+		[Fact]
+		public void ButtonIsTappedThroughItsPartStatesAndCompletes()
+		{
+			Play(ModuleLevels.Buttons);
+			var button = Module<ButtonModuleScript>();
+
+			TapOn("Button");
+			Assert.True(Part("State1").activeSelf);
+			TapOn("Button");
+			Assert.True(Part("State2").activeSelf && !Part("State1").activeSelf);
+			Assert.False(button.IsCompleted);
+
+			TapOn("Button");
+			EngineHost.RunFor(1f);
+			Assert.True(button.IsCompleted);
+			Assert.Contains(button, s_solved);
+			Assert.True(Part("CompletionEffect").activeSelf);
+			Assert.False(Part("PartStates").activeSelf);
+			Assert.False(button.GetComponent<SphereCollider>().enabled);
+		}
+
+		[Fact]
+		public void HoldButtonFillsItsBarWhileHeldAndCompletesWhenHeldLongEnough()
+		{
+			Play(ModuleLevels.HoldButton);
+			var button = Module<ButtonModuleScript>();
+			var bar = Part("Fill").GetComponent<Image>();
+
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("HoldButton")));
+			EngineHost.RunFor(1f);
+			Assert.True(Part("HoldBar").activeSelf);
+			Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
+			LeanTouch.Up(finger, false);
+			EngineHost.Frame();
+			Assert.Equal(0f, bar.fillAmount);
+			Assert.False(Part("HoldBar").activeSelf);
+
+			finger = LeanTouch.Down(0, OnScreen(Part("HoldButton")));
+			EngineHost.RunFor(2.1f);
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1.5f);
+			Assert.True(button.IsCompleted);
+			Assert.Contains(button, s_solved);
+		}
+
+		[Fact]
+		public void CoveredButtonIsCoveredByAPressAndCompletes()
+		{
+			Play(ModuleLevels.Buttons);
+			var covered = Module<CoveredButtonModuleScript>();
+			Assert.Equal(new Color(1f, 0.5f, 0f), Part("ButtonPressed").GetComponent<MeshRenderer>().materials[4].color);
+
+			TapOn("ButtonPressed");
+			Assert.Equal(new[] { "cover" }, covered.GetComponent<Animator>().Triggers);
+			Assert.True(covered.IsCompleted);
+			Assert.Contains(covered, s_solved);
+		}
+
+		[Fact]
+		public void KeypadTakesTheRightCodeAndStrikesAWrongOneWithItsClue()
+		{
+			Play(ModuleLevels.Keypad);
+			var keypad = Module<KeypadScript>();
+			var failed = new List<ModuleClass>();
+			keypad.OnFailed += failed.Add;
+
+			foreach (char digit in "42")
+				TapOn("Button" + digit);
+			Assert.Equal("42--", Part("Display").GetComponent<TextMesh>().text);
+			Assert.Equal("KeypadButton", LastSound());
+			TapOn("Clear");
+			Assert.Equal("", keypad.input);
+
+			foreach (char digit in "1111")
+				TapOn("Button" + digit);
+			TapOn("Confirm");
+			Assert.Equal(new ModuleClass[] { keypad }, failed);
+			Assert.Equal("WRONG!", FeedbackText());
+			Assert.True(Part("Clue").activeSelf);
+			Assert.Equal(ModuleLevels.KeypadClue, Part("Clue").GetComponent<TextMesh>().text);
+			Assert.False(keypad.IsCompleted);
+
+			foreach (char digit in ModuleLevels.KeypadPassword)
+				TapOn("Button" + digit);
+			TapOn("Confirm");
+			Assert.True(keypad.IsCompleted);
+			Assert.Contains(keypad, s_solved);
+		}
+
+		[Fact]
+		public void KeyButtonMovesToItsNextStateOnEachPress()
+		{
+			Play(ModuleLevels.Keypad);
+			Assert.True(Part("KeyState0").activeSelf);
+
+			TapOn("buttonBase");
+			Assert.True(Part("KeyState1").activeSelf && !Part("KeyState0").activeSelf);
+			TapOn("buttonBase");
+			TapOn("buttonBase");
+			Assert.True(Part("KeyState0").activeSelf && !Part("KeyState2").activeSelf);
+			var particles = Module<KeyButtonScript>().GetComponentsInChildren<ParticleSystem>();
+			Assert.Equal(3, particles.Length);
+			Assert.Equal(new Color(0f, 0f, 1f), particles[0].main.startColor);
+		}
+
+		[Fact]
+		public void CodeScannerShowsTheCodeItIsPointedAt()
+		{
+			Play(ModuleLevels.Keypad);
+			var screen = Part("Screen").GetComponent<TextMeshPro>();
+
+			var shown = new List<string>();
+			bool Shows(string text)
+			{
+				if (shown.LastOrDefault() != screen.text)
+					shown.Add(screen.text);
+				return screen.text == text;
+			}
+
+			Assert.True(EngineHost.RunUntil(() => Shows(ModuleLevels.KeypadPassword), 2f));
+			Part("CodeScanner").transform.Rotate(new Vector3(0f, 180f, 0f));
+			EngineHost.Frame();
+			Assert.Equal("&", screen.text);
+			Part("CodeScanner").transform.Rotate(new Vector3(0f, 180f, 0f));
+			shown.Clear();
+			Assert.True(EngineHost.RunUntil(() => Shows(ModuleLevels.KeypadPassword), 2f));
+			Assert.Equal(new[] { "&", "", ModuleLevels.KeypadPassword }, shown);
+		}
+
+		[Fact]
+		public void ClockAddsAnHourPerTapAndCompletesWhenConfirmedAtTheWantedHour()
+		{
+			Play(ModuleLevels.Clock);
+			var clock = Module<ClockScript>();
+
+			TapOn("HourButton");
+			Assert.Equal(1, clock.hourPosition);
+			Assert.Equal(270f, Part("HourPointer").transform.eulerAngles.z, 2);
+			TapOn("ConfirmButton");
+			Assert.False(clock.IsCompleted);
+
+			TapOn("HourButton");
+			TapOn("HourButton");
+			Assert.Equal(210f, Part("HourPointer").transform.eulerAngles.z, 2);
+			TapOn("ConfirmButton");
+			Assert.True(clock.IsCompleted);
+			Assert.Contains(clock, s_solved);
+			Assert.True(Part("Used").activeSelf);
+		}
+
+		[Fact]
+		public void ToggleSwitchFlipsOnEachTapAndPublishesItsState()
+		{
+			Play(ModuleLevels.Switches);
+			var toggle = Module<ToggleSwitchModuleScript>();
+			var published = new List<SwitchClass>();
+			toggle.switchSubject.Subscribe(published.Add);
+			Assert.Contains(toggle, LevelManager.Instance.interactableButtonsInLevel);
+
+			TapOn("ToggleSwitch");
+			Assert.True(Part("On").activeSelf && !Part("Off").activeSelf);
+			TapOn("ToggleSwitch");
+			Assert.True(Part("Off").activeSelf && !Part("On").activeSelf);
+			Assert.Equal(new[] { false, true }, published.Select(s => s.isOn));
+			Assert.All(published, s => Assert.Equal("POWER", s.switchLabel));
+		}
+
+		[Fact]
+		public void TimerCompletesWhenItsTimeEnds()
+		{
+			Play(ModuleLevels.Timer);
+			var timer = Module<TimerModule>();
+
+			EngineHost.RunFor(1.5f);
+			Assert.False(timer.IsCompleted);
+			EngineHost.RunFor(1f);
+			Assert.True(timer.IsCompleted);
+			Assert.Contains(timer, s_solved);
+		}
+	}
+}
