@@ -16,6 +16,8 @@ namespace Start
 			public const string Clock = "Level_Clock";
 			public const string Switches = "Level_Switches";
 			public const string Timer = "Level_Timer";
+			public const string Removables = "Level_Removables";
+			public const string PressureMeter = "Level_PressureMeter";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -46,6 +48,8 @@ namespace Start
 			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level), KeyButtonModule(level) });
 			ModuleLevel(ModuleLevels.Clock, level => new ModuleClass[] { ClockModule(level) });
 			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level) });
+			ModuleLevel(ModuleLevels.Removables, level => new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) });
+			ModuleLevel(ModuleLevels.PressureMeter, level => new ModuleClass[] { PressureMeterModule(level) });
 			ModuleLevel(ModuleLevels.Timer, level => new ModuleClass[] { Child(level, "Timer", Vector3.zero).AddComponent<TimerModule>().Set("time", 2f) });
 
 			int number = 2;
@@ -223,6 +227,56 @@ namespace Start
 				.Set("labelText", label)
 				.Set("OffState", Child(module, "Off", Vector3.zero))
 				.Set("OnState", Inactive(module, "On"));
+		}
+
+		/// <summary>Four batteries to take out, with the fuse whose animation speeds up as they go.</summary>
+		private static BatteryRemoveScript BatteryModule(GameObject level)
+		{
+			GameObject module = Child(level, "BatteryBox", new Vector3(-2f, 0f, 0f));
+			GameObject batteries = Child(module, "Batteries", Vector3.zero);
+			for (int i = 0; i < 4; i++)
+				Part(batteries, "Battery" + i, new Vector3(0f, 1.5f - i, 0f)).transform.localScale = new Vector3(1f, 0.8f, 1f);
+			GameObject fuse = Child(module, "Fuse", new Vector3(0f, 3f, 0f));
+			fuse.AddComponent<Animator>();
+			fuse.AddComponent<FuseAnimationControl>();
+			return module.AddComponent<BatteryRemoveScript>()
+				.Set("batteries", batteries)
+				.Set("m_soundOnUse", "ButtonClick");
+		}
+
+		/// <summary>A panel held by two screws, each unscrewed by three quick taps.</summary>
+		private static BlockingPanelScript BlockingPanelModule(GameObject level)
+		{
+			GameObject module = Child(level, "BlockingPanel", new Vector3(2f, 0f, 0f));
+			GameObject screws = Child(module, "Screws", Vector3.zero);
+			Part(screws, "PanelScrew0", new Vector3(0f, 1f, 0f));
+			Part(screws, "PanelScrew1", new Vector3(0f, -1f, 0f));
+			var particles = EngineHost.CreatePrefab("ScrewParticles");
+			particles.AddComponent<ParticleSystem>();
+			return module.AddComponent<BlockingPanelScript>()
+				.Set("screws", screws)
+				.Set("panel", Child(module, "Panel", Vector3.zero))
+				.Set("tapsToUnscrew", 6)
+				.Set("screwParticles", particles);
+		}
+
+		/// <summary>The pressure meter: its bar, filled by holding its button for three seconds.</summary>
+		private static PressureMeterModule PressureMeterModule(GameObject level)
+		{
+			GameObject module = Child(level, "PressureMeter", Vector3.zero);
+			GameObject bar = Child(module, "FillBar", new Vector3(0f, 1f, 0f));
+			GameObject button = Part(module, "PressButton", new Vector3(0f, -1f, 0f));
+			var press = button.AddComponent<ButtonPress>()
+				.Set("normalState", Child(button, "Normal", Vector3.zero))
+				.Set("pressedState", Inactive(button, "Pressed"));
+			return module.AddComponent<PressureMeterModule>()
+				.Set("labelText", Child(module, "Label", Vector3.zero).AddComponent<TextMeshPro>())
+				.Set("fillBar", bar)
+				.Set("fillBarAnimator", bar.AddComponent<Animator>())
+				.Set("fillBarAnimationClip", new AnimationClip { length = 3f })
+				.Set("completeIndicator", Inactive(module, "Complete"))
+				.Set("button", press)
+				.Set("totalHoldingTime", 3f);
 		}
 	}
 }

@@ -52,7 +52,7 @@ public class BlockingPanelScript : ModuleClass
 	{
 		get
 		{
-			return ModuleType.Screw;
+			return ModuleType.Screws;
 		}
 	}
 
@@ -80,6 +80,7 @@ public class BlockingPanelScript : ModuleClass
 		Debug.LogWarning(screw.Length + " " + amount);
 		//заполняем массив стейтов винтов
 		screwsState = new bool[amount];
+		SetInteractionArray(screw);
 	}
 
 	/// <summary>
@@ -103,7 +104,7 @@ public class BlockingPanelScript : ModuleClass
 	protected override void Interact(GameObject interactObject)
 	{
 		//отклыкиваться, только если задача еще не выполнена
-		if (index == (int)DoneIndex.Default)
+		if (!completed)
 		{
 			// A tap on an object that is not a screw still runs the completion check below.
 			var screwIndex = System.Array.IndexOf(screw, interactObject);
@@ -146,8 +147,7 @@ public class BlockingPanelScript : ModuleClass
 		if (screwParticles != null)
 		{
 			var tempObj = Instantiate(screwParticles);
-			tempObj.transform
-				.SetPosition(screwObject.transform.position.x, screwObject.transform.position.y, screwObject.transform.position.z);
+			tempObj.transform.position = screwObject.transform.position;
 			// The particle copy is destroyed after two seconds whether or not its effect has
 			// finished.
 			Destroy(tempObj, 2f);

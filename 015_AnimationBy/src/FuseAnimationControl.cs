@@ -5,7 +5,7 @@ public class FuseAnimationControl : MonoBehaviour
 {
     private Animator anim;
 
-    private RemovablePartsScripts moduleScript;
+    private BatteryRemoveScript moduleScript;
     private float animSpeed;
 
     private bool active;
@@ -13,14 +13,14 @@ public class FuseAnimationControl : MonoBehaviour
     void Awake()
     {
         anim = GetComponent<Animator>();
-        moduleScript = GetComponentInParent<RemovablePartsScripts>();
+        moduleScript = GetComponentInParent<BatteryRemoveScript>();
     }
 
     void Update()
     {
-        // Speed is 4 minus the summed battery values, so it rises as the sum falls, e.g. a sum of
-        // 1 plays at 3.
-        float totalLeft = moduleScript.battery + moduleScript.battery2 + moduleScript.battery3 + moduleScript.battery4;
+        // Speed is 4 minus the batteries left, so it rises as they are removed, e.g. 1 left plays
+        // at 3.
+        float totalLeft = moduleScript.BatteriesLeft;
         anim.SetFloat("animSpeed", 4 - totalLeft);
     }
 }

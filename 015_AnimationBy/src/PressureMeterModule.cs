@@ -6,7 +6,7 @@ using UnityEngine.UI;
 
 public class PressureMeterModule : ModuleClass
 {
-    public override ModuleType ModuleType => ModuleType.TactileInput;
+    public override ModuleType ModuleType => ModuleType.PressureMeter;
 
     [SerializeField] string fillSound;
 
@@ -46,14 +46,14 @@ public class PressureMeterModule : ModuleClass
         button.OnPressed.AddListener(() => HoldingButton(true));
         button.OnReleased.AddListener(() => HoldingButton(false));
 
-        PlayerInput.OnFingerDown += OnFingerDown;
-        PlayerInput.OnFingerUp += OnFingerUp;
+        LeanTouch.OnFingerDown += OnFingerDown;
+        LeanTouch.OnFingerUp += OnFingerUp;
     }
 
     private void OnDestroy()
     {
-        PlayerInput.OnFingerDown -= OnFingerDown;
-        PlayerInput.OnFingerUp -= OnFingerUp;
+        LeanTouch.OnFingerDown -= OnFingerDown;
+        LeanTouch.OnFingerUp -= OnFingerUp;
     }
 
     void HoldingButton(bool isHolding)
@@ -98,7 +98,7 @@ public class PressureMeterModule : ModuleClass
             {
                 holdingTime = totalHoldingTime;
                 filling = false;
-                SetCompleted();
+                OnModuleSuccess();
                 break;
             }
 
@@ -136,10 +136,12 @@ public class PressureMeterModule : ModuleClass
     void OnFingerDown(LeanFinger finger)
     {
         filling = true;
+        button.SetPressedState(true);
     }
 
     void OnFingerUp(LeanFinger finger)
     {
         filling = false;
+        button.SetPressedState(false);
     }
 }

@@ -25,11 +25,15 @@ namespace Game.Tests.Bomb
 		{
 			Player.Start();
 			Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<BombInfo>() != null, 5f), "the game scene did not load");
-			Object.Destroy(Object.FindObjectOfType<BombInfo>().gameObject);
-			EngineHost.Frame();
-			var context = Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene);
-			s_bomb = context.Container.InstantiatePrefab(ModuleLevels.Prefabs[level]).GetComponent<BombInfo>();
-			EngineHost.Frame();
+			s_bomb = Object.FindObjectOfType<BombInfo>();
+			if (level != BombLevel.Name)
+			{
+				Object.Destroy(s_bomb.gameObject);
+				EngineHost.Frame();
+				var context = Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene);
+				s_bomb = context.Container.InstantiatePrefab(ModuleLevels.Prefabs[level]).GetComponent<BombInfo>();
+				EngineHost.Frame();
+			}
 			s_solved = new List<ModuleClass>();
 			s_bomb.SetupModuleCompletion(s_solved.Add, m => { }, m => { });
 			s_bomb.StartSolveBomb();
@@ -234,6 +238,89 @@ namespace Game.Tests.Bomb
 			EngineHost.RunFor(1f);
 			Assert.True(timer.IsCompleted);
 			Assert.Contains(timer, s_solved);
+		}
+
+		[Fact]
+		public void NumpadCompletesWhenItsSequencePadsArePressed()
+		{
+			Play(BombLevel.Name);
+			s_bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
+			EngineHost.Frame();
+			var numpad = Module<Numpad.Numpad>();
+
+			TapOn("Pad1");
+			Assert.False(numpad.IsCompleted);
+			Assert.Equal("Pressed", Part("Pad1").GetComponent<MeshRenderer>().materials[1].name);
+			TapOn("Pad0");
+			Assert.True(numpad.IsCompleted);
+			Assert.Contains(numpad, s_solved);
+			Assert.Equal(1f, s_bomb.GetCompletedProgress());
+		}
+
+		[Fact]
+		public void BatteriesAreTakenOutOneByOneWhileTheFuseSpeedsUp()
+		{
+			Play(ModuleLevels.Removables);
+			var module = Module<BatteryRemoveScript>();
+			var fuse = Part("Fuse").GetComponent<Animator>();
+			Assert.Equal(0f, fuse.GetFloat("animSpeed"));
+
+			TapOn("Battery0");
+			TapOn("Battery2");
+			Assert.False(Part("Battery0").activeSelf || Part("Battery2").activeSelf);
+			Assert.Equal(2f, fuse.GetFloat("animSpeed"));
+			Assert.Equal("ButtonClick", LastSound());
+			Assert.False(module.IsCompleted);
+
+			TapOn("Battery1");
+			TapOn("Battery3");
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+			Assert.Equal(4f, fuse.GetFloat("animSpeed"));
+		}
+
+		[Fact]
+		public void BlockingPanelScrewsComeOutAfterTheirTapsAndThePanelOpens()
+		{
+			Play(ModuleLevels.Removables);
+			var module = Module<BlockingPanelScript>();
+
+			TapOn("PanelScrew0");
+			TapOn("PanelScrew0");
+			Assert.True(Part("PanelScrew0").activeSelf);
+			TapOn("PanelScrew0");
+			Assert.False(Part("PanelScrew0").activeSelf);
+			Assert.False(module.IsCompleted || Part("Panel").activeSelf);
+
+			for (int i = 0; i < 3; i++)
+				TapOn("PanelScrew1");
+			Assert.True(module.IsCompleted);
+			Assert.True(Part("Panel").activeSelf);
+			Assert.Contains(module, s_solved);
+		}
+
+		[Fact]
+		public void PressureMeterFillsWhileHeldDrainsWhenReleasedAndCompletesWhenFull()
+		{
+			Play(ModuleLevels.PressureMeter);
+			var meter = Module<PressureMeterModule>();
+
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("PressButton")));
+			EngineHost.RunFor(1f);
+			Assert.True(Part("Pressed").activeSelf);
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+			Assert.False(Part("Pressed").activeSelf);
+			Assert.False(meter.IsCompleted);
+
+			finger = LeanTouch.Down(0, OnScreen(Part("PressButton")));
+			EngineHost.RunFor(2.5f);
+			Assert.False(meter.IsCompleted);
+			EngineHost.RunFor(0.6f);
+			Assert.True(meter.IsCompleted);
+			Assert.True(Part("Complete").activeSelf);
+			Assert.Contains(meter, s_solved);
+			LeanTouch.Up(finger, false);
 		}
 	}
 }

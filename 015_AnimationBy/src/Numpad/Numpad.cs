@@ -94,6 +94,9 @@ namespace Numpad
 				// entries of allPads must line up with sequencePads.
 				sequencePads[i].IsPressed = true;
 				m_audioManager.TryPlaySound(soundPressPad);
+				// The last sequence pad pressed completes the module.
+				if (System.Array.TrueForAll(sequencePads, sequencePad => sequencePad.IsPressed))
+					Demine();
 				return true;
 			}
 

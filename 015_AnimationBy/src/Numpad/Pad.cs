@@ -17,9 +17,9 @@ namespace Numpad
 				if (isPressed == value) return;
 				isPressed = value;
 
-				// The array is sized from the current material count, but slots 0 and 1 are always
-				// written, so the renderer needs at least two materials.
-				var materials = new Material[meshRenderer.materials.Length];
+				// The current materials are kept but slots 0 and 1 are always written, so the renderer
+				// needs at least two materials.
+				var materials = (Material[])meshRenderer.materials.Clone();
 
 				materials[0] = isPressed ? pressedMaterial : unpressedMaterial;
 				materials[1] = isPressed ? pressedMaterial : unpressedMaterial;
