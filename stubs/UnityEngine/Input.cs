@@ -7,28 +7,38 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition { get; set; }
 
-		private static readonly Dictionary<int, (bool held, int downFrame, int upFrame)> s_mouseButtons = new Dictionary<int, (bool, int, int)>();
-
-		static Input() => EngineHost.Resetting += s_mouseButtons.Clear;
-
-		/// <summary>Host: presses or releases a mouse button; it reads as down or up during the next frame.</summary>
-		public static void SetMouseButton(int button, bool pressed)
-		{
-			s_mouseButtons.TryGetValue(button, out var state);
-			s_mouseButtons[button] = pressed ? (true, Time.frameCount + 1, state.upFrame) : (false, state.downFrame, Time.frameCount + 1);
-		}
-
-		public static bool GetMouseButton(int button) => s_mouseButtons.TryGetValue(button, out var state) && state.held;
-
-		public static bool GetMouseButtonDown(int button) => s_mouseButtons.TryGetValue(button, out var state) && state.downFrame == Time.frameCount;
-
-		public static bool GetMouseButtonUp(int button) => s_mouseButtons.TryGetValue(button, out var state) && state.upFrame == Time.frameCount;
-
 		public static readonly List<Touch> Touches = new List<Touch>();
 
 		public static int touchCount => Touches.Count;
 
 		public static Touch GetTouch(int index) => Touches[index];
+
+		private static readonly Dictionary<int, int> s_mouseButtonsDownFrame = new Dictionary<int, int>();
+		private static readonly Dictionary<int, int> s_mouseButtonsUpFrame = new Dictionary<int, int>();
+
+		static Input() => EngineHost.Resetting += () =>
+		{
+			s_mouseButtonsDownFrame.Clear();
+			s_mouseButtonsUpFrame.Clear();
+		};
+
+		/// <summary>The host presses or releases a mouse button; a button pressed is down, a button released up, in the next frame.</summary>
+		public static void SetMouseButton(int button, bool pressed)
+		{
+			if (!pressed)
+			{
+				if (s_mouseButtonsDownFrame.Remove(button))
+					s_mouseButtonsUpFrame[button] = Time.frameCount + 1;
+			}
+			else if (!s_mouseButtonsDownFrame.ContainsKey(button))
+				s_mouseButtonsDownFrame[button] = Time.frameCount + 1;
+		}
+
+		public static bool GetMouseButton(int button) => s_mouseButtonsDownFrame.ContainsKey(button);
+
+		public static bool GetMouseButtonDown(int button) => s_mouseButtonsDownFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
+
+		public static bool GetMouseButtonUp(int button) => s_mouseButtonsUpFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
 	}
 
 	public struct Touch
