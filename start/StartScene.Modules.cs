@@ -18,6 +18,8 @@ namespace Start
 			public const string Timer = "Level_Timer";
 			public const string Removables = "Level_Removables";
 			public const string PressureMeter = "Level_PressureMeter";
+			public const string ScreenProtector = "Level_ScreenProtector";
+			public const string CapScrews = "Level_CapScrews";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -50,6 +52,8 @@ namespace Start
 			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level) });
 			ModuleLevel(ModuleLevels.Removables, level => new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) });
 			ModuleLevel(ModuleLevels.PressureMeter, level => new ModuleClass[] { PressureMeterModule(level) });
+			ModuleLevel(ModuleLevels.ScreenProtector, level => new ModuleClass[] { ScreenProtectorModule(level) });
+			ModuleLevel(ModuleLevels.CapScrews, level => new ModuleClass[] { CapScrewsModule(level) });
 			ModuleLevel(ModuleLevels.Timer, level => new ModuleClass[] { Child(level, "Timer", Vector3.zero).AddComponent<TimerModule>().Set("time", 2f) });
 
 			int number = 2;
@@ -277,6 +281,41 @@ namespace Start
 				.Set("completeIndicator", Inactive(module, "Complete"))
 				.Set("button", press)
 				.Set("totalHoldingTime", 3f);
+		}
+
+		/// <summary>The screen protector: peeled by a drag to the right, it comes off past half way.</summary>
+		private static RemoveScreenProtector.ScreenProtector ScreenProtectorModule(GameObject level)
+		{
+			GameObject module = Part(level, "ScreenProtector", Vector3.zero);
+			module.transform.localScale = new Vector3(3f, 2f, 0.1f);
+			return module.AddComponent<RemoveScreenProtector.ScreenProtector>()
+				.Set("removeSettings", new RemoveScreenProtector.ScreenProtectorRemoveSettings { removeFactor = 0.005f, autoRemoveValue = 0.5f, animationSpeed = 2f })
+				.Set("removedSettings", new RemoveScreenProtector.ScreenProtectorRemovedSettings { yOffset = 5f, speed = 0.5f, ease = DG.Tweening.Ease.Linear })
+				.Set("m_removingScale", new Vector3(0.5f, 2f, 0.1f));
+		}
+
+		/// <summary>A cap held by two screws, each twisted out in three taps.</summary>
+		private static ScrewsTwisting.CapScrews CapScrewsModule(GameObject level)
+		{
+			GameObject module = Child(level, "Cap", Vector3.zero);
+			var screws = new List<ScrewsTwisting.ScrewTwist>();
+			for (int i = 0; i < 2; i++)
+			{
+				GameObject screw = Child(module, "CapScrew" + i, new Vector3(i == 0 ? -1.5f : 1.5f, 0f, 0f));
+				var capsule = screw.AddComponent<CapsuleCollider>();
+				capsule.height = 0.6f;
+				screws.Add(screw.AddComponent<ScrewsTwisting.ScrewTwist>()
+					.Set("_collider", capsule)
+					.Set("_screwMeshRenderer", Mesh(screw))
+					.Set("_rigidbody", screw.AddComponent<Rigidbody>())
+					.Set("_scrollCount", 3)
+					.Set("_timePerScroll", 0.2f)
+					.Set("_rotationAnglePerScroll", 120f));
+			}
+			return module.AddComponent<ScrewsTwisting.CapScrews>()
+				.Set("needFall", true)
+				.Set("screws", screws)
+				.Set("m_soundOnUse", "ButtonClick");
 		}
 	}
 }

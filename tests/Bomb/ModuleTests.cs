@@ -322,5 +322,54 @@ namespace Game.Tests.Bomb
 			Assert.Contains(meter, s_solved);
 			LeanTouch.Up(finger, false);
 		}
+
+		[Fact]
+		public void ScreenProtectorFallsBackWhenPeeledLittleAndComesOffWhenPeeledPastHalf()
+		{
+			Play(ModuleLevels.ScreenProtector);
+			var protector = Module<RemoveScreenProtector.ScreenProtector>();
+			Vector2 start = OnScreen(Part("ScreenProtector"));
+
+			LeanFinger finger = LeanTouch.Down(0, start);
+			LeanTouch.Move(finger, start + new Vector2(40f, 0f));
+			Assert.Equal(0.2f, protector.RemoveAnimationTime, 3);
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+			Assert.Equal(0f, protector.RemoveAnimationTime);
+			Assert.False(protector.IsCompleted);
+
+			finger = LeanTouch.Down(0, start);
+			LeanTouch.Move(finger, start + new Vector2(120f, 0f));
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+			Assert.Equal(1f, protector.RemoveAnimationTime);
+			Assert.True(protector.IsCompleted);
+			Assert.Contains(protector, s_solved);
+			Assert.Equal(5f, protector.transform.position.y, 2);
+		}
+
+		[Fact]
+		public void CapScrewsAreTwistedOutByTapsNearThemAndTheModuleCompletesWhenNoneIsLeft()
+		{
+			Play(ModuleLevels.CapScrews);
+			var module = Module<ScrewsTwisting.CapScrews>();
+			GameObject screw = Part("CapScrew0");
+			float startY = screw.transform.localPosition.y;
+
+			for (int i = 0; i < 2; i++)
+				TapOn(screw);
+			Assert.Equal(startY + 0.4f, screw.transform.localPosition.y, 3);
+			Assert.True(screw.GetComponent<Rigidbody>().isKinematic);
+			TapOn(screw);
+			Assert.False(screw.GetComponent<Rigidbody>().isKinematic);
+			Assert.False(module.IsCompleted);
+
+			TapOn(screw);
+			Assert.Equal(startY + 0.6f, screw.transform.localPosition.y, 3);
+			for (int i = 0; i < 3; i++)
+				TapOn("CapScrew1");
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+		}
 	}
 }

@@ -1,12 +1,11 @@
 using DG.Tweening;
-using Game;
-using Game.Bombing;
 using UnityEngine;
 
 namespace ScrewsTwisting
 {
 	/// <summary>
-	/// Implements Instrument.IInteractable so it can be handled through that interface.
+	/// Implements Instrument.IInteractable so it can be handled through that interface. Each scroll
+	/// turns the screw and lifts it by its share of its length; after the last it drops out.
 	/// </summary>
 	public class ScrewTwist : MonoBehaviour, Instrument.IInteractable
 	{
@@ -30,7 +29,7 @@ namespace ScrewsTwisting
 
 		public bool IsModuleActive
 		{
-			get { return default(bool); }
+			get { return GetComponentInParent<CapScrews>().IsModuleActive; }
 		}
 
 		/// <summary>
@@ -38,29 +37,55 @@ namespace ScrewsTwisting
 		/// </summary>
 		public bool IsInteractable { get; private set; }
 
+		public bool IsForceInteractable => false;
+
 		private bool IsScrollFinished
 		{
-			get { return default(bool); }
+			get { return _currentScrollCount >= _scrollCount; }
 		}
 
 		private void Start()
 		{
+			InitStartState();
 		}
 
+		/// <summary>One scroll step, unless the last is still turning or the screw is out.</summary>
 		public void ScrollScrew(float speed)
 		{
+			if (!IsInteractable || (_sequence != null && _sequence.IsActive()))
+				return;
+
+			_currentScrollCount++;
+			if (IsScrollFinished)
+				IsInteractable = false;
+			ScrollScrewPart(speed);
 		}
 
 		private void ScrollScrewPart(float speed)
 		{
+			float duration = _timePerScroll / speed;
+			Vector3 position = transform.localPosition + transform.localRotation * Vector3.up * _offsetPerScroll;
+			Quaternion rotation = transform.localRotation * Quaternion.Euler(0f, _rotationAnglePerScroll, 0f);
+			DOTween.To(() => transform.localPosition, p => transform.localPosition = p, position, duration);
+			DOTween.To(() => transform.localRotation, r => transform.localRotation = r, rotation, duration);
+			_sequence = DOTween.Sequence().InsertCallback(duration, () =>
+			{
+				if (IsScrollFinished)
+					SetPhysicsEnabled(true);
+			});
 		}
 
 		private void InitStartState()
 		{
+			_currentScrollCount = 0;
+			_offsetPerScroll = _collider.height / _scrollCount;
+			IsInteractable = true;
+			SetPhysicsEnabled(false);
 		}
 
 		private void SetPhysicsEnabled(bool isEnable)
 		{
+			_rigidbody.isKinematic = !isEnable;
 		}
 	}
 }
