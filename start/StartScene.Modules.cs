@@ -177,6 +177,13 @@ namespace Start
 			scanner.AddComponent<CodeScanner>()
 				.Set("displayText", screen)
 				.Set("targetPoint", Child(scanner, "TargetPoint", new Vector3(0f, 0f, 1f)).transform);
+
+			GameObject cylinder = Child(level, "CylinderLock", new Vector3(4f, -6f, 0f));
+			CylinderLocks.LockNumber LockNumber(string name, Vector3 position) => Child(cylinder, name, position).AddComponent<CylinderLocks.LockNumber>()
+				.Set("m_text", Child(cylinder, name + "Text", position).AddComponent<TextMeshPro>());
+			cylinder.AddComponent<CylinderLocks.NumberGenerator>()
+				.Set("_currentLockNumber", LockNumber("CurrentNumber", Vector3.zero))
+				.Set("_nextLockNumber", LockNumber("NextNumber", new Vector3(0f, 0f, 1f)));
 			return module;
 		}
 

@@ -371,5 +371,30 @@ namespace Game.Tests.Bomb
 			Assert.True(module.IsCompleted);
 			Assert.Contains(module, s_solved);
 		}
+
+		[Fact]
+		public void CylinderLockNumbersStepUpAndWrapWithinTheirBounds()
+		{
+			Play(ModuleLevels.Keypad);
+			var generator = Object.FindObjectOfType<CylinderLocks.NumberGenerator>();
+			TMP_Text Shown(string number) => Part(number + "Text").GetComponent<TMP_Text>();
+
+			generator.Init(new Vector2Int(1, 3), 36f, 0.1f, new Color(0f, 1f, 0f));
+			Assert.Equal(1, generator.CurrentNumber);
+			Assert.Equal(("1", "2"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
+			Assert.Equal(new Color(0f, 1f, 0f), Shown("NextNumber").color);
+
+			Vector3 nextPosition = Part("NextNumber").transform.position;
+			generator.Next();
+			Assert.Equal(2, generator.CurrentNumber);
+			Assert.Equal(("2", "3"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
+			Assert.Equal(nextPosition, Part("CurrentNumber").transform.position);
+			Assert.Equal(1f, Part("NextNumber").transform.localPosition.magnitude, 3);
+
+			generator.Next();
+			generator.Next();
+			Assert.Equal(1, generator.CurrentNumber);
+			Assert.Equal(("1", "2"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
+		}
 	}
 }

@@ -45,6 +45,7 @@ namespace CylinderLocks
 
             // A fixed turn about Y that Next applies to the next lock on each call.
             _nextNumberRotation = Quaternion.AngleAxis(_rotationAngle, Vector3.up);
+            _nextNumberPositionMagnitude = _nextLockNumber.Transform.localPosition.magnitude;
             SetStartNumbers();
         }
 
@@ -112,11 +113,17 @@ namespace CylinderLocks
             current = _lastSpawnNumber;
             _currentLockNumber.SetNumber(current);
 
-            for (var i = 0; i < 2; i++)
+            for (var i = 0; i < 1; i++)
             {
                 IncreaseAndClampValue(ref current, _numberBounds);
                 _nextLockNumber.SetNumber(current);
             }
+        }
+
+        /// <summary>One up, back to the lower bound past the upper one.</summary>
+        private static void IncreaseAndClampValue(ref int value, Vector2Int bounds)
+        {
+            value = value + 1 > bounds.y ? bounds.x : value + 1;
         }
 
         private void InitNumber(LockNumber lockNumber, int number)
