@@ -46,7 +46,7 @@ namespace Start
 				ButtonModule(level, "Button", new Vector3(-2f, 0f, 0f), false, 1.6f),
 				CoveredButtonModule(level, new Vector3(2f, 0f, 0f))
 			});
-			ModuleLevel(ModuleLevels.HoldButton, level => new ModuleClass[] { ButtonModule(level, "HoldButton", Vector3.zero, true, 2f) });
+			ModuleLevel(ModuleLevels.HoldButton, level => new ModuleClass[] { ButtonModule(level, "HoldButton", new Vector3(0f, 2f, 0f), true, 2f) });
 			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level), KeyButtonModule(level) });
 			ModuleLevel(ModuleLevels.Clock, level => new ModuleClass[] { ClockModule(level) });
 			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level) });
@@ -231,7 +231,7 @@ namespace Start
 
 		private static ToggleSwitchModuleScript ToggleSwitchModule(GameObject level)
 		{
-			GameObject module = Part(level, "ToggleSwitch", Vector3.zero);
+			GameObject module = Part(level, "ToggleSwitch", new Vector3(0f, 2f, 0f));
 			var label = Child(module, "Label", new Vector3(0f, 1f, 0f)).AddComponent<TextMeshPro>();
 			return module.AddComponent<ToggleSwitchModuleScript>()
 				.Set("switchLabel", "POWER")
@@ -293,7 +293,7 @@ namespace Start
 		/// <summary>The screen protector: peeled by a drag to the right, it comes off past half way.</summary>
 		private static RemoveScreenProtector.ScreenProtector ScreenProtectorModule(GameObject level)
 		{
-			GameObject module = Part(level, "ScreenProtector", Vector3.zero);
+			GameObject module = Part(level, "ScreenProtector", new Vector3(0f, 2f, 0f));
 			module.transform.localScale = new Vector3(3f, 2f, 0.1f);
 			return module.AddComponent<RemoveScreenProtector.ScreenProtector>()
 				.Set("removeSettings", new RemoveScreenProtector.ScreenProtectorRemoveSettings { removeFactor = 0.005f, autoRemoveValue = 0.5f, animationSpeed = 2f })

@@ -40,5 +40,7 @@ namespace UnityEngine
 		public void Play(string stateName) => Triggers.Add(stateName);
 
 		public void Play(string stateName, int layer, float normalizedTime) => Triggers.Add(stateName);
+
+		public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(Triggers.Count > 0 ? Triggers[Triggers.Count - 1] : null);
 	}
 }

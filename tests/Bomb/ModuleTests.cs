@@ -345,7 +345,7 @@ namespace Game.Tests.Bomb
 			Assert.Equal(1f, protector.RemoveAnimationTime);
 			Assert.True(protector.IsCompleted);
 			Assert.Contains(protector, s_solved);
-			Assert.Equal(5f, protector.transform.position.y, 2);
+			Assert.Equal(7f, protector.transform.position.y, 2);
 		}
 
 		[Fact]
