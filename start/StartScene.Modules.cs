@@ -20,6 +20,7 @@ namespace Start
 			public const string PressureMeter = "Level_PressureMeter";
 			public const string ScreenProtector = "Level_ScreenProtector";
 			public const string CapScrews = "Level_CapScrews";
+			public const string Bioshok = "Level_Bioshok";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -54,6 +55,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.PressureMeter, level => new ModuleClass[] { PressureMeterModule(level) });
 			ModuleLevel(ModuleLevels.ScreenProtector, level => new ModuleClass[] { ScreenProtectorModule(level) });
 			ModuleLevel(ModuleLevels.CapScrews, level => new ModuleClass[] { CapScrewsModule(level) });
+			ModuleLevel(ModuleLevels.Bioshok, level => new ModuleClass[] { BioshokModule(level) });
 			ModuleLevel(ModuleLevels.Timer, level => new ModuleClass[] { Child(level, "Timer", Vector3.zero).AddComponent<TimerModule>().Set("time", 2f) });
 
 			int number = 2;
@@ -323,6 +325,48 @@ namespace Start
 				.Set("needFall", true)
 				.Set("screws", screws)
 				.Set("m_soundOnUse", "ButtonClick");
+		}
+
+		/// <summary>
+		/// Three tiles in a row on the tilemap: a straight one, a straight one standing across the row
+		/// and the end, which opens to the left.
+		/// </summary>
+		private static Modules.Bioshok.Bioshok BioshokModule(GameObject level)
+		{
+			GameObject module = Child(level, "Bioshok", Vector3.zero);
+			var tilemap = Child(module, "Tilemap", Vector3.zero).AddComponent<UnityEngine.Tilemaps.Tilemap>();
+			var config = ScriptableObject.CreateInstance<BioshokConfig>()
+				.Set("m_onMaterialGlow", new Material((Shader)null) { name = "Glow" })
+				.Set("m_offMaterial", new Material((Shader)null) { name = "Off" })
+				.Set("m_glowCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)));
+			var tiles = new List<GameObject>();
+			Vector3Int[][] ends =
+			{
+				new[] { Vector3Int.left, Vector3Int.right },
+				new[] { Vector3Int.up, Vector3Int.down },
+				new[] { Vector3Int.left }
+			};
+			for (int i = 0; i < ends.Length; i++)
+			{
+				var cell = new Vector3Int(1 + i, 2, 0);
+				GameObject tile = Part(tilemap.gameObject, "Tile" + i, cell);
+				var asset = ScriptableObject.CreateInstance<TileGameObject>();
+				asset.Type = i == ends.Length - 1 ? Modules.Bioshok.Tile.PointType.End : Modules.Bioshok.Tile.PointType.Usual;
+				tilemap.SetTile(cell, asset);
+				tile.AddComponent<Modules.Bioshok.Tile>()
+					.Set("m_connectNeighborhoods", ends[i])
+					.Set("m_targetRendereres", new Renderer[] { Mesh(tile) })
+					.Set("m_config", config)
+					.Set("m_connectedEffects", new[] { tile.AddComponent<ParticleSystem>() })
+					.Set("m_periodicEffects", new ParticleSystem[0])
+					.Set("m_periodicEffectsPlayBreak", new Vector2(1f, 2f));
+				tiles.Add(tile);
+			}
+			return module.AddComponent<Modules.Bioshok.Bioshok>()
+				.Set("m_tilemap", tilemap)
+				.Set("m_config", config)
+				.Set("m_workWithoutButtonOnStart", true)
+				.Set("m_interactObjects", tiles.ToArray());
 		}
 	}
 }

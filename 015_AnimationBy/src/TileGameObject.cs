@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.Serialization;
 using UnityEngine.Tilemaps;
-using Modules.Bioshok.Tile;
+using static Modules.Bioshok.Tile;
 
 [CreateAssetMenu(menuName = "ScriptableObjects/TileGameObject")]
 public class TileGameObject : UnityEngine.Tilemaps.Tile

@@ -396,5 +396,30 @@ namespace Game.Tests.Bomb
 			Assert.Equal(1, generator.CurrentNumber);
 			Assert.Equal(("1", "2"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
 		}
+
+		[Fact]
+		public void BioshokTilesTurnOnTapsUntilTheCurrentReachesTheEnd()
+		{
+			Play(ModuleLevels.Bioshok);
+			var module = Module<Modules.Bioshok.Bioshok>();
+			Modules.Bioshok.Tile Tile(int i) => Part("Tile" + i).GetComponent<Modules.Bioshok.Tile>();
+			Assert.False(Tile(2).IsConnected.Value);
+
+			TapOn("Tile2");
+			TapOn("Tile1");
+			Assert.True(Tile(1).IsConnected.Value);
+			Assert.Equal("Glow", Part("Tile1").GetComponent<MeshRenderer>().material.name);
+			Assert.False(Tile(2).IsConnected.Value);
+			Assert.False(module.IsCompleted);
+
+			TapOn("Tile2");
+			TapOn("Tile2");
+			Assert.False(module.IsCompleted);
+			TapOn("Tile2");
+			Assert.True(Tile(2).IsConnected.Value);
+			Assert.True(Tile(2).GetComponent<ParticleSystem>().isPlaying);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+		}
 	}
 }

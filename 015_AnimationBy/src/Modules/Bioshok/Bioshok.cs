@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.Tilemaps;
 using UniRx;
-using Instrument;
+using static Instrument;
 
 namespace Modules.Bioshok
 {
@@ -27,9 +27,24 @@ namespace Modules.Bioshok
 
         public override bool InteractionControlled => false;
 
+        /// <summary>
+        /// Each object the tilemap placed becomes a tile of its cell, of the type its tile asset
+        /// names.
+        /// </summary>
         protected override void Awake()
         {
-
+            base.Awake();
+            m_otherTiles = new List<Tile>();
+            m_tilesPoses = new Dictionary<Vector3Int, Tile>();
+            foreach (Transform child in m_tilemap.transform)
+            {
+                if (!child.TryGetComponent(out Tile tile))
+                    continue;
+                var position = m_tilemap.WorldToCell(child.position);
+                m_tilesPoses.Add(position, tile);
+                var asset = m_tilemap.GetTile<TileGameObject>(position);
+                tile.Init(asset != null ? asset.Type : Tile.PointType.Usual, position, x => m_tilesPoses.ContainsKey(x) ? GetTile(x) : null);
+            }
         }
 
         public Tile GetTile(Vector3Int position)
@@ -62,7 +77,9 @@ namespace Modules.Bioshok
 
         public override void StartModule()
         {
+            base.StartModule();
             StartTiles();
+            InteractWithTile(StartTile, true);
         }
 
         private void StartTiles()
@@ -93,9 +110,11 @@ namespace Modules.Bioshok
             m_otherTiles.Clear();
         }
 
+        /// <summary>A tapped tile turns.</summary>
         protected override void Interact(GameObject interactObject)
         {
-
+            if (interactObject != null && interactObject.TryGetComponent(out Tile tile) && m_tilesPoses.ContainsValue(tile))
+                InteractWithTile(tile);
         }
 
         private void CheckAndDisconnectTile(Tile tile)
@@ -109,14 +128,35 @@ namespace Modules.Bioshok
         }
 
 
+        /// <summary>
+        /// Turns the tile (the start is only connected), then connects afresh from the start: the
+        /// module completes when the current reaches the end.
+        /// </summary>
         private void InteractWithTile(Tile targTile, bool isStart = false)
         {
+            if (completed || (!isStart && !targTile.TryRotate()))
+                return;
 
+            m_oldGroup = StartTile.Group;
+            foreach (var tile in m_tilesPoses.Values)
+            {
+                tile.UpdateNeighborhoods();
+                CheckAndDisconnectTile(tile);
+            }
+            StartTile.ConnectFromStart();
+
+            if (EndTile != null && EndTile.IsConnected.Value)
+            {
+                StopTiles();
+                CompletedModule();
+            }
         }
 
         public override void Update()
         {
-
+            base.Update();
+            if (IsModuleActive)
+                m_config.UpdateMaterialGlow();
         }
 
         /// <summary>

@@ -3,9 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UniRx;
-using UnityEngine.AddressableAssets;
 using UnityEngine.Tilemaps;
-using Instrument;
+using static Instrument;
 
 namespace Modules.Bioshok
 {
@@ -18,10 +17,9 @@ namespace Modules.Bioshok
             Usual = 3
         }
 
-        public bool IsModuleActive => false;
-        public bool IsInteractable => false;
-
-        bool IInteractable.brx => false;
+        public bool IsModuleActive => m_isStarted;
+        public bool IsInteractable => m_isStarted;
+        public bool IsForceInteractable => false;
 
         public PointType Type { get; private set; }
         public Vector3Int Position { get; private set; }
@@ -45,30 +43,57 @@ namespace Modules.Bioshok
 
         private Func<Vector3Int, Tile> m_tileGetter;
         private Tile m_connectionFrom;
+        private bool m_isStarted;
 
         public void Init(PointType pointType, Vector3Int position, Func<Vector3Int, Tile> tileGetter)
         {
-   
+            Type = pointType;
+            Position = position;
+            m_tileGetter = tileGetter;
+            Neighborhoods = new List<Tile>();
+            Group = new List<Tile> { this };
+            IsConnected = new BoolReactiveProperty(false);
+            IsConnected.Subscribe(OnConnectionChanged);
         }
 
+        /// <summary>The tile the current flows from: it is connected and its effects play.</summary>
         public void StartTile()
         {
-
+            Type = PointType.Start;
+            m_isStarted = true;
+            IsConnected.Value = true;
+            foreach (var effect in m_periodicEffects)
+                StartCoroutine(PlayPeriodicEffects(effect));
         }
 
         public void StopTile()
         {
-
+            m_isStarted = false;
+            StopAllCoroutines();
         }
 
+        /// <summary>A connected tile glows and plays its connected effect; a cut one goes dark.</summary>
         private void OnConnectionChanged(bool value)
         {
-
+            foreach (var renderer in m_targetRendereres)
+                renderer.material = value ? m_config.OnMaterialGlow : m_config.OffMaterial;
+            if (value)
+                PlayConnectedEffect();
         }
 
+        /// <summary>
+        /// The neighbours joined to this tile: those its ends point at whose own ends point back.
+        /// </summary>
         public void UpdateNeighborhoods()
         {
-
+            Neighborhoods = new List<Tile>();
+            foreach (var direction in m_connectNeighborhoods)
+            {
+                var neighbour = m_tileGetter(Position + direction);
+                if (neighbour != null && Array.IndexOf(neighbour.m_connectNeighborhoods, -direction) >= 0)
+                    Neighborhoods.Add(neighbour);
+            }
+            Neighborhoods.Sort(TileComparer);
         }
 
         /// <summary>
@@ -92,6 +117,9 @@ namespace Modules.Bioshok
 
         public bool TryRotate()
         {
+            if (!IsCanRotate())
+                return false;
+            Rotate();
             return true;
         }
 
@@ -104,13 +132,17 @@ namespace Modules.Bioshok
         [ContextMenu(nameof(RandomRotate))]
         private void RandomRotate()
         {
-
+            for (var i = UnityEngine.Random.Range(0, 4); i > 0; i--)
+                Rotate();
         }
 
+        /// <summary>A quarter turn clockwise: the tile and the directions of its ends.</summary>
         [ContextMenu(nameof(Rotate))]
         void Rotate()
         {
-
+            transform.Rotate(new Vector3(0f, 0f, -90f));
+            for (var i = 0; i < m_connectNeighborhoods.Length; i++)
+                m_connectNeighborhoods[i] = new Vector3Int(m_connectNeighborhoods[i].y, -m_connectNeighborhoods[i].x, m_connectNeighborhoods[i].z);
         }
 
         public void ResetConnection()
@@ -130,9 +162,25 @@ namespace Modules.Bioshok
             }
         }
 
+        /// <summary>Joins the group and connects, with every neighbour not in it yet, from this tile.</summary>
         private void AddTileToConnectedGroup(List<Tile> group)
         {
+            group.Add(this);
+            Group = group;
+            IsConnected.Value = true;
+            foreach (var neighbour in Neighborhoods)
+            {
+                if (group.Contains(neighbour))
+                    continue;
+                neighbour.m_connectionFrom = this;
+                neighbour.AddTileToConnectedGroup(group);
+            }
+        }
 
+        /// <summary>The start tile's group: every tile the current reaches from it.</summary>
+        public void ConnectFromStart()
+        {
+            AddTileToConnectedGroup(new List<Tile>());
         }
 
         public void PlayConnectedEffect()
