@@ -48,7 +48,8 @@ namespace Start
 			{
 				new GiftsResourcesGroup { giftResourcesDatas = new[] { Data(coins, false) } },
 				new GiftsResourcesGroup { giftResourcesDatas = new[] { Data(tools, true), Data(welding, true) } },
-				LootboxGifts()
+				LootboxGifts(),
+				new GiftsResourcesGroup { giftResourcesDatas = System.Array.ConvertAll(WheelGifts(), gift => Data(gift, false)) }
 			});
 
 			var giftsConfig = ScriptableObject.CreateInstance<GiftsConfig>();
