@@ -1,0 +1,425 @@
+using System.Collections.Generic;
+using System.Linq;
+using Lean.Touch;
+using TMPro;
+using UniRx;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Start.StartScene;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Bomb
+{
+	/// <summary>Each module of the start's levels, played as a player does.</summary>
+	public class ModuleTests
+	{
+		private static BombInfo s_bomb;
+		private static List<ModuleClass> s_solved;
+
+		/// <summary>
+		/// The game starts, its game scene's level gives way to the named level, built from its prefab
+		/// by the scene's container, and the player starts solving its bomb.
+		/// </summary>
+		private static BombInfo Play(string level)
+		{
+			Player.Start();
+			Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<BombInfo>() != null, 5f), "the game scene did not load");
+			s_bomb = Object.FindObjectOfType<BombInfo>();
+			if (level != BombLevel.Name)
+			{
+				Object.Destroy(s_bomb.gameObject);
+				EngineHost.Frame();
+				var context = Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene);
+				s_bomb = context.Container.InstantiatePrefab(ModuleLevels.Prefabs[level]).GetComponent<BombInfo>();
+				EngineHost.Frame();
+			}
+			s_solved = new List<ModuleClass>();
+			s_bomb.SetupModuleCompletion(s_solved.Add, m => { }, m => { });
+			s_bomb.StartSolveBomb();
+			EngineHost.Frame();
+			return s_bomb;
+		}
+
+		private static T Module<T>() where T : ModuleClass => s_bomb.GetComponentInChildren<T>();
+
+		private static GameObject Part(string name) => s_bomb.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
+
+		private static Vector2 OnScreen(GameObject part) => Camera.main.WorldToScreenPoint(part.transform.position);
+
+		/// <summary>The player taps where the part is seen, then lets a few frames pass.</summary>
+		private static void TapOn(GameObject part)
+		{
+			LeanTouch.Tap(OnScreen(part));
+			EngineHost.RunFor(0.3f);
+		}
+
+		private static void TapOn(string part) => TapOn(Part(part));
+
+		private static string LastSound() => Player.Field<AudioSource>(Player.Resolve<AudioManager>(), "soundSource").PlayedOneShots.LastOrDefault()?.name;
+
+		private static string FeedbackText() => Object.FindObjectOfType<FeedbackView>().GetComponentInChildren<TextMeshProUGUI>().text;
+
+		[Fact]
+		public void ButtonIsTappedThroughItsPartStatesAndCompletes()
+		{
+			Play(ModuleLevels.Buttons);
+			var button = Module<ButtonModuleScript>();
+
+			TapOn("Button");
+			Assert.True(Part("State1").activeSelf);
+			TapOn("Button");
+			Assert.True(Part("State2").activeSelf && !Part("State1").activeSelf);
+			Assert.False(button.IsCompleted);
+
+			TapOn("Button");
+			EngineHost.RunFor(1f);
+			Assert.True(button.IsCompleted);
+			Assert.Contains(button, s_solved);
+			Assert.True(Part("CompletionEffect").activeSelf);
+			Assert.False(Part("PartStates").activeSelf);
+			Assert.False(button.GetComponent<SphereCollider>().enabled);
+		}
+
+		[Fact]
+		public void HoldButtonFillsItsBarWhileHeldAndCompletesWhenHeldLongEnough()
+		{
+			Play(ModuleLevels.HoldButton);
+			var button = Module<ButtonModuleScript>();
+			var bar = Part("Fill").GetComponent<Image>();
+
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("HoldButton")));
+			EngineHost.RunFor(1f);
+			Assert.True(Part("HoldBar").activeSelf);
+			Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
+			LeanTouch.Up(finger, false);
+			EngineHost.Frame();
+			Assert.Equal(0f, bar.fillAmount);
+			Assert.False(Part("HoldBar").activeSelf);
+
+			finger = LeanTouch.Down(0, OnScreen(Part("HoldButton")));
+			EngineHost.RunFor(2.1f);
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1.5f);
+			Assert.True(button.IsCompleted);
+			Assert.Contains(button, s_solved);
+		}
+
+		[Fact]
+		public void CoveredButtonIsCoveredByAPressAndCompletes()
+		{
+			Play(ModuleLevels.Buttons);
+			var covered = Module<CoveredButtonModuleScript>();
+			Assert.Equal(new Color(1f, 0.5f, 0f), Part("ButtonPressed").GetComponent<MeshRenderer>().materials[4].color);
+
+			TapOn("ButtonPressed");
+			Assert.Equal(new[] { "cover" }, covered.GetComponent<Animator>().Triggers);
+			Assert.True(covered.IsCompleted);
+			Assert.Contains(covered, s_solved);
+		}
+
+		[Fact]
+		public void KeypadTakesTheRightCodeAndStrikesAWrongOneWithItsClue()
+		{
+			Play(ModuleLevels.Keypad);
+			var keypad = Module<KeypadScript>();
+			var failed = new List<ModuleClass>();
+			keypad.OnFailed += failed.Add;
+
+			foreach (char digit in "42")
+				TapOn("Button" + digit);
+			Assert.Equal("42--", Part("Display").GetComponent<TextMesh>().text);
+			Assert.Equal("KeypadButton", LastSound());
+			TapOn("Clear");
+			Assert.Equal("", keypad.input);
+
+			foreach (char digit in "1111")
+				TapOn("Button" + digit);
+			TapOn("Confirm");
+			Assert.Equal(new ModuleClass[] { keypad }, failed);
+			Assert.Equal("WRONG!", FeedbackText());
+			Assert.True(Part("Clue").activeSelf);
+			Assert.Equal(ModuleLevels.KeypadClue, Part("Clue").GetComponent<TextMesh>().text);
+			Assert.False(keypad.IsCompleted);
+
+			foreach (char digit in ModuleLevels.KeypadPassword)
+				TapOn("Button" + digit);
+			TapOn("Confirm");
+			Assert.True(keypad.IsCompleted);
+			Assert.Contains(keypad, s_solved);
+		}
+
+		[Fact]
+		public void KeyButtonMovesToItsNextStateOnEachPress()
+		{
+			Play(ModuleLevels.Keypad);
+			Assert.True(Part("KeyState0").activeSelf);
+
+			TapOn("buttonBase");
+			Assert.True(Part("KeyState1").activeSelf && !Part("KeyState0").activeSelf);
+			TapOn("buttonBase");
+			TapOn("buttonBase");
+			Assert.True(Part("KeyState0").activeSelf && !Part("KeyState2").activeSelf);
+			var particles = Module<KeyButtonScript>().GetComponentsInChildren<ParticleSystem>();
+			Assert.Equal(3, particles.Length);
+			Assert.Equal(new Color(0f, 0f, 1f), particles[0].main.startColor);
+		}
+
+		[Fact]
+		public void CodeScannerShowsTheCodeItIsPointedAt()
+		{
+			Play(ModuleLevels.Keypad);
+			var screen = Part("Screen").GetComponent<TextMeshPro>();
+
+			var shown = new List<string>();
+			bool Shows(string text)
+			{
+				if (shown.LastOrDefault() != screen.text)
+					shown.Add(screen.text);
+				return screen.text == text;
+			}
+
+			Assert.True(EngineHost.RunUntil(() => Shows(ModuleLevels.KeypadPassword), 2f));
+			Part("CodeScanner").transform.Rotate(new Vector3(0f, 180f, 0f));
+			EngineHost.Frame();
+			Assert.Equal("&", screen.text);
+			Part("CodeScanner").transform.Rotate(new Vector3(0f, 180f, 0f));
+			shown.Clear();
+			Assert.True(EngineHost.RunUntil(() => Shows(ModuleLevels.KeypadPassword), 2f));
+			Assert.Equal(new[] { "&", "", ModuleLevels.KeypadPassword }, shown);
+		}
+
+		[Fact]
+		public void ClockAddsAnHourPerTapAndCompletesWhenConfirmedAtTheWantedHour()
+		{
+			Play(ModuleLevels.Clock);
+			var clock = Module<ClockScript>();
+
+			TapOn("HourButton");
+			Assert.Equal(1, clock.hourPosition);
+			Assert.Equal(270f, Part("HourPointer").transform.eulerAngles.z, 2);
+			TapOn("ConfirmButton");
+			Assert.False(clock.IsCompleted);
+
+			TapOn("HourButton");
+			TapOn("HourButton");
+			Assert.Equal(210f, Part("HourPointer").transform.eulerAngles.z, 2);
+			TapOn("ConfirmButton");
+			Assert.True(clock.IsCompleted);
+			Assert.Contains(clock, s_solved);
+			Assert.True(Part("Used").activeSelf);
+		}
+
+		[Fact]
+		public void ToggleSwitchFlipsOnEachTapAndPublishesItsState()
+		{
+			Play(ModuleLevels.Switches);
+			var toggle = Module<ToggleSwitchModuleScript>();
+			var published = new List<SwitchClass>();
+			toggle.switchSubject.Subscribe(published.Add);
+			Assert.Contains(toggle, LevelManager.Instance.interactableButtonsInLevel);
+
+			TapOn("ToggleSwitch");
+			Assert.True(Part("On").activeSelf && !Part("Off").activeSelf);
+			TapOn("ToggleSwitch");
+			Assert.True(Part("Off").activeSelf && !Part("On").activeSelf);
+			Assert.Equal(new[] { false, true }, published.Select(s => s.isOn));
+			Assert.All(published, s => Assert.Equal("POWER", s.switchLabel));
+		}
+
+		[Fact]
+		public void TimerCompletesWhenItsTimeEnds()
+		{
+			Play(ModuleLevels.Timer);
+			var timer = Module<TimerModule>();
+
+			EngineHost.RunFor(1.5f);
+			Assert.False(timer.IsCompleted);
+			EngineHost.RunFor(1f);
+			Assert.True(timer.IsCompleted);
+			Assert.Contains(timer, s_solved);
+		}
+
+		[Fact]
+		public void NumpadCompletesWhenItsSequencePadsArePressed()
+		{
+			Play(BombLevel.Name);
+			s_bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
+			EngineHost.Frame();
+			var numpad = Module<Numpad.Numpad>();
+
+			TapOn("Pad1");
+			Assert.False(numpad.IsCompleted);
+			Assert.Equal("Pressed", Part("Pad1").GetComponent<MeshRenderer>().materials[1].name);
+			TapOn("Pad0");
+			Assert.True(numpad.IsCompleted);
+			Assert.Contains(numpad, s_solved);
+			Assert.Equal(1f, s_bomb.GetCompletedProgress());
+		}
+
+		[Fact]
+		public void BatteriesAreTakenOutOneByOneWhileTheFuseSpeedsUp()
+		{
+			Play(ModuleLevels.Removables);
+			var module = Module<BatteryRemoveScript>();
+			var fuse = Part("Fuse").GetComponent<Animator>();
+			Assert.Equal(0f, fuse.GetFloat("animSpeed"));
+
+			TapOn("Battery0");
+			TapOn("Battery2");
+			Assert.False(Part("Battery0").activeSelf || Part("Battery2").activeSelf);
+			Assert.Equal(2f, fuse.GetFloat("animSpeed"));
+			Assert.Equal("ButtonClick", LastSound());
+			Assert.False(module.IsCompleted);
+
+			TapOn("Battery1");
+			TapOn("Battery3");
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+			Assert.Equal(4f, fuse.GetFloat("animSpeed"));
+		}
+
+		[Fact]
+		public void BlockingPanelScrewsComeOutAfterTheirTapsAndThePanelOpens()
+		{
+			Play(ModuleLevels.Removables);
+			var module = Module<BlockingPanelScript>();
+
+			TapOn("PanelScrew0");
+			TapOn("PanelScrew0");
+			Assert.True(Part("PanelScrew0").activeSelf);
+			TapOn("PanelScrew0");
+			Assert.False(Part("PanelScrew0").activeSelf);
+			Assert.False(module.IsCompleted || Part("Panel").activeSelf);
+
+			for (int i = 0; i < 3; i++)
+				TapOn("PanelScrew1");
+			Assert.True(module.IsCompleted);
+			Assert.True(Part("Panel").activeSelf);
+			Assert.Contains(module, s_solved);
+		}
+
+		[Fact]
+		public void PressureMeterFillsWhileHeldDrainsWhenReleasedAndCompletesWhenFull()
+		{
+			Play(ModuleLevels.PressureMeter);
+			var meter = Module<PressureMeterModule>();
+
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("PressButton")));
+			EngineHost.RunFor(1f);
+			Assert.True(Part("Pressed").activeSelf);
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+			Assert.False(Part("Pressed").activeSelf);
+			Assert.False(meter.IsCompleted);
+
+			finger = LeanTouch.Down(0, OnScreen(Part("PressButton")));
+			EngineHost.RunFor(2.5f);
+			Assert.False(meter.IsCompleted);
+			EngineHost.RunFor(0.6f);
+			Assert.True(meter.IsCompleted);
+			Assert.True(Part("Complete").activeSelf);
+			Assert.Contains(meter, s_solved);
+			LeanTouch.Up(finger, false);
+		}
+
+		[Fact]
+		public void ScreenProtectorFallsBackWhenPeeledLittleAndComesOffWhenPeeledPastHalf()
+		{
+			Play(ModuleLevels.ScreenProtector);
+			var protector = Module<RemoveScreenProtector.ScreenProtector>();
+			Vector2 start = OnScreen(Part("ScreenProtector"));
+
+			LeanFinger finger = LeanTouch.Down(0, start);
+			LeanTouch.Move(finger, start + new Vector2(40f, 0f));
+			Assert.Equal(0.2f, protector.RemoveAnimationTime, 3);
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+			Assert.Equal(0f, protector.RemoveAnimationTime);
+			Assert.False(protector.IsCompleted);
+
+			finger = LeanTouch.Down(0, start);
+			LeanTouch.Move(finger, start + new Vector2(120f, 0f));
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+			Assert.Equal(1f, protector.RemoveAnimationTime);
+			Assert.True(protector.IsCompleted);
+			Assert.Contains(protector, s_solved);
+			Assert.Equal(7f, protector.transform.position.y, 2);
+		}
+
+		[Fact]
+		public void CapScrewsAreTwistedOutByTapsNearThemAndTheModuleCompletesWhenNoneIsLeft()
+		{
+			Play(ModuleLevels.CapScrews);
+			var module = Module<ScrewsTwisting.CapScrews>();
+			GameObject screw = Part("CapScrew0");
+			float startY = screw.transform.localPosition.y;
+
+			for (int i = 0; i < 2; i++)
+				TapOn(screw);
+			Assert.Equal(startY + 0.4f, screw.transform.localPosition.y, 3);
+			Assert.True(screw.GetComponent<Rigidbody>().isKinematic);
+			TapOn(screw);
+			Assert.False(screw.GetComponent<Rigidbody>().isKinematic);
+			Assert.False(module.IsCompleted);
+
+			TapOn(screw);
+			Assert.Equal(startY + 0.6f, screw.transform.localPosition.y, 3);
+			for (int i = 0; i < 3; i++)
+				TapOn("CapScrew1");
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+		}
+
+		[Fact]
+		public void CylinderLockNumbersStepUpAndWrapWithinTheirBounds()
+		{
+			Play(ModuleLevels.Keypad);
+			var generator = Object.FindObjectOfType<CylinderLocks.NumberGenerator>();
+			TMP_Text Shown(string number) => Part(number + "Text").GetComponent<TMP_Text>();
+
+			generator.Init(new Vector2Int(1, 3), 36f, 0.1f, new Color(0f, 1f, 0f));
+			Assert.Equal(1, generator.CurrentNumber);
+			Assert.Equal(("1", "2"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
+			Assert.Equal(new Color(0f, 1f, 0f), Shown("NextNumber").color);
+
+			Vector3 nextPosition = Part("NextNumber").transform.position;
+			generator.Next();
+			Assert.Equal(2, generator.CurrentNumber);
+			Assert.Equal(("2", "3"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
+			Assert.Equal(nextPosition, Part("CurrentNumber").transform.position);
+			Assert.Equal(1f, Part("NextNumber").transform.localPosition.magnitude, 3);
+
+			generator.Next();
+			generator.Next();
+			Assert.Equal(1, generator.CurrentNumber);
+			Assert.Equal(("1", "2"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
+		}
+
+		[Fact]
+		public void BioshokTilesTurnOnTapsUntilTheCurrentReachesTheEnd()
+		{
+			Play(ModuleLevels.Bioshok);
+			var module = Module<Modules.Bioshok.Bioshok>();
+			Modules.Bioshok.Tile Tile(int i) => Part("Tile" + i).GetComponent<Modules.Bioshok.Tile>();
+			Assert.False(Tile(2).IsConnected.Value);
+
+			TapOn("Tile2");
+			TapOn("Tile1");
+			Assert.True(Tile(1).IsConnected.Value);
+			Assert.Equal("Glow", Part("Tile1").GetComponent<MeshRenderer>().material.name);
+			Assert.False(Tile(2).IsConnected.Value);
+			Assert.False(module.IsCompleted);
+
+			TapOn("Tile2");
+			TapOn("Tile2");
+			Assert.False(module.IsCompleted);
+			TapOn("Tile2");
+			Assert.True(Tile(2).IsConnected.Value);
+			Assert.True(Tile(2).GetComponent<ParticleSystem>().isPlaying);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+		}
+	}
+}
