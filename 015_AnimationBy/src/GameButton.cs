@@ -7,6 +7,7 @@ public abstract class GameButton : MonoBehaviour
 
 	private void Start()
 	{
+		_button.onClick.AddListener(OnButtonClick);
 	}
 
 	/// <summary>

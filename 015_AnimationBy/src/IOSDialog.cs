@@ -31,18 +31,22 @@ public class IOSDialog : MonoBehaviour
 	{
 		GameObject gameObject = new GameObject("IOSDialog");
 		IOSDialog iosdialog = gameObject.AddComponent<IOSDialog>();
-		iosdialog.init();
 		iosdialog.title = title;
 		iosdialog.message = message;
 		iosdialog.yes = yes;
 		iosdialog.no = no;
 		iosdialog.dialogOfLinks = dialogOfLinks;
+		iosdialog.init();
 		UnityEngine.Object.DontDestroyOnLoad(gameObject);
 		return iosdialog;
 	}
 
+	/// <summary>
+	/// Shows the native yes/no dialog; the plugin answers through OnDialogPopUpCallBack.
+	/// </summary>
 	public void init()
 	{
+		NativeDialogs.NativeDialogDevice.Show(title, message, yes, no, null, OnDialogPopUpCallBack);
 	}
 
 	public void OnDialogPopUpCallBack(string buttonIndex)

@@ -9,7 +9,7 @@ public class LevelSelectionManager : MonoBehaviour
     [SerializeField] private Button previousPageButton;
     [SerializeField] private Button nextPageButton;
 
-    [HideInInspector] public BombsLevelConfig[] levels;
+    [HideInInspector] public Level[] levels;
 
     void Start()
     {
@@ -23,28 +23,28 @@ public class LevelSelectionManager : MonoBehaviour
         }
     }
 
-    public void ConfigLevels(BombsLevelConfig[] bombsLevelConfig, int playerOverallProgress, Action<int> StartLevel)
+    public void ConfigLevels(Level[] bombsLevelConfig, int playerOverallProgress, Action<int> StartLevel)
     {
         // levelSelectors must have at least as many entries as the config array.
         for (int i = 0; i < bombsLevelConfig.Length; i++)
         {
             // Level ids are one-based, so a progress of 3 unlocks the first three entries.
             var levelId = (i + 1);
-            levelSelectors[i].levelRequirementText.text = levelId.ToString();
-            levelSelectors[i].levelUnlockReqId = levelId;
+            levelSelectors[i].levelId.text = levelId.ToString();
 
             if (playerOverallProgress >= levelId)
             {
-                levelSelectors[i].playButton.gameObject.SetActive(true);
+                levelSelectors[i].levelButton.gameObject.SetActive(true);
                 // levelId is declared inside the loop, so each listener keeps its own level
                 // number.
-                levelSelectors[i].playButton.onClick.AddListener(delegate { StartLevel(levelId); });
+                levelSelectors[i].levelButton.onClick.AddListener(delegate { StartLevel(levelId); });
+                // Levels below the progress are completed.
+                levelSelectors[i].SetButtonImage(playerOverallProgress > levelId);
             }
             else
             {
-                levelSelectors[i].lockedImage.SetActive(true);
-                levelSelectors[i].levelRequirementText.gameObject.SetActive(true);
-                levelSelectors[i].lockedImage.SetActive(true);
+                levelSelectors[i].SetEnabled(false, false);
+                levelSelectors[i].levelId.gameObject.SetActive(true);
             }
         }
 

@@ -10,14 +10,14 @@ public class LevelSelectionScreen : DefaultScreen
   /// Forwards the level configs, overall progress and start callback to the manager; call it before
   /// EnableScreen so the manager has data.
   /// </summary>
-  public void SetScreen(BombsLevelConfig[] bombsConfig, int playerOverallProgress, Action<int> StartLevel)
+  public void SetScreen(Level[] bombsConfig, int playerOverallProgress, Action<int> StartLevel)
   {
-    levelSelectionManager.InitLevelSelectionManager(bombsConfig, playerOverallProgress, StartLevel);
+    levelSelectionManager.ConfigLevels(bombsConfig, playerOverallProgress, StartLevel);
   }
 
   public override void EnableScreen()
   {
-    levelSelectionManager.EnableManager(true);
+    levelSelectionManager.gameObject.SetActive(true);
 
     foreach (var item in m_ScreenElementsTransforms)
     {

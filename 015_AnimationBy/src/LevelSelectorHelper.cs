@@ -29,11 +29,9 @@ public class LevelSelectorHelper : MonoBehaviour
     [SerializeField]
     private Sprite disabledButton;
 
-    /// <summary>
-    /// Leaving the body empty means calling this changes nothing.
-    /// </summary>
     public void SetButtonImage(bool completed)
     {
+        buttonImage.sprite = completed ? completedButton : normalButton;
     }
 
     /// <summary>

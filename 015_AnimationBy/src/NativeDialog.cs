@@ -21,5 +21,6 @@ public class NativeDialog
 
 	public void init()
 	{
+		NativeDialogs.NativeDialogDevice.Show(title, message, yesButton, noButton, urlString);
 	}
 }

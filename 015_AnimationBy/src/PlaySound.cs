@@ -17,9 +17,11 @@ public class PlaySound : MonoBehaviour
 
 	public void TryPlaySound()
 	{
+		m_audioManager.TryPlaySound(sound);
 	}
 
 	public void TryPlaySoundByName(string name)
 	{
+		m_audioManager.TryPlaySound(name);
 	}
 }

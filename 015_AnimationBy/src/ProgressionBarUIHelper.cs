@@ -105,8 +105,7 @@ public class ProgressionBarUIHelper : MonoBehaviour
         if(m_UnselectSublevelCoroutine != null)
             StopCoroutine(m_UnselectSublevelCoroutine);
 
-        // Takes the stage just finished, so sublevel must be at least 1; progress below 100 passes
-        // 0 and indexes -1.
+        // Takes the stage just finished, so sublevel must be at least 1.
         m_UnselectSublevelCoroutine = StartCoroutine(UnselectSublevelCoroutine(m_SublevelsRectTransforms[sublevel - 1], duration, sublevel - 1));
     }
 
@@ -124,7 +123,7 @@ public class ProgressionBarUIHelper : MonoBehaviour
     {
         if(progress < 100)
         {
-            UnselectSublevel((int)(progress / 100f));
+            SelectSublevel((int)(progress / 100f));
         }
         else
         {

@@ -12,11 +12,10 @@ public class TutorialAnimation : TutorialObject
 
     private void Awake()
     {
-        base.Awake();
         // The Animator is fetched from this GameObject here, and that replaces any inspector
-        // value. Because it comes after base.Awake, the base Awake's Play or Stop call runs before
-        // this line.
+        // value. It comes before base.Awake, whose Play or Stop call uses it.
         animator = GetComponent<Animator>();
+        base.Awake();
     }
 
     /// <summary>

@@ -40,6 +40,15 @@ namespace UnityEngine
 		/// <summary>Set by the host, as the device's network would be.</summary>
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 
+		/// <summary>The addresses the game asked the device to open, in order; nothing is fetched.</summary>
+		public static System.Collections.Generic.List<string> OpenedUrls { get; } = new System.Collections.Generic.List<string>();
+
+		public static void OpenURL(string url)
+		{
+			OpenedUrls.Add(url);
+			Debug.Log("OpenURL " + url);
+		}
+
 		public static void Quit()
 		{
 			EngineHost.Broadcast("OnApplicationQuit");

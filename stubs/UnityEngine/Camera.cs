@@ -61,6 +61,9 @@ namespace UnityEngine
 
 		public Material sharedMaterial { get; set; }
 
+		/// <summary>The renderer's material (the shared one, made on first use).</summary>
+		public Material material { get => sharedMaterial ??= new Material((Shader)null); set => sharedMaterial = value; }
+
 		[SerializeField]
 		private Material[] m_Materials = new Material[0];
 

@@ -19,6 +19,13 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 
+		/// <summary>Only the main colour ("_Color") is kept.</summary>
+		public void SetColor(string name, Color value)
+		{
+			if (name == "_Color")
+				color = value;
+		}
+
 		public void CopyPropertiesFromMaterial(Material source)
 		{
 			if (source is null)

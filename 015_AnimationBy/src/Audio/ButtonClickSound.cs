@@ -32,7 +32,7 @@ namespace Audio
                 return;
             }
 
-            m_audioManager.PlaySound(sound);
+            m_audioManager.TryPlaySound(sound);
         }
 
         private void OnDestroy()

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Raldetra;
 using Newtonsoft.Json;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace Services
 {

@@ -1,4 +1,5 @@
 using System;
+using UnityEngine;
 
 namespace Raldetra.Core
 {
@@ -26,27 +27,56 @@ namespace Raldetra.Core
 
         private static Action<bool> m_callback;
 
-        private static DialogTexts Gdpr { get; }
-        private static DialogTexts PrivacyLinks { get; }
+        private static DialogTexts Gdpr { get; } = new DialogTexts
+        {
+            Title = "Privacy", Description = "Do you accept the privacy policy and the terms of use?",
+            YesButton = "Accept", NoButton = "Decline"
+        };
+        private static DialogTexts PrivacyLinks { get; } = new DialogTexts
+        {
+            Title = "Privacy", Description = "Read the privacy policy or the terms of use.",
+            YesButton = "Privacy policy", NoButton = "Terms of use"
+        };
 
+        /// <summary>
+        /// Asks only while the player has not answered; once answered, the callback gets the answer at once.
+        /// </summary>
         public static void TryShowGdprPopup(string placement, bool firstCall = true, Action<bool> callback = null)
         {
+            if (_isGdprAccepted.HasValue)
+            {
+                callback?.Invoke(IsGdprAccepted);
+                return;
+            }
+
+            ShowGdprPopup(firstCall, placement, callback);
         }
 
         public static void ShowLinksTermsAndPrivacy()
         {
+            IOSDialog.onDialogPopupComplete += OnDialogPopupCompleteLinks;
+            IOSDialog.Create(PrivacyLinks.Title, PrivacyLinks.Description, PrivacyLinks.YesButton, PrivacyLinks.NoButton, true);
         }
 
         private static void ShowGdprPopup(bool isFirstCall, string placement, Action<bool> callback = null)
         {
+            m_callback = callback;
+            IOSDialog.onDialogPopupComplete += OnDialogPopupCompleteTermsAccept;
+            IOSDialog.Create(Gdpr.Title, Gdpr.Description, Gdpr.YesButton, Gdpr.NoButton);
         }
 
         private static void OnDialogPopupCompleteTermsAccept(MessageState state)
         {
+            IOSDialog.onDialogPopupComplete -= OnDialogPopupCompleteTermsAccept;
+            IsGdprAccepted = state == MessageState.YES;
+            m_callback?.Invoke(IsGdprAccepted);
+            m_callback = null;
         }
 
         private static void OnDialogPopupCompleteLinks(MessageState state)
         {
+            IOSDialog.onDialogPopupComplete -= OnDialogPopupCompleteLinks;
+            Application.OpenURL(state == MessageState.YES ? PrivacyPolicyUrl : TermsOfUseUrl);
         }
         
         private class DialogTexts

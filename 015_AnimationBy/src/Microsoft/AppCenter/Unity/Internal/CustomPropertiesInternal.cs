@@ -12,7 +12,7 @@ namespace Microsoft.AppCenter.Unity.Internal
     {
         public static AndroidJavaObject Create()
         {
-            return new AndroidJavaObject("com.microsoft.appcenter.utils.async.CustomProperties");
+            return new AndroidJavaObject("com.microsoft.appcenter.CustomProperties");
         }
 
         public static void SetString(AndroidJavaObject properties, string key, string val)
