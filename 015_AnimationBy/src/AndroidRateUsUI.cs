@@ -3,7 +3,8 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Runtime.Audio;
+using I2.Loc;
+using Zenject;
 
 public class AndroidRateUsUI : MonoBehaviour
 {
@@ -28,6 +29,9 @@ public class AndroidRateUsUI : MonoBehaviour
     [SerializeField]
     GameObject m_glow;
 
+    [Inject]
+    AudioManager m_audioManager;
+
     string m_appLink;
     Action m_callback;
 
@@ -44,7 +48,7 @@ public class AndroidRateUsUI : MonoBehaviour
             m_buttons[i].onClick.AddListener(() =>
             {
                 StartCoroutine(HideAsync(currentIndex));
-                GameAudio.PlayUISound(UISounds.clickYes);
+                m_audioManager.TryPlaySound(SoundName.ButtonClick);
             });
         }
     }
@@ -60,7 +64,7 @@ public class AndroidRateUsUI : MonoBehaviour
         m_callback = callback;
         m_appLink = appLink;
         m_animator.Play("Show", 0, 0);
-        GameAudio.PlayUISound(UISounds.showStars);
+        m_audioManager.TryPlaySound(SoundName.ButtonClick);
     }
 
 
@@ -79,7 +83,7 @@ public class AndroidRateUsUI : MonoBehaviour
     public void OnNoButtonClick()
     {
         m_animator.Play("Hide", 0, 0);
-        GameAudio.PlayUISound(UISounds.clickYes);
+        m_audioManager.TryPlaySound(SoundName.ButtonClick);
     }
 
 
@@ -104,10 +108,10 @@ public class AndroidRateUsUI : MonoBehaviour
         if (index >= 4)
         {
             m_glow.SetActive(true);
-            m_text.GetComponent<Text>().text = Localization.DISPLAY_RATE;
+            m_text.GetComponent<Text>().text = LocalizationManager.GetTranslation("DISPLAY_RATE");
         }
         m_animator.Play("Stars", 0, 0);
-        GameAudio.PlayUISound(UISounds.ratingClick);
+        m_audioManager.TryPlaySound(SoundName.ButtonClick);
     }
 
     System.Collections.IEnumerator HideAsync(int index)

@@ -40,10 +40,14 @@ public class LobbyScreen : MonoBehaviour
     
     private void OnEnable()
     {
+        skinsButton.onClick.AddListener(() => OnSkinsButtonClick?.Invoke());
+        playButton.onClick.AddListener(() => OnPlayButtonClick?.Invoke());
     }
 
     private void OnDisable()
     {
+        skinsButton.onClick.RemoveAllListeners();
+        playButton.onClick.RemoveAllListeners();
     }
 
     /// <summary>

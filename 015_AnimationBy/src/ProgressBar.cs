@@ -1,6 +1,4 @@
-using Commands.global;
 using DG.Tweening;
-using Sounds;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,23 +21,32 @@ public class ProgressBar : MonoBehaviour
 	/// Holds the running tween so a new update can kill or replace it.
 	/// </summary>
 	private Tweener m_curTween;
+
+	private BombInfo m_bomb;
 	
 	private void OnEnable()
 	{
-		
+		OnBombChanged(null, FindObjectOfType<BombInfo>());
 	}
 
 	private void OnDisable()
 	{
-		
+		OnBombChanged(m_bomb, null);
 	}
 
 	private void OnBombChanged(BombInfo prevBomb, BombInfo newBomb)
 	{
+		if (prevBomb != null)
+			prevBomb.OnModuleCompleted -= OnModuleCompleted;
+		m_bomb = newBomb;
+		if (newBomb != null)
+			newBomb.OnModuleCompleted += OnModuleCompleted;
+		UpdateProgression(true);
 	}
 
 	private void OnModuleCompleted(BombInfo bombInfo, ModuleClass completedModule)
 	{
+		UpdateProgression();
 	}
 
 	/// <summary>
@@ -47,9 +54,20 @@ public class ProgressBar : MonoBehaviour
 	/// </summary>
 	private void UpdateProgression(bool forceUpdate = false)
 	{
+		float progress = m_bomb != null ? m_bomb.GetCompletedProgress() : 0f;
+		if (!forceUpdate && Mathf.Approximately(progress, m_levelProgression.value))
+			return;
+
+		m_curTween?.Kill();
+		m_levelText.text = Mathf.RoundToInt(progress * 100f) + "%";
+		m_curTween = m_levelProgression.DOValue(progress, m_levelProgressionChangeTime);
+		if (progress >= 1f)
+			m_curTween.OnComplete(OnProgressionComplete);
 	}
 	
 	private void OnProgressionComplete()
 	{
+		m_levelCompleteCard.gameObject.SetActive(true);
+		m_completedLevelEffect.SetTrigger("Play");
 	}
 }

@@ -35,10 +35,9 @@ public class SettingsPanel : MonoBehaviour
 
   private void Start()
   {
-    // Start adds these listeners, and ShowPanel clears and adds them again, so a click runs only
-    // one handler after the panel has been shown.
-    m_soundButton.PointerClick.AddListener(e => SoundButtonToggle(m_user.settings.isSoundOn));
-    m_vibrateButton.PointerClick.AddListener(e => VibrationButtonToggle(m_user.settings.isVibrationOn));
+    // Start adds these listeners once, so a click runs one handler however often the panel is shown.
+    m_soundButton.OnToggleEvent += e => SoundButtonToggle(m_user.UserModel.SoundEnabled);
+    m_vibrateButton.OnToggleEvent += e => VibrationButtonToggle(m_user.UserModel.VibrationEnabled);
     SetStartState();
   }
 
@@ -47,18 +46,12 @@ public class SettingsPanel : MonoBehaviour
     // The particle scale is copied from the safe area so the particles match the panel scale set
     // by ShowSettingsScreenButton.
     m_particle.transform.localScale = m_safeArea.transform.localScale;
-    m_soundButton.isOn = m_user.settings.isSoundOn;
-    m_vibrateButton.isOn = m_user.settings.isVibrationOn;
+    m_soundButton.SetState(m_user.UserModel.SoundEnabled);
+    m_vibrateButton.SetState(m_user.UserModel.VibrationEnabled);
   }
 
   public void ShowPanel()
   {
-    m_soundButton.PointerClick.RemoveAllListeners();
-    m_vibrateButton.PointerClick.RemoveAllListeners();
-
-    m_soundButton.PointerClick.AddListener(e => SoundButtonToggle(m_user.settings.isSoundOn));
-    m_vibrateButton.PointerClick.AddListener(e => VibrationButtonToggle(m_user.settings.isVibrationOn));
-
     GetComponent<Animator>().Play("SettingsPanel_Show");
   }
 
@@ -73,33 +66,35 @@ public class SettingsPanel : MonoBehaviour
   }
 
   /// <summary>
-  /// The sound toggle flips the audio manager master volume, not m_user.settings.isSoundOn, so the
-  /// saved flag and the audio state can differ.
+  /// The sound toggle flips the audio manager's sound switch, which is the user's sound setting.
   /// </summary>
   private void SoundButtonToggle(bool isEnabled)
   {
-    _audioManager.EnabledMasterVolume = !_audioManager.EnabledMasterVolume;
-    _audioManager.PlaySound(SoundName.ButtonClick);
-    m_saveUser.Execute(m_user);
+    _audioManager.IsCanPlay = !_audioManager.IsCanPlay;
+    _audioManager.TryPlaySound(SoundName.ButtonClick);
+    m_saveUser.Execute();
   }
 
   private void VibrationButtonToggle(bool isEnabled)
   {
     Vibration();
     // The new state is the negation of the value captured when the button was clicked.
-    m_user.settings.isVibrationOn = !isEnabled;
-    m_saveUser.Execute(m_user);
+    m_user.UserModel.VibrationEnabled = !isEnabled;
+    m_saveUser.Execute();
   }
 
   public void ShowPrivacyPolicy()
   {
+    Application.OpenURL(Raldetra.Core.PrivacyPolicy.PrivacyPolicyUrl);
   }
 
   public void ShowTermsOfUse()
   {
+    Application.OpenURL(Raldetra.Core.PrivacyPolicy.TermsOfUseUrl);
   }
 
   private void Vibration()
   {
+    Haptic.Vibrate();
   }
 }

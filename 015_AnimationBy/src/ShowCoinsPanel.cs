@@ -1,6 +1,3 @@
-using Controller;
-using UI.Enums;
-using UI.Views.Base;
 using UI.Views.Panels;
 using UnityEngine;
 
@@ -16,17 +13,17 @@ public class ShowCoinsPanel : MonoBehaviour
     }
     void Start()
     {
-        // Show only appears when there is no GameController instance; ForceShow always appears.
+        // Show only appears when there is no game manager (outside a level); ForceShow always appears.
         if (showType == ShowType.Show)
         {
-            if (GameController.Instance == null)
+            if (GameManager.instance == null)
             {
-                coinsPanelView.Show();
+                coinsPanelView.gameObject.SetActive(true);
             }   
         }
         else
         {
-            coinsPanelView.Show();
+            coinsPanelView.gameObject.SetActive(true);
         }
     }
 }

@@ -1,5 +1,3 @@
-using Runtime.Audio;
-using Runtime.Machinery.CoreMinigames.Base;
 using UnityEngine;
 
 public class ShowIosRateUs : MonoBehaviour

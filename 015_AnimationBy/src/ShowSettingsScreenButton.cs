@@ -14,7 +14,7 @@ public class ShowSettingsScreenButton : MonoBehaviour
   /// </summary>
   public void OnClickShowSettings()
   {
-    AudioManager.Instance.PlaySound(SoundName.ButtonClick);
+    FindObjectOfType<AudioManager>().TryPlaySound(SoundName.ButtonClick);
     m_settingsPanel.transform.localScale = m_safeArea.transform.localScale;
     m_settingsPanel.ShowPanel();
   }

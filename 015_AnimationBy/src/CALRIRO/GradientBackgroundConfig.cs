@@ -300,11 +300,6 @@ public class CFX_ShurikenThreadFix : MonoBehaviour
 {
 }
 
-[Token(Token = "0x2000032")]
-public class AndroidRateUsUI : MonoBehaviour
-{
-}
-
 [Token(Token = "0x200003C")]
 public class ObiActorTeleport : MonoBehaviour
 {

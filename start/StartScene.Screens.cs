@@ -1,0 +1,177 @@
+using System.Collections.Generic;
+using System.Linq;
+using Audio;
+using TMPro;
+using UI.Views;
+using UI.Views.Panels;
+using UnityEngine;
+using UnityEngine.UI;
+using Zenject;
+
+namespace Start
+{
+	/// <summary>
+	/// The screens on their canvas: the lobby with its coins panel, the level selection, the settings panel
+	/// and its button, the rate-us popup, and the loader of the game's assets.
+	/// </summary>
+	public static partial class StartScene
+	{
+		/// <summary>The store link the rate-us popup opens and the levels the level selection lays out a page.</summary>
+		public const string AppLink = "market://details?id=com.game.bomb";
+		public const int LevelsPerPage = 3;
+		public const int LevelPages = 2;
+
+		private static void BuildScreens()
+		{
+			var canvas = new GameObject("ScreensCanvas");
+			canvas.AddComponent<RectTransform>();
+			var safeArea = Ui<RectTransform>(canvas, "SafeArea").gameObject;
+
+			Lobby(canvas);
+			LevelSelection(canvas);
+			Settings(canvas, safeArea);
+			RateUs(canvas);
+
+			var loader = new GameObject("Loader");
+			loader.AddComponent<GameDataBase>().Set("m_assetPaths", new[] { "Splashscreen", "UI/" + PanelIds.CoinsPanel });
+			loader.AddComponent<Loader>();
+		}
+
+		private static void Lobby(GameObject canvas)
+		{
+			var lobby = Ui<RectTransform>(canvas, "LobbyScreen").gameObject;
+			var coinsView = Object.Instantiate(CoinsPanelPrefab(), lobby.transform).GetComponent<CoinsPanelView>();
+			coinsView.gameObject.SetActive(false);
+			var effect = Ui<RectTransform>(lobby, "AppearEffect").gameObject;
+			effect.SetActive(false);
+			var icon = Ui<Image>(lobby, "SkinsNotification");
+			icon.gameObject.SetActive(false);
+			lobby.AddComponent<LobbyScreen>()
+				.Set("skinsButton", SoundButton(lobby, "SkinsButton"))
+				.Set("playButton", SoundButton(lobby, "PlayButton"))
+				.Set("skinsButtonNotificationIcon", icon)
+				.Set("coinsPanelView", coinsView)
+				.Set("appearEffect", effect);
+			// The lobby opens over the game scene, where the plain Show would stay hidden.
+			var forceShow = System.Enum.ToObject(typeof(ShowCoinsPanel).GetNestedType("ShowType", System.Reflection.BindingFlags.NonPublic), 1);
+			lobby.AddComponent<ShowCoinsPanel>().Set("coinsPanelView", coinsView).Set("showType", forceShow);
+			lobby.SetActive(false);
+		}
+
+		private static void LevelSelection(GameObject canvas)
+		{
+			var screen = Ui<RectTransform>(canvas, "LevelSelectionScreen").gameObject;
+			var managerObject = Ui<RectTransform>(screen, "LevelSelectionManager").gameObject;
+			var pages = new List<GameObject>();
+			var selectors = new List<LevelSelectorHelper>();
+			for (int page = 0; page < LevelPages; page++)
+			{
+				var pageObject = Ui<RectTransform>(managerObject, "Page" + (page + 1)).gameObject;
+				pages.Add(pageObject);
+				for (int i = 0; i < LevelsPerPage; i++)
+				{
+					var button = Ui<Button>(pageObject, "Level" + (page * LevelsPerPage + i + 1));
+					var image = button.gameObject.AddComponent<Image>();
+					var number = Ui<TextMeshProUGUI>(button.gameObject, "Number");
+					selectors.Add(button.gameObject.AddComponent<LevelSelectorHelper>()
+						.Set("buttonImage", image)
+						.Set("levelButton", button)
+						.Set("levelId", number)
+						.Set("icon", Ui<Image>(button.gameObject, "Icon"))
+						.Set("enabledIconSprite", new Sprite { name = "EnabledIcon" })
+						.Set("disabledIconSprite", new Sprite { name = "DisabledIcon" })
+						.Set("completedIconSprite", new Sprite { name = "CompletedIcon" })
+						.Set("normalButton", new Sprite { name = "NormalButton" })
+						.Set("completedButton", new Sprite { name = "CompletedButton" })
+						.Set("disabledButton", new Sprite { name = "DisabledButton" }));
+				}
+			}
+			var manager = managerObject.AddComponent<LevelSelectionManager>()
+				.Set("levelSelectors", selectors.ToArray())
+				.Set("levelPages", pages.ToArray())
+				.Set("previousPageButton", SoundButton(screen, "PreviousPage"))
+				.Set("nextPageButton", SoundButton(screen, "NextPage"));
+			managerObject.SetActive(false);
+			screen.AddComponent<LevelSelectionScreen>()
+				.Set("levelSelectionManager", manager)
+				.Set("mainScreen", screen)
+				.Set("m_ScreenElementsTransforms", new[] { managerObject.transform });
+		}
+
+		private static void Settings(GameObject canvas, GameObject safeArea)
+		{
+			var panel = Ui<RectTransform>(canvas, "SettingsPanel").gameObject;
+			panel.AddComponent<Animator>();
+			ToggleButton Toggle(string name)
+			{
+				var button = SoundButton(panel, name);
+				var toggle = button.gameObject.AddComponent<ToggleButton>().Set("m_animator", button.gameObject.AddComponent<Animator>());
+				button.onClick.AddListener(toggle.OnClick);
+				return toggle;
+			}
+			var settings = panel.AddComponent<SettingsPanel>()
+				.Set("m_safeArea", safeArea)
+				.Set("m_particle", Ui<ParticleSystem>(panel, "Particle").gameObject)
+				.Set("m_soundButton", Toggle("SoundButton"))
+				.Set("m_vibrateButton", Toggle("VibrationButton"));
+			SoundButton(panel, "CloseButton").onClick.AddListener(settings.HidePanel);
+			SoundButton(panel, "PrivacyPolicyButton").onClick.AddListener(settings.ShowPrivacyPolicy);
+			SoundButton(panel, "TermsOfUseButton").onClick.AddListener(settings.ShowTermsOfUse);
+
+			var showButton = Ui<Button>(canvas, "SettingsButton");
+			var show = showButton.gameObject.AddComponent<ShowSettingsScreenButton>()
+				.Set("m_settingsPanel", settings)
+				.Set("m_safeArea", safeArea);
+			showButton.onClick.AddListener(show.OnClickShowSettings);
+		}
+
+		private static void RateUs(GameObject canvas)
+		{
+			var popup = Ui<RectTransform>(canvas, "RateUsPopup").gameObject;
+			var root = Ui<RectTransform>(popup, "Root").gameObject;
+			root.SetActive(false);
+			var stars = Ui<RectTransform>(root, "Stars").gameObject;
+			var buttons = Enumerable.Range(1, 5).Select(i =>
+			{
+				var star = Ui<Button>(stars, "Star" + i);
+				star.gameObject.AddComponent<Image>();
+				return star;
+			}).ToList();
+			var ui = popup.AddComponent<AndroidRateUsUI>()
+				.Set("m_root", root)
+				.Set("m_buttons", buttons)
+				.Set("m_fillStar", new Sprite { name = "FillStar" })
+				.Set("m_emptyStar", new Sprite { name = "EmptyStar" })
+				.Set("m_stars", stars)
+				.Set("m_noThanks", Ui<Button>(root, "NoThanks").gameObject)
+				.Set("m_text", Ui<Text>(root, "Text").gameObject)
+				.Set("m_thankYou", Ui<Text>(root, "ThankYou").gameObject)
+				.Set("m_animator", popup.AddComponent<Animator>())
+				.Set("m_glow", Ui<Image>(root, "Glow").gameObject);
+			popup.AddComponent<NativeRateUSController>()
+				.Set("m_androidRateUsUI", ui)
+				.Set("m_nativeRateUSInstances", new[]
+				{
+					new NativeRateUS { title = "Rate us", message = "Do you like the game?", yes = "Rate", later = "Later", no = "No", appLink = AppLink },
+					new NativeRateUS { title = "Rate us", message = "Do you like the game?", yes = "Rate", later = "Later", no = "No", appLink = AppLink }
+				});
+			popup.AddComponent<ShowIosRateUs>();
+		}
+
+		/// <summary>A button that plays the click sound.</summary>
+		private static Button SoundButton(GameObject parent, string name)
+		{
+			var button = Ui<Button>(parent, name);
+			button.gameObject.AddComponent<ButtonClickSound>().Set("sound", SoundName.ButtonClick);
+			return button;
+		}
+
+		/// <summary>A child of a scene object, carrying the given component.</summary>
+		private static T Ui<T>(GameObject parent, string name) where T : Component
+		{
+			var child = new GameObject(name);
+			child.transform.SetParent(parent.transform, false);
+			return child.GetComponent<T>() ?? child.AddComponent<T>();
+		}
+	}
+}
