@@ -245,6 +245,9 @@ namespace Start
 				.Set("_curContainer", Rect("Container"))
 				.Set("_disableContainer", Rect("Disabled"))
 				.Set("_enabledContainer", Rect("Enabled"));
+			// The goal's expanded and minimised sizes.
+			goal.transform.Find("Disabled").GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 100f);
+			goal.transform.Find("Enabled").GetComponent<RectTransform>().sizeDelta = new Vector2(600f, 200f);
 		}
 	}
 }

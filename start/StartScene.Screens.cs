@@ -52,6 +52,7 @@ namespace Start
 				.Set("skinsButtonNotificationIcon", icon)
 				.Set("coinsPanelView", coinsView)
 				.Set("appearEffect", effect);
+			lobby.AddComponent<AlbumScreen>().Set("_lobbyScreen", lobby.GetComponent<LobbyScreen>());
 			// The lobby opens over the game scene, where the plain Show would stay hidden.
 			var forceShow = System.Enum.ToObject(typeof(ShowCoinsPanel).GetNestedType("ShowType", System.Reflection.BindingFlags.NonPublic), 1);
 			lobby.AddComponent<ShowCoinsPanel>().Set("coinsPanelView", coinsView).Set("showType", forceShow);

@@ -1,9 +1,13 @@
-using Controllers;
 using UnityEngine;
 using Zenject;
 
 public class AlbumScreen : MonoBehaviour
 {
+	/// <summary>
+	/// The name the album's module registers with the modules controller.
+	/// </summary>
+	private const string AlbumModuleName = "Album";
+
 	/// <summary>
 	/// Both fields are set from outside, one through the inspector and one through Zenject
 	/// injection.
@@ -13,16 +17,17 @@ public class AlbumScreen : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		
+		_lobbyScreen.OnSkinsButtonClick += OnSkinButtonClick;
 	}
 
 	private void OnDisable()
 	{
-		
+		_lobbyScreen.OnSkinsButtonClick -= OnSkinButtonClick;
 	}
 
 	private void OnSkinButtonClick()
 	{
-		
+		SkinsPanelView.IsSkinsPanelOpened = true;
+		_modulesController.ShowModule(AlbumModuleName);
 	}
 }

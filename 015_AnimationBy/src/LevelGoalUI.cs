@@ -56,7 +56,7 @@ public class LevelGoalUI : MonoBehaviour
   /// </summary>
   public void Init(float time)
   {
-    _isEnabled = true;
+    _isEnabled = false;
     OnInfoButtonClick();
     // Each call toggles the panel, so two calls 4 s apart open and then close it.
     this.DelayedCall(4f, OnInfoButtonClick);

@@ -3,13 +3,13 @@ using UnityEngine;
 public class PointsAnimationManager : MonoBehaviour
 {
     /// <summary>
-    /// Serialized delay in seconds; NextLevel does not read it.
+    /// Serialized delay in seconds before NextLevel moves the game on.
     /// </summary>
     [SerializeField] float timeBeforeNextLevel = 1.5f;
 
     public void NextLevel()
     {
-        GameManagerNextLevel();
+        this.DelayedCall(timeBeforeNextLevel, GameManagerNextLevel);
     }
 
     void GameManagerNextLevel()

@@ -65,8 +65,13 @@ namespace Game.Tests.MiniGame
 			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots);
 			Assert.Empty(EngineHost.Exceptions);
 
-			// The points animation's end event moves the game on to the next level.
-			Get<Animator>(game, "pointsAnimator").GetComponent<PointsAnimationManager>().NextLevel();
+			// The points animation's end event moves the game on to the next level after its delay.
+			var points = Get<Animator>(game, "pointsAnimator").GetComponent<PointsAnimationManager>();
+			points.gameObject.SetActive(true);
+			points.NextLevel();
+			EngineHost.RunFor(1f);
+			Assert.Equal(0, Get<int>(game, "currentLevel"));
+			EngineHost.RunFor(0.6f);
 			Assert.Equal(1, Get<int>(game, "currentLevel"));
 		}
 

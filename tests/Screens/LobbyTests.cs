@@ -5,13 +5,14 @@ using UI.Views.Panels;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests.Screens
 {
 	public class LobbyTests
 	{
 		[Fact]
-		public void LobbyShowsItsCoinsAndAppearEffectAndItsButtonsRunTheirActions()
+		public void LobbyShowsItsCoinsAndAppearEffectAndItsButtonsRunTheirActionsAndSkinsOpensTheAlbum()
 		{
 			Screens.Start();
 			Player.Resolve<User>().AddItem(new CoinsCurrency { Value = 25 });
@@ -32,6 +33,9 @@ namespace Game.Tests.Screens
 			Screens.Click("LobbyScreen/PlayButton");
 			Screens.Click("LobbyScreen/SkinsButton");
 			Assert.Equal(new[] { "play", "skins" }, clicked);
+			EngineHost.Frame();
+			Assert.True(SkinsPanelView.IsSkinsPanelOpened);
+			Assert.NotNull(Object.FindObjectOfType<AlbumUIManager>());
 
 			lobby.gameObject.SetActive(false);
 			Screens.Click("LobbyScreen/PlayButton");
