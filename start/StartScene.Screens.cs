@@ -27,6 +27,7 @@ namespace Start
 			canvas.AddComponent<RectTransform>();
 			var safeArea = Ui<RectTransform>(canvas, "SafeArea").gameObject;
 
+			Menu(canvas);
 			Lobby(canvas);
 			LevelSelection(canvas);
 			Settings(canvas, safeArea);
@@ -35,6 +36,33 @@ namespace Start
 			var loader = new GameObject("Loader");
 			loader.AddComponent<GameDataBase>().Set("m_assetPaths", new[] { "Splashscreen", "UI/" + PanelIds.CoinsPanel });
 			loader.AddComponent<Loader>();
+		}
+
+		private static void Menu(GameObject canvas)
+		{
+			var menu = Ui<RectTransform>(canvas, "MenuScreen").gameObject;
+			var main = Ui<RectTransform>(menu, "Main").gameObject;
+			main.SetActive(false);
+			var coinsView = Object.Instantiate(CoinsPanelPrefab(), menu.transform).GetComponent<CoinsPanelView>();
+			coinsView.gameObject.SetActive(false);
+			var giftShop = SoundButton(main, "GiftShopButton");
+			var bonusTime = SoundButton(main, "BonusTimeButton");
+			var tutorial = Ui<Animator>(main, "TutorialHint").gameObject.AddComponent<TutorialAnimation>()
+				.Set("playTrigger", "Play")
+				.Set("stopTrigger", "Stop");
+			menu.AddComponent<MenuScreen>()
+				.Set("mainScreen", main)
+				.Set("m_ScreenElementsTransforms", new[] { giftShop.transform, bonusTime.transform })
+				.Set("playButton", Ui<PointerHandler>(main, "PlayButton"))
+				.Set("m_GiftShopButton", giftShop)
+				.Set("m_GiftShopButtonAnimator", giftShop.gameObject.AddComponent<Animator>())
+				.Set("m_rvBonusTimeButton", bonusTime)
+				.Set("m_rvBonusTimeButtonAnimator", bonusTime.gameObject.AddComponent<Animator>())
+				.Set("m_animator", menu.AddComponent<Animator>())
+				.Set("m_CoinsPanelView", coinsView)
+				.Set("m_GreenPointRectTransform", Ui<RectTransform>(giftShop.gameObject, "GreenPoint"))
+				.Set("m_RedPointRectTransform", Ui<RectTransform>(giftShop.gameObject, "RedPoint"))
+				.Set("tutorial", tutorial);
 		}
 
 		private static void Lobby(GameObject canvas)

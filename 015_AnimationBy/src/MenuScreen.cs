@@ -28,42 +28,43 @@ public class MenuScreen : DefaultScreen
   [SerializeField]
   protected RectTransform m_RedPointRectTransform;
   private Action m_goToShopAction;
-  public Tutorial tutorial;
+  public TutorialAnimation tutorial;
+
+  [Header("Bonus time the rewarded video gives")]
+  [SerializeField]
+  private float m_bonusTimePercents = 50f;
+  [SerializeField]
+  private float m_bonusTimeMinutes = 10f;
 
   private CashMachineCalculation m_CashMachineCalculation;
   private WorkshopStatusManager m_WorkshopStatusManager;
 
   [Inject] private SaveUserCommand.Factory m_saveUserCommandFactory;
   private Model.User.User m_user;
-  private Config m_config;
 
   /// <summary>
-  /// Every call adds another play listener to playButton and DisableScreen never removes it, so
-  /// repeated calls make one click run play several times.
+  /// The play handler is assigned, not added, so a click runs play once however often the screen
+  /// is set.
   /// </summary>
-  public void SetScreen(Model.User.User user, Config config, Action play, Action goToShop, int bombsCount, int level, bool isAnimate = false)
+  public void SetScreen(Model.User.User user, Action play, Action goToShop, int bombsCount, int level, bool isAnimate = false)
   {
-    playButton.PointerClick.AddListener(e => { play.Invoke(); });
+    playButton.onPointerUp = e => { play.Invoke(); };
 
     m_goToShopAction = goToShop;
 
-    m_config = config;
-
-    // Both helpers are rebuilt from the given user and config on each call, so they always reflect
-    // the latest state passed in.
-    m_WorkshopStatusManager = new WorkshopStatusManager(user, config);
+    // Both helpers are the workshop's, so they always reflect its latest state.
+    m_WorkshopStatusManager = FindObjectOfType<WorkshopStatusManager>();
 
     m_user = user;
     mainScreen.SetActive(true);
 
-    m_CoinsPanelView.ShowThis(true, false);
+    m_CoinsPanelView.gameObject.SetActive(true);
 
-    tutorial.StartTutorial(bombsCount, level, isAnimate);
+    tutorial.Play();
 
-    m_CashMachineCalculation = new CashMachineCalculation(user, config);
+    m_CashMachineCalculation = FindObjectOfType<CashMachineCalculation>();
 
-    // Must run after m_WorkshopStatusManager, m_user and m_config are assigned, since it reads all
-    // three.
+    // Must run after m_WorkshopStatusManager is assigned, since it reads it.
     UpdateWorkshopButtonState();
 
     foreach (var item in m_ScreenElementsTransforms)
@@ -82,14 +83,9 @@ public class MenuScreen : DefaultScreen
 
   private void UpdateWorkshopButtonState()
   {
-    // The current forge index must be valid for both the config forge list and the user forge
-    // list.
-    var forgeData = m_config.forgesConfig.forges[m_user.market.currentForge];
-    var forgeItemData = m_user.forges[m_user.market.currentForge];
-
-    // Owning the best item and being able to buy the forge both lead to the pointing animation;
+    // Owning the best workshop and being able to upgrade it both lead to the pointing animation;
     // the first check wins.
-    if (m_WorkshopStatusManager.CheckOwnBestItem())
+    if (m_WorkshopStatusManager.IsMaxWorkshop)
     {
       // Old triggers are cleared first so a pending Idle trigger cannot override the pointing one.
       ResetAnimatorTriggers();
@@ -98,7 +94,7 @@ public class MenuScreen : DefaultScreen
       return;
     }
 
-    if (m_WorkshopStatusManager.CanPurchaseForge(forgeData, forgeItemData))
+    if (m_WorkshopStatusManager.IsCanUpgradeWorkshop)
     {
       ResetAnimatorTriggers();
 
@@ -132,7 +128,7 @@ public class MenuScreen : DefaultScreen
     m_rvBonusTimeButton.onClick.RemoveAllListeners();
     m_rvBonusTimeButtonAnimator.gameObject.SetActive(false);
 
-    m_CoinsPanelView.ShowThis(false, false);
+    m_CoinsPanelView.gameObject.SetActive(false);
 
     foreach (var item in m_ScreenElementsTransforms)
     {
@@ -154,16 +150,23 @@ public class MenuScreen : DefaultScreen
 
   public void OnClickGiftshop()
   {
-    AudioManager.Instance.PlaySound(SoundName.ButtonClick);
+    FindObjectOfType<AudioManager>().TryPlaySound(SoundName.ButtonClick);
 
     m_goToShopAction?.Invoke();
   }
 
+  /// <summary>
+  /// The bonus time is given only when the rewarded video is watched to its end.
+  /// </summary>
   private void OnClickBonusTime()
   {
+    FindObjectOfType<AudioManager>().TryPlaySound(SoundName.ButtonClick);
+    RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, OnAddBonusTime, null, "bonus_time");
   }
 
   private void OnAddBonusTime()
   {
+    m_user.UserModel.SetBonusTime(m_bonusTimePercents, m_bonusTimeMinutes);
+    m_saveUserCommandFactory.Create().Execute();
   }
 }

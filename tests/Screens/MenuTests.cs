@@ -1,0 +1,66 @@
+using System.Linq;
+using Model.Item.Currency;
+using Model.User;
+using UI.Views.Panels;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Screens
+{
+	public class MenuTests
+	{
+		private static void ClearAdsCooldown() =>
+			typeof(RaldetraAdsManagerProxy).GetProperty("LastShowingTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+				.SetValue(null, float.NegativeInfinity);
+
+		[Fact]
+		public void MenuShowsPlayCoinsWorkshopButtonAndTutorialHintAndPlayStartsTheLevelOnce()
+		{
+			Screens.Start();
+			var user = Player.Resolve<User>();
+			user.AddItem(new CoinsCurrency { Value = 1000000 });
+			var menu = Object.FindObjectOfType<MenuScreen>();
+			int played = 0, shop = 0;
+
+			menu.SetScreen(user, () => played++, () => shop++, 1, 1);
+			menu.DisableScreen();
+			Assert.False(menu.mainScreen.activeSelf);
+			Assert.False(menu.GetComponentInChildren<CoinsPanelView>(true).gameObject.activeSelf);
+			menu.SetScreen(user, () => played++, () => shop++, 1, 1);
+
+			Assert.True(menu.mainScreen.activeSelf);
+			Assert.True(menu.GetComponentInChildren<CoinsPanelView>().gameObject.activeSelf);
+			Assert.Contains("Play", menu.tutorial.GetComponent<Animator>().Triggers);
+			Assert.Equal(UIAnimations.ButtonPointFinger, Screens.Get<Animator>("MenuScreen/Main/GiftShopButton").Triggers.Last());
+
+			menu.playButton.OnPointerUp(new PointerEventData(null));
+			Assert.Equal(1, played);
+
+			Screens.Click("MenuScreen/Main/GiftShopButton");
+			Assert.Equal(1, shop);
+		}
+
+		[Fact]
+		public void BonusTimeButtonGivesTheUsersTimeBonusThroughARewardedVideo()
+		{
+			string data = Player.NewDataFolder();
+			Screens.Start(data);
+			ClearAdsCooldown();
+			var user = Player.Resolve<User>();
+			var menu = Object.FindObjectOfType<MenuScreen>();
+			menu.SetScreen(user, () => { }, () => { }, 1, 1);
+			menu.ToggleStartStartScreen(true, true);
+			Assert.False(user.UserModel.GetIsBonusTimeActive());
+
+			Screens.Click("MenuScreen/Main/BonusTimeButton");
+			EngineHost.Frame();
+			Assert.True(user.UserModel.GetIsBonusTimeActive());
+			Assert.Equal(150f, user.UserModel.GetBonusTime(100f));
+
+			Screens.Start(data);
+			Assert.True(Player.Resolve<User>().UserModel.GetIsBonusTimeActive());
+		}
+	}
+}
