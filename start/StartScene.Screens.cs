@@ -28,6 +28,7 @@ namespace Start
 			var safeArea = Ui<RectTransform>(canvas, "SafeArea").gameObject;
 
 			Menu(canvas);
+			Game(canvas);
 			Lobby(canvas);
 			LevelSelection(canvas);
 			Settings(canvas, safeArea);
@@ -63,6 +64,72 @@ namespace Start
 				.Set("m_GreenPointRectTransform", Ui<RectTransform>(giftShop.gameObject, "GreenPoint"))
 				.Set("m_RedPointRectTransform", Ui<RectTransform>(giftShop.gameObject, "RedPoint"))
 				.Set("tutorial", tutorial);
+		}
+
+		private static void Game(GameObject canvas)
+		{
+			var screen = Ui<RectTransform>(canvas, "GameScreen").gameObject;
+			var main = Ui<RectTransform>(screen, "Main").gameObject;
+			main.SetActive(false);
+			var window = Ui<RectTransform>(main, "GameWindow").gameObject;
+			var clock = Ui<TextMeshProUGUI>(window, "Clock");
+
+			var back = Ui<Button>(window, "BackButton");
+			back.gameObject.AddComponent<ButtonClickSound>().Set("sound", SoundName.ButtonClick);
+			back.gameObject.AddComponent<BackButton>().Set("_button", back);
+
+			var extraLife = Ui<RectTransform>(screen, "ExtraLifeWindow").gameObject;
+			extraLife.SetActive(false);
+			extraLife.AddComponent<ExtraLifeWindow>()
+				.Set("timeText", Ui<TextMeshProUGUI>(extraLife, "Time"))
+				.Set("timerImage", Ui<Image>(extraLife, "Timer"))
+				.Set("m_ReviveAdButton", SoundButton(extraLife, "ReviveAdButton"))
+				.Set("m_ReviveNoThanksButton", SoundButton(extraLife, "NoThanksButton"));
+
+			var progress = Ui<RectTransform>(window, "ProgressBar").gameObject;
+			var card = Ui<Image>(progress, "LevelCompleteCard");
+			card.gameObject.SetActive(false);
+			progress.AddComponent<ProgressBar>()
+				.Set("m_mainDummy", progress)
+				.Set("m_levelText", Ui<TextMeshProUGUI>(progress, "Text"))
+				.Set("m_levelProgression", Ui<Slider>(progress, "Slider"))
+				.Set("m_levelProgressionChangeTime", 0.5f)
+				.Set("m_levelCompleteCard", card)
+				.Set("m_completedLevelEffect", Ui<Animator>(progress, "CompletedEffect"));
+
+			var rank = Ui<RectTransform>(window, "RankBar").gameObject;
+			var segment = EngineHost.CreatePrefab("Segment");
+			segment.AddComponent<RectTransform>();
+			segment.AddComponent<ProgressionBarSegment>()
+				.Set("m_defusedIcon", PrefabChild<RectTransform>(segment, "DefusedIcon").gameObject)
+				.Set("m_defusedSprite", new Sprite { name = "Defused" })
+				.Set("m_activeSprite", new Sprite { name = "Active" })
+				.Set("m_segmentLevel", PrefabChild<Text>(segment, "Level"))
+				.Set("m_icon", PrefabChild<Image>(segment, "Icon"));
+			var complete = Ui<RectTransform>(rank, "CompleteLevel").gameObject;
+			complete.transform.localScale = Vector3.zero;
+			rank.AddComponent<ProgressionBarUIHelper>()
+				.Set("segmentsParent", Ui<RectTransform>(rank, "Segments").gameObject)
+				.Set("currentLevelText", Ui<TextMeshProUGUI>(rank, "CurrentLevel"))
+				.Set("nextLevelText", Ui<TextMeshProUGUI>(rank, "NextLevel"))
+				.Set("segmentIcon", segment)
+				.Set("m_segmentDefaultScale", Vector3.one)
+				.Set("m_segmentSelectedScale", new Vector3(1.3f, 1.3f, 1f))
+				.Set("m_segmentsSlider", Ui<Slider>(rank, "Slider"))
+				.Set("m_completeLevelDummy", complete)
+				.Set("m_nextLevelCompleteText", Ui<TextMeshProUGUI>(complete, "NextLevel"));
+
+			screen.AddComponent<GameScreen>()
+				.Set("mainScreen", main)
+				.Set("m_ScreenElementsTransforms", new[] { window.transform })
+				.Set("clockGameObject", clock.gameObject)
+				.Set("clockText", clock)
+				.Set("m_PenaltyText", Ui<TextMeshProUGUI>(window, "Penalty"))
+				.Set("m_PenaltyTextAnimator", Ui<Animator>(window, "PenaltyAnimator"))
+				.Set("mainGameWindow", window)
+				.Set("extraLifeWindow", extraLife.GetComponent<ExtraLifeWindow>())
+				.Set("_backButton", back.GetComponent<BackButton>())
+				.Set("m_animator", screen.AddComponent<Animator>());
 		}
 
 		private static void Lobby(GameObject canvas)

@@ -1,5 +1,5 @@
+using System;
 using System.Collections;
-using Raldetra.Ads;
 using UI.Framework;
 using DG.Tweening;
 using I2.Loc;
@@ -55,7 +55,16 @@ public class ExtraLifeWindow : MonoBehaviour
 
         m_ShowNoThanksBtnCoroutine = StartCoroutine(ShowNoThanksBtnCoroutine(m_showNoThanksBtnDelay));
 
-        UIManager.Instance.ShowUI(ToString(),ShowType.Popup, Hide, (manager, type, id) => OnShowAnimationFinished());
+        gameObject.SetActive(true);
+        OnShowAnimationFinished();
+    }
+
+    /// <summary>
+    /// Minutes and seconds, rounded up to the second: 65.2 shows as "1:06".
+    /// </summary>
+    private static string FormatTime(float seconds)
+    {
+        return TimeSpan.FromSeconds(Mathf.CeilToInt(seconds)).ToString(@"m\:ss");
     }
     
     /// <summary>
@@ -101,39 +110,27 @@ public class ExtraLifeWindow : MonoBehaviour
 
     public void Refuse()
     {
-        UIManager.Instance.HideUI(ToString());
+        Hide();
         used = true;
-        RaldetraAdsManager.Instance.Refuse();
     }
 
     public void Use()
     {
         // Does nothing when no ad is available or the offer is already settled.
-        if (!RaldetraAdsManager.Instance.IsAvailable() ||
+        if (!RaldetraAdsManager.Instance.IsRewardedVideoAvailable() ||
             used) return;
 
-        // Either callback settles the offer on a finished or rewarded result. It marks it used,
-        // hides the window and records a powerup action. Any other result leaves the offer open.
-        RaldetraAdsManager.Instance.TryShowRewarded((showResult) =>
+        // A video watched to its end settles the offer: it marks it used, hides the window and
+        // records a powerup action. Any
+        // other result leaves the offer open.
+        RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>
         {
-            if (showResult == ShowResult.Finished)
-            {
-                Debug.Log("Used extra life !");
+            Debug.Log("Used extra life !");
 
-                used = true;
-                
-                UIManager.Instance.HideUI(ToString());
-                PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
-            }
-        }, (result) =>
-            {
-                if (result == ShowOfferResult.Rewarded)
-                {
-                    used = true;
-                    
-                    UIManager.Instance.HideUI(ToString());
-                    PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
-                };
-            },ToString());
+            used = true;
+
+            Hide();
+            PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
+        }, null, m_placement);
     }
 }

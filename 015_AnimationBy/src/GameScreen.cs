@@ -40,9 +40,9 @@ public class GameScreen : DefaultScreen
     mainScreen.SetActive(true);
 		if (selectLevel)
 		{
-			// Starting play through the level selection singleton requires that manager to exist
-			// in the scene before this screen is set.
-			LevelSelectionManager.instance.PlayOnClick();
+			// Play starts through the level selection, which must exist in the scene before this
+			// screen is set.
+			FindObjectOfType<LevelSelectionScreen>().EnableScreen();
 		}
 
     foreach (var item in m_ScreenElementsTransforms)
@@ -81,12 +81,14 @@ public class GameScreen : DefaultScreen
   }
 
   /// <summary>
-  /// isEnabled is not read; only isCanGoBack decides the back button state.
+  /// isCanGoBack decides whether the back button shows; isEnabled whether its click is listened to.
   /// </summary>
   private void EnableGameElementsListeners(bool isEnabled, bool isCanGoBack)
   {
     _backButton.gameObject.SetActive(isCanGoBack);
-    _backButton.EnableDEMOMode(isCanGoBack);
+    _backButton.OnBackButtonClick -= OnBackButtonClick;
+    if (isEnabled)
+      _backButton.OnBackButtonClick += OnBackButtonClick;
   }
 
   private void OnBackButtonClick()

@@ -10,6 +10,9 @@ namespace TMPro
 		public Color color { get; set; } = Color.white;
 
 		public void SetText(string value) => text = value;
+
+		/// <summary>The format's {0} takes the number.</summary>
+		public void SetText(string format, float arg0) => text = format.Replace("{0}", arg0.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	}
 
 	public class TextMeshProUGUI : TMP_Text

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kinds of useful actions the player takes, counted by PlayerPrefsManager.
+/// </summary>
+public enum ActionType
+{
+    Powerup
+}
