@@ -119,6 +119,8 @@ namespace Start
 				.Set("m_completeLevelDummy", complete)
 				.Set("m_nextLevelCompleteText", Ui<TextMeshProUGUI>(complete, "NextLevel"));
 
+			Instructions(main);
+
 			screen.AddComponent<GameScreen>()
 				.Set("mainScreen", main)
 				.Set("m_ScreenElementsTransforms", new[] { window.transform })
@@ -130,6 +132,55 @@ namespace Start
 				.Set("extraLifeWindow", extraLife.GetComponent<ExtraLifeWindow>())
 				.Set("_backButton", back.GetComponent<BackButton>())
 				.Set("m_animator", screen.AddComponent<Animator>());
+		}
+
+		/// <summary>
+		/// The instructions panel and its step template: a numbered row for each module type of the
+		/// level's bomb (the panel, then the numpad), a check mark and a crate step.
+		/// </summary>
+		private static void Instructions(GameObject main)
+		{
+			var step = EngineHost.CreatePrefab("InstructionStep");
+			var hide = PrefabChild<RectTransform>(step, "Steps").gameObject;
+			InstructionStepItem Item(ModuleType type)
+			{
+				var item = PrefabChild<RectTransform>(hide, type.ToString()).gameObject.AddComponent<InstructionStepItem>();
+				item.moduleType = type;
+				item.TMPROText = PrefabChild<TextMeshProUGUI>(item.gameObject, "Text");
+				return item;
+			}
+			var items = new List<InstructionStepItem> { Item(ModuleType.RotationModule), Item(ModuleType.Numpad) };
+			items[1].step = items[1].step1 = items[1].step2 = 1;
+			var checkMark = PrefabChild<Image>(step, "CheckMark").gameObject;
+			checkMark.SetActive(false);
+			var crate = PrefabChild<RectTransform>(step, "OpenCrate").gameObject.AddComponent<InstructionStepItemOpenCrate>();
+			crate.gameObject.SetActive(false);
+			step.AddComponent<InstructionUIHelper>()
+				.Set("m_defaultTextBgColor", Color.white)
+				.Set("m_defaultTextColor", Color.black)
+				.Set("m_selectTextBgColor", Color.green)
+				.Set("m_selectTextColor", Color.white)
+				.Set("numberBgImage", PrefabChild<Image>(step, "NumberBg"))
+				.Set("number", PrefabChild<TextMeshProUGUI>(step, "Number"))
+				.Set("itens", items)
+				.Set("m_SelectBgRectTransforms", new[] { PrefabChild<RectTransform>(step, "SelectedBg"), PrefabChild<RectTransform>(step, "DefaultBg") })
+				.Set("hideElement", hide)
+				.Set("checkMark", checkMark)
+				.Set("openCrate", crate)
+				.Set("m_HideInstructionStepDuration", 0.25f);
+
+			var panel = Ui<RectTransform>(main, "Instructions").gameObject;
+			var steps = Ui<RectTransform>(panel, "StepsPanel").gameObject;
+			steps.SetActive(false);
+			var locker = Ui<Image>(panel, "ScreenLocker").gameObject;
+			locker.SetActive(false);
+			panel.AddComponent<InstructionsPanel>().instructionsTouchScreen = Ui<PointerHandler>(panel, "TouchScreen");
+			var instructions = panel.GetComponent<InstructionsPanel>();
+			instructions.stepInstruction = step;
+			instructions.crateInstruction = step;
+			instructions.instructionStepsParent = Ui<RectTransform>(steps, "Steps").gameObject;
+			instructions.instructionsStepsPanel = steps;
+			instructions.screenlocker = locker;
 		}
 
 		private static void Lobby(GameObject canvas)

@@ -10,6 +10,12 @@ public class InstructionStepItem : MonoBehaviour
 	public TextMeshProUGUI TMPROText;
 	public bool groupInfo = false;
 	public Image imageToColor;
+	/// <summary>
+	/// The step's place in the first, the second and every later instruction list.
+	/// </summary>
+	public int step;
+	public int step1;
+	public int step2;
 
 	public void AppendText(string text)
 	{

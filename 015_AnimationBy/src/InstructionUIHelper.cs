@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using DG.Tweening;
 using I2.Loc;
 using TMPro;
@@ -90,7 +91,8 @@ public class InstructionUIHelper : MonoBehaviour
 
         // Steps already in the dictionary from an earlier enable are re-shown before the walk
         // below may hide them again.
-        ModuleClass[] allModulesFromPuzzle = IxdetorUtils.GetAllModulesFromPuzzle(GameManager.instance.currentPuzzle);
+        // The level's steps are the modules of its bomb's sequences, in order.
+        ModuleClass[] allModulesFromPuzzle = FindObjectOfType<BombInfo>()?.ModuleSequences.SelectMany(sequence => sequence.Modules).ToArray();
 
         foreach (ModuleClass module in allModulesFromPuzzle)
         {
@@ -99,9 +101,9 @@ public class InstructionUIHelper : MonoBehaviour
                 itemsDictionary = new Dictionary<ModuleType, InstructionStepItem>();
             }
 
-            if (itemsDictionary.ContainsKey(module.badType))
+            if (itemsDictionary.ContainsKey(module.ModuleType))
             {
-                InstructionStepItem stepItem = itemsDictionary[module.badType];
+                InstructionStepItem stepItem = itemsDictionary[module.ModuleType];
                 if (stepItem != null)
                 {
                     stepItem.gameObject.SetActive(value: true);
@@ -126,18 +128,15 @@ public class InstructionUIHelper : MonoBehaviour
             if (!(item is InstructionStepItemOpenCrate))
             {
                 bool moduleFound = false;
-                // The bound comes from GameManager's module count, not the array length, so the
-                // two must agree or the loop indexes past the array.
-                for (int j = stepIndex; j < GameManager.instance.CurrentPuzzleModuleCount; j++)
+                for (int j = stepIndex; j < allModulesFromPuzzle.Length; j++)
                 {
-                    // After a match, the scan keeps going only through grouped modules; the first
-                    // ungrouped module ends it.
-                    if (!allModulesFromPuzzle[j].IsGroupedModule() && moduleFound)
+                    // After a match, the first following module ends the scan (no module is grouped).
+                    if (moduleFound)
                     {
                         break;
                     }
 
-                    if (allModulesFromPuzzle[j].badType == item.moduleType)
+                    if (allModulesFromPuzzle[j].ModuleType == item.moduleType)
                     {
                         moduleFound = true;
                         // A later match for the same type replaces the stored item, so the last
@@ -259,23 +258,19 @@ public class InstructionUIHelper : MonoBehaviour
     /// </summary>
     public void SetupInfo(ModuleClass module, int order)
     {
-        TextMeshProUGUI stepLabel = itemsDictionary[module.badType].GetComponentInChildren<TextMeshProUGUI>();
+        TextMeshProUGUI stepLabel = itemsDictionary[module.ModuleType].GetComponentInChildren<TextMeshProUGUI>();
         string text = "";
-        switch (module.badType)
+        switch (module.ModuleType)
         {
-            case ModuleType.GrabPlugCover:
-            case ModuleType.GrabBlock:
-                text = LocalizationManager.GetTranslation("instruction.grabAndDrop");
-                break;
             case ModuleType.Wire:
                 SetupWire(module);
                 text = LocalizationManager.GetTranslation("instruction.wires");
                 break;
-            case ModuleType.Screw:
+            case ModuleType.Screws:
                 SetupScrew();
                 text = LocalizationManager.GetTranslation("instruction.screws");
                 break;
-            case ModuleType.ColoredButtons:
+            case ModuleType.ColoredButton:
                 SetupColoredButton(module);
                 text = LocalizationManager.GetTranslation("instruction.pushButton");
                 break;
@@ -283,11 +278,11 @@ public class InstructionUIHelper : MonoBehaviour
                 SetupCoveredButton(module);
                 text = LocalizationManager.GetTranslation("instruction.pushButton");
                 break;
-            case ModuleType.Battery:
+            case ModuleType.Batteries:
                 SetupBatteries(module);
                 text = LocalizationManager.GetTranslation("instruction.batteries");
                 break;
-            case ModuleType.KeybindButton:
+            case ModuleType.KeyButton:
                 SetupKeyButton(module);
                 text = LocalizationManager.GetTranslation("instruction.pushKey") + "\n" + LocalizationManager.GetTranslation("instruction.bindKey");
                 break;
@@ -295,19 +290,9 @@ public class InstructionUIHelper : MonoBehaviour
                 SetupKeypad();
                 text = LocalizationManager.GetTranslation("instruction.code");
                 break;
-            case ModuleType.TripleButton:
-                SetupButton(module);
-                text = LocalizationManager.GetTranslation("instruction.pushButton");
-                break;
-            case ModuleType.HourGlassClock:
-            case ModuleType.AdjustableClock:
+            case ModuleType.Clock:
                 SetupClock(module);
-                text = module.badType switch
-                {
-                    ModuleType.AdjustableClock => LocalizationManager.GetTranslation("instruction.adjustHands"), 
-                    ModuleType.HourGlassClock => LocalizationManager.GetTranslation("instruction.hourglass"), 
-                    _ => "", 
-                };
+                text = LocalizationManager.GetTranslation("instruction.adjustHands");
                 break;
             case ModuleType.HoldButton:
                 SetupHoldButton(module);
@@ -321,7 +306,7 @@ public class InstructionUIHelper : MonoBehaviour
                 SetupSlotMachine(module);
                 text = LocalizationManager.GetTranslation("instruction.skill");
                 break;
-            case ModuleType.RemovableParts:
+            case ModuleType.RemovablePart:
                 SetupRemovablePart(module);
                 text = LocalizationManager.GetTranslation("instruction.removeParts");
                 break;
@@ -332,9 +317,7 @@ public class InstructionUIHelper : MonoBehaviour
 
     private void SetupRemovablePart(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.RemovableParts, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationRemovableModuleView>()?.OnDemonstrationEnded();
     }
 
     /// <summary>
@@ -357,57 +340,42 @@ public class InstructionUIHelper : MonoBehaviour
 
     private void SetupClock(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.AdjustableClock, module);
         DisableUIs();
     }
 
     private void SetupButton(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.ColoredButtons, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationButtonColorsPanel>()?.OnDemonstrationEnded();
     }
 
     private void SetupHoldButton(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.HoldButton, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationHoldButton>()?.OnDemonstrationEnded();
     }
 
     private void SetupHourGlass(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.HourGlass, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationHourGlass>()?.OnDemonstrationEnded();
     }
 
     private void SetupColoredButton(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.ColoredButtons, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationButtonColorsPanel>()?.OnDemonstrationEnded();
     }
 
     private void SetupCoveredButton(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.CoveredButton, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationButtonCovered>()?.OnDemonstrationEnded();
     }
 
     private void SetupBatteries(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.Battery, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationBattery>()?.OnDemonstrationEnded();
     }
 
     private void SetupKeyButton(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.KeybindButton, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationKeyButton>()?.OnDemonstrationEnded();
     }
 
     /// <summary>
@@ -420,16 +388,12 @@ public class InstructionUIHelper : MonoBehaviour
 
     private void SetupWire(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.Wire, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationWire>()?.OnDemonstrationEnded();
     }
 
     private void SetupSlotMachine(ModuleClass module)
     {
-        GameManager.instance.demonstration.Setup(ModuleType.SlotMachine, module);
         DisableUIs();
-        GameManager.instance.demonstration.GetComponent<DemonstrationSlotMachine>()?.OnDemonstrationEnded();
     }
 
     private void SetupScrew()

@@ -61,6 +61,7 @@ namespace Game.Tests.Screens
 
 			Screens.Start(data);
 			Assert.True(Player.Resolve<User>().UserModel.GetIsBonusTimeActive());
+			ClearAdsCooldown();
 		}
 	}
 }
