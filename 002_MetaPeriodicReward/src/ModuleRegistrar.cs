@@ -4,10 +4,16 @@ using Zenject;
 
 /// <summary>
 /// Marks the module that a view belongs to; views hold it as a serialized reference. It registers its
-/// module with the ModulesController and tells its views when the modules have loaded.
+/// module with the ModulesController and tells its views when the modules have loaded and when the module is
+/// shown or hidden.
 /// </summary>
 public class ModuleRegistrar : MonoBehaviour
 {
+    /// <summary>
+    /// The first registrar woken; every module's show and hide are told through its events.
+    /// </summary>
+    public static ModuleRegistrar s_Instance { get; private set; }
+
     [SerializeField] private string m_name;
     [SerializeField] private Camera m_camera;
     [SerializeField] private GameObject m_environment;
@@ -16,6 +22,16 @@ public class ModuleRegistrar : MonoBehaviour
     private ModulesController m_modulesController;
 
     public event Action ModuleInitedEvent;
+    public event Action<ModuleInstance> EventModuleShow;
+    public event Action<ModuleInstance> EventModuleHide;
+
+    public ModuleInstance Module { get; private set; }
+
+    private void Awake()
+    {
+        if (s_Instance == null)
+            s_Instance = this;
+    }
 
     [Inject]
     private void Initialize(ModulesController modulesController)
@@ -28,9 +44,11 @@ public class ModuleRegistrar : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        var module = new ModuleInstance { Name = m_name, Camera = m_camera, Environment = m_environment, UI = m_ui };
+        var module = Module = new ModuleInstance { Name = m_name, Camera = m_camera, Environment = m_environment, UI = m_ui };
         module.OnModuleShowUIEvent += () => m_ui.SetActive(true);
         module.OnModuleHideUIEvent += () => m_ui.SetActive(false);
+        module.OnModuleShowEvent += shown => s_Instance.EventModuleShow?.Invoke(shown);
+        module.OnModuleHideEvent += hidden => s_Instance.EventModuleHide?.Invoke(hidden);
         m_modulesController.Register(module);
         LoadingController.Instance.OnLoadCompleteEvent += OnModulesLoaded;
     }
