@@ -24,6 +24,15 @@ namespace Model.User
 
         public UserPerks Perks => new UserPerks(this);
 
+        /// <summary>
+        /// The workshop's experience, kept in the user's model; null until the workshop first makes it.
+        /// </summary>
+        public ExperienceComponent Experience
+        {
+            get => UserModel.Experience;
+            set => UserModel.Experience = value;
+        }
+
         public DriftingData DriftingData => UserModel.DriftingData;
 
         /// <summary>
