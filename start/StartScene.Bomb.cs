@@ -53,6 +53,7 @@ namespace Start
 			var levels = ScriptableObject.CreateInstance<LevelsConfig>();
 			levels.levels = new List<Level> { new Level { level_number = 1, level_name = BombLevel.Name } };
 			levelPrefab = LevelPrefab(levels.levels[0].level_name);
+			levels.levels.AddRange(ModuleLevelEntries());
 			AddWireLevels(levels, ref levelPrefab);
 
 			var bonusLevels = ScriptableObject.CreateInstance<BonusLevelsConfig>();
@@ -247,6 +248,9 @@ namespace Start
 				.Set("_curContainer", Rect("Container"))
 				.Set("_disableContainer", Rect("Disabled"))
 				.Set("_enabledContainer", Rect("Enabled"));
+			// The goal's expanded and minimised sizes.
+			goal.transform.Find("Disabled").GetComponent<RectTransform>().sizeDelta = new Vector2(100f, 100f);
+			goal.transform.Find("Enabled").GetComponent<RectTransform>().sizeDelta = new Vector2(600f, 200f);
 		}
 	}
 }

@@ -99,6 +99,7 @@ namespace Start
 			whole.transform.localScale = new Vector3(2f, 0.3f, 0.3f);
 			whole.AddComponent<MeshRenderer>().materials = new[] { DissolveMaterial() };
 			GameObject connected = Part(module, "ConnectableWireConnected", new Vector3(0f, -0.5f, 0f));
+			connected.transform.localScale = new Vector3(2f, 0.3f, 0.3f);
 			connected.AddComponent<MeshRenderer>().materials = new[] { DissolveMaterial() };
 			var wire = module.AddComponent<ConnectableWireScript>()
 				.Set("_normalVersionMesh", whole)

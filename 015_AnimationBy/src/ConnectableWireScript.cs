@@ -81,7 +81,7 @@ public class ConnectableWireScript : ModuleClass, IInteractable
 
     private void CreateInteractionArray()
     {
-        // Empty array: the wire is driven directly by Interact, not through linked objects.
-        SetInteractionArray(new GameObject[0]);
+        // The wire itself is the part a tap connects.
+        SetInteractionArray(new[] { _normalVersionMesh });
     }
 }

@@ -34,16 +34,22 @@ namespace UnityEngine
 			return clip != null;
 		}
 
-		/// <summary>Plays the named clip for its length.</summary>
+		/// <summary>Plays the named clip for its length (the animation's clip's when the named one has none).</summary>
 		public bool Play(string animation)
 		{
-			m_endTime = Time.time + this[animation].clip.length;
+			m_playing = animation;
+			float length = m_states.TryGetValue(animation ?? "", out AnimationState state) && state.clip != null && state.clip.length > 0f ? state.clip.length : clip == null ? 0f : clip.length;
+			m_endTime = Time.time + length;
 			return true;
 		}
 
 		public bool isPlaying => Time.time < m_endTime;
 
 		public System.Collections.IEnumerator GetEnumerator() => m_states.Values.GetEnumerator();
+
+		public bool IsPlaying(string name) => isPlaying && m_playing == name;
+
+		private string m_playing;
 	}
 
 	public class AnimationState
@@ -53,5 +59,7 @@ namespace UnityEngine
 		public string name { get; set; }
 
 		public AnimationClip clip { get; set; }
+
+		public float speed { get; set; } = 1f;
 	}
 }

@@ -59,17 +59,29 @@ namespace UnityEngine
 
 		public Bounds bounds { get; set; }
 
+		public Material sharedMaterial { get => m_Materials.Length == 0 ? null : m_Materials[0]; set => material = value; }
 
 		[SerializeField]
 		private Material[] m_Materials = new Material[0];
 
 		public Material[] materials { get => m_Materials; set => m_Materials = value; }
 
-		/// <summary>The first material.</summary>
-		public Material material { get => m_Materials.Length > 0 ? m_Materials[0] : null; set => m_Materials = new[] { value }; }
-
-		/// <summary>The first material (the stand-in makes no per-renderer copies).</summary>
-		public Material sharedMaterial { get => material; set => material = value; }
+		/// <summary>The renderer's first material (made when it has none).</summary>
+		public Material material
+		{
+			get
+			{
+				if (m_Materials.Length == 0)
+					m_Materials = new[] { new Material((Shader)null) };
+				return m_Materials[0];
+			}
+			set
+			{
+				if (m_Materials.Length == 0)
+					m_Materials = new Material[1];
+				m_Materials[0] = value;
+			}
+		}
 
 		public string sortingLayerName { get; set; } = "Default";
 	}

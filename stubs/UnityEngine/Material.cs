@@ -19,19 +19,25 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 
-		private readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 		private readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
+		private readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 		private readonly Dictionary<string, Texture> m_textures = new Dictionary<string, Texture>();
 
-		public float GetFloat(string name) => m_floats.TryGetValue(name, out float value) ? value : 0f;
-
-		public void SetFloat(string name, float value) => m_floats[name] = value;
-
-		public void SetInt(string name, int value) => m_floats[name] = value;
+		/// <summary>The main colour ("_Color") is the material's colour.</summary>
+		public void SetColor(string name, Color value)
+		{
+			m_colors[name] = value;
+			if (name == "_Color")
+				color = value;
+		}
 
 		public Color GetColor(string name) => m_colors.TryGetValue(name, out Color value) ? value : default;
 
-		public void SetColor(string name, Color value) => m_colors[name] = value;
+		public void SetFloat(string name, float value) => m_floats[name] = value;
+
+		public float GetFloat(string name) => m_floats.TryGetValue(name, out float value) ? value : 0f;
+
+		public void SetInt(string name, int value) => m_floats[name] = value;
 
 		public void SetTexture(string name, Texture value) => m_textures[name] = value;
 

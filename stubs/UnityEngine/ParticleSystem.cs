@@ -1,9 +1,18 @@
-// UnityEngine.ParticleSystem: plain stand-in that keeps its playing state and start colour only.
+// UnityEngine.ParticleSystem: plain stand-in that keeps its playing state and main settings only.
 namespace UnityEngine
 {
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
+
+		public MainModule main { get; } = new MainModule();
+
+		public class MainModule
+		{
+			public float gravityModifier { get; set; }
+
+			public Color startColor { get; set; } = Color.white;
+		}
 
 		public void Play() => isPlaying = true;
 
@@ -16,21 +25,6 @@ namespace UnityEngine
 
 		public void Simulate(float t, bool withChildren, bool restart)
 		{
-		}
-
-		[SerializeField]
-		private Color m_StartColor = Color.white;
-
-		public MainModule main => new MainModule(this);
-
-		/// <summary>The main settings: a view onto its particle system, as in Unity.</summary>
-		public struct MainModule
-		{
-			private readonly ParticleSystem m_system;
-
-			internal MainModule(ParticleSystem system) => m_system = system;
-
-			public Color startColor { get => m_system.m_StartColor; set => m_system.m_StartColor = value; }
 		}
 	}
 }

@@ -285,8 +285,3 @@ namespace Valve
 	}
 }
 
-[Token(Token = "0x2000032")]
-public class AndroidRateUsUI : MonoBehaviour
-{
-}
-

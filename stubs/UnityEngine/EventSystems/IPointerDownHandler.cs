@@ -1,4 +1,4 @@
-// UnityEngine.EventSystems.IPointerDownHandler: working replacement of the UI event system's interface; the host calls it as the event system would.
+// UnityEngine.EventSystems.IPointerDownHandler: plain stand-in (the interface only; the host calls OnPointerDown).
 namespace UnityEngine.EventSystems
 {
 	public interface IPointerDownHandler

@@ -1,4 +1,4 @@
-// UnityEngine.EventSystems.IPointerUpHandler: working replacement of the UI event system's interface; the host calls it as the event system would.
+// UnityEngine.EventSystems.IPointerUpHandler: plain stand-in (the interface only; the host calls OnPointerUp).
 namespace UnityEngine.EventSystems
 {
 	public interface IPointerUpHandler
