@@ -264,7 +264,7 @@ namespace Start
 	
 		/// <summary>
 		/// The small helpers on the parts that use them: a trigger zone, a pointer area, a preview that
-		/// levitates, a part that flies off when removed, the blur effect and the slow motion switch.
+		/// levitates, a part that flies off when removed, the blur effect, the slow motion switch and a particle solver that makes the colliders its particles touch blink.
 		/// </summary>
 		private static void Helpers(GameObject row)
 		{
@@ -274,6 +274,10 @@ namespace Start
 			Child(row, "RemovablePart", Vector3.zero).AddComponent<ObjectVisualRemoval>();
 			Child(row, "Blur", Vector3.zero).AddComponent<PostEffectsBlur>();
 			Child(row, "Slowmo", Vector3.zero).AddComponent<SlowmoToggler>();
+			Child(row, "ObiSolver", Vector3.zero).AddComponent<Obi.ObiSolver>().gameObject.AddComponent<ColliderHighlighter>();
+			GameObject blinking = Child(row, "BlinkingCollider", Vector3.zero);
+			blinking.AddComponent<MeshRenderer>().materials = new[] { new Material((Shader)null) { color = new Color(0.5f, 0f, 0f) } };
+			blinking.AddComponent<Blinker>().highlightColor = new Color(0f, 0.5f, 0f, 0f);
 		}
 	
 		/// <summary>

@@ -1,4 +1,4 @@
-// UnityEngine.Input and Touch: plain stand-in; the host sets the mouse position, the mouse buttons and the touches.
+// UnityEngine.Input and Touch: plain stand-in; the host sets the mouse position, the mouse buttons, the axes and the touches.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,6 +6,11 @@ namespace UnityEngine
 	public static class Input
 	{
 		public static Vector3 mousePosition { get; set; }
+
+		/// <summary>Host: the virtual axes' values (Horizontal, Vertical, Jump...); an axis not set is 0.</summary>
+		public static readonly Dictionary<string, float> Axes = new Dictionary<string, float>();
+
+		public static float GetAxis(string axisName) => Axes.TryGetValue(axisName, out float value) ? value : 0f;
 
 		public static readonly List<Touch> Touches = new List<Touch>();
 
@@ -18,6 +23,7 @@ namespace UnityEngine
 
 		static Input() => EngineHost.Resetting += () =>
 		{
+			Axes.Clear();
 			s_mouseButtonsDownFrame.Clear();
 			s_mouseButtonsUpFrame.Clear();
 		};

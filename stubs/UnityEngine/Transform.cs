@@ -114,6 +114,8 @@ namespace UnityEngine
 
 		public Vector3 right => rotation * Vector3.right;
 
+		public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, lossyScale);
+
 		public Vector3 up => rotation * Vector3.up;
 
 		public Vector3 TransformPoint(Vector3 point) => position + rotation * Vector3.Scale(lossyScale, point);

@@ -13,6 +13,10 @@ namespace UnityEngine
 			this.w = w;
 		}
 
+		public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
+
+		public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
+
 		public override string ToString() => $"({x:F2}, {y:F2}, {z:F2}, {w:F2})";
 	}
 }

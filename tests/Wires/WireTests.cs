@@ -281,6 +281,16 @@ namespace Game.Tests.Wires
 			Assert.Equal(0.25f, Time.timeScale);
 			slowmo.Slowmo(false);
 			Assert.Equal(1f, Time.timeScale);
+
+			var solver = Part("ObiSolver").GetComponent<Obi.ObiSolver>();
+			Material blinking = Part("BlinkingCollider").GetComponent<MeshRenderer>().material;
+			solver.colliderHandles.Add(new Obi.ObiSolver.ColliderHandle { owner = Part("BlinkingCollider").transform });
+			var step = new Obi.ObiSolver.ObiCollisionEventArgs();
+			step.contacts.Add(new Obi.Oni.Contact { distance = 0.005f, other = 0 });
+			solver.RaiseCollision(step);
+			Assert.Equal(new Color(0.5f, 0.5f, 0f), blinking.color);
+			EngineHost.Frame();
+			Assert.Equal(new Color(0.5f, 0f, 0f), blinking.color);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	
