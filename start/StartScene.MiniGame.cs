@@ -37,6 +37,7 @@ namespace Start
 				SceneContext.ParentContainer = startContext.Container;
 			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
 			BuildBombLevel(context);
+			BuildFlow();
 
 			var manager = new GameObject("GameManager").AddComponent<GameManager>();
 

@@ -1,5 +1,5 @@
+using System;
 using System.Collections;
-using Raldetra.Ads;
 using UI.Framework;
 using DG.Tweening;
 using I2.Loc;
@@ -33,9 +33,21 @@ public class ExtraLifeWindow : MonoBehaviour
     
     private Coroutine m_ShowNoThanksBtnCoroutine;
 
+    /// <summary>
+    /// Raised with the time to add once the revive ad rewards the player.
+    /// </summary>
+    public event Action<float> OnUsedEvent;
+
+    /// <summary>
+    /// Raised once the offer is refused, by the player or when its time runs out.
+    /// </summary>
+    public event Action OnRefusedEvent;
+
     public void Show(float offerDuration, float timeTimeAdd, float showNoThanksBtnDelay, string placement)
     {
         m_placement = placement;
+        used = false;
+        gameObject.SetActive(true);
         
         m_ReviveNoThanksButton.gameObject.SetActive(false);
 
@@ -55,7 +67,7 @@ public class ExtraLifeWindow : MonoBehaviour
 
         m_ShowNoThanksBtnCoroutine = StartCoroutine(ShowNoThanksBtnCoroutine(m_showNoThanksBtnDelay));
 
-        UIManager.Instance.ShowUI(ToString(),ShowType.Popup, Hide, (manager, type, id) => OnShowAnimationFinished());
+        OnShowAnimationFinished();
     }
     
     /// <summary>
@@ -78,6 +90,15 @@ public class ExtraLifeWindow : MonoBehaviour
         m_ReviveNoThanksButton.gameObject.SetActive(true);
     }
     
+    /// <summary>
+    /// Whole seconds left, as minutes and seconds: 10 gives "0:10".
+    /// </summary>
+    private static string FormatTime(float seconds)
+    {
+        var time = TimeSpan.FromSeconds(Mathf.CeilToInt(seconds));
+        return $"{(int)time.TotalMinutes}:{time.Seconds:00}";
+    }
+
     public void Hide()
     {
         gameObject.SetActive(false);
@@ -101,39 +122,28 @@ public class ExtraLifeWindow : MonoBehaviour
 
     public void Refuse()
     {
-        UIManager.Instance.HideUI(ToString());
+        Hide();
         used = true;
-        RaldetraAdsManager.Instance.Refuse();
+        OnRefusedEvent?.Invoke();
     }
 
     public void Use()
     {
         // Does nothing when no ad is available or the offer is already settled.
-        if (!RaldetraAdsManager.Instance.IsAvailable() ||
+        if (RaldetraAdsManagerProxy.GetCantShow() != RaldetraAdsManagerProxy.CantShowReason.None ||
             used) return;
 
-        // Either callback settles the offer on a finished or rewarded result. It marks it used,
-        // hides the window and records a powerup action. Any other result leaves the offer open.
-        RaldetraAdsManager.Instance.TryShowRewarded((showResult) =>
-        {
-            if (showResult == ShowResult.Finished)
+        // The reward settles the offer: it marks it used, hides the window, records a powerup
+        // action and hands on the time to add. Any other result leaves the offer open.
+        RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>
             {
                 Debug.Log("Used extra life !");
 
                 used = true;
                 
-                UIManager.Instance.HideUI(ToString());
+                Hide();
                 PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
-            }
-        }, (result) =>
-            {
-                if (result == ShowOfferResult.Rewarded)
-                {
-                    used = true;
-                    
-                    UIManager.Instance.HideUI(ToString());
-                    PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
-                };
-            },ToString());
+                OnUsedEvent?.Invoke(m_timeToAdd);
+            }, null, m_placement);
     }
 }

@@ -19,4 +19,13 @@ using UnityEngine;
             PlayerPrefs.SetInt(KEY_HIGHSCORE, score);
         }       
     }
+ 
+    /// <summary>
+    /// Counts one more useful action of the kind (a revive taken, ...), kept per kind.
+    /// </summary>
+    public static void AddUsefulAction(ActionType type)
+    {
+        string key = "useful_action_" + type;
+        PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key) + 1);
+    }
  }

@@ -1,5 +1,4 @@
 using System;
-using Tasks;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -8,16 +7,21 @@ public class SkipLevelUI : MonoBehaviour
 	[Space, SerializeField]
 	private float m_delay_skip;
 
+	/// <summary>
+	/// Raised when the skip is granted; the game moves on to the next level.
+	/// </summary>
+	public event Action OnSkipLevelEvent;
+
 	public void SkipLevel()
 	{
 		// The skip waits m_delay_skip seconds before the ad check runs.
-		new DelayTask(m_delay_skip, () => { CallEvent(); }).Start();
+		this.DelayedCall(m_delay_skip, () => { CallEvent(); });
 
 		void CallEvent()
 		{
 			Action AdRewardedEvent = () =>
 			{
-				GlobalEventManager.Instance.CastEvent(GlobalEventType.SkipLevel);
+				OnSkipLevelEvent?.Invoke();
 			};
 
 			Action AdEvent = () => { };
@@ -25,11 +29,11 @@ public class SkipLevelUI : MonoBehaviour
 			Action<IronSourceError> failedEvent = (error) => { };
 
 
-			// An ad plays only when WantByPass is set and a video is ready; otherwise the skip
-			// fires at once. Only the reward callback casts SkipLevel.
-			if (CoreModule.WantByPass && IronSource.Agent.isRewardedVideoAvailable())
+			// An ad plays only when a video can be shown; otherwise the skip fires at once. Only the
+			// reward callback raises the skip.
+			if (RaldetraAdsManagerProxy.GetCantShow() == RaldetraAdsManagerProxy.CantShowReason.None)
 			{
-				AdModule.ShowRewardedVideo(AdRewardedEvent, AdEvent, failedEvent);
+				RaldetraAdsManagerProxy.TryShowRewardedVideo(null, AdEvent, AdRewardedEvent, failedEvent, "skip_level");
 			}
 			else
 			{

@@ -16,6 +16,8 @@ namespace UnityEngine
 			this.height = height;
 		}
 
+		public Vector2 size => new Vector2(width, height);
+
 		public override string ToString() => $"(x:{x:F2}, y:{y:F2}, width:{width:F2}, height:{height:F2})";
 	}
 }

@@ -1,0 +1,109 @@
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using static Start.StartScene;
+using Object = UnityEngine.Object;
+
+namespace Game.Tests.Flow
+{
+	public class FlowTests
+	{
+		private static GameObject GameUI => GameObject.Find("GameUI");
+
+		/// <summary>
+		/// The game starts, as a fresh app process does (no rewarded video shown yet: the proxy's cooldown
+		/// is static), and loads its game scene with the level's UI.
+		/// </summary>
+		private static void StartGame()
+		{
+			typeof(RaldetraAdsManagerProxy).GetProperty("LastShowingTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, float.NegativeInfinity);
+			Player.Start();
+			Assert.True(EngineHost.RunUntil(() => GameUI != null, 5f), "the game scene did not load");
+		}
+
+		private static ExtraLifeWindow ExtraLife => GameUI.GetComponentInChildren<ExtraLifeWindow>(true);
+
+		private static Button Button(string name) => GameUI.GetComponentsInChildren<Button>(true).Single(b => b.name == name);
+
+		/// <summary>The level's time runs out: the game screen offers a revive.</summary>
+		private static (float[] added, int[] refused) TimeRunsOut()
+		{
+			var added = new float[1];
+			var refused = new int[1];
+			ExtraLife.OnUsedEvent += time => added[0] += time;
+			ExtraLife.OnRefusedEvent += () => refused[0]++;
+			ExtraLife.Show(ReviveOffer.Duration, ReviveOffer.TimeToAdd, ReviveOffer.NoThanksDelay, ReviveOffer.Placement);
+			EngineHost.Frame();
+			return (added, refused);
+		}
+
+		[Fact]
+		public void ReviveThroughARewardedAdAddsTimeAndCountsAPowerup()
+		{
+			StartGame();
+			var (added, refused) = TimeRunsOut();
+			Assert.True(ExtraLife.gameObject.activeInHierarchy);
+			Assert.Equal("0:10", ExtraLife.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
+
+			Button("ReviveAdButton").onClick.Invoke();
+			EngineHost.RunFrames(2);
+
+			Assert.False(ExtraLife.gameObject.activeSelf);
+			Assert.Equal(ReviveOffer.TimeToAdd, added[0]);
+			Assert.Equal(1, PlayerPrefs.GetInt("useful_action_" + ActionType.Powerup));
+			EngineHost.RunFor(ReviveOffer.Duration + 1f);
+			Assert.Equal(0, refused[0]);
+		}
+
+		[Fact]
+		public void ReviveOfferIsRefusedByNoThanksOrWhenItsTimeRunsOutAndWaitsWithoutAnAd()
+		{
+			StartGame();
+			var (added, refused) = TimeRunsOut();
+			var noThanks = Button("ReviveNoThanksButton");
+			Assert.False(noThanks.gameObject.activeSelf);
+			EngineHost.RunFor(ReviveOffer.NoThanksDelay + 0.1f);
+			Assert.True(noThanks.gameObject.activeSelf);
+
+			noThanks.onClick.Invoke();
+			Assert.False(ExtraLife.gameObject.activeSelf);
+			Assert.Equal(1, refused[0]);
+
+			// With no ad to show, the revive button does nothing and the offer runs out on its own.
+			IronSource.Agent.HasFill = false;
+			ExtraLife.Show(ReviveOffer.Duration, ReviveOffer.TimeToAdd, ReviveOffer.NoThanksDelay, ReviveOffer.Placement);
+			Button("ReviveAdButton").onClick.Invoke();
+			Assert.True(ExtraLife.gameObject.activeSelf);
+			EngineHost.RunFor(ReviveOffer.Duration + 0.5f);
+			Assert.False(ExtraLife.gameObject.activeSelf);
+			Assert.Equal(2, refused[0]);
+			Assert.Equal(0f, added[0]);
+		}
+
+		[Fact]
+		public void SkipLevelPlaysARewardedAdAfterItsDelayThenSkips()
+		{
+			StartGame();
+			int skips = 0;
+			GameUI.GetComponentInChildren<SkipLevelUI>().OnSkipLevelEvent += () => skips++;
+			int ads = 0;
+			IronSourceEvents.onRewardedVideoAdOpenedEvent += () => ads++;
+
+			Button("SkipLevelButton").onClick.Invoke();
+			EngineHost.RunFor(SkipDelay / 2);
+			Assert.Equal(0, skips);
+			EngineHost.RunFor(SkipDelay);
+			Assert.Equal(1, ads);
+			Assert.Equal(1, skips);
+
+			// With no ad to show, the skip is given at once after the delay.
+			IronSource.Agent.HasFill = false;
+			Button("SkipLevelButton").onClick.Invoke();
+			EngineHost.RunFor(SkipDelay + 0.1f);
+			Assert.Equal(1, ads);
+			Assert.Equal(2, skips);
+		}
+	}
+}
