@@ -1,5 +1,5 @@
 /// <summary>
-/// The kinds of useful action a player takes, counted by PlayerPrefsManager.AddUsefulAction.
+/// Kinds of useful actions the player takes, counted by PlayerPrefsManager.
 /// </summary>
 public enum ActionType
 {

@@ -34,7 +34,7 @@ public class ExtraLifeWindow : MonoBehaviour
     private Coroutine m_ShowNoThanksBtnCoroutine;
 
     /// <summary>
-    /// Raised with the time to add once the revive ad rewards the player.
+    /// Raised with the time to add once the revive ad rewards the player; the level goes on.
     /// </summary>
     public event Action<float> OnUsedEvent;
 
@@ -47,6 +47,7 @@ public class ExtraLifeWindow : MonoBehaviour
     {
         m_placement = placement;
         used = false;
+        // Active before its countdown coroutines start: an inactive window starts none.
         gameObject.SetActive(true);
         
         m_ReviveNoThanksButton.gameObject.SetActive(false);
@@ -67,7 +68,16 @@ public class ExtraLifeWindow : MonoBehaviour
 
         m_ShowNoThanksBtnCoroutine = StartCoroutine(ShowNoThanksBtnCoroutine(m_showNoThanksBtnDelay));
 
+        gameObject.SetActive(true);
         OnShowAnimationFinished();
+    }
+
+    /// <summary>
+    /// Minutes and seconds, rounded up to the second: 65.2 shows as "1:06".
+    /// </summary>
+    private static string FormatTime(float seconds)
+    {
+        return TimeSpan.FromSeconds(Mathf.CeilToInt(seconds)).ToString(@"m\:ss");
     }
     
     /// <summary>
@@ -90,15 +100,6 @@ public class ExtraLifeWindow : MonoBehaviour
         m_ReviveNoThanksButton.gameObject.SetActive(true);
     }
     
-    /// <summary>
-    /// Whole seconds left, as minutes and seconds: 10 gives "0:10".
-    /// </summary>
-    private static string FormatTime(float seconds)
-    {
-        var time = TimeSpan.FromSeconds(Mathf.CeilToInt(seconds));
-        return $"{(int)time.TotalMinutes}:{time.Seconds:00}";
-    }
-
     public void Hide()
     {
         gameObject.SetActive(false);
@@ -130,20 +131,21 @@ public class ExtraLifeWindow : MonoBehaviour
     public void Use()
     {
         // Does nothing when no ad is available or the offer is already settled.
-        if (RaldetraAdsManagerProxy.GetCantShow() != RaldetraAdsManagerProxy.CantShowReason.None ||
+        if (!RaldetraAdsManager.Instance.IsRewardedVideoAvailable() ||
             used) return;
 
-        // The reward settles the offer: it marks it used, hides the window, records a powerup
-        // action and hands on the time to add. Any other result leaves the offer open.
+        // A video watched to its end settles the offer: it marks it used, hides the window and
+        // records a powerup action and hands on the time to add. Any
+        // other result leaves the offer open.
         RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>
-            {
-                Debug.Log("Used extra life !");
+        {
+            Debug.Log("Used extra life !");
 
-                used = true;
-                
-                Hide();
-                PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
-                OnUsedEvent?.Invoke(m_timeToAdd);
-            }, null, m_placement);
+            used = true;
+
+            Hide();
+            PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
+            OnUsedEvent?.Invoke(m_timeToAdd);
+        }, null, m_placement);
     }
 }

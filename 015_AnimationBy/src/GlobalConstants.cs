@@ -1,10 +1,10 @@
 /// <summary>
-/// Values shared across the game's screens.
+/// Values shared by the game's screens.
 /// </summary>
 public static class GlobalConstants
 {
     /// <summary>
-    /// Canvas units per screen pixel: the canvases scale with the screen, one unit to a pixel.
+    /// Canvas units per screen pixel; the screens' canvas is not scaled.
     /// </summary>
     public const float CANVAS_SCALE = 1f;
 }

@@ -11,6 +11,15 @@ using UnityEngine;
         return highScore_;
     }
  
+    /// <summary>
+    /// Counts the player's useful actions of each type.
+    /// </summary>
+    public static void AddUsefulAction(ActionType type)
+    {
+        string key = "useful_action_" + type;
+        PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key) + 1);
+    }
+
     public static void SaveHighScore(int score) 
     {
         // Only a strictly higher score is written; equal or lower scores are ignored.
@@ -18,14 +27,5 @@ using UnityEngine;
         {
             PlayerPrefs.SetInt(KEY_HIGHSCORE, score);
         }       
-    }
- 
-    /// <summary>
-    /// Counts one more useful action of the kind (a revive taken, ...), kept per kind.
-    /// </summary>
-    public static void AddUsefulAction(ActionType type)
-    {
-        string key = "useful_action_" + type;
-        PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key) + 1);
     }
  }
