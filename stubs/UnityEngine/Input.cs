@@ -14,12 +14,22 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) => Touches[index];
 
 		private static readonly Dictionary<int, int> s_mouseButtonsDownFrame = new Dictionary<int, int>();
+		private static readonly Dictionary<int, int> s_mouseButtonsUpFrame = new Dictionary<int, int>();
 
-		/// <summary>The host presses or releases a mouse button; a button pressed is down in the next frame.</summary>
+		static Input() => EngineHost.Resetting += () =>
+		{
+			s_mouseButtonsDownFrame.Clear();
+			s_mouseButtonsUpFrame.Clear();
+		};
+
+		/// <summary>The host presses or releases a mouse button; a button pressed is down, a button released up, in the next frame.</summary>
 		public static void SetMouseButton(int button, bool pressed)
 		{
 			if (!pressed)
-				s_mouseButtonsDownFrame.Remove(button);
+			{
+				if (s_mouseButtonsDownFrame.Remove(button))
+					s_mouseButtonsUpFrame[button] = Time.frameCount + 1;
+			}
 			else if (!s_mouseButtonsDownFrame.ContainsKey(button))
 				s_mouseButtonsDownFrame[button] = Time.frameCount + 1;
 		}
@@ -27,6 +37,8 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) => s_mouseButtonsDownFrame.ContainsKey(button);
 
 		public static bool GetMouseButtonDown(int button) => s_mouseButtonsDownFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
+
+		public static bool GetMouseButtonUp(int button) => s_mouseButtonsUpFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
 	}
 
 	public struct Touch
