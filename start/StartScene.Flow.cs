@@ -1,4 +1,3 @@
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -18,32 +17,18 @@ namespace Start
 		public const float SkipDelay = 0.5f;
 
 		/// <summary>
-		/// The game scene's level-loop UI: the extra-life window (hidden until a level's time runs out), its
-		/// revive and no-thanks buttons, and the skip-level button.
+		/// The game scene's level-loop UI: the game screen's extra-life window gets its revive and no-thanks
+		/// buttons' clicks, and the skip-level button joins the scene. Built after the screens.
 		/// </summary>
 		private static void BuildFlow()
 		{
+			ExtraLifeWindow extraLife = Object.FindObjectOfType<GameScreen>().extraLifeWindow;
+			extraLife.Set("m_RaldetraAdsConfig", AdsConfig());
+			foreach (var button in extraLife.GetComponentsInChildren<Button>(true))
+				button.onClick.AddListener(button.name == "ReviveAdButton" ? extraLife.Use : extraLife.Refuse);
+
 			var ui = new GameObject("GameUI");
 			ui.AddComponent<RectTransform>();
-
-			var window = new GameObject("ExtraLifeWindow");
-			window.transform.SetParent(ui.transform, false);
-			window.AddComponent<RectTransform>();
-			var timeText = FlowChild(window, "TimeText").AddComponent<TextMeshProUGUI>();
-			var timerImage = FlowChild(window, "TimerImage").AddComponent<Image>();
-			var revive = FlowChild(window, "ReviveAdButton").AddComponent<Button>();
-			var noThanks = FlowChild(window, "ReviveNoThanksButton").AddComponent<Button>();
-			var extraLife = window.AddComponent<ExtraLifeWindow>()
-				.Set("timeText", timeText)
-				.Set("timerImage", timerImage)
-				.Set("m_ReviveAdButton", revive)
-				.Set("m_ReviveAdButtonAnimator", revive.gameObject.AddComponent<Animator>())
-				.Set("m_ReviveNoThanksButton", noThanks)
-				.Set("m_RaldetraAdsConfig", AdsConfig());
-			revive.onClick.AddListener(extraLife.Use);
-			noThanks.onClick.AddListener(extraLife.Refuse);
-			window.SetActive(false);
-
 			var skip = FlowChild(ui, "SkipLevelButton").AddComponent<Button>();
 			var skipLevel = skip.gameObject.AddComponent<SkipLevelUI>().Set("m_delay_skip", SkipDelay);
 			skip.onClick.AddListener(skipLevel.SkipLevel);

@@ -59,7 +59,7 @@ namespace UnityEngine
 
 		public Bounds bounds { get; set; }
 
-		public Material sharedMaterial { get; set; }
+		public Material sharedMaterial { get => m_Materials.Length == 0 ? null : m_Materials[0]; set => material = value; }
 
 		[SerializeField]
 		private Material[] m_Materials = new Material[0];

@@ -22,7 +22,13 @@ namespace UnityEngine
 		private readonly Dictionary<string, Color> m_colors = new Dictionary<string, Color>();
 		private readonly Dictionary<string, float> m_floats = new Dictionary<string, float>();
 
-		public void SetColor(string name, Color value) => m_colors[name] = value;
+		/// <summary>The main colour ("_Color") is the material's colour.</summary>
+		public void SetColor(string name, Color value)
+		{
+			m_colors[name] = value;
+			if (name == "_Color")
+				color = value;
+		}
 
 		public Color GetColor(string name) => m_colors.TryGetValue(name, out Color value) ? value : default;
 

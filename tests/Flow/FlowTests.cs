@@ -23,9 +23,9 @@ namespace Game.Tests.Flow
 			Assert.True(EngineHost.RunUntil(() => GameUI != null, 5f), "the game scene did not load");
 		}
 
-		private static ExtraLifeWindow ExtraLife => GameUI.GetComponentInChildren<ExtraLifeWindow>(true);
+		private static ExtraLifeWindow ExtraLife => Object.FindObjectOfType<GameScreen>().extraLifeWindow;
 
-		private static Button Button(string name) => GameUI.GetComponentsInChildren<Button>(true).Single(b => b.name == name);
+		private static Button Button(string name) => GameUI.GetComponentsInChildren<Button>(true).Concat(ExtraLife.GetComponentsInChildren<Button>(true)).Single(b => b.name == name);
 
 		/// <summary>The level's time runs out: the game screen offers a revive.</summary>
 		private static (float[] added, int[] refused) TimeRunsOut()
@@ -62,7 +62,7 @@ namespace Game.Tests.Flow
 		{
 			StartGame();
 			var (added, refused) = TimeRunsOut();
-			var noThanks = Button("ReviveNoThanksButton");
+			var noThanks = Button("NoThanksButton");
 			Assert.False(noThanks.gameObject.activeSelf);
 			EngineHost.RunFor(ReviveOffer.NoThanksDelay + 0.1f);
 			Assert.True(noThanks.gameObject.activeSelf);
