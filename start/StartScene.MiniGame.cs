@@ -38,6 +38,7 @@ namespace Start
 			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
 			BuildBombLevel(context);
 			BuildScreens();
+			BuildFlow();
 
 			var manager = new GameObject("GameManager").AddComponent<GameManager>();
 

@@ -33,9 +33,22 @@ public class ExtraLifeWindow : MonoBehaviour
     
     private Coroutine m_ShowNoThanksBtnCoroutine;
 
+    /// <summary>
+    /// Raised with the time to add once the revive ad rewards the player; the level goes on.
+    /// </summary>
+    public event Action<float> OnUsedEvent;
+
+    /// <summary>
+    /// Raised once the offer is refused, by the player or when its time runs out.
+    /// </summary>
+    public event Action OnRefusedEvent;
+
     public void Show(float offerDuration, float timeTimeAdd, float showNoThanksBtnDelay, string placement)
     {
         m_placement = placement;
+        used = false;
+        // Active before its countdown coroutines start: an inactive window starts none.
+        gameObject.SetActive(true);
         
         m_ReviveNoThanksButton.gameObject.SetActive(false);
 
@@ -112,6 +125,7 @@ public class ExtraLifeWindow : MonoBehaviour
     {
         Hide();
         used = true;
+        OnRefusedEvent?.Invoke();
     }
 
     public void Use()
@@ -121,7 +135,7 @@ public class ExtraLifeWindow : MonoBehaviour
             used) return;
 
         // A video watched to its end settles the offer: it marks it used, hides the window and
-        // records a powerup action. Any
+        // records a powerup action and hands on the time to add. Any
         // other result leaves the offer open.
         RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>
         {
@@ -131,6 +145,7 @@ public class ExtraLifeWindow : MonoBehaviour
 
             Hide();
             PlayerPrefsManager.AddUsefulAction(ActionType.Powerup);
+            OnUsedEvent?.Invoke(m_timeToAdd);
         }, null, m_placement);
     }
 }
