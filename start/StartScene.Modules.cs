@@ -50,7 +50,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.HoldButton, level => new ModuleClass[] { ButtonModule(level, "HoldButton", new Vector3(0f, 2f, 0f), true, 2f) });
 			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level), KeyButtonModule(level) });
 			ModuleLevel(ModuleLevels.Clock, level => new ModuleClass[] { ClockModule(level) });
-			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level) });
+			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level), ValveModule(level), RotarySwitchModule(level) });
 			ModuleLevel(ModuleLevels.Removables, level => new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) });
 			ModuleLevel(ModuleLevels.PressureMeter, level => new ModuleClass[] { PressureMeterModule(level) });
 			ModuleLevel(ModuleLevels.ScreenProtector, level => new ModuleClass[] { ScreenProtectorModule(level) });
@@ -240,6 +240,31 @@ namespace Start
 				.Set("labelText", label)
 				.Set("OffState", Child(module, "Off", Vector3.zero))
 				.Set("OnState", Inactive(module, "On"));
+		}
+
+		/// <summary>A valve facing the player, opened by a full turn within three seconds of holding it.</summary>
+		private static Valve.Valve ValveModule(GameObject level)
+		{
+			GameObject module = Child(level, "Valve", new Vector3(-3f, -2f, 0f));
+			module.transform.localRotation = Quaternion.Euler(-90f, 0f, 0f);
+			module.transform.localScale = Vector3.one * 2f;
+			module.AddComponent<MeshCollider>().sharedMesh = new Mesh { bounds = new Bounds(Vector3.zero, new Vector3(1f, 0.1f, 1f)) };
+			return module.AddComponent<Valve.Valve>()
+				.Set("direction", global::Valve.Direction.CW)
+				.Set("time", 3f);
+		}
+
+		/// <summary>A rotary switch whose knob, set half a turn off, is turned back to its mark.</summary>
+		private static RotarySwitchMech.RotarySwitch RotarySwitchModule(GameObject level)
+		{
+			GameObject module = Child(level, "RotarySwitch", new Vector3(3f, -2f, 0f));
+			module.transform.localRotation = Quaternion.Euler(0f, 90f, 0f);
+			GameObject knob = Part(module, "Knob", Vector3.zero);
+			knob.transform.localRotation = Quaternion.AngleAxis(180f, Vector3.right) * Quaternion.Euler(0f, 0f, 90f);
+			knob.transform.localScale = Vector3.one * 2f;
+			return module.AddComponent<RotarySwitchMech.RotarySwitch>()
+				.Set("m_rotationObjects", new[] { knob.transform })
+				.Set("m_workWithoutButtonOnStart", true);
 		}
 
 		/// <summary>Four batteries to take out, with the fuse whose animation speeds up as they go.</summary>

@@ -7,4 +7,8 @@ public interface IAngleLogic
     /// Takes a change in angle, not an absolute angle like GetCurrentAngle returns.
     /// </summary>
     void ApplyAngle(float deltaAngle);
+    /// <summary>
+    /// Whether a change in angle is one this logic goes on with; a rejected one means a new grab.
+    /// </summary>
+    bool IsCreationLogicAngle(float deltaAngle);
 }

@@ -378,6 +378,20 @@ public abstract partial class ModuleClass : MonoBehaviour
     public virtual void ForceCompleteModule() { }
 
     /// <summary>
+    /// Completes the module unless it already is.
+    /// </summary>
+    protected void TryCompleteModule()
+    {
+        if (!completed)
+            CompletedModule();
+    }
+
+    /// <summary>
+    /// A fresh angle logic turning this module clockwise.
+    /// </summary>
+    protected virtual IAngleLogic CreateAngleLogic() => new Valve.CwAngleLogic(transform);
+
+    /// <summary>
     /// Sets the flag before raising events so handlers of OnCompleted already see IsCompleted as
     /// true.
     /// </summary>

@@ -30,6 +30,7 @@ namespace UnityEngine
 					best = distance.Value;
 					found = true;
 					hitInfo = new RaycastHit { collider = collider, distance = best, point = ray.GetPoint(best) };
+					hitInfo.textureCoord = TextureCoord(ray, collider.bounds, hitInfo.point);
 				}
 			}
 			return found;
@@ -40,6 +41,17 @@ namespace UnityEngine
 				.Where(go => go.activeInHierarchy && ((1 << go.layer) & layerMask) != 0)
 				.SelectMany(go => go.GetComponents<Collider>())
 				.Where(c => c.enabled && !c.isTrigger);
+
+		/// <summary>The hit point on the box face across the ray's main axis, as 0..1 along that face's two sides.</summary>
+		private static Vector2 TextureCoord(Ray ray, Bounds bounds, Vector3 point)
+		{
+			Vector3 size = bounds.size, d = ray.direction, p = point - bounds.min;
+			float u = size.x > 0f ? p.x / size.x : 0.5f, v = size.y > 0f ? p.y / size.y : 0.5f, w = size.z > 0f ? p.z / size.z : 0.5f;
+			float ax = System.Math.Abs(d.x), ay = System.Math.Abs(d.y), az = System.Math.Abs(d.z);
+			if (az >= ax && az >= ay)
+				return new Vector2(u, v);
+			return ay >= ax ? new Vector2(u, w) : new Vector2(w, v);
+		}
 
 		/// <summary>Distance along the ray at which a sphere of the radius first touches the box, or null when it misses.</summary>
 		private static float? Sweep(Ray ray, Bounds bounds, float radius)

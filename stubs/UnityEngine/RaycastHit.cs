@@ -9,6 +9,9 @@ namespace UnityEngine
 
 		public Collider collider { get; set; }
 
+		/// <summary>Where the hit lies on the collider's face across the ray, 0..1 on each side of that face.</summary>
+		public Vector2 textureCoord { get; set; }
+
 		public Transform transform => collider == null ? null : collider.transform;
 	}
 }

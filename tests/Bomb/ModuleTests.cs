@@ -227,6 +227,63 @@ namespace Game.Tests.Bomb
 			Assert.All(published, s => Assert.Equal("POWER", s.switchLabel));
 		}
 
+		/// <summary>Where the player sees the point at the angle (clockwise from up) and radius around the centre of the part's face.</summary>
+		private static Vector2 Around(GameObject part, float radius, float degrees) =>
+			Camera.main.WorldToScreenPoint(part.transform.position + Vector3.back * part.GetComponent<Collider>().bounds.extents.z
+				+ new Vector3(Mathf.Sin(degrees * Mathf.Deg2Rad), Mathf.Cos(degrees * Mathf.Deg2Rad), 0f) * radius);
+
+		/// <summary>The player puts a finger on the part off its centre and circles it there in steps of the given degrees.</summary>
+		private static LeanFinger Circle(GameObject part, float radius, float fromDegrees, float stepDegrees, int steps)
+		{
+			Vector2 At(float degrees) => Around(part, radius, degrees);
+			LeanFinger finger = LeanTouch.Down(0, At(fromDegrees));
+			EngineHost.Frame();
+			for (int i = 1; i <= steps; i++)
+			{
+				LeanTouch.Move(finger, At(fromDegrees + i * stepDegrees));
+				EngineHost.Frame();
+			}
+			return finger;
+		}
+
+		[Fact]
+		public void ValveTurnsWithTheFingerAndOpensAfterAFullTurnWithinItsWindow()
+		{
+			Play(ModuleLevels.Switches);
+			var valve = Module<Valve.Valve>();
+			Quaternion start = valve.transform.localRotation;
+
+			LeanTouch.Up(Circle(valve.gameObject, 0.6f, 0f, 30f, 6), false);
+			Assert.NotEqual(start, valve.transform.localRotation);
+			Assert.False(valve.IsCompleted);
+
+			LeanTouch.Up(Circle(valve.gameObject, 0.6f, 180f, 30f, 7), false);
+			Assert.True(valve.IsCompleted);
+			Assert.Contains(valve, s_solved);
+		}
+
+		[Fact]
+		public void RotarySwitchKnobIsTurnedByDragAndCompletesNearItsMark()
+		{
+			Play(ModuleLevels.Switches);
+			var rotary = Module<RotarySwitchMech.RotarySwitch>();
+			Transform knob = Part("Knob").transform;
+
+			LeanFinger finger = Circle(knob.gameObject, 0.6f, 0f, 20f, 2);
+			Assert.InRange(Mathf.Abs(Mathf.DeltaAngle(RotarySwitchMech.AxisExtensions.GetAngle(knob, RotarySwitchMech.Axis.X), 180f)), 30f, 50f);
+			Assert.False(rotary.IsCompleted);
+
+			for (int i = 3; i <= 6; i++)
+			{
+				LeanTouch.Move(finger, Around(knob.gameObject, 0.6f, i * 20f));
+				EngineHost.Frame();
+			}
+			LeanTouch.Up(finger, false);
+			Assert.True(rotary.IsCompleted);
+			Assert.Contains(rotary, s_solved);
+			Assert.Equal(0f, Mathf.DeltaAngle(RotarySwitchMech.AxisExtensions.GetAngle(knob, RotarySwitchMech.Axis.X), 360f), 3);
+		}
+
 		[Fact]
 		public void TimerCompletesWhenItsTimeEnds()
 		{

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using raldetra.meta.runtime;
-using raldetra.workshop.runtime;
 using Lean.Touch;
 using UnityEngine;
 using UnityEngine.Events;
@@ -36,7 +34,7 @@ namespace RotarySwitchMech
 
         private List<Transform> m_completedParts;
 
-        public override ModuleType ModuleType => ModuleType.RotarySwitch;
+        public override ModuleType ModuleType => ModuleType.Switch;
 
         protected override void Awake()
         {
@@ -96,6 +94,8 @@ namespace RotarySwitchMech
             if (isSelected == false)
                 return;
 
+            m_currentInteraction = hit.transform;
+
             // A fresh angle logic per grab so lastAngle starts equal to the touch angle and the
             // first frame applies no jump.
             angleLogic = CreateAngleLogic();
@@ -109,7 +109,10 @@ namespace RotarySwitchMech
             if (isSelected == false)
                 return;
 
-            // Reuses the hit from finger down, so the angle is taken from that texture coordinate.
+            // The angle is taken where the finger now is on the grabbed object.
+            if (Physics.Raycast(Camera.main.ScreenPointToRay(finger.ScreenPosition), out hit) == false || hit.transform != m_currentInteraction)
+                return;
+
             currentAngle = angleLogic.GetCurrentAngle(hit.textureCoord);
 
             var deltaAngle = Mathf.DeltaAngle(currentAngle, lastAngle);
@@ -138,6 +141,17 @@ namespace RotarySwitchMech
         private void OnFingerUp(LeanFinger finger)
         {
             isSelected = false;
+        }
+
+        /// <summary>
+        /// Each grab turns the object it took.
+        /// </summary>
+        protected override IAngleLogic CreateAngleLogic() => new Valve.CwAngleLogic(m_currentInteraction);
+
+        private void HandleCompleteModule()
+        {
+            DeactivateModule();
+            TryCompleteModule();
         }
     }
 }

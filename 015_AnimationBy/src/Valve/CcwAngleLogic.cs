@@ -4,7 +4,20 @@ namespace Valve
 {
     public partial class CcwAngleLogic : IAngleLogic
     {
+        /// <summary>
+        /// The largest change between two finger positions taken as a turn; more is a jump across
+        /// the centre.
+        /// </summary>
+        private const float MaxDeltaAngle = 90f;
+
         private Transform transform;
+
+        public CcwAngleLogic(Transform transform)
+        {
+            this.transform = transform;
+        }
+
+        public bool IsCreationLogicAngle(float deltaAngle) => Mathf.Abs(deltaAngle) < MaxDeltaAngle;
 
         public float GetCurrentAngle(Vector2 hitPoint)
         {

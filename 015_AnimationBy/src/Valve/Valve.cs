@@ -1,5 +1,3 @@
-using raldetra.meta.runtime;
-using raldetra.workshop.runtime;
 using Lean.Touch;
 using UnityEngine;
 
@@ -13,6 +11,7 @@ namespace Valve
         [Header("Settings")] [SerializeField] private Direction direction;
         [SerializeField] private float rotationSpeed;
         [SerializeField] private float time;
+        [SerializeField] private float targetAngle = 360;
 
         private IAngleLogic angleLogic;
 
@@ -22,6 +21,7 @@ namespace Valve
 
         private float lastAngle;
         private float timer;
+        private float turnedAngle;
 
         public override ModuleType ModuleType => ModuleType.Valve;
 
@@ -60,11 +60,19 @@ namespace Valve
             }
         }
 
+        public override void Update()
+        {
+            base.Update();
+            if (isSelected)
+                UpdateTimer();
+        }
+
         public override void Demine() { }
 
         public override void ResetModule()
         {
             timer = 0;
+            turnedAngle = 0;
         }
 
         private void Select(Vector2 point)
@@ -73,7 +81,7 @@ namespace Valve
             if (isSelected)
             {
                 angleLogic = CreateAngleLogic();
-                currentAngle = GetDeltaAngle(hit.textureCoord);
+                GetDeltaAngle(hit.textureCoord);
                 lastAngle = currentAngle;
             }
         }
@@ -82,15 +90,13 @@ namespace Valve
         {
             var deltaAngle = GetDeltaAngle(hit.textureCoord);
 
-            // Clockwise valves negate the delta so both directions share one sign convention.
-            if (direction == Direction.CW)
-            {
-                angleLogic.ApplyAngle(-deltaAngle);
-            }
-            else
-            {
-                angleLogic.ApplyAngle(deltaAngle);
-            }
+            // The logic of the valve's direction gives the turn its sign.
+            angleLogic.ApplyAngle(deltaAngle);
+
+            // A full turn within one time window opens the valve.
+            turnedAngle += deltaAngle;
+            if (Mathf.Abs(turnedAngle) >= targetAngle)
+                HandleCompleteModule();
         }
 
         private void UpdateTimer()
@@ -102,6 +108,7 @@ namespace Valve
                 currentAngle = 0;
                 lastAngle = 0;
                 timer = 0;
+                turnedAngle = 0;
                 return;
             }
 
@@ -118,15 +125,15 @@ namespace Valve
             {
                 deltaAngle = 0;
             }
-            else if (angleLogic.IsCreationLogicAngle(deltaAngle) == false)
-            {
-                angleLogic = CreateAngleLogic();
-                deltaAngle = 0;
-            }
             else
             {
                 // Argument order gives lastAngle minus currentAngle, wrapped into -180..180.
                 deltaAngle = Mathf.DeltaAngle(currentAngle, lastAngle);
+                if (angleLogic.IsCreationLogicAngle(deltaAngle) == false)
+                {
+                    angleLogic = CreateAngleLogic();
+                    deltaAngle = 0;
+                }
             }
 
             Debug.Log("currentAngle=" + currentAngle + " lastAngle=" + lastAngle + "deltaAngle = " + deltaAngle);
@@ -142,9 +149,11 @@ namespace Valve
 
         private void InitAngleLogic()
         {
-            // Direction chooses which logic, and so which rotation sign, the valve uses.
-            angleLogic = direction == Direction.CCW ? new CcwAngleLogic(transform) : new CwAngleLogic(transform);
+            angleLogic = CreateAngleLogic();
         }
+
+        // Direction chooses which logic, and so which rotation sign, the valve uses.
+        protected override IAngleLogic CreateAngleLogic() => direction == Direction.CCW ? new CcwAngleLogic(transform) : new CwAngleLogic(transform);
 
         private void HandleCompleteModule()
         {
@@ -161,13 +170,12 @@ namespace Valve
 
         private void OnFingerSet(LeanFinger finger)
         {
-            if (!isSelected || timer >= time)
+            if (!isSelected || timer >= time || !IsHit(Camera.main.ScreenPointToRay(finger.ScreenPosition)))
                 return;
 
             RotateValve();
-            // Recomputes the angle after rotating so it is stored as currentAngle for the next
-            // frame.
-            currentAngle = GetDeltaAngle(hit.textureCoord);
+            // The angle just taken is the one the next frame measures from.
+            lastAngle = currentAngle;
         }
 
         private void OnFingerUp(LeanFinger finger)

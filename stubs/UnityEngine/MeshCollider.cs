@@ -1,0 +1,20 @@
+// UnityEngine.MeshCollider: working replacement; the world box of its mesh's bounds (a unit box without a mesh), which physics queries test.
+namespace UnityEngine
+{
+	public class MeshCollider : Collider
+	{
+		public Mesh sharedMesh { get; set; }
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Bounds local = sharedMesh == null ? new Bounds(Vector3.zero, Vector3.one) : sharedMesh.bounds;
+				var box = new Bounds(transform.TransformPoint(local.center), Vector3.zero);
+				for (int i = 0; i < 8; i++)
+					box.Encapsulate(transform.TransformPoint(local.center + Vector3.Scale(local.extents, new Vector3((i & 1) == 0 ? -1f : 1f, (i & 2) == 0 ? -1f : 1f, (i & 4) == 0 ? -1f : 1f))));
+				return box;
+			}
+		}
+	}
+}
