@@ -21,6 +21,7 @@ namespace Start
 			public const string ScreenProtector = "Level_ScreenProtector";
 			public const string CapScrews = "Level_CapScrews";
 			public const string Bioshok = "Level_Bioshok";
+			public const string MovingKey = "Level_MovingKey";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -56,6 +57,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.ScreenProtector, level => new ModuleClass[] { ScreenProtectorModule(level) });
 			ModuleLevel(ModuleLevels.CapScrews, level => new ModuleClass[] { CapScrewsModule(level) });
 			ModuleLevel(ModuleLevels.Bioshok, level => new ModuleClass[] { BioshokModule(level) });
+			ModuleLevel(ModuleLevels.MovingKey, level => new ModuleClass[] { MovingKeyModule(level) });
 			ModuleLevel(ModuleLevels.Timer, level => new ModuleClass[] { Child(level, "Timer", Vector3.zero).AddComponent<TimerModule>().Set("time", 2f) });
 
 			int number = 2;
@@ -264,6 +266,31 @@ namespace Start
 			knob.transform.localScale = Vector3.one * 2f;
 			return module.AddComponent<RotarySwitchMech.RotarySwitch>()
 				.Set("m_rotationObjects", new[] { knob.transform })
+				.Set("m_workWithoutButtonOnStart", true);
+		}
+
+		/// <summary>A key in its slot, dragged along the slot from its start on the left to its end on the right.</summary>
+		private static MovingKeyScript MovingKeyModule(GameObject level)
+		{
+			GameObject module = Child(level, "MovingKey", Vector3.zero);
+			GameObject root = Child(module, "Root", Vector3.zero);
+			Part(root, "Slot", new Vector3(0f, 0f, 1f)).transform.localScale = new Vector3(5f, 1f, 0.1f);
+			GameObject keyRoot = Child(module, "KeyRoot", new Vector3(-2f, 0f, -1f));
+			Part(keyRoot, "KeyView", Vector3.zero);
+			var key = module.AddComponent<MovingKeyObject>()
+				.Set("m_keyMovingRoot", keyRoot)
+				.Set("m_keyView", keyRoot.transform.Find("KeyView").gameObject)
+				.Set("m_from", new Vector3(-2f, 0f, -1f))
+				.Set("m_to", new Vector3(2f, 0f, -1f));
+			GameObject rod = Child(module, "Rod", new Vector3(0f, 1f, 0f));
+			Mesh(Child(rod, "Indicator", Vector3.zero));
+			var halfCylinder = Mesh(Child(module, "HalfCylinder", new Vector3(0f, -1f, 0f)));
+			return module.AddComponent<MovingKeyScript>()
+				.Set("root", root.transform)
+				.Set("m_key", key)
+				.Set("m_rods", new List<MovingKeyScript.Rod> { new MovingKeyScript.Rod { root = rod, indicator = rod.transform.Find("Indicator") } })
+				.Set("m_focusSettings", new List<MovingKeyScript.FocusSettings> { new MovingKeyScript.FocusSettings { halfCylinder = halfCylinder } })
+				.Set("m_successTreshold", 0.2f)
 				.Set("m_workWithoutButtonOnStart", true);
 		}
 

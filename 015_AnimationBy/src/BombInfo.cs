@@ -27,6 +27,9 @@ public class BombInfo : MonoBehaviour
 	[SerializeField]
 	private ModuleSequence[] m_moduleSequences;
 
+	/// <summary>The bomb as an item: its dimension, which the moving key's focus measures against.</summary>
+	public BombItem item = new BombItem();
+
 	[SerializeField]
 	private ModuleClass[] m_badModules;
 

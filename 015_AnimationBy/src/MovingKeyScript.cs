@@ -91,12 +91,16 @@ public class MovingKeyScript : GameModeModule
         }
 #endif
         #endregion
-        
+
+        // The key brought to its end opens the lock.
+        if (!completed && Vector3.Distance(m_key.Position, m_key.To) <= m_successTreshold)
+            TryCompleteModule();
+
         if (!m_focused)
         {
             if (Input.GetMouseButtonDown(0))
             {
-                var hit = Physics.Raycast(disposeCamera.ScreenPointToRay(Input.mousePosition), out var hitInfo, disposeCamera.farClipPlane, rayLayer);
+                var hit = Physics.Raycast(m_mainCamera.ScreenPointToRay(Input.mousePosition), out var hitInfo, m_mainCamera.farClipPlane, rayLayer);
                 if (hit)
                 {
                     var parent = hitInfo.collider.GetComponentInParent<BombInfo>();

@@ -8,6 +8,8 @@ namespace UnityEngine
 
 		public float fieldOfView { get; set; } = 60f;
 
+		public float farClipPlane { get; set; } = 1000f;
+
 		public float orthographicSize { get; set; } = 5f;
 
 		public bool orthographic { get; set; }
@@ -29,6 +31,16 @@ namespace UnityEngine
 			if (orthographic)
 				return new Ray(transform.TransformPoint(new Vector3(x * orthographicSize * aspect, y * orthographicSize, 0f)), transform.forward);
 			return new Ray(transform.position, transform.rotation * new Vector3(x * TanHalfFov * aspect, y * TanHalfFov, 1f));
+		}
+
+		/// <summary>The world point at the screen point (pixels) and depth z before the camera.</summary>
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			float x = position.x / Screen.width * 2f - 1f, y = position.y / Screen.height * 2f - 1f, z = position.z;
+			Vector3 local = orthographic
+				? new Vector3(x * orthographicSize * aspect, y * orthographicSize, z)
+				: new Vector3(x * z * TanHalfFov * aspect, y * z * TanHalfFov, z);
+			return transform.position + transform.rotation * local;
 		}
 
 		/// <summary>The screen point (pixels) of a world point; z is its depth before the camera.</summary>

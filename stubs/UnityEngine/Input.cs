@@ -39,6 +39,11 @@ namespace UnityEngine
 		public static bool GetMouseButtonDown(int button) => s_mouseButtonsDownFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
 
 		public static bool GetMouseButtonUp(int button) => s_mouseButtonsUpFrame.TryGetValue(button, out int frame) && frame == Time.frameCount;
+
+		/// <summary>A phone has no keyboard: no key is ever pressed.</summary>
+		public static bool GetKeyDown(KeyCode key) => false;
+
+		public static bool GetKeyUp(KeyCode key) => false;
 	}
 
 	public struct Touch

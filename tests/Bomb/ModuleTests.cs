@@ -263,6 +263,35 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
+		public void MovingKeyFollowsItsDragAlongTheSlotAndOpensAtTheEnd()
+		{
+			Play(ModuleLevels.MovingKey);
+			var module = Module<MovingKeyScript>();
+			Transform key = Part("KeyRoot").transform;
+			Vector2 At(float x) => Camera.main.WorldToScreenPoint(new Vector3(x, 0.3f, -1f));
+
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("KeyView")));
+			EngineHost.Frame();
+			LeanTouch.Move(finger, At(0f));
+			EngineHost.Frame();
+			LeanTouch.Up(finger, false);
+			EngineHost.Frame();
+			Assert.Equal(0f, key.localPosition.x, 3);
+			Assert.Equal(0f, key.localPosition.y, 3);
+			Assert.False(module.IsCompleted);
+
+			finger = LeanTouch.Down(0, OnScreen(Part("KeyView")));
+			EngineHost.Frame();
+			LeanTouch.Move(finger, At(4f));
+			EngineHost.Frame();
+			LeanTouch.Up(finger, false);
+			EngineHost.Frame();
+			Assert.Equal(new Vector3(2f, 0f, -1f), key.localPosition);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+		}
+
+		[Fact]
 		public void RotarySwitchKnobIsTurnedByDragAndCompletesNearItsMark()
 		{
 			Play(ModuleLevels.Switches);

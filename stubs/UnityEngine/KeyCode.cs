@@ -1,0 +1,9 @@
+// UnityEngine.KeyCode: working replacement of the key names the code reads.
+namespace UnityEngine
+{
+	public enum KeyCode
+	{
+		None = 0,
+		LeftControl = 306
+	}
+}
