@@ -50,12 +50,4 @@ namespace UnityEngine
 			}
 		}
 	}
-
-	/// <summary>A mesh collider tests the renderer's bounds of its object, else a point.</summary>
-	public class MeshCollider : Collider
-	{
-		public Mesh sharedMesh { get; set; }
-
-		public override Bounds bounds => GetComponent<Renderer>() is Renderer renderer && renderer.bounds.size != Vector3.zero ? renderer.bounds : base.bounds;
-	}
 }

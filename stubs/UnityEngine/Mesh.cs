@@ -1,4 +1,4 @@
-// UnityEngine.Mesh: plain stand-in that keeps the mesh's vertices, triangles and uvs (nothing is drawn).
+// UnityEngine.Mesh: plain stand-in that keeps the mesh's vertices, triangles, uvs and local bounds (nothing is drawn); a MeshCollider takes the bounds as its box.
 namespace UnityEngine
 {
 	public class Mesh : Object
@@ -23,5 +23,7 @@ namespace UnityEngine
 		public void RecalculateNormals()
 		{
 		}
+
+		public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
 	}
 }

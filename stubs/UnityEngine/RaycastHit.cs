@@ -9,7 +9,7 @@ namespace UnityEngine
 
 		public Collider collider { get; set; }
 
-		/// <summary>Where the hit lies on the collider's front face (0..1 across its box in x and y).</summary>
+		/// <summary>Where the hit lies on the collider's face across the ray, 0..1 on each side of that face.</summary>
 		public Vector2 textureCoord { get; set; }
 
 		public Transform transform => collider == null ? null : collider.transform;
