@@ -22,6 +22,9 @@ namespace Start
 			public const string CapScrews = "Level_CapScrews";
 			public const string Bioshok = "Level_Bioshok";
 			public const string MovingKey = "Level_MovingKey";
+			public const string HourGlass = "Level_HourGlass";
+			public const string InsertChip = "Level_InsertChip";
+			public const string ConnectAPlug = "Level_ConnectAPlug";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -59,6 +62,9 @@ namespace Start
 			ModuleLevel(ModuleLevels.Bioshok, level => new ModuleClass[] { BioshokModule(level) });
 			ModuleLevel(ModuleLevels.MovingKey, level => new ModuleClass[] { MovingKeyModule(level) });
 			ModuleLevel(ModuleLevels.Timer, level => new ModuleClass[] { Child(level, "Timer", Vector3.zero).AddComponent<TimerModule>().Set("time", 2f) });
+			ModuleLevel(ModuleLevels.HourGlass, level => new ModuleClass[] { HourGlassModule(level) });
+			ModuleLevel(ModuleLevels.InsertChip, level => new ModuleClass[] { InsertChipModule(level) });
+			ModuleLevel(ModuleLevels.ConnectAPlug, level => new ModuleClass[] { ConnectAPlugModule(level) });
 
 			int number = 2;
 			foreach (string name in ModuleLevels.Prefabs.Keys)

@@ -18,14 +18,29 @@ public class ConnectAPlug : ModuleClass
 	/// <summary>
 	/// Identifies this module to the shared module system as the plug type.
 	/// </summary>
-	public override ModuleType ModuleType => ModuleType.Plug;
+	public override ModuleType ModuleType => ModuleType.ConnectAPlug;
 
 	public override void StartModule()
 	{
+		base.StartModule();
+		InsertChip.Chip.OnInsert += OnInsert;
+		m_plugCount = 0;
+		m_offset = 0f;
+		m_startCable = m_cables.Count > 0 ? m_cables[0] : null;
+		foreach (var cable in m_cables)
+		{
+			SetCablePosition(cable, m_offset);
+			m_offset += m_yOffset;
+			cable.StartModule();
+		}
 	}
 
 	public override void DeactivateModule()
 	{
+		base.DeactivateModule();
+		InsertChip.Chip.OnInsert -= OnInsert;
+		foreach (var cable in m_cables)
+			cable.DeactivateModule();
 	}
 
 	/// <summary>
@@ -33,6 +48,8 @@ public class ConnectAPlug : ModuleClass
 	/// </summary>
 	private void SetCablePosition(InsertChip.Chip cable, float offset)
 	{
+		// The cables line up above the first one.
+		cable.transform.position = m_startCable.transform.position + Vector3.up * offset;
 	}
 
 	/// <summary>
@@ -40,9 +57,17 @@ public class ConnectAPlug : ModuleClass
 	/// </summary>
 	private void OnInsert(InsertChip.Chip cable)
 	{
+		if (!m_cables.Contains(cable))
+			return;
+		m_plugCount++;
+		if (m_plugCount >= m_cables.Count)
+			TryCompleteModule();
 	}
 
 	public override void ForceCompleteModule()
 	{
+		foreach (var cable in m_cables)
+			cable.ForceCompleteModule();
+		TryCompleteModule();
 	}
 }

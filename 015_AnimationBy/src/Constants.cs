@@ -5,4 +5,7 @@ public static class Constants
 {
     /// <summary>The sorting layer that a tool shown as a preview is drawn in.</summary>
     public const string PREVIEW_LAYER = "Preview";
+
+    /// <summary>The coins a solved task module pays.</summary>
+    public const int TASK_REWARD = 10;
 }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using EzySlice;
+using DG.Tweening;
 
 public class HourGlassScript : ModuleClass
 {
@@ -26,6 +26,8 @@ public class HourGlassScript : ModuleClass
     [SerializeField, Range(0, 1)] 
     protected float                                 m_FinishDynamicFriction;
     private float m_StartTime;
+    [SerializeField] private bool                   m_Interactable = true;
+    private bool                                    m_IsComplete;
     
     
 
@@ -45,7 +47,7 @@ public class HourGlassScript : ModuleClass
             cutVersionMesh.SetActive(true);
             normalVersionMesh.SetActive(false);
 
-            Transform gameTransform = m_GameObject.transform;
+            Transform gameTransform = gameObject.transform;
 
             m_BallsStartPositions = new Dictionary<Collider, Vector3>();
 
@@ -103,29 +105,35 @@ public class HourGlassScript : ModuleClass
         // The three tweens share the 2 second duration used for the mesh swap and the end call, so
         // all three finish together.
         new TweenKit_TweenActions().MoveTo(normalVersionMesh.transform,
-                        m_GameObject.transform.position,
+                        gameObject.transform.position,
                         2f,
                         easeType: DG.Tweening.Ease.OutSine);
         new TweenKit_TweenActions().ScaleTo(normalVersionMesh.transform,
-                        m_GameObject.transform.localScale,
+                        gameObject.transform.localScale,
                         2f,
                         easeType: DG.Tweening.Ease.OutSine);
         new TweenKit_TweenActions().RotateTo(normalVersionMesh.transform,
-                        m_GameObject.transform.localRotation.eulerAngles,
+                        gameObject.transform.localRotation.eulerAngles,
                         2f,
                         easeType: DG.Tweening.Ease.OutSine);
         
         
         // The cut mesh stays visible until the intact mesh has reached the game transform, then
         // they swap.
-        _invoker.DoInSeconds(() =>
+        DOVirtual.DelayedCall(2f, () =>
         {
             normalVersionMesh.SetActive(true);
             cutVersionMesh.SetActive(false);
-        }, 2f);
+        });
         
         EndSuccessfully(playerEconomyChange: Constants.TASK_REWARD, duration: 2f);
     }
+
+    private bool m_IsInteractable() => m_Interactable;
+
+    /// <summary>The module completes once its closing animation of the given length is over.</summary>
+    private void EndSuccessfully(int playerEconomyChange, float duration)
+        => DOVirtual.DelayedCall(duration, TryCompleteModule);
 
     public override void SetupModuleLayers() { }
 

@@ -5,5 +5,6 @@ namespace Obi
 {
 	public class ObiRope : MonoBehaviour
 	{
+		public bool simulateWhenOutsideBounds { get; set; }
 	}
 }

@@ -13,6 +13,11 @@ namespace UnityEngine
 
 		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
+		private PhysicMaterial m_Material;
+
+		/// <summary>The collider's own material (made when it has none).</summary>
+		public PhysicMaterial material { get => m_Material ??= new PhysicMaterial(); set => m_Material = value; }
+
 		/// <summary>The world-space box of the collider; a plain collider is a point at its transform.</summary>
 		public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
 

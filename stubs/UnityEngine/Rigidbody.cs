@@ -4,5 +4,7 @@ namespace UnityEngine
 	public class Rigidbody : Component
 	{
 		public bool isKinematic { get; set; }
+
+		public bool detectCollisions { get; set; } = true;
 	}
 }

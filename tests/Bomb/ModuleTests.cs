@@ -507,5 +507,86 @@ namespace Game.Tests.Bomb
 			Assert.True(module.IsCompleted);
 			Assert.Contains(module, s_solved);
 		}
+
+		/// <summary>The player drags the part with one finger to the world point and lets it go.</summary>
+		private static void DragTo(GameObject part, Vector3 to)
+		{
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(part));
+			EngineHost.Frame();
+			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(to));
+			EngineHost.Frame();
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
+		}
+
+		[Fact]
+		public void HourglassCompletesWhenEnoughDistinctBallsRollIntoItsFinishTrigger()
+		{
+			Play(ModuleLevels.HourGlass);
+			var module = Module<HourGlassScript>();
+			Assert.True(Part("CutMesh").activeSelf);
+			Assert.False(Part("NormalMesh").activeSelf);
+
+			// The player turns the glass: the balls roll into the finish trigger, whose contacts physics raises.
+			void RollIn(int ball)
+			{
+				Part("Ball" + ball).transform.position = Part("FinishTrigger").transform.position;
+				EngineHost.Broadcast("OnTriggerEnter", Part("Ball" + ball).GetComponent<Collider>());
+			}
+			for (int i = 0; i < 3; i++)
+				RollIn(i);
+			RollIn(0);
+			EngineHost.RunFor(2.5f);
+			Assert.False(module.IsCompleted);
+			Assert.Equal(1f, Part("Ball0").GetComponent<Collider>().material.dynamicFriction);
+			Assert.Equal(0.6f, Part("Ball4").GetComponent<Collider>().material.dynamicFriction);
+
+			RollIn(3);
+			Assert.False(Part("Ball4").GetComponent<Rigidbody>().detectCollisions);
+			EngineHost.RunFor(2.5f);
+			Assert.True(Part("NormalMesh").activeSelf);
+			Assert.False(Part("CutMesh").activeSelf);
+			Assert.Equal(module.transform.position, Part("NormalMesh").transform.position);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void ChipDraggedIntoItsSocketGoesInAndCompletesElseGoesBack()
+		{
+			Play(ModuleLevels.InsertChip);
+			var chip = Module<InsertChip.Chip>();
+			Vector3 start = Part("Chip").transform.position;
+
+			DragTo(Part("Chip"), start + Vector3.up * 2f);
+			Assert.Equal(start, Part("Chip").transform.position);
+			Assert.False(chip.IsCompleted);
+
+			DragTo(Part("Chip"), Part("Socket").transform.position + new Vector3(0.3f, 0.2f, 0f));
+			Assert.Equal(Part("Socket").transform.position, Part("Chip").transform.position);
+			Assert.IsType<InsertChip.ChipLockState>(chip.State);
+			Assert.True(chip.IsCompleted);
+			Assert.Contains(chip, s_solved);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void ConnectAPlugCompletesWhenEveryCablesChipIsInItsSocket()
+		{
+			Play(ModuleLevels.ConnectAPlug);
+			var module = Module<ConnectAPlug>();
+			Assert.Equal(Part("Cable0").transform.position + Vector3.up * 2f, Part("Cable1").transform.position);
+
+			DragTo(Part("Cable0"), Part("PlugSocket0").transform.position);
+			Assert.Equal(Part("PlugSocket0").transform.position, Part("Cable0").transform.position);
+			Assert.False(module.IsCompleted);
+
+			DragTo(Part("Cable1"), Part("PlugSocket1").transform.position);
+			Assert.Equal(Part("PlugSocket1").transform.position, Part("Cable1").transform.position);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Linq;
 using DG.Tweening;
-using Instrument;
+using static Instrument;
 using Lean.Touch;
 using Obi;
 using TMPro;
@@ -43,7 +43,7 @@ namespace InsertChip
         private Vector3 originLossyScale;
         private bool _isInteractable; 
 
-        public override ModuleType ModuleType => ModuleType.FakeChip;
+        public override ModuleType ModuleType => ModuleType.Chip;
         public override bool InteractionControlled => true;
         public bool IsInteractable => _isInteractable;
         public bool IsForceInteractable => false;
@@ -80,7 +80,11 @@ namespace InsertChip
         /// absent handler is harmless.
         /// </summary>
         private void Start() 
-            => LeanTouch.OnFingerDown += OnFingerDown;
+        {
+            LeanTouch.OnFingerDown += OnFingerDown;
+            LeanTouch.OnFingerSet += OnFingerSet;
+            LeanTouch.OnFingerUp += OnFingerUp;
+        }
 
         public override void StartModule()
         {
@@ -104,6 +108,9 @@ namespace InsertChip
             // Lets the current state release whatever it holds before the chip is gone.
             State?.Deactivate();
             LeanTouch.OnFingerDown -= OnFingerDown;
+            LeanTouch.OnFingerSet -= OnFingerSet;
+            LeanTouch.OnFingerUp -= OnFingerUp;
+            base.OnDestroy();
         }
 
         public override void DeactivateModule()
@@ -111,6 +118,8 @@ namespace InsertChip
             base.DeactivateModule();
 
             LeanTouch.OnFingerDown -= OnFingerDown;
+            LeanTouch.OnFingerSet -= OnFingerSet;
+            LeanTouch.OnFingerUp -= OnFingerUp;
 
             if (_optionalWire != null)
             {
@@ -187,17 +196,26 @@ namespace InsertChip
         #region FINGER EVENTS
         private void OnFingerDown(LeanFinger finger)
         {
-            // Coins are tested before the chip on each finger-down.
-            HittestCoins(finger);
             HittestChip(finger);
+        }
+
+        /// <summary>A finger down on the chip hands it to its show state to drag.</summary>
+        private void HittestChip(LeanFinger finger)
+        {
+            if (IsModuleActive && !IsCompleted && State is ChipShowState showState)
+                showState.Select(this, finger);
         }
         
         private void OnFingerSet(LeanFinger finger)
         {
+            if (IsModuleActive && State is IFingerEvents fingerEvents)
+                fingerEvents.OnFingerSet(finger);
         }
 
         private void OnFingerUp(LeanFinger finger)
         {
+            if (IsModuleActive && State is IFingerEvents fingerEvents)
+                fingerEvents.OnFingerUp(finger);
         }
 
         public void InteractionBegin() => _isInteractable = true;
@@ -210,6 +228,22 @@ namespace InsertChip
             // The caller builds the socket state; the chip only swaps it in.
             State = chipSetToSocketState;
         }
+
+        /// <summary>The chip is in its socket: it locks, tells of its insertion and completes.</summary>
+        public void Insert()
+        {
+            State = new ChipLockState(this);
+            OnInsert(this);
+            ForceCompleteModule();
+        }
+
+        private void ActiveOptionalWire(bool isActive)
+        {
+            if (_optionalWireRoot != null)
+                _optionalWireRoot.SetActive(isActive);
+        }
+
+        private void ReleaseModule() => TryCompleteModule();
 
         public override void ForceCompleteModule()
         {

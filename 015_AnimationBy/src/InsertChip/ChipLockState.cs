@@ -8,5 +8,9 @@ namespace InsertChip
     public class ChipLockState : IChipState
     { 
         public Chip Chip { get; }
+
+        public ChipLockState(Chip chip) => Chip = chip;
+
+        public void Deactivate() { }
     }
 }

@@ -33,6 +33,8 @@ namespace InsertChip
     {
         public float speed;
         public Ease ease;
+        public bool IsActiveOptionalWire;
+        public bool IsSimulateWhenOutsideBounds;
     }
 
     [Serializable]
@@ -44,5 +46,25 @@ namespace InsertChip
         public float delay;
         public float speed;
         public Ease ease;
+
+        public Vector3 OriginPosition;
+        public Vector3 ShowPosition;
+        public Vector3 ShowRotation;
+        public float RotationSpeed;
+        public Vector3 TargetScale;
+        public float ShowDuration;
+        public Ease ShowEaseType;
+
+        public ChipShowSettings(Vector3 originPosition, Vector3 showPosition, Vector3 showRotation, float rotationSpeed,
+            Vector3 targetScale, float showDuration, Ease showEaseType) : this()
+        {
+            OriginPosition = originPosition;
+            ShowPosition = showPosition;
+            ShowRotation = showRotation;
+            RotationSpeed = rotationSpeed;
+            TargetScale = targetScale;
+            ShowDuration = showDuration;
+            ShowEaseType = showEaseType;
+        }
     }
 }

@@ -6,5 +6,8 @@ namespace InsertChip
     public interface IChipState
     {
         Chip Chip { get; }
+
+        /// <summary>Releases what the state holds when the chip leaves it.</summary>
+        void Deactivate();
     }
 }
