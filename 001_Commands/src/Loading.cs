@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Commands;
 
 using UnityEngine;
 
@@ -54,5 +55,20 @@ public abstract class Loading : MonoBehaviour
 	protected void LoadingFailed()
 	{
 		IsLoading = false;
+	}
+
+	/// <summary>
+	/// Runs the module's loading command; the loading ends with it, well or not.
+	/// </summary>
+	protected void Execute(ICommand command)
+	{
+		command.Completed += (completedCommand, result) =>
+		{
+			if (result)
+				NextLoading();
+			else
+				LoadingFailed();
+		};
+		command.Execute();
 	}
 }

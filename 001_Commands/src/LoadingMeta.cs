@@ -20,14 +20,7 @@ public class LoadingMeta : Loading
     {
         var command = _initAppCommandFactory.Create(m_scenes);
 
-        command.Completed += (completedCommand, result) =>
-        {
-            if (result)
-                NextLoading();
-            else
-                LoadingFailed();
-        };
-        command.Execute();
+        Execute(command);
     }
     
     private void TestStorage()

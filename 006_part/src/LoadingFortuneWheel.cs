@@ -40,13 +40,6 @@ private MacroCommandsFactory _macroCommandsFactory;
 		foreach (var scene in m_scenes)
 			command.Add(_loadSceneCommandFactory.Create(scene));
 
-		command.Completed += (completedCommand, result) =>
-		{
-			if (result)
-				NextLoading();
-			else
-				LoadingFailed();
-		};
-		command.Execute();
+		Execute(command);
  }
 }

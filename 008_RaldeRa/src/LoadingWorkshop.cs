@@ -22,13 +22,6 @@ public class LoadingWorkshop : Loading
     protected override void Run()
     {
         var command = _initWorkshopCommandFactory.Create(m_scenes);
-        command.Completed += (completedCommand, result) =>
-        {
-            if (result)
-                NextLoading();
-            else
-                LoadingFailed();
-        };
-        command.Execute();
+        Execute(command);
     }
 }

@@ -20,13 +20,6 @@ public class LoadingAlbum : Loading
     {
         var command = _initAlbumcourtCommandFactory.Create(m_scenes);
 
-        command.Completed += (completedCommand, result) =>
-        {
-            if (result)
-                NextLoading();
-            else
-                LoadingFailed();
-        };
-        command.Execute();
+        Execute(command);
     }
 }

@@ -18,13 +18,6 @@ public class LoadingRooms : Loading
     {
         var command = _initWorkshopCommandFactory.Create(m_scenes);
 
-        command.Completed += (completedCommand, result) =>
-        {
-            if (result)
-                NextLoading();
-            else
-                LoadingFailed();
-        };
-        command.Execute();
+        Execute(command);
     }
 }
