@@ -89,23 +89,7 @@ namespace Start
 
 			var prize = Child(window, "Prize");
 			prize.AddComponent<RectTransform>();
-			var flyItem = EngineHost.CreatePrefab("FlyItem");
-			flyItem.AddComponent<RectTransform>();
-			flyItem.AddComponent<Image>();
-			var spawner = Child(window, "FlyItemsSpawner").AddComponent<FlyItemsSpawner>()
-				.Set("m_FlyItemPrefab", flyItem.AddComponent<FlyItemToUI>())
-				.Set("m_Canvas", canvas)
-				.Set("m_EFlyItemStartPositionType", EFlyItemStartPositionType.Position)
-				.Set("m_EFlyItemFinishPositionType", EFlyItemFinishPositionType.UIElement)
-				.Set("m_UITargetElement", coinsIcon.transform)
-				.Set("m_SpawnMaxOffset", 30f)
-				.Set("m_SpawnItemsCount", 5)
-				.Set("m_Scale", Vector3.one)
-				.Set("m_AppearanceDelay", 0f)
-				.Set("m_AppearanceDuration", 0.2f)
-				.Set("m_FlyDelay", new Vector2(0f, 0.2f))
-				.Set("m_FlyDuration", new Vector2(0.5f, 0.8f))
-				.Set("m_FlyOffsetPositions", new Vector4(100f, 100f, 50f, 150f));
+			var spawner = CoinsFlySpawner(Child(window, "FlyItemsSpawner"), canvas, coinsIcon.transform);
 
 			var gift = Child(window, "Gift");
 			var rewardModel = Child(window, "Reward");
@@ -144,6 +128,28 @@ namespace Start
 				.Set("m_FlyItemsSpawnerStartRectTransform", prize.transform)
 				.Set("m_GiftsConfig", giftsConfig)
 				.Set("m_GiftsResources", resources);
+		}
+
+		/// <summary>The coins' fly spawner as its prefab holds it: five coins fly from its start to the target.</summary>
+		private static FlyItemsSpawner CoinsFlySpawner(GameObject holder, Canvas canvas, Transform target)
+		{
+			var flyItem = EngineHost.CreatePrefab("CoinFlyItem");
+			flyItem.AddComponent<RectTransform>();
+			flyItem.AddComponent<Image>();
+			return holder.AddComponent<FlyItemsSpawner>()
+				.Set("m_FlyItemPrefab", flyItem.AddComponent<FlyItemToUI>())
+				.Set("m_Canvas", canvas)
+				.Set("m_EFlyItemStartPositionType", EFlyItemStartPositionType.Position)
+				.Set("m_EFlyItemFinishPositionType", EFlyItemFinishPositionType.UIElement)
+				.Set("m_UITargetElement", target)
+				.Set("m_SpawnMaxOffset", 30f)
+				.Set("m_SpawnItemsCount", 5)
+				.Set("m_Scale", Vector3.one)
+				.Set("m_AppearanceDelay", 0f)
+				.Set("m_AppearanceDuration", 0.2f)
+				.Set("m_FlyDelay", new Vector2(0f, 0.2f))
+				.Set("m_FlyDuration", new Vector2(0.5f, 0.8f))
+				.Set("m_FlyOffsetPositions", new Vector4(100f, 100f, 50f, 150f));
 		}
 	}
 }

@@ -120,22 +120,7 @@ namespace Start
 				.Set("m_coinsCounters", new List<Text> { WorkshopObject(coinsBar, "Counter", typeof(Text)).GetComponent<Text>() })
 				.Set("format", "0")
 				.Set("updateDuration", 0.5f);
-			var flyItem = EngineHost.CreatePrefab("CoinFlyItem");
-			flyItem.AddComponent<RectTransform>();
-			flyItem.AddComponent<Image>();
-			var spawner = WorkshopObject(ui, "CoinsFlyItemsSpawner").AddComponent<FlyItemsSpawner>()
-				.Set("m_FlyItemPrefab", flyItem.AddComponent<FlyItemToUI>())
-				.Set("m_Canvas", canvas)
-				.Set("m_EFlyItemFinishPositionType", EFlyItemFinishPositionType.UIElement)
-				.Set("m_UITargetElement", coinsIcon.transform)
-				.Set("m_SpawnMaxOffset", 30f)
-				.Set("m_SpawnItemsCount", 5)
-				.Set("m_Scale", Vector3.one)
-				.Set("m_AppearanceDelay", 0f)
-				.Set("m_AppearanceDuration", 0.2f)
-				.Set("m_FlyDelay", new Vector2(0f, 0.2f))
-				.Set("m_FlyDuration", new Vector2(0.5f, 0.8f))
-				.Set("m_FlyOffsetPositions", new Vector4(100f, 100f, 50f, 150f));
+			var spawner = CoinsFlySpawner(WorkshopObject(ui, "CoinsFlyItemsSpawner"), canvas, coinsIcon.transform);
 
 			var collect = WorkshopObject(window, "CollectButton", typeof(RectTransform), typeof(Image), typeof(Button), typeof(CanvasGroup));
 			collect.GetComponent<Button>().onClick.AddListener(popup.OnCollectClick);
