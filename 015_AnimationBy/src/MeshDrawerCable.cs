@@ -99,7 +99,68 @@ public class MeshDrawerCable : MonoBehaviour
         m_wholeMeshData = null;
     }
 
-    public bool ContinueDraw(Vector3 point, int drawCounter = 1) => false;
+    /// <summary>
+    /// Draws the cable on to the given world point: the first point only marks the start; each next
+    /// point far enough from the last lays drawCounter middle pieces (more when the step is longer
+    /// than the max length), stretched to cover the step, and moves the end piece to the point. The
+    /// pieces run along their local up axis. A step that turns back more than the remove angle is
+    /// refused. True when the cable was drawn.
+    /// </summary>
+    public bool ContinueDraw(Vector3 point, int drawCounter = 1)
+    {
+        if (m_startMeshData == null || m_middleMeshData == null || m_endMeshData == null)
+            return false;
+
+        point = transform.InverseTransformPoint(point);
+        if (m_startPoint == null)
+        {
+            m_startPoint = point;
+            m_lastPoint = point;
+            return false;
+        }
+
+        var direction = point - m_lastPoint.Value;
+        var length = direction.magnitude;
+        if (length <= 0f || length < m_minAngleLength.MaxLength)
+            return false;
+
+        if (m_lastRotation != null && Vector3.Angle(m_lastRotation.Value * Vector3.up, direction) > m_forwardAngleForRemove)
+            return false;
+
+        var axis = Vector3.Cross(Vector3.up, direction);
+        var rotation = Quaternion.AngleAxis(Vector3.Angle(Vector3.up, direction), axis.sqrMagnitude > 0f ? axis : Vector3.right);
+        // Each piece is set with its bottom (its lowest y, stretched as the piece is) on its point.
+        Vector3 Base(MeshData piece, float stretch = 1f) => rotation * (Vector3.up * (piece.GetBounds().min.y * stretch));
+        if (m_currentMeshData == null)
+        {
+            m_currentMeshData = new MeshData();
+            m_currentMeshData.Clear();
+            m_currentMeshData.Add(m_startMeshData, m_startPoint.Value - Base(m_startMeshData), rotation);
+            m_verticesOffset = m_startMeshData.Vertices.Length;
+            m_trianglesOffset = m_startMeshData.Triangles.Length;
+        }
+
+        var count = Mathf.Max(1, drawCounter);
+        if (m_maxAngleLength.MaxLength > 0f)
+            count = Mathf.Max(count, Mathf.CeilToInt(length / m_maxAngleLength.MaxLength));
+        var pieceLength = m_middleLength > 0f ? m_middleLength : m_middleMeshData.GetHeight();
+        var step = length / count;
+        var stretch = pieceLength > 0f ? step / pieceLength : -1f;
+        for (var index = 0; index < count; index++)
+        {
+            // Each middle piece is written where the end piece stood and the end is put back after.
+            m_currentMeshData.Replace(m_middleMeshData, m_lastPoint.Value + direction / length * step * index - Base(m_middleMeshData, stretch > 0f ? stretch : 1f), rotation,
+                                      m_trianglesOffset, m_verticesOffset, stretch);
+            m_verticesOffset += m_middleMeshData.Vertices.Length;
+            m_trianglesOffset += m_middleMeshData.Triangles.Length;
+        }
+
+        m_currentMeshData.Replace(m_endMeshData, point - Base(m_endMeshData), rotation, m_trianglesOffset, m_verticesOffset);
+        DrawMeshData(m_currentMeshData);
+        m_lastPoint = point;
+        m_lastRotation = rotation;
+        return true;
+    }
 
     private void DrawMeshData(MeshData meshData)
     {
@@ -131,6 +192,20 @@ public class MeshDrawerCable : MonoBehaviour
     [ContextMenu("GetMeshDataWithScale")]
     public void GetMeshDataWithScale()
     {
+        if (m_origMesh == null)
+            return;
+
+        var scale = m_targetMeshDataScale > 0f ? m_targetMeshDataScale : 1f;
+        m_wholeMeshData = new MeshData
+        {
+            Vertices = System.Array.ConvertAll(m_origMesh.vertices, vertex => vertex * scale),
+            Uvs = (Vector2[])m_origMesh.uv.Clone(),
+            Triangles = (int[])m_origMesh.triangles.Clone()
+        };
+        UpdateMinMaxPoints();
+        m_minPoint *= scale;
+        m_maxPoint *= scale;
+        SplitMeshData();
     }
 
     /// <summary>
@@ -195,19 +270,22 @@ public class MeshDrawerCable : MonoBehaviour
             var height = sourceVert.y - m_minPoint.y;
             // Below the x split goes to start, below the y split to middle, the rest to end; when
             // x is not below y the middle piece gets no triangles.
-            if (height < m_minPoint.y + m_heightSplit.x)
+            if (height < m_heightSplit.x)
             {
                 list2.Add(triangleIndex);
+                list4.Add(Zone.Start);
                 continue;
             }
 
-            if (height < m_minPoint.y + m_heightSplit.y)
+            if (height < m_heightSplit.y)
             {
                 list.Add(triangleIndex);
+                list4.Add(Zone.Middle);
                 continue;
             }
 
             list3.Add(triangleIndex);
+            list4.Add(Zone.End);
         }
 
         m_zones = list4;
@@ -221,7 +299,7 @@ public class MeshDrawerCable : MonoBehaviour
         {
             // The start pivot takes x and z from a vertex of the piece and y from the model
             // bottom, so the piece's base sits at height zero after SetPivot.
-            var startVert = m_startMeshData.Vertices[sourceMeshData.Triangles[list2[0]]];
+            var startVert = sourceMeshData.Vertices[sourceMeshData.Triangles[list2[0]]];
             start.x = startVert.x;
             start.y = m_minPoint.y;
             start.z = startVert.z;
@@ -235,7 +313,7 @@ public class MeshDrawerCable : MonoBehaviour
         
         if (list.Count > 0)
         {
-            var middleVert = m_middleMeshData.Vertices[sourceMeshData.Triangles[list[0]]];
+            var middleVert = sourceMeshData.Vertices[sourceMeshData.Triangles[list[0]]];
             m_middleMeshData.SetPivot(middleVert);
         }
 
@@ -247,7 +325,7 @@ public class MeshDrawerCable : MonoBehaviour
         // The end piece uses the same pivot rule as the start piece.
         if (list3.Count > 0)
         {
-            var endVert = m_endMeshData.Vertices[sourceMeshData.Triangles[list3[0]]];
+            var endVert = sourceMeshData.Vertices[sourceMeshData.Triangles[list3[0]]];
             start.x = endVert.x;
             start.y = m_minPoint.y;
             start.z = endVert.z;
@@ -257,7 +335,9 @@ public class MeshDrawerCable : MonoBehaviour
         // The middle length is the z gap between the first middle vertex and another vertex with
         // the same x and y, e.g. z 0.2 and 1.2 give 1.0; it stays 0 when no such vertex exists.
         m_middleLength = 0f;
-        Vector3 middleLength = m_middleMeshData.Vertices[m_middleMeshData.Triangles[list[0]]];
+        if (list.Count == 0)
+            return;
+        Vector3 middleLength = m_middleMeshData.Vertices[m_middleMeshData.Triangles[0]];
         for (var index = 0; index < m_middleMeshData.Triangles.Length; index++)
         {
             int vertexIndex = m_middleMeshData.Triangles[index];
@@ -283,6 +363,8 @@ public class MeshDrawerCable : MonoBehaviour
     public void MakeOrigMesh()
     {
         Mesh value = new Mesh();
+        if (m_wholeMeshData == null)
+            m_wholeMeshData = new MeshData();
         m_wholeMeshData.Clear();
         if (m_startMeshData != null)
             m_wholeMeshData.Replace(m_startMeshData, Vector3.zero, Quaternion.identity, 0, 0, -1);
@@ -312,20 +394,25 @@ public class MeshDrawerCable : MonoBehaviour
     [ContextMenu("MakeStartMesh")]
     public void MakeStartMesh()
     {
+        MakeMesh(m_startMeshData);
     }
 
     [ContextMenu("MakeMiddleMesh")]
     public void MakeMiddleMesh()
     {
+        MakeMesh(m_middleMeshData);
     }
 
     [ContextMenu("MakeEndMesh")]
     public void MakeEndMesh()
     {
+        MakeMesh(m_endMeshData);
     }
 
-    private void MakeMesh(MeshData meshData)
+    private Mesh MakeMesh(MeshData meshData)
     {
+        if (meshData == null)
+            return null;
         Mesh mesh = new Mesh();
         mesh.vertices = meshData.Vertices;
         mesh.triangles = meshData.Triangles;
@@ -343,6 +430,7 @@ public class MeshDrawerCable : MonoBehaviour
                                 : meshData == m_wholeMeshData
                                     ? "WholeCableMesh"
                                     : string.Empty;
+        return mesh;
     }
 
     /// <summary>
@@ -382,9 +470,9 @@ public class MeshDrawerCable : MonoBehaviour
         }
     }
 
-    private bool IsEnd(Zone zone) => false;
+    private bool IsEnd(Zone zone) => zone == Zone.End;
 
-    private bool IsStart(Zone zone) => false;
+    private bool IsStart(Zone zone) => zone == Zone.Start;
 
     private void OnDrawGizmos()
     {
@@ -429,34 +517,131 @@ public class MeshDrawerCable : MonoBehaviour
             {
                 Vertices[i] -= pivot;
             }
+            m_boundCalculated = false;
         }
 
+        /// <summary>
+        /// The box of the vertices, worked out once until the vertices change.
+        /// </summary>
         public Bounds GetBounds()
         {
-            return default(Bounds);
+            if (m_boundCalculated)
+                return m_bounds;
+            m_bounds = Vertices == null || Vertices.Length == 0 ? default(Bounds) : new Bounds(Vertices[0], Vector3.zero);
+            for (int i = 1; i < (Vertices?.Length ?? 0); i++)
+                m_bounds.Encapsulate(Vertices[i]);
+            m_boundCalculated = true;
+            return m_bounds;
         }
 
-        public float GetHeight() => 0f;
+        public float GetHeight() => GetBounds().size.y;
 
+        /// <summary>
+        /// Takes the given triangles (slots of their first index in the source) with the vertices
+        /// and uvs they use, renumbered from zero in the order met.
+        /// </summary>
         public void CopyFrom(MeshData sourceMeshData, System.Collections.Generic.List<int> triangleIndexes)
         {
+            var vertices = new System.Collections.Generic.List<Vector3>();
+            var uvs = new System.Collections.Generic.List<Vector2>();
+            var triangles = new System.Collections.Generic.List<int>();
+            var newIndexes = new System.Collections.Generic.Dictionary<int, int>();
+            foreach (var triangleIndex in triangleIndexes)
+            {
+                for (var corner = 0; corner < 3; corner++)
+                {
+                    var sourceIndex = sourceMeshData.Triangles[triangleIndex + corner];
+                    if (!newIndexes.TryGetValue(sourceIndex, out var index))
+                    {
+                        index = vertices.Count;
+                        newIndexes.Add(sourceIndex, index);
+                        vertices.Add(sourceMeshData.Vertices[sourceIndex]);
+                        if (sourceMeshData.Uvs != null && sourceIndex < sourceMeshData.Uvs.Length)
+                            uvs.Add(sourceMeshData.Uvs[sourceIndex]);
+                    }
+                    triangles.Add(index);
+                }
+            }
+            Vertices = vertices.ToArray();
+            Uvs = uvs.ToArray();
+            Triangles = triangles.ToArray();
+            m_boundCalculated = false;
         }
 
+        /// <summary>
+        /// Appends the given piece turned by the rotation and moved to the point.
+        /// </summary>
         public void Add(MeshData targMeshData, Vector3 atPoint, Quaternion? rotation = null)
         {
+            Replace(targMeshData, atPoint, rotation ?? Quaternion.identity, 0, 0);
         }
 
+        /// <summary>
+        /// Appends this piece to the given data.
+        /// </summary>
         public void AddTo(MeshData targMeshData, Vector3 atPoint, Quaternion rotation, float lengMultiplier = -1f, Quaternion? targRotation = null)
         {
-
+            targMeshData.Replace(this, atPoint, rotation, 0, 0, lengMultiplier, targRotation);
         }
 
+        /// <summary>
+        /// Writes the piece after the vertices and triangles of the given pieces.
+        /// </summary>
         public void Replace(MeshData targMeshData, Vector3 atPoint, Quaternion rotation, float lengMultiplier = -1f, Quaternion? targRotation = null, params MeshData[] offsetMeshData)
         {
+            int trianglesOffset = 0;
+            int vertsOffset = 0;
+            foreach (var offset in offsetMeshData)
+            {
+                trianglesOffset += offset.Triangles.Length;
+                vertsOffset += offset.Vertices.Length;
+            }
+            Replace(targMeshData, atPoint, rotation, trianglesOffset, vertsOffset, lengMultiplier, targRotation);
         }
 
+        /// <summary>
+        /// Writes the piece from the given offsets on and drops what stood after them; zero offsets
+        /// append. The piece's height (y) is stretched by the multiplier when it is positive, and its
+        /// vertices turn from the rotation towards the target rotation as they go up.
+        /// </summary>
         public void Replace(MeshData targMeshData, Vector3 atPoint, Quaternion rotation, int trianglesOffset = 0, int vertsOffset = 0, float lengMultiplier = -1f, Quaternion? targRotation = null)
         {
+            Vertices ??= new Vector3[0];
+            Uvs ??= new Vector2[0];
+            Triangles ??= new int[0];
+            if (vertsOffset <= 0)
+                vertsOffset = Vertices.Length;
+            if (trianglesOffset <= 0)
+                trianglesOffset = Triangles.Length;
+
+            var height = targMeshData.GetHeight();
+            var vertices = new Vector3[vertsOffset + targMeshData.Vertices.Length];
+            System.Array.Copy(Vertices, vertices, Mathf.Min(vertsOffset, Vertices.Length));
+            for (int i = 0; i < targMeshData.Vertices.Length; i++)
+            {
+                var vertex = targMeshData.Vertices[i];
+                if (lengMultiplier > 0f)
+                    vertex.y *= lengMultiplier;
+                var turn = targRotation == null || height <= 0f
+                               ? rotation
+                               : Quaternion.Slerp(rotation, targRotation.Value, targMeshData.Vertices[i].y / height);
+                vertices[vertsOffset + i] = atPoint + turn * vertex;
+            }
+
+            var uvs = new Vector2[vertsOffset + targMeshData.Vertices.Length];
+            System.Array.Copy(Uvs, uvs, Mathf.Min(vertsOffset, Uvs.Length));
+            if (targMeshData.Uvs != null)
+                System.Array.Copy(targMeshData.Uvs, 0, uvs, vertsOffset, Mathf.Min(targMeshData.Uvs.Length, targMeshData.Vertices.Length));
+
+            var triangles = new int[trianglesOffset + targMeshData.Triangles.Length];
+            System.Array.Copy(Triangles, triangles, Mathf.Min(trianglesOffset, Triangles.Length));
+            for (int i = 0; i < targMeshData.Triangles.Length; i++)
+                triangles[trianglesOffset + i] = targMeshData.Triangles[i] + vertsOffset;
+
+            Vertices = vertices;
+            Uvs = uvs;
+            Triangles = triangles;
+            m_boundCalculated = false;
         }
 
         /// <summary>
@@ -467,6 +652,7 @@ public class MeshDrawerCable : MonoBehaviour
             Triangles = new int[0];
             Vertices = new Vector3[0];
             Uvs = new Vector2[0];
+            m_boundCalculated = false;
             if (mf != null)
             {
                 var mesh = mf.mesh;

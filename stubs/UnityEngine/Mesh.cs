@@ -1,4 +1,4 @@
-// UnityEngine.Mesh: plain stand-in that keeps the mesh's vertices, triangles, uvs and local bounds (nothing is drawn); a MeshCollider takes the bounds as its box.
+// UnityEngine.Mesh: plain stand-in that keeps the mesh's vertices, triangles, uvs and local bounds, recalculated from the vertices (nothing is drawn); a MeshCollider takes the bounds as its box.
 namespace UnityEngine
 {
 	public class Mesh : Object
@@ -16,8 +16,13 @@ namespace UnityEngine
 			uv = new Vector2[0];
 		}
 
+		/// <summary>The box of the vertices (an empty box at the origin without vertices).</summary>
 		public void RecalculateBounds()
 		{
+			var box = new Bounds(vertices.Length == 0 ? Vector3.zero : vertices[0], Vector3.zero);
+			foreach (Vector3 vertex in vertices)
+				box.Encapsulate(vertex);
+			bounds = box;
 		}
 
 		public void RecalculateNormals()

@@ -295,6 +295,34 @@ namespace Game.Tests.Wires
 		}
 	
 		[Fact]
+		public void TheCableDrawerLaysItsPiecesAlongTheDrawnPoints()
+		{
+			var drawer = Part("CableDrawer").GetComponent<MeshDrawerCable>();
+			Vector3 start = drawer.transform.position, bend = start + new Vector3(2f, 0f, 0f), end = bend + new Vector3(2f, 1f, 0f);
+			Assert.False(drawer.ContinueDraw(start));
+			Assert.True(drawer.ContinueDraw(bend));
+			Assert.True(drawer.ContinueDraw(end));
+			Assert.False(drawer.ContinueDraw(start), "a step back is refused");
+
+			Mesh mesh = drawer.GetComponent<MeshFilter>().mesh;
+			Assert.Same(mesh, drawer.GetComponent<MeshCollider>().sharedMesh);
+			// A start, two middles and an end piece, each of six vertices and four triangles.
+			Assert.Equal(24, mesh.vertices.Length);
+			Assert.Equal(16 * 3, mesh.triangles.Length);
+			Assert.Equal(24, mesh.uv.Length);
+			Assert.All(mesh.triangles, index => Assert.InRange(index, 0, 23));
+			Vector3 tip = end + new Vector3(2f, 1f, 0f).normalized * 0.5f;
+			foreach (Vector3 point in new[] { start, bend, end, tip, start + new Vector3(0f, 0.25f, 0f), bend + new Vector3(0f, -0.25f, 0f) })
+				Assert.Contains(mesh.vertices, v => (v - drawer.transform.InverseTransformPoint(point)).magnitude < 1e-4f);
+			// The end piece's side corner, a quarter unit across the last step, reaches farthest.
+			Assert.Equal(drawer.transform.InverseTransformPoint(tip).x + 0.25f / Mathf.Sqrt(5f), mesh.bounds.max.x, 3);
+
+			drawer.ClearCurrent();
+			Assert.Empty(drawer.GetComponent<MeshFilter>().mesh.vertices);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
 		public void DrawnWiresJoinTheirDotsHideTheirRivalsResetOnCollisionOrClickAndCompleteTheModule()
 		{
 			var module = Module<Mechanics.DrawLightUp.DrawLightUp>();
