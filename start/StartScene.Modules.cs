@@ -25,6 +25,7 @@ namespace Start
 			public const string HourGlass = "Level_HourGlass";
 			public const string InsertChip = "Level_InsertChip";
 			public const string ConnectAPlug = "Level_ConnectAPlug";
+			public const string SlotMachine = "Level_SlotMachine";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -65,6 +66,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.HourGlass, level => new ModuleClass[] { HourGlassModule(level) });
 			ModuleLevel(ModuleLevels.InsertChip, level => new ModuleClass[] { InsertChipModule(level) });
 			ModuleLevel(ModuleLevels.ConnectAPlug, level => new ModuleClass[] { ConnectAPlugModule(level) });
+			ModuleLevel(ModuleLevels.SlotMachine, level => new ModuleClass[] { SlotMachineModule(level) });
 
 			int number = 2;
 			foreach (string name in ModuleLevels.Prefabs.Keys)

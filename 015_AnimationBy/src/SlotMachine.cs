@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using Assets.Scripts.SlotMachine;
-using Core;
 using UnityEngine;
 
 public class SlotMachine : ModuleClass, IPasswordProvider
@@ -40,13 +39,14 @@ public class SlotMachine : ModuleClass, IPasswordProvider
         base.Awake();
         m_neonMaterial = m_slotMachineMaterial.GetComponent<MeshRenderer>().material;
         m_handleAngle = m_handle.transform.localEulerAngles.z;
+        SetInteractionArray(m_interactObjects);
         // The code loaded from PlayerPrefs is sent along with the completion message.
-        Password = PlayerPrefs.GetString(FirebaseConfigManager.GetConfig<AppConfig>().PasswordKey);
+        Password = PlayerPrefs.GetString(FirebaseManager.Instance.GetConfig(PasswordKey));
     }
 
     private void OnEnable()
     {
-        Color color = GameManager.Instance.Color;
+        Color color = m_defaultColor;
         m_neonMaterial.SetColor("_EmissionColor", color);
         // Read back after setting, so the default is the theme colour as the material stores it.
         m_defaultColor = m_neonMaterial.GetColor("_EmissionColor");
@@ -56,7 +56,7 @@ public class SlotMachine : ModuleClass, IPasswordProvider
         m_colorG = (m_defaultColor.g / 0.8f) * color.g;
         m_colorB = (m_defaultColor.b / 0.8f) * color.b;
         // A stage already finished is shown off, with no neon or handle, so it cannot be replayed.
-        if (GameManager.Instance.IsCompleteStage)
+        if (IsCompleted)
         {
             m_neonMaterial.SetColor("_EmissionColor",m_defaultColor);
             m_slotMachineMaterial.GetComponent<MeshRenderer>().material = m_disableMaterial;
@@ -65,14 +65,18 @@ public class SlotMachine : ModuleClass, IPasswordProvider
         }
     }
 
-    private void OnDestroy()
+    private new void OnDestroy()
     {
+        base.OnDestroy();
         m_neonMaterial.SetColor("_EmissionColor", m_defaultColor);
         m_slotMachineMaterial.GetComponent<MeshRenderer>().material = m_disableMaterial;
     }
 
+    /// <summary>Pulling the handle spins the rolls.</summary>
     protected override void Interact(GameObject interactObject)
     {
+        if (interactObject == m_handle)
+            Run();
     }
 
     private void Run()
@@ -83,11 +87,11 @@ public class SlotMachine : ModuleClass, IPasswordProvider
         // A new spin stops the previous spin, its neon pulse and its sound before starting again.
         if (m_runCoroutine != null)
         {
-            SoundController.Stop();
             StopCoroutine(m_runCoroutine);
             StopCoroutine(m_neonCoroutine);
         }
 
+        PlayAudioByName(rollSound);
         m_runCoroutine = StartCoroutine(RunCoroutine());
     }
 
@@ -114,7 +118,8 @@ public class SlotMachine : ModuleClass, IPasswordProvider
             x.SelfCanActivate = enableSelf;
         });
 
-        while (m_rolls.TrueForAll(x => x.LocalState == 0)) yield return null;
+        // The spin is judged once every roll has stopped.
+        while (m_rolls.Exists(x => x.LocalState == 0)) yield return null;
         // The spin counts as a win only when every roll stopped on its target.
         if (m_rolls.TrueForAll(x => x.CurrentValue == x.SelectedIndex))
         {
@@ -122,19 +127,18 @@ public class SlotMachine : ModuleClass, IPasswordProvider
             m_rolls.ForEach(x => m_values.Add(x.SelectedIndex));
             StopCoroutine(m_neonCoroutine);
             m_neonMaterial.SetColor("_EmissionColor", m_defaultColor);
-            SoundController.Stop();
-             // Game sound is paused during the two end cues and resumed after them.
-             SoundService.Instance.PauseSound();
-            SoundController.PlayOneShot("SlotTask_End",transform.position);
-            SoundController.PlayOneShot("SlotTask_Complete",transform.position);
-            SoundService.Instance.PlaySound();
-           MessageBus.Instance.Send(MessageType.SlotComplet).WithData("SlotComplet",Password);
+            PlayAudioByName("SlotTask_End");
+            PlayAudioByName("SlotTask_Complete");
+            // The rolls' values are the password, saved where Awake loads it and handed on to the
+            // module that reads this provider.
+            Password = string.Concat(m_values);
+            PlayerPrefs.SetString(FirebaseManager.Instance.GetConfig(PasswordKey), Password);
+            IsPasswordReady = true;
             // The completed flag is saved before the stage is marked complete, so the win is
             // stored even if listeners fail.
-            DataManager.Data.SlotMachine.isSlotCompletet[SlotMachineProgress.slotMachineArrayPosition] = true;
-            DataManager.SaveData();
-            GameManager.Instance.IsCompleteStage = true;
-            GameManager.Instance.OnIsCompleteStageChanged(this,true);
+            PlayerPrefs.SetInt(SlotMachineProgress.CompletedKey, 1);
+            PlayerPrefs.Save();
+            IsCompleted = true;
             m_slotMachineMaterial.GetComponent<MeshRenderer>().material = m_enableMaterial;
             m_neon.SetActive(false);
             m_handle.SetActive(false);
@@ -170,6 +174,9 @@ public class SlotMachine : ModuleClass, IPasswordProvider
             }
         }
     }
+
+    /// <summary>The remote setting naming the saved password's key.</summary>
+    public const string PasswordKey = "PasswordKey";
 
     public bool IsPasswordReady { get; private set; }
 

@@ -588,5 +588,25 @@ namespace Game.Tests.Bomb
 			Assert.Contains(module, s_solved);
 			Assert.Empty(EngineHost.Exceptions);
 		}
-	}
+
+		[Fact]
+		public void SlotMachineSpinsOnAPullStopsOnTheConfigsValuesAndSavesTheWinWithItsPassword()
+		{
+			Play(ModuleLevels.SlotMachine);
+			var machine = Module<SlotMachine>();
+
+			TapOn("Handle");
+			Assert.False(machine.IsCompleted);
+			Assert.True(EngineHost.RunUntil(() => machine.IsCompleted, 5f), "the rolls did not stop on their values");
+			int[] shown = s_bomb.GetComponentsInChildren<SlotMachineItem>().Select(item => item.Id).ToArray();
+			Assert.Equal(new[] { 9, 0, 0 }, shown);
+			Assert.True(machine.IsPasswordReady);
+			Assert.Equal("900", machine.Password);
+			Assert.Equal(1, PlayerPrefs.GetInt(SlotMachineProgress.CompletedKey));
+			Assert.Equal("Enabled", Part("Body").GetComponent<MeshRenderer>().material.name);
+			Assert.False(Part("Handle").activeSelf);
+			Assert.Contains(machine, s_solved);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+}
 }
