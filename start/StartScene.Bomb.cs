@@ -44,12 +44,6 @@ namespace Start
 			blinking.name = nameof(BlinkingObjectsConfig);
 			EngineHost.RegisterResource(nameof(BlinkingObjectsConfig), blinking);
 
-			var instruments = ScriptableObject.CreateInstance<ModuleInstruments>();
-			instruments.Configs = new List<ModuleInstrument>
-			{
-				Tool(GoldenScrewdriverId, ModuleType.RotationModule, 1, 10),
-				Tool(ScrewdriverId, ModuleType.RotationModule, 0, 0)
-			};
 			var levels = ScriptableObject.CreateInstance<LevelsConfig>();
 			levels.levels = new List<Level> { new Level { level_number = 1, level_name = BombLevel.Name } };
 			levelPrefab = LevelPrefab(levels.levels[0].level_name);
@@ -71,9 +65,22 @@ namespace Start
 			}).ToArray();
 
 			return ScriptableObject.CreateInstance<BombGameInstaller>()
-				.Set("instrumentsController", new InstrumentsController().Set("_insturmentsConfig", instruments))
+				.Set("instrumentsController", new InstrumentsController().Set("_insturmentsConfig", s_instruments))
 				.Set("bonusLevelsConfig", bonusLevels)
 				.Set("bonusLevelGiftsToIcons", giftsToIcons);
+		}
+
+		/// <summary>The tools' config asset, which the bomb's instruments and the gifts' tool preview share.</summary>
+		private static ModuleInstruments s_instruments;
+
+		private static void Instruments()
+		{
+			s_instruments = ScriptableObject.CreateInstance<ModuleInstruments>();
+			s_instruments.Configs = new List<ModuleInstrument>
+			{
+				Tool(GoldenScrewdriverId, ModuleType.RotationModule, 1, 10),
+				Tool(ScrewdriverId, ModuleType.RotationModule, 0, 0)
+			};
 		}
 
 		private static ModuleInstrument Tool(string id, ModuleType moduleType, int level, int levelId)
@@ -85,6 +92,8 @@ namespace Start
 			tool.ModuleType = moduleType;
 			tool.InstrumentLevel = level;
 			tool.LevelId = levelId;
+			tool.options.Status = StatusOption.withLevels;
+			tool.options.ItemDetailScaleDefault = 0.5f;
 			tool.Prefab = prefab.AddComponent<Instrument>().Set("_objectsNotForPreview", new GameObject[0]);
 			return tool;
 		}

@@ -17,7 +17,7 @@ namespace Start
 
 		/// <summary>
 		/// The wheel's gifts, as the gifts' resources hold them: coins, a tool for the skin sector, a character, a
-		/// customization and an instrument.
+		/// customization and an instrument (the bomb's golden screwdriver).
 		/// </summary>
 		private static GiftConfig[] WheelGifts() => new GiftConfig[]
 		{
@@ -27,7 +27,7 @@ namespace Start
 				.Set("characterItem", new CharacterItem { Id = "wheel_character", m_incomeValue = 2, m_incomePeriod = 1 }),
 			ScriptableObject.CreateInstance<CustomizationGiftConfig>().Set("m_id", "wheel_customization")
 				.Set("customizationItem", new CustomizationItem { Id = "wheel_customization" }),
-			ScriptableObject.CreateInstance<ModuleInstrument>().Set("m_id", "wheel_instrument")
+			s_instruments.GetItemById(GoldenScrewdriverId)
 		};
 
 		private static GiftConfig Coins(string id, double value) =>
@@ -39,7 +39,7 @@ namespace Start
 		/// </summary>
 		private static Loading FortuneWheel(GameObject loaders)
 		{
-			string[] gifts = { "wheel_coins_50", "wheel_coins_100", "wheel_tools", "wheel_character", "wheel_coins_200", "wheel_customization", "wheel_coins_500", "wheel_instrument" };
+			string[] gifts = { "wheel_coins_50", "wheel_coins_100", "wheel_tools", "wheel_character", "wheel_coins_200", "wheel_customization", "wheel_coins_500", GoldenScrewdriverId };
 			WheelGiftConfig = ScriptableObject.CreateInstance<WheelGiftConfig>();
 			WheelGiftConfig.enabled = true;
 			WheelGiftConfig.m_openWheelLevel = 3;
@@ -98,7 +98,8 @@ namespace Start
 				.Set("m_fullCircles", 3)
 				.Set("m_maxLerpRotationTime", 4f)
 				.Set("m_Camera3DTransform", Child(wheel, "Camera3D").transform)
-				.Set("m_RewardUI3DObject", reward3D.AddComponent<UI3DObject>().Set("m_TargetObject", rewardTarget.transform))
+				.Set("m_RewardUI3DObject", reward3D.AddComponent<UI3DObject>().Set("m_TargetObject", rewardTarget.transform)
+					.Set("lightCaseConfig", new LightCaseConfig { appearAnimationDuration = 0.3f, appearAnimationCurve = new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)) }))
 				.Set("m_RewardAnimator", reward.AddComponent<Animator>())
 				.Set("m_RewardOpenParticleSystem", Child<ParticleSystem>(reward, "OpenFX"))
 				.Set("m_FlyItemsSpawner", Child<FlyItemsSpawner>(wheel, "FlyItems")

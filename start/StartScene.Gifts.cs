@@ -19,6 +19,7 @@ namespace Start
 
 		private static void BuildGifts(SceneContext context)
 		{
+			Instruments();
 			var coins = ScriptableObject.CreateInstance<CoinsGiftConfig>();
 			coins.m_id = "coins_100";
 			coins.m_value = 100;
@@ -68,7 +69,7 @@ namespace Start
 			getters.AddComponent<GetCoinsGift>();
 			getters.AddComponent<GetToolsGift>();
 			getters.AddComponent<GetWeldingGift>();
-			var installer = getters.AddComponent<GiftsInstaller>().Set("m_GiftsResources", resources);
+			var installer = getters.AddComponent<GiftsInstaller>().Set("m_GiftsResources", resources).Set("m_ModuleInstruments", s_instruments);
 			context.Installers = new List<MonoInstaller>(context.Installers) { installer };
 
 			var window = new GameObject(GiftsWindow);

@@ -10,6 +10,8 @@ public class UI3DObject : MonoBehaviour
 
     public Transform TargetObject => m_TargetObject;
 
+    public LightCaseConfig lightCaseConfig;
+
     /// <summary>
     /// Hides the shown model.
     /// </summary>

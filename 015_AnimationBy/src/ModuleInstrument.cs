@@ -20,6 +20,16 @@ public class ModuleInstrument : GiftConfig
 	[SerializeField] private float m_multipleScale;
 	[SerializeField] private bool m_needOverrideRotation;
 	[SerializeField] private Vector3 m_overrideRotation;
+	public InstrumentOptions options = new InstrumentOptions();
+
+	/// <summary>How the tool is given and the scales of its 3D preview in a gift (ToolPreview).</summary>
+	[Serializable]
+	public class InstrumentOptions
+	{
+		public StatusOption Status;
+		public float ItemDetailScaleDefault = 1f;
+		public float ItemDetailScaleCase = 1f;
+	}
 
 	public class InstrumentData : Model.Item.Item, IItemView
 	{

@@ -1,37 +1,32 @@
 using System;
 using System.Linq;
 using DG.Tweening;
-using Modules.Rooms.Scripts.Data;
-using Modules.Rooms.Scripts.Interfaces;
-using RenvaVan.Cores.Rooms.Data;
-using UI3D;
-using UI3D.Cameras;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using Zenject;
 using RaldeRa.Gifts;
-using FortuneWheel;
-using ModuleInstrument;
+using static ModuleInstrument;
 
-public class ToolPreview : GiftsManager.IOverrideItemShower, FortuneWheelManager.IOverrideItemShower
+public class ToolPreview : GiftsManager.IOverrideItemShower
 {
 	private GameObject toolPreview;
 
 	[Inject]
 	private DiContainer diContainer;
 
+	[Inject]
+	private ModuleInstruments instruments;
+
 	public bool IsSupportItem(GiftConfig item)
 	{
 		// Only gifts found in the instrument data with status withLevels are handled here.
-		return CoreModule.Get<ModuleInstrument.InstrumentModule>()
-			.Datas.Any(itemData => item == itemData && itemData.options.Status == StatusOption.withLevels);
+		return instruments.Configs.Any(itemData => item == itemData && itemData.options.Status == StatusOption.withLevels);
 	}
 
 	public void Show(GiftConfig gift, UI3DObject ui3dObj, Action<Transform> callback)
 	{
 		// First throws if the gift is not in Datas.
-		var itemData = CoreModule.Get<ModuleInstrument.InstrumentModule>()
-			.Datas.First(c => c == gift);
+		var itemData = instruments.Configs.First(c => c == gift);
 
 		// Any earlier preview is destroyed, so repeated Show calls leave only one instance.
 		if (toolPreview != null)
@@ -41,7 +36,7 @@ public class ToolPreview : GiftsManager.IOverrideItemShower, FortuneWheelManager
 
 		// The prefab is created through Zenject, so its components get injected. Its local
 		// position is kept and serves as the bounce base.
-		var item = diContainer.InstantiatePrefab(itemData.prefab, ui3dObj.transform);
+		var item = diContainer.InstantiatePrefab(itemData.Prefab, ui3dObj.transform);
 		item.transform.localRotation = Quaternion.identity;
 		item.transform.localScale = Vector3.one;
 

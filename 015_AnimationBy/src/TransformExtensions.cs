@@ -3,6 +3,12 @@ using UnityEngine;
 
 public static class TransformExtensions
 {
+	public static ScaleTransition LocalScaleTransition(this Transform transform, Vector3 from, Vector3 to, float duration,
+		AnimationCurve curve)
+	{
+		return new ScaleTransition(transform, from, to, duration, curve);
+	}
+
 	/// <summary>
 	/// Both tweens are returned paused with auto-kill off, so the caller plays them and must kill
 	/// them.
