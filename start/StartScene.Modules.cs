@@ -25,6 +25,7 @@ namespace Start
 			public const string HourGlass = "Level_HourGlass";
 			public const string InsertChip = "Level_InsertChip";
 			public const string ConnectAPlug = "Level_ConnectAPlug";
+			public const string ParkingJam = "Level_ParkingJam";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -65,6 +66,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.HourGlass, level => new ModuleClass[] { HourGlassModule(level) });
 			ModuleLevel(ModuleLevels.InsertChip, level => new ModuleClass[] { InsertChipModule(level) });
 			ModuleLevel(ModuleLevels.ConnectAPlug, level => new ModuleClass[] { ConnectAPlugModule(level) });
+			ModuleLevel(ModuleLevels.ParkingJam, level => new ModuleClass[] { ScrewCrossModule(level) });
 
 			int number = 2;
 			foreach (string name in ModuleLevels.Prefabs.Keys)

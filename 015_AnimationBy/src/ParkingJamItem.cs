@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using DG.Tweening;
-using ModestTree;
 using UniRx;
 using UnityEngine;
 
@@ -57,14 +56,26 @@ public class
 
     #region API
 
+    /// <summary>
+    /// Keeps the config and builds the mesh from the prototype as long as the item's shape (one cell
+    /// when it has none), else from the first.
+    /// </summary>
     public void Create(ParkingJamItemConfig config)
     {
+        m_config = config;
+        int length = config.TargetShape != null ? Math.Max(1, config.TargetShape.RShape.Count) : 1;
+        var protatype = config.Protatypes.Find(p => p.Length == length) ?? config.Protatypes[0];
+        Instantiate(protatype.Item, m_mesh.transform);
         m_mesh.transform.localPosition = Vector3.zero;
     }
 
-
+    /// <summary>The item stands in its cell again, shown, its body held by the scene.</summary>
     public void Initialize()
     {
+        IsRemoved = false;
+        m_rigidbody.isKinematic = false;
+        m_rigidbody.detectCollisions = true;
+        gameObject.SetActive(true);
     }
 
     

@@ -13,6 +13,9 @@ public enum ParkingJamItemType
     /// editing.
     /// </summary>
     Block = 10,
+    Horizontal,
+    FourDirect,
+    SixDirect,
 }
 
 [CreateAssetMenu(menuName = "ScriptableObjects/ParkingJamItemConfig")]
@@ -25,7 +28,16 @@ public class ParkingJamItemConfig : ScriptableObject
         public GameObject Item;
     }
 
+    /// <summary>The cells the item covers, relative to its own cell.</summary>
+    [Serializable]
+    public class Shape
+    {
+        public List<Vector2Int> RShape = new List<Vector2Int>();
+    }
+
     public ParkingJamItemType Type;
+    public float MoveSpeed = 1.5f;
+    public Shape TargetShape;
     public Texture SpriteInEditor;
     
     public Texture SpriteInGame;

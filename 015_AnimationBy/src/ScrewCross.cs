@@ -1,21 +1,28 @@
 using System;
 using Lean.Touch;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using static ParkingJamSceneController;
+using System.Collections;
 
-public class ScrewCross : ModuleClass
+public class ScrewCross : ModuleClass, ScrewDriversInterface
 {
     [SerializeField]
     private float m_leinghtBolt;
     [SerializeField]
     private GameObject m_fx;
+    [SerializeField]
+    private ModuleClass ModuleToDeactivate;
+    [SerializeField]
+    private float m_fxTime = 1f;
 
-    public override ModuleType ModuleType => ModuleType.ScrewCross;
+    public override ModuleType ModuleType => ModuleType.Screws;
     internal bool m_stopScrew = false;
     Vector3 m_originalPosition;
     private bool m_isPressed;
     private int m_fingerIndex;
+    private bool m_isShowUI;
+
+    /// <summary>A finger holds the screw while the module is not yet done.</summary>
+    private bool IsUsed => m_isPressed && !completed;
 
     protected override void Awake()
     {
@@ -29,7 +36,7 @@ public class ScrewCross : ModuleClass
         ParkingJamSceneController.Instance.Horde++;
         if (ModuleToDeactivate != null)
         {
-            if (!ModuleToDeactivate.IsActive)
+            if (!ModuleToDeactivate.IsModuleActive)
                 ModuleToDeactivate.DeactivateModule();
 
         }
@@ -44,12 +51,13 @@ public class ScrewCross : ModuleClass
 
     public override void DeactivateModule()
     {
+        m_isPressed = false;
+        m_isShowUI = false;
         ScrewDriverBehaviour.Instance.ScrewDriverPool.Add(this as ScrewDriversInterface);
         ParkingJamSceneController.Instance.ScrewDrivers.Add(this);
         LeanTouch.OnFingerDown -= OnFingerDown;
         LeanTouch.OnFingerUp -= OnFingerUp;
 
-        Debug.LogError("Activate successfully own screw!");
         ParkingJamUiController.Instance.CheckComplete();
     }
 
@@ -95,6 +103,13 @@ public class ScrewCross : ModuleClass
                     {
                         m_leinghtBolt = 0;
                     }
+
+                    // The bolt is out: the screw is done and leaves the scene's jam.
+                    if (m_leinghtBolt <= 0)
+                    {
+                        TryCompleteModule();
+                        DeactivateModule();
+                    }
                 }
             }
         }
@@ -103,6 +118,13 @@ public class ScrewCross : ModuleClass
         {
             ParkingJamUiController.Instance.ShowHint(gameObject.transform.localPosition);
         }
+    }
+
+    /// <summary>The screw's effect shows for a moment as it starts.</summary>
+    private IEnumerator ShowFx()
+    {
+        yield return new WaitForSeconds(m_fxTime);
+        m_fx.SetActive(false);
     }
 
     private void OnFingerDown(LeanFinger finger)

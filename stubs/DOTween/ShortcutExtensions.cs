@@ -17,6 +17,17 @@ namespace DG.Tweening
 		public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration) =>
 			DOTween.To(() => target.localPosition, v => target.localPosition = v, endValue, duration);
 
+		/// <summary>Moves by the offset, adding to other tweens running on the same position.</summary>
+		public static Tweener DOBlendableMoveBy(this Transform target, Vector3 byValue, float duration)
+		{
+			Vector3 applied = Vector3.zero;
+			return DOTween.To(() => 0f, t =>
+			{
+				target.position += byValue * t - applied;
+				applied = byValue * t;
+			}, 1f, duration);
+		}
+
 		public static Tweener DOLocalMoveY(this Transform target, float endValue, float duration) =>
 			DOTween.To(() => target.localPosition.y, y => target.localPosition = new Vector3(target.localPosition.x, y, target.localPosition.z), endValue, duration);
 

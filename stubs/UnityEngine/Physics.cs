@@ -17,6 +17,16 @@ namespace UnityEngine
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
 			Cast(ray, radius, out hitInfo, maxDistance, layerMask);
 
+		/// <summary>Every collider the ray crosses, nearest first.</summary>
+		public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers) =>
+			Colliders(layerMask)
+				.Where(c => !c.bounds.Contains(ray.origin))
+				.Select(c => (collider: c, distance: Intersect(ray, c.bounds, 0f)))
+				.Where(h => h.distance.HasValue && h.distance.Value <= maxDistance)
+				.OrderBy(h => h.distance.Value)
+				.Select(h => new RaycastHit { collider = h.collider, distance = h.distance.Value, point = ray.GetPoint(h.distance.Value) })
+				.ToArray();
+
 		/// <summary>The colliders (triggers too) whose bounds touch the box; the box's rotation is not applied.</summary>
 		public static Collider[] OverlapBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = AllLayers)
 		{

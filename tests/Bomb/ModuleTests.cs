@@ -588,5 +588,40 @@ namespace Game.Tests.Bomb
 			Assert.Contains(module, s_solved);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		[Fact]
+		public void CrossScrewIsDraggedOutAndTheJamsCarsLeaveAsTheirTypeSays()
+		{
+			Play(ModuleLevels.ParkingJam);
+			var screw = Module<ScrewCross>();
+			var (driver, block, red) = (Part("CarFourDirect"), Part("CarBlock"), Part("CarRed"));
+			Vector3 driverStart = driver.transform.position, redStart = red.transform.position;
+			Assert.True(Part("ScrewFx").activeSelf);
+			Assert.Equal(1, ParkingJamSceneController.Instance.Horde);
+
+			// The player grabs the screw and drags it out, away from where it sat.
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(screw.gameObject));
+			Input.Touches.Add(new Touch { position = new Vector2(5f, 5f) });
+			EngineHost.Frame();
+			Assert.True(Part("Hint").activeSelf);
+			Assert.False(screw.IsCompleted);
+			EngineHost.RunFrames(2);
+			Input.Touches.Clear();
+			LeanTouch.Up(finger, false);
+			Assert.True(screw.IsCompleted);
+			Assert.Contains(screw, s_solved);
+			Assert.Contains(screw, ParkingJamSceneController.Instance.ScrewDrivers);
+			Assert.False(Part("Hint").activeSelf);
+
+			Assert.False(block.activeSelf);
+			Assert.Contains("pj_run", driver.GetComponent<Animator>().Triggers);
+			EngineHost.RunFor(1.5f);
+			Assert.True(driver.transform.position.z > driverStart.z && red.transform.position.y > redStart.y);
+			EngineHost.RunFor(3f);
+			Assert.Equal(driverStart + Vector3.forward * 10f, driver.transform.position);
+			Assert.Equal(redStart + Vector3.up * 30f, red.transform.position);
+			Assert.False(driver.activeSelf || red.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }

@@ -1,0 +1,48 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Start
+{
+	/// <summary>The parking jam: a cross screw holds three cars in; the Ikea assembly; each a module level's bomb as its prefab holds it.</summary>
+	public static partial class StartScene
+	{
+		/// <summary>
+		/// The jam's scene, its pool and its hint, the cross screw and three cars: one that drives out, a
+		/// block that hides and a red one that rises away.
+		/// </summary>
+		private static ScrewCross ScrewCrossModule(GameObject level)
+		{
+			GameObject jam = Child(level, "ParkingJam", Vector3.zero);
+			jam.AddComponent<ParkingJamSceneController>();
+			jam.AddComponent<ScrewDriverBehaviour>();
+			var cars = new List<ParkingJamItem>();
+			foreach (var type in new[] { ParkingJamItemType.FourDirect, ParkingJamItemType.Block, ParkingJamItemType.Red })
+			{
+				GameObject body = EngineHost.CreatePrefab("CarBody");
+				Mesh(body);
+				var config = ScriptableObject.CreateInstance<ParkingJamItemConfig>();
+				config.Type = type;
+				config.MoveSpeed = 1.5f;
+				config.TargetShape = new ParkingJamItemConfig.Shape { RShape = new List<Vector2Int> { new Vector2Int(0, 0), new Vector2Int(0, 1) } };
+				config.Protatypes = new List<ParkingJamItemConfig.Protatype> { new ParkingJamItemConfig.Protatype { Length = 2, Item = body } };
+				GameObject car = Child(jam, "Car" + type, new Vector3(cars.Count * 2f - 2f, -3f, 0f));
+				var item = car.AddComponent<ParkingJamItem>()
+					.Set("m_mesh", Child(car, "Mesh", Vector3.zero))
+					.Set("m_animator", car.AddComponent<Animator>())
+					.Set("m_rigidbody", car.AddComponent<Rigidbody>());
+				item.Create(config);
+				item.Initialize();
+				cars.Add(item);
+			}
+			jam.AddComponent<ParkingJamUiController>()
+				.Set("m_hint", Inactive(jam, "Hint"))
+				.Set("m_items", cars.ToArray());
+
+			GameObject screw = Child(jam, "ScrewCross", new Vector3(0f, 1f, 0f));
+			screw.AddComponent<BoxCollider>();
+			return screw.AddComponent<ScrewCross>()
+				.Set("m_leinghtBolt", 3f)
+				.Set("m_fx", Inactive(screw, "ScrewFx"));
+		}
+	}
+}
