@@ -26,6 +26,7 @@ namespace Start
 			public const string InsertChip = "Level_InsertChip";
 			public const string ConnectAPlug = "Level_ConnectAPlug";
 			public const string ParkingJam = "Level_ParkingJam";
+			public const string Ikea = "Level_Ikea";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -67,6 +68,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.InsertChip, level => new ModuleClass[] { InsertChipModule(level) });
 			ModuleLevel(ModuleLevels.ConnectAPlug, level => new ModuleClass[] { ConnectAPlugModule(level) });
 			ModuleLevel(ModuleLevels.ParkingJam, level => new ModuleClass[] { ScrewCrossModule(level) });
+			ModuleLevel(ModuleLevels.Ikea, level => new ModuleClass[] { IkeaModule(level) });
 
 			int number = 2;
 			foreach (string name in ModuleLevels.Prefabs.Keys)

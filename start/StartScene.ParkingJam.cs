@@ -44,5 +44,44 @@ namespace Start
 				.Set("m_leinghtBolt", 3f)
 				.Set("m_fx", Inactive(screw, "ScrewFx"));
 		}
+
+		/// <summary>
+		/// A shelf of three parts: two come apart to their places below it, the top one stays; each
+		/// place is the trigger its part is dragged into.
+		/// </summary>
+		private static Ikea IkeaModule(GameObject level)
+		{
+			GameObject module = Child(level, "Ikea", Vector3.zero);
+			var items = new List<IkeaPartItem>();
+			foreach (var (name, place, away) in new[] { ("PartA", new Vector3(-1f, 0f, 0f), new Vector3(-3f, -2f, 0f)), ("PartB", new Vector3(1f, 0f, 0f), new Vector3(3f, -2f, 0f)), ("PartTop", new Vector3(0f, 1f, 0f), new Vector3(0f, 1f, 0f)) })
+			{
+				GameObject holder = Child(module, "Ikea" + name, Vector3.zero);
+				GameObject part = Child(holder, name, place);
+				part.AddComponent<BoxCollider>();
+				Mesh(part);
+				GameObject placed = Child(holder, name + "Place", place);
+				placed.AddComponent<BoxCollider>().isTrigger = true;
+				items.Add(holder.AddComponent<IkeaPartItem>()
+					.Set("m_item", part)
+					.Set("m_trigger", placed.AddComponent<IkeaPartItemTrigger>())
+					.Set("m_canDisassemble", name != "PartTop")
+					.Set("m_assemblePosition", placed.transform)
+					.Set("m_disassemblePosition", Child(holder, name + "Away", away).transform)
+					.Set("m_maxDisassembleAngle", 30f)
+					.Set("m_progressions", new List<ModuleClass>()));
+			}
+			return module.AddComponent<Ikea>()
+				.Set("m_cameraView", 5f)
+				.Set("m_rotationSensitivity", 0.2f)
+				.Set("m_assembleGroup", Child(module, "Assembled", Vector3.zero))
+				.Set("m_disassembleGroup", Inactive(module, "Disassembled"))
+				.Set("m_assembleTime", 0.3f)
+				.Set("m_disassembleTime", 1f)
+				.Set("m_shakeAngle", 15)
+				.Set("m_shakeForce", 5f)
+				.Set("m_disassembleSpinCount", 2)
+				.Set("m_disassembleCurve", new AnimationCurve(new Keyframe(0f, 0f), new Keyframe(1f, 1f)))
+				.Set("m_items", items);
+		}
 	}
 }

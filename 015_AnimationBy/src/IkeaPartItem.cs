@@ -22,6 +22,7 @@ public class IkeaPartItem : MonoBehaviour
     public event Action<IkeaPartItem> OnTriggeringEvent;
     public GameObject Item => m_item;
     public bool CanDisassemble => m_canDisassemble;
+    public Vector3 AssemblePosition => m_assemblePosition.position;
     private float m_progress;
     private float m_assembleTime;
     private Vector3 m_startItemPosition;
@@ -31,30 +32,60 @@ public class IkeaPartItem : MonoBehaviour
     private Quaternion m_targetRotation;
     private Coroutine m_assembleCoroutine;
 
+    /// <summary>The part listens to its place's trigger and keeps where it stands assembled.</summary>
     public void Initialize(float assembleTime)
     {
+        m_assembleTime = assembleTime;
+        m_startItemPosition = m_item.transform.position;
+        m_startRotation = m_item.transform.rotation;
+        m_trigger.OnTriggeringEvent += OnTriggering;
     }
 
     public void DeInitialize()
     {
+        m_trigger.OnTriggeringEvent -= OnTriggering;
+        StopAssebleCoroutine();
+    }
+
+    private void OnDestroy()
+    {
+        DeInitialize();
     }
 
     #region Animations
 
+    /// <summary>The part flies from its place to its disassembled place, tilted up to its largest angle.</summary>
     public void StartDisassemble()
     {
+        StopAssebleCoroutine();
+        m_startDisassemblePosition = m_item.transform.position;
+        m_targetRotation = m_disassemblePosition.rotation * Quaternion.Euler(0f, 0f, m_maxDisassembleAngle);
+        m_assembleCoroutine = StartCoroutine(AssebleCoroutine(m_startDisassemblePosition, m_item.transform.rotation, m_disassemblePosition.position, m_targetRotation, false));
     }
 
     public void StartAssemble()
     {
+        StopAssebleCoroutine();
+        m_assembleCoroutine = StartCoroutine(AssebleCoroutine(m_item.transform.position, m_item.transform.rotation, m_assemblePosition.position, m_assemblePosition.rotation, true));
     }
     private IEnumerator AssebleCoroutine(Vector3 startPosition, Quaternion startRotation, Vector3 endPosition, Quaternion endRotation, bool isAssemble)
     {
-        yield return null;
+        for (float time = 0f; time < m_assembleTime; time += Time.deltaTime)
+        {
+            m_item.transform.position = Vector3.Lerp(startPosition, endPosition, time / m_assembleTime);
+            m_item.transform.rotation = Quaternion.Slerp(startRotation, endRotation, time / m_assembleTime);
+            yield return null;
+        }
+        m_item.transform.position = endPosition;
+        m_item.transform.rotation = endRotation;
+        m_assembleCoroutine = null;
     }
     
     private void StopAssebleCoroutine()
     {
+        if (m_assembleCoroutine != null)
+            StopCoroutine(m_assembleCoroutine);
+        m_assembleCoroutine = null;
     }
 
     /// <summary>
@@ -69,8 +100,11 @@ public class IkeaPartItem : MonoBehaviour
 
     #region Progressions
 
+    /// <summary>The follow-up modules start from the first, with no progress made.</summary>
     public void StartRepairProgression()
     {
+        m_progress = 0f;
+        OnProgressChange(m_progress);
     }
 
     /// <summary>
@@ -90,7 +124,7 @@ public class IkeaPartItem : MonoBehaviour
     /// </summary>
     private void ApplyProgress()
     {
-        m_progressions[0].OnModuleEnded += (module) =>
+        m_progressions[0].OnCompleted += (module) =>
         {
                 m_progressions.RemoveAt(0);
         };

@@ -10,5 +10,6 @@ public class IkeaPartItemTrigger : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
+        OnTriggeringEvent?.Invoke(other.gameObject);
     }
 }

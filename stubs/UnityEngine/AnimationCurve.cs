@@ -19,7 +19,7 @@ namespace UnityEngine
 	[Serializable]
 	public class AnimationCurve
 	{
-		private readonly Keyframe[] m_keys;
+		[SerializeField] private Keyframe[] m_keys;
 
 		public AnimationCurve(params Keyframe[] keys) => m_keys = keys;
 

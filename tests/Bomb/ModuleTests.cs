@@ -623,5 +623,41 @@ namespace Game.Tests.Bomb
 			Assert.False(driver.activeSelf || red.activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		[Fact]
+		public void IkeaShakesItsPartsApartAndIsAssembledBackByDraggingEachIntoPlace()
+		{
+			Play(ModuleLevels.Ikea);
+			var module = Module<Ikea>();
+			EngineHost.RunFor(0.3f);
+			Assert.False(module.transform.localRotation == Quaternion.identity);
+			EngineHost.RunFor(1.2f);
+			Assert.True(module.transform.localRotation == Quaternion.identity);
+			Assert.Equal(Part("PartAAway").transform.position, Part("PartA").transform.position);
+			Assert.Equal(Part("PartTopPlace").transform.position, Part("PartTop").transform.position);
+			Assert.True(Part("Disassembled").activeSelf && !Part("Assembled").activeSelf);
+
+			// The player drags a part to its place, whose trigger physics tells of the contact.
+			void DragIntoPlace(string part)
+			{
+				LeanFinger finger = LeanTouch.Down(0, OnScreen(Part(part)));
+				LeanTouch.Move(finger, OnScreen(Part(part + "Place")));
+				EngineHost.Frame();
+				Assert.True((Part(part).transform.position - Part(part + "Place").transform.position).magnitude < 0.1f);
+				typeof(IkeaPartItemTrigger).GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(Part(part + "Place").GetComponent<IkeaPartItemTrigger>(), new object[] { Part(part).GetComponent<Collider>() });
+				LeanTouch.Up(finger, false);
+				EngineHost.RunFor(0.5f);
+				Assert.Equal(Part(part + "Place").transform.position, Part(part).transform.position);
+			}
+			DragIntoPlace("PartA");
+			Assert.False(module.IsCompleted);
+			DragIntoPlace("PartB");
+			EngineHost.RunFor(0.5f);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+			Assert.True(Part("Assembled").activeSelf && !Part("Disassembled").activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }
