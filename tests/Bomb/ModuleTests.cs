@@ -608,5 +608,76 @@ namespace Game.Tests.Bomb
 			Assert.Contains(machine, s_solved);
 			Assert.Empty(EngineHost.Exceptions);
 		}
-}
+
+		[Fact]
+		public void CrossScrewIsDraggedOutAndTheJamsCarsLeaveAsTheirTypeSays()
+		{
+			Play(ModuleLevels.ParkingJam);
+			var screw = Module<ScrewCross>();
+			var (driver, block, red) = (Part("CarFourDirect"), Part("CarBlock"), Part("CarRed"));
+			Vector3 driverStart = driver.transform.position, redStart = red.transform.position;
+			Assert.True(Part("ScrewFx").activeSelf);
+			Assert.Equal(1, ParkingJamSceneController.Instance.Horde);
+
+			// The player grabs the screw and drags it out, away from where it sat.
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(screw.gameObject));
+			Input.Touches.Add(new Touch { position = new Vector2(5f, 5f) });
+			EngineHost.Frame();
+			Assert.True(Part("Hint").activeSelf);
+			Assert.False(screw.IsCompleted);
+			EngineHost.RunFrames(2);
+			Input.Touches.Clear();
+			LeanTouch.Up(finger, false);
+			Assert.True(screw.IsCompleted);
+			Assert.Contains(screw, s_solved);
+			Assert.Contains(screw, ParkingJamSceneController.Instance.ScrewDrivers);
+			Assert.False(Part("Hint").activeSelf);
+
+			Assert.False(block.activeSelf);
+			Assert.Contains("pj_run", driver.GetComponent<Animator>().Triggers);
+			EngineHost.RunFor(1.5f);
+			Assert.True(driver.transform.position.z > driverStart.z && red.transform.position.y > redStart.y);
+			EngineHost.RunFor(3f);
+			Assert.Equal(driverStart + Vector3.forward * 10f, driver.transform.position);
+			Assert.Equal(redStart + Vector3.up * 30f, red.transform.position);
+			Assert.False(driver.activeSelf || red.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void IkeaShakesItsPartsApartAndIsAssembledBackByDraggingEachIntoPlace()
+		{
+			Play(ModuleLevels.Ikea);
+			var module = Module<Ikea>();
+			EngineHost.RunFor(0.3f);
+			Assert.False(module.transform.localRotation == Quaternion.identity);
+			EngineHost.RunFor(1.2f);
+			Assert.True(module.transform.localRotation == Quaternion.identity);
+			Assert.Equal(Part("PartAAway").transform.position, Part("PartA").transform.position);
+			Assert.Equal(Part("PartTopPlace").transform.position, Part("PartTop").transform.position);
+			Assert.True(Part("Disassembled").activeSelf && !Part("Assembled").activeSelf);
+
+			// The player drags a part to its place, whose trigger physics tells of the contact.
+			void DragIntoPlace(string part)
+			{
+				LeanFinger finger = LeanTouch.Down(0, OnScreen(Part(part)));
+				LeanTouch.Move(finger, OnScreen(Part(part + "Place")));
+				EngineHost.Frame();
+				Assert.True((Part(part).transform.position - Part(part + "Place").transform.position).magnitude < 0.1f);
+				typeof(IkeaPartItemTrigger).GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+					.Invoke(Part(part + "Place").GetComponent<IkeaPartItemTrigger>(), new object[] { Part(part).GetComponent<Collider>() });
+				LeanTouch.Up(finger, false);
+				EngineHost.RunFor(0.5f);
+				Assert.Equal(Part(part + "Place").transform.position, Part(part).transform.position);
+			}
+			DragIntoPlace("PartA");
+			Assert.False(module.IsCompleted);
+			DragIntoPlace("PartB");
+			EngineHost.RunFor(0.5f);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, s_solved);
+			Assert.True(Part("Assembled").activeSelf && !Part("Disassembled").activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+	}
 }
