@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Lean.Touch;
 using UnityEngine;
 using Xunit;
 using Zenject;
@@ -29,6 +30,20 @@ namespace Game.Tests
 			bool loaded = false;
 			Object.FindObjectOfType<LoadingController>().OnLoadCompleteEvent += () => loaded = true;
 			Assert.True(EngineHost.RunUntil(() => loaded, 30f), "the modules did not load");
+		}
+
+		/// <summary>Where the part is seen on the screen.</summary>
+		public static Vector2 OnScreen(GameObject part) => Camera.main.WorldToScreenPoint(part.transform.position);
+
+		/// <summary>The player drags the part with one finger to the world point and lets it go.</summary>
+		public static void Drag(GameObject part, Vector3 to)
+		{
+			LeanFinger finger = LeanTouch.Down(0, OnScreen(part));
+			EngineHost.Frame();
+			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(to));
+			EngineHost.Frame();
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(1f);
 		}
 
 		public static DiContainer Container => Object.FindObjectOfType<SceneContext>().Container;

@@ -45,12 +45,11 @@ namespace Game.Tests.Bomb
 
 		private static GameObject Part(string name) => s_bomb.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
 
-		private static Vector2 OnScreen(GameObject part) => Camera.main.WorldToScreenPoint(part.transform.position);
 
 		/// <summary>The player taps where the part is seen, then lets a few frames pass.</summary>
 		private static void TapOn(GameObject part)
 		{
-			LeanTouch.Tap(OnScreen(part));
+			LeanTouch.Tap(Player.OnScreen(part));
 			EngineHost.RunFor(0.3f);
 		}
 
@@ -88,7 +87,7 @@ namespace Game.Tests.Bomb
 			var button = Module<ButtonModuleScript>();
 			var bar = Part("Fill").GetComponent<Image>();
 
-			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("HoldButton")));
+			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part("HoldButton")));
 			EngineHost.RunFor(1f);
 			Assert.True(Part("HoldBar").activeSelf);
 			Assert.InRange(bar.fillAmount, 0.4f, 0.6f);
@@ -97,7 +96,7 @@ namespace Game.Tests.Bomb
 			Assert.Equal(0f, bar.fillAmount);
 			Assert.False(Part("HoldBar").activeSelf);
 
-			finger = LeanTouch.Down(0, OnScreen(Part("HoldButton")));
+			finger = LeanTouch.Down(0, Player.OnScreen(Part("HoldButton")));
 			EngineHost.RunFor(2.1f);
 			LeanTouch.Up(finger, false);
 			EngineHost.RunFor(1.5f);
@@ -270,7 +269,7 @@ namespace Game.Tests.Bomb
 			Transform key = Part("KeyRoot").transform;
 			Vector2 At(float x) => Camera.main.WorldToScreenPoint(new Vector3(x, 0.3f, -1f));
 
-			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("KeyView")));
+			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part("KeyView")));
 			EngineHost.Frame();
 			LeanTouch.Move(finger, At(0f));
 			EngineHost.Frame();
@@ -280,7 +279,7 @@ namespace Game.Tests.Bomb
 			Assert.Equal(0f, key.localPosition.y, 3);
 			Assert.False(module.IsCompleted);
 
-			finger = LeanTouch.Down(0, OnScreen(Part("KeyView")));
+			finger = LeanTouch.Down(0, Player.OnScreen(Part("KeyView")));
 			EngineHost.Frame();
 			LeanTouch.Move(finger, At(4f));
 			EngineHost.Frame();
@@ -391,7 +390,7 @@ namespace Game.Tests.Bomb
 			Play(ModuleLevels.PressureMeter);
 			var meter = Module<PressureMeterModule>();
 
-			LeanFinger finger = LeanTouch.Down(0, OnScreen(Part("PressButton")));
+			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part("PressButton")));
 			EngineHost.RunFor(1f);
 			Assert.True(Part("Pressed").activeSelf);
 			LeanTouch.Up(finger, false);
@@ -399,7 +398,7 @@ namespace Game.Tests.Bomb
 			Assert.False(Part("Pressed").activeSelf);
 			Assert.False(meter.IsCompleted);
 
-			finger = LeanTouch.Down(0, OnScreen(Part("PressButton")));
+			finger = LeanTouch.Down(0, Player.OnScreen(Part("PressButton")));
 			EngineHost.RunFor(2.5f);
 			Assert.False(meter.IsCompleted);
 			EngineHost.RunFor(0.6f);
@@ -414,7 +413,7 @@ namespace Game.Tests.Bomb
 		{
 			Play(ModuleLevels.ScreenProtector);
 			var protector = Module<RemoveScreenProtector.ScreenProtector>();
-			Vector2 start = OnScreen(Part("ScreenProtector"));
+			Vector2 start = Player.OnScreen(Part("ScreenProtector"));
 
 			LeanFinger finger = LeanTouch.Down(0, start);
 			LeanTouch.Move(finger, start + new Vector2(40f, 0f));
@@ -508,17 +507,6 @@ namespace Game.Tests.Bomb
 			Assert.Contains(module, s_solved);
 		}
 
-		/// <summary>The player drags the part with one finger to the world point and lets it go.</summary>
-		private static void DragTo(GameObject part, Vector3 to)
-		{
-			LeanFinger finger = LeanTouch.Down(0, OnScreen(part));
-			EngineHost.Frame();
-			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(to));
-			EngineHost.Frame();
-			LeanTouch.Up(finger, false);
-			EngineHost.RunFor(1f);
-		}
-
 		[Fact]
 		public void HourglassCompletesWhenEnoughDistinctBallsRollIntoItsFinishTrigger()
 		{
@@ -559,11 +547,11 @@ namespace Game.Tests.Bomb
 			var chip = Module<InsertChip.Chip>();
 			Vector3 start = Part("Chip").transform.position;
 
-			DragTo(Part("Chip"), start + Vector3.up * 2f);
+			Player.Drag(Part("Chip"), start + Vector3.up * 2f);
 			Assert.Equal(start, Part("Chip").transform.position);
 			Assert.False(chip.IsCompleted);
 
-			DragTo(Part("Chip"), Part("Socket").transform.position + new Vector3(0.3f, 0.2f, 0f));
+			Player.Drag(Part("Chip"), Part("Socket").transform.position + new Vector3(0.3f, 0.2f, 0f));
 			Assert.Equal(Part("Socket").transform.position, Part("Chip").transform.position);
 			Assert.IsType<InsertChip.ChipLockState>(chip.State);
 			Assert.True(chip.IsCompleted);
@@ -578,11 +566,11 @@ namespace Game.Tests.Bomb
 			var module = Module<ConnectAPlug>();
 			Assert.Equal(Part("Cable0").transform.position + Vector3.up * 2f, Part("Cable1").transform.position);
 
-			DragTo(Part("Cable0"), Part("PlugSocket0").transform.position);
+			Player.Drag(Part("Cable0"), Part("PlugSocket0").transform.position);
 			Assert.Equal(Part("PlugSocket0").transform.position, Part("Cable0").transform.position);
 			Assert.False(module.IsCompleted);
 
-			DragTo(Part("Cable1"), Part("PlugSocket1").transform.position);
+			Player.Drag(Part("Cable1"), Part("PlugSocket1").transform.position);
 			Assert.Equal(Part("PlugSocket1").transform.position, Part("Cable1").transform.position);
 			Assert.True(module.IsCompleted);
 			Assert.Contains(module, s_solved);
@@ -620,7 +608,7 @@ namespace Game.Tests.Bomb
 			Assert.Equal(1, ParkingJamSceneController.Instance.Horde);
 
 			// The player grabs the screw and drags it out, away from where it sat.
-			LeanFinger finger = LeanTouch.Down(0, OnScreen(screw.gameObject));
+			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(screw.gameObject));
 			Input.Touches.Add(new Touch { position = new Vector2(5f, 5f) });
 			EngineHost.Frame();
 			Assert.True(Part("Hint").activeSelf);
@@ -660,8 +648,8 @@ namespace Game.Tests.Bomb
 			// The player drags a part to its place, whose trigger physics tells of the contact.
 			void DragIntoPlace(string part)
 			{
-				LeanFinger finger = LeanTouch.Down(0, OnScreen(Part(part)));
-				LeanTouch.Move(finger, OnScreen(Part(part + "Place")));
+				LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part(part)));
+				LeanTouch.Move(finger, Player.OnScreen(Part(part + "Place")));
 				EngineHost.Frame();
 				Assert.True((Part(part).transform.position - Part(part + "Place").transform.position).magnitude < 0.1f);
 				typeof(IkeaPartItemTrigger).GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)

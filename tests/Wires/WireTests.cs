@@ -32,21 +32,9 @@ namespace Game.Tests.Wires
 
 		private static GameObject Part(string name) => Bomb.GetComponentsInChildren<Transform>(true).First(t => t.name == name).gameObject;
 
-		private static Vector2 ScreenOf(GameObject part) => Camera.main.WorldToScreenPoint(part.transform.position);
 
 		/// <summary>The player taps where the part is seen on the screen.</summary>
-		private static void TapOn(GameObject part) => LeanTouch.Tap(ScreenOf(part));
-
-		/// <summary>The player drags the part with one finger to the world point and lets it go.</summary>
-		private static void Drag(GameObject part, Vector3 to)
-		{
-			LeanFinger finger = LeanTouch.Down(0, ScreenOf(part));
-			EngineHost.Frame();
-			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(to));
-			EngineHost.Frame();
-			LeanTouch.Up(finger, false);
-			EngineHost.RunFor(1f);
-		}
+		private static void TapOn(GameObject part) => LeanTouch.Tap(Player.OnScreen(part));
 
 		[Fact]
 		public void TappingTheWireCutsItAndCompletesTheModuleUntilItIsReset()
@@ -98,9 +86,9 @@ namespace Game.Tests.Wires
 			GameObject plug0 = Part("Plug0"), plug1 = Part("Plug1");
 			Vector3 start1 = plug1.transform.position;
 
-			Drag(plug1, Part("Plug0").transform.position + Vector3.up * 0.6f);
+			Player.Drag(plug1, Part("Plug0").transform.position + Vector3.up * 0.6f);
 			Assert.Equal(start1, plug1.transform.position);
-			LeanFinger finger = LeanTouch.Down(0, ScreenOf(plug1));
+			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(plug1));
 			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(Part("Socket1").transform.position + Vector3.right * 1.3f));
 			Assert.Equal(4.6f, (plug1.transform.position - Part("Rope1").transform.position).magnitude, 3);
 			LeanTouch.Up(finger, false);
@@ -108,12 +96,12 @@ namespace Game.Tests.Wires
 			Assert.Equal(start1, plug1.transform.position);
 			Assert.False(plug1.GetComponent<FixedPlug>().IsInserted);
 
-			Drag(plug0, Part("Socket0").transform.position);
+			Player.Drag(plug0, Part("Socket0").transform.position);
 			Assert.True(plug0.GetComponent<FixedPlug>().IsInserted);
 			Assert.Equal(Part("Socket0").transform.position, plug0.transform.position);
 			Assert.False(module.IsCompleted);
 
-			Drag(plug1, Part("Socket1").transform.position);
+			Player.Drag(plug1, Part("Socket1").transform.position);
 			Assert.True(plug1.GetComponent<FixedPlug>().IsInserted);
 			Assert.True(module.IsCompleted);
 			Assert.Contains(module, m_solved);
@@ -127,14 +115,14 @@ namespace Game.Tests.Wires
 			var cables = module.GetComponentsInChildren<MatchCables.Cable>();
 			Assert.True(Part("Slot0").activeInHierarchy);
 
-			Drag(Part("CableAPlugMesh"), Part("Slot1").transform.position);
+			Player.Drag(Part("CableAPlugMesh"), Part("Slot1").transform.position);
 			Assert.Same(Part("Slot1").transform, Part("CableAPlug").transform.parent);
 			Assert.True(cables[0].Light.IsActive);
 			Assert.False(cables[1].Light.IsActive);
 			Assert.False(module.IsCompleted);
 
 			// Dropped on the first cable's plug, the plug goes into the nearest empty slot in sight.
-			Drag(Part("CableBPlugMesh"), Part("Slot1").transform.position);
+			Player.Drag(Part("CableBPlugMesh"), Part("Slot1").transform.position);
 			Assert.Same(Part("Slot2").transform, Part("CableBPlug").transform.parent);
 			Assert.True(cables[1].Light.IsActive);
 			Assert.True(module.IsCompleted);
@@ -151,7 +139,7 @@ namespace Game.Tests.Wires
 			Assert.True(Part("Glow").GetComponent<Light>().enabled);
 
 			var animators = Module<AnimationBy.AnimationByAnimators>();
-			LeanTouch.Up(LeanTouch.Down(0, ScreenOf(Part("AnimationByAnimatorsPart"))), false);
+			LeanTouch.Up(LeanTouch.Down(0, Player.OnScreen(Part("AnimationByAnimatorsPart"))), false);
 			Assert.Empty(animators.GetComponent<Animator>().Triggers);
 			TapOn(Part("AnimationByAnimatorsPart"));
 			Assert.Equal(new[] { "Dance" }, animators.GetComponent<Animator>().Triggers);
@@ -161,7 +149,7 @@ namespace Game.Tests.Wires
 
 			int events = 0;
 			Player.Field<UnityEngine.Events.UnityEvent>(Module<AnimationBy.AnimationByEvent>(), "onPlay").AddListener(() => events++);
-			LeanTouch.Up(LeanTouch.Down(0, ScreenOf(Part("AnimationByEventPart"))), false);
+			LeanTouch.Up(LeanTouch.Down(0, Player.OnScreen(Part("AnimationByEventPart"))), false);
 			Assert.Equal(1, events);
 			TapOn(Part("AnimationByAnimatorsPart"));
 			Assert.Equal(1, events);
@@ -194,7 +182,7 @@ namespace Game.Tests.Wires
 			var cleaner = Part("SpriteCleaner").GetComponent<SpriteCleaner.SpriteCleaner>();
 			cleaner.Init(DrawState.WaterVisible);
 			Assert.Equal(100f, cleaner.CurrentWaterVisiblePixelsPercent, 3);
-			LeanFinger finger = LeanTouch.Down(0, ScreenOf(cleaner.gameObject));
+			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(cleaner.gameObject));
 			Physics.Raycast(finger.GetWorldRay(), out RaycastHit down);
 			cleaner.SetStartPosition(down);
 			cleaner.SetCleanerEnable(true);
@@ -329,25 +317,25 @@ namespace Game.Tests.Wires
 			Mechanics.DrawLightUp.ColorWireDrawing Wire(string name) => Part(name).GetComponent<Mechanics.DrawLightUp.ColorWireDrawing>();
 			int Drawn(string name) => Part(name + "Mesh").GetComponent<Module.ColorMeshDrawing>().Points.Count;
 
-			Drag(Part("RedWireStart"), Part("RedWireEnd").transform.position);
+			Player.Drag(Part("RedWireStart"), Part("RedWireEnd").transform.position);
 			Assert.True(Wire("RedWire").IsConnected);
 			Assert.True(Drawn("RedWire") > 2);
 			Assert.False(Part("RivalWire").activeSelf);
 			Assert.True(Part("BlueWire").activeSelf);
 			Assert.False(module.IsCompleted);
 
-			Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
+			Player.Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
 			Assert.False(Wire("BlueWire").IsConnected);
 			Assert.True(Drawn("BlueWire") > 2);
 			EngineHost.Broadcast("OnCollisionEnter", new Collision());
 			Assert.Equal(0, Drawn("BlueWire"));
 
-			Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
+			Player.Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
 			Assert.True(Drawn("BlueWire") > 2);
 			EngineHost.Call(Part("RedWireMesh").GetComponent<MeshClickListener>(), "OnMouseDown");
 			Assert.Equal(0, Drawn("BlueWire"));
 
-			Drag(Part("BlueWireStart"), Part("BlueWireEnd").transform.position);
+			Player.Drag(Part("BlueWireStart"), Part("BlueWireEnd").transform.position);
 			Assert.True(Wire("BlueWire").IsConnected);
 			Assert.True(module.IsCompleted);
 			Assert.Contains(module, m_solved);
