@@ -120,10 +120,7 @@ namespace Start
 
 		private static void BuildAlbumScene()
 		{
-			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
-			if (startContext != null)
-				SceneContext.ParentContainer = startContext.Container;
-			new GameObject("SceneContext").AddComponent<SceneContext>();
+			ModuleSceneContext();
 
 			var album = new GameObject("Album");
 			GameObject environment = AlbumObject(album, "AlbumEnvironment");

@@ -66,8 +66,7 @@ namespace Start
 		/// <summary>The wheel's scene: its context builds on the start scene's container.</summary>
 		private static void BuildFortuneWheelScene()
 		{
-			SceneContext.ParentContainer = Object.FindObjectsOfType<SceneContext>().First(c => c.gameObject.scene.name == Name).Container;
-			new GameObject("SceneContext").AddComponent<SceneContext>();
+			ModuleSceneContext();
 
 			var wheel = new GameObject("FortuneWheel");
 			wheel.SetActive(false);

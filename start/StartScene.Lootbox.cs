@@ -59,10 +59,7 @@ namespace Start
 
 		private static void BuildLootbox()
 		{
-			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
-			if (startContext != null)
-				SceneContext.ParentContainer = startContext.Container;
-			new GameObject("SceneContext").AddComponent<SceneContext>();
+			ModuleSceneContext();
 
 			var root = new GameObject("Lootbox");
 

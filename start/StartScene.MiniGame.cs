@@ -30,12 +30,7 @@ namespace Start
 
 		private static void BuildBomb()
 		{
-			// The scene's context builds on the start scene's container (the user); a reload of this scene
-			// after the start scene is gone keeps the one it had.
-			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
-			if (startContext != null)
-				SceneContext.ParentContainer = startContext.Container;
-			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+			var context = ModuleSceneContext();
 			BuildBombLevel(context);
 			BuildScreens();
 			BuildFlow();

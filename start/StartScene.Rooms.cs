@@ -116,11 +116,7 @@ namespace Start
 
 		private static void BuildRooms()
 		{
-			// The scene's context builds on the start scene's container, as the bomb scene's does.
-			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
-			if (startContext != null)
-				SceneContext.ParentContainer = startContext.Container;
-			new GameObject("SceneContext").AddComponent<SceneContext>();
+			ModuleSceneContext();
 
 			var module = new GameObject("RoomsModule");
 			var root = Child(module, "Root");

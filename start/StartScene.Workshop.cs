@@ -40,11 +40,7 @@ namespace Start
 
 		private static void BuildWorkshop()
 		{
-			// The scene's context builds on the start scene's container (the user, the workshop, the UI).
-			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
-			if (startContext != null)
-				SceneContext.ParentContainer = startContext.Container;
-			var context = new GameObject("SceneContext").AddComponent<SceneContext>();
+			var context = ModuleSceneContext();
 			context.Installers = new List<MonoInstaller> { new GameObject("WorkshopSceneInstaller").AddComponent<WorkshopSceneInstaller>() };
 			new GameObject("EventSystem").AddComponent<EventSystem>();
 

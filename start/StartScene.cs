@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Installers;
 using Model;
 using Storage;
@@ -38,6 +39,18 @@ namespace Start
 			EngineHost.RegisterScene(MetaScene, () => { });
 			RegisterMiniGame();
 			RegisterLootbox();
+		}
+
+		/// <summary>
+		/// The context of a scene a loader loads: it builds on the start scene's container (Zenject's parent
+		/// contract); a reload after the start scene is gone keeps the container it had.
+		/// </summary>
+		private static SceneContext ModuleSceneContext()
+		{
+			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
+			if (startContext != null)
+				SceneContext.ParentContainer = startContext.Container;
+			return new GameObject("SceneContext").AddComponent<SceneContext>();
 		}
 
 		private static GameObject SplashPrefab()
