@@ -32,6 +32,14 @@ namespace Game.Tests
 			Assert.True(EngineHost.RunUntil(() => loaded, 30f), "the modules did not load");
 		}
 
+		/// <summary>
+		/// The ads proxy keeps its cooldown in static state, which a new process starts without; an ad of an earlier
+		/// start in this process is stamped with that start's clock.
+		/// </summary>
+		public static void ClearAdsCooldown() => typeof(RaldetraAdsManagerProxy)
+			.GetProperty("LastShowingTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
+			.SetValue(null, float.NegativeInfinity);
+
 		/// <summary>Where the part is seen on the screen.</summary>
 		public static Vector2 OnScreen(GameObject part) => Camera.main.WorldToScreenPoint(part.transform.position);
 

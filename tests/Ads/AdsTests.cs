@@ -110,7 +110,7 @@ namespace Game.Tests.Ads
 		[Fact]
 		public void ProxyRefusesWhileShowingAndWithinTheCooldownElseShows()
 		{
-			typeof(RaldetraAdsManagerProxy).TypeInitializer.Invoke(null, null);
+			Player.ClearAdsCooldown();
 			Start();
 			var during = new List<RaldetraAdsManagerProxy.CantShowReason>();
 			IronSourceEvents.onRewardedVideoAdOpenedEvent += () => during.Add(RaldetraAdsManagerProxy.GetCantShow());

@@ -18,7 +18,7 @@ namespace Game.Tests.Flow
 		/// </summary>
 		private static void StartGame()
 		{
-			typeof(RaldetraAdsManagerProxy).GetProperty("LastShowingTime", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, float.NegativeInfinity);
+			Player.ClearAdsCooldown();
 			Player.Start();
 			Assert.True(EngineHost.RunUntil(() => GameUI != null, 5f), "the game scene did not load");
 		}

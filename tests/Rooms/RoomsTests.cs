@@ -44,12 +44,6 @@ namespace Game.Tests.Rooms
 
 		private static void GiveCoins(int coins) => User.AddItem(new CoinsCurrency { Value = coins });
 
-		/// <summary>Runs until a rewarded video may be shown: ads keep a cooldown between them.</summary>
-		/// <summary>The ads' cooldown is static, and an ad of an earlier start is stamped with that start's clock.</summary>
-		private static void ClearAdsCooldown() => typeof(RaldetraAdsManagerProxy)
-			.GetProperty("LastShowingTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-			.SetValue(null, float.NegativeInfinity);
-
 		private static double Coins => User.GetItem<CoinsCurrency>()?.Value ?? 0;
 
 		[Fact]
@@ -200,7 +194,7 @@ namespace Game.Tests.Rooms
 			{
 				StartRooms();
 				ShowRoom(1);
-				ClearAdsCooldown();
+				Player.ClearAdsCooldown();
 				IronSource.Agent.HasFill = false;
 
 				UpgradeButton.onClick.Invoke();
@@ -216,7 +210,7 @@ namespace Game.Tests.Rooms
 			finally
 			{
 				// The next test's start finds no ad of this one's clock.
-				ClearAdsCooldown();
+				Player.ClearAdsCooldown();
 			}
 		}
 

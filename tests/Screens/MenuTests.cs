@@ -11,10 +11,6 @@ namespace Game.Tests.Screens
 {
 	public class MenuTests
 	{
-		private static void ClearAdsCooldown() =>
-			typeof(RaldetraAdsManagerProxy).GetProperty("LastShowingTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-				.SetValue(null, float.NegativeInfinity);
-
 		[Fact]
 		public void MenuShowsPlayCoinsWorkshopButtonAndTutorialHintAndPlayStartsTheLevelOnce()
 		{
@@ -47,7 +43,7 @@ namespace Game.Tests.Screens
 		{
 			string data = Player.NewDataFolder();
 			Screens.Start(data);
-			ClearAdsCooldown();
+			Player.ClearAdsCooldown();
 			var user = Player.Resolve<User>();
 			var menu = Object.FindObjectOfType<MenuScreen>();
 			menu.SetScreen(user, () => { }, () => { }, 1, 1);
@@ -61,7 +57,7 @@ namespace Game.Tests.Screens
 
 			Screens.Start(data);
 			Assert.True(Player.Resolve<User>().UserModel.GetIsBonusTimeActive());
-			ClearAdsCooldown();
+			Player.ClearAdsCooldown();
 		}
 	}
 }

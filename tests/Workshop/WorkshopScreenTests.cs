@@ -47,10 +47,6 @@ namespace Game.Tests.Workshop
 
 		private static void Click(Component parent, string child) => parent.transform.Find(child).GetComponent<Button>().onClick.Invoke();
 
-		/// <summary>The ads' cooldown is static, and an ad of an earlier start is stamped with that start's clock.</summary>
-		private static void ClearAdsCooldown() => typeof(RaldetraAdsManagerProxy)
-			.GetProperty("LastShowingTime", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)
-			.SetValue(null, float.NegativeInfinity);
 
 		private static void GiveRobot() =>
 			User.AddItem(new CharacterItem { Id = "character_robot", m_incomeValue = 6, m_incomePeriod = 2, characterRare = CharacterItem.ECharacterRare.rare });
@@ -255,9 +251,9 @@ namespace Game.Tests.Workshop
 			Assert.True(screen.transform.Find("AdButton").gameObject.activeSelf);
 			Assert.False(screen.transform.Find("CurrencyButton").gameObject.activeSelf);
 			Assert.Equal("cashbox_passive_income x1.5", screen.transform.Find("Perk").GetComponent<Text>().text);
-			ClearAdsCooldown();
+			Player.ClearAdsCooldown();
 			Click(screen, "AdButton");
-			ClearAdsCooldown();
+			Player.ClearAdsCooldown();
 			Assert.Equal(1, Data.CurrentLevelSkin.Value);
 			Assert.True(Data.IsLevelSkinReceived(1));
 			Click(screen, "CloseButton");
