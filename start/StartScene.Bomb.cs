@@ -44,7 +44,7 @@ namespace Start
 			blinking.name = nameof(BlinkingObjectsConfig);
 			EngineHost.RegisterResource(nameof(BlinkingObjectsConfig), blinking);
 
-			var levels = ScriptableObject.CreateInstance<LevelsConfig>();
+			var levels = s_levels = ScriptableObject.CreateInstance<LevelsConfig>();
 			levels.levels = new List<Level> { new Level { level_number = 1, level_name = BombLevel.Name } };
 			levelPrefab = LevelPrefab(levels.levels[0].level_name);
 			levels.levels.AddRange(ModuleLevelEntries());
@@ -69,6 +69,9 @@ namespace Start
 				.Set("bonusLevelsConfig", bonusLevels)
 				.Set("bonusLevelGiftsToIcons", giftsToIcons);
 		}
+
+		/// <summary>The levels' config asset, which the level manager reads too.</summary>
+		private static LevelsConfig s_levels;
 
 		/// <summary>The tools' config asset, which the bomb's instruments and the gifts' tool preview share.</summary>
 		private static ModuleInstruments s_instruments;
@@ -180,9 +183,12 @@ namespace Start
 		/// </summary>
 		private static void BuildBombLevel(SceneContext context)
 		{
-			context.ScriptableObjectInstallers = new List<ScriptableObjectInstaller> { BombAssets(out GameObject levelPrefab) };
+			BombGameInstaller installer = BombAssets(out GameObject levelPrefab);
+			context.ScriptableObjectInstallers = new List<ScriptableObjectInstaller> { installer };
 
+			var cameras = new GameObject("Cameras");
 			var cameraObject = new GameObject("GameCamera") { tag = "MainCamera" };
+			cameraObject.transform.SetParent(cameras.transform, false);
 			cameraObject.transform.position = new Vector3(0f, 0f, -10f);
 			Camera camera = cameraObject.AddComponent<Camera>();
 			cameraObject.AddComponent<CameraBlinkingObjects>()
@@ -203,7 +209,7 @@ namespace Start
 			managers.AddComponent<GetInstrumentGift>();
 			managers.AddComponent<Core.LeanTouchEvents>();
 
-			Object.Instantiate(levelPrefab).name = levelPrefab.name;
+			BuildLevelPackage(installer, levelPrefab, managers);
 		}
 
 		private static void FeedbackView(GameObject canvas, RectTransform canvasRect, Camera camera)

@@ -12,6 +12,13 @@ public abstract class GiftConfig : ScriptableObject
 	/// A public field, so Unity serializes it into the asset.
 	/// </summary>
 	public string m_id;
+
+	/// <summary>A level's gift: the level that gives it, its kind and how it shows.</summary>
+	public int level;
+
+	public GiftResource.GiftType type;
+
+	public GiftViewConfig view;
 	
 	public abstract IItem GetGiftItem();
 	

@@ -11,6 +11,9 @@ public class ModulesController
 
 	public void Register(ModuleInstance module) => m_modules.Add(module);
 
+	/// <summary>The bomb's modules by their type, as the level manager sets them up.</summary>
+	public Dictionary<ModuleType, List<ModuleClass>> TypeToModuleListMap { get; } = new Dictionary<ModuleType, List<ModuleClass>>();
+
 	public ModuleInstance GetModule(string name) => m_modules.FirstOrDefault(module => module.Name == name);
 
 	/// <summary>

@@ -16,4 +16,10 @@ public static class VectorExtension
 	/// A scale from a 2D one: x and y as given, z as x.
 	/// </summary>
 	public static Vector3 ToV3X(this Vector2 v) => new Vector3(v.x, v.y, v.x);
+
+	/// <summary>
+	/// How far a slide from the point to the other went, reversed: a slide to the left gives a
+	/// positive value, which turns the bomb the way the finger goes.
+	/// </summary>
+	public static float ReverseDirection(this Vector2 from, Vector2 to) => from.x - to.x;
 }

@@ -42,6 +42,13 @@ public class CashMachineCalculation : MonoBehaviour
     private int MaxIncomeValue = default;
     [Inject]
     private IPassiveIncomeBlocker _passiveIncomeBlocker;
+
+    /// <summary>The blocker holds back the income popup of every cash machine in the scenes.</summary>
+    public static void SetBlocker(IPassiveIncomeBlocker blocker)
+    {
+        foreach (var cashMachine in FindObjectsOfType<CashMachineCalculation>())
+            cashMachine._passiveIncomeBlocker = blocker;
+    }
     [Inject]
     private Modules.Workshop.Scripts.Views.CashProfitView _cashProfitView;
     /// <summary>

@@ -117,6 +117,24 @@ public class WorkshopView : MonoBehaviour
     
     public CinemachineBrain CinemachineBrain => m_CinemachineBrain;
 
+    /// <summary>The cameras of the workshop's hide: the brain that blends to the game camera, under which the bomb is scaled.</summary>
+    public (CinemachineBrain brain, CinemachineVirtualCamera virtualCamera) CameraStartHide => (m_CinemachineBrain, m_ToGameCinemachineVirtualCamera);
+
+    public (CinemachineBrain brain, CinemachineVirtualCamera virtualCamera) CameraHideAfterScaleBomb => (m_CinemachineBrain, m_ToGameCinemachineVirtualCamera);
+
+    /// <summary>The workshop fades out over the duration, then the callback runs.</summary>
+    public void FadeOut(float duration, Action onFaded)
+    {
+        StartCoroutine(FadeOutCoroutine(duration, onFaded));
+    }
+
+    private IEnumerator FadeOutCoroutine(float duration, Action onFaded)
+    {
+        yield return new WaitForSeconds(duration);
+        gameObject.SetActive(false);
+        onFaded?.Invoke();
+    }
+
 
     /// <summary>
     /// Name the workshop's module is registered under with the ModulesController.

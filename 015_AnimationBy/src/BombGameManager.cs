@@ -7,43 +7,16 @@ using Cinemachine;
 using Commands.custom;
 using DG.Tweening;
 using TMPro;
-using raldetra.ads.iron_source.scripts;
-using raldetra.audio.scripts;
-using raldetra.audio.scripts.callbacks;
-using raldetra.ads.appmetrica.scripts;
-using raldetra.ads.scripts.callbacks;
-using raldetra.lootbox.scripts.callbacks;
-using Controller.bonus;
-using Controller.Loading;
-using raldetra.ads.callbacks;
-using raldetra.ads.scripts;
-using raldetra.ads.scripts.raldetra;
-using raldetra.core;
-using raldetra.core.scripts;
-using raldetra.Meta.scripts;
-using raldetra.Meta.scripts.callbacks;
-using raldetra.rooms.scripts;
-using raldetra.rooms.scripts.callbacks;
-using raldetra.rooms.scripts.Configs;
-using raldetra.workshop.scripts;
-using raldetra.workshop.scripts.callbacks;
-using Model.Daily;
-using Model.Data;
-using Model.Rooms;
 using Model.User;
-using Model.Workshop;
-using Modules.Lootbox.LootboxApp.Scripts.Callbacks;
+using RaldeRa.PeriodicReward.Commands;
 using Modules.Rooms.Scripts;
-using Modules.Rooms.Scripts.CameraRig;
 using Modules.Rooms.Scripts.Configs;
 using Modules.Rooms.Scripts.UI;
-using UI.Views.Popup;
-using UI.Views.Popup.Tabs.Settings;
 using UniRx;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
+using UIManager = LevelUIManager;
 using UnityEngine.SceneManagement;
-using SimpleJSON;
 using UnityEngine.EventSystems;
 using UnityEngine.Rendering;
 using UnityEngine.UI;
@@ -132,7 +105,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         set => m_currentBombAsset = value;
     }
 
-    public ModuleInstruments InstrumentsConfig => _insturmentsController.Config;
+    public ModuleInstruments InstrumentsConfig => _insturmentsController.InstrumentsConfig;
 
     public int playerOverallProgress
     {
@@ -291,6 +264,10 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     private Camera m_bombCamera;
     [SerializeField] private GameObject m_camerasRoot;
     [SerializeField] private TransferScreen m_transferScreen;
+    [SerializeField] private SkipLevelUI m_skipLevelUI;
+    [SerializeField] private float m_skipDelay = 0.5f;
+    /// <summary>The level's bomb being played, by its index in the package.</summary>
+    private int m_bombIndex;
 
     public event Action<float> OnTimePenaltyEvent;
 
@@ -343,7 +320,10 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     public BonusLevelsController BonusLevelsController { get; }
 
     [Inject]
-    public RoomItemPreview RoomItemPreview { get; }
+    public RoomsController RoomItemPreview { get; }
+
+    /// <summary>The workshop's passive-income popup waits while a level is played.</summary>
+    public bool IsCanShowPopup => currentGameState != GameState.Play;
 
     private bool FullScreenBackAvailable => true;
     
@@ -364,11 +344,16 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     private void OnLoadCompleted()
     {
+        StartCoroutine(PrepareGame());
     }
 
+    /// <summary>The game is loaded: the player's level is packed and the menu offers it.</summary>
     private IEnumerator PrepareGame()
     {
         yield return null;
+        LoadData();
+        SetBombPackage(CurrentLevel);
+        RoomItemPreview.StartLevel(CurrentLevel);
     }
 
     [Inject]
@@ -400,6 +385,42 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         transform.SetParent(RoomItemPreview.GameRoot, false);
 
         CashMachineCalculation.SetBlocker(this);
+
+        LoadingController.Instance.OnLoadCompleteEvent += OnLoadCompleted;
+        gameScreen.OnTimeOutEvent += OnTimeOut;
+        gameScreen.extraLifeWindow.OnUsedEvent += UseSecondChance;
+        gameScreen.extraLifeWindow.OnRefusedEvent += OnReviveRefused;
+        m_skipLevelUI.OnSkipLevelEvent += OnSkipLevel;
+        m_ResultUIScreen.OnToMenuButtonClickedEvent += OnToMenuButtonClicked;
+        m_ResultUIScreen.OnToReplayButtonClickedEvent += OnToReplayButtonClicked;
+        m_ResultUIScreen.OnMultiplierAdClickedEvent += OnMultiplierAdClicked;
+        m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent += OnMultiplierAdNoThanksClicked;
+        m_ResultUIScreen.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
+        m_ResultUIScreen.OnDismissToolEvent += OnDismissToolClicked;
+    }
+
+    /// <summary>The bomb's time ran out: a revive is offered once; without it the bomb explodes and the level is lost.</summary>
+    private void OnTimeOut()
+    {
+        currentGameState = GameState.ExtraEventTimeOut;
+        TimeOverShake();
+        if (!secondChanceUsed)
+        {
+            gameScreen.ShowExtraLife();
+            return;
+        }
+        OnReviveRefused();
+    }
+
+    private void OnReviveRefused()
+    {
+        ExplodeBomb();
+        RefuseSecondChance();
+    }
+
+    private void OnSkipLevel()
+    {
+        SkipCurrentLevel(m_skipDelay);
     }
 
     private void OnDestroy()
@@ -411,6 +432,18 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_CoinsPanelView.OnSceneEnd -= m_feedbackView.EnableGameplayFeedback;
         RoomItemPreview.OnLevelStarted -= StartLevel;
         BonusLevelsController.OnToolsLevelsMarkerAvailable -= ReSubscrubeToButton;
+        if (LoadingController.Instance != null)
+            LoadingController.Instance.OnLoadCompleteEvent -= OnLoadCompleted;
+        gameScreen.OnTimeOutEvent -= OnTimeOut;
+        gameScreen.extraLifeWindow.OnUsedEvent -= UseSecondChance;
+        gameScreen.extraLifeWindow.OnRefusedEvent -= OnReviveRefused;
+        m_skipLevelUI.OnSkipLevelEvent -= OnSkipLevel;
+        m_ResultUIScreen.OnToMenuButtonClickedEvent -= OnToMenuButtonClicked;
+        m_ResultUIScreen.OnToReplayButtonClickedEvent -= OnToReplayButtonClicked;
+        m_ResultUIScreen.OnMultiplierAdClickedEvent -= OnMultiplierAdClicked;
+        m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent -= OnMultiplierAdNoThanksClicked;
+        m_ResultUIScreen.OnClaimToolByAdEvent -= OnClaimToolByAdClicked;
+        m_ResultUIScreen.OnDismissToolEvent -= OnDismissToolClicked;
     }
 
     protected virtual void Update()
@@ -421,7 +454,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             previousSecond = Time.time;
         }
         
-        if (SettingsPopup.IsPopupOpen || LoadingController.Instance.IsLoadingProcessing || SaveController.IsProcessing)
+        if (SettingsPanel.IsPopupOpen || LoadingController.Instance.IsLoading || SaveController.IsProcessing)
             return;
 
 #if UNITY_EDITOR || UNITY_STANDALONE_WIN
@@ -516,8 +549,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         
         RoomItemPreview.FadeIn(0f);
 
-        StartLevel();
         SetupNextBomb(0, false);
+        SetGameState(isAnimate, false);
     }
 
     protected void CamerasEnable(bool enable)
@@ -590,7 +623,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
                     var segment = m_LevelsConfig.segments.First(s => nextLevel >= s.startLevel && nextLevel <= s.endLevel);
                     if(CurrentLevel + 1 > segment.endLevel )
                     {
-                        var nextSegment = m_LevelsConfig.segments[m_LevelsConfig.segments.ToList().IndexOf(segment) - 1];
+                        var nextSegment = m_LevelsConfig.segments[m_LevelsConfig.segments.ToList().IndexOf(segment) + 1];
                         nextLevel = UnityEngine.Random.Range(nextSegment.startLevel, nextSegment.endLevel);
                         break;
                     }
@@ -612,9 +645,9 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             PlayerPrefs.SetInt("CurrentLevel", nextLevel);
             PlayerPrefs.SetInt("CurrentBombAmount", 1);
             DataSaver.instance.SaveData();
-            SetBombPackage(nextLevel + 1);
+            SetBombPackage(nextLevel);
 
-            RoomItemPreview.StartLevel(nextLevel + 1);
+            RoomItemPreview.StartLevel(nextLevel);
             
             return;
         }
@@ -625,6 +658,17 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         currentBomb = allBombInfos[bombIndex].bombInfo;
         
         CurrentBombAsset = allBombInfos[bombIndex].Prefab;
+
+        // A bomb played before gives way to a fresh one from its prefab, in the same holder.
+        if (m_CurrentBombObject != null)
+        {
+            Transform holder = m_CurrentBombObject.transform.parent;
+            Destroy(m_CurrentBombObject);
+            holder.localRotation = Quaternion.identity;
+            currentBomb = m_DiContainer.InstantiatePrefab(CurrentBombPrefab, holder).GetComponent<BombInfo>();
+        }
+        m_CurrentBombObject = currentBomb.gameObject;
+        m_bombIndex = bombIndex;
 
 #if UNITY_EDITOR
         currentBomb.code += "ED";
@@ -637,6 +681,15 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         modulesToSolve = instance.User.StatsModule.ModulesInBomb;
         
         m_ModulesToSolve.Clear();
+
+        // The bomb's modules by their type, which the level's modules are picked from.
+        m_modulesController.TypeToModuleListMap.Clear();
+        foreach (var bombModule in currentBomb.ModuleSequences.SelectMany(sequence => sequence.Modules))
+        {
+            if (!m_modulesController.TypeToModuleListMap.ContainsKey(bombModule.ModuleType))
+                m_modulesController.TypeToModuleListMap[bombModule.ModuleType] = new List<ModuleClass>();
+            m_modulesController.TypeToModuleListMap[bombModule.ModuleType].Add(bombModule);
+        }
 
         var modules = currentBomb.specificModules.Length > 0
             ? Enum.GetValues(typeof(ModuleType)).Cast<ModuleType>().ToArray()
@@ -656,12 +709,19 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             Debug.Log($"Setup module {moduleType}");
             foreach (var module in m_modulesController.TypeToModuleListMap[moduleType])
             {
-                ModuleClass moduleClass = new ModuleClass(module);
+                ModuleClass moduleClass = module;
                 m_ModulesToSolve.Add(moduleClass);
             }
         }
 
         SetupInstructions();
+
+        // The bomb's modules report to the level; the clock gets the bomb's time.
+        currentBomb.SetupModuleCompletion(OnModuleCompleted, OnBadModuleCompleted, OnNeutralModuleCompleted);
+        gameScreen.SetTime(time);
+        gameScreen.OnModuleDefused(m_ModulesToSolve.Count);
+        if (currentGameState == GameState.Play)
+            currentBomb.StartSolveBomb();
 
         if (tool == Tool.Sledgehammer)
             GiftManager.CompleteLevelGiftType = GiftResource.GiftType.Tool_1;
@@ -724,7 +784,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
                 Quaternion.identity
             );
 
-            moduleObj.feedbackManager = FeedbackTemp.GetComponent<FeedbackManager>();
+            moduleObj.feedbackManager = FeedbackTemp.GetComponent<FeedbackView>();
         }
 
         if (!moduleObj.feedbackManager)
@@ -764,10 +824,11 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             if (m_ModulesToSolve.Count == 0)
             {
                 BombStatsCalculator.AddBombComplete(CurrentLevel);
+                gameScreen.PauseGame();
                 
-                AudioController.instance.StopMusic();
+                m_audioManager.ForceMuteMusic();
                 CompleteCurrentLevel(TutorialManager.HasCompletedOnebomb ? 2f : 8f);
-                AudioController.instance.PlaySound(victorySound);
+                m_audioManager.TryPlaySound(victorySound);
                 if (ALL_Controller.instance.GetPowerController() != null)
                     ALL_Controller.instance.GetPowerController().PlayCutFX();
 
@@ -805,6 +866,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         }
 #endif
         
+        menuTouch = false;
         CurrentLevelProgression = 0;
         instance.useTools = instance.User.StatsModule.Tools.Available;
         rotationSpeed = instance.User.StatsModule.Speed;
@@ -818,6 +880,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         ReviveSessionCounter = 0;
         
         AttemptsCounter = PlayerPrefs.GetInt("LevelAttemptCounter", 0);
+        AttemptsCounter++;
 
         m_AttemptsCounter = PlayerPrefs.GetInt("LevelAttemptSessionCounter", 0);
        
@@ -850,7 +913,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         
         UIManager.instance.CloseReadyWindowButtonsImmediately();
 
-        AudioController.instance.PlaySingleSound("readyGo");
+        m_audioManager.TryPlaySound("readyGo");
         UIManager.instance.ShowReadyWindow();
         
         MouseUpdate();
@@ -858,6 +921,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     
     private void SetTipText(string newTip)
     {
+        tipsText.text = newTip;
     }
     
     public void Vibrate(long miliseconds)
@@ -1004,9 +1068,27 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         return currentBombsArrayWithKeepPrimaryPosition;
     }
 
+    /// <summary>
+    /// A drag with the finger turns the bomb about the screen's axes; taps reach the modules through
+    /// their own touch handling.
+    /// </summary>
     protected void MouseUpdate()
     {
+        if (currentBomb == null || !currentBomb.mouseRotation)
+            return;
 
+        if (Input.GetMouseButtonDown(0))
+        {
+            mouseReferencePosition = Input.mousePosition;
+        }
+        else if (Input.GetMouseButton(0) && currentBomb.CanRotate())
+        {
+            Vector3 offset = Input.mousePosition - mouseReferencePosition;
+            mouseReferencePosition = Input.mousePosition;
+            Transform holder = currentBomb.transform.parent;
+            holder.Rotate(Vector3.up, -offset.x * mouseRotationSensitivity, Space.World);
+            holder.Rotate(Vector3.right, offset.y * mouseRotationSensitivity, Space.World);
+        }
     }
 
     private bool MouseClicked()
@@ -1065,7 +1147,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
                 if (!gameplayTouchStarted)
                     return;
 
-                applySwipe();
+                ApplySwipeRotation();
 
                 break;
             case TouchPhase.Moved when currentBomb.mouseRotation:
@@ -1114,7 +1196,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
                 if (Vector2.Distance(touch.position, touchStartPosition) < minSwipeDistance)
                     return;
 
-                applySwipe();
+                ApplySwipeRotation();
 
                 break;
         }
@@ -1247,6 +1329,9 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
                 return;
             
         });
+
+        gameScreen.SetScreen(isAnimate);
+        ShowReadyWindow();
     }
 
     private void HideGameUI(bool isAnimate)
@@ -1283,6 +1368,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         {
             currentGameState = GameState.Play;
             gameScreen.WaitAndStartGame();
+            UIManager.instance.CloseReadyWindowButtonsImmediately();
+            currentBomb.StartSolveBomb();
         }
     }
 
@@ -1294,6 +1381,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         this.menuTouch = true;
         
         m_ResultUIScreen.Close(true, () => { m_ResultUIScreen.OnPlayAgainButtonClick(); });
+        StartLevel();
     }
 
     protected void OnToMenuButtonClicked()
@@ -1308,6 +1396,12 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             m_ResultUIScreen.OnHomeButtonClick();
             
         });
+
+        // After a win the menu offers the next level, after a loss the same one.
+        if (currentGameState == GameState.Reward)
+            GoToMenu(false);
+        else
+            RestartGame();
     }
     
     private bool CheckConfirmedBonusLevel()
@@ -1332,14 +1426,14 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         bool isCompleted = RoomItemPreview.IsCompleted;
         var gifts = GetBombGifts();
 
-        if (BonusLevelsController.ShouldUnlockLootbox(CurrentLevel) && currentLevel > 1)
+        if (BonusLevelsController.ShouldUnlockLootbox(CurrentLevel) && CurrentLevel > 1)
         {
             isCompleted = true;
 
             // gifts to show
             gifts = new GiftConfig[1]
             {
-                new GiftConfig { type = GiftResource.GiftType.Lootbox }
+                new LevelGiftConfig { type = GiftResource.GiftType.Lootbox }
             };
         }
 
@@ -1349,7 +1443,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
             gifts = new GiftConfig[1]
             {
-                new GiftConfig { type = GiftResource.GiftType.Tool_1 }
+                new LevelGiftConfig { type = GiftResource.GiftType.Tool_1 }
             };
         }
 
@@ -1359,14 +1453,14 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
             gifts = new GiftConfig[1]
             {
-                new GiftConfig { type = GiftResource.GiftType.Tool_2 }
+                new LevelGiftConfig { type = GiftResource.GiftType.Tool_2 }
             };
         }
 
         if (RoomItemPreview.IsCompleted != isCompleted)
             Debug.LogError($"RoomItemPreview.IsCompleted != isCompleted {RoomItemPreview.IsCompleted} != {isCompleted}");
 
-        if (isCompleted && currentLevel > 1)
+        if (isCompleted && CurrentLevel > 1)
         {
             CreateWorkshopView();
 
@@ -1390,21 +1484,29 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         {
             TryShowInterstitial("empty");
 
-            StartNextBomb(UnityEngine.Random.Range(0, 150));
+            StartNextBomb(allBombInfos.Length);
         }
     }
 
     protected void OnMultiplierAdClicked()
     {
         m_ResultUIScreen.Close(true);
+        GoToMenu(false);
     }
     
+    /// <summary>The bonus level's tool is taken: the level is confirmed and its offer answered, and saved.</summary>
     protected void OnClaimToolByAdClicked(BonusLevelsController.BonusLevelProgress toolProgress)
     {
+        User.UserModel.ConfirmedBonusLevels.Add(toolProgress.Level);
+        User.UserModel.PostLevelRewardsCompletedLevels.Add(toolProgress.Level);
+        SaveUserCommand.Execute();
     }
     
+    /// <summary>The bonus level's tool is turned down: its offer is answered, and saved.</summary>
     protected void OnDismissToolClicked(BonusLevelsController.BonusLevelProgress toolProgress)
     {
+        User.UserModel.PostLevelRewardsCompletedLevels.Add(toolProgress.Level);
+        SaveUserCommand.Execute();
     }
     
     private void ReSubscrubeToButton()
@@ -1414,13 +1516,15 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     protected void OnMultiplierAdNoThanksClicked()
     {
+        m_ResultUIScreen.Close(true);
+        GoToMenu(false);
     }
 
     IEnumerator ShowMenuCoroutine(float delay, bool goToWorkshop = false)
     {
         yield return new WaitForSeconds(delay);
 
-        AudioController.instance.OpenMusicSetupMenu(ingameMusic, 322, 0.275f);
+        m_audioManager.TryChangeMusic(ingameMusic);
 
         var progress = BonusLevelsController.GetBonusLevelProgress(CurrentLevel);
 
@@ -1596,6 +1700,12 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         yield return new WaitForSeconds(delay);
         
         CurrentBomb.transform.parent.GetComponent<ExplosionController>()?.ExplosionBomb();
+
+        // The bomb is defused: the level's next bomb, or the level's end.
+        if (m_bombIndex + 1 < allBombInfos.Length)
+            SetupNextBomb(m_bombIndex + 1);
+        else
+            EndCurrentLevel();
     }
 
     public void UseSecondChance(float extraTime)
@@ -1628,7 +1738,9 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         
 
         DataSaver.savedModules = new List<bool>() { false, false, false, false, false, false, false, false, false, false, false };
-        
+
+        CompleteLevel();
+        IncreasePlayerOverallProgress();
         SaveData();
 
         UIManager.instance.UpdateWorkshop(TutorialManager.Level, playerOverallProgress);
@@ -1639,7 +1751,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         PluginManager.Call(PluginMethodName.ScoreLifetimeEvent, EventHelper.endLevel, CurrentLevel.ToString());
 
         currentGameState = GameState.Reward;
-        AudioController.instance.StopMusic();
+        m_audioManager.ForceMuteMusic();
 
         // update profile levelStart bank
         instance.User.ProfileModule.DailyBank.AddLevelStart();
@@ -1674,7 +1786,10 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         }
         
         menuScreen.menuStatus = menuStatus;
-        
+
+        m_ProfitSoftMoney = m_LevelSoftMoneyProfit.GetProfit(CurrentLevel);
+        m_ProfitMultiplier = m_LevelMultipliers.GetMultiplier(m_ProfitMultiplierTryIndex);
+        m_ResultUIScreen.Setup(CurrentLevel, true, m_ProfitSoftMoney, m_ProfitMultiplier, false, true, GetBombGifts() ?? new GiftConfig[0]);
         m_ResultUIScreen.Open(true);
 
         PluginManager.Call(PluginMethodName.CompleteLevel, CurrentLevel);
@@ -1749,7 +1864,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         else
             return null;
 
-        return m_gameConfig.AwardConfig.Where(config => config.level == CurrentLevel).Select(config => new GiftConfig()
+        return m_gameConfig.AwardConfig.Where(config => config.level == CurrentLevel).Select(config => new LevelGiftConfig()
         {
             level = config.level,
             type = giftType,
@@ -1759,12 +1874,15 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     protected virtual void IncreasePlayerOverallProgress()
     {
-
+        playerOverallProgress++;
     }
 
+    /// <summary>The level is won: its win counts and the attempts it took are kept; the next level starts its own count.</summary>
     protected virtual void CompleteLevel()
     {
-
+        CompleteLevelCommand.Execute(CurrentLevel);
+        PlayerPrefs.SetInt("LevelAttemptSessionCounter", AttemptsCounter);
+        AttemptsCounter = 0;
     }
 
     private void TryShowInterstitial(string placement)
@@ -1799,12 +1917,16 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             m_ResultUIScreen.ForceSetViewUsed("feet");
         }
 
+        m_ResultUIScreen.Setup(CurrentLevel, false, 0, 1, false, false, new GiftConfig[0]);
         m_ResultUIScreen.Open(true, !IsBonusLevel(), true);
     }
 
+    /// <summary>The level is packed again and the menu offers it.</summary>
     protected virtual void RestartGame(bool toWorkshop = false)
     {
-
+        gameScreen.Close(false);
+        SetBombPackage(CurrentLevel);
+        RoomItemPreview.StartLevel(CurrentLevel);
     }
     
     public void ChangeBombCameraView(float view, float time)
@@ -1838,7 +1960,9 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     protected virtual void SaveData()
     {
-
+        DataSaver.instance.playerOverallProgress = playerOverallProgress;
+        DataSaver.instance.SaveData();
+        SaveUserCommand.Execute();
     }
     
     public static int GetSavedPlayerOverallProgress()
@@ -1850,7 +1974,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     
     protected virtual void LoadData()
     {
-
+        playerOverallProgress = DataSaver.instance.playerOverallProgress;
     }    
     
     private void CheckLoadedPlayerBonuses()
@@ -1919,7 +2043,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     
     public BonusLevelsController.BonusLevelProgress GetBonusLevelProgress(int completedLevel)
     {
-        return null;
+        return BonusLevelsController.GetBonusLevelProgress(completedLevel);
     }
     public void AddSolderingItem(int completedLevel)
     {
@@ -1991,5 +2115,91 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     {
         return CloudResourcesController.instance.CloudConfigResource.LootboxSegmentLevels.Contains(CurrentLevel + 1) ||
                 CurrentLevel == 0;
+    }
+
+    private bool IsScreenPointInScreenSpaceOverlay(Vector2 point)
+    {
+        return point.x >= 0f && point.y >= 0f && point.x <= Screen.width && point.y <= Screen.height;
+    }
+
+    /// <summary>A level start counts in the session.</summary>
+    private void UpdateSessionAndCurrentInfo()
+    {
+        m_LevelStartSessionCounter = LevelStartSessionCounter;
+        LevelStartSessionCounter++;
+    }
+
+    /// <summary>The workshop's view, which the bomb scales into.</summary>
+    private void CreateWorkshopView()
+    {
+        m_workshopView = FindObjectOfType<WorkshopView>();
+    }
+
+    private void SetParamsForShopCamera()
+    {
+        m_curBombOrigScale = CurrentBomb.transform.localScale;
+        m_targBombShopScale = GetTargetScale();
+        m_isShopShowed = true;
+    }
+
+    private void BlinkForShowPanels()
+    {
+        m_blinkEnable = bombCamera.GetComponent<CameraBlinkingObjects>();
+        m_blinkEnable?.SetPostEffectEnabled(true);
+    }
+
+    private void SetParamsForStartCamera()
+    {
+        m_isShopShowed = false;
+        CamerasEnable(true);
+    }
+
+    private void StopCurBombRigidbody()
+    {
+        foreach (var body in CurrentBomb.GetComponentsInChildren<Rigidbody>())
+            body.isKinematic = true;
+    }
+
+    private void StartCurBombRigidbody()
+    {
+        foreach (var body in CurrentBomb.GetComponentsInChildren<Rigidbody>())
+            body.isKinematic = false;
+    }
+
+    /// <summary>The bombs of the level defused so far.</summary>
+    private int CompleteLevelBombCount()
+    {
+        return m_bombIndex + 1;
+    }
+
+    /// <summary>The first level always plays with the timer at its first level.</summary>
+    private void TryResetTimeForFirstLevel()
+    {
+        if (CurrentLevel == 1)
+            User.StatsModule.Timer.Level = 0;
+    }
+
+    /// <summary>Whether reaching the level gives an award.</summary>
+    private bool IsGiveFreeGift(int level)
+    {
+        return m_gameConfig.AwardConfig.Any(award => award.level == level && award.triggerType == (int)GiftTriggerType.Level);
+    }
+
+    /// <summary>The gifts are given to the user at once, and saved.</summary>
+    private void SimulateAllGiftsReceiving(GiftConfig[] gifts)
+    {
+        foreach (var gift in gifts)
+        {
+            var item = gift.GetGiftItem();
+            if (item != null)
+                User.AddItem(item);
+        }
+        SaveUserCommand.Execute();
+    }
+
+    /// <summary>Whether the bomb holds a module of the type.</summary>
+    private bool IsModuleAvailable(int redWires, int combineWires, int recognizedButtons, int chordButtons, ModuleType type)
+    {
+        return m_modulesController.TypeToModuleListMap.ContainsKey(type);
     }
 }

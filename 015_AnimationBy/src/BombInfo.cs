@@ -89,6 +89,30 @@ public class BombInfo : MonoBehaviour
 
 	public GiftConfig LevelGift => m_levelGift;
 
+	[Header("Play")]
+	/// <summary>The bomb's id, which the game config may list as unsafe.</summary>
+	public string code = "";
+
+	/// <summary>The seconds the player has to defuse the bomb.</summary>
+	public float time = 60f;
+
+	/// <summary>The module types the bomb asks for; empty: the types the bomb holds.</summary>
+	public ModuleType[] specificModules = new ModuleType[0];
+
+	public int redWires;
+	public int combineWires;
+	public int recognizedButtons;
+	public int chordButtons;
+
+	/// <summary>Whether the bomb turns with the finger (else a swipe in the required direction turns it).</summary>
+	public bool mouseRotation = true;
+
+	/// <summary>The swipe that turns the bomb: 0 right, 1 left, 2 up, 3 down.</summary>
+	public int requiredSwipe;
+
+	/// <summary>The bomb's box, shown when the bomb is scaled into the workshop.</summary>
+	public GameObject originalBox;
+
 	public bool IsRotationActive => m_applyRotationCoroutine != null;
 
 	public bool IsPositioningActive => m_applyPositionCoroutine != null;

@@ -27,6 +27,9 @@ public class BonusLevelsConfig : ScriptableObject
     [RemoteJSONField]
     public BonusLevelConfig[] BonusLevels;
 
+    /// <summary>The bonus levels' own levels (the shredder and feet levels).</summary>
+    public LevelsConfig PackBonusLevels;
+
     /// <summary>The bonus levels by level number.</summary>
     public BonusLevelConfig[] SortedBonusLevels => BonusLevels.OrderBy(bl => bl.m_levelNumber).ToArray();
 }

@@ -8,6 +8,62 @@ using Zenject;
 public partial class BonusLevelsController {
   [Inject] private BonusLevelsConfig m_bonusLevelConfig;
   [Inject] private BonusLevelGiftsToIcons m_bonusLevelGiftsToIcons;
+  [Inject] private User m_user;
+
+  /// <summary>The tool each bonus level suggests, by the level, as TryAssignTool set it.</summary>
+  private readonly System.Collections.Generic.Dictionary<int, Tool> m_suggestedTools = new System.Collections.Generic.Dictionary<int, Tool>();
+
+  /// <summary>Raised when a completed level brings the next bonus level's marker.</summary>
+  public event Action OnToolsLevelsMarkerAvailable;
+
+  public LevelsConfig PackBonusLevelsData => m_bonusLevelConfig.PackBonusLevels;
+
+  /// <summary>The progress towards each bonus level.</summary>
+  public System.Collections.Generic.IEnumerable<BonusLevelProgress> BonusLevelProgresses =>
+      m_bonusLevelConfig.SortedBonusLevels.Select(bl => GetBonusLevelProgress(bl.m_levelNumber - 1));
+
+  /// <summary>The next bonus level after the player's level.</summary>
+  public int NextGiftLevel => GetBonusLevelProgress(PlayerPrefs.GetInt("CurrentLevel", 1))?.Level ?? -1;
+
+  /// <summary>A loot box opens at the levels that end a loot box segment.</summary>
+  public bool ShouldUnlockLootbox(int level) => CloudResourcesController.instance.CloudConfigResource.LootboxSegmentLevels.Contains(level);
+
+  /// <summary>The bonus level coming at the level suggests its tool: the tool its gift is.</summary>
+  public void TryAssignTool(int level) {
+    BonusLevelProgress progress = GetBonusLevelProgress(level - 1);
+    if (progress == null || progress.Level != level)
+      return;
+    m_suggestedTools[level] = progress.config.m_giftId.Contains("screwdriver") ? Tool.Screwdriver : Tool.Cutter;
+  }
+
+  /// <summary>A confirmed bonus level's tool counts for the level after it as well.</summary>
+  public void TryDoubleTool() {
+    foreach (int level in m_user.UserModel.ConfirmedBonusLevels.ToArray())
+      if (m_suggestedTools.TryGetValue(level, out Tool tool) && !m_suggestedTools.ContainsKey(level + 1))
+        m_suggestedTools[level + 1] = tool;
+  }
+
+  public void OnLevelCompleted() {
+    if (GetBonusLevelProgress(PlayerPrefs.GetInt("CurrentLevel", 1)) != null)
+      OnToolsLevelsMarkerAvailable?.Invoke();
+  }
+
+  /// <summary>The soldering iron's reward could not be given: its gifts are taken back.</summary>
+  public void RollBackSolderingIronReward(GiftViewConfig[] gifts) {
+    Debug.Log($"Soldering iron reward rolled back: {string.Join(",", gifts.Select(g => g.giftName))}");
+  }
+
+  public void CompleteCurrentMarker() {
+    OnToolsLevelsMarkerAvailable?.Invoke();
+  }
+
+  public void OccurCompletedToolLevelPlaying() {
+    Debug.Log("Completed tool level played");
+  }
+
+  public void RebaseSolderingLevelForward() {
+    Debug.Log("Soldering level moved forward");
+  }
 
   /// <summary>
   /// Визуализация и настройка конфигов на определенных уровнях, где отдается определенный набор
@@ -115,6 +171,9 @@ public partial class BonusLevelsController {
         currentProgress = GetPreviousLevel(completedLevel),
         // Позиция следующего бонуса
         nextProgress = nextBonus.m_levelNumber,
+        IsConfirmed = m_user != null && m_user.UserModel.ConfirmedBonusLevels.Contains(nextBonus.m_levelNumber),
+        IsCompleted = m_user != null && m_user.UserModel.PostLevelRewardsCompletedLevels.Contains(nextBonus.m_levelNumber),
+        SuggestedTool = m_suggestedTools.TryGetValue(nextBonus.m_levelNumber, out Tool tool) ? tool : Tool.Hand,
     };
   }
 
@@ -134,5 +193,10 @@ public partial class BonusLevelsController {
     public BonusLevelGiftsToIcons.BonusLevelGiftToIcons configIcons;
     public float currentProgress;
     public float nextProgress;
+    /// <summary>The player took the level's tool (through an ad).</summary>
+    public bool IsConfirmed;
+    /// <summary>The level's tool offer was answered (claimed or dismissed).</summary>
+    public bool IsCompleted;
+    public Tool SuggestedTool;
   }
 }

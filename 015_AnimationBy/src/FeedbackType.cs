@@ -7,5 +7,6 @@ public enum FeedbackType
 {
     Positive,
     Negative,
-    Random
+    Random,
+    Neutral
 }

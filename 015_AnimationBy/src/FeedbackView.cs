@@ -42,6 +42,18 @@ public class FeedbackView : MonoBehaviour
         InitParticles();
     }
 
+    /// <summary>The gameplay feedback is off while the coins bar's scene plays.</summary>
+    public void DisableGameplayFeedback() => m_feedbackParent.gameObject.SetActive(false);
+
+    public void EnableGameplayFeedback() => m_feedbackParent.gameObject.SetActive(true);
+
+    /// <summary>A module's own feedback shows at the feedback itself.</summary>
+    public void ShowPositiveFeedback() => ShowFeedback(transform, FeedbackType.Positive);
+
+    public void ShowNegativeFeedback() => ShowFeedback(transform, FeedbackType.Negative);
+
+    public void ShowNeutralFeedback() => ShowFeedback(transform, FeedbackType.Neutral);
+
     public void ShowFeedback(Transform target, FeedbackType feedbackType)
     {
         PlayAnimationOnTarget(target);

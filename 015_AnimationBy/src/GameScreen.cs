@@ -31,6 +31,104 @@ public class GameScreen : DefaultScreen
   [SerializeField]
   private Animator m_animator;
 
+  [Header("Revive offer when the time runs out")]
+  [SerializeField]
+  private float m_reviveDuration = 10f;
+  [SerializeField]
+  private float m_reviveTimeToAdd = 30f;
+  [SerializeField]
+  private float m_reviveNoThanksDelay = 2f;
+  [SerializeField]
+  private string m_revivePlacement = "extra_life";
+
+  /// <summary>The bomb's seconds left, which run while the game plays.</summary>
+  public float TimeLeft { get; private set; }
+
+  public bool IsTimerRunning { get; private set; }
+
+  /// <summary>The modules left to defuse on the bomb.</summary>
+  public int ModulesLeft { get; private set; }
+
+  public event Action OnTimeOutEvent;
+
+  public void SetTime(float seconds)
+  {
+    TimeLeft = seconds;
+    ShowTime();
+  }
+
+  /// <summary>The ready window was tapped: the clock starts.</summary>
+  public void WaitAndStartGame()
+  {
+    IsTimerRunning = true;
+  }
+
+  public void PauseGame()
+  {
+    IsTimerRunning = false;
+  }
+
+  /// <summary>Time given (a revive): the clock runs on with it.</summary>
+  public void AddTime(float seconds)
+  {
+    TimeLeft += seconds;
+    ShowTime();
+    IsTimerRunning = true;
+  }
+
+  public void ShowExtraLife()
+  {
+    extraLifeWindow.Show(m_reviveDuration, m_reviveTimeToAdd, m_reviveNoThanksDelay, m_revivePlacement);
+  }
+
+  public void Close(bool isAnimate)
+  {
+    PauseGame();
+    DisableScreen(isAnimate);
+  }
+
+  public void OnModuleDefused(int modulesLeft)
+  {
+    ModulesLeft = modulesLeft;
+  }
+
+  /// <summary>The menu opens over the game: the game screen goes.</summary>
+  public void DoOnMenuOpen()
+  {
+    Close(false);
+  }
+
+  /// <summary>The level is skipped: the game screen goes after the delay.</summary>
+  public void SkipEvent(float delay)
+  {
+    PauseGame();
+    StartCoroutine(CloseAfter(delay));
+  }
+
+  private System.Collections.IEnumerator CloseAfter(float delay)
+  {
+    yield return new WaitForSeconds(delay);
+    Close(false);
+  }
+
+  private void Update()
+  {
+    if (!IsTimerRunning)
+      return;
+    TimeLeft = Mathf.Max(0f, TimeLeft - Time.deltaTime);
+    ShowTime();
+    if (TimeLeft > 0f)
+      return;
+    IsTimerRunning = false;
+    OnTimeOutEvent?.Invoke();
+  }
+
+  private void ShowTime()
+  {
+    int seconds = Mathf.CeilToInt(TimeLeft);
+    clockText.text = $"{seconds / 60}:{seconds % 60:00}";
+  }
+
   /// <summary>
   /// isAnimate is not read here; the "GameScreen_In" animation always plays, so the animator must
   /// have that state.

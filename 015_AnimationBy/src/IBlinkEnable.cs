@@ -5,4 +5,9 @@ public interface IBlinkEnable
 {
     bool IsEnable { get; }
     void SetPostEffectEnabled(bool isEnable);
+
+    /// <summary>The blink under way, if any.</summary>
+    UnityEngine.Coroutine m_BlinkCoroutine => null;
+
+    void StopBlink() => SetPostEffectEnabled(false);
 }

@@ -10,6 +10,9 @@ public class LevelsConfig : FirebaseConfig
     /// </summary>
     [RemoteJSONField] 
     public List<Level> levels;
+
+    /// <summary>The level ranges the next level is drawn from, in order.</summary>
+    public LevelSegment[] segments;
     
     #region Editor
 
@@ -33,6 +36,20 @@ public class Level
     /// </summary>
     public int level_number;
     public string level_name;
+
+    /// <summary>A bonus level's kind (a BonusType).</summary>
+    public int type;
+
+    public ElevatorLevel elevator;
+
+    public enum BonusType
+    {
+        Standard,
+        Shredder,
+        Feet
+    }
+
+    public ElevatorLevel GetElevatorLevel() => elevator;
 
     public override string ToString()
     {

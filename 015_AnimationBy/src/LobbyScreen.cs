@@ -53,6 +53,31 @@ public class LobbyScreen : MonoBehaviour
     /// <summary>
     /// Turning it off before on restarts the effect even if it is already active.
     /// </summary>
+    /// <summary>The lobby shows, its appear effect with it when animated.</summary>
+    public void Open(bool isAnimate)
+    {
+        gameObject.SetActive(true);
+        if (isAnimate)
+            ShowAppearEffect();
+    }
+
+    public void Close(bool isAnimate)
+    {
+        gameObject.SetActive(false);
+        OnScreenClosed?.Invoke();
+    }
+
+    /// <summary>The lobby's data: the skins button's notification shows while the skins panel is unseen.</summary>
+    public void SetData()
+    {
+        SkinsButtonNotificationIconEnabled = !SkinsPanelView.IsSkinsPanelOpened;
+    }
+
+    public void DoOnLobbyShow()
+    {
+        coinsPanelView.gameObject.SetActive(true);
+    }
+
     public void ShowAppearEffect()
     {
         appearEffect.SetActive(false);

@@ -36,6 +36,17 @@ public class MenuScreen : DefaultScreen
   [SerializeField]
   private float m_bonusTimeMinutes = 10f;
 
+  /// <summary>What the menu shows after a level: the bus, a chest, a loot box or plain.</summary>
+  public enum MenuStatus
+  {
+    Bus,
+    Chest,
+    Lootbox,
+    Plain
+  }
+
+  public MenuStatus menuStatus;
+
   private CashMachineCalculation m_CashMachineCalculation;
   private WorkshopStatusManager m_WorkshopStatusManager;
 
@@ -107,6 +118,23 @@ public class MenuScreen : DefaultScreen
     SetupWorkshopButtonPoint(false, false);
 
     m_GiftShopButtonAnimator.SetTrigger(UIAnimations.ButtonIdle);
+  }
+
+  public void Close()
+  {
+    DisableScreen();
+  }
+
+  /// <summary>The level selection panel is closed; the callback gets whether a level was chosen there.</summary>
+  public void SelectianPanelClosed(Action<bool> onClosed)
+  {
+    var selection = FindObjectOfType<LevelSelectionScreen>();
+    onClosed(selection != null && selection.mainScreen.activeSelf);
+  }
+
+  public void StartUITutorial()
+  {
+    tutorial.Play();
   }
 
   public void SetupWorkshopButtonPoint(bool showGreenPoint, bool showRedPoint)

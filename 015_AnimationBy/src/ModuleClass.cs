@@ -36,6 +36,25 @@ public abstract partial class ModuleClass : MonoBehaviour
     public Action<ModuleClass> OnCompleted;
     public Action<ModuleClass> OnFailed;
 
+    /// <summary>Raised when a module's view shows.</summary>
+    public static event Action<ModuleInstance> onShow;
+
+    public ModuleType m_ModuleType => ModuleType;
+
+    public ModuleType SpecificModule => ModuleType;
+
+    /// <summary>The module's own feedback, made from its prefab at the module the first time it is needed.</summary>
+    public GameObject feedbackPrefab;
+
+    [NonSerialized]
+    public FeedbackView feedbackManager;
+
+    /// <summary>The module's interactive part, whose interactions end when the module is solved.</summary>
+    public InteractableObject interactableObject;
+
+    /// <summary>Whether the module is worked with a tool now.</summary>
+    public bool InstrumentMode { get; set; }
+
     private bool m_isStarted;
 
     /// <summary>

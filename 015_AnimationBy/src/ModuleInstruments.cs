@@ -8,6 +8,28 @@ public class ModuleInstruments : ScriptableObject
 {
 	[SerializeField] public List<ModuleInstrument> Configs;
 
+	/// <summary>The module and its part being worked with a tool now.</summary>
+	[NonSerialized] public ModuleClass CurrentModule;
+
+	[NonSerialized] public GameObject InteractObject;
+
+	/// <summary>The soldering iron's levels reached, each with the level it became available at.</summary>
+	[NonSerialized] public List<ToolProgress> CompletedToolLevels = new List<ToolProgress>();
+
+	/// <summary>
+	/// The soldering iron's next level, reached at the completed level; null when every level is
+	/// reached or none comes at that level.
+	/// </summary>
+	public ToolProgress? AddSolderingIronLevel(int completedLevel)
+	{
+		ModuleInstrument next = SolderingConfigs.Skip(CompletedToolLevels.Count).FirstOrDefault();
+		if (next == null || next.LevelId > completedLevel)
+			return null;
+		var progress = new ToolProgress { Level = CompletedToolLevels.Count + 1, tool = next, LevelAvailable = completedLevel };
+		CompletedToolLevels.Add(progress);
+		return progress;
+	}
+
 	[NonSerialized]
 	private bool _listSorted;
 	
@@ -109,6 +131,7 @@ public class ModuleInstruments : ScriptableObject
 		public ModuleInstrument tool;
 		public float currentProgress;
 		public float nextProgress;
+		public int LevelAvailable;
 	}
 
 	public ModuleInstrument GetItemById(string id)

@@ -50,5 +50,6 @@ public enum ModuleType
     Switch,
     MonkeyBarsLever,
     LeverExtension,
-    Feedback
+    Feedback,
+    ChambersTrap
 }

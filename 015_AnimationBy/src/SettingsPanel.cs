@@ -50,13 +50,18 @@ public class SettingsPanel : MonoBehaviour
     m_vibrateButton.SetState(m_user.UserModel.VibrationEnabled);
   }
 
+  /// <summary>Whether a settings panel is open, so the game takes no input meanwhile.</summary>
+  public static bool IsPopupOpen { get; private set; }
+
   public void ShowPanel()
   {
+    IsPopupOpen = true;
     GetComponent<Animator>().Play("SettingsPanel_Show");
   }
 
   public void HidePanel()
   {
+    IsPopupOpen = false;
     GetComponent<Animator>().Play("SettingsPanel_Hide");
   }
 

@@ -5,5 +5,7 @@ public enum Tool
 {
     Hand,
     Cutter,
-    Screwdriver
+    Screwdriver,
+    Sledgehammer,
+    Feet
 }

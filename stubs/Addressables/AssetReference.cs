@@ -14,5 +14,8 @@ namespace UnityEngine.AddressableAssets
 		}
 
 		public virtual object RuntimeKey => m_AssetGUID;
+
+		/// <summary>The loaded asset: what the start registered under the key (loads complete at once).</summary>
+		public virtual Object Asset => EngineHost.LoadResource(m_AssetGUID) as Object;
 	}
 }

@@ -55,5 +55,18 @@ namespace UnityEngine
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
+
+		public TouchPhase phase { get; set; }
+
+		public int fingerId { get; set; }
+	}
+
+	public enum TouchPhase
+	{
+		Began,
+		Moved,
+		Stationary,
+		Ended,
+		Canceled
 	}
 }

@@ -186,6 +186,14 @@ namespace UnityEngine
 				rotation = Quaternion.Euler(eulers) * rotation;
 		}
 
+		public void Rotate(Vector3 axis, float angle, Space relativeTo)
+		{
+			if (relativeTo == Space.Self)
+				localRotation = localRotation * Quaternion.AngleAxis(angle, axis);
+			else
+				rotation = Quaternion.AngleAxis(angle, axis) * rotation;
+		}
+
 		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
 
 		public void LookAt(Transform target) => LookAt(target.position);

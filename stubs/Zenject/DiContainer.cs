@@ -176,7 +176,13 @@ namespace Zenject
 						field.SetValue(injectable, ResolveMember(field.FieldType, args, a.Optional, null, $"{t.Name}.{field.Name}"));
 				foreach (PropertyInfo property in t.GetProperties(flags))
 					if (property.GetCustomAttribute<InjectAttribute>() is InjectAttribute a)
-						property.SetValue(injectable, ResolveMember(property.PropertyType, args, a.Optional, null, $"{t.Name}.{property.Name}"));
+					{
+						object value = ResolveMember(property.PropertyType, args, a.Optional, null, $"{t.Name}.{property.Name}");
+						if (property.CanWrite)
+							property.SetValue(injectable, value);
+						else // a get-only auto-property: Zenject sets its backing field
+							(t.GetField($"<{property.Name}>k__BackingField", flags) ?? throw new ZenjectException($"{t.Name}.{property.Name} has no setter")).SetValue(injectable, value);
+					}
 			}
 			foreach (Type t in hierarchy)
 				foreach (MethodInfo method in t.GetMethods(flags))

@@ -20,6 +20,19 @@ namespace Installers
 
         [SerializeField]
         private BonusLevelGiftsToIcons bonusLevelGiftsToIcons;
+
+        [Header("The level manager's configs")]
+        [SerializeField]
+        private BombsLevelConfigAddressable bombsLevelConfig;
+
+        [SerializeField]
+        private PromoteLevelsConfig promoteLevelsConfig;
+
+        [SerializeField]
+        private ObjectLevelConfig objectLevelConfig;
+
+        [SerializeField]
+        private Modules.Rooms.Scripts.Configs.RoomsConfig roomsConfig;
         
         
         public override void InstallBindings()
@@ -31,6 +44,14 @@ namespace Installers
             Container.Bind<Camera>().FromInstance(Camera.main);
             Container.Bind<FeedbackView>().FromComponentInHierarchy().AsSingle();
             Container.Bind<LevelGoalUI>().FromComponentInHierarchy().AsSingle();
+            Container.BindInstance(bombsLevelConfig);
+            Container.BindInstance(promoteLevelsConfig);
+            Container.BindInstance(objectLevelConfig);
+            Container.BindInstance(roomsConfig);
+            Container.Bind<RoomsController>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<CALRIRO.GradientBackground>().FromComponentInHierarchy().AsSingle();
+            // The main background is the gradient background's sprite.
+            Container.Bind<SpriteRenderer>().FromMethod(c => c.Resolve<CALRIRO.GradientBackground>().GetComponent<SpriteRenderer>());
             instrumentsController.Init();
         }
     }

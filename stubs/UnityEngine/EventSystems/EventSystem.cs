@@ -26,6 +26,18 @@ namespace UnityEngine.EventSystems
 		/// the pivot's share of its scaled size) holds the position; the position and the rectangles are in pixels, and a
 		/// rectangle of no size holds nothing.
 		/// </summary>
+		/// <summary>Whether the touch of that finger (the mouse for -1) is over a UI image or text.</summary>
+		public bool IsPointerOverGameObject(int pointerId)
+		{
+			Vector2 position = Input.mousePosition;
+			foreach (Touch touch in Input.Touches)
+				if (touch.fingerId == pointerId)
+					position = touch.position;
+			var results = new List<RaycastResult>();
+			RaycastAll(new PointerEventData(this) { position = position }, results);
+			return results.Count > 0;
+		}
+
 		public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
 		{
 			foreach (GameObject go in EngineHost.AllGameObjects().Where(g => g.activeInHierarchy))

@@ -3,9 +3,8 @@ using UnityEngine.Events;
 
 namespace UnityEngine.UI
 {
-	public class Button : MonoBehaviour
+	public class Button : Selectable
 	{
-		public bool interactable { get; set; } = true;
 
 		/// <summary>The button's target graphic, as the scene sets it.</summary>
 		public Image image { get; set; }

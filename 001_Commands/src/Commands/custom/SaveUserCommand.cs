@@ -41,6 +41,12 @@ namespace Commands.custom
             {
                 return Create();
             }
+
+            /// <summary>The user is the one bound, which the command saves.</summary>
+            public SaveUserCommand Create(User user)
+            {
+                return Create();
+            }
         }
     }
 }

@@ -22,6 +22,10 @@ namespace Model.User
 
         public UserMeta Meta { get; } = new UserMeta();
 
+        public UserStatsModule StatsModule => UserModel.Stats;
+
+        public UserProfileModule ProfileModule => UserModel.Profile;
+
         public UserPerks Perks => new UserPerks(this);
 
         /// <summary>

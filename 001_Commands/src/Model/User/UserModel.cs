@@ -54,6 +54,8 @@ namespace Model.User
 		/// <summary>The levels whose post-level gift was taken.</summary>
 		public List<int> PostLevelRewardsCompletedLevels = new List<int>();
 		public UserTutorial Tutorial = new UserTutorial();
+		public UserStatsModule Stats = new UserStatsModule();
+		public UserProfileModule Profile = new UserProfileModule();
 		public ExperienceComponent Experience;
         public void AfterLoad()
 		{

@@ -42,6 +42,14 @@ namespace UI.Views.Panels
         #region Events
 
         public event Action<bool> OnShowCoinsBarEvent;
+
+        /// <summary>The coins bar's scene starts (it shows) and ends (it is disabled).</summary>
+        public event Action OnSceneStart;
+
+        public event Action OnSceneEnd;
+
+        /// <summary>Whether the bar shows for a bonus level.</summary>
+        public bool IsBonusLevel { get; private set; }
         
         #endregion
 
@@ -103,6 +111,11 @@ namespace UI.Views.Panels
         
         #region Public Methods
 
+        public void UpdateUIForBonusLevels(bool isBonusLevel)
+        {
+            IsBonusLevel = isBonusLevel;
+        }
+
         public void ShowIncreaseFX()
         {
             increaseFX.Play();
@@ -114,6 +127,7 @@ namespace UI.Views.Panels
         /// </summary>
         public void OnDisable()
         {
+            OnSceneEnd?.Invoke();
             m_isForceShow = false;
             m_HideCoinsBarCoroutine = null;
         }
@@ -128,6 +142,7 @@ namespace UI.Views.Panels
 
         public void ShowCoinsBar()
         {
+            OnSceneStart?.Invoke();
             OnShowCoinsBarEvent?.Invoke(true);
             if (m_isForceShow)
                 return;

@@ -1,0 +1,9 @@
+/// <summary>The bomb tutorial's steps.</summary>
+public static class BombTutorialManager
+{
+    public enum TutorialType
+    {
+        None,
+        Swipe
+    }
+}

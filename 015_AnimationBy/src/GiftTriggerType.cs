@@ -1,0 +1,6 @@
+/// <summary>What gives an award: reaching a level.</summary>
+public enum GiftTriggerType
+{
+    None,
+    Level
+}

@@ -1,0 +1,7 @@
+/// <summary>The native plugin's methods.</summary>
+public enum PluginMethodName
+{
+    Vibrate,
+    ScoreLifetimeEvent,
+    CompleteLevel
+}
