@@ -94,7 +94,10 @@ namespace Start
 				.Set("m_gameScreen", game)
 				.Set("m_readyWindow", ready)
 				.Set("m_readyWindowButtons", ready)
-				.Set("menu", menu);
+				.Set("menu", menu)
+				.Set("menuTimerContainerPanelAnimation", FlowChild(menu.mainScreen, "TimerContainer").AddComponent<MenuContainerPanel>())
+				.Set("menuWorkshopPanelContainerPanel", FlowChild(menu.mainScreen, "WorkshopPanelContainer").AddComponent<MenuContainerPanel>())
+				.Set("workshopSpecialistPanel", FlowChild(menu.mainScreen, "WorkshopSpecialistPanel").AddComponent<MenuContainerPanel>());
 
 			var gameConfig = ScriptableObject.CreateInstance<GameConfig>();
 			var profit = ScriptableObject.CreateInstance<LevelSoftMoneyProfit>()

@@ -1899,6 +1899,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
         if(!ShowAdsController.CanShowAd)
             return;
+
+        IntersctitialController.Show(placement);
     }
     
     public void GameOver()
