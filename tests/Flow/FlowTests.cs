@@ -14,13 +14,16 @@ namespace Game.Tests.Flow
 
 		/// <summary>
 		/// The game starts, as a fresh app process does (no rewarded video shown yet: the proxy's cooldown
-		/// is static), and loads its game scene with the level's UI.
+		/// is static), loads its game scene with the level's UI, and the player starts the level from the menu.
 		/// </summary>
 		private static void StartGame()
 		{
 			Player.ClearAdsCooldown();
 			Player.Start();
 			Assert.True(EngineHost.RunUntil(() => GameUI != null, 5f), "the game scene did not load");
+			EngineHost.Frame();
+			Object.FindObjectOfType<MenuScreen>().playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+			EngineHost.Frame();
 		}
 
 		private static ExtraLifeWindow ExtraLife => Object.FindObjectOfType<GameScreen>().extraLifeWindow;

@@ -145,7 +145,7 @@ namespace Game.Tests.MiniGame
 			Assert.False(Get<GameObject>(game, "gameCanvas").activeSelf);
 			Assert.True(Get<GameObject>(game, "Ranking").activeSelf);
 			Assert.False(Get<GameObject>(game, "animGameOver").activeSelf);
-			Assert.Null(Player.Resolve<User>().GetItem<CoinsCurrency>());
+			Assert.Equal(0, Player.Resolve<User>().GetItem<CoinsCurrency>()?.Value ?? 0);
 			Assert.Empty(EngineHost.Exceptions);
 
 			game = StartMiniGame();

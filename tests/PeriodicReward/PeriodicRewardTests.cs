@@ -59,7 +59,7 @@ namespace Game.Tests.PeriodicReward
 			Assert.Equal(2, data.CurrentRewardId);
 			Assert.InRange(data.TimeLeft, 59, 90);
 			Assert.InRange(data.RewardCount, 100, 150);
-			Assert.Null(Player.Resolve<User>().GetItem<CoinsCurrency>());
+			Assert.Equal(0, Player.Resolve<User>().GetItem<CoinsCurrency>()?.Value ?? 0);
 		}
 
 		[Fact]
