@@ -195,7 +195,8 @@ public class GameManager : MonoBehaviour
     
     void Update()
     {
-        if (enableCountdown)
+        // The level's timer waits while the order popup is shown.
+        if (enableCountdown && !enablePopupCountdown)
         {
             Countdown();
             // The timer bip is played with PlayOneShot every frame while under five seconds, so
@@ -572,13 +573,15 @@ public class GameManager : MonoBehaviour
     {
         popUpCanvas.SetActive(false);
         gameCanvas.SetActive(true);
-        // StartLevel makes the game the current screen, which is then shown.
-        StartLevel(currentLevel);
+        enablePopupCountdown = false;
+        // StartLevel made the game the current screen, which is now shown.
         EnableCurrentCamera();
     }
 
     public void OnClickPlayMenu()
     {
+        // The popup shows the order that StartLevel draws for the level.
+        StartLevel(currentLevel);
         // PopUpCountdown counts timeSeeingPopup up and starts the level once the order was shown long enough.
         enablePopupCountdown = true;
         timeSeeingPopup = 0;

@@ -52,10 +52,16 @@ namespace Game.Tests.MiniGame
 
 			Assert.True(Get<GameObject>(game, "popUpCanvas").activeSelf);
 			Assert.False(Get<GameObject>(game, "Menu").activeSelf);
+			// The popup shows the order of the level that starts when it closes, and the timer waits for it.
+			int[] order = Get<int[]>(game, "initialOrder");
+			Assert.Equal(order.Length, Get<GameObject[]>(game, "popUpWires").Count(w => w.activeSelf));
+			string clock = Get<Text>(game, "clockText").text;
 			EngineHost.RunFor(2.8f);
 			Assert.True(Get<GameObject>(game, "popUpCanvas").activeSelf);
+			Assert.Equal(clock, Get<Text>(game, "clockText").text);
 			EngineHost.RunFor(0.4f);
 			Assert.False(Get<GameObject>(game, "popUpCanvas").activeSelf);
+			Assert.Same(order, Get<int[]>(game, "initialOrder"));
 			Assert.True(Get<GameObject>(game, "gameCanvas").activeInHierarchy);
 			Assert.False(Get<GameObject>(game, "Menu").activeSelf);
 			int shown = Get<Button[]>(game, "wiresButtons").Count(b => b.gameObject.activeSelf);
