@@ -28,6 +28,7 @@ namespace Start
 			public const string SlotMachine = "Level_SlotMachine";
 			public const string ParkingJam = "Level_ParkingJam";
 			public const string Ikea = "Level_Ikea";
+			public const string Dots = "Level_Dots";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -71,6 +72,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.SlotMachine, level => new ModuleClass[] { SlotMachineModule(level) });
 			ModuleLevel(ModuleLevels.ParkingJam, level => new ModuleClass[] { ScrewCrossModule(level) });
 			ModuleLevel(ModuleLevels.Ikea, level => new ModuleClass[] { IkeaModule(level) });
+			ModuleLevel(ModuleLevels.Dots, level => new ModuleClass[] { DotsModule(level) });
 
 			int number = 2;
 			foreach (string name in ModuleLevels.Prefabs.Keys)
@@ -431,6 +433,32 @@ namespace Start
 				.Set("m_config", config)
 				.Set("m_workWithoutButtonOnStart", true)
 				.Set("m_interactObjects", tiles.ToArray());
+		}
+
+		/// <summary>
+		/// Three by three cells on the tilemap, named Dot and their column and row: a red generator at each end of
+		/// the top row, a blue one at each end of the bottom row and plain cells between.
+		/// </summary>
+		private static Modules.Dots.Dots DotsModule(GameObject level)
+		{
+			GameObject module = Child(level, "Dots", new Vector3(-1.5f, -1.5f, 0f));
+			var tilemap = Child(module, "Tilemap", Vector3.zero).AddComponent<UnityEngine.Tilemaps.Tilemap>();
+			for (int x = 0; x < 3; x++)
+			{
+				for (int y = 0; y < 3; y++)
+				{
+					var cell = new Vector3Int(x, y, 0);
+					tilemap.SetTile(cell, ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>());
+					GameObject tile = Part(tilemap.gameObject, "Dot" + x + y, new Vector3(x + 0.5f, y + 0.5f, 0f));
+					Color color = x == 1 || y == 1 ? Color.white : y == 2 ? Color.red : Color.blue;
+					tile.AddComponent<Module.Dots.Tile>()
+						.Set("m_generator", new Module.Dots.TileGenerator { Color = color })
+						.Set("m_pathParent", Child(tile, "Path", Vector3.zero).transform);
+				}
+			}
+			return module.AddComponent<Modules.Dots.Dots>()
+				.Set("m_tilemap", tilemap)
+				.Set("m_workWithoutButtonOnStart", true);
 		}
 	}
 }

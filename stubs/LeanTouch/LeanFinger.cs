@@ -14,6 +14,9 @@ namespace Lean.Touch
 
 		public bool IsOverGui => false;
 
+		/// <summary>Where the finger's last snapshot was taken: the host takes one at each move, so its screen position.</summary>
+		public Vector2 SnapshotScreenPosition => ScreenPosition;
+
 		public Vector2 ScreenDelta => ScreenPosition - LastScreenPosition;
 
 		public Vector2 ScaledDelta => ScreenDelta;

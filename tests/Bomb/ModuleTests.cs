@@ -667,5 +667,46 @@ namespace Game.Tests.Bomb
 			Assert.True(Part("Assembled").activeSelf && !Part("Disassembled").activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		/// <summary>The player draws with one finger through the named cells, in order, and lets go.</summary>
+		private static void DrawThrough(params string[] cells)
+		{
+			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part(cells[0])));
+			EngineHost.RunFor(0.1f);
+			foreach (string cell in cells.Skip(1))
+			{
+				LeanTouch.Move(finger, Player.OnScreen(Part(cell)));
+				EngineHost.RunFor(0.1f);
+			}
+			LeanTouch.Up(finger, false);
+			EngineHost.RunFor(0.3f);
+		}
+
+		[Fact]
+		public void DotsCompletesWhenEachPairOfGeneratorsIsJoined()
+		{
+			Play(ModuleLevels.Dots);
+			var dots = Module<Modules.Dots.Dots>();
+
+			DrawThrough("Dot02", "Dot12", "Dot22");
+			Assert.False(dots.IsCompleted);
+			DrawThrough("Dot00", "Dot10", "Dot20");
+			Assert.True(dots.IsCompleted);
+			Assert.Contains(dots, s_solved);
+		}
+
+		[Fact]
+		public void DotsPathDoesNotCrossAnotherPath()
+		{
+			Play(ModuleLevels.Dots);
+			var dots = Module<Modules.Dots.Dots>();
+			DrawThrough("Dot00", "Dot01", "Dot11", "Dot21", "Dot20");
+
+			DrawThrough("Dot02", "Dot01", "Dot11", "Dot21", "Dot22");
+			Assert.False(dots.IsCompleted);
+
+			DrawThrough("Dot02", "Dot12", "Dot22");
+			Assert.True(dots.IsCompleted);
+		}
 	}
 }

@@ -11,6 +11,23 @@ namespace UnityEngine.Tilemaps
 		[SerializeField]
 		private List<TileBase> m_Tiles = new List<TileBase>();
 
+		/// <summary>The size of the bounds of the cells holding tiles.</summary>
+		public Vector3Int size
+		{
+			get
+			{
+				if (m_Cells.Count == 0)
+					return Vector3Int.zero;
+				Vector3Int min = m_Cells[0], max = m_Cells[0];
+				foreach (Vector3Int cell in m_Cells)
+				{
+					min = new Vector3Int(Mathf.Min(min.x, cell.x), Mathf.Min(min.y, cell.y), Mathf.Min(min.z, cell.z));
+					max = new Vector3Int(Mathf.Max(max.x, cell.x), Mathf.Max(max.y, cell.y), Mathf.Max(max.z, cell.z));
+				}
+				return max - min + new Vector3Int(1, 1, 1);
+			}
+		}
+
 		public void SetTile(Vector3Int position, TileBase tile)
 		{
 			int index = m_Cells.IndexOf(position);

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using Lean.Touch;
 using LevelsApi.Utilities;
-using Mechanics.DrawLine.SpecialTiles;
-using Mechanics.SandBox;
 using Module.Dots;
 using UnityEngine;
 using UnityEngine.Events;
@@ -112,6 +110,8 @@ namespace Modules.Dots
 
         private void OnFingerDown(LeanFinger finger)
         {
+            // A path starts only on a pressed generator.
+            m_startObject = null;
             Transform tileObject = GetObjectInCell(m_tilemap.layoutGrid, m_tilemap.transform, finger.SnapshotScreenPosition.FromScreenToWorldPosition());
             if (tileObject != null && tileObject.TryGetComponent(out Tile targTile) && targTile.ContainsGenerator)
             {
@@ -206,41 +206,44 @@ namespace Modules.Dots
                     nextTilePos = (Vector2Int) nextTile.ModulePosition;
                 }
 
+                // The walk heads for the finger's cell while it is a neighbour the path may go on into.
+                neighbour = Towards(nextTile, m_tilemap.WorldToCell(finger.SnapshotScreenPosition.FromScreenToWorldPosition()));
+
                 // If no wall was opened the position snaps back to the current tile, so the walk
                 // waits there.
                 bool nullCollider = true;
                 switch (neighbour)
                 {
                     case 0:
-                        if ((Vector3Int) (nextTilePos + Vector2Int.up) == nextTile.ModulePosition - Vector3Int.up)
+                        if ((Vector3Int) (nextTilePos + Vector2Int.up) == nextTile.ModulePosition + Vector3Int.up)
                         {
-                            // Moving in a direction clears the side of the tile that faces back
-                            // toward where the walk came from.
-                            nextTile.Collider.Down = false;
+                            // Moving in a direction opens the side of the tile that the path
+                            // leaves it through.
+                            nextTile.Collider.Up = true;
                             nextTilePos += Vector2Int.up;
                             nullCollider = false;
                         }
                         break;
                     case 1:
-                        if ((Vector3Int) (nextTilePos + Vector2Int.right) == nextTile.ModulePosition - Vector3Int.right)
+                        if ((Vector3Int) (nextTilePos + Vector2Int.right) == nextTile.ModulePosition + Vector3Int.right)
                         {
-                            nextTile.Collider.Left = false;
+                            nextTile.Collider.Right = true;
                             nextTilePos += Vector2Int.right;
                             nullCollider = false;
                         }
                         break;
                     case 2:
-                        if ((Vector3Int) (nextTilePos + Vector2Int.down) == nextTile.ModulePosition - Vector3Int.down)
+                        if ((Vector3Int) (nextTilePos + Vector2Int.down) == nextTile.ModulePosition + Vector3Int.down)
                         {
-                            nextTile.Collider.Up = false;
+                            nextTile.Collider.Down = true;
                             nextTilePos += Vector2Int.down;
                             nullCollider = false;
                         }
                         break;
                     case 3:
-                        if ((Vector3Int) (nextTilePos + Vector2Int.left) == nextTile.ModulePosition - Vector3Int.left)
+                        if ((Vector3Int) (nextTilePos + Vector2Int.left) == nextTile.ModulePosition + Vector3Int.left)
                         {
-                            nextTile.Collider.Right = false;
+                            nextTile.Collider.Left = true;
                             nextTilePos += Vector2Int.left;
                             nullCollider = false;
                         }
@@ -267,18 +270,19 @@ namespace Modules.Dots
             foreach (var colorPaths in m_colorMap.Values)
             {
                 HashSet<Vector2Int> collectedTilePositions = new HashSet<Vector2Int>();
+                HashSet<Tile> joinedGenerators = new HashSet<Tile>();
                 foreach (var colorPath in colorPaths)
                 {
                     Tile path = colorPath;
                     Vector2Int pos = (Vector2Int) path.ModulePosition;
                     // ReferenceEquals skips Unity's overloaded null check, so a destroyed tile
                     // that is still referenced does not end the walk.
-                    while (!UnityEngine.Object.ReferenceEquals(path, null) && path.Generator == null)
+                    while (!UnityEngine.Object.ReferenceEquals(path, null) && (path == colorPath || !path.ContainsGenerator))
                     {
                         collectedTilePositions.Add(pos);
                         bool hit = false;
-                        // All four sides are tested in turn on the tile just reached, so more than
-                        // one step can happen in one pass.
+                        // The path leaves a tile through one side, which the walk follows to the
+                        // next tile.
                         if (path.Collider.Left)
                         {
                             pos += Vector2Int.left;
@@ -286,21 +290,21 @@ namespace Modules.Dots
                             hit = true;
                         }
 
-                        if (path.Collider.Right)
+                        else if (path.Collider.Right)
                         {
                             pos += Vector2Int.right;
                             m_tilesPoses.TryGetValue((Vector3Int) pos, out path);
                             hit = true;
                         }
 
-                        if (path.Collider.Down)
+                        else if (path.Collider.Down)
                         {
                             pos += Vector2Int.down;
                             m_tilesPoses.TryGetValue((Vector3Int) pos, out path);
                             hit = true;
                         }
 
-                        if (path.Collider.Up)
+                        else if (path.Collider.Up)
                         {
                             pos += Vector2Int.up;
                             m_tilesPoses.TryGetValue((Vector3Int) pos, out path);
@@ -317,6 +321,13 @@ namespace Modules.Dots
                         return;
                     }
 
+                    // A walk from a generator that ends on another generator of its colour joins the two.
+                    if (path != colorPath && path.ContainsGenerator && path.Generator.Color == colorPath.Generator.Color)
+                    {
+                        joinedGenerators.Add(colorPath);
+                        joinedGenerators.Add(path);
+                    }
+
                     collectedTilePositions.Add(pos);
                 }
 
@@ -329,15 +340,44 @@ namespace Modules.Dots
                     }
                 }
 
-                // Stops after the first colour group, so only that group decides the win.
-                break;
+                // Every generator of the colour must be joined.
+                if (colorPaths.Exists(tile => tile.ContainsGenerator && !joinedGenerators.Contains(tile)))
+                {
+                    return;
+                }
             }
 
             Debug.Log("Win");
             Debug.Log("Win");
 
-            OnGameCompleteEvent?.Invoke();
+            TryCompleteModule();
         }
+
+        /// <summary>
+        /// The direction (0 up, 1 right, 2 down, 3 left) from the tile to the cell when the path may go on into it:
+        /// the cell is a neighbour whose tile is open and no path leaves or enters yet, plain or a generator of the
+        /// start's colour, and the path has not ended on a generator; -1 otherwise.
+        /// </summary>
+        private int Towards(Tile tile, Vector3Int cell)
+        {
+            int direction = Array.IndexOf(new[] { Vector3Int.up, Vector3Int.right, Vector3Int.down, Vector3Int.left }, cell - tile.ModulePosition);
+            if (direction < 0 || m_startObject == null || (tile.ContainsGenerator && tile != m_startObject)
+                || !m_tilesPoses.TryGetValue(cell, out Tile next) || next == m_startObject
+                || !next.Path.Parent.gameObject.activeInHierarchy || next.Path.AreAllWaysLocked() || LeadsInto(cell)
+                || (next.ContainsGenerator && next.Generator.Color != m_startObject.Generator.Color))
+            {
+                return -1;
+            }
+
+            return direction;
+        }
+
+        /// <summary>Whether the path of a neighbour of the cell leads into it, so that a path ends there.</summary>
+        private bool LeadsInto(Vector3Int cell) =>
+            (m_tilesPoses.TryGetValue(cell + Vector3Int.down, out Tile below) && below.Collider.Up)
+            || (m_tilesPoses.TryGetValue(cell + Vector3Int.up, out Tile above) && above.Collider.Down)
+            || (m_tilesPoses.TryGetValue(cell + Vector3Int.left, out Tile left) && left.Collider.Right)
+            || (m_tilesPoses.TryGetValue(cell + Vector3Int.right, out Tile right) && right.Collider.Left);
 
         /// <summary>
         /// Finds the child whose local position is within 0.5 of the cell centre relative to the
