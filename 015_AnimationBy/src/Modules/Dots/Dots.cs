@@ -127,7 +127,7 @@ namespace Modules.Dots
                 m_startObject = targTile;
             }
             
-            // Drawing starts even when the press missed a generator.
+            // The walk starts even when the press missed a generator, but then lays no path.
             StartCoroutine(DrawLines(finger, null));
         }
 
@@ -263,7 +263,7 @@ namespace Modules.Dots
 
         /// <summary>
         /// Walks each colour's tiles along their open sides and requires every visited tile's path
-        /// to be visible.
+        /// to be visible, and every generator to be joined to another of its colour.
         /// </summary>
         private void CheckWin()
         {
