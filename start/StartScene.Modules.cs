@@ -59,7 +59,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level), KeyButtonModule(level) });
 			ModuleLevel(ModuleLevels.Clock, level => new ModuleClass[] { ClockModule(level) });
 			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level), ValveModule(level), RotarySwitchModule(level) });
-			ModuleLevel(ModuleLevels.Removables, level => new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) });
+			ModuleLevel(ModuleLevels.Removables, level => Crate(level, new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) }));
 			ModuleLevel(ModuleLevels.PressureMeter, level => new ModuleClass[] { PressureMeterModule(level) });
 			ModuleLevel(ModuleLevels.ScreenProtector, level => new ModuleClass[] { ScreenProtectorModule(level) });
 			ModuleLevel(ModuleLevels.CapScrews, level => new ModuleClass[] { CapScrewsModule(level) });
@@ -97,6 +97,18 @@ namespace Start
 				.Set("m_bombAnimator", level.AddComponent<Animator>())
 				.Set("m_endAnimator", level.AddComponent<Animator>());
 			ModuleLevels.Prefabs[name] = level;
+		}
+
+		/// <summary>A crate on the bomb that opens once the given modules are done.</summary>
+		private static ModuleClass[] Crate(GameObject level, ModuleClass[] modules)
+		{
+			GameObject crate = Child(level, "Crate", new Vector3(0f, -3f, 0f));
+			crate.AddComponent<Box>().Set("animator", crate.AddComponent<Animator>());
+			var special = crate.AddComponent<ModuleCompletionSpecialEvent>();
+			special.modules = modules;
+			special.completionEvent = new UnityEngine.Events.UnityEvent();
+			UnityEditor.Events.UnityEventTools.AddPersistentListener(special.completionEvent, crate.AddComponent<ModuleSpecialEventHelper>().ActivateSpecialEvent);
+			return modules;
 		}
 
 		private static MeshRenderer Mesh(GameObject owner, int materials = 1)

@@ -91,6 +91,6 @@ using UnityEngine;
 
      private void OpenCrate()
      {
-         
+         GetComponent<Box>().Open();
      }
  }

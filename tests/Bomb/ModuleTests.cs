@@ -385,6 +385,23 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
+		public void TheCrateOpensOnceTheLevelsModulesAreDone()
+		{
+			Play(ModuleLevels.Removables);
+			var crate = Part("Crate").GetComponent<Animator>();
+			for (int i = 0; i < 4; i++)
+				TapOn("Battery" + i);
+			Assert.DoesNotContain("Open", crate.Triggers);
+
+			for (int i = 0; i < 3; i++)
+			{
+				TapOn("PanelScrew0");
+				TapOn("PanelScrew1");
+			}
+			Assert.Contains("Open", crate.Triggers);
+		}
+
+		[Fact]
 		public void PressureMeterFillsWhileHeldDrainsWhenReleasedAndCompletesWhenFull()
 		{
 			Play(ModuleLevels.PressureMeter);

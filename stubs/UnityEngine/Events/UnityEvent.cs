@@ -1,4 +1,5 @@
-// UnityEngine.Events: working replacement; listeners added at run time are called in order.
+// UnityEngine.Events: working replacement; the persistent calls a scene or prefab holds (kept and cloned with it),
+// then the listeners added at run time, are called in order.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +17,19 @@ namespace UnityEngine.Events
 		[NonSerialized]
 		private List<UnityAction> m_listeners = new List<UnityAction>();
 
+		[SerializeField]
+		private List<PersistentCall> m_persistentCalls = new List<PersistentCall>();
+
+		[Serializable]
+		private class PersistentCall
+		{
+			public Object target;
+			public string methodName;
+		}
+
+		internal void AddPersistentListener(Object target, string methodName) =>
+			m_persistentCalls.Add(new PersistentCall { target = target, methodName = methodName });
+
 		public void AddListener(UnityAction call) => (m_listeners ??= new List<UnityAction>()).Add(call);
 
 		public void RemoveListener(UnityAction call) => m_listeners?.Remove(call);
@@ -26,6 +40,8 @@ namespace UnityEngine.Events
 
 		public void Invoke()
 		{
+			foreach (PersistentCall call in m_persistentCalls)
+				call.target.GetType().GetMethod(call.methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public, null, Type.EmptyTypes, null).Invoke(call.target, null);
 			if (m_listeners != null)
 				foreach (UnityAction call in m_listeners.ToArray())
 					call();
