@@ -182,6 +182,41 @@ public class FlyItemsSpawner : MonoBehaviour
 		onLanded();
 	}
 	
+	/// <summary>
+	/// One batch of items flies to the target object.
+	/// </summary>
+	public void Spawn(double amount, GameObject target, bool notUseRay)
+	{
+		m_EFlyItemFinishPositionType = EFlyItemFinishPositionType.FixedPosition;
+		m_FinishFixedPosition = target.transform.position;
+		Play(null, null, notUseRay);
+	}
+
+	/// <summary>
+	/// The given count of batches more fly to the target, spread over the progress time.
+	/// </summary>
+	public void SpawnMultiplied(double amount, GameObject target, int count, float progress)
+	{
+		StartCoroutine(SpawnMultipliedCoroutine(amount, target, count, progress));
+	}
+
+	private IEnumerator SpawnMultipliedCoroutine(double amount, GameObject target, int count, float progress)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			yield return new WaitForSecondsRealtime(progress / count);
+			Spawn(amount, target, true);
+		}
+	}
+
+	/// <summary>
+	/// The time until the last item of the batches lands.
+	/// </summary>
+	public float GetItemTweenDuration(float progress, int count)
+	{
+		return (count > 0 ? progress : 0f) + m_AppearanceDelay + m_AppearanceDuration + m_FlyDelay.y + m_FlyDuration.y;
+	}
+
 	#endregion
 	
 	#region MonoBehaviour

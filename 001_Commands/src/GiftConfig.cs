@@ -12,6 +12,15 @@ public abstract class GiftConfig : ScriptableObject
 	/// A public field, so Unity serializes it into the asset.
 	/// </summary>
 	public string m_id;
+
+	/// <summary>Where a gift is offered.</summary>
+	public enum Position
+	{
+		MAIN
+	}
+
+	/// <summary>The gift's resource id in the gifts' resources.</summary>
+	public string GetResource() => m_id;
 	
 	public abstract IItem GetGiftItem();
 	

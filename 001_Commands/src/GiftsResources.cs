@@ -23,6 +23,15 @@ public class GiftsResources : ScriptableObject
 		return GetData(giftName)?.giftConfig;
 	}
 	
+	/// <summary>
+	/// A gift of the resources at random, for the position and level.
+	/// </summary>
+	public GiftConfig GetRandomGift(GiftConfig.Position position, int level)
+	{
+		var gifts = GiftsResourcesGroups.SelectMany(group => group.giftResourcesDatas).Select(data => data.giftConfig).ToArray();
+		return gifts[UnityEngine.Random.Range(0, gifts.Length)];
+	}
+
 	public GameObject GetItemModelPrefab(string itemId)
 	{
 		return LoadPrefab(GetItemModelPrefabPath(itemId));

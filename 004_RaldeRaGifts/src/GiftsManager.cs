@@ -17,6 +17,13 @@ namespace RaldeRa.Gifts
     {
         public event Action OnCantClaimEvent;
 
+        /// <summary>
+        /// Raised when the player has claimed a gift of the result's gifts (Init's).
+        /// </summary>
+        public event Action OnClickClaimEveryday;
+
+        private GiftConfig[] m_resultGifts = new GiftConfig[0];
+
         [Inject]
         private User m_user;
 
@@ -261,6 +268,27 @@ namespace RaldeRa.Gifts
             }
 
             yield break;
+        }
+
+        /// <summary>
+        /// The gifts a level's result offers.
+        /// </summary>
+        public void Init(GiftConfig[] gifts)
+        {
+            m_resultGifts = gifts ?? new GiftConfig[0];
+        }
+
+        public bool ChechCanShowAnyGift()
+        {
+            return m_resultGifts.Any(IsEligible);
+        }
+
+        /// <summary>
+        /// Shows the result's gifts; claiming one raises OnClickClaimEveryday.
+        /// </summary>
+        public void Show()
+        {
+            Show(m_resultGifts, 0, () => OnClickClaimEveryday?.Invoke(), null);
         }
 
         public bool CanShowGiftWindow(int completedLevelIndex, GiftConfig[] otherGifts)

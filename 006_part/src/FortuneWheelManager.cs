@@ -166,6 +166,59 @@ public class FortuneWheelManager : MonoBehaviour
         set { PlayerPrefs.SetInt("CurrentWheelItem", value); }
     }
 
+    private const string LastPlayedLevelKey = "WheelLastPlayedLevel";
+
+    /// <summary>
+    /// The gifts a wheel's spins gave; disposing it hides the reward shown.
+    /// </summary>
+    public class SpinResult : IDisposable
+    {
+        private readonly UI3DObject m_reward;
+
+        public SpinResult(int length, UI3DObject reward)
+        {
+            Length = length;
+            m_reward = reward;
+        }
+
+        public int Length { get; }
+
+        public void Dispose() => m_reward.DisableObjects();
+    }
+
+    /// <summary>A wheel waits for the level played.</summary>
+    public bool CanPlay => m_wheelConfigs.Any(config => config.enabled && config.HasWheelForLevel(LevelParameters.Level));
+
+    /// <summary>The level the wheel was played at last.</summary>
+    public int LastPlayedLevel => PlayerPrefs.GetInt(LastPlayedLevelKey, 0);
+
+    /// <summary>The levels the wheel's progress bar fills over.</summary>
+    public int MaxValue => m_wheelConfigs[0].showIntervalInRandomLevels;
+
+    /// <summary>The progress of a full bar.</summary>
+    public int MaxProgress => MaxValue;
+
+    /// <summary>
+    /// Opens the wheel for the level played; when it hides, the caller gets what its spins gave.
+    /// </summary>
+    public void PlayAnimation(WheelGiftConfig config, Action<SpinResult> onFinished)
+    {
+        int spins = 0;
+        Action spinned = () => spins++;
+        Action disappeared = null;
+        disappeared = () =>
+        {
+            OnSpinnedEvent -= spinned;
+            OnDisapearanceEvent -= disappeared;
+            PlayerPrefs.SetInt(LastPlayedLevelKey, LevelParameters.Level);
+            onFinished(new SpinResult(spins, m_RewardUI3DObject));
+        };
+        OnSpinnedEvent += spinned;
+        OnDisapearanceEvent += disappeared;
+        gameObject.SetActive(true);
+        Configure(LevelParameters.Level);
+    }
+
     /// <summary>
     /// Настройка.
     /// </summary>

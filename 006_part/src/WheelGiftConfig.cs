@@ -80,6 +80,14 @@ public int TriggerLevel
 	public int GetSpinCount(PostLevelWheels postLevelWheels)
  { return postLevelWheels.max_spin_count ?? (postLevelWheels.is_free ? m_maxTurnWheelCountFree : m_maxTurnWheelCount); }
 
+	/// <summary>
+	/// The wheel of a state: the first post-level wheel for the first state, the next for the second.
+	/// </summary>
+	public PostLevelWheels GetConfigState(FortuneWheelConfigState state)
+	{
+		return postLevelsWheels[(int)state];
+	}
+
 	// Nested Types
 
 	[Serializable]
@@ -91,6 +99,9 @@ public int TriggerLevel
 		[Token(Token = "0x4000088")]
         [FieldOffset(Offset = "0x8")]
 public int level_number;
+
+		/// <summary>The levels played before this wheel comes.</summary>
+		public int LevelsCount => level_number;
 
 		/// <summary>
 		/// Nullable and optional, so an entry can omit it; null means no per-level limit was given.

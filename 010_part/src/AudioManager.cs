@@ -17,6 +17,16 @@ public class AudioManager : MonoBehaviour {
 
 	[Inject] private Model.User.User m_user;
 
+	public const string REVERB_TEMPLE = "temple";
+	public const string REVERB_DRY = "dry";
+
+	/// <summary>The reverb the sounds play with now.</summary>
+	public static string Reverb { get; private set; } = REVERB_DRY;
+
+	public static void PlayReverb(string reverb) {
+		Reverb = reverb;
+	}
+
 	/// <summary>
 	/// The user's sound setting: sounds play only while it is on.
 	/// </summary>

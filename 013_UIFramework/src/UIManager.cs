@@ -199,6 +199,52 @@ namespace UI.Framework
             view.Destroy();
         }
 
+        #region Popups
+
+        /// <summary>
+        /// Shows the scene's popup of the type; the caller gets it before it is seen.
+        /// </summary>
+        public T ShowPopup<T>(PopupType type, Action<T> onShown = null) where T : Popup
+        {
+            var popup = FindObjectsOfType<T>(true).First(p => p.Type == type);
+            onShown?.Invoke(popup);
+            popup.gameObject.SetActive(true);
+            return popup;
+        }
+
+        public void ShowPopup(PopupType type, Action<ToolAcquisitionPopup> onShown) => ShowPopup<ToolAcquisitionPopup>(type, onShown);
+
+        /// <summary>
+        /// Shows the popup of the type and waits until it is closed.
+        /// </summary>
+        public System.Collections.IEnumerator ShowPopupAsync<T>(PopupType type) where T : Popup
+        {
+            var popup = ShowPopup<T>(type);
+            yield return new WaitWhile(() => popup.gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// Shows the screen growing from nothing to its size.
+        /// </summary>
+        public void ShowWithScale(UiScreen screen)
+        {
+            var menu = FindObjectsOfType<MenuScreen>(true).First();
+            menu.mainScreen.SetActive(true);
+            menu.mainScreen.transform.localScale = Vector3.zero;
+            DG.Tweening.ShortcutExtensions.DOScale(menu.mainScreen.transform, Vector3.one, 0.3f);
+        }
+
+        /// <summary>
+        /// Hides a window of the scene (one the views factory did not make) and stops tracking it.
+        /// </summary>
+        public void HideAndRemoveWindow(MonoBehaviour window)
+        {
+            _openingViews.Remove(window as AbstractView);
+            window.gameObject.SetActive(false);
+        }
+
+        #endregion
+
         public void CloseWindow(string windowId)
         {
             var window = _openingViews.FirstOrDefault(view =>

@@ -134,5 +134,14 @@ public partial class BonusLevelsController {
     public BonusLevelGiftsToIcons.BonusLevelGiftToIcons configIcons;
     public float currentProgress;
     public float nextProgress;
+
+    public float CurrentProgress => currentProgress;
+
+    /// <summary>The progress is its own data model: it completes at nextProgress.</summary>
+    public BonusLevelProgress DataModel => this;
+
+    public float CompleteProgress => nextProgress;
+
+    public bool IsDone => currentProgress >= nextProgress;
   }
 }

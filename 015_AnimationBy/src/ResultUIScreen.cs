@@ -1,13 +1,6 @@
 using System;
 using DG.Tweening;
-using RaldeRa.Ads;
-using RaldeRa.ExternalMeta;
 using RaldeRa.Gifts;
-using RaldeRa.PeriodicRewards;
-using RaldeRa.Rooms;
-using RaldeRa.Rooms.ScriptableObjects;
-using Meta.Model;
-using Meta.Progress;
 using UI.Framework;
 using UI.Views.Panels;
 using UniRx;
@@ -27,7 +20,9 @@ public class ResultUIScreen : MonoBehaviour
 
     [Header("Result window")] [SerializeField] protected ResultVictoryUiManager m_ResultVictoryUIManager;
 
+#if BOMB_GAME_MANAGER
     [SerializeField] protected ResultLoseUIManager m_ResultLoseUIManager;
+#endif
 
     [Header("Gifts window")] [SerializeField] protected GiftsManager m_GiftsManager;
 
@@ -88,13 +83,13 @@ public class ResultUIScreen : MonoBehaviour
         // the arguments of this call, not the fields.
         m_GiftsManager.OnClickClaimEveryday += () =>
         {
-            m_GiftsManager.Hide();
+            m_GiftsManager.Hide(false);
 
             ShowResultScreen(completedLevel, softMoneyProfit, softMoneyMultiplier,
                 isSuperMultiplier, canShowFortuneWheel);
         };
 
-        m_GiftsManager.OnCantClaimCallback += OnGiftCantClaimEvent;
+        m_GiftsManager.OnCantClaimEvent += OnGiftCantClaimEvent;
 
         if (m_IsVictory)
         {
@@ -104,9 +99,11 @@ public class ResultUIScreen : MonoBehaviour
         }
         else
         {
+#if BOMB_GAME_MANAGER
             var buttonStates = m_ResultLoseUIManager.GetAvailableButtonStates(isVictory, completedLevel, isSuperMultiplier);
             m_ResultLoseUIManager.Setup(completedLevel, m_SoftMoneyProfit, softMoneyMultiplier, isSuperMultiplier,
                 buttonStates);
+#endif
         }
     }
 
@@ -116,7 +113,7 @@ public class ResultUIScreen : MonoBehaviour
     /// </summary>
     private void OnGiftCantClaimEvent()
     {
-        m_GiftsManager.Hide();
+        m_GiftsManager.Hide(false);
         if (m_IsVictory)
         {
             ShowResultScreen(m_completedLevel, m_softMoneyProfit, m_softMoneyMultiplier,
@@ -153,8 +150,10 @@ public class ResultUIScreen : MonoBehaviour
 
         m_ResultVictoryUIManager.OnToReplayButtonClickedEvent += OnToReplayButtonClicked;
 
-        m_ResultVictoryUIManager.OnClaimToolByAdClickedEvent += OnClaimToolByAdClicked;
-        m_ResultVictoryUIManager.OnDismissToolClickedEvent += OnDismissToolClicked;
+        m_ResultVictoryUIManager.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
+        m_ResultVictoryUIManager.OnDismissToolEvent += OnDismissToolClicked;
+
+        m_ResultVictoryUIManager.Show(completedLevel, softMoneyProfit, softMoneyMultiplier, isSuperMultiplier, canShowFortuneWheel);
     }
 
     /// <summary>
@@ -171,8 +170,8 @@ public class ResultUIScreen : MonoBehaviour
 
         m_ResultVictoryUIManager.OnToReplayButtonClickedEvent -= OnToReplayButtonClicked;
 
-        m_ResultVictoryUIManager.OnClaimToolByAdClickedEvent -= OnClaimToolByAdClicked;
-        m_ResultVictoryUIManager.OnDismissToolClickedEvent -= OnDismissToolClicked;
+        m_ResultVictoryUIManager.OnClaimToolByAdEvent -= OnClaimToolByAdClicked;
+        m_ResultVictoryUIManager.OnDismissToolEvent -= OnDismissToolClicked;
 
         OnHideFirstItemFinished = null;
         OnHideLastItemFinished = null;
@@ -210,7 +209,9 @@ public class ResultUIScreen : MonoBehaviour
         }
         else
         {
+#if BOMB_GAME_MANAGER
             m_ResultLoseUIManager.HideButtons();
+#endif
         }
     }
 
@@ -289,9 +290,11 @@ public class ResultUIScreen : MonoBehaviour
         }
         else
         {
+#if BOMB_GAME_MANAGER
             var IconTarget = m_ResultLoseUIManager.MoneyProfit.gameObject;
 
             m_FlyItemsSpawner.Spawn(m_SoftMoneyProfit, IconTarget, true);
+#endif
 
             // Lose path uses a fixed 1 s wait and leaves the coin panel shown.
             this.DelayedCall(1.0f,
@@ -316,9 +319,9 @@ public class ResultUIScreen : MonoBehaviour
         // shown.
         if (!pause)
         {
-            if (!GoldenBonusAPI.IsInterstitialShown())
+            if (!ApplicationHandler.IsInterstitialShow)
             {
-                this.DelayedCall(0.2f, () => AppodealInterops.AndroidNotificationsClear());
+                this.DelayedCall(0.2f, () => Unity.Notifications.Android.AndroidNotificationCenter.CancelAllDisplayedNotifications());
             }
         }
     }

@@ -4,28 +4,12 @@ using System.Collections.Generic;
 using DG.Tweening;
 using Firebase.Analytics;
 using UI.Framework;
-using UI.Framework.Popup;
-using UI.Framework.Popups;
-using UI.Framework.SceneUi;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
 using Zenject;
 using Commands.custom;
-using Commands.custom.Configs.Bombs;
-using Commands.custom.LevelsManager.BonusLevels;
-using Commands.custom.ShopManager.Data;
-using Commands.custom.ShopManager.Prices;
-using Commands.custom.ShopManager.ShopItems;
-using Commands.custom.ShopManager.ShopItems.Tool;
-using Common.Commands.Effects.Audio;
-using Commands.custom.AdsManager.Triggers;
-using Commands.custom.GiftsManager;
-using Commands.custom.GiftsManager.Config.Wheel;
-using Commands.custom.Popup.General;
-using Commands.custom.Popup.Main;
 using UI;
-using UI.RateUS;
 using UniRx;
 
 public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClick
@@ -35,6 +19,8 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
     public event Action<bool> OnMultiplierAdNoThanksClickedEvent;
     public event Action<BonusLevelsController.BonusLevelProgress> OnClaimToolByAdEvent;
     public event Action<BonusLevelsController.BonusLevelProgress> OnDismissToolEvent;
+    public event Action OnToReplayButtonClickedEvent;
+    public event Action OnRemovedExtensionEvent;
 
     [Header("Result")]
     [SerializeField] private TMP_Text titleText;
@@ -111,8 +97,6 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
     [Inject]
     private AudioManager m_audioManager;
     [Inject] 
-    private SnapchatManager m_snapchat;
-    [Inject] 
     private SnapchatResultSharing m_snapchatSharing;
     
     private Queue<Func<bool>> screens;
@@ -127,6 +111,32 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
     [Inject] 
     private SaveUserCommand.Factory m_saveUserCommand;
     
+    /// <summary>
+    /// The coins label of the profit and the label of the multiplied profit.
+    /// </summary>
+    public TMP_Text VictoryMoneyProfit => this.m_getButtonData.MoneyText;
+    public TMP_Text LoseMoneyProfit => this.m_multipleData.MultipleText;
+
+    /// <summary>
+    /// The panel's offer that depends on the result: the fortune wheel, for a victory whose level has one.
+    /// The claim and no-thanks buttons follow the multiplier when the panel shows.
+    /// </summary>
+    public bool GetAvailableButtonStates(bool isVictory, int completedLevel, bool isSuperMultiplier, bool canShowWheelFortune)
+    {
+        return isVictory && canShowWheelFortune;
+    }
+
+    /// <summary>
+    /// Prepares the panel for the level's result: its level and wheel offer, with no offer buttons shown until
+    /// Show plays it.
+    /// </summary>
+    public void Setup(int completedLevel, double softMoneyProfit, int softMoneyMultiplier, bool isSuperMultiplier, bool canShowWheelFortune)
+    {
+        this.completedLevel = completedLevel;
+        this.canShowWheelFortune = canShowWheelFortune;
+        this.HideButtons();
+    }
+
     public void OnShareClicked()
     {
     }
@@ -182,7 +192,7 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
         {
             // This path runs from the no-thanks sequence's OnComplete, either on timeout or
             // immediately when there is no multiplier.
-            AudioManager.PlayButtonSound();
+            m_audioManager.TryPlaySound(UI_BUTTON_SOUND);
             this.OnMultiplierAdNoThanksButtonClicked();
             this.DisableNoThanksSequence();
             this.InitScreensQueue();
@@ -299,7 +309,7 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
             this.noThanksButton.onClick.RemoveAllListeners();
             this.noThanksButton.onClick.AddListener((() =>
             {
-                AudioManager.PlayButtonSound();
+                m_audioManager.TryPlaySound(UI_BUTTON_SOUND);
                 this.DisableNoThanksSequence();
                 this.OnMultiplierAdNoThanksButtonClicked();
             }));
@@ -314,9 +324,6 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
     {
         if (!this.CanShowWheelFortune) return false;
 
-        // The exit coroutine starts before the wheel animation, so its 2-second wait runs at the
-        // same time as the wheel plays.
-        this.LastScreenClosing();
         Firebase.Analytics.FirebaseAnalytics.LogEvent(GameEventNames.FORTUNE_WHEEL_STARTS_PART2);
         this.wheelFortuneFxOpen.Play();
         this.wheelFortuneLayout.SetActive(true);
@@ -325,15 +332,15 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
         {
             Observable.Timer(TimeSpan.FromSeconds(1.5f)).Subscribe(_ =>
             {
-                // A non-empty result is disposed, and the flow goes to the rate-us prompt instead
-                // of the rest of the queue. An empty result continues the queue.
+                // A non-empty result is disposed. Either way the queue goes on, to the rate-us
+                // prompt next.
                 if (result.Length > 0)
                 {
                     result.Dispose();
                     // Clearing the flag keeps the rate-us step from hiding the buttons again.
                     m_isMultiplierAllowed = false;
                     
-                    ShowRateUsWindow();
+                    TryShowNextScreen();
                 }
                 else
                 {
@@ -361,9 +368,8 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
 
             this.uiManager.ShowPopup<BonusLevelPopup>(PopupType.BONUS_WIN, popup =>
             {
-                // Closing the popup returns to the menu and tries the rate-us prompt. It does not
-                // resume the queue.
-                popup.OnPopupClosedEvent += () => { uiManager.ShowWithScale(UiScreen.Menu); this.ShowRateUsWindow();};
+                // Closing the popup returns to the menu and resumes the queue.
+                popup.OnPopupClosedEvent += () => { uiManager.ShowWithScale(UiScreen.Menu); this.TryShowNextScreen();};
                 // The offer's front level is read without removing it. Progress is looked up for
                 // that level.
                 var bonusLevelDataModel = levelsManager.CurrentOffer.Levels.Peek();
@@ -402,7 +408,7 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
                     levelsManager.MarkLevelAsNotNew(bonusLevelDataModel.Level, true);
                     levelsManager.NextLevel();
                     m_user.SaveGameState(SavingSourceEvent.LEVEL_CHANGE);
-                    m_saveUserCommand.Invoke(SavingSourceEvent.LEVEL_CHANGE, null);
+                    m_saveUserCommand.Create().Execute();
                     OnItemShowed(popup.ToolPreview.transform, award);                    
                 };
             });
@@ -478,7 +484,7 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
 
     private bool ShowRateUsWindow()
     {
-        if (RateUsManager.ShowRateUsDialog())
+        if (RateUsManager.IsRateUsAvailable)
         {
             StartCoroutine(ShowRateUsAsync());
             return true;
@@ -491,9 +497,6 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
         {
             HideButtons();
         }
-        // Clearing the queue means no step after rate-us runs, including the bonus offer and the
-        // closing step. The TryShowNextScreen call after the popup then finds an empty queue.
-        this.screens.Clear();
         yield return uiManager.ShowPopupAsync<RateUSPopup>(PopupType.RATE_US);
         this.TryShowNextScreen();
     }
@@ -502,40 +505,48 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
     {
         // Only the main-position gift is requested, chosen by the current level.
         var mainGift = showMainGift ? this.m_giftsResources.GetRandomGift(GiftConfig.Position.MAIN, LevelParameters.Level) : null;
-        var skinnedGift = m_user.Skinned.GetSkinnedGift();
+        var skinnedGift = m_giftsResources.GetGiftConfig(m_promoteLevelsConfig.GetBonusLevel(m_user.LevelsManager.RunningIndex)?.m_skinnedGiftId ?? string.Empty);
+#if BOMB_GAME_MANAGER
         var bombGameManager = GameUIManager.GameController.bombGameManager;
+#endif
         
-        var promoteLevelInfo = m_promoteLevelsConfig.GetPromoteLevelInfo(m_user.LevelsManager.RunningIndex);
+        var promoteLevelInfo = m_promoteLevelsConfig.GetBonusLevel(m_user.LevelsManager.RunningIndex);
 
         //don't show popup if the gift position is empty for the current level
         if (promoteLevelInfo != null && showMainGift)
         {
             Tweener tweener = null;
+#if BOMB_GAME_MANAGER
             if (bombGameManager != null)
             {
-                tweener = bombGameManager.DisappearanceTween(false, AudioManager.PlayFlyAudio);
+                tweener = bombGameManager.DisappearanceTween(false, () => m_audioManager.TryPlaySound(m_audioShowBonus));
             }
+#endif
             // The bomb is set as the popup's flying object only when a disappearance tween was
             // created.
             var promoteLevelPopup = uiManager.ShowPopup<PromoteLevelPopup>(PopupType.PROMOTE_LEVEL);
             
+#if BOMB_GAME_MANAGER
             if (tweener != null)
             {
                 promoteLevelPopup.FlyingObject = bombGameManager.transform;
                 promoteLevelPopup.FlyingObjectDisappearanceTween = tweener;
             }
+#endif
             
             promoteLevelPopup.OnClosed += () =>
             {
                 // After the popup closes, the bomb is moved back under the HUD as its first child
                 // and its appearance tween is reset before the queue continues.
+#if BOMB_GAME_MANAGER
                 bombGameManager.transform.SetParent(GameUIManager.GameController.hud.transform);
                 bombGameManager.transform.SetAsFirstSibling();
                 bombGameManager.ResetAppearanceTween();
+#endif
                 TryShowNextScreen();
             };
 
-            if (m_user.Skinned.IsHybrid)
+            if (Model.Abtest.Abtest.IsLevelSkinned)
             {
                 promoteLevelPopup.InitializeSkinnedHybrid(mainGift.GetResource(), skinnedGift.GetResource());
             }
@@ -679,14 +690,20 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
     }
     private (Tweener bombTweener1, Tweener bombTweener2) RotateAndBounceCurrentBomb()
     {
+#if BOMB_GAME_MANAGER
         var bombGameManager = GameUIManager.GameController.bombGameManager;
         var ui3DObjectTransform = bombGameManager.transform;
         return (ui3DObjectTransform.DORotate(Vector3.zero, 0.2F), ui3DObjectTransform.DOPunchScale(Vector3.zero, 0.4F, 1, 0));
+#else
+        return (null, null);
+#endif
     }
     private void HideCurrentBomb()
     {
+#if BOMB_GAME_MANAGER
         var bombGameManager = GameUIManager.GameController.bombGameManager;
         bombGameManager.Hide();
+#endif
     }
     /// <summary>
     /// softMoney and multiple only change the labels. The defaults (0 and x3) are written when the
@@ -759,7 +776,7 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
             // A linear curve from currentProgress to nextProgress is used as the easing curve for
             // the tween.
             AnimationCurve progressCurve = AnimationCurve.Linear(0, currentProgress, 1, nextProgress);
-            Tweener tweenProgress = DOTween.To(onGet, onSet, nextProgress, 1.0f)
+            Tweener tweenProgress = DOTween.To(onGet.Invoke, onSet.Invoke, nextProgress, 1.0f)
                                            .SetDelay(0.4f)
                                            .OnStart(() => AudioManager.PlayReverb(AudioManager.REVERB_TEMPLE))
                                            .OnComplete(() => AudioManager.PlayReverb(AudioManager.REVERB_DRY))

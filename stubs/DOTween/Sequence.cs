@@ -17,6 +17,33 @@ namespace DG.Tweening
 			return this;
 		}
 
+		public Sequence AppendInterval(float interval)
+		{
+			Duration += interval;
+			return this;
+		}
+
+		public Sequence AppendCallback(TweenCallback callback) => InsertCallback(Duration, callback);
+
+		/// <summary>The tween starts where the sequence ends now (its delay waits for the sequence's time), and the sequence ends with it.</summary>
+		public Sequence Append(Tween tween)
+		{
+			m_lastStart = Duration;
+			tween.Delay += Duration;
+			Duration += tween.Delay - m_lastStart + tween.Duration;
+			return this;
+		}
+
+		/// <summary>The tween starts with the one appended last.</summary>
+		public Sequence Join(Tween tween)
+		{
+			tween.Delay += m_lastStart;
+			Duration = System.Math.Max(Duration, tween.Delay + tween.Duration);
+			return this;
+		}
+
+		private float m_lastStart;
+
 		internal override void Apply(float position)
 		{
 			float time = position * Duration;

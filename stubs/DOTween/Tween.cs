@@ -9,6 +9,10 @@ namespace DG.Tweening
 		internal bool Playing = true;
 		internal bool Killed;
 		internal TweenCallback OnCompleteCallback;
+		internal TweenCallback OnStartCallback;
+		internal TweenCallback OnKillCallback;
+		internal UnityEngine.AnimationCurve EaseCurve;
+		private bool m_started;
 		internal float Delay;
 		internal int Loops = 1;
 		internal LoopType LoopType;
@@ -31,6 +35,11 @@ namespace DG.Tweening
 					return false;
 				deltaTime = -Delay;
 			}
+			if (!m_started)
+			{
+				m_started = true;
+				OnStartCallback?.Invoke();
+			}
 			Elapsed += deltaTime;
 			// A loop that ends starts the next one (backwards for a yoyo); -1 loops for ever.
 			while (Duration > 0f && Elapsed >= Duration && (Loops < 0 || m_loop < Loops - 1))
@@ -52,6 +61,7 @@ namespace DG.Tweening
 				return;
 			Killed = true;
 			OnCompleteCallback?.Invoke();
+			OnKillCallback?.Invoke();
 		}
 
 		internal void Kill(bool complete)
@@ -65,6 +75,7 @@ namespace DG.Tweening
 				return;
 			}
 			Killed = true;
+			OnKillCallback?.Invoke();
 		}
 	}
 }

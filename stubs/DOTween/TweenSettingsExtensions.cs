@@ -9,6 +9,25 @@ namespace DG.Tweening
 			return t;
 		}
 
+		/// <summary>The curve's value over the tween's time (0..1) is the share of the way from start to end.</summary>
+		public static T SetEase<T>(this T t, UnityEngine.AnimationCurve curve) where T : Tween
+		{
+			t.EaseCurve = curve;
+			return t;
+		}
+
+		public static T OnStart<T>(this T t, TweenCallback action) where T : Tween
+		{
+			t.OnStartCallback = action;
+			return t;
+		}
+
+		public static T OnKill<T>(this T t, TweenCallback action) where T : Tween
+		{
+			t.OnKillCallback = action;
+			return t;
+		}
+
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
 		{
 			t.OnCompleteCallback = action;

@@ -23,7 +23,7 @@ namespace DG.Tweening
 				m_started = true;
 				m_start?.Invoke();
 			}
-			m_apply(EaseFunction.Evaluate(EaseType, position));
+			m_apply(EaseCurve != null ? EaseCurve.Evaluate(position) : EaseFunction.Evaluate(EaseType, position));
 		}
 	}
 }

@@ -111,5 +111,8 @@ namespace UniRx
 			container.Add(disposable);
 			return disposable;
 		}
+
+		/// <summary>Tied to the component's life; the stand-in keeps the subscription until it ends by itself.</summary>
+		public static T AddTo<T>(this T disposable, UnityEngine.Component component) where T : IDisposable => disposable;
 	}
 }

@@ -27,6 +27,11 @@ namespace Unity.Notifications.Android
 
 		public static void CancelAllNotifications() => Notifications.Clear();
 
+		/// <summary>The notifications shown are cleared; the stand-in keeps only how many times.</summary>
+		public static int DisplayedClears { get; private set; }
+
+		public static void CancelAllDisplayedNotifications() => DisplayedClears++;
+
 		public static AndroidNotificationIntentData GetLastNotificationIntent() => LastNotificationIntent;
 	}
 }

@@ -24,6 +24,9 @@ namespace UnityEngine
 
 		public AnimationCurve(params Keyframe[] keys) => m_keys = keys;
 
+		public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
+			new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+
 		public int length => m_keys.Length;
 
 		public Keyframe this[int index] => m_keys[index];

@@ -52,6 +52,11 @@ namespace UnityEngine
 
 		public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
 
+		public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object =>
+			!includeInactive ? FindObjectsOfType<T>() : EngineHost.AllGameObjects()
+				.SelectMany(g => typeof(T) == typeof(GameObject) ? new Object[] { g } : g.GetComponents<Component>())
+				.OfType<T>().ToArray();
+
 		public static T[] FindObjectsOfType<T>() where T : Object =>
 			EngineHost.AllGameObjects().Where(g => g.activeInHierarchy)
 				.SelectMany(g => typeof(T) == typeof(GameObject) ? new Object[] { g } : g.GetComponents<Component>())

@@ -35,6 +35,18 @@ namespace Model.User
 
         public DriftingData DriftingData => UserModel.DriftingData;
 
+        public LevelsManager LevelsManager => new LevelsManager(UserModel);
+
+        public UserTime Time => UserModel.Time;
+
+        /// <summary>
+        /// Makes the game state ready to store (Save); the save command writes it.
+        /// </summary>
+        public void SaveGameState(SavingSourceEvent source)
+        {
+            Save();
+        }
+
         /// <summary>
         /// Index of the room shown last.
         /// </summary>

@@ -54,6 +54,8 @@ namespace Model.User
 		/// <summary>The levels whose post-level gift was taken.</summary>
 		public List<int> PostLevelRewardsCompletedLevels = new List<int>();
 		public UserTutorial Tutorial = new UserTutorial();
+		public UserTime Time = new UserTime();
+		public BonusLevelsOffer BonusLevelsOffer;
 		public ExperienceComponent Experience;
         public void AfterLoad()
 		{

@@ -126,6 +126,22 @@ namespace UI.Views.Panels
             OnShowCoinsBarEvent?.Invoke(true);
         }
 
+        /// <summary>
+        /// The coins bar comes and stays until Hide.
+        /// </summary>
+        public void Show()
+        {
+            gameObject.SetActive(true);
+            ForceShowCoinsBar();
+        }
+
+        public void Hide()
+        {
+            m_isForceShow = false;
+            OnShowCoinsBarEvent?.Invoke(false);
+            gameObject.SetActive(false);
+        }
+
         public void ShowCoinsBar()
         {
             OnShowCoinsBarEvent?.Invoke(true);
