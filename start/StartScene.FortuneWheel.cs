@@ -70,6 +70,23 @@ namespace Start
 
 			var wheel = new GameObject("FortuneWheel");
 			wheel.SetActive(false);
+			WheelOn(wheel);
+
+			var bar = new GameObject("WheelProgressBar");
+			bar.AddComponent<WheelProgressBar>()
+				.Set("m_config", WheelGiftConfig)
+				.Set("m_check", Child<Image>(bar, "Check"))
+				.Set("m_progress", Child<Image>(bar, "Progress"))
+				.Set("m_disabled", Child<Image>(bar, "Disabled"))
+				.Set("m_progressPercent", Child<Text>(bar, "Percent"));
+		}
+
+		/// <summary>
+		/// The wheel on its object: its circle, turn and close buttons, reward view and coins' fly spawner, and the
+		/// FortuneWheelManager with the wheel config's sector templates.
+		/// </summary>
+		private static FortuneWheelManager WheelOn(GameObject wheel)
+		{
 			var circle = Child(wheel, "Circle");
 			var turnButton = Child<Button>(wheel, "TurnButton");
 			var closeButton = Child<Button>(wheel, "CloseButton");
@@ -120,14 +137,7 @@ namespace Start
 				.Set("m_showGiftDelay", 1f);
 			turnButton.onClick.AddListener(manager.TurnWheel);
 			closeButton.onClick.AddListener(manager.OnHideButtonClicked);
-
-			var bar = new GameObject("WheelProgressBar");
-			bar.AddComponent<WheelProgressBar>()
-				.Set("m_config", WheelGiftConfig)
-				.Set("m_check", Child<Image>(bar, "Check"))
-				.Set("m_progress", Child<Image>(bar, "Progress"))
-				.Set("m_disabled", Child<Image>(bar, "Disabled"))
-				.Set("m_progressPercent", Child<Text>(bar, "Percent"));
+			return manager;
 		}
 
 		private static FortuneWheelManager.Templates WheelTemplates(int itemsCount) => new FortuneWheelManager.Templates

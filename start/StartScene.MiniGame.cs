@@ -34,6 +34,7 @@ namespace Start
 			BuildBombLevel(context);
 			BuildScreens();
 			BuildFlow();
+			BuildResults(context);
 
 			var manager = new GameObject("GameManager").AddComponent<GameManager>();
 

@@ -181,6 +181,77 @@ public class ResultUIScreen : MonoBehaviour
         m_SoftMoneyProfit = 0;
     }
 
+    /// <summary>
+    /// Opens the result Setup prepared, growing in when animated. Without buttons the panel's offer buttons
+    /// are hidden; then the gifts, the result panel or the lootbox follow (TryShowNextScreen).
+    /// </summary>
+    public void Open(bool animated, bool showButtons = true, bool showNextScreen = true)
+    {
+        if (animated)
+        {
+            transform.localScale = Vector3.zero;
+            transform.DOScale(Vector3.one, OpenCloseDuration);
+        }
+
+        if (!showButtons)
+        {
+            HideButtons();
+        }
+
+        if (showNextScreen)
+        {
+            TryShowNextScreen();
+        }
+    }
+
+    /// <summary>
+    /// Closes the result screen (Hide), shrinking first when animated; then the callback runs.
+    /// </summary>
+    public void Close(bool animated, Action onClosed = null)
+    {
+        if (!animated)
+        {
+            Hide();
+            onClosed?.Invoke();
+            return;
+        }
+
+        transform.DOScale(Vector3.zero, OpenCloseDuration).OnComplete(() =>
+        {
+            Hide();
+            transform.localScale = Vector3.one;
+            onClosed?.Invoke();
+        });
+    }
+
+    /// <summary>
+    /// The player goes home from the results: the menu shows.
+    /// </summary>
+    public void OnHomeButtonClick()
+    {
+        m_uiManager.ShowWithScale(UiScreen.Menu);
+    }
+
+    /// <summary>
+    /// The player plays the level again: the game screen shows again.
+    /// </summary>
+    public void OnPlayAgainButtonClick()
+    {
+        FindObjectsOfType<GameScreen>(true)[0].mainScreen.SetActive(true);
+    }
+
+    /// <summary>
+    /// Marks a tool's result view as used (kept), as when the level was played with that tool.
+    /// </summary>
+    public void ForceSetViewUsed(string view)
+    {
+        PlayerPrefs.SetInt(ViewUsedKey + view, 1);
+    }
+
+    private const float OpenCloseDuration = 0.3f;
+
+    private const string ViewUsedKey = "result_view_used_";
+
     public void TryShowNextScreen()
     {
         if (m_GiftsManager.ChechCanShowAnyGift())

@@ -106,6 +106,7 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
     private bool CanShowWheelFortune => this.canShowWheelFortune && !this.m_isMultiplierAllowed && this.wheelFortuneManager.CanPlay;
     private Sequence m_noThanksSequence;
     private const string UI_BUTTON_SOUND = "ui_button";
+    private const string MultiplierAdPlacement = "result_multiplier";
     [Inject] 
     private Model.User.User m_user;
     [Inject] 
@@ -278,7 +279,8 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
             this.claimAdsButton.onClick.RemoveAllListeners();
             this.claimAdsButton.onClick.AddListener(() =>
             {                
-                onClaimAds?.Invoke(new[] { bombTweeners.bombTweener1, bombTweeners.bombTweener2 });
+                RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>
+                    onClaimAds?.Invoke(new[] { bombTweeners.bombTweener1, bombTweeners.bombTweener2 }), null, MultiplierAdPlacement);
             });
         }
         // The close button only appears when there is no ad offer. The next button is always

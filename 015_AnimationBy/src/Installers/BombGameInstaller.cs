@@ -20,6 +20,9 @@ namespace Installers
 
         [SerializeField]
         private BonusLevelGiftsToIcons bonusLevelGiftsToIcons;
+
+        [SerializeField]
+        private PromoteLevelsConfig promoteLevelsConfig;
         
         
         public override void InstallBindings()
@@ -28,6 +31,8 @@ namespace Installers
             Container.BindInstance(bonusLevelsConfig);
             Container.BindInstance(bonusLevelGiftsToIcons);
             Container.Bind<BonusLevelsController>().AsSingle();
+            Container.BindInstance(promoteLevelsConfig);
+            Container.Bind<SnapchatResultSharing>().AsSingle();
             Container.Bind<Camera>().FromInstance(Camera.main);
             Container.Bind<FeedbackView>().FromComponentInHierarchy().AsSingle();
             Container.Bind<LevelGoalUI>().FromComponentInHierarchy().AsSingle();
