@@ -19,10 +19,10 @@ namespace Start
 	/// </summary>
 	public static partial class StartScene
 	{
-		/// <summary>The level whose result promotes its gifts, and those gifts.</summary>
+		/// <summary>The level whose result promotes its gifts (one with a fortune wheel too), and those gifts.</summary>
 		public static class PromotedLevel
 		{
-			public const int Number = 8;
+			public const int Number = 6;
 			public const string MainGift = "coins_100";
 			public const string SkinnedGift = "tools_hammer";
 		}
