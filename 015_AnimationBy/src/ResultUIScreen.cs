@@ -131,8 +131,8 @@ public class ResultUIScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscribes only to the victory panel. The lose panel's buttons are not forwarded from this
-    /// class.
+    /// Subscribes to the victory panel and to the lose panel's replay and menu buttons, and shows the
+    /// panel of the result.
     /// </summary>
     private void ShowResultScreen(int completedLevel, double softMoneyProfit, int softMoneyMultiplier,
         bool isSuperMultiplier, bool canShowFortuneWheel)
@@ -153,7 +153,21 @@ public class ResultUIScreen : MonoBehaviour
         m_ResultVictoryUIManager.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
         m_ResultVictoryUIManager.OnDismissToolEvent += OnDismissToolClicked;
 
-        m_ResultVictoryUIManager.Show(completedLevel, softMoneyProfit, softMoneyMultiplier, isSuperMultiplier, canShowFortuneWheel);
+#if BOMB_GAME_MANAGER
+        m_ResultLoseUIManager.OnToReplayButtonClickedEvent += OnToReplayButtonClicked;
+        m_ResultLoseUIManager.OnToMenuButtonClickedEvent += OnToMenuButtonClicked;
+#endif
+
+        if (m_IsVictory)
+        {
+            m_ResultVictoryUIManager.Show(completedLevel, softMoneyProfit, softMoneyMultiplier, isSuperMultiplier, canShowFortuneWheel);
+        }
+#if BOMB_GAME_MANAGER
+        else
+        {
+            m_ResultLoseUIManager.Show(completedLevel);
+        }
+#endif
     }
 
     /// <summary>
@@ -172,6 +186,10 @@ public class ResultUIScreen : MonoBehaviour
 
         m_ResultVictoryUIManager.OnClaimToolByAdEvent -= OnClaimToolByAdClicked;
         m_ResultVictoryUIManager.OnDismissToolEvent -= OnDismissToolClicked;
+#if BOMB_GAME_MANAGER
+        m_ResultLoseUIManager.OnToReplayButtonClickedEvent -= OnToReplayButtonClicked;
+        m_ResultLoseUIManager.OnToMenuButtonClickedEvent -= OnToMenuButtonClicked;
+#endif
 
         OnHideFirstItemFinished = null;
         OnHideLastItemFinished = null;
