@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using Model.Item.Currency;
 using Model.User;
+using RaldeRa.Gifts;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -32,7 +34,7 @@ namespace Game.Tests.Flow
 		/// The game is started and a level ends in victory: as the bomb game does, the level is kept as the current
 		/// one, the results are set up with the coins profit and multiplier and opened, and their events are heard.
 		/// </summary>
-		private static Told Victory(int level, int multiplier, bool wheel = false, bool rateUs = false, bool bonusOffer = false, string data = null)
+		private static Told Victory(int level, int multiplier, bool wheel = false, bool rateUs = false, bool bonusOffer = false, string gift = null, string data = null)
 		{
 			Player.ClearAdsCooldown();
 			Player.Start(data);
@@ -46,7 +48,8 @@ namespace Game.Tests.Flow
 			Results.OnMultiplierAdNoThanksClickedEvent += () => told.NoThanks++;
 			Results.OnClaimToolByAdEvent += progress => told.Claimed = progress;
 			Results.OnDismissToolEvent += progress => told.Dismissed = progress;
-			Results.Setup(level, true, 20, multiplier, false, wheel, new GiftConfig[0]);
+			var gifts = gift == null ? new GiftConfig[0] : new[] { Player.Resolve<GiftsResources>().GetGiftConfig(gift) };
+			Results.Setup(level, true, 20, multiplier, false, wheel, gifts);
 			Results.Open(true);
 			EngineHost.RunFor(0.1f);
 			return told;
@@ -77,6 +80,24 @@ namespace Game.Tests.Flow
 			Assert.Equal(1, told.Exits);
 			Assert.Equal(0, told.NoThanks);
 			Assert.False(Results.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void AVictorysGiftComesFirstAndItsClaimLeadsToTheResultPanel()
+		{
+			Victory(7, 3, gift: "coins_100");
+			var window = Object.FindObjectsOfType<GiftsManager>(true).Single();
+			Assert.True(window.gameObject.activeSelf);
+			Assert.False(Results.gameObject.activeSelf);
+
+			Player.Field<Button>(window, "m_OpenButton").onClick.Invoke();
+			Player.Field<GiftAnimatorEventListener>(window, "m_GiftAnimatorEventListener").OnAnimationEvent(Constant.AnimatorEvents.OnShowReward);
+			EngineHost.Frame();
+
+			Assert.Equal(100, Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
+			Assert.False(window.gameObject.activeSelf);
+			Assert.True(Results.gameObject.activeSelf);
+			Assert.True(Find("ClaimAdsButton").activeSelf);
 		}
 
 		[Fact]
