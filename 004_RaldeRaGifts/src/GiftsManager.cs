@@ -141,6 +141,8 @@ namespace RaldeRa.Gifts
 
         private bool m_isPostLevelGift;
 
+        private IOverrideItemShower m_currentItemShower;
+
         private void Awake()
         {
             m_OpenButton.onClick.AddListener(OnOpenBtnClick);
@@ -405,6 +407,10 @@ namespace RaldeRa.Gifts
             m_GiftRewardAnimator.gameObject.SetActive(false);
 
             m_GiftReward3DObject.DisableObjects();
+            // The gift's item is shown by the first shower that supports it, the default one otherwise.
+            m_currentItemShower?.Hide();
+            m_currentItemShower = _overrideGiftShowers.FirstOrDefault(x => x.IsSupportItem(m_currentOtherGift)) ?? new DefaultItemShower();
+            m_currentItemShower.Show(m_currentOtherGift, m_GiftReward3DObject, rewardTransform => OnItemShowed(m_currentOtherGift, rewardTransform, m_OpenedGiftsCount));
 
             // A count of 0 or 1 is treated as a single gift; only counts of 2 or more switch the
             // animator to the multi-gift layout.
@@ -615,6 +621,7 @@ namespace RaldeRa.Gifts
                 NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimEnd);
 
             m_GiftReward3DObject.DisableObjects();
+            m_currentItemShower?.Hide();
 
             if (isAnimate)
             {

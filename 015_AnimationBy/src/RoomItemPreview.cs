@@ -3,13 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using DG.Tweening;
 using RaldeRa.Gifts;
-using FortuneWheel;
 using Modules.Rooms.Scripts.Configs.Gifts;
-using Modules.Rooms.Scripts.Data;
-using Modules.Rooms.Scripts.Interfaces;
-using UI3D;
-using UI3D.Cameras;
-using RenvaVan.Cores.Rooms.Data;
 using UnityEngine;
 using UnityEngine.AddressableAssets;
 using Zenject;
@@ -17,7 +11,7 @@ using Zenject;
 /// <summary>
 /// Shows a room item gift as a 3D preview that spins and bobs under the given UI3DObject.
 /// </summary>
-public class RoomItemPreview : GiftsManager.IOverrideItemShower, FortuneWheelManager.IOverrideItemShower
+public class RoomItemPreview : GiftsManager.IOverrideItemShower
 {
 	[Inject]
 	private DiContainer m_diContainer;
@@ -26,21 +20,21 @@ public class RoomItemPreview : GiftsManager.IOverrideItemShower, FortuneWheelMan
 
 	public bool IsSupportItem(GiftConfig item)
 	{
-		return false;
+		return item is RoomItemGiftConfig;
 	}
 
 	public bool IsShowed()
 	{
-		return false;
+		return m_itemPreview != null;
 	}
 
 	public async void Show(GiftConfig gift, UI3DObject ui3dObj, Action<Transform> callback)
 	{
 		var roomItemGiftConfig = gift as RoomItemGiftConfig;
-		var item = roomItemGiftConfig.Item;
+		var item = roomItemGiftConfig.AssetConfig;
 		// The prefab loads asynchronously, so the callback and m_itemPreview are set only after
 		// loading completes.
-		var itemPreview = await Addressables.InstantiateAsync(item.ItemData.Prefab, ui3dObj.transform).Task;
+		var itemPreview = await Addressables.InstantiateAsync(item.Asset, ui3dObj.transform).Task;
 		itemPreview.transform.localPosition = Vector3.zero;
 		itemPreview.transform.localRotation = Quaternion.identity;
 		itemPreview.transform.localScale = Vector3.one;
@@ -49,8 +43,8 @@ public class RoomItemPreview : GiftsManager.IOverrideItemShower, FortuneWheelMan
 		foreach (var animator in itemPreview.GetComponentsInChildren<Animator>(true)) animator.enabled = false;
 		// The holder's scale animates from the item's default scale to its case scale, using the
 		// light case's timing and curve.
-		ui3dObj.transform.LocalScaleTransition(Vector3.one * item.ItemData.ItemDetailScaleDefault,
-			Vector3.one * item.ItemData.ItemDetailScaleCase,
+		ui3dObj.transform.LocalScaleTransition(Vector3.one * item.ItemDetailScaleDefault,
+			Vector3.one * item.ItemDetailScaleCase,
 			ui3dObj.lightCaseConfig.appearAnimationDuration,
 			ui3dObj.lightCaseConfig.appearAnimationCurve).Start();
 

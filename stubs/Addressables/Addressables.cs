@@ -11,5 +11,12 @@ namespace UnityEngine.AddressableAssets
 			object runtimeKey = key is AssetReference reference ? reference.RuntimeKey : key;
 			return new AsyncOperationHandle<TObject>(EngineHost.LoadResource(runtimeKey?.ToString() ?? string.Empty) is TObject asset ? asset : default);
 		}
+
+		/// <summary>A copy of the prefab under the key, under the parent; null when nothing is registered there.</summary>
+		public static AsyncOperationHandle<GameObject> InstantiateAsync(object key, Transform parent = null)
+		{
+			GameObject prefab = LoadAssetAsync<GameObject>(key).Result;
+			return new AsyncOperationHandle<GameObject>(prefab == null ? null : Object.Instantiate(prefab, parent));
+		}
 	}
 }

@@ -12,6 +12,8 @@ namespace UnityEngine.ResourceManagement.AsyncOperations
 
 		public TObject Result { get; }
 
+		public System.Threading.Tasks.Task<TObject> Task => System.Threading.Tasks.Task.FromResult(Result);
+
 		object IEnumerator.Current => null;
 
 		bool IEnumerator.MoveNext() => false;

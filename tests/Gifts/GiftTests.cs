@@ -242,5 +242,23 @@ namespace Game.Tests.Gifts
 			Assert.Equal(2, closed);
 			Assert.Equal(100, Coins);
 		}
+
+		[Fact]
+		public void GiftWindowShowsARoomItemGiftsModelThroughItsPreviewAndDropsItOnClose()
+		{
+			Player.Start();
+			var window = Window();
+			var reward = Player.Field<UI3DObject>(window, "m_GiftReward3DObject");
+
+			window.Show(new GiftConfig[] { global::Start.StartScene.DecorGifts[0] }, 1, null, null);
+			EngineHost.Frame();
+			Assert.NotNull(reward.transform.Find("decor_sofa(Clone)"));
+			Assert.False(reward.TargetObject.gameObject.activeSelf);
+
+			window.Hide(false);
+			EngineHost.Frame();
+			Assert.Null(reward.transform.Find("decor_sofa(Clone)"));
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }

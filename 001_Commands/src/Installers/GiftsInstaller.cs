@@ -6,7 +6,7 @@ namespace Installers
 {
 	/// <summary>
 	/// Binds the gifts' resources, each gift getter that stands on the installer's object, by its own type,
-	/// and the item showers of the gift window and the wheel (the tools' 3D preview, from the tools' configs).
+	/// and the item showers of the gift window and the wheel (the tools' 3D preview, from the tools' configs, and the room items' one).
 	/// </summary>
 	public class GiftsInstaller : MonoInstaller
 	{
@@ -23,6 +23,7 @@ namespace Installers
 				Container.Bind(getGift.GetType()).FromInstance(getGift);
 			Container.Bind<ModuleInstruments>().FromInstance(m_ModuleInstruments);
 			Container.Bind<GiftsManager.IOverrideItemShower>().To<ToolPreview>().AsSingle();
+			Container.Bind<GiftsManager.IOverrideItemShower>().To<RoomItemPreview>().AsSingle();
 		}
 	}
 }
