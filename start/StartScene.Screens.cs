@@ -12,7 +12,7 @@ namespace Start
 {
 	/// <summary>
 	/// The screens on their canvas: the lobby with its coins panel, the level selection, the settings panel
-	/// and its button, the rate-us popup, and the loader of the game's assets.
+	/// and its button, the rate-us popup, the sharing, and the loader of the game's assets.
 	/// </summary>
 	public static partial class StartScene
 	{
@@ -33,6 +33,7 @@ namespace Start
 			LevelSelection(canvas);
 			Settings(canvas, safeArea);
 			RateUs(canvas);
+			Sharing(canvas);
 
 			var loader = new GameObject("Loader");
 			loader.AddComponent<GameDataBase>().Set("m_assetPaths", new[] { "Splashscreen", "UI/" + PanelIds.CoinsPanel });

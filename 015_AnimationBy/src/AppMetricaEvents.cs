@@ -14,4 +14,5 @@ public static class AppMetricaEvents
     public const string BOMB_WRONG_WIRE = "Bomb_wrong_wire_";
     public const string BOMB_WIN = "Bomb_win";
     public const string BOMB_LOSE = "Bomb_lose_";
+    public const string SNAPCHAT_SEND_ATTACHMENT = "Snapchat_SendAttachment";
 }

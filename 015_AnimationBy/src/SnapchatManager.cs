@@ -47,7 +47,7 @@ public partial class SnapchatManager : MonoBehaviour
 
     void Init()
     {
-        m_client = new HttpClient();
+        m_client = new HttpClient(new SnapKit.SnapKitApi());
 
         m_snapInstance = Client.Instance.SnapchatSdkInstance;
         if (m_snapInstance == null)
@@ -143,6 +143,9 @@ public partial class SnapchatManager : MonoBehaviour
 
     private async Task DownloadAvatarAsync([Optional]Action<Sprite> callback)
     {
+        // The selfie's address comes with the user's data.
+        if (string.IsNullOrEmpty(SelfieUrl))
+            await RequestUserData();
         if (string.IsNullOrEmpty(SelfieUrl))
             return;
 
@@ -279,6 +282,29 @@ public partial class SnapchatManager : MonoBehaviour
         IsLoggedInReactive.Value = m_snapInstance.Call<bool>("isUserLoggedIn");
 
         Debug.Log("Logout Succeeded! "+ empty);
+    }
+
+    /// <summary>The file the shared picture is saved in, under the screenshoter's folder.</summary>
+    public const string STICKER_FILE_NAME = "SnapchatSticker.png";
+
+    /// <summary>
+    /// Shares the picture saved under STICKER_FILE_NAME as a sticker (a user not logged in is asked to
+    /// log in first), reports the share under the event and goes on with the callback.
+    /// </summary>
+    public void Share(string title, string metricaEvent, Action callback)
+    {
+        AppMetrica.Instance.ReportEvent(metricaEvent, Newtonsoft.Json.JsonConvert.SerializeObject(new { title }));
+        ShareSticker(System.IO.Path.Combine(Application.dataPath, STICKER_FILE_NAME));
+        callback?.Invoke();
+    }
+
+    /// <summary>A loaded selfie becomes the avatar and goes to the callback; no selfie leaves the avatar as it is.</summary>
+    void OnAvatarDownloadFinished(Sprite selfie, Action<Sprite> callback)
+    {
+        if (selfie == null)
+            return;
+        Selfie = selfie;
+        callback?.Invoke(selfie);
     }
 }
 #endif

@@ -16,6 +16,7 @@ public class SnapchatRoomSharing : MonoBehaviour, Modules.Rooms.Scripts.UI.Rooms
 
     private void Start()
     {
+        SetState(false);
     }
 
     /// <summary>
@@ -32,12 +33,16 @@ public class SnapchatRoomSharing : MonoBehaviour, Modules.Rooms.Scripts.UI.Rooms
     [ContextMenu("MakeRawImage")]
     private void MakeRawImage()
     {
+        // The room camera's picture is saved for the share and shown in the raw image.
+        m_screenshoter.MakeScreenshot(SnapchatManager.STICKER_FILE_NAME);
+        m_rawImage.texture = m_cameraForRoom.targetTexture;
+        m_aspectRatioFitter.aspectRatio = (float)m_rawImage.texture.width / m_rawImage.texture.height;
     }
 
     public void Share()
     {
         // Continue is passed to the manager as the callback for this share.
-        m_snapcaSnapchatManager.Share("Wins Game Snapchat", MetricaEvents.Snapchat_SendAttachment,
+        m_snapcaSnapchatManager.Share("Wins Game Snapchat", AppMetricaEvents.SNAPCHAT_SEND_ATTACHMENT,
             Continue);
 
     }
@@ -49,10 +54,19 @@ public class SnapchatRoomSharing : MonoBehaviour, Modules.Rooms.Scripts.UI.Rooms
 
     private System.Action m_callback;
     /// <summary>
-    /// Returns false in every case and does not store the callback.
+    /// Shows the room's picture with the user's avatar, to share, when sharing is allowed, and keeps the
+    /// callback that goes on after the share; returns whether it shows.
     /// </summary>
     public bool Show(System.Action callback)
     {
+        if (SnapchatManager.IsEnabled)
+        {
+            m_callback = callback;
+            MakeRawImage();
+            m_selfie.sprite = m_snapcaSnapchatManager.Selfie;
+            SetState(true);
+            return true;
+        }
         return false;
     }
 }

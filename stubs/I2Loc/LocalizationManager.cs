@@ -6,5 +6,7 @@ namespace I2.Loc
 		public static string CurrentLanguage { get; set; } = "English";
 
 		public static string GetTranslation(string Term) => Term;
+
+		public static string GetTermTranslation(string Term) => Term;
 	}
 }

@@ -28,6 +28,9 @@ namespace UnityEngine
 			Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "BombGame");
 
+		/// <summary>The game's data folder: here a folder beside the saved data, made when asked for.</summary>
+		public static string dataPath => Directory.CreateDirectory(Path.Combine(persistentDataPath, "Data")).FullName;
+
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 
 		public static bool isEditor => false;

@@ -1,4 +1,4 @@
-// Rendering components (Camera, Renderer): plain stand-ins that keep state only; Renderer.bounds is what the host sets; the camera's screen/world projection is real.
+// Rendering components (Camera, Renderer): plain stand-ins that keep state only (a camera renders nothing); Renderer.bounds is what the host sets; the camera's screen/world projection is real.
 namespace UnityEngine
 {
 	public class Camera : Behaviour
@@ -17,6 +17,13 @@ namespace UnityEngine
 		public int cullingMask { get; set; } = -1;
 
 		public float depth { get; set; }
+
+		public RenderTexture targetTexture { get; set; }
+
+		/// <summary>Nothing is drawn.</summary>
+		public void Render()
+		{
+		}
 
 		public DepthTextureMode depthTextureMode { get; set; }
 

@@ -1,4 +1,4 @@
-// UnityEngine textures (Texture, RenderTexture and their formats): plain stand-ins, nothing is drawn.
+// UnityEngine textures (Texture, RenderTexture with the active one, and their formats): plain stand-ins, nothing is drawn.
 namespace UnityEngine
 {
 	public class Texture : Object
@@ -10,6 +10,8 @@ namespace UnityEngine
 
 	public class RenderTexture : Texture
 	{
+		public static RenderTexture active { get; set; }
+
 		public static RenderTexture GetTemporary(int width, int height, int depthBuffer) => new RenderTexture { width = width, height = height };
 
 		public static void ReleaseTemporary(RenderTexture temp)

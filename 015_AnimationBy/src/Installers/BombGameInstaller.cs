@@ -6,7 +6,8 @@ namespace Installers
     /// <summary>
     /// This asset appears in the editor's Create menu. It binds, for the bomb, its modules and the
     /// instrument gifts: the serialized instruments controller, the bonus levels with their configs,
-    /// the main camera, the feedback view and the level goal.
+    /// the main camera, the feedback view, the level goal, and the sharing's Snapchat manager and
+    /// screenshoter.
     /// </summary>
     [CreateAssetMenu(fileName = nameof(BombGameInstaller),
         menuName = "Installers/" + nameof(BombGameInstaller))]
@@ -31,6 +32,8 @@ namespace Installers
             Container.Bind<Camera>().FromInstance(Camera.main);
             Container.Bind<FeedbackView>().FromComponentInHierarchy().AsSingle();
             Container.Bind<LevelGoalUI>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<SnapchatManager>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<TransparentScreenshoter>().FromComponentInHierarchy().AsSingle();
             instrumentsController.Init();
         }
     }

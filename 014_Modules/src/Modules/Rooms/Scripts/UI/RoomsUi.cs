@@ -29,5 +29,12 @@ namespace Modules.Rooms.Scripts.UI
         {
             m_upgradeButton.Setup();
         }
+
+        /// <summary>
+        /// Marks what goes on to a room once it is achieved (its sharing).
+        /// </summary>
+        public interface IRoomAchievedProcessor
+        {
+        }
     }
 }
