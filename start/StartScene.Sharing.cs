@@ -6,7 +6,8 @@ namespace Start
 	/// <summary>
 	/// The sharing: the client with its dynamic config (sharing allowed), the Snapchat manager, the room
 	/// camera with its render target and the screenshoter, and the room sharing panel on the screens'
-	/// canvas, hidden until shown, with its share button.
+	/// canvas, hidden until shown, with its share button; the marketing dev panel with the block under it,
+	/// hidden until the panel opens.
 	/// </summary>
 	public static partial class StartScene
 	{
@@ -29,6 +30,10 @@ namespace Start
 				.Set("m_cameraForRoom", camera)
 				.Set("m_selfie", Ui<Image>(root, "Selfie"));
 			SoundButton(root, "ShareButton").onClick.AddListener(sharing.Share);
+
+			var block = Ui<RectTransform>(canvas, "MarketingDevUIBlock");
+			block.gameObject.SetActive(false);
+			new GameObject("MarketingDevUI").AddComponent<MarketingDevUI>().Set("m_BlockDevUIRectTransform", block);
 		}
 	}
 }

@@ -8,4 +8,7 @@ public static class Constants
 
     /// <summary>The coins a solved task module pays.</summary>
     public const int TASK_REWARD = 10;
+
+    /// <summary>The PlayerPrefs key of the soft money saved on the device.</summary>
+    public const string KEY_SAVE_MONEY = "key_save_money";
 }

@@ -47,4 +47,53 @@ public class MarketingDevUI : MonoBehaviour
     {
         m_GameController = marketingGameController;
     }
+
+    /// <summary>
+    /// The panel: its button opens it over the block; open, it shows the level and soft money read at
+    /// start and, once a game controller is registered, selects the level, adds soft money, switches the
+    /// UI, the chromakey and the ad skip, and reloads the game.
+    /// </summary>
+    private void OnGUI()
+    {
+        if (!m_isDevUIShow)
+        {
+            if (GUILayout.Button(STRING_MARKETING_DEVUI))
+                SetDevUIShow(true);
+            return;
+        }
+
+        m_playersScrollPosition = GUILayout.BeginScrollView(m_playersScrollPosition);
+        if (m_GameController != null)
+            GUILayout.Label(string.Format(STRING_CURRENT_LEVEL, m_GameController.MarketingGetCurrentLevel()));
+        m_Level = GUILayout.TextField(m_Level);
+        if (GUILayout.Button(string.Format(STRING_LEVEL, m_Level)) && m_GameController != null && int.TryParse(m_Level, out int level))
+            m_GameController.MarketingSelectLevel(level);
+        if (GUILayout.Button(STRING_DEFAULT))
+            m_Level = GameUtils.DEFAULT_LEVEL.ToString();
+        GUILayout.Label(STRING_SOFT_MONEY);
+        m_SoftMoneyString = GUILayout.TextField(m_SoftMoneyString);
+        if (GUILayout.Button(STRING_SOFT_MONEY) && m_GameController != null && double.TryParse(m_SoftMoneyString, out double softMoney))
+            m_GameController.MarketingAddMoney(softMoney);
+        if (m_GameController != null)
+        {
+            if (GUILayout.Button(string.Format(STRING_UI_ACTIVE, m_GameController.MarketingGetActiveUI())))
+                m_GameController.MarketingSetActiveUI(!m_GameController.MarketingGetActiveUI());
+            if (GUILayout.Button(string.Format(STRING_CHROMEKEY_ACTIVE, m_GameController.MarketingIsChromakey())))
+                m_GameController.MarketingSetIsChromakey(!m_GameController.MarketingIsChromakey());
+            if (GUILayout.Button(string.Format(STRING_SKIPAD_ACTIVE, m_GameController.MarketingIsSkipAD())))
+                m_GameController.MarketingSetIsSkipAD(!m_GameController.MarketingIsSkipAD());
+            if (GUILayout.Button(STRING_RELOAD))
+                m_GameController.ReloadGame();
+        }
+        if (GUILayout.Button(STRING_CLOSE))
+            SetDevUIShow(false);
+        GUILayout.EndScrollView();
+    }
+
+    /// <summary>The block under the panel stops the touches to the game while the panel is open.</summary>
+    private void SetDevUIShow(bool isShow)
+    {
+        m_isDevUIShow = isShow;
+        m_BlockDevUIRectTransform.gameObject.SetActive(isShow);
+    }
 }
