@@ -22,7 +22,7 @@ namespace Game.Tests.Screens
 			Manager.ShareSticker("sticker.png");
 			NativeDialogDevice.Last.Answer("0");
 			Assert.True(Manager.IsLoggedIn);
-			Assert.True(EngineHost.RunUntil(() => Manager.Selfie != null, 1f));
+			Assert.NotNull(Manager.Selfie);
 			Assert.DoesNotContain(SnapKit.Calls, call => call.Method == "userSelectedSticker");
 
 			Manager.Logout();
@@ -36,7 +36,6 @@ namespace Game.Tests.Screens
 			var sharing = Screens.Get<SnapchatRoomSharing>("SnapchatRoomSharing");
 			Assert.False(Screens.Get("SnapchatRoomSharing/Root").activeSelf);
 			Manager.Login();
-			EngineHost.RunUntil(() => Manager.Selfie != null, 1f);
 			int continued = 0;
 
 			Assert.True(sharing.Show(() => continued++));
