@@ -50,7 +50,6 @@ namespace Start
 
 			installer
 				.Set("bombsLevelConfig", package)
-				.Set("promoteLevelsConfig", ScriptableObject.CreateInstance<PromoteLevelsConfig>().Set("BonusLevels", new PromoteLevelsConfig.PromoteLevelConfig[0]))
 				.Set("objectLevelConfig", ScriptableObject.CreateInstance<ObjectLevelConfig>().Set("Configs", new ObjectLevelConfig.LevelObject[0]))
 				.Set("roomsConfig", s_roomsConfig);
 
@@ -67,6 +66,22 @@ namespace Start
 			var cut = new GameObject("CutFX").AddComponent<ParticleSystem>();
 			cut.transform.SetParent(managers.transform, false);
 			managers.AddComponent<ALL_Controller>().Set("m_powerController", cut.gameObject.AddComponent<PowerController>().Set("m_cutFX", cut));
+		}
+
+		/// <summary>The result screen's lose panel: replay, menu, and the bonus time through an ad, with the coins the level paid.</summary>
+		private static ResultLoseUIManager LosePanel(GameObject screen)
+		{
+			var panel = Ui<RectTransform>(screen, "LosePanel").gameObject;
+			panel.SetActive(false);
+			var replay = SoundButton(panel, "ReplayButton");
+			var bonusTime = SoundButton(panel, "BonusTimeButton");
+			return panel.AddComponent<ResultLoseUIManager>()
+				.Set("m_ToReplayButton", replay)
+				.Set("m_ToReplayButtonAnimator", replay.gameObject.AddComponent<Animator>())
+				.Set("m_ToMenuButton", SoundButton(panel, "MenuButton"))
+				.Set("m_bonusTimeButton", bonusTime)
+				.Set("m_bonusTimeButtonAnimator", bonusTime.gameObject.AddComponent<Animator>())
+				.Set("m_moneyProfit", Ui<TextMeshProUGUI>(panel, "Coins"));
 		}
 
 		/// <summary>The level manager and the level's UI, joined to the screens the scene holds.</summary>
@@ -99,6 +114,11 @@ namespace Start
 				.Set("menuWorkshopPanelContainerPanel", FlowChild(menu.mainScreen, "WorkshopPanelContainer").AddComponent<MenuContainerPanel>())
 				.Set("workshopSpecialistPanel", FlowChild(menu.mainScreen, "WorkshopSpecialistPanel").AddComponent<MenuContainerPanel>());
 
+			var results = Object.FindObjectsOfType<ResultUIScreen>(true).Single();
+			results.Set("m_ResultLoseUIManager", LosePanel(results.gameObject));
+			var lootbox = Object.FindObjectsOfType<LootboxManager>(true).Single();
+			SoundButton(lootbox.gameObject, "CloseButton").onClick.AddListener(lootbox.Close);
+
 			var gameConfig = ScriptableObject.CreateInstance<GameConfig>();
 			var profit = ScriptableObject.CreateInstance<LevelSoftMoneyProfit>()
 				.Set("m_baseProfit", LevelLoop.BaseProfit)
@@ -107,7 +127,7 @@ namespace Start
 			manager
 				.Set("menuScreen", menu)
 				.Set("gameScreen", game)
-				.Set("m_ResultUIScreen", Object.FindObjectOfType<ResultUIScreen>() ?? new GameObject("ResultUIScreen").AddComponent<ResultUIScreen>())
+				.Set("m_ResultUIScreen", results)
 				.Set("lobbyScreen", screens.GetComponentInChildren<LobbyScreen>(true))
 				.Set("m_CoinsPanelView", menu.GetComponentInChildren<CoinsPanelView>(true))
 				.Set("gameOverObject", gameOver)
@@ -122,6 +142,7 @@ namespace Start
 				.Set("m_LevelSoftMoneyProfit", profit)
 				.Set("m_LevelMultipliers", ScriptableObject.CreateInstance<LevelMultipliers>())
 				.Set("m_skipLevelUI", ui.GetComponentInChildren<SkipLevelUI>())
+				.Set("m_lootboxManager", lootbox)
 				.Set("m_skipDelay", SkipDelay)
 				.Set("currentBombAmount", 1)
 				.Set("cutterRewardLevel", 1)

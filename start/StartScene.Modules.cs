@@ -28,6 +28,7 @@ namespace Start
 			public const string SlotMachine = "Level_SlotMachine";
 			public const string ParkingJam = "Level_ParkingJam";
 			public const string Ikea = "Level_Ikea";
+			public const string Dots = "Level_Dots";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
@@ -58,7 +59,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level), KeyButtonModule(level) });
 			ModuleLevel(ModuleLevels.Clock, level => new ModuleClass[] { ClockModule(level) });
 			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level), ValveModule(level), RotarySwitchModule(level) });
-			ModuleLevel(ModuleLevels.Removables, level => new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) });
+			ModuleLevel(ModuleLevels.Removables, level => Crate(level, new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) }));
 			ModuleLevel(ModuleLevels.PressureMeter, level => new ModuleClass[] { PressureMeterModule(level) });
 			ModuleLevel(ModuleLevels.ScreenProtector, level => new ModuleClass[] { ScreenProtectorModule(level) });
 			ModuleLevel(ModuleLevels.CapScrews, level => new ModuleClass[] { CapScrewsModule(level) });
@@ -71,6 +72,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.SlotMachine, level => new ModuleClass[] { SlotMachineModule(level) });
 			ModuleLevel(ModuleLevels.ParkingJam, level => new ModuleClass[] { ScrewCrossModule(level) });
 			ModuleLevel(ModuleLevels.Ikea, level => new ModuleClass[] { IkeaModule(level) });
+			ModuleLevel(ModuleLevels.Dots, level => new ModuleClass[] { DotsModule(level) });
 
 			int number = 2;
 			foreach (string name in ModuleLevels.Prefabs.Keys)
@@ -95,6 +97,18 @@ namespace Start
 				.Set("m_bombAnimator", level.AddComponent<Animator>())
 				.Set("m_endAnimator", level.AddComponent<Animator>());
 			ModuleLevels.Prefabs[name] = level;
+		}
+
+		/// <summary>A crate on the bomb that opens once the given modules are done.</summary>
+		private static ModuleClass[] Crate(GameObject level, ModuleClass[] modules)
+		{
+			GameObject crate = Child(level, "Crate", new Vector3(0f, -3f, 0f));
+			crate.AddComponent<Box>().Set("animator", crate.AddComponent<Animator>());
+			var special = crate.AddComponent<ModuleCompletionSpecialEvent>();
+			special.modules = modules;
+			special.completionEvent = new UnityEngine.Events.UnityEvent();
+			UnityEditor.Events.UnityEventTools.AddPersistentListener(special.completionEvent, crate.AddComponent<ModuleSpecialEventHelper>().ActivateSpecialEvent);
+			return modules;
 		}
 
 		private static MeshRenderer Mesh(GameObject owner, int materials = 1)
@@ -431,6 +445,32 @@ namespace Start
 				.Set("m_config", config)
 				.Set("m_workWithoutButtonOnStart", true)
 				.Set("m_interactObjects", tiles.ToArray());
+		}
+
+		/// <summary>
+		/// Three by three cells on the tilemap, named Dot and their column and row: a red generator at each end of
+		/// the top row, a blue one at each end of the bottom row and plain cells between.
+		/// </summary>
+		private static Modules.Dots.Dots DotsModule(GameObject level)
+		{
+			GameObject module = Child(level, "Dots", new Vector3(-1.5f, -1.5f, 0f));
+			var tilemap = Child(module, "Tilemap", Vector3.zero).AddComponent<UnityEngine.Tilemaps.Tilemap>();
+			for (int x = 0; x < 3; x++)
+			{
+				for (int y = 0; y < 3; y++)
+				{
+					var cell = new Vector3Int(x, y, 0);
+					tilemap.SetTile(cell, ScriptableObject.CreateInstance<UnityEngine.Tilemaps.Tile>());
+					GameObject tile = Part(tilemap.gameObject, "Dot" + x + y, new Vector3(x + 0.5f, y + 0.5f, 0f));
+					Color color = x == 1 || y == 1 ? Color.white : y == 2 ? Color.red : Color.blue;
+					tile.AddComponent<Module.Dots.Tile>()
+						.Set("m_generator", new Module.Dots.TileGenerator { Color = color })
+						.Set("m_pathParent", Child(tile, "Path", Vector3.zero).transform);
+				}
+			}
+			return module.AddComponent<Modules.Dots.Dots>()
+				.Set("m_tilemap", tilemap)
+				.Set("m_workWithoutButtonOnStart", true);
 		}
 	}
 }

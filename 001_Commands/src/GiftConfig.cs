@@ -19,6 +19,15 @@ public abstract class GiftConfig : ScriptableObject
 	public GiftResource.GiftType type;
 
 	public GiftViewConfig view;
+
+	/// <summary>Where a gift is offered.</summary>
+	public enum Position
+	{
+		MAIN
+	}
+
+	/// <summary>The gift's resource id in the gifts' resources.</summary>
+	public string GetResource() => m_id;
 	
 	public abstract IItem GetGiftItem();
 	

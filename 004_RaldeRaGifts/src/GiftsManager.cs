@@ -17,6 +17,13 @@ namespace RaldeRa.Gifts
     {
         public event Action OnCantClaimEvent;
 
+        /// <summary>
+        /// Raised when the player has claimed a gift of the result's gifts (Init's).
+        /// </summary>
+        public event Action OnClickClaimEveryday;
+
+        private GiftConfig[] m_resultGifts = new GiftConfig[0];
+
         [Inject]
         private User m_user;
 
@@ -141,6 +148,8 @@ namespace RaldeRa.Gifts
 
         private bool m_isPostLevelGift;
 
+        private IOverrideItemShower m_currentItemShower;
+
         private void Awake()
         {
             m_OpenButton.onClick.AddListener(OnOpenBtnClick);
@@ -261,6 +270,27 @@ namespace RaldeRa.Gifts
             }
 
             yield break;
+        }
+
+        /// <summary>
+        /// The gifts a level's result offers.
+        /// </summary>
+        public void Init(GiftConfig[] gifts)
+        {
+            m_resultGifts = gifts ?? new GiftConfig[0];
+        }
+
+        public bool ChechCanShowAnyGift()
+        {
+            return m_resultGifts.Any(IsEligible);
+        }
+
+        /// <summary>
+        /// Shows the result's gifts; claiming one raises OnClickClaimEveryday.
+        /// </summary>
+        public void Show()
+        {
+            Show(m_resultGifts, 0, () => OnClickClaimEveryday?.Invoke(), null);
         }
 
         public bool CanShowGiftWindow(int completedLevelIndex, GiftConfig[] otherGifts)
@@ -405,6 +435,10 @@ namespace RaldeRa.Gifts
             m_GiftRewardAnimator.gameObject.SetActive(false);
 
             m_GiftReward3DObject.DisableObjects();
+            // The gift's item is shown by the first shower that supports it, the default one otherwise.
+            m_currentItemShower?.Hide();
+            m_currentItemShower = _overrideGiftShowers.FirstOrDefault(x => x.IsSupportItem(m_currentOtherGift)) ?? new DefaultItemShower();
+            m_currentItemShower.Show(m_currentOtherGift, m_GiftReward3DObject, rewardTransform => OnItemShowed(m_currentOtherGift, rewardTransform, m_OpenedGiftsCount));
 
             // A count of 0 or 1 is treated as a single gift; only counts of 2 or more switch the
             // animator to the multi-gift layout.
@@ -615,6 +649,7 @@ namespace RaldeRa.Gifts
                 NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimEnd);
 
             m_GiftReward3DObject.DisableObjects();
+            m_currentItemShower?.Hide();
 
             if (isAnimate)
             {

@@ -265,7 +265,12 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     [SerializeField] private GameObject m_camerasRoot;
     [SerializeField] private TransferScreen m_transferScreen;
     [SerializeField] private SkipLevelUI m_skipLevelUI;
+    [SerializeField] private LootboxManager m_lootboxManager;
     [SerializeField] private float m_skipDelay = 0.5f;
+    [Header("Bonus time the lose screen's ad gives")]
+    [SerializeField] private float m_bonusTimePercents = 50f;
+    [SerializeField] private float m_bonusTimeMinutes = 10f;
+    [SerializeField] private float m_disappearanceTime = 0.5f;
     /// <summary>The level's bomb being played, by its index in the package.</summary>
     private int m_bombIndex;
 
@@ -385,12 +390,14 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         transform.SetParent(RoomItemPreview.GameRoot, false);
 
         CashMachineCalculation.SetBlocker(this);
+        GameUIManager.GameController.hud = RoomItemPreview.GameRoot.gameObject;
 
         LoadingController.Instance.OnLoadCompleteEvent += OnLoadCompleted;
         gameScreen.OnTimeOutEvent += OnTimeOut;
         gameScreen.extraLifeWindow.OnUsedEvent += UseSecondChance;
         gameScreen.extraLifeWindow.OnRefusedEvent += OnReviveRefused;
         m_skipLevelUI.OnSkipLevelEvent += OnSkipLevel;
+        m_lootboxManager.OnClosedEvent += OnLootboxClosed;
         m_ResultUIScreen.OnToMenuButtonClickedEvent += OnToMenuButtonClicked;
         m_ResultUIScreen.OnToReplayButtonClickedEvent += OnToReplayButtonClicked;
         m_ResultUIScreen.OnMultiplierAdClickedEvent += OnMultiplierAdClicked;
@@ -418,6 +425,23 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         RefuseSecondChance();
     }
 
+    /// <summary>The results' lootbox is closed: after a win its coins are given and the menu offers the next level, after a loss the same one.</summary>
+    private void OnLootboxClosed()
+    {
+        m_ResultUIScreen.Close(true);
+        if (currentGameState == GameState.Reward)
+        {
+            // The lootbox offers no multiplier: the coins are paid once.
+            m_ProfitMultiplier = 1;
+            GiveProfit();
+            GoToMenu(false);
+        }
+        else
+        {
+            RestartGame();
+        }
+    }
+
     private void OnSkipLevel()
     {
         SkipCurrentLevel(m_skipDelay);
@@ -438,6 +462,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         gameScreen.extraLifeWindow.OnUsedEvent -= UseSecondChance;
         gameScreen.extraLifeWindow.OnRefusedEvent -= OnReviveRefused;
         m_skipLevelUI.OnSkipLevelEvent -= OnSkipLevel;
+        m_lootboxManager.OnClosedEvent -= OnLootboxClosed;
         m_ResultUIScreen.OnToMenuButtonClickedEvent -= OnToMenuButtonClicked;
         m_ResultUIScreen.OnToReplayButtonClickedEvent -= OnToReplayButtonClicked;
         m_ResultUIScreen.OnMultiplierAdClickedEvent -= OnMultiplierAdClicked;
@@ -718,7 +743,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
         // The bomb's modules report to the level; the clock gets the bomb's time.
         currentBomb.SetupModuleCompletion(OnModuleCompleted, OnBadModuleCompleted, OnNeutralModuleCompleted);
-        gameScreen.SetTime(time);
+        gameScreen.SetTime(User.UserModel.GetBonusTime(time));
         gameScreen.OnModuleDefused(m_ModulesToSolve.Count);
         if (currentGameState == GameState.Play)
             currentBomb.StartSolveBomb();
@@ -1491,7 +1516,16 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     protected void OnMultiplierAdClicked()
     {
         m_ResultUIScreen.Close(true);
+        GiveProfit();
         GoToMenu(false);
+    }
+
+    /// <summary>The level's coins are given, multiplied unless the multiplier was turned down, and saved.</summary>
+    private void GiveProfit()
+    {
+        m_ResultProfitSoftMoney = m_ProfitSoftMoney * m_ProfitMultiplier;
+        User.AddItem(new Model.Item.Currency.CoinsCurrency { Value = m_ResultProfitSoftMoney });
+        SaveUserCommand.Execute();
     }
     
     /// <summary>The bonus level's tool is taken: the level is confirmed and its offer answered, and saved.</summary>
@@ -1514,10 +1548,10 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         StopAllCoroutines();
     }
 
+    /// <summary>The multiplier's ad is turned down: the coins are paid once; the result's offers go on.</summary>
     protected void OnMultiplierAdNoThanksClicked()
     {
-        m_ResultUIScreen.Close(true);
-        GoToMenu(false);
+        m_ProfitMultiplier = 1;
     }
 
     IEnumerator ShowMenuCoroutine(float delay, bool goToWorkshop = false)
@@ -2203,5 +2237,28 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     private bool IsModuleAvailable(int redWires, int combineWires, int recognizedButtons, int chordButtons, ModuleType type)
     {
         return m_modulesController.TypeToModuleListMap.ContainsKey(type);
+    }
+
+    /// <summary>The bonus time through the lose screen's ad: the bombs get more time for a while, and it is saved.</summary>
+    public void AddPowerUp()
+    {
+        User.UserModel.SetBonusTime(m_bonusTimePercents, m_bonusTimeMinutes);
+        SaveUserCommand.Execute();
+    }
+
+    public void Hide()
+    {
+        CurrentBomb.Hide();
+    }
+
+    /// <summary>The bomb's game shrinks away (or grows back when appearing); the callback runs as it starts.</summary>
+    public Tweener DisappearanceTween(bool appear, Action onStart)
+    {
+        return transform.DOScale(appear ? Vector3.one : Vector3.zero, m_disappearanceTime).OnStart(() => onStart?.Invoke());
+    }
+
+    public void ResetAppearanceTween()
+    {
+        transform.localScale = Vector3.one;
     }
 }

@@ -43,9 +43,26 @@ public partial class BonusLevelsController {
         m_suggestedTools[level + 1] = tool;
   }
 
+  /// <summary>
+  /// The level before a bonus level is completed: the player is offered the bonus level's tool (the
+  /// result shows the offer), and the next bonus level's marker is available.
+  /// </summary>
   public void OnLevelCompleted() {
-    if (GetBonusLevelProgress(PlayerPrefs.GetInt("CurrentLevel", 1)) != null)
-      OnToolsLevelsMarkerAvailable?.Invoke();
+    int level = PlayerPrefs.GetInt("CurrentLevel", 1);
+    BonusLevelProgress progress = GetBonusLevelProgress(level);
+    if (progress == null)
+      return;
+    if (progress.Level == level + 1 && !progress.IsCompleted) {
+      BonusLevelsOffer offer = m_user.UserModel.BonusLevelsOffer ?? (m_user.UserModel.BonusLevelsOffer = new BonusLevelsOffer());
+      if (!offer.Levels.Any(l => l.Level == progress.Level))
+        offer.Levels.Enqueue(new BonusLevelsOffer.BonusLevelDataModel {
+            Level = progress.Level,
+            Tool = new ToolDataModel { GiftId = progress.config.m_giftId },
+            CurrentProgress = level,
+            CompleteProgress = progress.Level,
+        });
+    }
+    OnToolsLevelsMarkerAvailable?.Invoke();
   }
 
   /// <summary>The soldering iron's reward could not be given: its gifts are taken back.</summary>
@@ -198,5 +215,14 @@ public partial class BonusLevelsController {
     /// <summary>The level's tool offer was answered (claimed or dismissed).</summary>
     public bool IsCompleted;
     public Tool SuggestedTool;
+
+    public float CurrentProgress => currentProgress;
+
+    /// <summary>The progress is its own data model: it completes at nextProgress.</summary>
+    public BonusLevelProgress DataModel => this;
+
+    public float CompleteProgress => nextProgress;
+
+    public bool IsDone => currentProgress >= nextProgress;
   }
 }

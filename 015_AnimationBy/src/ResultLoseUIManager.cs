@@ -1,15 +1,8 @@
 using Commands.custom;
-using Controllers.Random;
-using Model.Ads.Data;
-using Model.Ads.Sdk.AdColony;
-using Model.Bonus.Data;
-using Model.Config;
 using Model.User;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
-using ModestTree;
-using UI.Gameplay;
 using UI;
 using System.Threading.Tasks;
 using DG.Tweening;
@@ -27,6 +20,11 @@ public class ResultLoseUIManager : MonoBehaviour
 
     private int m_levelProgression;
 
+    [SerializeField] protected TMPro.TMP_Text m_moneyProfit;
+
+    /// <summary>The coins the level paid, where the flying coins go.</summary>
+    public TMPro.TMP_Text MoneyProfit => m_moneyProfit;
+
     [Inject] private SaveUserCommand.Factory m_saveUserCommandFactory;
     [Inject] private BombGameManager m_gameManager;
     [Inject] private User m_user;
@@ -43,6 +41,19 @@ public class ResultLoseUIManager : MonoBehaviour
 
         // Every Show reports a level failure to analytics with the stored progression.
         SendFailEvent();
+    }
+
+    /// <summary>After a loss the panel offers the bonus time through an ad.</summary>
+    public bool GetAvailableButtonStates(bool isVictory, int completedLevel, bool isSuperMultiplier)
+    {
+        return !isVictory;
+    }
+
+    /// <summary>Prepares the panel for the level's result: the coins it paid and whether the bonus time is offered.</summary>
+    public void Setup(int completedLevel, double softMoneyProfit, int softMoneyMultiplier, bool isSuperMultiplier, bool canShowBonusTime)
+    {
+        m_moneyProfit.text = Mathf.CeilToInt((float)softMoneyProfit).ToString();
+        m_bonusTimeButton.gameObject.SetActive(canShowBonusTime);
     }
 
     public void Hide()
@@ -78,10 +89,8 @@ public class ResultLoseUIManager : MonoBehaviour
 
     private void OnClickBonusTime()
     {
-        AdColonyObject.Instance.ShowAdNoBonus(BonusType.BOMB);
+        RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, OnAddBonusTime, null, "bonus_time");
         m_bonusTimeButtonAnimator.SetBool("pressed", true);
-        // Runs straight after requesting the ad, without waiting for the ad result.
-        OnAddBonusTime();
     }
 
     private void OnAddBonusTime()

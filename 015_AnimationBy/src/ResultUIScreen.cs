@@ -1,13 +1,6 @@
 using System;
 using DG.Tweening;
-using RaldeRa.Ads;
-using RaldeRa.ExternalMeta;
 using RaldeRa.Gifts;
-using RaldeRa.PeriodicRewards;
-using RaldeRa.Rooms;
-using RaldeRa.Rooms.ScriptableObjects;
-using Meta.Model;
-using Meta.Progress;
 using UI.Framework;
 using UI.Views.Panels;
 using UniRx;
@@ -88,13 +81,13 @@ public class ResultUIScreen : MonoBehaviour
         // the arguments of this call, not the fields.
         m_GiftsManager.OnClickClaimEveryday += () =>
         {
-            m_GiftsManager.Hide();
+            m_GiftsManager.Hide(false);
 
             ShowResultScreen(completedLevel, softMoneyProfit, softMoneyMultiplier,
                 isSuperMultiplier, canShowFortuneWheel);
         };
 
-        m_GiftsManager.OnCantClaimCallback += OnGiftCantClaimEvent;
+        m_GiftsManager.OnCantClaimEvent += OnGiftCantClaimEvent;
 
         if (m_IsVictory)
         {
@@ -116,7 +109,7 @@ public class ResultUIScreen : MonoBehaviour
     /// </summary>
     private void OnGiftCantClaimEvent()
     {
-        m_GiftsManager.Hide();
+        m_GiftsManager.Hide(false);
         if (m_IsVictory)
         {
             ShowResultScreen(m_completedLevel, m_softMoneyProfit, m_softMoneyMultiplier,
@@ -134,8 +127,8 @@ public class ResultUIScreen : MonoBehaviour
     }
 
     /// <summary>
-    /// Subscribes only to the victory panel. The lose panel's buttons are not forwarded from this
-    /// class.
+    /// Subscribes to the victory panel and to the lose panel's replay and menu buttons, and shows the
+    /// panel of the result.
     /// </summary>
     private void ShowResultScreen(int completedLevel, double softMoneyProfit, int softMoneyMultiplier,
         bool isSuperMultiplier, bool canShowFortuneWheel)
@@ -153,8 +146,20 @@ public class ResultUIScreen : MonoBehaviour
 
         m_ResultVictoryUIManager.OnToReplayButtonClickedEvent += OnToReplayButtonClicked;
 
-        m_ResultVictoryUIManager.OnClaimToolByAdClickedEvent += OnClaimToolByAdClicked;
-        m_ResultVictoryUIManager.OnDismissToolClickedEvent += OnDismissToolClicked;
+        m_ResultVictoryUIManager.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
+        m_ResultVictoryUIManager.OnDismissToolEvent += OnDismissToolClicked;
+
+        m_ResultLoseUIManager.OnToReplayButtonClickedEvent += OnToReplayButtonClicked;
+        m_ResultLoseUIManager.OnToMenuButtonClickedEvent += OnToMenuButtonClicked;
+
+        if (m_IsVictory)
+        {
+            m_ResultVictoryUIManager.Show(completedLevel, softMoneyProfit, softMoneyMultiplier, isSuperMultiplier, canShowFortuneWheel);
+        }
+        else
+        {
+            m_ResultLoseUIManager.Show(completedLevel);
+        }
     }
 
     /// <summary>
@@ -171,8 +176,10 @@ public class ResultUIScreen : MonoBehaviour
 
         m_ResultVictoryUIManager.OnToReplayButtonClickedEvent -= OnToReplayButtonClicked;
 
-        m_ResultVictoryUIManager.OnClaimToolByAdClickedEvent -= OnClaimToolByAdClicked;
-        m_ResultVictoryUIManager.OnDismissToolClickedEvent -= OnDismissToolClicked;
+        m_ResultVictoryUIManager.OnClaimToolByAdEvent -= OnClaimToolByAdClicked;
+        m_ResultVictoryUIManager.OnDismissToolEvent -= OnDismissToolClicked;
+        m_ResultLoseUIManager.OnToReplayButtonClickedEvent -= OnToReplayButtonClicked;
+        m_ResultLoseUIManager.OnToMenuButtonClickedEvent -= OnToMenuButtonClicked;
 
         OnHideFirstItemFinished = null;
         OnHideLastItemFinished = null;
@@ -181,6 +188,88 @@ public class ResultUIScreen : MonoBehaviour
         m_IsVictory = false;
         m_SoftMoneyProfit = 0;
     }
+
+    /// <summary>
+    /// Opens the result Setup prepared, growing in when animated. Without buttons the panel's offer buttons
+    /// are hidden; then the gifts, the result panel or the lootbox follow (TryShowNextScreen).
+    /// </summary>
+    public void Open(bool animated, bool showButtons = true, bool showNextScreen = true)
+    {
+        if (animated)
+        {
+            transform.localScale = Vector3.zero;
+            transform.DOScale(Vector3.one, OpenCloseDuration);
+        }
+
+        if (!showButtons)
+        {
+            HideButtons();
+        }
+
+        if (showNextScreen)
+        {
+            TryShowNextScreen();
+        }
+    }
+
+    /// <summary>
+    /// Closes the result screen (Hide), shrinking first when animated; then the callback runs.
+    /// </summary>
+    public void Close(bool animated, Action onClosed = null)
+    {
+        if (!animated)
+        {
+            Hide();
+            onClosed?.Invoke();
+            return;
+        }
+
+        transform.DOScale(Vector3.zero, OpenCloseDuration).OnComplete(() =>
+        {
+            Hide();
+            transform.localScale = Vector3.one;
+            onClosed?.Invoke();
+        });
+    }
+
+    /// <summary>
+    /// The player goes home from the results: the menu shows.
+    /// </summary>
+    public void OnHomeButtonClick()
+    {
+        m_uiManager.ShowWithScale(UiScreen.Menu);
+    }
+
+    /// <summary>
+    /// The player plays the level again: the game screen shows again.
+    /// </summary>
+    public void OnPlayAgainButtonClick()
+    {
+        FindObjectsOfType<GameScreen>(true)[0].mainScreen.SetActive(true);
+    }
+
+    /// <summary>The level's starts and the timer's level, as the result's timer view shows them.</summary>
+    public int TimerViewLevelStarts { get; private set; }
+
+    public int TimerViewLevel { get; private set; }
+
+    public void SetupTimerView(int levelStarts, int timerLevel)
+    {
+        TimerViewLevelStarts = levelStarts;
+        TimerViewLevel = timerLevel;
+    }
+
+    /// <summary>
+    /// Marks a tool's result view as used (kept), as when the level was played with that tool.
+    /// </summary>
+    public void ForceSetViewUsed(string view)
+    {
+        PlayerPrefs.SetInt(ViewUsedKey + view, 1);
+    }
+
+    private const float OpenCloseDuration = 0.3f;
+
+    private const string ViewUsedKey = "result_view_used_";
 
     public void TryShowNextScreen()
     {
@@ -316,9 +405,9 @@ public class ResultUIScreen : MonoBehaviour
         // shown.
         if (!pause)
         {
-            if (!GoldenBonusAPI.IsInterstitialShown())
+            if (!ApplicationHandler.IsInterstitialShow)
             {
-                this.DelayedCall(0.2f, () => AppodealInterops.AndroidNotificationsClear());
+                this.DelayedCall(0.2f, () => Unity.Notifications.Android.AndroidNotificationCenter.CancelAllDisplayedNotifications());
             }
         }
     }

@@ -11,6 +11,16 @@ namespace DG.Tweening
 		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration) =>
 			DOTween.To(() => target.position, v => target.position = v, endValue, duration);
 
+		public static Tweener DOMoveY(this Transform target, float endValue, float duration) =>
+			DOTween.To(() => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration);
+
+		/// <summary>Punches the scale by the amount and comes back to where it started, as the real punch ends.</summary>
+		public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
+		{
+			Vector3 start = target.localScale;
+			return DOTween.To(() => 0f, t => target.localScale = start + punch * Mathf.Sin(t * Mathf.PI), 1f, duration);
+		}
+
 		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) =>
 			DOTween.To(() => target.rotation, q => target.rotation = q, Quaternion.Euler(endValue), duration);
 

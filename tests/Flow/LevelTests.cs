@@ -1,4 +1,6 @@
 using System.Linq;
+using Model.Item.Currency;
+using Model.User;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -71,23 +73,46 @@ namespace Game.Tests.Flow
 			Press(new Vector2(10f, 10f));
 		}
 
-		/// <summary>The player solves the bomb's modules one after the other.</summary>
-		private static void SolveBomb()
+		/// <summary>The player solves the bomb's modules one after the other; the defused bomb goes after a while (longer on the first level).</summary>
+		private static void SolveBomb(float defuseTime = 3f)
 		{
 			Bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
 			EngineHost.Frame();
 			Bomb.GetComponentInChildren<Numpad.Numpad>().Demine();
-			EngineHost.RunFor(10f);
+			EngineHost.RunFor(defuseTime);
 		}
 
 		private static Button Button(string name) => Object.FindObjectsOfType<Button>().Single(b => b.name == name);
 
+		/// <summary>A player who has come to the level (and rated the game already): the game, started once, keeps it as the current level.</summary>
+		private static string AtLevel(int level)
+		{
+			string data = Player.NewDataFolder();
+			Player.Start(data);
+			RateUsManager.IsRateUsAvailable = false;
+			PlayerPrefs.SetInt("CurrentLevel", level);
+			PlayerPrefs.Save();
+			return data;
+		}
+
+		private static double Coins => Player.Resolve<User>().GetItem<CoinsCurrency>()?.Value ?? 0;
+
+		/// <summary>The object of the name, or the child at the path under the first object of the path's name.</summary>
+		private static GameObject Find(string path)
+		{
+			string[] names = path.Split('/', 2);
+			Transform found = Object.FindObjectsOfType<Transform>(true).Single(t => t.name == names[0]);
+			return (names.Length == 1 ? found : found.Find(names[1])).gameObject;
+		}
+
+		private static void Click(string path) => Find(path).GetComponent<Button>().onClick.Invoke();
+
 		[Fact]
-		public void SolvingTheBombsModulesDefusesItAndCompletesAndSavesTheLevel()
+		public void SolvingTheBombsModulesDefusesItAndCompletesAndSavesTheLevelAndItsLootboxLeadsToTheNextLevel()
 		{
 			PlayLevel();
 			Assert.Equal(2, Game.ModulesLeft);
-			SolveBomb();
+			SolveBomb(9f);
 
 			Assert.False(Game.IsTimerRunning);
 			Assert.False(Game.mainScreen.activeSelf);
@@ -96,7 +121,84 @@ namespace Game.Tests.Flow
 			Assert.Equal(1, PlayerPrefs.GetInt("LevelAttemptSessionCounter"));
 			Assert.Equal(0, PlayerPrefs.GetInt("LevelAttemptCounter"));
 			Assert.True(DataSaver.instance.playerOverallProgress > 0);
+
+			// The first levels' results are the lootbox; closing it gives the level's coins and the menu offers the next level.
+			Assert.True(Find("LootboxWindow").activeSelf);
+			Click("LootboxWindow/CloseButton");
+			EngineHost.RunFor(1f);
+			Assert.Equal(LevelLoop.BaseProfit, Coins);
+			Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
+			Assert.True(Menu.mainScreen.activeSelf);
+			Assert.Equal(2, Object.FindObjectOfType<RoomsController>().Level);
 			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void AVictorysCoinsAreMultipliedThroughARewardedAdAndTheMenuOffersTheNextLevel()
+		{
+			PlayLevel(AtLevel(7));
+			SolveBomb();
+			Assert.True(Find("ClaimAdsButton").activeSelf);
+			EngineHost.RunFor(1.5f);
+
+			Click("ClaimAdsButton");
+			EngineHost.RunFor(1f);
+			Click("WheelFortune/FortuneWheel/CloseButton");
+			EngineHost.RunFor(4f);
+
+			Assert.Equal((LevelLoop.BaseProfit + 6 * LevelLoop.ProfitPerLevel) * 2, Coins);
+			Assert.Equal(8, PlayerPrefs.GetInt("CurrentLevel"));
+			Assert.True(Menu.mainScreen.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void ALostLevelsResultOffersReplayWhichPlaysItAgainAndTheMenuWhichOffersItAgain()
+		{
+			PlayLevel(AtLevel(7));
+			EngineHost.RunFor(LevelLoop.BombTime + ReviveOffer.NoThanksDelay + 0.5f);
+			Click("ExtraLifeWindow/NoThanksButton");
+			EngineHost.RunFor(1f);
+			Assert.True(Find("LosePanel").activeSelf);
+
+			Click("LosePanel/ReplayButton");
+			EngineHost.RunFor(1f);
+			Assert.False(Find("LosePanel").activeInHierarchy);
+			Assert.True(Game.mainScreen.activeSelf);
+			Assert.True(ReadyWindow.activeSelf);
+			Assert.False(Bomb.transform.parent.GetComponent<ExplosionController>().IsExploded && Bomb.GetComponentInChildren<GameModeModule>().IsCompleted);
+			Press(new Vector2(10f, 10f));
+			Assert.True(Game.IsTimerRunning);
+
+			EngineHost.RunFor(LevelLoop.BombTime + ReviveOffer.NoThanksDelay + 0.5f);
+			Click("ExtraLifeWindow/NoThanksButton");
+			EngineHost.RunFor(1f);
+			Click("LosePanel/MenuButton");
+			EngineHost.RunFor(1f);
+			Assert.True(Menu.mainScreen.activeSelf);
+			Assert.Equal(7, Object.FindObjectOfType<RoomsController>().Level);
+			Assert.Equal(7, PlayerPrefs.GetInt("CurrentLevel"));
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void TheLevelBeforeABonusLevelOffersItsToolWhoseClaimThroughAnAdIsSaved()
+		{
+			string data = AtLevel(11);
+			PlayLevel(data);
+			// The multiplier's offer runs out; the wheel is closed.
+			SolveBomb();
+			EngineHost.RunFor(4f);
+			Click("WheelFortune/FortuneWheel/CloseButton");
+			EngineHost.RunFor(2f);
+			Assert.True(Find("BonusLevelPopup").activeSelf);
+
+			Click("ClaimByAdButton");
+			EngineHost.RunFor(5f);
+			Assert.False(Find("BonusLevelPopup").activeSelf);
+
+			Player.Start(data);
+			Assert.Contains(12, Player.Resolve<User>().UserModel.ConfirmedBonusLevels);
 		}
 
 		[Fact]

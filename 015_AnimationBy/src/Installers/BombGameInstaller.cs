@@ -6,7 +6,8 @@ namespace Installers
     /// <summary>
     /// This asset appears in the editor's Create menu. It binds, for the bomb, its modules and the
     /// instrument gifts: the serialized instruments controller, the bonus levels with their configs,
-    /// the main camera, the feedback view and the level goal.
+    /// the main camera, the feedback view, the level goal, and the sharing's Snapchat manager and
+    /// screenshoter.
     /// </summary>
     [CreateAssetMenu(fileName = nameof(BombGameInstaller),
         menuName = "Installers/" + nameof(BombGameInstaller))]
@@ -26,13 +27,13 @@ namespace Installers
         private BombsLevelConfigAddressable bombsLevelConfig;
 
         [SerializeField]
-        private PromoteLevelsConfig promoteLevelsConfig;
-
-        [SerializeField]
         private ObjectLevelConfig objectLevelConfig;
 
         [SerializeField]
         private Modules.Rooms.Scripts.Configs.RoomsConfig roomsConfig;
+
+        [SerializeField]
+        private PromoteLevelsConfig promoteLevelsConfig;
         
         
         public override void InstallBindings()
@@ -41,17 +42,21 @@ namespace Installers
             Container.BindInstance(bonusLevelsConfig);
             Container.BindInstance(bonusLevelGiftsToIcons);
             Container.Bind<BonusLevelsController>().AsSingle();
+            Container.BindInstance(promoteLevelsConfig);
+            Container.Bind<SnapchatResultSharing>().AsSingle();
             Container.Bind<Camera>().FromInstance(Camera.main);
             Container.Bind<FeedbackView>().FromComponentInHierarchy().AsSingle();
             Container.Bind<LevelGoalUI>().FromComponentInHierarchy().AsSingle();
             Container.BindInstance(bombsLevelConfig);
-            Container.BindInstance(promoteLevelsConfig);
             Container.BindInstance(objectLevelConfig);
             Container.BindInstance(roomsConfig);
             Container.Bind<RoomsController>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<BombGameManager>().FromComponentInHierarchy().AsSingle();
             Container.Bind<CALRIRO.GradientBackground>().FromComponentInHierarchy().AsSingle();
             // The main background is the gradient background's sprite.
             Container.Bind<SpriteRenderer>().FromMethod(c => c.Resolve<CALRIRO.GradientBackground>().GetComponent<SpriteRenderer>());
+            Container.Bind<SnapchatManager>().FromComponentInHierarchy().AsSingle();
+            Container.Bind<TransparentScreenshoter>().FromComponentInHierarchy().AsSingle();
             instrumentsController.Init();
         }
     }

@@ -26,6 +26,12 @@ namespace Model.User
 
         public UserProfileModule ProfileModule => UserModel.Profile;
 
+        public int GameProbability => UserModel.GameProbability;
+
+        public int NextLevelProgress => UserModel.NextLevelProgress;
+
+        public void SetNextLevelProgress(int progress) => UserModel.NextLevelProgress = progress;
+
         public UserPerks Perks => new UserPerks(this);
 
         /// <summary>
@@ -38,6 +44,18 @@ namespace Model.User
         }
 
         public DriftingData DriftingData => UserModel.DriftingData;
+
+        public LevelsManager LevelsManager => new LevelsManager(UserModel);
+
+        public UserTime Time => UserModel.Time;
+
+        /// <summary>
+        /// Makes the game state ready to store (Save); the save command writes it.
+        /// </summary>
+        public void SaveGameState(SavingSourceEvent source)
+        {
+            Save();
+        }
 
         /// <summary>
         /// Index of the room shown last.

@@ -55,7 +55,12 @@ namespace Model.User
 		public List<int> PostLevelRewardsCompletedLevels = new List<int>();
 		public UserTutorial Tutorial = new UserTutorial();
 		public UserStatsModule Stats = new UserStatsModule();
+		/// <summary>The chance's lower bound in the lose screen's bonus roll, and the progress kept for the next level.</summary>
+		public int GameProbability = 1;
+		public int NextLevelProgress;
 		public UserProfileModule Profile = new UserProfileModule();
+		public UserTime Time = new UserTime();
+		public BonusLevelsOffer BonusLevelsOffer;
 		public ExperienceComponent Experience;
         public void AfterLoad()
 		{
