@@ -27,6 +27,11 @@ namespace Game.Tests.Flow
 			Player.ClearAdsCooldown();
 			Player.Start(dataFolder);
 			Assert.True(EngineHost.RunUntil(() => Menu != null && Menu.mainScreen.activeSelf, 5f), "the menu did not show");
+			PressPlay();
+		}
+
+		private static void PressPlay()
+		{
 			Menu.playButton.OnPointerUp(new PointerEventData(null));
 			EngineHost.Frame();
 		}
@@ -173,11 +178,36 @@ namespace Game.Tests.Flow
 			EngineHost.RunFor(LevelLoop.BombTime + ReviveOffer.NoThanksDelay + 0.5f);
 			Click("ExtraLifeWindow/NoThanksButton");
 			EngineHost.RunFor(1f);
+			// The bonus time through a rewarded ad gives the next bombs more time.
+			Click("LosePanel/BonusTimeButton");
+			EngineHost.Frame();
+			Assert.True(Player.Resolve<User>().UserModel.GetIsBonusTimeActive());
 			Click("LosePanel/MenuButton");
 			EngineHost.RunFor(1f);
 			Assert.True(Menu.mainScreen.activeSelf);
 			Assert.Equal(7, Object.FindObjectOfType<RoomsController>().Level);
 			Assert.Equal(7, PlayerPrefs.GetInt("CurrentLevel"));
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
+		public void AnInterstitialShowsBetweenLevelsOnceTheAdsConfigsStartTimeoutHasPassedAndNotAgainBeforeItsTimeout()
+		{
+			PlayLevel(AtLevel(3));
+			int shown = 0;
+			IronSourceEvents.onInterstitialAdOpenedEvent += () => shown++;
+			Click("SkipLevelButton");
+			EngineHost.RunFor(SkipDelay + 1f);
+			Assert.Equal(0, shown);
+
+			EngineHost.RunFor(AdsConfig().startInterstitialTimeout);
+			PressPlay();
+			Assert.Equal(1, shown);
+			Press(new Vector2(10f, 10f));
+			Click("SkipLevelButton");
+			EngineHost.RunFor(SkipDelay + 1f);
+			PressPlay();
+			Assert.Equal(1, shown);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
