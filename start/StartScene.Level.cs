@@ -108,7 +108,6 @@ namespace Start
 			var levelUi = new GameObject("LevelUIManager").AddComponent<LevelUIManager>()
 				.Set("m_gameScreen", game)
 				.Set("m_readyWindow", ready)
-				.Set("m_readyWindowButtons", ready)
 				.Set("menu", menu)
 				.Set("menuTimerContainerPanelAnimation", FlowChild(menu.mainScreen, "TimerContainer").AddComponent<MenuContainerPanel>())
 				.Set("menuWorkshopPanelContainerPanel", FlowChild(menu.mainScreen, "WorkshopPanelContainer").AddComponent<MenuContainerPanel>())

@@ -769,8 +769,12 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         lobbyScreen.DoOnLobbyShow();
     }
     
+    /// <summary>The game screen's instructions list the current bomb's steps afresh.</summary>
     private void SetupInstructions()
     {
+        var instructionsPanel = gameScreen.GetComponentInChildren<InstructionsPanel>(true);
+        instructionsPanel.ClearInstructions();
+        currentInstructions = instructionsPanel.InstantiateInstruction();
     }
     
     private void OnInstructionsButtonClick()

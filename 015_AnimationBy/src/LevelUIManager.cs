@@ -22,7 +22,6 @@ public class LevelUIManager : MonoBehaviour
 
     [SerializeField] private GameScreen m_gameScreen;
     [SerializeField] private GameObject m_readyWindow;
-    [SerializeField] private GameObject m_readyWindowButtons;
 
     public MenuScreen menu;
     public MenuContainerPanel menuTimerContainerPanelAnimation;
@@ -49,12 +48,11 @@ public class LevelUIManager : MonoBehaviour
     public void ShowReadyWindow()
     {
         m_readyWindow.SetActive(true);
-        m_readyWindowButtons.SetActive(true);
     }
 
     public void CloseReadyWindowButtonsImmediately()
     {
-        m_readyWindowButtons.SetActive(false);
+        m_readyWindow.SetActive(false);
     }
 
     public void AddTimeInGame(float extraTime)
@@ -78,8 +76,9 @@ public class LevelUIManager : MonoBehaviour
         Debug.Log($"Workshop at level {level}, progress {overallProgress}");
     }
 
+    /// <summary>The next level's window starts with no gift but its coins.</summary>
     public void ResetCurrentWindowsGifts()
     {
-        m_readyWindow.SetActive(false);
+        GiftManager.CompleteLevelGiftType = GiftResource.GiftType.Coins;
     }
 }
