@@ -34,11 +34,22 @@ namespace Game.Tests.Bomb
 		/// <summary>The player taps where the part is seen on the screen.</summary>
 		private static void TapOn(GameObject part) => LeanTouch.Tap(Camera.main.WorldToScreenPoint(part.transform.position));
 
+		/// <summary>
+		/// The player starts the level from the menu and taps its ready window: the level manager sets the bomb up
+		/// and starts it. The modules the bomb reports solved are listed.
+		/// </summary>
 		private static List<ModuleClass> Solve()
 		{
+			var menu = Object.FindObjectOfType<MenuScreen>();
+			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
+			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+			EngineHost.Frame();
+			Input.SetMouseButton(0, true);
+			EngineHost.Frame();
+			Input.SetMouseButton(0, false);
+			EngineHost.Frame();
 			var solved = new List<ModuleClass>();
-			Bomb.SetupModuleCompletion(solved.Add, m => { }, m => { });
-			Bomb.StartSolveBomb();
+			Bomb.OnModuleCompleted += (bomb, module) => solved.Add(module);
 			return solved;
 		}
 
