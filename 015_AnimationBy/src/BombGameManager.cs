@@ -2147,7 +2147,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     public bool IsBonusLevel()
     {
-        return BonusLevelsController.GetBonusLevelProgress(CurrentLevel) != null ||
+        return BonusLevelsController.IsBonusLevelNumber(CurrentLevel) ||
                 CurrentLevel + 1 == BonusLevelsController.NextGiftLevel;
     }
     

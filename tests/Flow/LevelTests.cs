@@ -161,7 +161,7 @@ namespace Game.Tests.Flow
 		[Fact]
 		public void ALostLevelsResultOffersReplayWhichPlaysItAgainAndTheMenuWhichOffersItAgain()
 		{
-			PlayLevel(AtLevel(7));
+			PlayLevel(AtLevel(9));
 			EngineHost.RunFor(LevelLoop.BombTime + ReviveOffer.NoThanksDelay + 0.5f);
 			Click("ExtraLifeWindow/NoThanksButton");
 			EngineHost.RunFor(1f);
@@ -180,14 +180,15 @@ namespace Game.Tests.Flow
 			Click("ExtraLifeWindow/NoThanksButton");
 			EngineHost.RunFor(1f);
 			// The bonus time through a rewarded ad gives the next bombs more time.
+			Assert.True(Find("LosePanel/BonusTimeButton").activeSelf);
 			Click("LosePanel/BonusTimeButton");
 			EngineHost.Frame();
 			Assert.True(Player.Resolve<User>().UserModel.GetIsBonusTimeActive());
 			Click("LosePanel/MenuButton");
 			EngineHost.RunFor(1f);
 			Assert.True(Menu.mainScreen.activeSelf);
-			Assert.Equal(7, Object.FindObjectOfType<RoomsController>().Level);
-			Assert.Equal(7, PlayerPrefs.GetInt("CurrentLevel"));
+			Assert.Equal(9, Object.FindObjectOfType<RoomsController>().Level);
+			Assert.Equal(9, PlayerPrefs.GetInt("CurrentLevel"));
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
