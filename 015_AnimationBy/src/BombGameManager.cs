@@ -23,7 +23,7 @@ using UnityEngine.UI;
 using Zenject;
 using Random = UnityEngine.Random;
 
-public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPassiveIncomeBlocker, LoadingController.ILoadingWaiter
+public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPassiveIncomeBlocker, LoadingController.ILoadingWaiter, IMarketingGameController
 {
     [Inject]
     private ModulesController m_modulesController;
@@ -404,6 +404,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent += OnMultiplierAdNoThanksClicked;
         m_ResultUIScreen.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
         m_ResultUIScreen.OnDismissToolEvent += OnDismissToolClicked;
+        FindObjectOfType<MarketingDevUI>()?.RegisterMarketingGameController(this);
     }
 
     /// <summary>The bomb's time ran out: a revive is offered once; without it the bomb explodes and the level is lost.</summary>
@@ -1528,7 +1529,37 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     private void GiveProfit()
     {
         m_ResultProfitSoftMoney = m_ProfitSoftMoney * m_ProfitMultiplier;
-        User.AddItem(new Model.Item.Currency.CoinsCurrency { Value = m_ResultProfitSoftMoney });
+        MarketingAddMoney(m_ResultProfitSoftMoney);
+    }
+
+    /// <summary>The marketing panel's game controls (MarketingDevUI): the level played next, coins, the game's UI, a chroma-key background and the ads.</summary>
+    public int MarketingGetSelectedLevel() => m_MarketingLevel;
+
+    public int MarketingGetCurrentLevel() => CurrentLevel;
+
+    public void MarketingSelectLevel(int level)
+    {
+        m_MarketingLevel = level;
+        PlayerPrefs.SetInt("CurrentLevel", level);
+    }
+
+    public bool MarketingGetActiveUI() => gameScreen.mainGameWindow.activeSelf;
+
+    public void MarketingSetActiveUI(bool active) => UIManager.instance.ToggleInGameUI(active, null);
+
+    public bool MarketingIsChromakey() => m_mainBackground.color == Color.green;
+
+    public void MarketingSetIsChromakey(bool isChromakey) => m_mainBackground.color = isChromakey ? Color.green : Color.white;
+
+    public bool MarketingIsSkipAD() => AdManager.IsSkipAd;
+
+    public void MarketingSetIsSkipAD(bool isSkipAD) => AdManager.IsSkipAd = isSkipAD;
+
+    public void ReloadGame() => RestartGame();
+
+    public void MarketingAddMoney(double softMoneyCount)
+    {
+        User.AddItem(new Model.Item.Currency.CoinsCurrency { Value = softMoneyCount });
         SaveUserCommand.Execute();
     }
     
