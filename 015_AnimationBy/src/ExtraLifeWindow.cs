@@ -75,7 +75,7 @@ public class ExtraLifeWindow : MonoBehaviour
     /// <summary>
     /// Minutes and seconds, rounded up to the second: 65.2 shows as "1:06".
     /// </summary>
-    private static string FormatTime(float seconds)
+    public static string FormatTime(float seconds)
     {
         return TimeSpan.FromSeconds(Mathf.CeilToInt(seconds)).ToString(@"m\:ss");
     }

@@ -125,8 +125,7 @@ public class GameScreen : DefaultScreen
 
   private void ShowTime()
   {
-    int seconds = Mathf.CeilToInt(TimeLeft);
-    clockText.text = $"{seconds / 60}:{seconds % 60:00}";
+    clockText.text = ExtraLifeWindow.FormatTime(TimeLeft);
   }
 
   /// <summary>
