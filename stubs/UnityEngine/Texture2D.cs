@@ -47,60 +47,21 @@ namespace UnityEngine
 			SetPixels(destX, destY, blockWidth, blockHeight, new Color[blockWidth * blockHeight]);
 		}
 
-		/// <summary>The pixels as a PNG file: 8-bit RGBA, the top row first.</summary>
+		/// <summary>The pixels as a PNG file (8-bit RGBA, the top row first), encoded by StbImageWriteSharp.</summary>
 		public byte[] EncodeToPNG()
 		{
-			var raw = new System.IO.MemoryStream();
+			var rgba = new byte[width * height * 4];
+			int i = 0;
 			for (int y = height - 1; y >= 0; y--)
-			{
-				raw.WriteByte(0);
 				for (int x = 0; x < width; x++)
 				{
 					Color c = m_pixels[Index(x, y)];
 					foreach (float channel in new[] { c.r, c.g, c.b, c.a })
-						raw.WriteByte((byte)Mathf.RoundToInt(Mathf.Clamp01(channel) * 255f));
+						rgba[i++] = (byte)Mathf.RoundToInt(Mathf.Clamp01(channel) * 255f);
 				}
-			}
-			var data = new System.IO.MemoryStream();
-			using (var zlib = new System.IO.Compression.ZLibStream(data, System.IO.Compression.CompressionLevel.Optimal, true))
-				raw.WriteTo(zlib);
-
 			var png = new System.IO.MemoryStream();
-			png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
-			var header = new byte[13];
-			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(header, width);
-			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(new System.Span<byte>(header, 4, 4), height);
-			header[8] = 8;
-			header[9] = 6;
-			WriteChunk(png, "IHDR", header);
-			WriteChunk(png, "IDAT", data.ToArray());
-			WriteChunk(png, "IEND", new byte[0]);
+			new StbImageWriteSharp.ImageWriter().WritePng(rgba, width, height, StbImageWriteSharp.ColorComponents.RedGreenBlueAlpha, png);
 			return png.ToArray();
-		}
-
-		private static void WriteChunk(System.IO.Stream png, string type, byte[] data)
-		{
-			var chunk = new byte[data.Length + 4];
-			System.Text.Encoding.ASCII.GetBytes(type, 0, 4, chunk, 0);
-			data.CopyTo(chunk, 4);
-			var number = new byte[4];
-			System.Buffers.Binary.BinaryPrimitives.WriteInt32BigEndian(number, data.Length);
-			png.Write(number);
-			png.Write(chunk);
-			System.Buffers.Binary.BinaryPrimitives.WriteUInt32BigEndian(number, Crc32(chunk));
-			png.Write(number);
-		}
-
-		private static uint Crc32(byte[] bytes)
-		{
-			uint crc = 0xFFFFFFFF;
-			foreach (byte b in bytes)
-			{
-				crc ^= b;
-				for (int bit = 0; bit < 8; bit++)
-					crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320 : crc >> 1;
-			}
-			return ~crc;
 		}
 
 		private int Index(int x, int y)
