@@ -80,6 +80,12 @@ namespace Start
 				wiresCutTipsBack[i] = MiniGameObject(gameCanvas, "TipBack" + i, typeof(Image));
 			}
 
+			// The ranking's menu button leads back to a menu whose play button takes input again.
+			Button.ButtonClickedEvent toMenu = MiniGameObject(ranking, "MenuButton", typeof(Button)).GetComponent<Button>().onClick;
+			UnityEditor.Events.UnityEventTools.AddPersistentListener(toMenu, manager.SetMenuCameraOn);
+			UnityEditor.Events.UnityEventTools.AddPersistentListener(toMenu, manager.SetBombCanvasOn);
+			UnityEditor.Events.UnityEventTools.AddPersistentListener(toMenu, manager.SetRankingCameraOff);
+
 			var ranks = Enumerable.Range(0, 6).Select(i => new GameManager.RankingFields
 			{
 				name = MiniGameObject(ranking, "Name" + i, typeof(Text)).GetComponent<Text>(),

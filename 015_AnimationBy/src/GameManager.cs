@@ -475,6 +475,7 @@ public class GameManager : MonoBehaviour
         }
 
         scorePoints.text = gamePoints.text;
+        currentScore = wins;
         ResetPoints();
         SetScoreCameraOn();
     }
@@ -685,6 +686,7 @@ public class GameManager : MonoBehaviour
     {
         DisableCurrentCamera();
         Ranking.SetActive(true);
+        PopulateRanking();
         // The score text on the ranking screen is only shown when the ranking was opened from the
         // score state.
         scorePoints.gameObject.SetActive(currentCamera == Cameras.Score);

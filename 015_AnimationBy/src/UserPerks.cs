@@ -1,10 +1,11 @@
+using Commands.custom;
 using Model.Item.Currency;
 using UnityEngine;
 
 namespace Model.User
 {
     /// <summary>
-    /// Gives the user perks by type: coins go to the user's coins.
+    /// Gives the user perks by type: coins go to the user's coins, and the user is saved.
     /// </summary>
     public class UserPerks
     {
@@ -20,6 +21,7 @@ namespace Model.User
         {
             if (type == User.PerkType.Coin)
                 m_user.AddItem(new CoinsCurrency { Value = amount });
+            new SaveUserCommand(new Storage.Storage(), m_user).Execute();
             Debug.Log($"{source}: +{amount} {type} ({reason})");
         }
     }

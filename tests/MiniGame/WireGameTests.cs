@@ -11,9 +11,9 @@ namespace Game.Tests.MiniGame
 {
 	public class WireGameTests
 	{
-		private static GameManager StartMiniGame()
+		private static GameManager StartMiniGame(string folder = null)
 		{
-			Player.Start();
+			Player.Start(folder);
 			Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<GameManager>() != null, 5f), "the Bomb scene did not load");
 			EngineHost.Frame();
 			return Object.FindObjectOfType<GameManager>();
@@ -84,7 +84,8 @@ namespace Game.Tests.MiniGame
 		[Fact]
 		public void CuttingTheWiresInOrderScoresAndTheLastWins()
 		{
-			GameManager game = StartMiniGame();
+			string folder = Player.NewDataFolder();
+			GameManager game = StartMiniGame(folder);
 			var user = Player.Resolve<User>();
 			PlayLevel(game);
 			int wires = Get<int>(game, "wireAmount");
@@ -105,6 +106,10 @@ namespace Game.Tests.MiniGame
 			Assert.Equal("100", Get<Text>(game, "scorePoints").text);
 			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots);
 			Assert.Empty(EngineHost.Exceptions);
+
+			// The coins won are kept at the next start.
+			StartMiniGame(folder);
+			Assert.Equal(50, Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
 		}
 
 		[Fact]
@@ -120,7 +125,7 @@ namespace Game.Tests.MiniGame
 			Assert.False(Get<GameObject>(game, "Score").activeSelf);
 			var rows = Get<GameManager.RankingFields[]>(game, "rankingFields");
 			Assert.Equal(new[] { "Marco", "Sara", "Aiko", "Tom", "Lena", "You" }, rows.Select(r => r.name.text));
-			Assert.Equal(new[] { "900", "750", "600", "400", "250", "0" }, rows.Select(r => r.score.text));
+			Assert.Equal(new[] { "900", "750", "600", "400", "250", "100" }, rows.Select(r => r.score.text));
 			Click(game, "closeRankingButton");
 			Assert.True(Get<GameObject>(game, "Score").activeSelf);
 
@@ -153,6 +158,13 @@ namespace Game.Tests.MiniGame
 			Assert.False(Get<GameObject>(game, "animGameOver").activeSelf);
 			Assert.Equal(0, Player.Resolve<User>().GetItem<CoinsCurrency>()?.Value ?? 0);
 			Assert.Empty(EngineHost.Exceptions);
+			// The ranking's menu button leads to the menu, whose play starts a new round.
+			Get<GameObject>(game, "Ranking").transform.Find("MenuButton").GetComponent<Button>().onClick.Invoke();
+			Assert.False(Get<GameObject>(game, "Ranking").activeSelf);
+			Assert.True(Get<GameObject>(game, "Menu").activeSelf);
+			Assert.True(Get<Button>(game, "menuPlayButton").interactable);
+			Click(game, "menuPlayButton");
+			Assert.True(Get<GameObject>(game, "popUpCanvas").activeSelf);
 
 			game = StartMiniGame();
 			PlayLevel(game);
