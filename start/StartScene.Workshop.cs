@@ -63,7 +63,7 @@ namespace Start
 				.Set("_icon", WorkshopObject(profit, "Icon", typeof(RectTransform), typeof(Image)).GetComponent<Image>())
 				.Set("_profitViewData", ProfitIcons(0, 50, 200));
 			var openButton = WorkshopObject(ui, "OpenCashMachineButton", typeof(Button)).GetComponent<Button>();
-			PassiveIncomePopup popup = IncomePopup(ui, canvas);
+			PassiveIncomePopup popup = IncomePopup(view.gameObject, ui, canvas);
 
 			// The workshop stands apart from the bomb, which shares the world with it.
 			var machine = new GameObject("CashMachine");
@@ -94,17 +94,17 @@ namespace Start
 			lamp.m_prefab = EngineHost.CreatePrefab("Lamp");
 			var customLamp = new GameObject("CustomLamp");
 			customLamp.AddComponent<UpdatingCustomEnvironment>().Set("m_configItem", lamp);
-			new GameObject("Poster").AddComponent<DynamicObject>().Set("m_levels", new List<int> { 2, 3 });
+			WorkshopObject(workshopItem, "Poster").AddComponent<DynamicObject>().Set("m_levels", new List<int> { 2, 3 });
 			WorkshopScreen(view, calculation, status, coefficients, workshopItem, customLamp);
 		}
 
 		/// <summary>
-		/// The income popup, inactive until shown, with its texts, video icon, collect and close buttons and coins panel,
-		/// and the spawner beside it that flies the coins to that panel.
+		/// The income popup inside the workshop view, inactive until shown, with its texts, video icon, collect and close
+		/// buttons and coins panel, and the spawner in the interface that flies the coins to that panel.
 		/// </summary>
-		private static PassiveIncomePopup IncomePopup(GameObject ui, Canvas canvas)
+		private static PassiveIncomePopup IncomePopup(GameObject view, GameObject ui, Canvas canvas)
 		{
-			var window = WorkshopObject(ui, "PassiveIncomePopup", typeof(Animator));
+			var window = WorkshopObject(view, "PassiveIncomePopup", typeof(Animator));
 			window.SetActive(false);
 			var popup = window.AddComponent<PassiveIncomePopup>();
 			var coinsBar = WorkshopObject(window, "CoinsBar");

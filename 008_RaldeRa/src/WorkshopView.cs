@@ -458,6 +458,9 @@ public class WorkshopView : MonoBehaviour
         var environments = m_environmentsList.SelectMany(x => x.GetComponentsInChildren<UpdatingEnvironment>(true)).ToList();
         foreach (var environment in environments)
             environment.RefreshItem(environment.EnvironmentType == UpdatingEnvironment.TypeEnvironment.Cashmachine ? Data.CashMachine.Level : Data.Level.Value);
+        // The workshop has no plot; a dynamic object shows at the workshop's levels it lists.
+        foreach (var dynamicObject in m_environmentsList.SelectMany(x => x.GetComponentsInChildren<DynamicObject>(true)))
+            dynamicObject.Show(Data.Level.Value, 0);
 
         m_custom_environment = m_custom_environmentsList.Select(x => x.GetComponentInChildren<UpdatingCustomEnvironment>(true)).ToList();
         foreach (var environment in m_custom_environment)

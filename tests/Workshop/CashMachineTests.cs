@@ -70,6 +70,7 @@ namespace Game.Tests.Workshop
 			Tap();
 
 			Assert.True(Popup.IsShowed && Popup.gameObject.activeSelf);
+			Assert.Same(Popup, Object.FindObjectOfType<WorkshopView>().IncomePopup);
 			Assert.Equal("30", Player.Field<TMP_Text>(Popup, "m_incomeText").text);
 			Assert.Equal("90", Player.Field<TMP_Text>(Popup, "m_incomeTextx3").text);
 			var closeBack = Player.Field<Image>(Popup, "m_closeButtonBack").gameObject;

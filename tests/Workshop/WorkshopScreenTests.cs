@@ -94,6 +94,9 @@ namespace Game.Tests.Workshop
 			int upgraded = -1;
 			WorkshopContainer.Resolve<SignalBus>().Subscribe<MainWorkshopUpgradedSignal>(signal => upgraded = signal.Level);
 			SetCoins(1000);
+			// The poster of levels 2 and 3 is hidden below them.
+			GameObject poster = GameObject.Find("WorkshopItem").GetComponentInChildren<DynamicObject>(true).gameObject;
+			Assert.False(poster.activeSelf);
 
 			Click("m_buttonUpgrade");
 
@@ -118,6 +121,7 @@ namespace Game.Tests.Workshop
 			Assert.Equal(250, Coins.Value);
 			Assert.Equal(2, Data.Level.Value);
 			Assert.Equal(2, upgraded);
+			Assert.True(poster.activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 

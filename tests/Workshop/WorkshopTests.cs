@@ -105,7 +105,7 @@ namespace Game.Tests.Workshop
 		}
 
 		[Fact]
-		public void TheEnvironmentsShowTheirLevelsPrefabAndTheDynamicObjectItsLevels()
+		public void TheEnvironmentsShowTheirLevelsPrefab()
 		{
 			StartWorkshop();
 			var machine = Object.FindObjectOfType<CashMachineCalculation>().GetComponent<UpdatingEnvironment>();
@@ -120,12 +120,6 @@ namespace Game.Tests.Workshop
 			var workshop = Object.FindObjectsOfType<UpdatingEnvironment>().First(e => e.EnvironmentType == UpdatingEnvironment.TypeEnvironment.WorkshopItem);
 			workshop.RefreshItem(2);
 			Assert.Equal(new[] { "Workshop2" }, Children(workshop.transform, "Workshop"));
-
-			var poster = Object.FindObjectOfType<DynamicObject>();
-			poster.Show(1, 0);
-			Assert.False(poster.gameObject.activeSelf);
-			poster.Show(2, 0);
-			Assert.True(poster.gameObject.activeSelf);
 		}
 
 		[Fact]
