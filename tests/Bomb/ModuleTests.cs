@@ -713,7 +713,7 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void DotsPathDoesNotCrossAnotherPath()
+		public void DotsPathDoesNotCrossAnotherPathAndOneLiftedShortIsTakenBack()
 		{
 			Play(ModuleLevels.Dots);
 			var dots = Module<Modules.Dots.Dots>();
@@ -721,6 +721,9 @@ namespace Game.Tests.Bomb
 
 			DrawThrough("Dot02", "Dot01", "Dot11", "Dot21", "Dot22");
 			Assert.False(dots.IsCompleted);
+			// Refused at the blue path and lifted there, the red path leaves no open cell behind.
+			DrawThrough("Dot02", "Dot12", "Dot11");
+			Assert.False(Part("Dot02").GetComponent<Module.Dots.Tile>().Collider.IsOpen);
 
 			DrawThrough("Dot02", "Dot12", "Dot22");
 			Assert.True(dots.IsCompleted);

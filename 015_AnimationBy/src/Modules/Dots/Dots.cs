@@ -94,6 +94,18 @@ namespace Modules.Dots
                 }
             }
 
+            // A path that the release leaves short of a generator of its colour is taken back, so that
+            // no open path stays to block the cells it leads into.
+            var walked = new List<Tile>();
+            Tile end = m_startObject;
+            while (end != null && (end == m_startObject || !end.ContainsGenerator) && end.Collider.IsOpen && !walked.Contains(end))
+            {
+                walked.Add(end);
+                m_tilesPoses.TryGetValue(end.ModulePosition + (Vector3Int) end.Collider.Way, out end);
+            }
+            if (end == null || end == m_startObject || !end.ContainsGenerator)
+                walked.ForEach(tile => tile.Collider.Close());
+
             // Tiles with the default colour lose their drawn points on every release, whether or
             // not a line was finished.
             foreach (var tile in m_tilesPoses.Values)

@@ -15,6 +15,12 @@ namespace Module.Dots
         /// <summary>Whether the path leaves the cell at all.</summary>
         public bool IsOpen => m_way != default;
 
+        /// <summary>The side the path leaves the cell through; zero while it leaves through none.</summary>
+        public Vector2Int Way => m_way;
+
+        /// <summary>Closes the cell's sides: no path leaves it.</summary>
+        public void Close() => m_way = default;
+
         private void Open(Vector2Int side, bool open)
         {
             if (open)
