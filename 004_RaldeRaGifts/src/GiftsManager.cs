@@ -488,6 +488,7 @@ namespace RaldeRa.Gifts
 
                 m_OpenButton.gameObject.SetActive(false);
                 m_OpenFreeButton.gameObject.SetActive(false);
+                m_OpenAgainButton.gameObject.SetActive(false);
             }
 
             m_GiftAnimator.SetBool(Constant.AnimatorProperties.IsOpenGift, true);

@@ -134,6 +134,8 @@ namespace Game.Tests.Gifts
 			PlayOpenAnimation(window);
 			Assert.NotNull(Player.Resolve<User>().GetItem<ToolsItem>());
 			Assert.Equal(2, opened);
+			// The last gift opened, no open button is left to pay it again.
+			Assert.False(openAgain.gameObject.activeSelf);
 
 			WindowButton(window, "m_CloseButton").onClick.Invoke();
 			EngineHost.RunFor(0.6f);
