@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using System.Linq;
 using Commands;
 
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 public abstract class Loading : MonoBehaviour
 {
@@ -18,9 +20,11 @@ public abstract class Loading : MonoBehaviour
 	public bool IsLoaded { get; private set; }
 
 	/// <summary>
-	/// From 0 to 1 while the module loads.
+	/// From 0 to 1 while the module loads: a module with scenes takes the share of them loaded.
 	/// </summary>
 	public float Progress { get; protected set; }
+
+	private bool m_commandEnded;
 
 	
 	/// <summary>
@@ -43,13 +47,33 @@ public abstract class Loading : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Run calls this when the module's loading has ended well.
+	/// Run calls this when the module's command has ended well; the module is loaded once its scenes are too.
 	/// </summary>
 	protected void NextLoading()
 	{
-		Progress = 1f;
-		IsLoaded = true;
-		IsLoading = false;
+		m_commandEnded = true;
+	}
+
+	private int LoadedScenes => m_scenes.Count(scene => SceneManager.GetSceneByName(scene.m_name).isLoaded);
+
+	private void Update()
+	{
+		if (IsLoading && m_scenes != null && m_scenes.Count > 0)
+			Progress = LoadedScenes / (float) m_scenes.Count;
+	}
+
+	/// <summary>
+	/// After the frame's updates, where the loading's progress was seen, a module whose command has ended well
+	/// and whose scenes are all loaded is loaded.
+	/// </summary>
+	private void LateUpdate()
+	{
+		if (IsLoading && m_commandEnded && (m_scenes == null || LoadedScenes == m_scenes.Count))
+		{
+			Progress = 1f;
+			IsLoaded = true;
+			IsLoading = false;
+		}
 	}
 
 	protected void LoadingFailed()
@@ -58,7 +82,7 @@ public abstract class Loading : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs the module's loading command; the loading ends with it, well or not.
+	/// Runs the module's loading command; the loading fails with it, or ends well with it once the scenes are loaded.
 	/// </summary>
 	protected void Execute(ICommand command)
 	{

@@ -19,7 +19,7 @@ namespace Game.Tests.Core
 
 			private System.Collections.IEnumerator Step()
 			{
-				Progress = 0.5f;
+				Progress = 0.1f;
 				yield return new WaitForSeconds(0.5f);
 				NextLoading();
 			}
@@ -32,6 +32,8 @@ namespace Game.Tests.Core
 
 			Assert.True(Object.FindObjectOfType<LoadingMeta>().IsLoaded);
 			Assert.False(Object.FindObjectOfType<LoadingController>().IsLoading);
+			// The bar moved on as the modules' scenes loaded.
+			Assert.True(Player.Field<UnityEngine.UI.Slider>(Object.FindObjectOfType<LoadingScreenController>(), "m_progressBar").value > 0.4f);
 			EngineHost.RunFrames(3);
 			Assert.Null(Object.FindObjectOfType<SplashScreenController>());
 			Assert.True(SceneManager.GetSceneByName("Meta").isLoaded);
@@ -48,13 +50,15 @@ namespace Game.Tests.Core
 			bool completed = false;
 			controller.OnLoadCompleteEvent += () => completed = true;
 
+			var bar = Player.Field<UnityEngine.UI.Slider>(Object.FindObjectOfType<LoadingScreenController>(), "m_progressBar");
+			float before = bar.value;
+
 			controller.LoadModule("Slow");
 
-			var bar = Object.FindObjectOfType<UnityEngine.UI.Slider>();
 			Assert.True(controller.IsLoading);
-			Assert.Equal(0.25f, bar.value, 3);
+			Assert.Equal((before + 0.1f) / 2f, bar.value, 3);
 			EngineHost.Frame();
-			Assert.Equal(0.375f, bar.value, 3);
+			Assert.Equal((before + 0.3f) / 4f, bar.value, 3);
 			Assert.True(EngineHost.RunUntil(() => completed, 5f));
 			Assert.True(slow.IsLoaded);
 		}
