@@ -450,15 +450,15 @@ public class WorkshopView : MonoBehaviour
     
     /// <summary>
     /// Shows the decor of the levels: the workshop's and the cash machine's environments take their
-    /// level's look, the customizations show what the user owns, and the cash machine's effect plays
-    /// once it has been upgraded.
+    /// level's look, the dynamic objects show at their levels, the customizations show what the user owns,
+    /// and the cash machine's effect plays once it has been upgraded.
     /// </summary>
     private void RefreshItems()
     {
         var environments = m_environmentsList.SelectMany(x => x.GetComponentsInChildren<UpdatingEnvironment>(true)).ToList();
         foreach (var environment in environments)
             environment.RefreshItem(environment.EnvironmentType == UpdatingEnvironment.TypeEnvironment.Cashmachine ? Data.CashMachine.Level : Data.Level.Value);
-        // The workshop has no plot; a dynamic object shows at the workshop's levels it lists.
+        // No plot level is kept: a dynamic object goes by the workshop's level.
         foreach (var dynamicObject in m_environmentsList.SelectMany(x => x.GetComponentsInChildren<DynamicObject>(true)))
             dynamicObject.Show(Data.Level.Value, 0);
 
