@@ -32,12 +32,11 @@ namespace Firebase.Analytics
 		/// <summary>Not the SDK's API: the events logged so far, each with its parameters.</summary>
 		public static readonly List<(string name, Parameter[] parameters)> LoggedEvents = new List<(string, Parameter[])>();
 
-		/// <summary>Not the SDK's API: the user properties set so far.</summary>
-		public static readonly Dictionary<string, string> UserProperties = new Dictionary<string, string>();
-
 		public const string EventJoinGroup = "join_group";
 
-		public static void SetUserProperty(string name, string property) => UserProperties[name] = property;
+		public static void SetUserProperty(string name, string property)
+		{
+		}
 
 		public static void LogEvent(string name) => LogEvent(name, new Parameter[0]);
 

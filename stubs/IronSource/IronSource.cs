@@ -29,14 +29,12 @@ public class IronSource
 		}
 	}
 
-	public string AppKey { get; private set; }
 	public bool IsTestSuiteLaunched { get; private set; }
 	public bool IsBannerLoaded { get; private set; }
 	public bool IsBannerDisplayed { get; private set; }
 
 	public void init(string appKey)
 	{
-		AppKey = appKey;
 		Debug.Log("[IronSource] init " + appKey);
 	}
 

@@ -1,13 +1,10 @@
-// Lean Touch's LeanSelectable: plain stand-in; a selectable is selected by the fingers listed in it.
-using System.Collections.Generic;
+// Lean Touch's LeanSelectable: plain stand-in; no finger selects a selectable, the project having no LeanSelect.
 using UnityEngine;
 
 namespace Lean.Touch
 {
 	public class LeanSelectable : MonoBehaviour
 	{
-		public readonly List<LeanFinger> SelectingFingers = new List<LeanFinger>();
-
-		public bool IsSelectedBy(LeanFinger finger) => SelectingFingers.Contains(finger);
+		public bool IsSelectedBy(LeanFinger finger) => false;
 	}
 }

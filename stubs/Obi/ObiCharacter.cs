@@ -9,13 +9,13 @@ namespace Obi
 
 		public bool onGround { get; set; } = true;
 
-		public Vector3 MovementDirection { get; private set; }
-
 		public int Jumps { get; private set; }
 
 		public string Animation { get; private set; }
 
-		public void SetMovementDirection(Vector3 direction) => MovementDirection = direction;
+		public void SetMovementDirection(Vector3 direction)
+		{
+		}
 
 		public void Jump() => Jumps++;
 

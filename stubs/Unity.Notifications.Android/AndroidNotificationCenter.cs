@@ -27,10 +27,10 @@ namespace Unity.Notifications.Android
 
 		public static void CancelAllNotifications() => Notifications.Clear();
 
-		/// <summary>The notifications shown are cleared; the stand-in keeps only how many times.</summary>
-		public static int DisplayedClears { get; private set; }
-
-		public static void CancelAllDisplayedNotifications() => DisplayedClears++;
+		/// <summary>No notification is displayed here, so there is none to clear.</summary>
+		public static void CancelAllDisplayedNotifications()
+		{
+		}
 
 		public static AndroidNotificationIntentData GetLastNotificationIntent() => LastNotificationIntent;
 	}

@@ -1,4 +1,4 @@
-// UnityEngine.AnimationClip: plain stand-in that keeps its length in seconds and the time it was last sampled at.
+// UnityEngine.AnimationClip: plain stand-in that keeps its length in seconds.
 namespace UnityEngine
 {
 	public class AnimationClip : Object
@@ -7,8 +7,8 @@ namespace UnityEngine
 
 		public bool legacy { get; set; }
 
-		public float sampledTime { get; private set; }
-
-		public void SampleAnimation(GameObject go, float time) => sampledTime = time;
+		public void SampleAnimation(GameObject go, float time)
+		{
+		}
 	}
 }

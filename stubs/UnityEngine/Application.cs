@@ -33,8 +33,6 @@ namespace UnityEngine
 
 		public static RuntimePlatform platform => RuntimePlatform.Android;
 
-		public static bool isEditor => false;
-
 		public static bool isPlaying => true;
 
 		public static string version { get; set; } = "1.0.0";

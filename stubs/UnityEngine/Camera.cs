@@ -14,8 +14,6 @@ namespace UnityEngine
 
 		public bool orthographic { get; set; }
 
-		public int cullingMask { get; set; } = -1;
-
 		public float depth { get; set; }
 
 		public RenderTexture targetTexture { get; set; }

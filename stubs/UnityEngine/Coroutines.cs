@@ -18,7 +18,6 @@ namespace UnityEngine
 		internal float m_resumeTime;
 		internal int m_resumeFrame;
 		internal bool m_done;
-		internal string m_invoke;
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction

@@ -5,25 +5,17 @@ namespace UnityEngine
 {
 	public static class Debug
 	{
-		public static bool isDebugBuild => false;
-
 		public static void Log(object message) => Console.WriteLine(message);
 
 		public static void Log(object message, Object context) => Log(message);
-
-		public static void LogFormat(string format, params object[] args) => Log(string.Format(format, args));
 
 		public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 
 		public static void LogWarning(object message, Object context) => LogWarning(message);
 
-		public static void LogWarningFormat(string format, params object[] args) => LogWarning(string.Format(format, args));
-
 		public static void LogError(object message) => Console.Error.WriteLine("Error: " + message);
 
 		public static void LogError(object message, Object context) => LogError(message);
-
-		public static void LogErrorFormat(string format, params object[] args) => LogError(string.Format(format, args));
 
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color)
 		{

@@ -141,11 +141,5 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) =>
 			EngineHost.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.name == name);
-
-		public static GameObject FindWithTag(string tag) =>
-			EngineHost.AllGameObjects().FirstOrDefault(g => g.activeInHierarchy && g.tag == tag);
-
-		public static GameObject[] FindGameObjectsWithTag(string tag) =>
-			EngineHost.AllGameObjects().Where(g => g.activeInHierarchy && g.tag == tag).ToArray();
 	}
 }

@@ -1,10 +1,10 @@
-// UnityEngine.Handheld: plain stand-in; a vibration is only counted.
+// UnityEngine.Handheld: plain stand-in; a vibration does nothing.
 namespace UnityEngine
 {
 	public static class Handheld
 	{
-		public static int VibrationCount { get; private set; }
-
-		public static void Vibrate() => VibrationCount++;
+		public static void Vibrate()
+		{
+		}
 	}
 }

@@ -11,8 +11,6 @@ namespace UnityEngine
 
 		public static int NameToLayer(string layerName) => System.Array.IndexOf(EngineHost.LayerNames, layerName);
 
-		public static string LayerToName(int layer) => layer >= 0 && layer < 32 ? EngineHost.LayerNames[layer] ?? "" : "";
-
 		public static int GetMask(params string[] layerNames)
 		{
 			int mask = 0;

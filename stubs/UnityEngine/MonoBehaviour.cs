@@ -10,8 +10,6 @@ namespace UnityEngine
 		internal bool m_onEnableCalled;
 		internal bool m_started;
 
-		public bool useGUILayout { get; set; } = true;
-
 		public Coroutine StartCoroutine(IEnumerator routine)
 		{
 			if (!gameObject.activeInHierarchy)
@@ -52,29 +50,12 @@ namespace UnityEngine
 				EngineHost.StopCoroutine(c);
 		}
 
-		public void Invoke(string methodName, float time) => StartCoroutine(InvokeRoutine(methodName, time, -1f));
+		public void Invoke(string methodName, float time) => StartCoroutine(InvokeRoutine(methodName, time));
 
-		public void InvokeRepeating(string methodName, float time, float repeatRate) => StartCoroutine(InvokeRoutine(methodName, time, repeatRate));
-
-		public void CancelInvoke()
+		private IEnumerator InvokeRoutine(string methodName, float time)
 		{
-			foreach (Coroutine c in EngineHost.Coroutines.Where(c => c.m_owner == this && c.m_invoke != null).ToList())
-				EngineHost.StopCoroutine(c);
-		}
-
-		public bool IsInvoking(string methodName) => EngineHost.Coroutines.Any(c => c.m_owner == this && c.m_invoke == methodName);
-
-		private IEnumerator InvokeRoutine(string methodName, float time, float repeatRate)
-		{
-			EngineHost.Coroutines.Last(c => c.m_owner == this).m_invoke = methodName;
 			yield return new WaitForSeconds(time);
-			do
-			{
-				EngineHost.Call(this, methodName);
-				if (repeatRate >= 0f)
-					yield return new WaitForSeconds(repeatRate);
-			}
-			while (repeatRate >= 0f);
+			EngineHost.Call(this, methodName);
 		}
 
 		public static void print(object message) => Debug.Log(message);

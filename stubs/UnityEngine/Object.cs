@@ -18,8 +18,6 @@ namespace UnityEngine
 
 		public HideFlags hideFlags { get; set; }
 
-		public int GetInstanceID() => m_instanceId;
-
 		public override string ToString() => $"{name} ({GetType().Name})";
 
 		public override bool Equals(object other) => other is Object o ? this == o : other == null && m_destroyed;

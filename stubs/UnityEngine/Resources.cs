@@ -6,12 +6,5 @@ namespace UnityEngine
 		public static T Load<T>(string path) where T : Object => EngineHost.LoadResource(path) as T;
 
 		public static Object Load(string path) => EngineHost.LoadResource(path);
-
-		public static AsyncOperation UnloadUnusedAssets()
-		{
-			var op = new AsyncOperation();
-			op.Finish();
-			return op;
-		}
 	}
 }

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup => unscaledTime;
-		public static float timeSinceLevelLoad => time - EngineHost.LevelLoadTime;
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float fixedTime => time;
 		public static int frameCount { get; internal set; }

@@ -127,10 +127,6 @@ namespace UnityEngine
 			return new Vector3(Div(local.x, scale.x), Div(local.y, scale.y), Div(local.z, scale.z));
 		}
 
-		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-
-		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
-
 		public Transform Find(string path)
 		{
 			Transform current = this;
@@ -158,8 +154,6 @@ namespace UnityEngine
 			return false;
 		}
 
-		public int GetSiblingIndex() => m_parent == null ? 0 : m_parent.m_children.IndexOf(this);
-
 		public void SetSiblingIndex(int index)
 		{
 			if (m_parent == null)
@@ -169,8 +163,6 @@ namespace UnityEngine
 		}
 
 		public void SetAsFirstSibling() => SetSiblingIndex(0);
-
-		public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
 		public void Translate(Vector3 translation) => position += rotation * translation;
 
@@ -197,11 +189,5 @@ namespace UnityEngine
 		public void LookAt(Vector3 worldPosition) => rotation = Quaternion.LookRotation(worldPosition - position);
 
 		public void LookAt(Transform target) => LookAt(target.position);
-
-		public void DetachChildren()
-		{
-			foreach (Transform child in m_children.ToArray())
-				child.SetParent(null);
-		}
 	}
 }

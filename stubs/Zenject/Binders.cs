@@ -1,4 +1,4 @@
-// Zenject binding forms the installers call: small working replacement (To, FromInstance, FromNew, FromComponentInHierarchy, FromFactory, AsSingle, AsTransient, AsCached, NonLazy).
+// Zenject binding forms the installers call: small working replacement (To, FromInstance, FromComponentInHierarchy, FromFactory, AsSingle, AsTransient, NonLazy).
 using System;
 using System.Linq;
 using UnityEngine;
@@ -48,8 +48,6 @@ namespace Zenject
 			return this;
 		}
 
-		public ConcreteBinder<TContract> FromNew() => this;
-
 		/// <summary>The instance is also queued for injection, which the scene context runs after its installers.</summary>
 		public ConcreteBinder<TContract> FromInstance(object instance)
 		{
@@ -78,8 +76,6 @@ namespace Zenject
 			m_binding.Single = true;
 			return this;
 		}
-
-		public ConcreteBinder<TContract> AsCached() => AsSingle();
 
 		public ConcreteBinder<TContract> AsTransient()
 		{

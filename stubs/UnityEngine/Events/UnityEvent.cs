@@ -36,8 +36,6 @@ namespace UnityEngine.Events
 
 		public void RemoveAllListeners() => m_listeners?.Clear();
 
-		public int GetListenerCount() => m_listeners?.Count ?? 0;
-
 		public void Invoke()
 		{
 			foreach (PersistentCall call in m_persistentCalls)

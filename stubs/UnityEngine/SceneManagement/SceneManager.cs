@@ -28,9 +28,7 @@ namespace UnityEngine.SceneManagement
 		public string name => m_data?.name;
 		public int buildIndex => m_data?.buildIndex ?? -1;
 		public bool isLoaded => m_data != null && m_data.isLoaded;
-		public int rootCount => m_data?.roots.Count ?? 0;
 		public int handle => m_data?.GetHashCode() ?? 0;
-		public bool IsValid() => m_data != null;
 		public GameObject[] GetRootGameObjects() => m_data?.roots.ToArray() ?? new GameObject[0];
 
 		public bool Equals(Scene other) => m_data == other.m_data;
@@ -58,8 +56,6 @@ namespace UnityEngine.SceneManagement
 		internal static void RaiseSceneUnloaded(Scene scene) => sceneUnloaded?.Invoke(scene);
 
 		public static int sceneCount => EngineHost.LoadedScenes.Count;
-
-		public static int sceneCountInBuildSettings => EngineHost.SceneCountInBuild;
 
 		public static Scene GetActiveScene() => new Scene(EngineHost.ActiveScene);
 
