@@ -29,7 +29,6 @@ public class IronSource
 		}
 	}
 
-	public bool IsTestSuiteLaunched { get; private set; }
 	public bool IsBannerLoaded { get; private set; }
 	public bool IsBannerDisplayed { get; private set; }
 
@@ -40,7 +39,6 @@ public class IronSource
 
 	public void launchTestSuite()
 	{
-		IsTestSuiteLaunched = true;
 		Debug.Log("[IronSource] test suite launched");
 	}
 

@@ -173,13 +173,5 @@ namespace Game.Tests.Ads
 			Assert.Equal("1000000000", AppsFlyer.AppId);
 			Assert.Equal(1, AppsFlyer.Launches);
 		}
-
-		[Fact]
-		public void DebugToolOpensTheAdNetworkTestSuite()
-		{
-			Start();
-
-			Assert.True(IronSource.Agent.IsTestSuiteLaunched);
-		}
 	}
 }

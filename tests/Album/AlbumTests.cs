@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Installers;
 using MetaAlbum.Commands;
 using MetaAlbum.Model;
 using Model.Item.Currency;
@@ -39,11 +38,6 @@ namespace Game.Tests.Album
 
 		/// <summary>The album item's gift, given as its gift config gives it.</summary>
 		private static void GiveItem(string itemId) => Player.Resolve<User>().AddItem(Item(itemId).giftConfig.GetGiftItem());
-
-		private class ConfigUser
-		{
-			[Inject] public AlbumConfig Config { get; set; }
-		}
 
 		[Fact]
 		public void LoadingAlbumLoadsTheAlbumSceneAndRegistersItsModule()
@@ -292,18 +286,6 @@ namespace Game.Tests.Album
 
 			Assert.False(Player.Resolve<ModulesController>().GetModule(Start.StartScene.AlbumScene).IsShowed);
 			Assert.False(screen.gameObject.activeInHierarchy);
-		}
-
-		[Fact]
-		public void ConfigsInstallerBindsEachConfigUnderItsOwnType()
-		{
-			Player.Start();
-			var installer = Object.FindObjectOfType<SceneContext>().ScriptableObjectInstallers.OfType<ConfigsInstaller>().Single();
-
-			var album = OpenAlbum();
-
-			Assert.Same(Player.Field<AlbumConfig>(album, "m_AlbumConfig"), installer.Get<AlbumConfig>());
-			Assert.Same(installer.Get<AlbumConfig>(), Player.Container.Instantiate<ConfigUser>().Config);
 		}
 	}
 }

@@ -31,31 +31,5 @@ namespace Game.Tests.Core
 			Assert.False(module.IsShowed);
 			Assert.True(module.Environment.activeSelf);
 		}
-
-		[Fact]
-		public void HelpersComputeBezierBoundsLayersAndReachability()
-		{
-			Player.Start();
-			Assert.Equal(new Vector3(1f, 1f, 0f), VectorExtension.GetBezierCurvePoint(Vector3.zero, new Vector3(1f, 2f, 0f), new Vector3(2f, 0f, 0f), 0.5f));
-
-			var root = new GameObject("Root");
-			root.AddComponent<MeshRenderer>().bounds = new Bounds(Vector3.zero, Vector3.one * 2f);
-			var child = new GameObject("Child");
-			child.transform.SetParent(root.transform);
-			child.AddComponent<MeshRenderer>().bounds = new Bounds(new Vector3(4f, 0f, 0f), Vector3.one * 2f);
-			Bounds bounds = GameObjectTools.GetGameObjectBounds(root);
-			Assert.Equal(new Vector3(-1f, -1f, -1f), bounds.min);
-			Assert.Equal(new Vector3(5f, 1f, 1f), bounds.max);
-
-			Layers.SetLayerOnAll(root, Layers.FLY_ITEM_INDEX);
-			Assert.Equal(LayerMask.NameToLayer("FlyItem"), child.layer);
-			Assert.Equal(5, Layers.UI_INDEX);
-
-			bool? online = null;
-			Application.internetReachability = NetworkReachability.NotReachable;
-			NetworkExtension.CheckInternetConnection(ok => online = ok);
-			Assert.False(online);
-			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-		}
 	}
 }

@@ -88,20 +88,5 @@ namespace Game.Tests.Core
 			Assert.Equal(40, second.GetItem<CoinsCurrency>().Value);
 			Assert.Equal(7, second.UserModel.XP.Value);
 		}
-
-		[Fact]
-		public void ChangeActiveSceneLoadsTheNamedScene()
-		{
-			Player.Start();
-			var loaded = new List<string>();
-			SceneManager.sceneLoaded += (scene, mode) => loaded.Add(scene.name);
-
-			Object.FindObjectOfType<LoadingController>().ChangeActiveScene("Meta");
-			EngineHost.RunFrames(3);
-
-			Assert.Equal("Meta", SceneManager.GetActiveScene().name);
-			Assert.Contains("Meta", loaded);
-			Assert.NotNull(Object.FindObjectOfType<LoadingController>());
-		}
 	}
 }

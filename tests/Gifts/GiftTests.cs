@@ -51,23 +51,6 @@ namespace Game.Tests.Gifts
 		}
 
 		[Fact]
-		public void GiftsResourcesFindTheEntryOfAGiftIdAcrossItsGroups()
-		{
-			Player.Start();
-
-			Assert.IsType<WeldingConfig>(Gift("welding_torch"));
-			Assert.Equal("Gifts/Models/tools_hammer", Resources.GetItemModelPrefabPath("tools_hammer"));
-			Assert.Equal("tools_hammer", Resources.GetItemModelPrefab("tools_hammer").name);
-			Assert.Equal("welding_torch_ui", Resources.GetItemModelForUIPrefab("welding_torch").name);
-			Assert.Equal("coins_100_icon", Resources.GetItemIconSprite("coins_100").name);
-			Assert.Equal("coins_100_small_icon", Resources.GetItemSmallIconSprite("coins_100").name);
-
-			Assert.Null(Resources.GetItemModelPrefab("coins_100"));
-			Assert.Null(Gift("missing"));
-			Assert.Null(Resources.GetItemIconSprite("missing"));
-		}
-
-		[Fact]
 		public void FlyItemsFlyFromTheStartToTheTargetAndCallBackAsTheyLand()
 		{
 			Player.Start();

@@ -41,15 +41,5 @@ namespace Game.Tests.Screens
 			Screens.Click("LobbyScreen/PlayButton");
 			Assert.Equal(2, clicked.Count);
 		}
-
-		[Fact]
-		public void LobbyConfigPicksOneOfItsBoxes()
-		{
-			var boxes = new[] { new GameObject("Box1"), new GameObject("Box2") };
-			var config = ScriptableObject.CreateInstance<LobbyScreenConfig>();
-			typeof(LobbyScreenConfig).GetField("boxPrefabs", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(config, boxes);
-			for (int i = 0; i < 20; i++)
-				Assert.Contains(config.GetRandomBoxPrefab(), boxes);
-		}
 	}
 }

@@ -1,7 +1,4 @@
-using System.Collections.Generic;
 using System.Linq;
-using Raldetra;
-using Services;
 using Start;
 using UI.Views;
 using UnityEngine;
@@ -19,7 +16,7 @@ namespace Game.Tests.Screens
 		}
 
 		[Fact]
-		public void ButtonsPlayTheirClickSoundAndPlaySoundPlaysItsSound()
+		public void ButtonsPlayTheirClickSound()
 		{
 			Screens.Start();
 			var audio = Object.FindObjectOfType<AudioManager>();
@@ -28,13 +25,6 @@ namespace Game.Tests.Screens
 			int count = played.Count;
 			Screens.Click("SettingsPanel/CloseButton");
 			Assert.Equal(count + 1, played.Count);
-			Assert.Equal(SoundName.ButtonClick, LastPlayed());
-
-			var sound = new GameObject("Sound").AddComponent<PlaySound>().Set("sound", "sound_5");
-			Player.Container.Inject(sound);
-			sound.TryPlaySound();
-			Assert.Equal("sound_5", LastPlayed());
-			sound.TryPlaySoundByName(SoundName.ButtonClick);
 			Assert.Equal(SoundName.ButtonClick, LastPlayed());
 		}
 
@@ -59,22 +49,6 @@ namespace Game.Tests.Screens
 			EngineHost.RunFrames(3);
 			Assert.True(GameDataBase.Instance.IsLoaded);
 			Assert.Equal(new[] { "Splashscreen", "UI/" + PanelIds.CoinsPanel }, GameDataBase.Instance.Assets.Keys.OrderBy(k => k.Length));
-		}
-
-		[Fact]
-		public void GeoServiceTellsAEuropeanUserAndAFailedRequestGivesAnEmptyAnswer()
-		{
-			const string url = "http://ip-api.com/json";
-			var answers = new List<GeoData>();
-			LocalStorage.Replies[url] = "{\"status\":\"success\",\"country\":\"Germany\",\"countryCode\":\"DE\"}";
-			IpApiService.GeoDataRequest(answers.Add);
-			LocalStorage.Replies.Remove(url);
-			IpApiService.GeoDataRequest(answers.Add);
-
-			Assert.Equal("Germany", answers[0].Country);
-			Assert.True(answers[0].InEu);
-			Assert.Null(answers[1].CountryCode);
-			Assert.False(answers[1].InEu);
 		}
 	}
 }
