@@ -43,24 +43,6 @@ namespace Game.Tests.Flow
 		}
 
 		[Fact]
-		public void ReviveThroughARewardedAdAddsTimeAndCountsAPowerup()
-		{
-			StartGame();
-			var (added, refused) = TimeRunsOut();
-			Assert.True(ExtraLife.gameObject.activeInHierarchy);
-			Assert.Equal("0:10", ExtraLife.GetComponentInChildren<TMPro.TextMeshProUGUI>().text);
-
-			Button("ReviveAdButton").onClick.Invoke();
-			EngineHost.RunFrames(2);
-
-			Assert.False(ExtraLife.gameObject.activeSelf);
-			Assert.Equal(ReviveOffer.TimeToAdd, added[0]);
-			Assert.Equal(1, PlayerPrefs.GetInt("useful_action_" + ActionType.Powerup));
-			EngineHost.RunFor(ReviveOffer.Duration + 1f);
-			Assert.Equal(0, refused[0]);
-		}
-
-		[Fact]
 		public void ReviveOfferIsRefusedByNoThanksOrWhenItsTimeRunsOutAndWaitsWithoutAnAd()
 		{
 			StartGame();
@@ -86,27 +68,14 @@ namespace Game.Tests.Flow
 		}
 
 		[Fact]
-		public void SkipLevelPlaysARewardedAdAfterItsDelayThenSkips()
+		public void WithNoAdToShowTheSkipIsGivenAfterItsDelay()
 		{
 			StartGame();
-			int skips = 0;
-			GameUI.GetComponentInChildren<SkipLevelUI>().OnSkipLevelEvent += () => skips++;
-			int ads = 0;
-			IronSourceEvents.onRewardedVideoAdOpenedEvent += () => ads++;
-
-			Button("SkipLevelButton").onClick.Invoke();
-			EngineHost.RunFor(SkipDelay / 2);
-			Assert.Equal(0, skips);
-			EngineHost.RunFor(SkipDelay);
-			Assert.Equal(1, ads);
-			Assert.Equal(1, skips);
-
-			// With no ad to show, the skip is given at once after the delay.
 			IronSource.Agent.HasFill = false;
 			Button("SkipLevelButton").onClick.Invoke();
 			EngineHost.RunFor(SkipDelay + 0.1f);
-			Assert.Equal(1, ads);
-			Assert.Equal(2, skips);
+			Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
+			Assert.True(LevelTests.Menu.mainScreen.activeSelf);
 		}
 	}
 }

@@ -13,7 +13,7 @@ namespace Game.Tests.Flow
 	/// <summary>The level loop as the player plays it: from the menu into the level, won or lost, and back.</summary>
 	public class LevelTests
 	{
-		private static MenuScreen Menu => Object.FindObjectOfType<MenuScreen>();
+		internal static MenuScreen Menu => Object.FindObjectOfType<MenuScreen>();
 
 		private static GameScreen Game => Object.FindObjectOfType<GameScreen>();
 
@@ -73,14 +73,14 @@ namespace Game.Tests.Flow
 		}
 
 		/// <summary>The player plays the level: play on the menu, then a tap on the ready window.</summary>
-		private static void PlayLevel(string dataFolder = null)
+		internal static void PlayLevel(string dataFolder = null)
 		{
 			PlayFromMenu(dataFolder);
 			Press(new Vector2(10f, 10f));
 		}
 
 		/// <summary>The player solves the bomb's modules one after the other; the defused bomb goes after a while (longer on the first level).</summary>
-		private static void SolveBomb(float defuseTime = 3f)
+		internal static void SolveBomb(float defuseTime = 3f)
 		{
 			Bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
 			EngineHost.Frame();
@@ -91,7 +91,7 @@ namespace Game.Tests.Flow
 		private static Button Button(string name) => Object.FindObjectsOfType<Button>().Single(b => b.name == name);
 
 		/// <summary>A player who has come to the level (and rated the game already): the game, started once, keeps it as the current level.</summary>
-		private static string AtLevel(int level)
+		internal static string AtLevel(int level)
 		{
 			string data = Player.NewDataFolder();
 			Player.Start(data);
@@ -104,14 +104,14 @@ namespace Game.Tests.Flow
 		private static double Coins => Player.Resolve<User>().GetItem<CoinsCurrency>()?.Value ?? 0;
 
 		/// <summary>The object of the name, or the child at the path under the first object of the path's name.</summary>
-		private static GameObject Find(string path)
+		internal static GameObject Find(string path)
 		{
 			string[] names = path.Split('/', 2);
 			Transform found = Object.FindObjectsOfType<Transform>(true).Single(t => t.name == names[0]);
 			return (names.Length == 1 ? found : found.Find(names[1])).gameObject;
 		}
 
-		private static void Click(string path) => Find(path).GetComponent<Button>().onClick.Invoke();
+		internal static void Click(string path) => Find(path).GetComponent<Button>().onClick.Invoke();
 
 		[Fact]
 		public void SolvingTheBombsModulesDefusesItAndCompletesAndSavesTheLevelAndItsLootboxLeadsToTheNextLevel()
@@ -246,6 +246,7 @@ namespace Game.Tests.Flow
 			Assert.False(Game.extraLifeWindow.gameObject.activeSelf);
 			Assert.True(Game.IsTimerRunning);
 			Assert.Equal(ReviveOffer.TimeToAdd - 2f, Game.TimeLeft, 1);
+			Assert.Equal(1, PlayerPrefs.GetInt("useful_action_" + ActionType.Powerup));
 
 			// A second time out offers no revive: the bomb explodes and the level is lost.
 			EngineHost.RunFor(ReviveOffer.TimeToAdd);
