@@ -29,20 +29,16 @@ public class IronSource
 		}
 	}
 
-	public string AppKey { get; private set; }
-	public bool IsTestSuiteLaunched { get; private set; }
 	public bool IsBannerLoaded { get; private set; }
 	public bool IsBannerDisplayed { get; private set; }
 
 	public void init(string appKey)
 	{
-		AppKey = appKey;
 		Debug.Log("[IronSource] init " + appKey);
 	}
 
 	public void launchTestSuite()
 	{
-		IsTestSuiteLaunched = true;
 		Debug.Log("[IronSource] test suite launched");
 	}
 
