@@ -139,7 +139,7 @@ namespace Start
 				.Set("m_RaldetraAdsConfig", AdsConfig())
 				.Set("m_Config", ScriptableObject.CreateInstance<Config>())
 				.Set("m_LevelSoftMoneyProfit", profit)
-				.Set("m_LevelMultipliers", ScriptableObject.CreateInstance<LevelMultipliers>())
+				.Set("m_LevelMultipliers", ScriptableObject.CreateInstance<LevelMultipliers>().Set("m_multipliers", new[] { 2, 1, 3 }))
 				.Set("m_skipLevelUI", ui.GetComponentInChildren<SkipLevelUI>())
 				.Set("m_lootboxManager", lootbox)
 				.Set("m_skipDelay", SkipDelay)

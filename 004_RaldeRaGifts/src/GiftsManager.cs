@@ -290,7 +290,9 @@ namespace RaldeRa.Gifts
         /// </summary>
         public void Show()
         {
-            Show(m_resultGifts, 0, () => OnClickClaimEveryday?.Invoke(), null);
+            // Closed by itself (its close button, or no gift left), the window lets the result go on as a gift that
+            // can't be claimed does; a close by the result's own Hide(false) has gone on already.
+            Show(m_resultGifts, 0, () => OnClickClaimEveryday?.Invoke(), () => { if (m_HideCoroutine != null) OnCantClaimEvent?.Invoke(); });
         }
 
         public bool CanShowGiftWindow(int completedLevelIndex, GiftConfig[] otherGifts)

@@ -63,12 +63,6 @@ public partial class RaldetraAdsManager : MonoBehaviour
 			return;
 		}
 
-		RaldetraAdsData data = RaldetraDataController.Instance.RaldetraAdsData;
-#if UNITY_ANDROID
-		IronSource.Agent.init (data.IronSourceAndroidKey);
-#else
-		IronSource.Agent.init (data.IronSourceIosKey);
-#endif
 		IronSourceEvents.onRewardedVideoAdOpenedEvent += RewardedVideoAdOpenedEvent;
 		IronSourceEvents.onRewardedVideoAdRewardedEvent += RewardedVideoAdRewardedEvent;
 		IronSourceEvents.onRewardedVideoAdClosedEvent += RewardedVideoAdClosedEvent;

@@ -404,6 +404,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent += OnMultiplierAdNoThanksClicked;
         m_ResultUIScreen.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
         m_ResultUIScreen.OnDismissToolEvent += OnDismissToolClicked;
+        lobbyScreen.OnPlayButtonClick += OnPlayButtonClikedMenu;
         FindObjectOfType<MarketingDevUI>()?.RegisterMarketingGameController(this);
     }
 
@@ -470,6 +471,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent -= OnMultiplierAdNoThanksClicked;
         m_ResultUIScreen.OnClaimToolByAdEvent -= OnClaimToolByAdClicked;
         m_ResultUIScreen.OnDismissToolEvent -= OnDismissToolClicked;
+        lobbyScreen.OnPlayButtonClick -= OnPlayButtonClikedMenu;
     }
 
     protected virtual void Update()
@@ -576,7 +578,6 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         RoomItemPreview.FadeIn(0f);
 
         SetupNextBomb(0, false);
-        SetGameState(isAnimate, false);
     }
 
     protected void CamerasEnable(bool enable)
@@ -744,6 +745,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
         // The bomb's modules report to the level; the clock gets the bomb's time.
         currentBomb.SetupModuleCompletion(OnModuleCompleted, OnBadModuleCompleted, OnNeutralModuleCompleted);
+        currentBomb.SetupLevelGoal();
         gameScreen.SetTime(User.UserModel.GetBonusTime(time));
         gameScreen.OnModuleDefused(m_ModulesToSolve.Count);
         if (currentGameState == GameState.Play)
@@ -922,6 +924,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         
         GiftManager.CheckForRandomGifts();
         
+        RaldetraAdsAnalytics.Instance.LevelNumber = CurrentLevel;
+        RaldetraAdsAnalytics.Instance.Coins = User.GetItem<Model.Item.Currency.CoinsCurrency>()?.Value ?? 0;
         LocationCommands.LogEvent(EventHelper.startLevel, CurrentLevel.ToString());
         PluginManager.Call(PluginMethodName.ScoreLifetimeEvent, EventHelper.startLevel, CurrentLevel.ToString());
         
@@ -1530,6 +1534,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     {
         m_ResultProfitSoftMoney = m_ProfitSoftMoney * m_ProfitMultiplier;
         MarketingAddMoney(m_ResultProfitSoftMoney);
+        RaldetraAdsAnalytics.Instance.Coins = User.GetItem<Model.Item.Currency.CoinsCurrency>()?.Value ?? 0;
     }
 
     /// <summary>The marketing panel's game controls (MarketingDevUI): the level played next, coins, the game's UI, a chroma-key background and the ads.</summary>
@@ -1857,7 +1862,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         menuScreen.menuStatus = menuStatus;
 
         m_ProfitSoftMoney = m_LevelSoftMoneyProfit.GetProfit(CurrentLevel);
-        m_ProfitMultiplier = m_LevelMultipliers.GetMultiplier(m_ProfitMultiplierTryIndex);
+        m_ProfitMultiplier = m_LevelMultipliers.GetMultiplier(m_ProfitMultiplierTryIndex++);
         m_ResultUIScreen.Setup(CurrentLevel, true, m_ProfitSoftMoney, m_ProfitMultiplier, false, true, GetBombGifts() ?? new GiftConfig[0]);
         m_ResultUIScreen.Open(true);
 
@@ -1950,6 +1955,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     protected virtual void CompleteLevel()
     {
         CompleteLevelCommand.Execute(CurrentLevel);
+        UAEventsController.Instance.LevelCompleted(CurrentLevel);
         PlayerPrefs.SetInt("LevelAttemptSessionCounter", AttemptsCounter);
         AttemptsCounter = 0;
     }

@@ -21,6 +21,7 @@ public class RoomsController : MonoBehaviour
     [SerializeField] private CanvasGroup m_fade;
 
     [Inject] private Model.User.User m_user;
+    [Inject] private ModulesController m_modules;
 
     /// <summary>Raised when the player starts the level from the menu.</summary>
     public event Action OnLevelStarted;
@@ -39,7 +40,7 @@ public class RoomsController : MonoBehaviour
     {
         Level = level;
         m_menu.DisableScreen();
-        m_menu.SetScreen(m_user, () => OnLevelStarted?.Invoke(), () => { }, 1, level);
+        m_menu.SetScreen(m_user, () => OnLevelStarted?.Invoke(), () => m_modules.ShowModule(WorkshopView.ModuleName), 1, level);
     }
 
     /// <summary>The room shows, its fade going over the duration.</summary>

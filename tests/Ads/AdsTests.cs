@@ -181,5 +181,16 @@ namespace Game.Tests.Ads
 
 			Assert.True(IronSource.Agent.IsTestSuiteLaunched);
 		}
+
+		[Fact]
+		public void TheAdsSdkStartsOnceAtTheStart()
+		{
+			var console = System.Console.Out;
+			var log = new System.IO.StringWriter();
+			System.Console.SetOut(log);
+			try { Start(); }
+			finally { System.Console.SetOut(console); }
+			Assert.Single(log.ToString().Split('\n'), line => line.StartsWith("[IronSource] init"));
+		}
 	}
 }

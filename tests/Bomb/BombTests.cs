@@ -44,6 +44,7 @@ namespace Game.Tests.Bomb
 			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
 			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
 			EngineHost.Frame();
+			Screens.Screens.Click("LobbyScreen/PlayButton");
 			Input.SetMouseButton(0, true);
 			EngineHost.Frame();
 			Input.SetMouseButton(0, false);
@@ -66,7 +67,6 @@ namespace Game.Tests.Bomb
 			Assert.False(Numpad.IsStarted);
 			Assert.False(Part("Pad0").activeInHierarchy);
 
-			Bomb.SetupLevelGoal();
 			var goal = Object.FindObjectOfType<LevelGoalUI>();
 			Assert.Equal(BombLevel.GoalText, goal.GetComponentInChildren<TMP_Text>().text);
 			Assert.Equal("GoalIcon", goal.GetComponentInChildren<Image>().sprite.name);

@@ -24,6 +24,7 @@ namespace Game.Tests.Flow
 			EngineHost.Frame();
 			Object.FindObjectOfType<MenuScreen>().playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
 			EngineHost.Frame();
+			Screens.Screens.Click("LobbyScreen/PlayButton");
 		}
 
 		private static ExtraLifeWindow ExtraLife => Object.FindObjectOfType<GameScreen>().extraLifeWindow;

@@ -1,4 +1,5 @@
 using System.Linq;
+using UI.Views.Panels;
 using Model.Item.Currency;
 using Model.User;
 using UnityEngine;
@@ -22,18 +23,37 @@ namespace Game.Tests.Flow
 		private static BombInfo Bomb => BombGameManager.instance.CurrentBomb;
 
 		/// <summary>The game starts and its menu offers the player's level; the player presses play.</summary>
-		private static void PlayFromMenu(string dataFolder = null)
+		private static void PlayFromMenu(string dataFolder = null, bool lobbyPlay = true)
 		{
 			Player.ClearAdsCooldown();
 			Player.Start(dataFolder);
 			Assert.True(EngineHost.RunUntil(() => Menu != null && Menu.mainScreen.activeSelf, 5f), "the menu did not show");
-			PressPlay();
+			PressPlay(lobbyPlay);
 		}
 
-		private static void PressPlay()
+		/// <summary>The player presses play on the menu, then on the lobby it opens.</summary>
+		private static void PressPlay(bool lobbyPlay = true)
 		{
 			Menu.playButton.OnPointerUp(new PointerEventData(null));
 			EngineHost.Frame();
+			if (!lobbyPlay)
+				return;
+			Click("LobbyScreen/PlayButton");
+			EngineHost.Frame();
+		}
+
+		[Fact]
+		public void PlayOnTheMenuOpensTheLobbyWhoseSkinsButtonOpensTheAlbum()
+		{
+			PlayFromMenu(lobbyPlay: false);
+			Assert.True(Find("LobbyScreen").activeSelf);
+			Assert.False(Game.mainScreen.activeSelf);
+
+			Click("LobbyScreen/SkinsButton");
+			EngineHost.Frame();
+			Assert.True(SkinsPanelView.IsSkinsPanelOpened);
+			Assert.NotNull(Object.FindObjectOfType<AlbumUIManager>());
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		/// <summary>The player presses the screen at the point, moves to the other and lets go.</summary>
@@ -68,6 +88,10 @@ namespace Game.Tests.Flow
 			Quaternion before = Bomb.transform.rotation;
 			Press(new Vector2(100f, 100f), new Vector2(160f, 100f));
 			Assert.True(Quaternion.Angle(before, Bomb.transform.rotation) > 10f);
+			// A drag that starts on the active module is the module's: the bomb does not turn.
+			before = Bomb.transform.rotation;
+			Player.Drag(Bomb.GetComponentsInChildren<Transform>().First(t => t.name == "Lever").gameObject, Vector3.right * 5f);
+			Assert.Equal(before, Bomb.transform.rotation);
 			Assert.Equal(1, PlayerPrefs.GetInt("LevelAttemptCounter"));
 			Assert.Empty(EngineHost.Exceptions);
 		}
@@ -159,6 +183,30 @@ namespace Game.Tests.Flow
 		}
 
 		[Fact]
+		public void DecliningTheMultiplierGoesOnThroughTheResultsToTheNextLevelWhoseWinOffersNoneButTheFortuneWheel()
+		{
+			PlayLevel(AtLevel(9));
+			SolveBomb();
+			EngineHost.RunFor(1.5f);
+			Click("VictoryPanel/NoThanksButton");
+			EngineHost.RunFor(4f);
+			Assert.Equal(LevelLoop.BaseProfit + 8 * LevelLoop.ProfitPerLevel, Coins);
+			Assert.True(Menu.mainScreen.activeSelf);
+
+			PressPlay();
+			Press(new Vector2(10f, 10f));
+			SolveBomb();
+			EngineHost.RunFor(2f);
+			Assert.False(Find("ClaimAdsButton").activeSelf);
+			Assert.True(Find("WheelFortune/FortuneWheel").activeInHierarchy);
+			// The level completed is counted: its threshold event carries the level and the coins.
+			var sent = Firebase.Analytics.FirebaseAnalytics.LoggedEvents.Last(e => e.name == "set_end_10").parameters;
+			Assert.Contains(sent, p => p.Name == AEP.LEVEL_NUMBER && p.Value == "10");
+			Assert.Contains(sent, p => p.Name == AEP.COINS && p.Value == (LevelLoop.BaseProfit + 8 * LevelLoop.ProfitPerLevel).ToString());
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
 		public void ALostLevelsResultOffersReplayWhichPlaysItAgainAndTheMenuWhichOffersItAgain()
 		{
 			PlayLevel(AtLevel(9));
@@ -169,6 +217,7 @@ namespace Game.Tests.Flow
 
 			Click("LosePanel/ReplayButton");
 			EngineHost.RunFor(1f);
+			Click("LobbyScreen/PlayButton");
 			Assert.False(Find("LosePanel").activeInHierarchy);
 			Assert.True(Game.mainScreen.activeSelf);
 			Assert.True(ReadyWindow.activeSelf);

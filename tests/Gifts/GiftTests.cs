@@ -260,5 +260,23 @@ namespace Game.Tests.Gifts
 			Assert.Null(reward.transform.Find("decor_sofa(Clone)"));
 			Assert.Empty(EngineHost.Exceptions);
 		}
+
+		[Fact]
+		public void AResultsGiftWindowClosedByItsCloseButtonLetsTheResultGoOn()
+		{
+			Player.Start();
+			Assert.True(EngineHost.RunUntil(() => GameObject.Find("ResultsCanvas") != null, 5f));
+			var results = Object.FindObjectsOfType<ResultUIScreen>(true).Single();
+			results.Setup(7, true, 20, 2, false, true, new[] { Gift("coins_100") });
+			results.Open(true);
+			EngineHost.RunFor(2.1f);
+
+			WindowButton(Window(), "m_CloseButton").onClick.Invoke();
+			EngineHost.RunFor(0.6f);
+			Assert.False(Window().gameObject.activeSelf);
+			Assert.True(results.gameObject.activeSelf);
+			Assert.True(Object.FindObjectsOfType<Transform>(true).Single(t => t.name == "ClaimAdsButton").gameObject.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
 	}
 }

@@ -59,5 +59,17 @@ namespace Game.Tests.Screens
 			Assert.True(Player.Resolve<User>().UserModel.GetIsBonusTimeActive());
 			Player.ClearAdsCooldown();
 		}
+
+		[Fact]
+		public void TheMenusWorkshopButtonShowsTheWorkshop()
+		{
+			Screens.Start();
+			var menu = Object.FindObjectOfType<MenuScreen>();
+			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf && Object.FindObjectOfType<WorkshopView>() != null, 5f));
+
+			Screens.Click("MenuScreen/Main/GiftShopButton");
+			EngineHost.Frame();
+			Assert.True(Player.Resolve<ModulesController>().GetModule(WorkshopView.ModuleName).IsShowed);
+		}
 	}
 }
