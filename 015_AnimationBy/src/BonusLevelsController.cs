@@ -67,19 +67,21 @@ public partial class BonusLevelsController {
 
   /// <summary>The soldering iron's reward could not be given: its gifts are taken back.</summary>
   public void RollBackSolderingIronReward(GiftViewConfig[] gifts) {
-    Debug.Log($"Soldering iron reward rolled back: {string.Join(",", gifts.Select(g => g.giftName))}");
+    m_user.UserModel.Items.RemoveAll(item => gifts.Any(g => g.giftName == item.Id));
   }
 
   public void CompleteCurrentMarker() {
     OnToolsLevelsMarkerAvailable?.Invoke();
   }
 
+  /// <summary>The soldering iron's tool level, completed before, is played again: it is marked as its reward taken.</summary>
   public void OccurCompletedToolLevelPlaying() {
-    Debug.Log("Completed tool level played");
+    m_user.UserModel.PostLevelRewardsCompletedLevels.Add(GiftManager.BonusLevelWithRewardSolderingIron);
   }
 
+  /// <summary>A Tool_2 gift comes before the soldering iron's level: that level moves one forward.</summary>
   public void RebaseSolderingLevelForward() {
-    Debug.Log("Soldering level moved forward");
+    GiftManager.BonusLevelWithRewardSolderingIron++;
   }
 
   /// <summary>

@@ -237,6 +237,15 @@ namespace Game.Tests.Bomb
 			Assert.Equal(12f, progress.nextProgress);
 			Assert.Equal(ScrewdriverId + "_fill", progress.configIcons.m_progressFillSprite.name);
 			Assert.Null(bonus.GetBonusLevelProgress(12));
+
+			// The soldering iron's level: moved forward past a Tool_2 gift, marked when replayed; its gifts taken back.
+			int level = GiftManager.BonusLevelWithRewardSolderingIron;
+			bonus.RebaseSolderingLevelForward();
+			bonus.OccurCompletedToolLevelPlaying();
+			Assert.Contains(level + 1, Player.Resolve<User>().UserModel.PostLevelRewardsCompletedLevels);
+			Player.Resolve<User>().AddItem(new Model.Item.Workshop.CharacterItem { Id = ToolIds.CloseSolderingIronCtBonus });
+			bonus.RollBackSolderingIronReward(new[] { new GiftViewConfig { giftName = ToolIds.CloseSolderingIronCtBonus } });
+			Assert.False(Player.Resolve<User>().HasItem(ToolIds.CloseSolderingIronCtBonus));
 		}
 	}
 }
