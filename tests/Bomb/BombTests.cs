@@ -44,6 +44,7 @@ namespace Game.Tests.Bomb
 			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
 			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
 			EngineHost.Frame();
+			Screens.Screens.Click("LobbyScreen/PlayButton");
 			Input.SetMouseButton(0, true);
 			EngineHost.Frame();
 			Input.SetMouseButton(0, false);
@@ -66,7 +67,6 @@ namespace Game.Tests.Bomb
 			Assert.False(Numpad.IsStarted);
 			Assert.False(Part("Pad0").activeInHierarchy);
 
-			Bomb.SetupLevelGoal();
 			var goal = Object.FindObjectOfType<LevelGoalUI>();
 			Assert.Equal(BombLevel.GoalText, goal.GetComponentInChildren<TMP_Text>().text);
 			Assert.Equal("GoalIcon", goal.GetComponentInChildren<Image>().sprite.name);
@@ -237,6 +237,15 @@ namespace Game.Tests.Bomb
 			Assert.Equal(12f, progress.nextProgress);
 			Assert.Equal(ScrewdriverId + "_fill", progress.configIcons.m_progressFillSprite.name);
 			Assert.Null(bonus.GetBonusLevelProgress(12));
+
+			// The soldering iron's level: moved forward past a Tool_2 gift, marked when replayed; its gifts taken back.
+			int level = GiftManager.BonusLevelWithRewardSolderingIron;
+			bonus.RebaseSolderingLevelForward();
+			bonus.OccurCompletedToolLevelPlaying();
+			Assert.Contains(level + 1, Player.Resolve<User>().UserModel.PostLevelRewardsCompletedLevels);
+			Player.Resolve<User>().AddItem(new Model.Item.Workshop.CharacterItem { Id = ToolIds.CloseSolderingIronCtBonus });
+			bonus.RollBackSolderingIronReward(new[] { new GiftViewConfig { giftName = ToolIds.CloseSolderingIronCtBonus } });
+			Assert.False(Player.Resolve<User>().HasItem(ToolIds.CloseSolderingIronCtBonus));
 		}
 	}
 }
