@@ -99,8 +99,12 @@ namespace Start
 			var flyItem = EngineHost.CreatePrefab("WheelFlyItem");
 			flyItem.AddComponent<RectTransform>();
 			flyItem.AddComponent<Image>();
+			// The wheel's reward opens with its clip; its hide clip ends by hiding the wheel.
+			var animator = wheel.AddComponent<Animator>();
+			animator.StateClips["OpenReward"] = new AnimationClip { name = "OpenReward", length = 1f };
+			animator.StateClips["CloseReward"] = new AnimationClip { name = "CloseReward", length = 0.5f, events = new[] { new AnimationEvent { time = 0.5f, functionName = "OnAnimationHideFinished" } } };
 			var manager = wheel.AddComponent<FortuneWheelManager>()
-				.Set("m_MainAnimator", wheel.AddComponent<Animator>())
+				.Set("m_MainAnimator", animator)
 				.Set("m_CloseButton", closeButton)
 				.Set("m_CloseButtonAnimator", closeButton.gameObject.AddComponent<Animator>())
 				.Set("m_CloseButtonAppearanceDelay", 2f)

@@ -103,9 +103,21 @@ namespace Start
 			}
 			Button open = WindowButton("OpenButton"), openAgain = WindowButton("OpenAgainButton"), openFree = WindowButton("OpenFreeButton"), close = WindowButton("CloseButton");
 
+			// The gift's open clip raises the reward, then the end, on the gift's event listener.
+			var giftAnimator = gift.AddComponent<Animator>();
+			giftAnimator.StateClips[Constant.AnimatorProperties.IsOpenGift] = new AnimationClip
+			{
+				name = "OpenGift",
+				length = 1.5f,
+				events = new[]
+				{
+					new AnimationEvent { time = 0.5f, functionName = nameof(GiftAnimatorEventListener.OnAnimationEvent), stringParameter = Constant.AnimatorEvents.OnShowReward },
+					new AnimationEvent { time = 1.5f, functionName = nameof(GiftAnimatorEventListener.OnAnimationEvent), stringParameter = Constant.AnimatorEvents.OnOpenComplete }
+				}
+			};
 			window.AddComponent<GiftsManager>()
 				.Set("m_HideWindowDelay", 0.5f)
-				.Set("m_GiftAnimator", gift.AddComponent<Animator>())
+				.Set("m_GiftAnimator", giftAnimator)
 				.Set("m_GiftAnimatorEventListener", gift.AddComponent<GiftAnimatorEventListener>())
 				.Set("m_GiftRewardAnimator", rewardModel.AddComponent<Animator>())
 				.Set("m_GiftReward3DObject", rewardModel.AddComponent<UI3DObject>().Set("m_TargetObject", rewardTarget.transform)

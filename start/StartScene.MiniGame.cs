@@ -52,9 +52,13 @@ namespace Start
 
 			GameObject gameCanvas = MiniGameObject(game, "GameCanvas");
 			gameCanvas.SetActive(false);
-			GameObject gameScore = MiniGameObject(gameCanvas, "GameScore");
+			// The points count shows over the score screen, once the game's canvas is gone.
+			GameObject gameScore = MiniGameObject(null, "GameScore");
 			gameScore.SetActive(false);
 			gameScore.AddComponent<PointsAnimationManager>();
+			// The points' clip ends by moving the game on to the next level.
+			var pointsAnimator = gameScore.AddComponent<Animator>();
+			pointsAnimator.StateClips["sumir"] = new AnimationClip { name = "Sumir", length = 1f, events = new[] { new AnimationEvent { time = 1f, functionName = nameof(PointsAnimationManager.NextLevel) } } };
 			Text gamePoints = MiniGameObject(gameScore, "Points", typeof(Text)).GetComponent<Text>();
 			gamePoints.text = "0";
 			GameObject gameOver = MiniGameObject(gameCanvas, "GameOver", typeof(Animator));
@@ -99,7 +103,7 @@ namespace Start
 				.Set("pointsPerLevel", 10)
 				.Set("gameScore", gameScore)
 				.Set("gamePoints", gamePoints)
-				.Set("pointsAnimator", gameScore.AddComponent<Animator>())
+				.Set("pointsAnimator", pointsAnimator)
 				.Set("winAudioSource", manager.gameObject.AddComponent<AudioSource>())
 				.Set("clockText", MiniGameObject(gameCanvas, "Clock", typeof(Text)).GetComponent<Text>())
 				.Set("wires", wires)

@@ -498,7 +498,7 @@ public class FortuneWheelManager : MonoBehaviour
 
     private void Hide(bool isAnimated)
     {
-        if (!gameObject.activeInHierarchy || (isAnimated && !m_ShowRewardModel && m_ShowRewardModelCoroutine == null))
+        if (!gameObject.activeInHierarchy || (!m_ShowRewardModel && m_ShowRewardModelCoroutine == null))
         {
             return;
         }
@@ -521,12 +521,9 @@ public class FortuneWheelManager : MonoBehaviour
         }
     }
 
-    /// <summary>
-    /// The close button hides the wheel; the reward view closes with its animation.
-    /// </summary>
     public void OnHideButtonClicked()
     {
-        Hide(isAnimated: false);
+        Hide(isAnimated: true);
     }
 
     private void OnAnimationHideFinished()

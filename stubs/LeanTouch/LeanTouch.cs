@@ -1,4 +1,4 @@
-// Lean Touch's LeanTouch: plain stand-in; its static finger events are raised by the host (the start or a test) as the device's touches would.
+// Lean Touch's LeanTouch: plain stand-in; its static finger events are raised by the host (the start or a test) as the device's touches would, its fingers pressing the device's touches (Input).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -30,6 +30,7 @@ namespace Lean.Touch
 		{
 			var finger = new LeanFinger { Index = index, StartScreenPosition = screenPosition, LastScreenPosition = screenPosition, ScreenPosition = screenPosition };
 			Fingers.Add(finger);
+			Input.Touches.Add(new UnityEngine.Touch { fingerId = index, position = screenPosition, phase = TouchPhase.Began });
 			Input.mousePosition = screenPosition;
 			Input.SetMouseButton(0, true);
 			OnFingerDown?.Invoke(finger);
@@ -42,6 +43,7 @@ namespace Lean.Touch
 		{
 			finger.LastScreenPosition = finger.ScreenPosition;
 			finger.ScreenPosition = screenPosition;
+			Press(finger, TouchPhase.Moved);
 			Input.mousePosition = screenPosition;
 			OnFingerSet?.Invoke(finger);
 		}
@@ -51,12 +53,21 @@ namespace Lean.Touch
 		{
 			finger.Up = true;
 			Fingers.Remove(finger);
+			Input.Touches.RemoveAll(touch => touch.fingerId == finger.Index);
 			Input.SetMouseButton(0, false);
 			OnFingerUp?.Invoke(finger);
 			if (tap)
 			{
 				OnFingerTap?.Invoke(finger);
 			}
+		}
+
+		/// <summary>The device's touch of the finger, at its place and in its phase.</summary>
+		private static void Press(LeanFinger finger, TouchPhase phase)
+		{
+			int index = Input.Touches.FindIndex(touch => touch.fingerId == finger.Index);
+			if (index >= 0)
+				Input.Touches[index] = new UnityEngine.Touch { fingerId = finger.Index, position = finger.ScreenPosition, phase = phase };
 		}
 
 		/// <summary>Host: a short touch and release at one point.</summary>
@@ -67,6 +78,7 @@ namespace Lean.Touch
 		{
 			OnFingerDown = OnFingerSet = OnFingerUp = OnFingerTap = null;
 			Fingers.Clear();
+			Input.Touches.Clear();
 		}
 	}
 }

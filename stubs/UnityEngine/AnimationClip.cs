@@ -1,4 +1,4 @@
-// UnityEngine.AnimationClip: plain stand-in that keeps its length in seconds and the time it was last sampled at.
+// UnityEngine.AnimationClip and AnimationEvent: plain stand-ins that keep the clip's length in seconds, its events and the time it was last sampled at.
 namespace UnityEngine
 {
 	public class AnimationClip : Object
@@ -9,6 +9,17 @@ namespace UnityEngine
 
 		public float sampledTime { get; private set; }
 
+		public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+
 		public void SampleAnimation(GameObject go, float time) => sampledTime = time;
+	}
+
+	public class AnimationEvent
+	{
+		public float time { get; set; }
+
+		public string functionName { get; set; }
+
+		public string stringParameter { get; set; }
 	}
 }

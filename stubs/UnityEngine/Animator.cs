@@ -1,4 +1,4 @@
-// UnityEngine.Animator: plain stand-in that keeps state only (triggers and parameters are recorded); a trigger that leads to a state the host gave a length runs that state's behaviours over the engine's time.
+// UnityEngine.Animator: plain stand-in that keeps state only (triggers and parameters are recorded); a trigger or bool that leads to a state the host gave a clip or a length runs that state's behaviours and clip events over the engine's time.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -25,28 +25,53 @@ namespace UnityEngine
 		{
 		}
 
+		/// <summary>Host: the clips of the states a trigger or a bool turned on leads to, by its name, as the controller asset holds them.</summary>
+		public Dictionary<string, AnimationClip> StateClips => m_StateClips;
+
+		[SerializeField]
+		private SharedClips m_StateClips = new SharedClips();
+
+		private class SharedClips : Dictionary<string, AnimationClip>
+		{
+		}
+
 		private float m_stateLength;
 		private float m_stateTime;
+		private AnimationClip m_clip;
 
 		public T[] GetBehaviours<T>() where T : StateMachineBehaviour => Behaviours.OfType<T>().ToArray();
 
 		public void SetTrigger(string name)
 		{
 			Triggers.Add(name);
-			if (!StateLengths.TryGetValue(name, out m_stateLength))
+			Enter(name);
+		}
+
+		/// <summary>Enters the state the trigger or bool leads to, when the host gave it a clip or a length.</summary>
+		private void Enter(string name)
+		{
+			StateClips.TryGetValue(name, out AnimationClip clip);
+			if (clip == null && !StateLengths.ContainsKey(name))
 				return;
+			m_clip = clip;
+			m_stateLength = clip?.length ?? StateLengths[name];
 			m_stateTime = 0f;
 			foreach (StateMachineBehaviour behaviour in Behaviours.ToArray())
 				behaviour.OnStateEnter(this, new AnimatorStateInfo(), 0);
 			AnimatorRunner.Run(this);
 		}
 
-		/// <summary>Advances the running state; tells whether it is still running.</summary>
+		/// <summary>Advances the running state, raising its clip's events that the time passes; tells whether it is still running.</summary>
 		internal bool Advance(float deltaTime)
 		{
 			if (this == null || !isActiveAndEnabled)
 				return false;
+			float before = m_stateTime;
+			AnimationClip clip = m_clip;
 			m_stateTime += deltaTime * speed;
+			foreach (AnimationEvent e in clip?.events ?? new AnimationEvent[0])
+				if (e.time <= m_stateTime && (e.time > before || before == 0f) && clip == m_clip)
+					EngineHost.Send(gameObject, e.functionName, e.stringParameter);
 			var info = new AnimatorStateInfo { normalizedTime = m_stateLength <= 0f ? 1f : m_stateTime / m_stateLength };
 			foreach (StateMachineBehaviour behaviour in Behaviours.ToArray())
 				behaviour.OnStateUpdate(this, info, 0);
@@ -66,7 +91,13 @@ namespace UnityEngine
 
 		public void ResetTrigger(string name) => Triggers.Remove(name);
 
-		public void SetBool(string name, bool value) => m_parameters[name] = value;
+		public void SetBool(string name, bool value)
+		{
+			bool was = GetBool(name);
+			m_parameters[name] = value;
+			if (value && !was)
+				Enter(name);
+		}
 
 		public bool GetBool(string name) => m_parameters.TryGetValue(name, out object v) && (bool)v;
 

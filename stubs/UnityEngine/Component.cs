@@ -40,22 +40,23 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		private bool m_enabled = true;
+		[SerializeField]
+		private bool m_Enabled = true;
 
 		public bool enabled
 		{
-			get => m_enabled;
+			get => m_Enabled;
 			set
 			{
-				if (m_enabled == value)
+				if (m_Enabled == value)
 					return;
 				bool before = isActiveAndEnabled;
-				m_enabled = value;
+				m_Enabled = value;
 				if (before != isActiveAndEnabled)
 					EngineHost.EnabledChanged(this, !before);
 			}
 		}
 
-		public bool isActiveAndEnabled => m_enabled && gameObject.activeInHierarchy;
+		public bool isActiveAndEnabled => m_Enabled && gameObject.activeInHierarchy;
 	}
 }

@@ -1,4 +1,4 @@
-// UnityEngine.Physics: working replacement of the queries the code makes, tested against the active colliders' bounds in the loaded scenes.
+// UnityEngine.Physics: working replacement of the queries the code makes, tested against the active colliders' bounds in the loaded scenes, and of the trigger and collision messages of their bounds' contacts.
 using System.Linq;
 
 namespace UnityEngine
@@ -36,6 +36,45 @@ namespace UnityEngine
 				.SelectMany(go => go.GetComponents<Collider>())
 				.Where(c => c.enabled && c.bounds.Intersects(box))
 				.ToArray();
+		}
+
+		private static System.Collections.Generic.HashSet<(Collider, Collider)> s_contacts = new System.Collections.Generic.HashSet<(Collider, Collider)>();
+
+		/// <summary>
+		/// The physics step (no motion is simulated): OnTriggerEnter/Exit when a collider's bounds begin or stop to
+		/// overlap a trigger's, OnCollisionEnter when two colliders' bounds begin to overlap and one has a Rigidbody.
+		/// </summary>
+		internal static void Step()
+		{
+			var colliders = EngineHost.AllGameObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Collider>())
+				.Select(c => (collider: c, bounds: c.bounds, body: c.GetComponentInParent<Rigidbody>()))
+				.Where(c => c.collider.enabled && (c.body == null || c.body.detectCollisions)).ToArray();
+			var contacts = new System.Collections.Generic.HashSet<(Collider, Collider)>();
+			for (int i = 0; i < colliders.Length; i++)
+				for (int j = i + 1; j < colliders.Length; j++)
+				{
+					var (a, b) = (colliders[i], colliders[j]);
+					bool trigger = a.collider.isTrigger != b.collider.isTrigger;
+					if (a.collider.gameObject != b.collider.gameObject && (trigger || !a.collider.isTrigger && (a.body != null || b.body != null)) && Overlap(a.bounds, b.bounds))
+						contacts.Add((a.collider, b.collider));
+				}
+			var live = new System.Collections.Generic.HashSet<Collider>(colliders.Select(c => c.collider));
+			foreach (var (a, b) in s_contacts.Where(pair => !contacts.Contains(pair) && live.Contains(pair.Item1) && live.Contains(pair.Item2) && (pair.Item1.isTrigger || pair.Item2.isTrigger)))
+				Message(a, b, "OnTriggerExit");
+			foreach (var (a, b) in contacts.Where(pair => !s_contacts.Contains(pair)))
+				Message(a, b, a.isTrigger || b.isTrigger ? "OnTriggerEnter" : "OnCollisionEnter");
+			s_contacts = contacts;
+		}
+
+		/// <summary>Whether the boxes overlap (not only touch).</summary>
+		private static bool Overlap(Bounds a, Bounds b) =>
+			a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
+
+		private static void Message(Collider a, Collider b, string message)
+		{
+			bool collision = message == "OnCollisionEnter";
+			EngineHost.Send(a.gameObject, message, collision ? new Collision { collider = b } : b);
+			EngineHost.Send(b.gameObject, message, collision ? new Collision { collider = a } : a);
 		}
 
 		private static bool Cast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)

@@ -532,21 +532,23 @@ namespace Game.Tests.Bomb
 			Assert.True(Part("CutMesh").activeSelf);
 			Assert.False(Part("NormalMesh").activeSelf);
 
-			// The player turns the glass: the balls roll into the finish trigger, whose contacts physics raises.
-			void RollIn(int ball)
+			// The player turns the glass: physics rolls the balls into the finish trigger (one out and back in), which tells of each entry.
+			Vector3 finish = Part("FinishTrigger").transform.position;
+			void Roll(int ball, Vector3 to)
 			{
-				Part("Ball" + ball).transform.position = Part("FinishTrigger").transform.position;
-				EngineHost.Broadcast("OnTriggerEnter", Part("Ball" + ball).GetComponent<Collider>());
+				Part("Ball" + ball).transform.position = to;
+				EngineHost.Frame();
 			}
 			for (int i = 0; i < 3; i++)
-				RollIn(i);
-			RollIn(0);
+				Roll(i, finish);
+			Roll(0, finish + Vector3.up * 3f);
+			Roll(0, finish);
 			EngineHost.RunFor(2.5f);
 			Assert.False(module.IsCompleted);
 			Assert.Equal(1f, Part("Ball0").GetComponent<Collider>().material.dynamicFriction);
 			Assert.Equal(0.6f, Part("Ball4").GetComponent<Collider>().material.dynamicFriction);
 
-			RollIn(3);
+			Roll(3, finish);
 			Assert.False(Part("Ball4").GetComponent<Rigidbody>().detectCollisions);
 			EngineHost.RunFor(2.5f);
 			Assert.True(Part("NormalMesh").activeSelf);
@@ -626,12 +628,11 @@ namespace Game.Tests.Bomb
 
 			// The player grabs the screw and drags it out, away from where it sat.
 			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(screw.gameObject));
-			Input.Touches.Add(new Touch { position = new Vector2(5f, 5f) });
+			LeanTouch.Move(finger, new Vector2(5f, 5f));
 			EngineHost.Frame();
 			Assert.True(Part("Hint").activeSelf);
 			Assert.False(screw.IsCompleted);
 			EngineHost.RunFrames(2);
-			Input.Touches.Clear();
 			LeanTouch.Up(finger, false);
 			Assert.True(screw.IsCompleted);
 			Assert.Contains(screw, s_solved);
@@ -662,15 +663,13 @@ namespace Game.Tests.Bomb
 			Assert.Equal(Part("PartTopPlace").transform.position, Part("PartTop").transform.position);
 			Assert.True(Part("Disassembled").activeSelf && !Part("Assembled").activeSelf);
 
-			// The player drags a part to its place, whose trigger physics tells of the contact.
+			// The player drags a part into its place, whose trigger physics tells of the contact.
 			void DragIntoPlace(string part)
 			{
 				LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part(part)));
 				LeanTouch.Move(finger, Player.OnScreen(Part(part + "Place")));
 				EngineHost.Frame();
 				Assert.True((Part(part).transform.position - Part(part + "Place").transform.position).magnitude < 0.1f);
-				typeof(IkeaPartItemTrigger).GetMethod("OnTriggerEnter", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-					.Invoke(Part(part + "Place").GetComponent<IkeaPartItemTrigger>(), new object[] { Part(part).GetComponent<Collider>() });
 				LeanTouch.Up(finger, false);
 				EngineHost.RunFor(0.5f);
 				Assert.Equal(Part(part + "Place").transform.position, Part(part).transform.position);

@@ -91,8 +91,7 @@ namespace Game.Tests.Flow
 			Assert.False(Results.gameObject.activeSelf);
 
 			Player.Field<Button>(window, "m_OpenButton").onClick.Invoke();
-			Player.Field<GiftAnimatorEventListener>(window, "m_GiftAnimatorEventListener").OnAnimationEvent(Constant.AnimatorEvents.OnShowReward);
-			EngineHost.Frame();
+			EngineHost.RunFor(1.6f);
 
 			Assert.Equal(100, Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
 			Assert.False(window.gameObject.activeSelf);
@@ -111,8 +110,10 @@ namespace Game.Tests.Flow
 			Click(Find("PromoteLevelPopup", "CloseButton"));
 			Assert.True(Find("WheelFortune", "FortuneWheel").activeInHierarchy);
 
+			Click(Find("WheelFortune", "FortuneWheel/TurnButton"));
+			EngineHost.RunFor(4.5f);
 			Click(Find("WheelFortune", "FortuneWheel/CloseButton"));
-			EngineHost.RunFor(1.6f);
+			EngineHost.RunFor(2.1f);
 			Assert.True(Find("ResultRateUsPopup").activeSelf);
 			Assert.True(Screens.Screens.Get("RateUsPopup/Root").activeSelf);
 			Assert.Equal(0, told.Exits);

@@ -166,8 +166,7 @@ namespace Game.Tests.FortuneWheel
 			foreach (var item in sectors)
 				item.SetChances(item == tools ? 0f : 2f, item == tools ? 1f : 2f);
 
-			Spin(wheel);
-			Assert.True(EngineHost.RunUntil(() => !Player.Field<bool>(wheel, "m_ShowRewardModel"), 10f), "the reward was not closed");
+			Player.Resolve<GetToolsGift>().Apply(tools.GiftConfig);
 			double before = Coins;
 			Spin(wheel);
 			EngineHost.RunFor(0.5f);
@@ -221,7 +220,7 @@ namespace Game.Tests.FortuneWheel
 		}
 
 		[Fact]
-		public void TheCloseButtonAppearsAfterItsDelayAndHidesTheWheel()
+		public void TheCloseButtonAppearsAfterItsDelayAndHidesTheWheelOnceAGiftIsShown()
 		{
 			var wheel = Open(3);
 			var closeAnimator = Player.Field<Animator>(wheel, "m_CloseButtonAnimator");
@@ -232,6 +231,12 @@ namespace Game.Tests.FortuneWheel
 			Assert.Contains("Close", closeAnimator.Triggers);
 
 			Player.Field<Button>(wheel, "m_CloseButton").onClick.Invoke();
+			Assert.True(wheel.gameObject.activeSelf);
+
+			// With a reward shown, the close plays the wheel's hide clip, which ends by hiding it.
+			Spin(wheel);
+			Player.Field<Button>(wheel, "m_CloseButton").onClick.Invoke();
+			EngineHost.RunFor(0.6f);
 			Assert.False(wheel.gameObject.activeSelf);
 		}
 	}

@@ -23,14 +23,8 @@ namespace Game.Tests.Gifts
 
 		private static Button WindowButton(GiftsManager window, string field) => Player.Field<Button>(window, field);
 
-		/// <summary>The gift animation reaches its reward, then its end, as the animation clip's events do.</summary>
-		private static void PlayOpenAnimation(GiftsManager window)
-		{
-			var events = Player.Field<GiftAnimatorEventListener>(window, "m_GiftAnimatorEventListener");
-			events.OnAnimationEvent(Constant.AnimatorEvents.OnShowReward);
-			events.OnAnimationEvent(Constant.AnimatorEvents.OnOpenComplete);
-			EngineHost.Frame();
-		}
+		/// <summary>The gift's open clip plays to its end: its events give the reward, then finish the open.</summary>
+		private static void PlayOpenAnimation(GiftsManager window) => EngineHost.RunFor(1.6f);
 
 		[Fact]
 		public void GiftGettersAddTheConfigsItemToTheUserAndSaveIt()

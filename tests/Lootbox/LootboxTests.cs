@@ -22,10 +22,17 @@ namespace Game.Tests.Lootbox
 
 		private static LootboxChest Chest => Object.FindObjectOfType<LootboxChest>();
 
+		/// <summary>The player taps the key in the world.</summary>
+		private static void Tap(LootboxKeyObject key)
+		{
+			Lean.Touch.LeanTouch.Tap(Player.OnScreen(key.gameObject));
+			EngineHost.Frame();
+		}
+
 		private static void PickUpKeys(int count)
 		{
 			foreach (LootboxKeyObject key in WorldKeys.Take(count))
-				EngineHost.Call(key, "OnMouseDown");
+				Tap(key);
 		}
 
 		[Fact]
@@ -54,7 +61,7 @@ namespace Game.Tests.Lootbox
 			var animator = Player.Field<Animator>(bar, "m_keysBarAnim");
 			LootboxKeyObject key = WorldKeys[0];
 
-			EngineHost.Call(key, "OnMouseDown");
+			Tap(key);
 
 			Assert.Equal(1, Keys);
 			Assert.False(key.gameObject.activeSelf);
@@ -80,7 +87,7 @@ namespace Game.Tests.Lootbox
 			var extra = Player.Container.InstantiatePrefabForComponent<LootboxKeyObject>(first.gameObject);
 			extra.gameObject.SetActive(true);
 
-			EngineHost.Call(extra, "OnMouseDown");
+			Tap(extra);
 
 			Assert.Equal(config.MaxKeys, Keys);
 		}

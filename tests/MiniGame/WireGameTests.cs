@@ -71,13 +71,12 @@ namespace Game.Tests.MiniGame
 			Assert.Empty(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots);
 			Assert.Empty(EngineHost.Exceptions);
 
-			// The points animation's end event moves the game on to the next level after its delay.
-			var points = Get<Animator>(game, "pointsAnimator").GetComponent<PointsAnimationManager>();
-			points.gameObject.SetActive(true);
-			points.NextLevel();
-			EngineHost.RunFor(1f);
+			// A won level's points clip ends by moving the game on to the next level after its delay.
+			for (int wire = Get<int>(game, "wireAmount"); wire > 0; wire--)
+				Cut(game, RightWire(game));
+			EngineHost.RunFor(2.4f);
 			Assert.Equal(0, Get<int>(game, "currentLevel"));
-			EngineHost.RunFor(0.6f);
+			EngineHost.RunFor(0.3f);
 			Assert.Equal(1, Get<int>(game, "currentLevel"));
 		}
 

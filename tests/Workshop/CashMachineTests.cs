@@ -29,7 +29,11 @@ namespace Game.Tests.Workshop
 			EngineHost.Frame();
 		}
 
-		private static void Tap() => EngineHost.Call(Machine, "OnMouseDown");
+		private static void Tap()
+		{
+			Lean.Touch.LeanTouch.Tap(Player.OnScreen(Machine.gameObject));
+			EngineHost.Frame();
+		}
 
 		[Fact]
 		public void IncomeAccruesAtTheLevelsRatesUpToTheirCapsAndShowsInTheProfitAndIncomeViews()
@@ -152,14 +156,13 @@ namespace Game.Tests.Workshop
 			StartWorkshop();
 			AwayFor(2);
 			var icon = (RectTransform)Player.Field<Image>(Object.FindObjectOfType<CashProfitView>(), "_icon").transform;
-			icon.position = new Vector3(100f, 100f, 0f);
+			icon.position = Player.OnScreen(Machine.gameObject);
 			icon.sizeDelta = new Vector2(200f, 80f);
 
-			Input.mousePosition = new Vector3(150f, 110f, 0f);
 			Tap();
 			Assert.False(Popup.gameObject.activeSelf);
 
-			Input.mousePosition = new Vector3(400f, 400f, 0f);
+			icon.position = new Vector3(-1000f, 0f, 0f);
 			var blocker = new GameObject("Blocker").AddComponent<Blocker>();
 			WorkshopContainer.Inject(Machine);
 			Tap();
@@ -168,7 +171,6 @@ namespace Game.Tests.Workshop
 			blocker.CanShow = true;
 			Tap();
 			Assert.True(Popup.gameObject.activeSelf);
-			Input.mousePosition = Vector3.zero;
 		}
 
 		[Fact]
