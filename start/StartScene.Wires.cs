@@ -318,14 +318,15 @@ namespace Start
 			surface.GetComponent<BoxCollider>().size = new Vector3(6f, 1.4f, 0.1f);
 			Mechanics.DrawLightUp.ColorWireDrawing Wire(string name, Vector3 start, Vector3 end, Color color)
 			{
-				GameObject startDot = Part(module, name + "Start", start);
-				startDot.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
-				GameObject endDot = Part(module, name + "End", end);
-				endDot.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+				// The drawn wire is a body whose collider is its mesh, empty until drawn; its dots are its own colliders.
 				GameObject mesh = Child(module, name + "Mesh", Vector3.zero);
-				mesh.AddComponent<MeshFilter>();
+				mesh.AddComponent<MeshCollider>().sharedMesh = mesh.AddComponent<MeshFilter>().mesh = new Mesh { bounds = new Bounds() };
+				GameObject startDot = Part(mesh, name + "Start", start);
+				startDot.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
+				GameObject endDot = Part(mesh, name + "End", end);
+				endDot.transform.localScale = new Vector3(0.4f, 0.4f, 0.4f);
 				mesh.AddComponent<MeshClickListener>();
-				var collisions = mesh.AddComponent<Mechanics.DrawLightUp.MeshCollisionListener>();
+				var collisions = mesh.AddComponent<Mechanics.DrawLightUp.MeshCollisionListener>().Set("m_rigidbody", mesh.AddComponent<Rigidbody>());
 				return Child(module, name, start).AddComponent<Mechanics.DrawLightUp.ColorWireDrawing>()
 					.Set("m_meshDrawer", mesh.AddComponent<Module.ColorMeshDrawing>())
 					.Set("m_meshCollisionListener", collisions)

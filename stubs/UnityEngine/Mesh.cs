@@ -14,6 +14,7 @@ namespace UnityEngine
 			vertices = new Vector3[0];
 			triangles = new int[0];
 			uv = new Vector2[0];
+			bounds = new Bounds();
 		}
 
 		/// <summary>The box of the vertices (an empty box at the origin without vertices).</summary>

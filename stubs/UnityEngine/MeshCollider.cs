@@ -3,7 +3,10 @@ namespace UnityEngine
 {
 	public class MeshCollider : Collider
 	{
-		public Mesh sharedMesh { get; set; }
+		[SerializeField]
+		private Mesh m_Mesh;
+
+		public Mesh sharedMesh { get => m_Mesh; set => m_Mesh = value; }
 
 		public override Bounds bounds
 		{

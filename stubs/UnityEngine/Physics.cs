@@ -55,7 +55,7 @@ namespace UnityEngine
 				{
 					var (a, b) = (colliders[i], colliders[j]);
 					bool trigger = a.collider.isTrigger != b.collider.isTrigger;
-					if (a.collider.gameObject != b.collider.gameObject && (trigger || !a.collider.isTrigger && (a.body != null || b.body != null)) && Overlap(a.bounds, b.bounds))
+					if (a.collider.gameObject != b.collider.gameObject && (a.body == null || a.body != b.body) && (trigger || !a.collider.isTrigger && (a.body != null || b.body != null)) && Overlap(a.bounds, b.bounds))
 						contacts.Add((a.collider, b.collider));
 				}
 			var live = new System.Collections.Generic.HashSet<Collider>(colliders.Select(c => c.collider));
@@ -66,9 +66,17 @@ namespace UnityEngine
 			s_contacts = contacts;
 		}
 
-		/// <summary>Whether the boxes overlap (not only touch).</summary>
-		private static bool Overlap(Bounds a, Bounds b) =>
-			a.min.x < b.max.x && a.max.x > b.min.x && a.min.y < b.max.y && a.max.y > b.min.y && a.min.z < b.max.z && a.max.z > b.min.z;
+		/// <summary>Whether the boxes overlap, not only touch (a flat box, such as a drawn mesh's, meets what it lies in).</summary>
+		private static bool Overlap(Bounds a, Bounds b)
+		{
+			for (int i = 0; i < 3; i++)
+			{
+				float low = System.Math.Max(a.min[i], b.min[i]), high = System.Math.Min(a.max[i], b.max[i]);
+				if (high < low || high == low && a.size[i] > 0f && b.size[i] > 0f)
+					return false;
+			}
+			return true;
+		}
 
 		private static void Message(Collider a, Collider b, string message)
 		{

@@ -214,9 +214,12 @@ namespace Game.Tests.Wires
 			zone.OnTriggerEntered += c => contacts.Add("entered " + c.name);
 			zone.OnTriggerExited += c => contacts.Add("exited " + c.name);
 			zone.SetCallbacks(null, c => contacts.Add("enter callback"), null);
-			Collider ball = Part("WireWhole").GetComponent<Collider>();
-			EngineHost.Broadcast("OnTriggerEnter", ball);
-			EngineHost.Broadcast("OnTriggerExit", ball);
+			Transform ball = Part("WireWhole").transform;
+			Vector3 wherePut = ball.position;
+			ball.position = zone.transform.position;
+			EngineHost.Frame();
+			ball.position = wherePut;
+			EngineHost.Frame();
 			Assert.Equal(new[] { "entered WireWhole", "enter callback", "exited WireWhole" }, contacts);
 
 			var pointer = Part("PointerArea").GetComponent<PointerHandler>();
@@ -327,12 +330,12 @@ namespace Game.Tests.Wires
 			Player.Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
 			Assert.False(Wire("BlueWire").IsConnected);
 			Assert.True(Drawn("BlueWire") > 2);
-			EngineHost.Broadcast("OnCollisionEnter", new Collision());
+			LeanTouch.Tap(Camera.main.WorldToScreenPoint(Part("RedWireMesh").GetComponent<Collider>().bounds.center));
+			EngineHost.Frame();
 			Assert.Equal(0, Drawn("BlueWire"));
 
-			Player.Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.right);
-			Assert.True(Drawn("BlueWire") > 2);
-			EngineHost.Call(Part("RedWireMesh").GetComponent<MeshClickListener>(), "OnMouseDown");
+			// A wire drawn across another collides with it and is reset.
+			Player.Drag(Part("BlueWireStart"), Part("BlueWireStart").transform.position + Vector3.up);
 			Assert.Equal(0, Drawn("BlueWire"));
 
 			Player.Drag(Part("BlueWireStart"), Part("BlueWireEnd").transform.position);
