@@ -47,7 +47,7 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			var colliders = EngineHost.AllGameObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Collider>())
-				.Select(c => (collider: c, bounds: c.bounds, body: c.GetComponentInParent<Rigidbody>()))
+				.Select(c => (collider: c, bounds: c.bounds, body: c.GetComponentInParent<Rigidbody>(true)))
 				.Where(c => c.collider.enabled && (c.body == null || c.body.detectCollisions)).ToArray();
 			var contacts = new System.Collections.Generic.HashSet<(Collider, Collider)>();
 			for (int i = 0; i < colliders.Length; i++)
