@@ -253,7 +253,7 @@ namespace Game.Tests.FortuneWheel
 		}
 
 		[Fact]
-		public void TheCloseButtonAppearsAfterItsDelayAndHidesTheWheel()
+		public void TheCloseButtonAppearsAfterItsDelayAndHidesTheWheelOnceAGiftIsShown()
 		{
 			var wheel = Open(3);
 			var closeAnimator = Player.Field<Animator>(wheel, "m_CloseButtonAnimator");
@@ -264,6 +264,12 @@ namespace Game.Tests.FortuneWheel
 			Assert.Contains("Close", closeAnimator.Triggers);
 
 			Player.Field<Button>(wheel, "m_CloseButton").onClick.Invoke();
+			Assert.True(wheel.gameObject.activeSelf);
+
+			// With a reward shown, the close plays the wheel's hide clip, which ends by hiding it.
+			Spin(wheel);
+			Player.Field<Button>(wheel, "m_CloseButton").onClick.Invoke();
+			EngineHost.RunFor(0.6f);
 			Assert.False(wheel.gameObject.activeSelf);
 		}
 	}
