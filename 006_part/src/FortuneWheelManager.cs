@@ -258,7 +258,13 @@ public class FortuneWheelManager : MonoBehaviour
             m_wheelItemsList.Add(wheelItem);
         }
 
-        CalculateChances();
+        var totalWeight = m_wheelItemsList.Sum(wi => wi.Weight);
+        var previousRandom = 0.0f;
+        foreach (var wheelItem in m_wheelItemsList)
+        {
+            wheelItem.SetChances(previousRandom / totalWeight, (previousRandom + wheelItem.Weight) / totalWeight);
+            previousRandom += wheelItem.Weight;
+        }
 
         Debug.Log($"wheel for level {level}: {m_wheelItemsList.Count} sectors, {maxTurnWheelCount} spins");
         RefreshSpinButtonText();
@@ -326,16 +332,6 @@ public class FortuneWheelManager : MonoBehaviour
             wheelItem.transform.SetParent(transform);
             wheelItem.gameObject.SetActive(true);
             wheelItem.GetComponent<Animator>().SetTrigger(AnimationNames.isIdle);
-        }
-
-        // The roll is shared among the sectors whose gift is still to be given.
-        var openItems = m_wheelItems.Values.Where(wi => !wi.IsApplied).ToList();
-        var totalWeight = openItems.Sum(wi => wi.Weight);
-        var previousRandom = 0.0f;
-        foreach (var wheelItem in openItems)
-        {
-            wheelItem.SetChances(previousRandom / totalWeight, (previousRandom + wheelItem.Weight) / totalWeight);
-            previousRandom += wheelItem.Weight;
         }
     }
 
@@ -422,8 +418,7 @@ public class FortuneWheelManager : MonoBehaviour
         var giftConfig = wheelValue.GiftConfig;
         var giftItem = giftConfig.GetGiftItem();
 
-        // A sector whose gift was given (every sector's was, when the roll found none left) counts as a duplicate.
-        if (wheelValue.IsApplied || giftItem != null && !giftItem.Stackable && m_user.HasItem(giftItem.Id))
+        if (giftItem != null && !giftItem.Stackable && m_user.HasItem(giftItem.Id))
         {
             var bonusGift = m_GiftsResources.GetGiftConfig(m_config.alternativeGiftsForDuplicates[0]);
             m_ShowRewardModelCoroutine = StartCoroutine(ShowRewardModelCoroutine(bonusGift, false));
@@ -431,7 +426,6 @@ public class FortuneWheelManager : MonoBehaviour
         }
 
         wheelValue.Apply();
-        CalculateChances();
         m_saveUserCommandFactory.Create().Execute();
         wheelValue.ShowFX();
         m_ShowRewardModelCoroutine = StartCoroutine(ShowRewardModelCoroutine(giftConfig));

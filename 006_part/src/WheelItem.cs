@@ -85,9 +85,6 @@ public int WheelStep
 		get { return m_wheelStep; }
 	}
 
-	/// <summary>Whether the slot's gift was given.</summary>
-	public bool IsApplied => m_applied;
-
 	[Token(Token = "0x17000006")]
 public GetGift GetGift
 	{
@@ -173,13 +170,12 @@ public GetGift GetGift
  { return m_wheelStep > 0 && m_wheelStep == wheelStep; }
 
 	/// <summary>
-	/// Says whether the rolled chance falls inside this slot's m_chanceMin to m_chanceMax range; a slot whose
-	/// gift was given is out of the roll.
+	/// Says whether the rolled chance falls inside this slot's m_chanceMin to m_chanceMax range.
 	/// </summary>
 	[Il2CppDummyDll.AddressAttribute(RVA = "0x13EF1AC", Offset = "0x13EF1AC", VA = "0x13EF1AC")]
 	[Token(Token = "0x6000044")]
 	public bool IsTargetItem(float chance)
- { return !m_applied && chance >= m_chanceMin && chance <= m_chanceMax; }
+ { return chance >= m_chanceMin && chance <= m_chanceMax; }
 
 	// Nested Types
 

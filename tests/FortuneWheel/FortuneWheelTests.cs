@@ -158,54 +158,21 @@ namespace Game.Tests.FortuneWheel
 		}
 
 		[Fact]
-		public void EveryLandingIsPaidAsTheRollLeavesOutTheSectorsGiven()
-		{
-			var wheel = Open(6);
-			var sectors = Sectors(wheel);
-			var coins = sectors.OfType<CoinsItem>().First();
-			foreach (var item in sectors)
-				item.SetChances(item == coins ? 0f : 2f, item == coins ? 1f : 2f);
-			double before = Coins;
-
-			Spin(wheel);
-			Assert.True(EngineHost.RunUntil(() => !Player.Field<bool>(wheel, "m_ShowRewardModel"), 10f), "the reward was not closed");
-			Assert.Equal(before + ((CoinsGiftConfig)coins.GiftConfig).m_value, Coins);
-			before = Coins;
-			Spin(wheel);
-			EngineHost.RunFor(0.5f);
-
-			var second = Landed(wheel);
-			Assert.NotEqual(coins, second);
-			if (second.GiftConfig is CoinsGiftConfig gift)
-				Assert.Equal(before + gift.m_value, Coins);
-			else
-				Assert.True(Player.Resolve<User>().HasItem(second.GiftConfig.m_id));
-		}
-
-		[Fact]
-		public void ASectorWhoseItemTheUserHasOrWhoseGiftWasGivenGivesTheAlternativeGiftInstead()
+		public void ASectorWhoseItemTheUserHasGivesTheAlternativeGiftInstead()
 		{
 			var wheel = Open(6);
 			var sectors = Sectors(wheel);
 			var tools = sectors.Single(item => item.GiftConfig is ToolsConfig);
 			foreach (var item in sectors)
 				item.SetChances(item == tools ? 0f : 2f, item == tools ? 1f : 2f);
-			Player.Resolve<User>().AddItem(tools.GiftConfig.GetGiftItem());
-			double before = Coins;
 
+			Player.Resolve<GetToolsGift>().Apply(tools.GiftConfig);
+			double before = Coins;
 			Spin(wheel);
 			EngineHost.RunFor(0.5f);
+
 			Assert.Equal(tools, Landed(wheel));
 			Assert.Single(Player.Resolve<User>().GetItems<ToolsItem>());
-			Assert.Equal(before + 100, Coins);
-			Assert.True(EngineHost.RunUntil(() => !Player.Field<bool>(wheel, "m_ShowRewardModel"), 10f), "the reward was not closed");
-
-			// With every sector's gift given, the roll finds none and the landing gives the alternative gift.
-			foreach (var item in sectors)
-				item.Apply();
-			before = Coins;
-			Spin(wheel);
-			EngineHost.RunFor(0.5f);
 			Assert.Equal(before + 100, Coins);
 		}
 
