@@ -4,10 +4,14 @@ namespace Start
 {
 	public static partial class StartScene
 	{
-		/// <summary>The ad settings asset, as RaldetraAllConfigData holds it.</summary>
+		private static RaldetraAdsConfig s_adsConfig;
+
+		/// <summary>The ad settings asset, as RaldetraAllConfigData holds it: one asset, which its users and the remote configs share.</summary>
 		public static RaldetraAdsConfig AdsConfig()
 		{
-			var config = ScriptableObject.CreateInstance<RaldetraAdsConfig>();
+			if (s_adsConfig != null)
+				return s_adsConfig;
+			var config = s_adsConfig = ScriptableObject.CreateInstance<RaldetraAdsConfig>();
 			config.startInterstitialTimeout = 30f;
 			config.interstitialTimeout = 45f;
 			config.showInterBeforeRateUs = true;

@@ -149,7 +149,7 @@ namespace Start
 				.Set("rotationSpeed", 60)
 				.Set("mouseRotationSensitivity", 0.5f)
 				.Set("victorySound", "sound_5")
-				.Set("ingameMusic", "Music");
+				.Set("ingameMusic", "Game");
 		}
 	}
 }

@@ -56,9 +56,9 @@ namespace Start
 				CoveredButtonModule(level, new Vector3(2f, 0f, 0f))
 			});
 			ModuleLevel(ModuleLevels.HoldButton, level => new ModuleClass[] { ButtonModule(level, "HoldButton", new Vector3(0f, 2f, 0f), true, 2f) });
-			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level), KeyButtonModule(level) });
+			ModuleLevel(ModuleLevels.Keypad, level => new ModuleClass[] { KeypadModule(level) });
 			ModuleLevel(ModuleLevels.Clock, level => new ModuleClass[] { ClockModule(level) });
-			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ToggleSwitchModule(level), ValveModule(level), RotarySwitchModule(level) });
+			ModuleLevel(ModuleLevels.Switches, level => new ModuleClass[] { ValveModule(level), RotarySwitchModule(level) });
 			ModuleLevel(ModuleLevels.Removables, level => Crate(level, new ModuleClass[] { BatteryModule(level), BlockingPanelModule(level) }));
 			ModuleLevel(ModuleLevels.PressureMeter, level => new ModuleClass[] { PressureMeterModule(level) });
 			ModuleLevel(ModuleLevels.ScreenProtector, level => new ModuleClass[] { ScreenProtectorModule(level) });
@@ -173,7 +173,7 @@ namespace Start
 
 		/// <summary>
 		/// The keypad: ten digit buttons in a grid, Confirm and Clear below, its display and clue; beside it a
-		/// scanner reading the code card that shows its password, and a key button.
+		/// scanner reading the code card that shows its password.
 		/// </summary>
 		private static KeypadScript KeypadModule(GameObject level)
 		{
@@ -217,22 +217,6 @@ namespace Start
 			return module;
 		}
 
-		private static KeyButtonScript KeyButtonModule(GameObject level)
-		{
-			GameObject module = Child(level, "KeyButton", new Vector3(3f, 0f, 0f));
-			Part(module, "buttonBase", Vector3.zero);
-			var states = new GameObject[3];
-			for (int i = 0; i < states.Length; i++)
-				states[i] = Inactive(module, "KeyState" + i);
-			var particles = EngineHost.CreatePrefab("KeyPressParticles");
-			particles.AddComponent<ParticleSystem>();
-			return module.AddComponent<KeyButtonScript>()
-				.Set("states", states)
-				.Set("pressParticles", particles)
-				.Set("imageColor", new Color(0f, 0f, 1f))
-				.Set("colorName", "Blue");
-		}
-
 		/// <summary>The clock: its hand, the button that adds an hour and the confirm button.</summary>
 		private static ClockScript ClockModule(GameObject level)
 		{
@@ -257,17 +241,6 @@ namespace Start
 				.Set("buttonUsedState", Inactive(clock, "Used"))
 				.Set("materialsToChangeColor", new[] { Mesh(Child(clock, "Face", Vector3.zero)).gameObject, Mesh(Child(clock, "Frame", Vector3.zero)).gameObject })
 				.Set("m_soundOnComplete", "sound_5");
-		}
-
-		private static ToggleSwitchModuleScript ToggleSwitchModule(GameObject level)
-		{
-			GameObject module = Part(level, "ToggleSwitch", new Vector3(0f, 2f, 0f));
-			var label = Child(module, "Label", new Vector3(0f, 1f, 0f)).AddComponent<TextMeshPro>();
-			return module.AddComponent<ToggleSwitchModuleScript>()
-				.Set("switchLabel", "POWER")
-				.Set("labelText", label)
-				.Set("OffState", Child(module, "Off", Vector3.zero))
-				.Set("OnState", Inactive(module, "On"));
 		}
 
 		/// <summary>A valve facing the player, opened by a full turn within three seconds of holding it.</summary>

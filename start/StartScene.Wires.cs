@@ -55,7 +55,6 @@ namespace Start
 			};
 			modules.AddRange(AnimationTriggers(Child(level, "AnimationTriggers", new Vector3(0f, -2f, 0f))));
 			SplineAndSprites(Child(level, "SplinesAndSprites", new Vector3(0f, -3.2f, 0f)));
-			Helpers(Child(level, "Helpers", new Vector3(0f, -6f, 0f)));
 
 			level.AddComponent<BombInfo>()
 				.Set("m_moduleSequences", new[] { new BombInfo.ModuleSequence().Set("m_modules", modules.ToArray()) })
@@ -260,52 +259,6 @@ namespace Start
 					new SwitchSprite.SpriteObject { Sprite = new Sprite { name = "Wrong" }, IsCorrect = false },
 					new SwitchSprite.SpriteObject { Sprite = new Sprite { name = "Right" }, IsCorrect = true }
 				});
-		}
-	
-		/// <summary>
-		/// The small helpers on the parts that use them: a trigger zone, a pointer area, a preview that
-		/// levitates, a part that flies off when removed, the blur effect, the slow motion switch and a particle solver that makes the colliders its particles touch blink.
-		/// </summary>
-		private static void Helpers(GameObject row)
-		{
-			Part(row, "TriggerZone", Vector3.zero).AddComponent<TriggerEventsWithoutStay>().GetComponent<BoxCollider>().isTrigger = true;
-			Child(row, "PointerArea", Vector3.zero).AddComponent<PointerHandler>();
-			Child(row, "Preview", Vector3.zero);
-			Child(row, "RemovablePart", Vector3.zero).AddComponent<ObjectVisualRemoval>();
-			Child(row, "Blur", Vector3.zero).AddComponent<PostEffectsBlur>();
-			Child(row, "Slowmo", Vector3.zero).AddComponent<SlowmoToggler>();
-			Child(row, "ObiSolver", Vector3.zero).AddComponent<Obi.ObiSolver>().gameObject.AddComponent<ColliderHighlighter>();
-			GameObject blinking = Child(row, "BlinkingCollider", Vector3.zero);
-			blinking.AddComponent<MeshRenderer>().materials = new[] { new Material((Shader)null) { color = new Color(0.5f, 0f, 0f) } };
-			blinking.AddComponent<Blinker>().highlightColor = new Color(0f, 0.5f, 0f, 0f);
-			CableDrawer(Child(row, "CableDrawer", Vector3.zero));
-		}
-
-		/// <summary>
-		/// A cable drawer whose source cable is a flat strip three units high (a start, a middle and an end
-		/// unit, split at heights 1 and 2), halved in size, as the editor's split would have baked it.
-		/// </summary>
-		private static void CableDrawer(GameObject cable)
-		{
-			var vertices = new List<Vector3>();
-			var triangles = new List<int>();
-			for (int ring = 0; ring < 4; ring++)
-			{
-				vertices.AddRange(new[] { new Vector3(0f, ring, 0f), new Vector3(-0.5f, ring, 0f), new Vector3(0.5f, ring, 0f) });
-				// Each triangle starts at the centre line of its lower ring, which sets its piece and pivot.
-				if (ring > 0)
-					foreach (int side in new[] { 1, 2 })
-						triangles.AddRange(new[] { ring * 3 - 3, ring * 3 - 3 + side, ring * 3 + side, ring * 3 - 3, ring * 3 + side, ring * 3 });
-			}
-			var mesh = new Mesh { name = "Cable", vertices = vertices.ToArray(), uv = vertices.ConvertAll(v => new Vector2(v.x + 0.5f, v.y / 3f)).ToArray(), triangles = triangles.ToArray() };
-			cable.AddComponent<MeshFilter>();
-			cable.AddComponent<MeshCollider>();
-			cable.AddComponent<MeshDrawerCable>()
-				.Set("m_meshRender", cable.AddComponent<MeshRenderer>())
-				.Set("m_origMesh", mesh)
-				.Set("m_targetMeshDataScale", 0.5f)
-				.Set("m_heightSplit", new Vector2(0.5f, 1f))
-				.GetMeshDataWithScale();
 		}
 	
 		/// <summary>

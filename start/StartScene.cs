@@ -101,8 +101,8 @@ namespace Start
 			controller.AddComponent<MacroCommandController>()
 				.Set("m_macros", new List<MacroCommandController.Macro> { new MacroCommandController.Macro { m_name = "UPDATE_SAFE_AREA" } });
 			controller.AddComponent<LoadingController>()
-				.Set("m_waiters", new List<Waiting> { RemoteConfig() })
 				.Set("m_loaders", new List<Loading> { meta, Workshop(context, loaders), LootboxData(loaders), Lootbox(context, loaders), FortuneWheel(loaders), RoomsLoader(context, loaders) })
+				.Set("m_waiters", new List<Waiting> { RemoteConfig() })
 				.Set("m_camera", camera)
 				.Set("m_useCustomSplashScreen", false)
 				.Set("m_loadingScreenController", loadingScreenController);

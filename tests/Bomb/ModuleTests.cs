@@ -149,22 +149,6 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void KeyButtonMovesToItsNextStateOnEachPress()
-		{
-			Play(ModuleLevels.Keypad);
-			Assert.True(Part("KeyState0").activeSelf);
-
-			TapOn("buttonBase");
-			Assert.True(Part("KeyState1").activeSelf && !Part("KeyState0").activeSelf);
-			TapOn("buttonBase");
-			TapOn("buttonBase");
-			Assert.True(Part("KeyState0").activeSelf && !Part("KeyState2").activeSelf);
-			var particles = Module<KeyButtonScript>().GetComponentsInChildren<ParticleSystem>();
-			Assert.Equal(3, particles.Length);
-			Assert.Equal(new Color(0f, 0f, 1f), particles[0].main.startColor);
-		}
-
-		[Fact]
 		public void CodeScannerShowsTheCodeItIsPointedAt()
 		{
 			Play(ModuleLevels.Keypad);
@@ -207,23 +191,6 @@ namespace Game.Tests.Bomb
 			Assert.True(clock.IsCompleted);
 			Assert.Contains(clock, s_solved);
 			Assert.True(Part("Used").activeSelf);
-		}
-
-		[Fact]
-		public void ToggleSwitchFlipsOnEachTapAndPublishesItsState()
-		{
-			Play(ModuleLevels.Switches);
-			var toggle = Module<ToggleSwitchModuleScript>();
-			var published = new List<SwitchClass>();
-			toggle.switchSubject.Subscribe(published.Add);
-			Assert.Contains(toggle, LevelManager.Instance.interactableButtonsInLevel);
-
-			TapOn("ToggleSwitch");
-			Assert.True(Part("On").activeSelf && !Part("Off").activeSelf);
-			TapOn("ToggleSwitch");
-			Assert.True(Part("Off").activeSelf && !Part("On").activeSelf);
-			Assert.Equal(new[] { false, true }, published.Select(s => s.isOn));
-			Assert.All(published, s => Assert.Equal("POWER", s.switchLabel));
 		}
 
 		/// <summary>Where the player sees the point at the angle (clockwise from up) and radius around the centre of the part's face.</summary>

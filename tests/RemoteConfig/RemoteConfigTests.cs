@@ -54,6 +54,16 @@ namespace Game.Tests.RemoteConfig
 		}
 
 		[Fact]
+		public void TheBuildsRemoteConfigsAreMappedAndTheirValuesSavedAsDefaults()
+		{
+			Player.Start();
+
+			var defaults = JsonConvert.DeserializeObject<Dictionary<string, string>>(PlayerPrefs.GetString(FirebaseManager.DefaultConfigsKey));
+			Assert.Equal("3", defaults["m_maxTurnWheelCount"]);
+			Assert.Contains("character_engineer", defaults["Rewards"]);
+		}
+
+		[Fact]
 		public void WaiterCompletesOnceAtItsTimeoutAndReportsLateValuesAsReceived()
 		{
 			Player.Start();
@@ -89,7 +99,7 @@ namespace Game.Tests.RemoteConfig
 			Assert.True(config.enabled);
 			Assert.Equal(new[] { 1, 2 }, config.levels);
 			var defaults = JsonConvert.DeserializeObject<Dictionary<string, string>>(PlayerPrefs.GetString(FirebaseManager.DefaultConfigsKey));
-			Assert.Equal(new Dictionary<string, string> { ["count"] = "3", ["ratio"] = "1.5", ["enabled"] = "true", ["levels"] = "[1,2]" }, defaults);
+			Assert.Equal(new[] { "3", "1.5", "true", "[1,2]" }, new[] { "count", "ratio", "enabled", "levels" }.Select(key => defaults[key]));
 			Assert.Equal("3", FirebaseManager.Instance.GetConfig("count"));
 			Assert.Equal(new[] { "remote_config_applied" }, Events);
 		}
