@@ -11,8 +11,8 @@ namespace Start
 	public static partial class StartScene
 	{
 		/// <summary>
-		/// The level the start builds the bomb for (its LevelsConfig entry) and its modules, sequence by
-		/// sequence, then its bad and neutral modules, as the level's prefab holds them.
+		/// The first level's bomb and its modules, sequence by sequence, then its bad and neutral modules,
+		/// as the level's prefab holds them.
 		/// </summary>
 		public static class BombLevel
 		{
@@ -26,7 +26,7 @@ namespace Start
 			public const string GoalText = "DEFUSE THE BOMB";
 		}
 
-		/// <summary>The tool the panel module needs and a better one of the same kind.</summary>
+		/// <summary>The tool the panel's button needs and a better one of the same kind.</summary>
 		public const string ScrewdriverId = "tool_screwdriver_1";
 		public const string GoldenScrewdriverId = "tool_screwdriver_2";
 
@@ -44,11 +44,11 @@ namespace Start
 			blinking.name = nameof(BlinkingObjectsConfig);
 			EngineHost.RegisterResource(nameof(BlinkingObjectsConfig), blinking);
 
-			var levels = s_levels = ScriptableObject.CreateInstance<LevelsConfig>();
-			levels.levels = new List<Level> { new Level { level_number = 1, level_name = BombLevel.Name } };
-			levelPrefab = LevelPrefab(levels.levels[0].level_name);
-			levels.levels.AddRange(ModuleLevelEntries());
-			AddWireLevels(levels, ref levelPrefab);
+			s_levels = ScriptableObject.CreateInstance<LevelsConfig>();
+			s_levels.levels = new List<Level>();
+			levelPrefab = LevelPrefab(BombLevel.Name);
+			ModuleLevelPrefabs();
+			WiresLevelPrefab();
 
 			var bonusLevels = ScriptableObject.CreateInstance<BonusLevelsConfig>();
 			bonusLevels.BonusLevels = new[]
@@ -70,6 +70,15 @@ namespace Start
 				.Set("bonusLevelGiftsToIcons", giftsToIcons);
 		}
 
+		/// <summary>The bombs by level: level N plays the bomb of the Nth name (and after the last, the levels go round them again).</summary>
+		public static readonly string[] Levels =
+		{
+			BombLevel.Name, ModuleLevels.HoldButton, ModuleLevels.Keypad, ModuleLevels.Switches, ModuleLevels.Removables, ModuleLevels.Timer,
+			ModuleLevels.Clock, ModuleLevels.PressureMeter, ModuleLevels.ScreenProtector, ModuleLevels.CapScrews, ModuleLevels.Buttons,
+			ModuleLevels.Bioshok, ModuleLevels.MovingKey, ModuleLevels.HourGlass, ModuleLevels.InsertChip, ModuleLevels.ConnectAPlug,
+			ModuleLevels.SlotMachine, ModuleLevels.ParkingJam, ModuleLevels.Ikea, ModuleLevels.Dots, WiresLevel.Name
+		};
+
 		/// <summary>The levels' config asset, which the level manager reads too.</summary>
 		private static LevelsConfig s_levels;
 
@@ -81,8 +90,8 @@ namespace Start
 			s_instruments = ScriptableObject.CreateInstance<ModuleInstruments>();
 			s_instruments.Configs = new List<ModuleInstrument>
 			{
-				Tool(GoldenScrewdriverId, ModuleType.RotationModule, 1, 10),
-				Tool(ScrewdriverId, ModuleType.RotationModule, 0, 0)
+				Tool(GoldenScrewdriverId, ModuleType.Button, 1, 10),
+				Tool(ScrewdriverId, ModuleType.Button, 0, 0)
 			};
 		}
 
@@ -102,25 +111,16 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The level's prefab: the bomb with its modules, each with its colliding parts, laid out before
-		/// the game camera (the panel left, the numpad right).
+		/// The first level's prefab: the bomb with its modules, each with its colliding parts, laid out before
+		/// the game camera (the panel's button, tapped through its states, left; the numpad right).
 		/// </summary>
 		private static GameObject LevelPrefab(string name)
 		{
 			GameObject level = EngineHost.CreatePrefab(name);
 			level.layer = 9;
 
-			GameObject panel = Child(level, BombLevel.PanelModule, new Vector3(-2f, 0f, 0f));
-			GameObject zoomButton = Part(panel, "ZoomButton", new Vector3(0f, 1f, 0f));
-			GameObject lever = Part(panel, "Lever", new Vector3(0f, -1f, 0f));
-			lever.AddComponent<BlinkingObject>();
-			var panelModule = panel.AddComponent<GameModeModule>()
-				.Set("m_zoomButton", zoomButton)
-				.Set("m_workWithoutButtonOnStart", false)
-				.Set("m_interactObjects", new[] { lever })
-				.Set("m_zoomOffset", new Vector3(2f, 0f, -3f))
-				.Set("m_soundOnComplete", "sound_5")
-				.Set("m_soundOnUse", "ButtonClick");
+			ButtonModuleScript panelModule = ButtonModule(level, BombLevel.PanelModule, new Vector3(-2f, 0f, 0f), false, 0f);
+			panelModule.gameObject.AddComponent<BlinkingObject>();
 
 			GameObject numpad = Child(level, BombLevel.NumpadModule, new Vector3(2f, 0f, 0f));
 			var pads = new List<Numpad.Pad>();

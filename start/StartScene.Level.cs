@@ -20,8 +20,8 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The game scene's level loop: the bombs' root with the played level's bomb in its holder (and
-		/// its explosion), the level's package of bombs (the level's prefab as an addressable), the level
+		/// The game scene's level loop: the bombs' root with the first level's bomb in its holder (and
+		/// its explosion), the package of the levels' bombs (their prefabs as addressables), the level
 		/// manager with its screens, configs and the level's UI (the ready window), the room that offers
 		/// the level on the menu, and the main background. Built with the bomb level, after the screens.
 		/// </summary>
@@ -35,18 +35,23 @@ namespace Start
 			var level = Object.Instantiate(levelPrefab, holder.transform);
 			level.name = levelPrefab.name;
 
-			levelPrefab.GetComponent<BombInfo>().code = levelPrefab.name;
-			levelPrefab.GetComponent<BombInfo>().time = LevelLoop.BombTime;
-			level.GetComponent<BombInfo>().code = levelPrefab.name;
-			level.GetComponent<BombInfo>().time = LevelLoop.BombTime;
-			EngineHost.RegisterResource(levelPrefab.name, levelPrefab);
+			GameObject[] prefabs = Levels.Select(name => name == BombLevel.Name ? levelPrefab : ModuleLevels.Prefabs[name]).ToArray();
+			foreach (GameObject bomb in prefabs.Append(level))
+			{
+				bomb.GetComponent<BombInfo>().code = bomb.name;
+				bomb.GetComponent<BombInfo>().time = LevelLoop.BombTime;
+			}
+			foreach (GameObject prefab in prefabs)
+				EngineHost.RegisterResource(prefab.name, prefab);
+			// Each level's bomb (the scene's for the first level), with as many kinds of module to solve as the bomb with the fewest has.
 			var package = ScriptableObject.CreateInstance<BombsLevelConfigAddressable>();
 			package.UseBombsExtraTime = true;
-			package.allBombsInfo = new[]
+			package.allBombsInfo = prefabs.Select((prefab, i) => new BombsLevelConfigAddressable.BombInfo
 			{
-				new BombsLevelConfigAddressable.BombInfo { bombInfo = level.GetComponent<BombInfo>(), Prefab = new AssetReferenceGameObject(levelPrefab.name) }
-			};
-			package.modules = level.GetComponent<BombInfo>().ModuleSequences.SelectMany(s => s.Modules).Select(m => m.ModuleType).Distinct().Count();
+				bombInfo = (i == 0 ? level : prefab).GetComponent<BombInfo>(),
+				Prefab = new AssetReferenceGameObject(prefab.name)
+			}).ToArray();
+			package.modules = prefabs.Min(prefab => prefab.GetComponent<BombInfo>().ModuleSequences.SelectMany(s => s.Modules).Select(m => m.ModuleType).Distinct().Count());
 
 			installer
 				.Set("bombsLevelConfig", package)

@@ -39,10 +39,10 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The module levels' prefabs and their LevelsConfig entries (numbered after the first level), and
-		/// the finish object the modules spawn on their completion.
+		/// The module levels' prefabs (the levels after the first, in this order), and the finish object the
+		/// modules spawn on their completion.
 		/// </summary>
-		private static IEnumerable<Level> ModuleLevelEntries()
+		private static void ModuleLevelPrefabs()
 		{
 			var finish = EngineHost.CreatePrefab("FinishButtonManager");
 			finish.AddComponent<TutorialModuleButtonScript>();
@@ -73,10 +73,6 @@ namespace Start
 			ModuleLevel(ModuleLevels.ParkingJam, level => new ModuleClass[] { ScrewCrossModule(level) });
 			ModuleLevel(ModuleLevels.Ikea, level => new ModuleClass[] { IkeaModule(level) });
 			ModuleLevel(ModuleLevels.Dots, level => new ModuleClass[] { DotsModule(level) });
-
-			int number = 2;
-			foreach (string name in ModuleLevels.Prefabs.Keys)
-				yield return new Level { level_number = number++, level_name = name };
 		}
 
 		/// <summary>A level's bomb: its modules in one sequence, with a bad and a neutral timer.</summary>

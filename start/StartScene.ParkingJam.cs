@@ -7,8 +7,8 @@ namespace Start
 	public static partial class StartScene
 	{
 		/// <summary>
-		/// The jam's scene, its pool and its hint, the cross screw and three cars: one that drives out, a
-		/// block that hides and a red one that rises away.
+		/// The jam's scene, its pool and its hint, the cross screw and three cars, each with its config and
+		/// the body its prototype gives: one that drives out, a block that hides and a red one that rises away.
 		/// </summary>
 		private static ScrewCross ScrewCrossModule(GameObject level)
 		{
@@ -26,13 +26,13 @@ namespace Start
 				config.TargetShape = new ParkingJamItemConfig.Shape { RShape = new List<Vector2Int> { new Vector2Int(0, 0), new Vector2Int(0, 1) } };
 				config.Protatypes = new List<ParkingJamItemConfig.Protatype> { new ParkingJamItemConfig.Protatype { Length = 2, Item = body } };
 				GameObject car = Child(jam, "Car" + type, new Vector3(cars.Count * 2f - 2f, -3f, 0f));
-				var item = car.AddComponent<ParkingJamItem>()
-					.Set("m_mesh", Child(car, "Mesh", Vector3.zero))
+				GameObject mesh = Child(car, "Mesh", Vector3.zero);
+				Mesh(Child(mesh, "CarBody", Vector3.zero));
+				cars.Add(car.AddComponent<ParkingJamItem>()
+					.Set("m_mesh", mesh)
 					.Set("m_animator", car.AddComponent<Animator>())
-					.Set("m_rigidbody", car.AddComponent<Rigidbody>());
-				item.Create(config);
-				item.Initialize();
-				cars.Add(item);
+					.Set("m_rigidbody", car.AddComponent<Rigidbody>())
+					.Set("m_config", config));
 			}
 			jam.AddComponent<ParkingJamUiController>()
 				.Set("m_hint", Inactive(jam, "Hint"))

@@ -150,7 +150,7 @@ namespace Start
 				item.TMPROText = PrefabChild<TextMeshProUGUI>(item.gameObject, "Text");
 				return item;
 			}
-			var items = new List<InstructionStepItem> { Item(ModuleType.RotationModule), Item(ModuleType.Numpad) };
+			var items = new List<InstructionStepItem> { Item(ModuleType.Button), Item(ModuleType.Numpad) };
 			items[1].step = items[1].step1 = items[1].step2 = 1;
 			var checkMark = PrefabChild<Image>(step, "CheckMark").gameObject;
 			checkMark.SetActive(false);

@@ -5,7 +5,7 @@ namespace Start
 {
 	/// <summary>
 	/// The wire and plug level: a bomb whose one sequence holds the wire and plug modules, laid out before
-	/// the game camera, as the level's prefab holds them. The game scene builds the level the player plays.
+	/// the game camera, as the level's prefab holds them.
 	/// </summary>
 	public static partial class StartScene
 	{
@@ -25,24 +25,14 @@ namespace Start
 			public const int DragLayer = 13;
 		}
 
-		/// <summary>The level the game scene builds (its LevelsConfig name); the first level by default.</summary>
-		public static string PlayedLevel = BombLevel.Name;
-
-		/// <summary>Adds the wire level to the levels; its prefab replaces the level's when it is the one played.</summary>
-		private static void AddWireLevels(LevelsConfig levels, ref GameObject levelPrefab)
+		/// <summary>The wire level's prefab, the last level's bomb, with the drawing settings its wires read.</summary>
+		private static void WiresLevelPrefab()
 		{
 			EngineHost.LayerNames[WiresLevel.InteractiveLayer] = "Interactive";
 			var gameplay = ScriptableObject.CreateInstance<Module.GameplayConfigsV2>();
 			gameplay.name = nameof(Module.GameplayConfigsV2);
 			gameplay.DrawingSettings.Mask = 1 << WiresLevel.WireObstacleLayer;
 			EngineHost.RegisterResource(nameof(Module.GameplayConfigsV2), gameplay);
-			levels.levels.Add(new Level { level_number = levels.levels.Count + 1, level_name = WiresLevel.Name });
-			if (PlayedLevel == WiresLevel.Name)
-				levelPrefab = WiresLevelPrefab();
-		}
-
-		private static GameObject WiresLevelPrefab()
-		{
 			GameObject level = EngineHost.CreatePrefab(WiresLevel.Name);
 			level.layer = 9;
 			var modules = new List<ModuleClass>
@@ -64,7 +54,7 @@ namespace Start
 				.Set("_startShowTime", 60f)
 				.Set("m_bombAnimator", level.AddComponent<Animator>())
 				.Set("m_endAnimator", level.AddComponent<Animator>());
-			return level;
+			ModuleLevels.Prefabs[WiresLevel.Name] = level;
 		}
 
 		private static Material DissolveMaterial()

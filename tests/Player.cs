@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Lean.Touch;
 using UnityEngine;
 using Xunit;
@@ -30,6 +32,37 @@ namespace Game.Tests
 			bool loaded = false;
 			Object.FindObjectOfType<LoadingController>().OnLoadCompleteEvent += () => loaded = true;
 			Assert.True(EngineHost.RunUntil(() => loaded, 30f), "the modules did not load");
+		}
+
+		/// <summary>
+		/// Starts the game and plays the level of the number: the player picks it on the marketing panel (the level
+		/// typed, its button, reload, close), presses play on the menu (and on the lobby, where it opens) and taps the
+		/// ready window; the level's bomb is started and its solved modules are listed.
+		/// </summary>
+		public static List<ModuleClass> PlayLevel(int level)
+		{
+			Start();
+			var menu = Object.FindObjectOfType<MenuScreen>();
+			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
+			EngineHost.ClickGui("Marketing DevUI");
+			EngineHost.RunFrames(2);
+			EngineHost.TypeGui(level.ToString());
+			foreach (string button in new[] { "Level (" + level + ")", "reload", "close" })
+			{
+				EngineHost.Frame();
+				EngineHost.ClickGui(button);
+				EngineHost.RunFrames(2);
+			}
+			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+			EngineHost.Frame();
+			Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "PlayButton" && b.transform.parent.name == "LobbyScreen")?.onClick.Invoke();
+			Input.SetMouseButton(0, true);
+			EngineHost.Frame();
+			Input.SetMouseButton(0, false);
+			EngineHost.Frame();
+			var solved = new List<ModuleClass>();
+			BombGameManager.instance.CurrentBomb.OnModuleCompleted += (bomb, module) => solved.Add(module);
+			return solved;
 		}
 
 		/// <summary>

@@ -685,11 +685,12 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         
         CurrentBombAsset = allBombInfos[bombIndex].Prefab;
 
-        // A bomb played before gives way to a fresh one from its prefab, in the same holder.
-        if (m_CurrentBombObject != null)
+        // A bomb played before, or the scene's bomb when the level's is another, gives way to a fresh one from its prefab, in the same holder.
+        GameObject shownBomb = m_CurrentBombObject != null ? m_CurrentBombObject : m_bombsRoot.GetComponentInChildren<BombInfo>().gameObject;
+        if (m_CurrentBombObject != null || shownBomb != currentBomb.gameObject)
         {
-            Transform holder = m_CurrentBombObject.transform.parent;
-            Destroy(m_CurrentBombObject);
+            Transform holder = shownBomb.transform.parent;
+            Destroy(shownBomb);
             holder.localRotation = Quaternion.identity;
             currentBomb = m_DiContainer.InstantiatePrefab(CurrentBombPrefab, holder).GetComponent<BombInfo>();
         }
@@ -1017,6 +1018,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         useBombsExtraTime = currentConfig.UseBombsExtraTime;
         allBombInfos = currentConfig.allBombsInfo.Where(b =>
             !m_gameConfig.UnsafeBombsIds.Contains(b.bombInfo.code.ToLower()) && !b.IsDummpy).ToArray();
+        // Each level plays its own bomb of the package; past the last bomb the levels go round them again.
+        allBombInfos = new[] { allBombInfos[(levelId - 1) % allBombInfos.Length] };
 
         try
         {

@@ -578,7 +578,7 @@ public class BombInfo : MonoBehaviour
 				}
 			}
 		}
-		if (m_forceLockRotation)
+		if (m_forceLockRotation || m_moduleSequences.Any(sequence => sequence.Modules.Any(module => module.IsLockRotation)))
 		{
 			return false;
 		}

@@ -193,12 +193,15 @@ public abstract partial class ModuleClass : MonoBehaviour
     /// </summary>
     private void OnFingerDown(LeanFinger finger)
     {
+        // A finger pressed on the active module is the module's: the bomb does not turn under it.
+        IsLockRotation = IsModuleActive && !completed && Physics.Raycast(m_mainCamera.ScreenPointToRay(finger.ScreenPosition), out m_hit, 100) && m_hit.transform.IsChildOf(transform);
         if (InteractionControlled && IsModuleActive && !completed)
             StartTap(finger);
     }
 
     private void OnFingerUp(LeanFinger finger)
     {
+        IsLockRotation = false;
         if (InteractionControlled && IsModuleActive)
             EndTap(finger);
     }

@@ -1,4 +1,4 @@
-// UnityEngine.GUILayout (the immediate-mode GUI that OnGUI draws): plain stand-in; each pass keeps the texts of the controls drawn (EngineHost.GuiDrawn), and a button whose text the host clicked (EngineHost.ClickGui) answers true in the next pass; no text is typed.
+// UnityEngine.GUILayout (the immediate-mode GUI that OnGUI draws): plain stand-in; each pass keeps the texts of the controls drawn (EngineHost.GuiDrawn), and a button whose text the host clicked (EngineHost.ClickGui) answers true in the next pass; the text the host typed (EngineHost.TypeGui) goes into the next text field drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -8,6 +8,8 @@ namespace UnityEngine
 		internal static readonly List<string> Drawn = new List<string>();
 
 		internal static string Clicked;
+
+		internal static string Typed;
 
 		public static Vector2 BeginScrollView(Vector2 scrollPosition) => scrollPosition;
 
@@ -19,6 +21,8 @@ namespace UnityEngine
 
 		public static string TextField(string text)
 		{
+			if (Typed != null)
+				(text, Typed) = (Typed, null);
 			Drawn.Add(text);
 			return text;
 		}

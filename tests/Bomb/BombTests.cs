@@ -25,7 +25,7 @@ namespace Game.Tests.Bomb
 		/// <summary>The game scene's container, where the bomb game installer binds.</summary>
 		private static T Resolve<T>() => Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene).Container.Resolve<T>();
 
-		private static GameModeModule Panel => Bomb.GetComponentInChildren<GameModeModule>();
+		private static ButtonModuleScript Panel => Bomb.GetComponentInChildren<ButtonModuleScript>();
 
 		private static Numpad.Numpad Numpad => Bomb.GetComponentInChildren<Numpad.Numpad>();
 
@@ -33,6 +33,14 @@ namespace Game.Tests.Bomb
 
 		/// <summary>The player taps where the part is seen on the screen.</summary>
 		private static void TapOn(GameObject part) => LeanTouch.Tap(Camera.main.WorldToScreenPoint(part.transform.position));
+
+		/// <summary>The player taps the panel's button through its three states; it completes a moment after.</summary>
+		private static void SolvePanel()
+		{
+			for (int tap = 0; tap < 3; tap++)
+				TapOn(Part(BombLevel.PanelModule));
+			EngineHost.RunFor(1f);
+		}
 
 		/// <summary>
 		/// The player starts the level from the menu and taps its ready window: the level manager sets the bomb up
@@ -77,24 +85,20 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void TapReachesTheModuleUnderTheFingerOnceWhileItIsActive()
+		public void TapReachesTheModuleUnderTheFingerWhileItIsActive()
 		{
 			StartGame();
-			GameObject zoomButton = Part("ZoomButton");
+			GameObject button = Part(BombLevel.PanelModule);
 
-			TapOn(zoomButton);
-			Assert.Equal(GameModeModule.ZoomState.ZoomedOut, Panel.CurZoomState);
+			TapOn(button);
+			Assert.False(Part("State1").activeSelf);
 
 			Solve();
-			TapOn(zoomButton);
-			Assert.Equal(GameModeModule.ZoomState.ZoomedIn, Panel.CurZoomState);
+			TapOn(button);
+			Assert.True(Part("State1").activeSelf);
 
 			LeanTouch.Tap(new Vector2(10f, 10f));
-			Assert.Equal(GameModeModule.ZoomState.ZoomedIn, Panel.CurZoomState);
-
-			Panel.IsCompleted = true;
-			TapOn(zoomButton);
-			Assert.Equal(GameModeModule.ZoomState.ZoomedIn, Panel.CurZoomState);
+			Assert.True(Part("State1").activeSelf && !Part("State2").activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
@@ -105,7 +109,7 @@ namespace Game.Tests.Bomb
 			var solved = Solve();
 			EngineHost.RunFrames(2);
 
-			Panel.IsCompleted = true;
+			SolvePanel();
 			Assert.Equal(new ModuleClass[] { Panel }, solved);
 			var feedback = Object.FindObjectOfType<FeedbackView>();
 			Assert.Contains(feedback.GetComponentInChildren<TextMeshProUGUI>().text, new[] { "GREAT!", "3 USES!", "4 USES!", "5 USES!", "6 USES!", "7 USES!", "8 USES!", "9 USES!" });
@@ -115,7 +119,8 @@ namespace Game.Tests.Bomb
 
 			Assert.True(Numpad.IsStarted);
 			Assert.True(Part("Pad0").activeInHierarchy);
-			Numpad.Demine();
+			TapOn(Part("Pad0"));
+			TapOn(Part("Pad1"));
 			Assert.Equal(new ModuleClass[] { Panel, Numpad }, solved);
 			Assert.Equal(1f, Bomb.GetCompletedProgress());
 			EngineHost.RunFor(3f);
@@ -128,8 +133,7 @@ namespace Game.Tests.Bomb
 		{
 			StartGame();
 			Solve();
-			Panel.IsCompleted = true;
-			EngineHost.RunFrames(2);
+			SolvePanel();
 			var failed = new List<ModuleClass>();
 			Numpad.OnFailed += failed.Add;
 
@@ -145,44 +149,24 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void ZoomGatedModuleIsPlayedOnlyZoomedIn()
-		{
-			StartGame();
-			Solve();
-			Assert.True(Panel.ZoomSupported);
-			Assert.True(Panel.NeedZoomIn);
-
-			TapOn(Part("ZoomButton"));
-			Assert.False(Panel.NeedZoomIn);
-
-			Panel.RotateAndZoom(false);
-			Assert.Equal(GameModeModule.ZoomState.ZoomOutProcess, Panel.CurZoomState);
-			TapOn(Part("ZoomButton"));
-			Assert.Equal(GameModeModule.ZoomState.ZoomOutProcess, Panel.CurZoomState);
-			EngineHost.RunFor(1f);
-			Assert.Equal(GameModeModule.ZoomState.ZoomedOut, Panel.CurZoomState);
-			Assert.True(Panel.NeedZoomIn);
-		}
-
-		[Fact]
 		public void ModuleShowsItsToolMovesItWithTheFingerAndRemovesItAfter()
 		{
 			string data = Player.NewDataFolder();
 			StartGame(data);
 			Solve();
 			var controller = Resolve<InstrumentsController>();
-			GameObject lever = Part("Lever");
+			GameObject button = Part(BombLevel.PanelModule);
 
-			Assert.True(Panel.TryStartInteract(lever));
+			Assert.True(Panel.TryStartInteract(button));
 			Instrument tool = controller.CurrentInstrument;
 			Assert.StartsWith(ScrewdriverId, tool.name);
 			Assert.True(tool.IsInteraction.Value);
 
-			LeanFinger finger = LeanTouch.Down(0, Camera.main.WorldToScreenPoint(lever.transform.position));
-			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(Part("ZoomButton").transform.position));
-			Assert.Equal(Part("ZoomButton").transform.position.y, tool.transform.position.y, 3);
+			LeanFinger finger = LeanTouch.Down(0, Camera.main.WorldToScreenPoint(button.transform.position));
+			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(Part("Pad0").transform.position));
+			Assert.Equal(Part("Pad0").transform.position.y, tool.transform.position.y, 3);
 
-			Panel.TryStopInteract(lever);
+			Panel.TryStopInteract(button);
 			Assert.Null(controller.CurrentInstrument);
 			EngineHost.RunFor(0.5f);
 			Assert.True(tool == null);
@@ -191,7 +175,7 @@ namespace Game.Tests.Bomb
 			Assert.Equal(new[] { ScrewdriverId, GoldenScrewdriverId }, controller.InstrumentsConfig.Configs.Select(c => c.m_id));
 			Object.FindObjectOfType<GetInstrumentGift>().Apply(golden);
 			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
-			Panel.TryStartInteract(lever);
+			Panel.TryStartInteract(button);
 			Assert.StartsWith(GoldenScrewdriverId, controller.CurrentInstrument.name);
 
 			StartGame(data);
@@ -203,7 +187,7 @@ namespace Game.Tests.Bomb
 		{
 			StartGame();
 			Solve();
-			var blinking = Part("Lever").GetComponent<BlinkingObject>();
+			var blinking = Panel.GetComponent<BlinkingObject>();
 			var effect = Camera.main.GetComponent<CameraBlinkingObjects>();
 
 			EngineHost.RunFor(0.9f);

@@ -17,28 +17,11 @@ namespace Game.Tests.Bomb
 		private static BombInfo s_bomb;
 		private static List<ModuleClass> s_solved;
 
-		/// <summary>
-		/// The game starts, its game scene's level gives way to the named level, built from its prefab
-		/// by the scene's container, and the player starts solving its bomb.
-		/// </summary>
+		/// <summary>The player plays the named level from the menu; its bomb is started.</summary>
 		private static BombInfo Play(string level)
 		{
-			Player.Start();
-			Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<BombInfo>() != null, 5f), "the game scene did not load");
-			s_bomb = Object.FindObjectOfType<BombInfo>();
-			if (level != BombLevel.Name)
-			{
-				Object.Destroy(s_bomb.gameObject);
-				EngineHost.Frame();
-				var context = Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene);
-				s_bomb = context.Container.InstantiatePrefab(ModuleLevels.Prefabs[level]).GetComponent<BombInfo>();
-				EngineHost.Frame();
-			}
-			s_solved = new List<ModuleClass>();
-			s_bomb.SetupModuleCompletion(s_solved.Add, m => { }, m => { });
-			s_bomb.StartSolveBomb();
-			EngineHost.Frame();
-			return s_bomb;
+			s_solved = Player.PlayLevel(System.Array.IndexOf(Levels, level) + 1);
+			return s_bomb = BombGameManager.instance.CurrentBomb;
 		}
 
 		private static T Module<T>() where T : ModuleClass => s_bomb.GetComponentInChildren<T>();
@@ -296,8 +279,9 @@ namespace Game.Tests.Bomb
 		public void NumpadCompletesWhenItsSequencePadsArePressed()
 		{
 			Play(BombLevel.Name);
-			s_bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
-			EngineHost.Frame();
+			for (int tap = 0; tap < 3; tap++)
+				TapOn(BombLevel.PanelModule);
+			EngineHost.RunFor(1f);
 			var numpad = Module<Numpad.Numpad>();
 
 			TapOn("Pad1");

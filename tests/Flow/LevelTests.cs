@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Lean.Touch;
 using System.Linq;
 using Model.Item.Currency;
 using Model.User;
@@ -57,11 +59,11 @@ namespace Game.Tests.Flow
 			Assert.True(ReadyWindow.activeSelf);
 			Assert.Equal("1:00", Game.clockText.text);
 			Assert.Single(Game.GetComponentInChildren<InstructionsPanel>(true).instructionStepsParent.GetComponentsInChildren<InstructionUIHelper>(true));
-			Assert.False(Bomb.GetComponentInChildren<GameModeModule>().IsStarted);
+			Assert.False(Bomb.GetComponentInChildren<ButtonModuleScript>().IsStarted);
 
 			Press(new Vector2(10f, 10f));
 			Assert.False(ReadyWindow.activeSelf);
-			Assert.True(Bomb.GetComponentInChildren<GameModeModule>().IsStarted);
+			Assert.True(Bomb.GetComponentInChildren<ButtonModuleScript>().IsStarted);
 			EngineHost.RunFor(2f);
 			Assert.Equal("0:58", Game.clockText.text);
 
@@ -79,12 +81,28 @@ namespace Game.Tests.Flow
 			Press(new Vector2(10f, 10f));
 		}
 
-		/// <summary>The player solves the bomb's modules one after the other; the defused bomb goes after a while (longer on the first level).</summary>
+		private static void TapOn(string part) => LeanTouch.Tap(Player.OnScreen(Bomb.GetComponentsInChildren<Transform>().First(t => t.name == part).gameObject));
+
+		/// <summary>
+		/// The parts the player taps, in turn, to solve the bombs of the levels played here (the first, the seventh and
+		/// the eleventh); on the first, the numpad comes a second after the panel's button.
+		/// </summary>
+		private static readonly Dictionary<string, string[]> Taps = new Dictionary<string, string[]>
+		{
+			[BombLevel.Name] = new[] { BombLevel.PanelModule, BombLevel.PanelModule, BombLevel.PanelModule, null, "Pad0", "Pad1" },
+			[ModuleLevels.Clock] = new[] { "HourButton", "HourButton", "HourButton", "ConfirmButton" },
+			[ModuleLevels.Buttons] = new[] { "Button", "Button", "Button", "ButtonPressed" }
+		};
+
+		/// <summary>The player solves the level's bomb with taps; the defused bomb goes after a while (longer on the first level).</summary>
 		private static void SolveBomb(float defuseTime = 3f)
 		{
-			Bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
-			EngineHost.Frame();
-			Bomb.GetComponentInChildren<Numpad.Numpad>().Demine();
+			foreach (string part in Taps[Bomb.name])
+			{
+				if (part != null)
+					LeanTouch.Tap(Player.OnScreen(Bomb.GetComponentsInChildren<Transform>().First(t => t.name == part).gameObject));
+				EngineHost.RunFor(part != null ? 0.3f : 1f);
+			}
 			EngineHost.RunFor(defuseTime);
 		}
 
@@ -117,7 +135,7 @@ namespace Game.Tests.Flow
 		public void SolvingTheBombsModulesDefusesItAndCompletesAndSavesTheLevelAndItsLootboxLeadsToTheNextLevel()
 		{
 			PlayLevel();
-			Assert.Equal(2, Game.ModulesLeft);
+			Assert.Equal(1, Game.ModulesLeft);
 			SolveBomb(9f);
 
 			Assert.False(Game.IsTimerRunning);
@@ -172,7 +190,7 @@ namespace Game.Tests.Flow
 			Assert.False(Find("LosePanel").activeInHierarchy);
 			Assert.True(Game.mainScreen.activeSelf);
 			Assert.True(ReadyWindow.activeSelf);
-			Assert.False(Bomb.transform.parent.GetComponent<ExplosionController>().IsExploded && Bomb.GetComponentInChildren<GameModeModule>().IsCompleted);
+			Assert.DoesNotContain(Bomb.GetComponentsInChildren<ModuleClass>(), module => module.IsCompleted);
 			Press(new Vector2(10f, 10f));
 			Assert.True(Game.IsTimerRunning);
 
@@ -239,7 +257,7 @@ namespace Game.Tests.Flow
 			PlayLevel();
 			EngineHost.RunFor(LevelLoop.BombTime + 1f);
 			Assert.True(Game.extraLifeWindow.gameObject.activeSelf);
-			Assert.False(Bomb.transform.parent.GetComponent<ExplosionController>().IsExploded);
+			Assert.DoesNotContain(Bomb.GetComponentsInChildren<ModuleClass>(), module => module.IsCompleted);
 
 			Button("ReviveAdButton").onClick.Invoke();
 			EngineHost.RunFor(2f);

@@ -1,3 +1,5 @@
+using static Start.StartScene;
+using Lean.Touch;
 using System.Linq;
 using TMPro;
 using UnityEngine;
@@ -52,13 +54,16 @@ namespace Game.Tests.Screens
 			var slider = Screens.Get<Slider>(Window + "ProgressBar/Slider");
 			Assert.Equal("0%", Screens.Get<TMP_Text>(Window + "ProgressBar/Text").text);
 
-			bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
+			void TapOn(string part) => LeanTouch.Tap(Player.OnScreen(bomb.GetComponentsInChildren<Transform>().First(t => t.name == part).gameObject));
+			for (int tap = 0; tap < 3; tap++)
+				TapOn(BombLevel.PanelModule);
 			EngineHost.RunFor(1f);
 			Assert.Equal(0.5f, slider.value);
 			Assert.Equal("50%", Screens.Get<TMP_Text>(Window + "ProgressBar/Text").text);
 			Assert.False(Screens.Get(Window + "ProgressBar/LevelCompleteCard").activeSelf);
 
-			bomb.GetComponentInChildren<Numpad.Numpad>().Demine();
+			TapOn("Pad0");
+			TapOn("Pad1");
 			EngineHost.RunFor(1f);
 			Assert.Equal(1f, slider.value);
 			Assert.True(Screens.Get(Window + "ProgressBar/LevelCompleteCard").activeSelf);

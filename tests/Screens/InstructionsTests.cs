@@ -21,7 +21,7 @@ namespace Game.Tests.Screens
 			InstructionUIHelper second = panel.InstantiateInstruction();
 			panel.ToggleShowInstructionSteps(true);
 			Assert.True(panel.instructionsStepsPanel.activeSelf);
-			Assert.Equal("1. ", first.transform.Find("Steps/RotationModule/Text").GetComponent<TMP_Text>().text);
+			Assert.Equal("1. ", first.transform.Find("Steps/Button/Text").GetComponent<TMP_Text>().text);
 			Assert.Equal("2. ", first.transform.Find("Steps/Numpad/Text").GetComponent<TMP_Text>().text);
 
 			panel.SelectInstruction(0);

@@ -9,24 +9,12 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests.Wires
 {
-	/// <summary>The player plays the wire level: its bomb's modules start and are solved with the finger.</summary>
-	public class WireTests : IDisposable
+	/// <summary>The player plays the wire level, the last: its bomb's modules start and are solved with the finger.</summary>
+	public class WireTests
 	{
-		private static BombInfo Bomb => Object.FindObjectOfType<BombInfo>();
+		private static BombInfo Bomb => BombGameManager.instance.CurrentBomb;
 
-		private readonly List<ModuleClass> m_solved = new List<ModuleClass>();
-
-		public WireTests()
-		{
-			PlayedLevel = WiresLevel.Name;
-			Player.Start();
-			Assert.True(EngineHost.RunUntil(() => Bomb != null, 5f), "the game scene did not load");
-			Bomb.SetupModuleCompletion(m_solved.Add, m => { }, m => { });
-			Bomb.StartSolveBomb();
-			EngineHost.RunFrames(2);
-		}
-
-		public void Dispose() => PlayedLevel = BombLevel.Name;
+		private readonly List<ModuleClass> m_solved = Player.PlayLevel(Levels.Length);
 
 		private static T Module<T>() where T : ModuleClass => Bomb.GetComponentInChildren<T>();
 

@@ -166,6 +166,8 @@ namespace Valve
         {
             Select(finger.ScreenPosition);
             lastAngle = currentAngle;
+            // The valve held under the finger does not let the bomb turn.
+            IsLockRotation = isSelected;
         }
 
         private void OnFingerSet(LeanFinger finger)
@@ -180,7 +182,7 @@ namespace Valve
 
         private void OnFingerUp(LeanFinger finger)
         {
-            isSelected = false;
+            isSelected = IsLockRotation = false;
         }
     }
 }
