@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using Installers;
 using TMPro;
@@ -124,6 +125,12 @@ namespace Start
 			SoundButton(lootbox.gameObject, "CloseButton").onClick.AddListener(lootbox.Close);
 
 			var gameConfig = ScriptableObject.CreateInstance<GameConfig>();
+			// The levels' awards, each shown as one of the gift configs.
+			gameConfig.AwardConfig = new List<GameConfig.Award>
+			{
+				new GameConfig.Award { level = 4, type = (int)GiftResource.GiftType.Coins, triggerType = (int)GiftTriggerType.Level, view = new GiftViewConfig { giftName = "coins_100" } },
+				new GameConfig.Award { level = 8, type = (int)GiftResource.GiftType.Tool_1, triggerType = (int)GiftTriggerType.Level, view = new GiftViewConfig { giftName = "tools_hammer" } }
+			};
 			var profit = ScriptableObject.CreateInstance<LevelSoftMoneyProfit>()
 				.Set("m_baseProfit", LevelLoop.BaseProfit)
 				.Set("m_profitPerLevel", LevelLoop.ProfitPerLevel);

@@ -129,6 +129,8 @@ namespace Game.Tests.Bomb
 			TapOn("Confirm");
 			Assert.True(keypad.IsCompleted);
 			Assert.Contains(keypad, s_solved);
+			// The keypad was the bomb's last module to solve: the bomb is defused.
+			Assert.Equal(0, Object.FindObjectOfType<GameScreen>().ModulesLeft);
 		}
 
 		[Fact]

@@ -154,6 +154,9 @@ namespace Game.Tests.Flow
 			Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
 			Assert.True(Menu.mainScreen.activeSelf);
 			Assert.Equal(2, Object.FindObjectOfType<RoomsController>().Level);
+			// The next level plays its own bomb.
+			PressPlay();
+			Assert.Equal(Levels[1], Bomb.name);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
