@@ -73,8 +73,8 @@ namespace Start
 		/// <summary>The bombs by level: level N plays the bomb of the Nth name (and after the last, the levels go round them again).</summary>
 		public static readonly string[] Levels =
 		{
-			BombLevel.Name, ModuleLevels.HoldButton, ModuleLevels.Keypad, ModuleLevels.Switches, ModuleLevels.Removables, ModuleLevels.Timer,
-			ModuleLevels.Clock, ModuleLevels.PressureMeter, ModuleLevels.ScreenProtector, ModuleLevels.CapScrews, ModuleLevels.Buttons,
+			BombLevel.Name, ModuleLevels.HoldButton, ModuleLevels.Switches, ModuleLevels.Removables, ModuleLevels.PressureMeter, ModuleLevels.Keypad,
+			ModuleLevels.Clock, ModuleLevels.ScreenProtector, ModuleLevels.CapScrews, ModuleLevels.Buttons, ModuleLevels.Timer,
 			ModuleLevels.Bioshok, ModuleLevels.MovingKey, ModuleLevels.HourGlass, ModuleLevels.InsertChip, ModuleLevels.ConnectAPlug,
 			ModuleLevels.SlotMachine, ModuleLevels.ParkingJam, ModuleLevels.Ikea, ModuleLevels.Dots, WiresLevel.Name
 		};

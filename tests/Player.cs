@@ -56,6 +56,7 @@ namespace Game.Tests
 			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
 			EngineHost.Frame();
 			Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "PlayButton" && b.transform.parent.name == "LobbyScreen")?.onClick.Invoke();
+			EngineHost.Frame();
 			Input.SetMouseButton(0, true);
 			EngineHost.Frame();
 			Input.SetMouseButton(0, false);

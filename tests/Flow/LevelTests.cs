@@ -81,21 +81,22 @@ namespace Game.Tests.Flow
 			Press(new Vector2(10f, 10f));
 		}
 
-		private static void TapOn(string part) => LeanTouch.Tap(Player.OnScreen(Bomb.GetComponentsInChildren<Transform>().First(t => t.name == part).gameObject));
-
 		/// <summary>
-		/// The parts the player taps, in turn, to solve the bombs of the levels played here (the first, the seventh and
-		/// the eleventh); on the first, the numpad comes a second after the panel's button.
+		/// The parts the player taps, in turn, to solve the bombs of the levels played here (the first, the sixth, seventh,
+		/// ninth, tenth and eleventh, whose timer runs out by itself); on the first, the numpad comes a second after the panel's button.
 		/// </summary>
 		private static readonly Dictionary<string, string[]> Taps = new Dictionary<string, string[]>
 		{
 			[BombLevel.Name] = new[] { BombLevel.PanelModule, BombLevel.PanelModule, BombLevel.PanelModule, null, "Pad0", "Pad1" },
+			[ModuleLevels.Keypad] = ModuleLevels.KeypadPassword.Select(digit => "Button" + digit).Append("Confirm").ToArray(),
 			[ModuleLevels.Clock] = new[] { "HourButton", "HourButton", "HourButton", "ConfirmButton" },
-			[ModuleLevels.Buttons] = new[] { "Button", "Button", "Button", "ButtonPressed" }
+			[ModuleLevels.CapScrews] = new[] { "CapScrew0", "CapScrew0", "CapScrew0", "CapScrew1", "CapScrew1", "CapScrew1" },
+			[ModuleLevels.Buttons] = new[] { "Button", "Button", "Button", "ButtonPressed" },
+			[ModuleLevels.Timer] = new string[0]
 		};
 
 		/// <summary>The player solves the level's bomb with taps; the defused bomb goes after a while (longer on the first level).</summary>
-		private static void SolveBomb(float defuseTime = 3f)
+		internal static void SolveBomb(float defuseTime = 3f)
 		{
 			foreach (string part in Taps[Bomb.name])
 			{
