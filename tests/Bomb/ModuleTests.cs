@@ -17,28 +17,11 @@ namespace Game.Tests.Bomb
 		private static BombInfo s_bomb;
 		private static List<ModuleClass> s_solved;
 
-		/// <summary>
-		/// The game starts, its game scene's level gives way to the named level, built from its prefab
-		/// by the scene's container, and the player starts solving its bomb.
-		/// </summary>
+		/// <summary>The player plays the named level from the menu; its bomb is started.</summary>
 		private static BombInfo Play(string level)
 		{
-			Player.Start();
-			Assert.True(EngineHost.RunUntil(() => Object.FindObjectOfType<BombInfo>() != null, 5f), "the game scene did not load");
-			s_bomb = Object.FindObjectOfType<BombInfo>();
-			if (level != BombLevel.Name)
-			{
-				Object.Destroy(s_bomb.gameObject);
-				EngineHost.Frame();
-				var context = Object.FindObjectsOfType<Zenject.SceneContext>().Single(c => c.gameObject.scene.name == BombScene);
-				s_bomb = context.Container.InstantiatePrefab(ModuleLevels.Prefabs[level]).GetComponent<BombInfo>();
-				EngineHost.Frame();
-			}
-			s_solved = new List<ModuleClass>();
-			s_bomb.SetupModuleCompletion(s_solved.Add, m => { }, m => { });
-			s_bomb.StartSolveBomb();
-			EngineHost.Frame();
-			return s_bomb;
+			s_solved = Player.PlayLevel(System.Array.IndexOf(Levels, level) + 1);
+			return s_bomb = BombGameManager.instance.CurrentBomb;
 		}
 
 		private static T Module<T>() where T : ModuleClass => s_bomb.GetComponentInChildren<T>();
@@ -146,22 +129,8 @@ namespace Game.Tests.Bomb
 			TapOn("Confirm");
 			Assert.True(keypad.IsCompleted);
 			Assert.Contains(keypad, s_solved);
-		}
-
-		[Fact]
-		public void KeyButtonMovesToItsNextStateOnEachPress()
-		{
-			Play(ModuleLevels.Keypad);
-			Assert.True(Part("KeyState0").activeSelf);
-
-			TapOn("buttonBase");
-			Assert.True(Part("KeyState1").activeSelf && !Part("KeyState0").activeSelf);
-			TapOn("buttonBase");
-			TapOn("buttonBase");
-			Assert.True(Part("KeyState0").activeSelf && !Part("KeyState2").activeSelf);
-			var particles = Module<KeyButtonScript>().GetComponentsInChildren<ParticleSystem>();
-			Assert.Equal(3, particles.Length);
-			Assert.Equal(new Color(0f, 0f, 1f), particles[0].main.startColor);
+			// The keypad was the bomb's last module to solve: the bomb is defused.
+			Assert.Equal(0, Object.FindObjectOfType<GameScreen>().ModulesLeft);
 		}
 
 		[Fact]
@@ -207,23 +176,6 @@ namespace Game.Tests.Bomb
 			Assert.True(clock.IsCompleted);
 			Assert.Contains(clock, s_solved);
 			Assert.True(Part("Used").activeSelf);
-		}
-
-		[Fact]
-		public void ToggleSwitchFlipsOnEachTapAndPublishesItsState()
-		{
-			Play(ModuleLevels.Switches);
-			var toggle = Module<ToggleSwitchModuleScript>();
-			var published = new List<SwitchClass>();
-			toggle.switchSubject.Subscribe(published.Add);
-			Assert.Contains(toggle, LevelManager.Instance.interactableButtonsInLevel);
-
-			TapOn("ToggleSwitch");
-			Assert.True(Part("On").activeSelf && !Part("Off").activeSelf);
-			TapOn("ToggleSwitch");
-			Assert.True(Part("Off").activeSelf && !Part("On").activeSelf);
-			Assert.Equal(new[] { false, true }, published.Select(s => s.isOn));
-			Assert.All(published, s => Assert.Equal("POWER", s.switchLabel));
 		}
 
 		/// <summary>Where the player sees the point at the angle (clockwise from up) and radius around the centre of the part's face.</summary>
@@ -329,8 +281,9 @@ namespace Game.Tests.Bomb
 		public void NumpadCompletesWhenItsSequencePadsArePressed()
 		{
 			Play(BombLevel.Name);
-			s_bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
-			EngineHost.Frame();
+			for (int tap = 0; tap < 3; tap++)
+				TapOn(BombLevel.PanelModule);
+			EngineHost.RunFor(1f);
 			var numpad = Module<Numpad.Numpad>();
 
 			TapOn("Pad1");

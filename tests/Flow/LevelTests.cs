@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using Lean.Touch;
 using System.Linq;
 using UI.Views.Panels;
 using Model.Item.Currency;
@@ -77,11 +79,11 @@ namespace Game.Tests.Flow
 			Assert.True(ReadyWindow.activeSelf);
 			Assert.Equal("1:00", Game.clockText.text);
 			Assert.Single(Game.GetComponentInChildren<InstructionsPanel>(true).instructionStepsParent.GetComponentsInChildren<InstructionUIHelper>(true));
-			Assert.False(Bomb.GetComponentInChildren<GameModeModule>().IsStarted);
+			Assert.False(Bomb.GetComponentInChildren<ButtonModuleScript>().IsStarted);
 
 			Press(new Vector2(10f, 10f));
 			Assert.False(ReadyWindow.activeSelf);
-			Assert.True(Bomb.GetComponentInChildren<GameModeModule>().IsStarted);
+			Assert.True(Bomb.GetComponentInChildren<ButtonModuleScript>().IsStarted);
 			EngineHost.RunFor(2f);
 			Assert.Equal("0:58", Game.clockText.text);
 
@@ -90,7 +92,7 @@ namespace Game.Tests.Flow
 			Assert.True(Quaternion.Angle(before, Bomb.transform.rotation) > 10f);
 			// A drag that starts on the active module is the module's: the bomb does not turn.
 			before = Bomb.transform.rotation;
-			Player.Drag(Bomb.GetComponentsInChildren<Transform>().First(t => t.name == "Lever").gameObject, Vector3.right * 5f);
+			Player.Drag(Bomb.GetComponentsInChildren<Transform>().First(t => t.name == BombLevel.PanelModule).gameObject, Vector3.right * 5f);
 			Assert.Equal(before, Bomb.transform.rotation);
 			Assert.Equal(1, PlayerPrefs.GetInt("LevelAttemptCounter"));
 			Assert.Empty(EngineHost.Exceptions);
@@ -103,12 +105,29 @@ namespace Game.Tests.Flow
 			Press(new Vector2(10f, 10f));
 		}
 
-		/// <summary>The player solves the bomb's modules one after the other; the defused bomb goes after a while (longer on the first level).</summary>
+		/// <summary>
+		/// The parts the player taps, in turn, to solve the bombs of the levels played here (the first, the sixth, seventh,
+		/// ninth, tenth and eleventh, whose timer runs out by itself); on the first, the numpad comes a second after the panel's button.
+		/// </summary>
+		private static readonly Dictionary<string, string[]> Taps = new Dictionary<string, string[]>
+		{
+			[BombLevel.Name] = new[] { BombLevel.PanelModule, BombLevel.PanelModule, BombLevel.PanelModule, null, "Pad0", "Pad1" },
+			[ModuleLevels.Keypad] = ModuleLevels.KeypadPassword.Select(digit => "Button" + digit).Append("Confirm").ToArray(),
+			[ModuleLevels.Clock] = new[] { "HourButton", "HourButton", "HourButton", "ConfirmButton" },
+			[ModuleLevels.CapScrews] = new[] { "CapScrew0", "CapScrew0", "CapScrew0", "CapScrew1", "CapScrew1", "CapScrew1" },
+			[ModuleLevels.Buttons] = new[] { "Button", "Button", "Button", "ButtonPressed" },
+			[ModuleLevels.Timer] = new string[0]
+		};
+
+		/// <summary>The player solves the level's bomb with taps; the defused bomb goes after a while (longer on the first level).</summary>
 		internal static void SolveBomb(float defuseTime = 3f)
 		{
-			Bomb.GetComponentInChildren<GameModeModule>().IsCompleted = true;
-			EngineHost.Frame();
-			Bomb.GetComponentInChildren<Numpad.Numpad>().Demine();
+			foreach (string part in Taps[Bomb.name])
+			{
+				if (part != null)
+					LeanTouch.Tap(Player.OnScreen(Bomb.GetComponentsInChildren<Transform>().First(t => t.name == part).gameObject));
+				EngineHost.RunFor(part != null ? 0.3f : 1f);
+			}
 			EngineHost.RunFor(defuseTime);
 		}
 
@@ -141,7 +160,7 @@ namespace Game.Tests.Flow
 		public void SolvingTheBombsModulesDefusesItAndCompletesAndSavesTheLevelAndItsLootboxLeadsToTheNextLevel()
 		{
 			PlayLevel();
-			Assert.Equal(2, Game.ModulesLeft);
+			Assert.Equal(1, Game.ModulesLeft);
 			SolveBomb(9f);
 
 			Assert.False(Game.IsTimerRunning);
@@ -160,6 +179,9 @@ namespace Game.Tests.Flow
 			Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
 			Assert.True(Menu.mainScreen.activeSelf);
 			Assert.Equal(2, Object.FindObjectOfType<RoomsController>().Level);
+			// The next level plays its own bomb.
+			PressPlay();
+			Assert.Equal(Levels[1], Bomb.name);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
@@ -221,7 +243,7 @@ namespace Game.Tests.Flow
 			Assert.False(Find("LosePanel").activeInHierarchy);
 			Assert.True(Game.mainScreen.activeSelf);
 			Assert.True(ReadyWindow.activeSelf);
-			Assert.False(Bomb.transform.parent.GetComponent<ExplosionController>().IsExploded && Bomb.GetComponentInChildren<GameModeModule>().IsCompleted);
+			Assert.DoesNotContain(Bomb.GetComponentsInChildren<ModuleClass>(), module => module.IsCompleted);
 			Press(new Vector2(10f, 10f));
 			Assert.True(Game.IsTimerRunning);
 
@@ -288,7 +310,7 @@ namespace Game.Tests.Flow
 			PlayLevel();
 			EngineHost.RunFor(LevelLoop.BombTime + 1f);
 			Assert.True(Game.extraLifeWindow.gameObject.activeSelf);
-			Assert.False(Bomb.transform.parent.GetComponent<ExplosionController>().IsExploded);
+			Assert.DoesNotContain(Bomb.GetComponentsInChildren<ModuleClass>(), module => module.IsCompleted);
 
 			Button("ReviveAdButton").onClick.Invoke();
 			EngineHost.RunFor(2f);

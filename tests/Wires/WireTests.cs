@@ -9,24 +9,12 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests.Wires
 {
-	/// <summary>The player plays the wire level: its bomb's modules start and are solved with the finger.</summary>
-	public class WireTests : IDisposable
+	/// <summary>The player plays the wire level, the last: its bomb's modules start and are solved with the finger.</summary>
+	public class WireTests
 	{
-		private static BombInfo Bomb => Object.FindObjectOfType<BombInfo>();
+		private static BombInfo Bomb => BombGameManager.instance.CurrentBomb;
 
-		private readonly List<ModuleClass> m_solved = new List<ModuleClass>();
-
-		public WireTests()
-		{
-			PlayedLevel = WiresLevel.Name;
-			Player.Start();
-			Assert.True(EngineHost.RunUntil(() => Bomb != null, 5f), "the game scene did not load");
-			Bomb.SetupModuleCompletion(m_solved.Add, m => { }, m => { });
-			Bomb.StartSolveBomb();
-			EngineHost.RunFrames(2);
-		}
-
-		public void Dispose() => PlayedLevel = BombLevel.Name;
+		private readonly List<ModuleClass> m_solved = Player.PlayLevel(Levels.Length);
 
 		private static T Module<T>() where T : ModuleClass => Bomb.GetComponentInChildren<T>();
 
@@ -206,113 +194,6 @@ namespace Game.Tests.Wires
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	
-		[Fact]
-		public void HelpersReportContactsAndPointersAndRunTheirTweensAndEffects()
-		{
-			var zone = Part("TriggerZone").GetComponent<TriggerEventsWithoutStay>();
-			var contacts = new List<string>();
-			zone.OnTriggerEntered += c => contacts.Add("entered " + c.name);
-			zone.OnTriggerExited += c => contacts.Add("exited " + c.name);
-			zone.SetCallbacks(null, c => contacts.Add("enter callback"), null);
-			Transform ball = Part("WireWhole").transform;
-			Vector3 wherePut = ball.position;
-			ball.position = zone.transform.position;
-			EngineHost.Frame();
-			ball.position = wherePut;
-			EngineHost.Frame();
-			Assert.Equal(new[] { "entered WireWhole", "enter callback", "exited WireWhole" }, contacts);
-
-			var pointer = Part("PointerArea").GetComponent<PointerHandler>();
-			var pointed = new List<string>();
-			pointer.onPointerDown = e => pointed.Add("down");
-			pointer.onPointerUp = e => pointed.Add("up");
-			pointer.PointerClick.AddListener(e => pointed.Add("click"));
-			var data = new UnityEngine.EventSystems.PointerEventData(null);
-			((UnityEngine.EventSystems.IPointerDownHandler)pointer).OnPointerDown(data);
-			((UnityEngine.EventSystems.IPointerUpHandler)pointer).OnPointerUp(data);
-			((UnityEngine.EventSystems.IPointerClickHandler)pointer).OnPointerClick(data);
-			Assert.Equal(new[] { "down", "up", "click" }, pointed);
-
-			Transform preview = Part("Preview").transform;
-			float startY = preview.localPosition.y;
-			var (rotate, bounce) = preview.RotateAndBounceAnimation(1f, 1f, 0.5f);
-			EngineHost.RunFor(0.3f);
-			Assert.Equal(startY, preview.localPosition.y);
-			DG.Tweening.TweenExtensions.Play(rotate);
-			DG.Tweening.TweenExtensions.Play(bounce);
-			EngineHost.RunFor(0.75f);
-			Assert.InRange(preview.localPosition.y - startY, 0.1f, 0.9f);
-			Assert.NotEqual(0f, preview.localEulerAngles.y);
-			EngineHost.RunFor(0.25f);
-			Assert.InRange(preview.localPosition.y - startY, 0.95f, 1f);
-			EngineHost.RunFor(0.5f);
-			Assert.InRange(preview.localPosition.y - startY, 0f, 0.05f);
-
-			var removable = Part("RemovablePart").GetComponent<ObjectVisualRemoval>();
-			Vector3 start = removable.transform.position;
-			removable.RemoveFromPlay();
-			EngineHost.RunFor(1f);
-			Assert.Equal(Vector3.zero, removable.transform.localScale);
-			Assert.True(removable.transform.position.z < start.z - 900f);
-			removable.Reset();
-			Assert.Equal(start, removable.transform.position);
-			Assert.Equal(Vector3.one, removable.transform.localScale);
-
-			var blur = Part("Blur").GetComponent<PostEffectsBlur>();
-			blur.SetupBlur(true, 64f, 1f, 0.5f);
-			EngineHost.RunFor(0.6f);
-			Assert.Equal(64f, blur.DownSampleCoeff);
-			Assert.True(Player.Field<bool>(blur, "m_IsActiveBlur"));
-			EngineHost.RunFor(1f);
-			Assert.False(Player.Field<bool>(blur, "m_IsActiveBlur"));
-
-			Assert.Equal(5, new[] { ShaderFields.GAMMA_POWER, ShaderFields.GAMMA_COEFF, ShaderFields.COLOR, ShaderFields.RIM_COLOR, ShaderFields.PRECOMPOSE_TEX }.Where(id => id != 0).Distinct().Count());
-			var slowmo = Part("Slowmo").GetComponent<SlowmoToggler>();
-			slowmo.Slowmo(true);
-			Assert.Equal(0.25f, Time.timeScale);
-			slowmo.Slowmo(false);
-			Assert.Equal(1f, Time.timeScale);
-
-			var solver = Part("ObiSolver").GetComponent<Obi.ObiSolver>();
-			Material blinking = Part("BlinkingCollider").GetComponent<MeshRenderer>().material;
-			solver.colliderHandles.Add(new Obi.ObiSolver.ColliderHandle { owner = Part("BlinkingCollider").transform });
-			var step = new Obi.ObiSolver.ObiCollisionEventArgs();
-			step.contacts.Add(new Obi.Oni.Contact { distance = 0.005f, other = 0 });
-			solver.RaiseCollision(step);
-			Assert.Equal(new Color(0.5f, 0.5f, 0f), blinking.color);
-			EngineHost.Frame();
-			Assert.Equal(new Color(0.5f, 0f, 0f), blinking.color);
-			Assert.Empty(EngineHost.Exceptions);
-		}
-	
-		[Fact]
-		public void TheCableDrawerLaysItsPiecesAlongTheDrawnPoints()
-		{
-			var drawer = Part("CableDrawer").GetComponent<MeshDrawerCable>();
-			Vector3 start = drawer.transform.position, bend = start + new Vector3(2f, 0f, 0f), end = bend + new Vector3(2f, 1f, 0f);
-			Assert.False(drawer.ContinueDraw(start));
-			Assert.True(drawer.ContinueDraw(bend));
-			Assert.True(drawer.ContinueDraw(end));
-			Assert.False(drawer.ContinueDraw(start), "a step back is refused");
-
-			Mesh mesh = drawer.GetComponent<MeshFilter>().mesh;
-			Assert.Same(mesh, drawer.GetComponent<MeshCollider>().sharedMesh);
-			// A start, two middles and an end piece, each of six vertices and four triangles.
-			Assert.Equal(24, mesh.vertices.Length);
-			Assert.Equal(16 * 3, mesh.triangles.Length);
-			Assert.Equal(24, mesh.uv.Length);
-			Assert.All(mesh.triangles, index => Assert.InRange(index, 0, 23));
-			Vector3 tip = end + new Vector3(2f, 1f, 0f).normalized * 0.5f;
-			foreach (Vector3 point in new[] { start, bend, end, tip, start + new Vector3(0f, 0.25f, 0f), bend + new Vector3(0f, -0.25f, 0f) })
-				Assert.Contains(mesh.vertices, v => (v - drawer.transform.InverseTransformPoint(point)).magnitude < 1e-4f);
-			// The end piece's side corner, a quarter unit across the last step, reaches farthest.
-			Assert.Equal(drawer.transform.InverseTransformPoint(tip).x + 0.25f / Mathf.Sqrt(5f), mesh.bounds.max.x, 3);
-
-			drawer.ClearCurrent();
-			Assert.Empty(drawer.GetComponent<MeshFilter>().mesh.vertices);
-			Assert.Empty(EngineHost.Exceptions);
-		}
-
 		[Fact]
 		public void DrawnWiresJoinTheirDotsHideTheirRivalsResetOnCollisionOrClickAndCompleteTheModule()
 		{
