@@ -1022,8 +1022,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         useBombsExtraTime = currentConfig.UseBombsExtraTime;
         allBombInfos = currentConfig.allBombsInfo.Where(b =>
             !m_gameConfig.UnsafeBombsIds.Contains(b.bombInfo.code.ToLower()) && !b.IsDummpy).ToArray();
-        // Each level plays its own bomb of the package; past the last bomb the levels go round them again.
-        allBombInfos = new[] { allBombInfos[(levelId - 1) % allBombInfos.Length] };
+        // Each level plays its own bomb of the package.
+        allBombInfos = new[] { allBombInfos[GetCorrectedBombId(levelId)] };
 
         try
         {
@@ -1068,9 +1068,10 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         AssetsDatabase.SaveBlockAssets();
     }
     
+    /// <summary>The level's bomb in the package; past the last bomb the levels go round them again.</summary>
     int GetCorrectedBombId(int levelId)
     {
-        int bombIndex = 0;
+        int bombIndex = (levelId - 1) % allBombInfos.Length;
 
         return bombIndex;
     }
