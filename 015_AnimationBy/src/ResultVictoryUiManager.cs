@@ -191,7 +191,7 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
             this.TryShowNextScreen();
         }, tweeners =>
         {
-            // This path runs from the no-thanks sequence's OnComplete (on timeout), from the No Thanks tap, or
+            // This path runs from the no-thanks sequence's OnComplete, either on timeout or
             // immediately when there is no multiplier.
             m_audioManager.TryPlaySound(UI_BUTTON_SOUND);
             this.OnMultiplierAdNoThanksButtonClicked();
@@ -311,11 +311,12 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
             this.noThanksButton.onClick.RemoveAllListeners();
             this.noThanksButton.onClick.AddListener((() =>
             {
-                // The tap goes on as the timeout does: the buttons and the bomb go, the remaining screens follow.
-                this.HideButtons();
-                this.HideCurrentBomb();
-                this.m_ui3DObject.StopCoinEffectVictory();
-                onNoThanks?.Invoke(new[] { bombTweeners.bombTweener1, bombTweeners.bombTweener2 });
+                m_audioManager.TryPlaySound(UI_BUTTON_SOUND);
+                this.DisableNoThanksSequence();
+                this.OnMultiplierAdNoThanksButtonClicked();
+                // The remaining screens follow, as on the timeout.
+                this.InitScreensQueue();
+                this.TryShowNextScreen();
             }));
         }
     }
