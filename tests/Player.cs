@@ -36,8 +36,7 @@ namespace Game.Tests
 
 		/// <summary>
 		/// Starts the game and plays the level of the number: the player picks it on the marketing panel (the level
-		/// typed, its button, reload, close), presses play on the menu (and on the lobby, where it opens) and taps the
-		/// ready window; the level's bomb is started and its solved modules are listed.
+		/// typed, its button, reload, close), then plays it from the menu.
 		/// </summary>
 		public static List<ModuleClass> PlayLevel(int level)
 		{
@@ -53,6 +52,17 @@ namespace Game.Tests
 				EngineHost.ClickGui(button);
 				EngineHost.RunFrames(2);
 			}
+			return PlayFromMenu();
+		}
+
+		/// <summary>
+		/// The player presses play on the menu and on the lobby it opens, and taps the ready window: the level's bomb
+		/// is started and its solved modules are listed.
+		/// </summary>
+		public static List<ModuleClass> PlayFromMenu()
+		{
+			var menu = Object.FindObjectOfType<MenuScreen>();
+			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
 			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
 			EngineHost.Frame();
 			Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "PlayButton" && b.transform.parent.name == "LobbyScreen")?.onClick.Invoke();

@@ -42,26 +42,6 @@ namespace Game.Tests.Bomb
 			EngineHost.RunFor(1f);
 		}
 
-		/// <summary>
-		/// The player starts the level from the menu and taps its ready window: the level manager sets the bomb up
-		/// and starts it. The modules the bomb reports solved are listed.
-		/// </summary>
-		private static List<ModuleClass> Solve()
-		{
-			var menu = Object.FindObjectOfType<MenuScreen>();
-			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
-			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
-			EngineHost.Frame();
-			Screens.Screens.Click("LobbyScreen/PlayButton");
-			Input.SetMouseButton(0, true);
-			EngineHost.Frame();
-			Input.SetMouseButton(0, false);
-			EngineHost.Frame();
-			var solved = new List<ModuleClass>();
-			Bomb.OnModuleCompleted += (bomb, module) => solved.Add(module);
-			return solved;
-		}
-
 		private static string LastSound() => Player.Field<AudioSource>(Player.Resolve<AudioManager>(), "soundSource").PlayedOneShots.LastOrDefault()?.name;
 
 		[Fact]
@@ -70,7 +50,7 @@ namespace Game.Tests.Bomb
 			StartGame();
 
 			Assert.False(Panel.IsStarted);
-			Solve();
+			Player.PlayFromMenu();
 			Assert.True(Panel.IsStarted && Panel.IsModuleActive);
 			Assert.False(Numpad.IsStarted);
 			Assert.False(Part("Pad0").activeInHierarchy);
@@ -93,7 +73,7 @@ namespace Game.Tests.Bomb
 			TapOn(button);
 			Assert.False(Part("State1").activeSelf);
 
-			Solve();
+			Player.PlayFromMenu();
 			TapOn(button);
 			Assert.True(Part("State1").activeSelf);
 
@@ -106,7 +86,7 @@ namespace Game.Tests.Bomb
 		public void CompletingEachModuleShowsFeedbackAndAdvancesTheBombUntilItIsDefused()
 		{
 			StartGame();
-			var solved = Solve();
+			var solved = Player.PlayFromMenu();
 			EngineHost.RunFrames(2);
 
 			SolvePanel();
@@ -132,7 +112,7 @@ namespace Game.Tests.Bomb
 		public void AWrongPadFailsTheModuleAndShowsTheFailureFeedback()
 		{
 			StartGame();
-			Solve();
+			Player.PlayFromMenu();
 			SolvePanel();
 			var failed = new List<ModuleClass>();
 			Numpad.OnFailed += failed.Add;
@@ -153,7 +133,7 @@ namespace Game.Tests.Bomb
 		{
 			string data = Player.NewDataFolder();
 			StartGame(data);
-			Solve();
+			Player.PlayFromMenu();
 			var controller = Resolve<InstrumentsController>();
 			GameObject button = Part(BombLevel.PanelModule);
 
@@ -186,7 +166,7 @@ namespace Game.Tests.Bomb
 		public void BlinkingObjectsBlinkOnTheirTimerWithTheCameraEffect()
 		{
 			StartGame();
-			Solve();
+			Player.PlayFromMenu();
 			var blinking = Panel.GetComponent<BlinkingObject>();
 			var effect = Camera.main.GetComponent<CameraBlinkingObjects>();
 
