@@ -9,6 +9,8 @@ namespace UnityEngine
 		[SerializeField]
 		private bool m_IsTrigger;
 
+		public Collider() => Physics.s_colliders.Add(this);
+
 		public bool enabled { get => m_Enabled; set => m_Enabled = value; }
 
 		public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }

@@ -38,6 +38,9 @@ namespace UnityEngine
 				.ToArray();
 		}
 
+		/// <summary>Every collider made since the engine's reset and not destroyed, which the physics step looks through rather than walking the scenes' objects each frame.</summary>
+		internal static readonly System.Collections.Generic.List<Collider> s_colliders = new System.Collections.Generic.List<Collider>();
+
 		private static System.Collections.Generic.HashSet<(Collider, Collider)> s_contacts = new System.Collections.Generic.HashSet<(Collider, Collider)>();
 
 		/// <summary>
@@ -46,7 +49,8 @@ namespace UnityEngine
 		/// </summary>
 		internal static void Step()
 		{
-			var colliders = EngineHost.AllGameObjects().Where(go => go.activeInHierarchy).SelectMany(go => go.GetComponents<Collider>())
+			s_colliders.RemoveAll(c => c.m_destroyed);
+			var colliders = s_colliders.Where(c => c.gameObject != null && c.gameObject.activeInHierarchy)
 				.Select(c => (collider: c, bounds: c.bounds, body: c.GetComponentInParent<Rigidbody>(true)))
 				.Where(c => c.collider.enabled && (c.body == null || c.body.detectCollisions)).ToArray();
 			var contacts = new System.Collections.Generic.HashSet<(Collider, Collider)>();
