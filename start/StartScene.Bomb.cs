@@ -76,7 +76,7 @@ namespace Start
 			BombLevel.Name, ModuleLevels.HoldButton, ModuleLevels.Switches, ModuleLevels.Removables, ModuleLevels.PressureMeter, ModuleLevels.Keypad,
 			ModuleLevels.Clock, ModuleLevels.ScreenProtector, ModuleLevels.CapScrews, ModuleLevels.Buttons, ModuleLevels.Timer,
 			ModuleLevels.Bioshok, ModuleLevels.MovingKey, ModuleLevels.HourGlass, ModuleLevels.InsertChip, ModuleLevels.ConnectAPlug,
-			ModuleLevels.SlotMachine, ModuleLevels.ParkingJam, ModuleLevels.Ikea, ModuleLevels.Dots, WiresLevel.Name
+			ModuleLevels.SlotMachine, ModuleLevels.ParkingJam, ModuleLevels.Ikea, ModuleLevels.Dots, WiresLevel.Name, ModuleLevels.CylinderLock
 		};
 
 		/// <summary>The levels' config asset, which the level manager reads too.</summary>

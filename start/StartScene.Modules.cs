@@ -29,10 +29,12 @@ namespace Start
 			public const string ParkingJam = "Level_ParkingJam";
 			public const string Ikea = "Level_Ikea";
 			public const string Dots = "Level_Dots";
+			public const string CylinderLock = "Level_CylinderLock";
 
 			public const string KeypadPassword = "4213";
 			public const string KeypadClue = "LOOK AT THE SCANNER";
 			public const int ClockDesiredHour = 3;
+			public const int CylinderLockCode = 3;
 
 			/// <summary>The level prefabs by name, as the level files hold them.</summary>
 			public static readonly Dictionary<string, GameObject> Prefabs = new Dictionary<string, GameObject>();
@@ -73,6 +75,7 @@ namespace Start
 			ModuleLevel(ModuleLevels.ParkingJam, level => new ModuleClass[] { ScrewCrossModule(level) });
 			ModuleLevel(ModuleLevels.Ikea, level => new ModuleClass[] { IkeaModule(level) });
 			ModuleLevel(ModuleLevels.Dots, level => new ModuleClass[] { DotsModule(level) });
+			ModuleLevel(ModuleLevels.CylinderLock, level => new ModuleClass[] { CylinderLockModule(level) });
 		}
 
 		/// <summary>A level's bomb: its modules in one sequence, with a bad and a neutral timer.</summary>
@@ -204,13 +207,25 @@ namespace Start
 				.Set("displayText", screen)
 				.Set("targetPoint", Child(scanner, "TargetPoint", new Vector3(0f, 0f, 1f)).transform);
 
-			GameObject cylinder = Child(level, "CylinderLock", new Vector3(4f, -6f, 0f));
+			return module;
+		}
+
+		/// <summary>The cylinder lock: its current and next numbers, turned by taps on the cylinder until its code shows.</summary>
+		private static CylinderLocks.CylinderLock CylinderLockModule(GameObject level)
+		{
+			GameObject cylinder = Part(level, "CylinderLock", Vector3.zero);
 			CylinderLocks.LockNumber LockNumber(string name, Vector3 position) => Child(cylinder, name, position).AddComponent<CylinderLocks.LockNumber>()
 				.Set("m_text", Child(cylinder, name + "Text", position).AddComponent<TextMeshPro>());
-			cylinder.AddComponent<CylinderLocks.NumberGenerator>()
+			var generator = cylinder.AddComponent<CylinderLocks.NumberGenerator>()
 				.Set("_currentLockNumber", LockNumber("CurrentNumber", Vector3.zero))
 				.Set("_nextLockNumber", LockNumber("NextNumber", new Vector3(0f, 0f, 1f)));
-			return module;
+			return cylinder.AddComponent<CylinderLocks.CylinderLock>()
+				.Set("m_numberGenerator", generator)
+				.Set("m_numberBounds", new Vector2Int(0, 9))
+				.Set("m_rotationAngle", 36f)
+				.Set("m_numberMultipleScale", 0.1f)
+				.Set("m_numberColor", Color.white)
+				.Set("m_code", ModuleLevels.CylinderLockCode);
 		}
 
 		/// <summary>The clock: its hand, the button that adds an hour and the confirm button.</summary>

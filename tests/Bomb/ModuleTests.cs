@@ -428,28 +428,24 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void CylinderLockNumbersStepUpAndWrapWithinTheirBounds()
+		public void CylinderLockShowsItsNumbersAndTurnsOnTapsUntilItsCodeOpensIt()
 		{
-			Play(ModuleLevels.Keypad);
-			var generator = Object.FindObjectOfType<CylinderLocks.NumberGenerator>();
+			Play(ModuleLevels.CylinderLock);
+			var cylinderLock = Module<CylinderLocks.CylinderLock>();
 			TMP_Text Shown(string number) => Part(number + "Text").GetComponent<TMP_Text>();
-
-			generator.Init(new Vector2Int(1, 3), 36f, 0.1f, new Color(0f, 1f, 0f));
-			Assert.Equal(1, generator.CurrentNumber);
-			Assert.Equal(("1", "2"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
-			Assert.Equal(new Color(0f, 1f, 0f), Shown("NextNumber").color);
+			Assert.Equal(("0", "1"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
 
 			Vector3 nextPosition = Part("NextNumber").transform.position;
-			generator.Next();
-			Assert.Equal(2, generator.CurrentNumber);
-			Assert.Equal(("2", "3"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
-			Assert.Equal(nextPosition, Part("CurrentNumber").transform.position);
-			Assert.Equal(1f, Part("NextNumber").transform.localPosition.magnitude, 3);
-
-			generator.Next();
-			generator.Next();
-			Assert.Equal(1, generator.CurrentNumber);
+			TapOn("CylinderLock");
 			Assert.Equal(("1", "2"), (Shown("CurrentNumber").text, Shown("NextNumber").text));
+			Assert.Equal(nextPosition, Part("CurrentNumber").transform.position);
+			TapOn("CylinderLock");
+			Assert.False(cylinderLock.IsCompleted);
+
+			TapOn("CylinderLock");
+			Assert.Equal("3", Shown("CurrentNumber").text);
+			Assert.True(cylinderLock.IsCompleted);
+			Assert.Contains(cylinderLock, s_solved);
 		}
 
 		[Fact]

@@ -9,12 +9,12 @@ using Object = UnityEngine.Object;
 
 namespace Game.Tests.Wires
 {
-	/// <summary>The player plays the wire level, the last: its bomb's modules start and are solved with the finger.</summary>
+	/// <summary>The player plays the wire level: its bomb's modules start and are solved with the finger.</summary>
 	public class WireTests
 	{
 		private static BombInfo Bomb => BombGameManager.instance.CurrentBomb;
 
-		private readonly List<ModuleClass> m_solved = Player.PlayLevel(Levels.Length);
+		private readonly List<ModuleClass> m_solved = Player.PlayLevel(System.Array.IndexOf(Levels, WiresLevel.Name) + 1);
 
 		private static T Module<T>() where T : ModuleClass => Bomb.GetComponentInChildren<T>();
 
