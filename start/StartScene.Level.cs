@@ -44,7 +44,8 @@ namespace Start
 			}
 			foreach (GameObject prefab in prefabs)
 				EngineHost.RegisterResource(prefab.name, prefab);
-			// Each level's bomb (the scene's for the first level), with as many kinds of module to solve as the bomb with the fewest has.
+			// Each level's bomb (the scene's for the first level), with as many kinds of module to solve as the bomb with the most has
+			// (the wire level's five modules, each of its own kind; a connectable wire's kind is only set as it wakes).
 			var package = ScriptableObject.CreateInstance<BombsLevelConfigAddressable>();
 			package.UseBombsExtraTime = true;
 			package.allBombsInfo = prefabs.Select((prefab, i) => new BombsLevelConfigAddressable.BombInfo
@@ -52,7 +53,7 @@ namespace Start
 				bombInfo = (i == 0 ? level : prefab).GetComponent<BombInfo>(),
 				Prefab = new AssetReferenceGameObject(prefab.name)
 			}).ToArray();
-			package.modules = prefabs.Min(prefab => prefab.GetComponent<BombInfo>().ModuleSequences.SelectMany(s => s.Modules).Select(m => m.ModuleType).Distinct().Count());
+			package.modules = prefabs.Max(prefab => prefab.GetComponent<BombInfo>().ModuleSequences.SelectMany(s => s.Modules).Count(m => !(m is AnimationBy.AnimationBy)));
 
 			installer
 				.Set("bombsLevelConfig", package)

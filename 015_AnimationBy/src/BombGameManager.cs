@@ -712,7 +712,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
         // The bomb's modules by their type, which the level's modules are picked from.
         m_modulesController.TypeToModuleListMap.Clear();
-        foreach (var bombModule in currentBomb.ModuleSequences.SelectMany(sequence => sequence.Modules))
+        // The animation triggers are the bomb's reactions to play, not modules to solve.
+        foreach (var bombModule in currentBomb.ModuleSequences.SelectMany(sequence => sequence.Modules).Where(module => !(module is AnimationBy.AnimationBy)))
         {
             if (!m_modulesController.TypeToModuleListMap.ContainsKey(bombModule.ModuleType))
                 m_modulesController.TypeToModuleListMap[bombModule.ModuleType] = new List<ModuleClass>();
@@ -724,6 +725,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             : Enum.GetValues(typeof(ModuleType)).Cast<ModuleType>().Where(x =>
                 IsModuleAvailable(currentBomb.redWires, currentBomb.combineWires, currentBomb.recognizedButtons,
                     currentBomb.chordButtons, x)).ToArray();
+        // The level asks no more kinds than its bomb holds.
+        modulesToSolve = Mathf.Min(modulesToSolve, modules.Length);
 
 
         for (int i = 0; i < modulesToSolve; i++)

@@ -160,7 +160,8 @@ namespace Game.Tests.Flow
 		public void SolvingTheBombsModulesDefusesItAndCompletesAndSavesTheLevelAndItsLootboxLeadsToTheNextLevel()
 		{
 			PlayLevel();
-			Assert.Equal(1, Game.ModulesLeft);
+			// The level asks both of its bomb's modules: the panel's button and the numpad.
+			Assert.Equal(2, Game.ModulesLeft);
 			SolveBomb(9f);
 
 			Assert.False(Game.IsTimerRunning);

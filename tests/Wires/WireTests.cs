@@ -121,8 +121,10 @@ namespace Game.Tests.Wires
 		}
 	
 		[Fact]
-		public void AnimationTriggersPlayOnModuleStartFingerDownOrTapAsTheirTypeSays()
+		public void AnimationTriggersPlayOnModuleStartFingerDownOrTapAsTheirTypeSaysOutsideTheModulesToSolve()
 		{
+			// The level asks each of its five modules (the wire, the connectable wire, the plugs, the cables and the drawn wires).
+			Assert.Equal(5, Object.FindObjectOfType<GameScreen>().ModulesLeft);
 			Assert.True(Part("AnimationByAnimation").GetComponent<Animation>().isPlaying);
 			Assert.True(Part("Glow").GetComponent<Light>().enabled);
 
