@@ -230,6 +230,8 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     [Header("UIScreens")]
     [SerializeField] private bool allInstructionsTogether;
     private InstructionUIHelper currentInstructions;
+    /// <summary>The game screen's instructions, which list the steps of the bomb being played.</summary>
+    private InstructionsPanel instructionsPanel;
     
     [SerializeField] protected MenuScreen menuScreen;
     [SerializeField] protected GameScreen gameScreen;
@@ -709,6 +711,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         modulesToSolve = instance.User.StatsModule.ModulesInBomb;
         
         m_ModulesToSolve.Clear();
+        m_ModulesSolvedHashSet.Clear();
 
         // The bomb's modules by their type, which the level's modules are picked from.
         m_modulesController.TypeToModuleListMap.Clear();
@@ -776,12 +779,29 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         lobbyScreen.DoOnLobbyShow();
     }
     
-    /// <summary>The game screen's instructions list the current bomb's steps afresh.</summary>
+    /// <summary>The game screen's instructions list a step for each module to solve afresh and show them, the first selected.</summary>
     private void SetupInstructions()
     {
-        var instructionsPanel = gameScreen.GetComponentInChildren<InstructionsPanel>(true);
+        instructionsPanel = gameScreen.GetComponentInChildren<InstructionsPanel>(true);
         instructionsPanel.ClearInstructions();
-        currentInstructions = instructionsPanel.InstantiateInstruction();
+        foreach (var module in m_ModulesToSolve)
+            currentInstructions = instructionsPanel.InstantiateInstruction();
+        instructionsPanel.ToggleShowInstructionSteps(m_ModulesToSolve.Count > 0);
+        if (m_ModulesToSolve.Count == 0)
+            return;
+        instructionsPanel.SelectInstruction(0);
+        if (!allInstructionsTogether)
+            instructionsPanel.HideNextSteps(0);
+    }
+
+    /// <summary>The step of the module solved (the bomb's solved modules count them) is checked and the next selected.</summary>
+    private void CheckInstructionStep()
+    {
+        int step = m_ModulesSolvedHashSet.Count - 1;
+        instructionsPanel.ShowInstructionCheckMark(step);
+        instructionsPanel.ShowNextInstructionStep(step);
+        if (!allInstructionsTogether)
+            instructionsPanel.HideNextSteps(step + 1);
     }
     
     private void OnInstructionsButtonClick()
@@ -850,6 +870,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             m_ModulesSolvedHashSet.Add(moduleObj);
 
         m_ModulesToSolve.Remove(moduleObj);
+        CheckInstructionStep();
 
         UIManager.instance.UpdateScreen("Bomb", "");
 

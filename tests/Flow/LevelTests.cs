@@ -78,7 +78,6 @@ namespace Game.Tests.Flow
 			Assert.True(Game.mainScreen.activeSelf);
 			Assert.True(ReadyWindow.activeSelf);
 			Assert.Equal("1:00", Game.clockText.text);
-			Assert.Single(Game.GetComponentInChildren<InstructionsPanel>(true).instructionStepsParent.GetComponentsInChildren<InstructionUIHelper>(true));
 			Assert.False(Bomb.GetComponentInChildren<ButtonModuleScript>().IsStarted);
 
 			Press(new Vector2(10f, 10f));

@@ -1,41 +1,42 @@
+using System.Linq;
+using Lean.Touch;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Start.StartScene;
 using Object = UnityEngine.Object;
 
 namespace Game.Tests.Screens
 {
 	public class InstructionsTests
 	{
+		private static Color NumberBg(InstructionUIHelper step) => step.transform.Find("NumberBg").GetComponent<Image>().color;
+
 		[Fact]
-		public void InstructionsListTheLevelsStepsSelectTheCurrentCheckDoneStepsAndHideThem()
+		public void TheLevelListsAStepForEachModuleToSolveSelectsTheFirstAndChecksEachSolvedStepSelectingTheNext()
 		{
-			Screens.Start();
-			Object.FindObjectOfType<GameScreen>().SetScreen();
-			EngineHost.Frame();
-			var panel = Object.FindObjectOfType<InstructionsPanel>();
-			panel.ClearInstructions();
-
-			InstructionUIHelper first = panel.InstantiateInstruction();
-			InstructionUIHelper second = panel.InstantiateInstruction();
-			panel.ToggleShowInstructionSteps(true);
-			Assert.True(panel.instructionsStepsPanel.activeSelf);
-			Assert.Equal("1. ", first.transform.Find("Steps/Button/Text").GetComponent<TMP_Text>().text);
-			Assert.Equal("2. ", first.transform.Find("Steps/Numpad/Text").GetComponent<TMP_Text>().text);
-
-			panel.SelectInstruction(0);
-			Assert.Equal(Color.green, first.transform.Find("NumberBg").GetComponent<Image>().color);
-			panel.ShowInstructionCheckMark(0);
-			panel.ShowNextInstructionStep(0);
-			Assert.True(first.transform.Find("CheckMark").gameObject.activeSelf);
-			Assert.Equal(Color.white, first.transform.Find("NumberBg").GetComponent<Image>().color);
-			Assert.Equal(Color.green, second.transform.Find("NumberBg").GetComponent<Image>().color);
-
-			panel.HideNextSteps(0);
+			Player.Start();
+			Player.PlayFromMenu();
 			EngineHost.RunFor(0.5f);
-			Assert.True(first.transform.Find("Steps").gameObject.activeSelf);
-			Assert.False(second.transform.Find("Steps").gameObject.activeSelf);
+			var panel = Object.FindObjectOfType<InstructionsPanel>();
+			InstructionUIHelper[] steps = panel.instructionStepsParent.GetComponentsInChildren<InstructionUIHelper>(true);
+			Assert.True(panel.instructionsStepsPanel.activeSelf);
+			Assert.Equal(2, steps.Length);
+			Assert.Equal("1. ", steps[0].transform.Find("Steps/Button/Text").GetComponent<TMP_Text>().text);
+			Assert.Equal("2. ", steps[0].transform.Find("Steps/Numpad/Text").GetComponent<TMP_Text>().text);
+			Assert.Equal(Color.green, NumberBg(steps[0]));
+			Assert.False(steps[1].transform.Find("Steps").gameObject.activeSelf);
+
+			// The player taps the panel's button through its states.
+			GameObject button = BombGameManager.instance.CurrentBomb.GetComponentsInChildren<Transform>().First(t => t.name == BombLevel.PanelModule).gameObject;
+			for (int tap = 0; tap < 3; tap++)
+				LeanTouch.Tap(Player.OnScreen(button));
+			EngineHost.RunFor(1f);
+			Assert.True(steps[0].transform.Find("CheckMark").gameObject.activeSelf);
+			Assert.Equal(Color.white, NumberBg(steps[0]));
+			Assert.Equal(Color.green, NumberBg(steps[1]));
+			Assert.True(steps[1].transform.Find("Steps").gameObject.activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	}
