@@ -433,7 +433,7 @@ namespace Start
 
 		/// <summary>
 		/// Three by three cells on the tilemap, named Dot and their column and row: a red generator at each end of
-		/// the top row, a blue one at each end of the bottom row and plain cells between.
+		/// the top row, a blue one at each end of the bottom row and plain cells between; the zoom button above them.
 		/// </summary>
 		private static Modules.Dots.Dots DotsModule(GameObject level)
 		{
@@ -454,7 +454,7 @@ namespace Start
 			}
 			return module.AddComponent<Modules.Dots.Dots>()
 				.Set("m_tilemap", tilemap)
-				.Set("m_workWithoutButtonOnStart", true);
+				.Set("m_zoomButton", Part(module, "ZoomButton", new Vector3(1.5f, 3.8f, 0f)));
 		}
 	}
 }

@@ -648,10 +648,14 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void DotsCompletesWhenEachPairOfGeneratorsIsJoined()
+		public void DotsAreZoomedInByTheirButtonAndCompleteWhenEachPairOfGeneratorsIsJoined()
 		{
 			Play(ModuleLevels.Dots);
 			var dots = Module<Modules.Dots.Dots>();
+			Assert.True(dots.NeedZoomIn);
+			TapOn("ZoomButton");
+			Assert.Equal(GameModeModule.ZoomState.ZoomedIn, dots.CurZoomState);
+			Assert.False(dots.NeedZoomIn);
 
 			DrawThrough("Dot02", "Dot12", "Dot22");
 			Assert.False(dots.IsCompleted);
