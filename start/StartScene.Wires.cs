@@ -44,7 +44,6 @@ namespace Start
 				DrawLightUpModule(Child(level, WiresLevel.DrawLightUp, new Vector3(0f, -4.6f, 0f)))
 			};
 			modules.AddRange(AnimationTriggers(Child(level, "AnimationTriggers", new Vector3(0f, -2f, 0f))));
-			SplineAndSprites(Child(level, "SplinesAndSprites", new Vector3(0f, -3.2f, 0f)));
 
 			level.AddComponent<BombInfo>()
 				.Set("m_moduleSequences", new[] { new BombInfo.ModuleSequence().Set("m_modules", modules.ToArray()) })
@@ -217,38 +216,6 @@ namespace Start
 			yield return byComponents.AddComponent<AnimationBy.AnimationByComponents>()
 				.Set("type", AnimationBy.AnimationBy.Type.StartModule)
 				.Set("components", new Behaviour[] { glow });
-		}
-	
-		/// <summary>
-		/// A walker on a spline, a sprite whose mask the finger wipes and a sprite switched between a wrong
-		/// and a correct one.
-		/// </summary>
-		private static void SplineAndSprites(GameObject row)
-		{
-			GameObject spline = Child(row, "Spline", new Vector3(-2.5f, 0f, 0f));
-			var path = spline.AddComponent<BezierSpline>()
-				.Set("points", new[] { Vector3.zero, new Vector3(0.5f, 0.5f, 0f), new Vector3(1f, 0.5f, 0f), new Vector3(1.5f, 0f, 0f) });
-			Child(row, "SplineWalker", Vector3.zero).AddComponent<SplineWalker>()
-				.Set("m_spline", path)
-				.Set("m_lookForward", true);
-
-			GameObject cleaner = Part(row, "SpriteCleaner", new Vector3(0.5f, 0f, 0f));
-			cleaner.transform.localScale = new Vector3(1f, 1f, 0.1f);
-			var renderer = cleaner.AddComponent<MeshRenderer>();
-			renderer.sharedMaterial = new Material((Shader)null) { name = "Water", mainTexture = new Texture { width = 100, height = 100 } };
-			cleaner.AddComponent<SpriteCleaner.SpriteCleaner>()
-				.Set("_meshRenderer", renderer)
-				.Set("_cleanRadius", 5);
-
-			GameObject sprite = Child(row, "SwitchSprite", new Vector3(2f, 0f, 0f));
-			sprite.AddComponent<SpriteRenderer>();
-			sprite.AddComponent<SwitchSprite>()
-				.Set("m_onSetCorrect", new UnityEventBool())
-				.Set("spriteObjects", new List<SwitchSprite.SpriteObject>
-				{
-					new SwitchSprite.SpriteObject { Sprite = new Sprite { name = "Wrong" }, IsCorrect = false },
-					new SwitchSprite.SpriteObject { Sprite = new Sprite { name = "Right" }, IsCorrect = true }
-				});
 		}
 	
 		/// <summary>

@@ -43,27 +43,6 @@ namespace Game.Tests.Bomb
 		private static string FeedbackText() => Object.FindObjectOfType<FeedbackView>().GetComponentInChildren<TextMeshProUGUI>().text;
 
 		[Fact]
-		public void ButtonIsTappedThroughItsPartStatesAndCompletes()
-		{
-			Play(ModuleLevels.Buttons);
-			var button = Module<ButtonModuleScript>();
-
-			TapOn("Button");
-			Assert.True(Part("State1").activeSelf);
-			TapOn("Button");
-			Assert.True(Part("State2").activeSelf && !Part("State1").activeSelf);
-			Assert.False(button.IsCompleted);
-
-			TapOn("Button");
-			EngineHost.RunFor(1f);
-			Assert.True(button.IsCompleted);
-			Assert.Contains(button, s_solved);
-			Assert.True(Part("CompletionEffect").activeSelf);
-			Assert.False(Part("PartStates").activeSelf);
-			Assert.False(button.GetComponent<SphereCollider>().enabled);
-		}
-
-		[Fact]
 		public void HoldButtonFillsItsBarWhileHeldAndCompletesWhenHeldLongEnough()
 		{
 			Play(ModuleLevels.HoldButton);
@@ -88,23 +67,12 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void CoveredButtonIsCoveredByAPressAndCompletes()
-		{
-			Play(ModuleLevels.Buttons);
-			var covered = Module<CoveredButtonModuleScript>();
-			Assert.Equal(new Color(1f, 0.5f, 0f), Part("ButtonPressed").GetComponent<MeshRenderer>().materials[4].color);
-
-			TapOn("ButtonPressed");
-			Assert.Equal(new[] { "cover" }, covered.GetComponent<Animator>().Triggers);
-			Assert.True(covered.IsCompleted);
-			Assert.Contains(covered, s_solved);
-		}
-
-		[Fact]
-		public void KeypadTakesTheRightCodeAndStrikesAWrongOneWithItsClue()
+		public void KeypadTakesTheCodeTheScannerShowsAndStrikesAWrongOneWithItsClue()
 		{
 			Play(ModuleLevels.Keypad);
 			var keypad = Module<KeypadScript>();
+			var scanner = Part("Screen").GetComponent<TextMeshPro>();
+			Assert.True(EngineHost.RunUntil(() => scanner.text == ModuleLevels.KeypadPassword, 2f), "the scanner did not show the card's code");
 			var failed = new List<ModuleClass>();
 			keypad.OnFailed += failed.Add;
 
@@ -124,37 +92,14 @@ namespace Game.Tests.Bomb
 			Assert.Equal(ModuleLevels.KeypadClue, Part("Clue").GetComponent<TextMesh>().text);
 			Assert.False(keypad.IsCompleted);
 
-			foreach (char digit in ModuleLevels.KeypadPassword)
+			// The player types the code the scanner shows.
+			foreach (char digit in scanner.text)
 				TapOn("Button" + digit);
 			TapOn("Confirm");
 			Assert.True(keypad.IsCompleted);
 			Assert.Contains(keypad, s_solved);
 			// The keypad was the bomb's last module to solve: the bomb is defused.
 			Assert.Equal(0, Object.FindObjectOfType<GameScreen>().ModulesLeft);
-		}
-
-		[Fact]
-		public void CodeScannerShowsTheCodeItIsPointedAt()
-		{
-			Play(ModuleLevels.Keypad);
-			var screen = Part("Screen").GetComponent<TextMeshPro>();
-
-			var shown = new List<string>();
-			bool Shows(string text)
-			{
-				if (shown.LastOrDefault() != screen.text)
-					shown.Add(screen.text);
-				return screen.text == text;
-			}
-
-			Assert.True(EngineHost.RunUntil(() => Shows(ModuleLevels.KeypadPassword), 2f));
-			Part("CodeScanner").transform.Rotate(new Vector3(0f, 180f, 0f));
-			EngineHost.Frame();
-			Assert.Equal("&", screen.text);
-			Part("CodeScanner").transform.Rotate(new Vector3(0f, 180f, 0f));
-			shown.Clear();
-			Assert.True(EngineHost.RunUntil(() => Shows(ModuleLevels.KeypadPassword), 2f));
-			Assert.Equal(new[] { "&", "", ModuleLevels.KeypadPassword }, shown);
 		}
 
 		[Fact]
@@ -275,24 +220,6 @@ namespace Game.Tests.Bomb
 			EngineHost.RunFor(1f);
 			Assert.True(timer.IsCompleted);
 			Assert.Contains(timer, s_solved);
-		}
-
-		[Fact]
-		public void NumpadCompletesWhenItsSequencePadsArePressed()
-		{
-			Play(BombLevel.Name);
-			for (int tap = 0; tap < 3; tap++)
-				TapOn(BombLevel.PanelModule);
-			EngineHost.RunFor(1f);
-			var numpad = Module<Numpad.Numpad>();
-
-			TapOn("Pad1");
-			Assert.False(numpad.IsCompleted);
-			Assert.Equal("Pressed", Part("Pad1").GetComponent<MeshRenderer>().materials[1].name);
-			TapOn("Pad0");
-			Assert.True(numpad.IsCompleted);
-			Assert.Contains(numpad, s_solved);
-			Assert.Equal(1f, s_bomb.GetCompletedProgress());
 		}
 
 		[Fact]

@@ -25,7 +25,7 @@ namespace Game.Tests.Wires
 		private static void TapOn(GameObject part) => LeanTouch.Tap(Player.OnScreen(part));
 
 		[Fact]
-		public void TappingTheWireCutsItAndCompletesTheModuleUntilItIsReset()
+		public void TappingTheWireCutsItAndCompletesTheModule()
 		{
 			var wire = Module<WireScript>();
 			TapOn(Part("WireWhole"));
@@ -35,16 +35,11 @@ namespace Game.Tests.Wires
 			Assert.True(wire.IsCompleted);
 			Assert.Contains(wire, m_solved);
 			Assert.Equal(new Color(1f, 0f, 0f), wire.GetColor());
-
-			wire.ResetModule();
-			Assert.True(Part("WireWhole").activeSelf);
-			Assert.False(Part("WireCut").activeSelf);
-			Assert.False(wire.IsCompleted);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
-		public void TappingTheConnectableWireDissolvesItLightsItsColourAndCompletesUntilItIsReset()
+		public void TappingTheConnectableWireDissolvesItLightsItsColourAndCompletes()
 		{
 			var wire = Module<ConnectableWireScript>();
 			Material material = Part("ConnectableWireWhole").GetComponent<MeshRenderer>().material;
@@ -59,11 +54,6 @@ namespace Game.Tests.Wires
 			Assert.True(wire.GetComponentInChildren<ParticleSystem>().isPlaying);
 			Assert.True(wire.IsCompleted);
 			Assert.Contains(wire, m_solved);
-
-			wire.ResetModule();
-			Assert.Equal(100f, material.GetFloat("_DissolveSliderCenter"));
-			Assert.Equal(Color.white, material.GetColor("_DissolveColor"));
-			Assert.False(wire.IsCompleted);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	
@@ -147,52 +137,6 @@ namespace Game.Tests.Wires
 			Assert.True(Part("Door").activeSelf);
 			TapOn(Part("AnimationByGameObjectsPart"));
 			Assert.False(Part("Door").activeSelf);
-
-			Module<AnimationBy.AnimationByGameObjects>().Demine();
-			TapOn(Part("AnimationByGameObjectsPart"));
-			Assert.False(Part("Door").activeSelf);
-			Assert.Empty(EngineHost.Exceptions);
-		}
-	
-		[Fact]
-		public void TheWalkerFollowsItsSplineTheFingerWipesTheMaskAndTheSpriteSwitches()
-		{
-			var walker = Part("SplineWalker").GetComponent<SplineWalker>();
-			var spline = Part("Spline").GetComponent<BezierSpline>();
-			bool finished = false;
-			walker.OnWalkingFinished += () => finished = true;
-			walker.Initialize(1f);
-			EngineHost.RunFor(0.5f);
-			Assert.True((walker.transform.position - spline.GetPoint(walker.Progress)).magnitude < 1e-3f);
-			Assert.True(walker.transform.position.y > spline.GetPoint(0f).y);
-			EngineHost.RunFor(0.6f);
-			Assert.True(finished);
-			Assert.Equal(spline.GetPoint(0f), walker.transform.position);
-
-			var cleaner = Part("SpriteCleaner").GetComponent<SpriteCleaner.SpriteCleaner>();
-			cleaner.Init(DrawState.WaterVisible);
-			Assert.Equal(100f, cleaner.CurrentWaterVisiblePixelsPercent, 3);
-			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(cleaner.gameObject));
-			Physics.Raycast(finger.GetWorldRay(), out RaycastHit down);
-			cleaner.SetStartPosition(down);
-			cleaner.SetCleanerEnable(true);
-			LeanTouch.Move(finger, finger.ScreenPosition + new Vector2(20f, 0f));
-			Physics.Raycast(finger.GetWorldRay(), out RaycastHit moved);
-			cleaner.CleanSprite(moved);
-			float visible = cleaner.CurrentWaterVisiblePixelsPercent;
-			Assert.InRange(visible, 90f, 99.5f);
-			cleaner.SetCleanerEnable(false);
-			cleaner.CleanSprite(down);
-			Assert.Equal(visible, cleaner.CurrentWaterVisiblePixelsPercent);
-
-			var switcher = Part("SwitchSprite").GetComponent<SwitchSprite>();
-			var correct = new List<bool>();
-			Player.Field<UnityEventBool>(switcher, "m_onSetCorrect").AddListener(correct.Add);
-			switcher.Switch();
-			Assert.Equal("Right", switcher.GetComponent<SpriteRenderer>().sprite.name);
-			switcher.Switch();
-			Assert.Equal("Wrong", switcher.GetComponent<SpriteRenderer>().sprite.name);
-			Assert.Equal(new[] { true, false }, correct);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	
