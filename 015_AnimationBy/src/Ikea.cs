@@ -176,6 +176,7 @@ public class Ikea : ModuleClass
         m_connectedItems.Add(item);
         m_items.Remove(item);
         m_draggedItem = null;
+        m_isPressed = false;
         StartCoroutine(ConnectingPartCoroutine(item.Item, item.AssemblePosition));
 
         // While parts remain, each connection replays the sounds and returns early.

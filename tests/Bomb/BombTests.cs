@@ -211,5 +211,22 @@ namespace Game.Tests.Bomb
 			bonus.RollBackSolderingIronReward(new[] { new GiftViewConfig { giftName = ToolIds.CloseSolderingIronCtBonus } });
 			Assert.False(Player.Resolve<User>().HasItem(ToolIds.CloseSolderingIronCtBonus));
 		}
+
+		[Fact]
+		public void AnIkeaPartHeldOnItsPlaceStaysThereAndTheNextPartIsPlaced()
+		{
+			Player.PlayLevel(System.Array.IndexOf(Levels, ModuleLevels.Ikea) + 1);
+			EngineHost.RunFor(1.5f);
+			foreach (string part in new[] { "PartA", "PartB" })
+			{
+				LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part(part)));
+				LeanTouch.Move(finger, Player.OnScreen(Part(part + "Place")));
+				EngineHost.RunFor(0.5f);
+				LeanTouch.Up(finger, false);
+				Assert.Equal(Part(part + "Place").transform.position, Part(part).transform.position);
+			}
+			EngineHost.RunFor(0.5f);
+			Assert.True(Bomb.GetComponentInChildren<Ikea>().IsCompleted);
+		}
 	}
 }
