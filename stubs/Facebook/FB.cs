@@ -6,7 +6,6 @@ using UnityEngine;
 public static class FB
 {
 	public static bool IsInitialized { get; private set; }
-	public static int Activations { get; private set; }
 
 	/// <summary>The app events logged since the player started.</summary>
 	public static readonly List<(string name, Dictionary<string, object> parameters)> Logged = new List<(string, Dictionary<string, object>)>();
@@ -16,7 +15,6 @@ public static class FB
 		EngineHost.Resetting += () =>
 		{
 			IsInitialized = false;
-			Activations = 0;
 			Logged.Clear();
 		};
 	}
@@ -27,7 +25,7 @@ public static class FB
 		onInitComplete?.Invoke();
 	}
 
-	public static void ActivateApp() => Activations++;
+	public static void ActivateApp() { }
 
 	public static void LogAppEvent(string logEvent, float? valueToSum = null, Dictionary<string, object> parameters = null)
 	{

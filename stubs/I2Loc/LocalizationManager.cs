@@ -3,8 +3,6 @@ namespace I2.Loc
 {
 	public static class LocalizationManager
 	{
-		public static string CurrentLanguage { get; set; } = "English";
-
 		public static string GetTranslation(string Term) => Term;
 
 		public static string GetTermTranslation(string Term) => Term;

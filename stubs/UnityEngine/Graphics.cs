@@ -1,13 +1,11 @@
-// UnityEngine.Graphics and QualitySettings: plain stand-ins; a blit only counts, nothing is drawn.
+// UnityEngine.Graphics and QualitySettings: plain stand-ins; a blit draws nothing.
 namespace UnityEngine
 {
 	public static class Graphics
 	{
-		public static int BlitCount { get; private set; }
+		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) { }
 
-		public static void Blit(Texture source, RenderTexture dest, Material mat, int pass = -1) => BlitCount++;
-
-		public static void Blit(Texture source, RenderTexture dest) => BlitCount++;
+		public static void Blit(Texture source, RenderTexture dest) { }
 	}
 
 	public static class QualitySettings

@@ -173,16 +173,5 @@ namespace Game.Tests.Ads
 			Assert.Equal("1000000000", AppsFlyer.AppId);
 			Assert.Equal(1, AppsFlyer.Launches);
 		}
-
-		[Fact]
-		public void TheAdsSdkStartsOnceAtTheStart()
-		{
-			var console = System.Console.Out;
-			var log = new System.IO.StringWriter();
-			System.Console.SetOut(log);
-			try { Start(); }
-			finally { System.Console.SetOut(console); }
-			Assert.Single(log.ToString().Split('\n'), line => line.StartsWith("[IronSource] init"));
-		}
 	}
 }

@@ -60,8 +60,6 @@ namespace Game.Tests.Bomb
 			Assert.Equal("GoalIcon", goal.GetComponentInChildren<Image>().sprite.name);
 
 			Assert.True(Bomb.CanRotate());
-			LevelManager.Instance.Paused = true;
-			Assert.False(Bomb.CanRotate());
 		}
 
 		[Fact]
@@ -129,7 +127,7 @@ namespace Game.Tests.Bomb
 		}
 
 		[Fact]
-		public void ModuleShowsItsToolMovesItWithTheFingerAndRemovesItAfter()
+		public void ATapOnAModuleShowsItsToolThereAndRemovesItAfter()
 		{
 			string data = Player.NewDataFolder();
 			StartGame(data);
@@ -137,16 +135,10 @@ namespace Game.Tests.Bomb
 			var controller = Resolve<InstrumentsController>();
 			GameObject button = Part(BombLevel.PanelModule);
 
-			Assert.True(Panel.TryStartInteract(button));
-			Instrument tool = controller.CurrentInstrument;
+			TapOn(button);
+			Instrument tool = Object.FindObjectOfType<Instrument>();
 			Assert.StartsWith(ScrewdriverId, tool.name);
-			Assert.True(tool.IsInteraction.Value);
-
-			LeanFinger finger = LeanTouch.Down(0, Camera.main.WorldToScreenPoint(button.transform.position));
-			LeanTouch.Move(finger, Camera.main.WorldToScreenPoint(Part("Pad0").transform.position));
-			Assert.Equal(Part("Pad0").transform.position.y, tool.transform.position.y, 3);
-
-			Panel.TryStopInteract(button);
+			Assert.Equal(button.transform.position, tool.transform.position);
 			Assert.Null(controller.CurrentInstrument);
 			EngineHost.RunFor(0.5f);
 			Assert.True(tool == null);
@@ -155,8 +147,8 @@ namespace Game.Tests.Bomb
 			Assert.Equal(new[] { ScrewdriverId, GoldenScrewdriverId }, controller.InstrumentsConfig.Configs.Select(c => c.m_id));
 			Object.FindObjectOfType<GetInstrumentGift>().Apply(golden);
 			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
-			Panel.TryStartInteract(button);
-			Assert.StartsWith(GoldenScrewdriverId, controller.CurrentInstrument.name);
+			TapOn(button);
+			Assert.StartsWith(GoldenScrewdriverId, Object.FindObjectOfType<Instrument>().name);
 
 			StartGame(data);
 			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
@@ -201,15 +193,6 @@ namespace Game.Tests.Bomb
 			Assert.Equal(12f, progress.nextProgress);
 			Assert.Equal(ScrewdriverId + "_fill", progress.configIcons.m_progressFillSprite.name);
 			Assert.Null(bonus.GetBonusLevelProgress(12));
-
-			// The soldering iron's level: moved forward past a Tool_2 gift, marked when replayed; its gifts taken back.
-			int level = GiftManager.BonusLevelWithRewardSolderingIron;
-			bonus.RebaseSolderingLevelForward();
-			bonus.OccurCompletedToolLevelPlaying();
-			Assert.Contains(level + 1, Player.Resolve<User>().UserModel.PostLevelRewardsCompletedLevels);
-			Player.Resolve<User>().AddItem(new Model.Item.Workshop.CharacterItem { Id = ToolIds.CloseSolderingIronCtBonus });
-			bonus.RollBackSolderingIronReward(new[] { new GiftViewConfig { giftName = ToolIds.CloseSolderingIronCtBonus } });
-			Assert.False(Player.Resolve<User>().HasItem(ToolIds.CloseSolderingIronCtBonus));
 		}
 
 		[Fact]

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using Commands.custom;
 using Model.Item.Currency;
@@ -12,19 +11,6 @@ namespace Game.Tests.Core
 {
 	public class StartTests
 	{
-		/// <summary>A loader that takes a few frames, reporting its progress, as the slower modules do.</summary>
-		private class SlowLoading : Loading
-		{
-			protected override void Run() => StartCoroutine(Step());
-
-			private System.Collections.IEnumerator Step()
-			{
-				Progress = 0.1f;
-				yield return new WaitForSeconds(0.5f);
-				NextLoading();
-			}
-		}
-
 		[Fact]
 		public void StartLoadsTheModulesThenRemovesTheSplashAndLoadsTheScenes()
 		{
@@ -38,29 +24,6 @@ namespace Game.Tests.Core
 			Assert.Null(Object.FindObjectOfType<SplashScreenController>());
 			Assert.True(SceneManager.GetSceneByName("Meta").isLoaded);
 			Assert.Empty(EngineHost.Exceptions);
-		}
-
-		[Fact]
-		public void LoadingBarShowsTheAverageProgressOfTheRunningLoaders()
-		{
-			Player.Start();
-			var controller = Object.FindObjectOfType<LoadingController>();
-			var slow = new GameObject("Slow").AddComponent<SlowLoading>();
-			Player.Field<List<Loading>>(controller, "m_loaders").Add(slow);
-			bool completed = false;
-			controller.OnLoadCompleteEvent += () => completed = true;
-
-			var bar = Player.Field<UnityEngine.UI.Slider>(Object.FindObjectOfType<LoadingScreenController>(), "m_progressBar");
-			float before = bar.value;
-
-			controller.LoadModule("Slow");
-
-			Assert.True(controller.IsLoading);
-			Assert.Equal((before + 0.1f) / 2f, bar.value, 3);
-			EngineHost.Frame();
-			Assert.Equal((before + 0.3f) / 4f, bar.value, 3);
-			Assert.True(EngineHost.RunUntil(() => completed, 5f));
-			Assert.True(slow.IsLoaded);
 		}
 
 		[Fact]

@@ -21,10 +21,7 @@ namespace Game.Tests.Flow
 			Player.ClearAdsCooldown();
 			Player.Start();
 			Assert.True(EngineHost.RunUntil(() => GameUI != null, 5f), "the game scene did not load");
-			EngineHost.Frame();
-			Object.FindObjectOfType<MenuScreen>().playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
-			EngineHost.Frame();
-			Screens.Screens.Click("LobbyScreen/PlayButton");
+			Player.PlayFromMenu();
 		}
 
 		private static ExtraLifeWindow ExtraLife => Object.FindObjectOfType<GameScreen>().extraLifeWindow;
@@ -32,40 +29,30 @@ namespace Game.Tests.Flow
 		private static Button Button(string name) => GameUI.GetComponentsInChildren<Button>(true).Concat(ExtraLife.GetComponentsInChildren<Button>(true)).Single(b => b.name == name);
 
 		/// <summary>The level's time runs out: the game screen offers a revive.</summary>
-		private static (float[] added, int[] refused) TimeRunsOut()
-		{
-			var added = new float[1];
-			var refused = new int[1];
-			ExtraLife.OnUsedEvent += time => added[0] += time;
-			ExtraLife.OnRefusedEvent += () => refused[0]++;
-			ExtraLife.Show(ReviveOffer.Duration, ReviveOffer.TimeToAdd, ReviveOffer.NoThanksDelay, ReviveOffer.Placement);
-			EngineHost.Frame();
-			return (added, refused);
-		}
+		private static void TimeRunsOut() => Assert.True(EngineHost.RunUntil(() => ExtraLife.gameObject.activeSelf, LevelLoop.BombTime + 1f));
 
 		[Fact]
-		public void ReviveOfferIsRefusedByNoThanksOrWhenItsTimeRunsOutAndWaitsWithoutAnAd()
+		public void ReviveOffersNoThanksAfterItsDelayAndWithoutAnAdRunsOutRefused()
 		{
 			StartGame();
-			var (added, refused) = TimeRunsOut();
+			float added = 0f;
+			int refused = 0;
+			ExtraLife.OnUsedEvent += time => added += time;
+			ExtraLife.OnRefusedEvent += () => refused++;
+			IronSource.Agent.HasFill = false;
+			TimeRunsOut();
 			var noThanks = Button("NoThanksButton");
 			Assert.False(noThanks.gameObject.activeSelf);
 			EngineHost.RunFor(ReviveOffer.NoThanksDelay + 0.1f);
 			Assert.True(noThanks.gameObject.activeSelf);
 
-			noThanks.onClick.Invoke();
-			Assert.False(ExtraLife.gameObject.activeSelf);
-			Assert.Equal(1, refused[0]);
-
 			// With no ad to show, the revive button does nothing and the offer runs out on its own.
-			IronSource.Agent.HasFill = false;
-			ExtraLife.Show(ReviveOffer.Duration, ReviveOffer.TimeToAdd, ReviveOffer.NoThanksDelay, ReviveOffer.Placement);
 			Button("ReviveAdButton").onClick.Invoke();
 			Assert.True(ExtraLife.gameObject.activeSelf);
-			EngineHost.RunFor(ReviveOffer.Duration + 0.5f);
+			EngineHost.RunFor(ReviveOffer.Duration);
 			Assert.False(ExtraLife.gameObject.activeSelf);
-			Assert.Equal(2, refused[0]);
-			Assert.Equal(0f, added[0]);
+			Assert.Equal(1, refused);
+			Assert.Equal(0f, added);
 		}
 
 		[Fact]

@@ -45,11 +45,12 @@ namespace Game.Tests.Flow
 		}
 
 		[Fact]
-		public void PlayOnTheMenuOpensTheLobbyWhoseSkinsButtonOpensTheAlbum()
+		public void PlayOnTheMenuOpensTheLobbyWithTheCoinsWhoseSkinsButtonOpensTheAlbum()
 		{
 			PlayFromMenu(lobbyPlay: false);
 			Assert.True(Find("LobbyScreen").activeSelf);
 			Assert.False(Game.mainScreen.activeSelf);
+			Assert.Equal(Coins.ToString(), Player.Field<List<Text>>(Find("LobbyScreen").GetComponentInChildren<CoinsPanelView>(), "m_coinsCounters")[0].text);
 
 			Click("LobbyScreen/SkinsButton");
 			EngineHost.Frame();

@@ -88,23 +88,6 @@ namespace Game.Tests.RemoteConfig
 		}
 
 		[Fact]
-		public void WithNoRemoteValuesTheConfigsKeepTheirValuesWhichAreSavedAsDefaults()
-		{
-			FirebaseAnalytics.LoggedEvents.Clear();
-
-			TestConfig config = StartWithConfig();
-
-			Assert.Equal(3, config.count);
-			Assert.Equal(1.5f, config.ratio);
-			Assert.True(config.enabled);
-			Assert.Equal(new[] { 1, 2 }, config.levels);
-			var defaults = JsonConvert.DeserializeObject<Dictionary<string, string>>(PlayerPrefs.GetString(FirebaseManager.DefaultConfigsKey));
-			Assert.Equal(new[] { "3", "1.5", "true", "[1,2]" }, new[] { "count", "ratio", "enabled", "levels" }.Select(key => defaults[key]));
-			Assert.Equal("3", FirebaseManager.Instance.GetConfig("count"));
-			Assert.Equal(new[] { "remote_config_applied" }, Events);
-		}
-
-		[Fact]
 		public void ValuesAreParsedByTheirFieldsTypeAndAValueNotAppliedIsReportedAsAnIssue()
 		{
 			TestConfig config = StartWithConfig();

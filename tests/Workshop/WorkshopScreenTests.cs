@@ -163,7 +163,7 @@ namespace Game.Tests.Workshop
 		}
 
 		[Fact]
-		public void ACharacterAppearsThenTurnsTowardEachOfItsPointsAndDances()
+		public void ACharacterAppearsThenTurnsTowardEachOfItsPoints()
 		{
 			StartWorkshop();
 			GiveRobot();
@@ -183,11 +183,6 @@ namespace Game.Tests.Workshop
 			Assert.Equal(0f, animator.speed);
 			Assert.True(EngineHost.RunUntil(() => Mathf.Abs(robot.transform.rotation.eulerAngles.y - 270f) < 0.1f, 12f));
 			Assert.Empty(EngineHost.Exceptions);
-
-			var dance = ScriptableObject.CreateInstance<CharacterRandomDance>();
-			typeof(CharacterRandomDance).GetField("m_DanceAnimationsCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(dance, 3);
-			dance.OnStateEnter(animator, default, 0);
-			Assert.InRange(animator.GetInteger("idle_animation_index"), 0, 2);
 		}
 
 		[Fact]

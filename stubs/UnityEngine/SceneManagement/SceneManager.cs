@@ -81,17 +81,5 @@ namespace UnityEngine.SceneManagement
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => EngineHost.QueueSceneLoad(sceneName, mode);
 
 		public static AsyncOperation LoadSceneAsync(int sceneBuildIndex, LoadSceneMode mode = LoadSceneMode.Single) => LoadSceneAsync(EngineHost.SceneNameAt(sceneBuildIndex), mode);
-
-		public static AsyncOperation UnloadSceneAsync(string sceneName) => UnloadSceneAsync(GetSceneByName(sceneName));
-
-		public static AsyncOperation UnloadSceneAsync(Scene scene)
-		{
-			if (!scene.isLoaded)
-				return null;
-			EngineHost.UnloadScene(scene.m_data);
-			var op = new AsyncOperation();
-			op.Finish();
-			return op;
-		}
 	}
 }
