@@ -29,9 +29,15 @@ namespace Game.Tests.Workshop
 			EngineHost.Frame();
 		}
 
+		/// <summary>
+		/// Where the workshop's camera shows the top of the cash machine (the game's camera shows the lootbox's keys in
+		/// the world over the front of it).
+		/// </summary>
+		private static Vector2 OnScreen => WorkshopCamera.WorldToScreenPoint(Machine.transform.position + Vector3.up);
+
 		private static void Tap()
 		{
-			Lean.Touch.LeanTouch.Tap(Player.OnScreen(Machine.gameObject));
+			Lean.Touch.LeanTouch.Tap(OnScreen);
 			EngineHost.Frame();
 		}
 
@@ -157,7 +163,7 @@ namespace Game.Tests.Workshop
 			StartWorkshop();
 			AwayFor(2);
 			var icon = (RectTransform)Player.Field<Image>(Object.FindObjectOfType<CashProfitView>(), "_icon").transform;
-			icon.position = Player.OnScreen(Machine.gameObject);
+			icon.position = OnScreen;
 			icon.sizeDelta = new Vector2(200f, 80f);
 
 			Tap();

@@ -20,6 +20,9 @@ namespace Game.Tests.Workshop
 			EngineHost.Frame();
 		}
 
+		/// <summary>The workshop's own camera, which shows the cash machine.</summary>
+		public static Camera WorkshopCamera => Object.FindObjectsOfType<Camera>().Single(c => c.name == "WorkshopCamera");
+
 		public static WorkshopData Data => Player.Resolve<global::Workshop>().WorkshopData;
 
 		public static DiContainer WorkshopContainer =>
