@@ -110,7 +110,7 @@ public class CashMachineCalculation : MonoBehaviour
         machine.Init();
         machine.RefreshItem(m_workshop.WorkshopData.CashMachine.Level);
         UpdateSetting();
-        m_buttonOpenCashMachine.onClick.AddListener(() => ShowPopup(ShowTrigger, true));
+        m_buttonOpenCashMachine.onClick.AddListener(() => { if (_passiveIncomeBlocker == null || _passiveIncomeBlocker.IsCanShowPopup) ShowPopup(ShowTrigger, true); });
     }
 
     private void OnEnable()

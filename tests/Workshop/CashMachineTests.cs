@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Model.Item.Currency;
 using Model.Item.Workshop;
 using Model.User;
@@ -178,6 +179,27 @@ namespace Game.Tests.Workshop
 			blocker.CanShow = true;
 			Tap();
 			Assert.True(Popup.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TheOpenButtonOpensThePopupButNotDuringALevel()
+		{
+			StartWorkshop();
+			AwayFor(2);
+			Button open = Object.FindObjectsOfType<Button>().Single(b => b.name == "OpenCashMachineButton");
+
+			open.onClick.Invoke();
+			Assert.True(Popup.gameObject.activeSelf);
+			PopupButton("CloseButton").onClick.Invoke();
+			Assert.Equal(30, Coins);
+
+			Player.PlayFromMenu();
+			AwayFor(2);
+			open.onClick.Invoke();
+			EngineHost.Frame();
+
+			Assert.False(Popup.gameObject.activeSelf);
+			Assert.Equal(30, Coins);
 		}
 
 		[Fact]
