@@ -359,6 +359,14 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         LoadData();
         SetBombPackage(CurrentLevel);
         RoomItemPreview.StartLevel(CurrentLevel);
+        SetAnalyticsLevelAndCoins();
+    }
+
+    /// <summary>The analytics' events carry the player's level and coins.</summary>
+    private void SetAnalyticsLevelAndCoins()
+    {
+        RaldetraAdsAnalytics.Instance.LevelNumber = CurrentLevel;
+        RaldetraAdsAnalytics.Instance.Coins = User.GetItem<Model.Item.Currency.CoinsCurrency>()?.Value ?? 0;
     }
 
     [Inject]
@@ -925,8 +933,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         
         GiftManager.CheckForRandomGifts();
         
-        RaldetraAdsAnalytics.Instance.LevelNumber = CurrentLevel;
-        RaldetraAdsAnalytics.Instance.Coins = User.GetItem<Model.Item.Currency.CoinsCurrency>()?.Value ?? 0;
+        SetAnalyticsLevelAndCoins();
         LocationCommands.LogEvent(EventHelper.startLevel, CurrentLevel.ToString());
         PluginManager.Call(PluginMethodName.ScoreLifetimeEvent, EventHelper.startLevel, CurrentLevel.ToString());
         

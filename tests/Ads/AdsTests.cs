@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Firebase.Analytics;
+using Game.Tests.Flow;
 using UnityEngine;
 using Xunit;
 
@@ -14,10 +15,10 @@ namespace Game.Tests.Ads
 
 		private static int FirebaseCount(string eventName) => FirebaseAnalytics.LoggedEvents.Count(e => e.name == eventName);
 
-		/// <summary>Starts the game and forgets what the analytics SDKs got so far.</summary>
-		private static void Start()
+		/// <summary>Starts the game (on the data folder, a new one by default) and forgets what the analytics SDKs got so far.</summary>
+		private static void Start(string folder = null)
 		{
-			Player.Start();
+			Player.Start(folder);
 			AppMetrica.Instance.ReportedEvents.Clear();
 			AppMetrica.Instance.ReportedParameters.Clear();
 			FirebaseAnalytics.LoggedEvents.Clear();
@@ -162,6 +163,23 @@ namespace Game.Tests.Ads
 			Assert.Single(AppMetrica.Instance.ReportedEvents, e => e == AE.CUSTOM_SESSION_END);
 			Application.Quit();
 			Assert.Equal(2, AppMetrica.Instance.ReportedEvents.Count(e => e == AE.CUSTOM_SESSION_END));
+		}
+
+		[Fact]
+		public void AfterARestartTheEventsCarryTheLevelAndCoinsThePlayerHas()
+		{
+			string data = Player.NewDataFolder();
+			LevelTests.PlayLevel(data);
+			LevelTests.SolveBomb(9f);
+			LevelTests.Click("LootboxWindow/CloseButton");
+			EngineHost.RunFor(1f);
+
+			Start(data);
+			Assert.True(EngineHost.RunUntil(() => LevelTests.Menu.mainScreen.activeSelf, 5f));
+			Application.Quit();
+
+			Assert.True(Sent(AE.CUSTOM_SESSION_END, $"\"level_number\":2,"));
+			Assert.True(Sent(AE.CUSTOM_SESSION_END, $"\"coins\":{(global::Start.StartScene.LevelLoop.BaseProfit):0.0},"));
 		}
 
 		[Fact]
