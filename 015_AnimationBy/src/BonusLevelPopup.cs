@@ -26,6 +26,9 @@ public class BonusLevelPopup : Popup
         m_dismissButton.onClick.AddListener(OnDismissClicked);
     }
 
+    /// <summary>The handlers of a show go when it closes.</summary>
+    private void OnDisable() => OnClaimedToolByAdEvent = OnDismissedToolEvent = OnClaimedToolEvent = null;
+
     private void OnClaimByAdClicked()
     {
         RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>

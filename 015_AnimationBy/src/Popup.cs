@@ -12,9 +12,11 @@ public class Popup : MonoBehaviour
 
     public event Action OnPopupClosedEvent;
 
+    /// <summary>The scene's one popup is shown again and again: the listeners of a show go when it closes.</summary>
     public void Close()
     {
         gameObject.SetActive(false);
         OnPopupClosedEvent?.Invoke();
+        OnPopupClosedEvent = null;
     }
 }

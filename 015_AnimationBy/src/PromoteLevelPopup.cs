@@ -18,7 +18,7 @@ public class PromoteLevelPopup : Popup
 
     public event Action OnClosed;
 
-    private void Awake()
+    private void OnEnable()
     {
         OnPopupClosedEvent += () => OnClosed?.Invoke();
     }

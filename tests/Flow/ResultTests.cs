@@ -53,5 +53,27 @@ namespace Game.Tests.Flow
 			Player.Start(data);
 			Assert.DoesNotContain(12, Player.Resolve<User>().UserModel.ConfirmedBonusLevels);
 		}
+
+		[Fact]
+		public void ABonusLevelsToolOfferedAgainIsClaimedOnceAndSaved()
+		{
+			string data = WinLevel(11);
+			Click("WheelFortune/FortuneWheel/CloseButton");
+			EngineHost.RunFor(2f);
+			Click("DismissButton");
+			EngineHost.RunFor(2.5f);
+
+			Player.PickLevel(11);
+			Player.PlayFromMenu();
+			SolveBomb();
+			EngineHost.RunFor(4f);
+			Click("ClaimByAdButton");
+			EngineHost.RunFor(2.5f);
+
+			Assert.Empty(EngineHost.Exceptions);
+			Assert.True(Menu.mainScreen.activeSelf);
+			Player.Start(data);
+			Assert.Contains(12, Player.Resolve<User>().UserModel.ConfirmedBonusLevels);
+		}
 	}
 }
