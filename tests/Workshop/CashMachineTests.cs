@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Model.Item.Currency;
 using Model.Item.Workshop;
 using Model.User;
@@ -29,9 +30,15 @@ namespace Game.Tests.Workshop
 			EngineHost.Frame();
 		}
 
+		/// <summary>
+		/// Where the workshop's camera shows the top of the cash machine (the game's camera shows the lootbox's keys in
+		/// the world over the front of it).
+		/// </summary>
+		private static Vector2 OnScreen => WorkshopCamera.WorldToScreenPoint(Machine.transform.position + Vector3.up);
+
 		private static void Tap()
 		{
-			Lean.Touch.LeanTouch.Tap(Player.OnScreen(Machine.gameObject));
+			Lean.Touch.LeanTouch.Tap(OnScreen);
 			EngineHost.Frame();
 		}
 
@@ -157,7 +164,7 @@ namespace Game.Tests.Workshop
 			StartWorkshop();
 			AwayFor(2);
 			var icon = (RectTransform)Player.Field<Image>(Object.FindObjectOfType<CashProfitView>(), "_icon").transform;
-			icon.position = Player.OnScreen(Machine.gameObject);
+			icon.position = OnScreen;
 			icon.sizeDelta = new Vector2(200f, 80f);
 
 			Tap();
@@ -172,6 +179,27 @@ namespace Game.Tests.Workshop
 			blocker.CanShow = true;
 			Tap();
 			Assert.True(Popup.gameObject.activeSelf);
+		}
+
+		[Fact]
+		public void TheOpenButtonOpensThePopupButNotDuringALevel()
+		{
+			StartWorkshop();
+			AwayFor(2);
+			Button open = Object.FindObjectsOfType<Button>().Single(b => b.name == "OpenCashMachineButton");
+
+			open.onClick.Invoke();
+			Assert.True(Popup.gameObject.activeSelf);
+			PopupButton("CloseButton").onClick.Invoke();
+			Assert.Equal(30, Coins);
+
+			Player.PlayFromMenu();
+			AwayFor(2);
+			open.onClick.Invoke();
+			EngineHost.Frame();
+
+			Assert.False(Popup.gameObject.activeSelf);
+			Assert.Equal(30, Coins);
 		}
 
 		[Fact]
