@@ -120,7 +120,8 @@ namespace Start
 
 		private static void BuildAlbumScene()
 		{
-			ModuleSceneContext();
+			// The album's tools are the bomb's: its context builds on the bomb scene's, which binds their controller.
+			ModuleSceneContext(BombScene);
 
 			var album = new GameObject("Album");
 			GameObject environment = AlbumObject(album, "AlbumEnvironment");
@@ -221,7 +222,7 @@ namespace Start
 				.Set("unlockAdLayout", adLayout)
 				.Set("unlockCurrencyLayout", currencyLayout)
 				.Set("unlockCurrencyText", AlbumObject(currencyLayout, "Price", typeof(Text)).GetComponent<Text>())
-				.Set("m_getGiftInstrument", ui.AddComponent<GetToolsGift>())
+				.Set("m_getGiftInstrument", ui.AddComponent<GetInstrumentGift>())
 				.Set("m_getGiftWelder", ui.AddComponent<GetWeldingGift>())
 				.Set("m_AutoscrollingSpeed", 2f)
 				.Set("m_RandomUnlockSelectDelay", 0.2f)

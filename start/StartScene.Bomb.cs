@@ -178,8 +178,7 @@ namespace Start
 
 		/// <summary>
 		/// The game scene's bomb level: its installer, its camera (with the blink effect), the feedback
-		/// view and level goal on their canvas, the level's managers, the instrument gift and the level
-		/// built from its prefab.
+		/// view and level goal on their canvas, the level's managers and the level built from its prefab.
 		/// </summary>
 		private static void BuildBombLevel(SceneContext context)
 		{
@@ -206,7 +205,6 @@ namespace Start
 			managers.AddComponent<BoostersController>();
 			managers.AddComponent<RoomsController>();
 			managers.AddComponent<VFXManager>();
-			managers.AddComponent<GetInstrumentGift>();
 			managers.AddComponent<Core.LeanTouchEvents>();
 
 			BuildLevelPackage(installer, levelPrefab, managers);

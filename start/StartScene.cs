@@ -42,12 +42,12 @@ namespace Start
 		}
 
 		/// <summary>
-		/// The context of a scene a loader loads: it builds on the start scene's container (Zenject's parent
-		/// contract); a reload after the start scene is gone keeps the container it had.
+		/// The context of a scene a loader loads: it builds on the start scene's container, or on that of the scene
+		/// it names (Zenject's parent contract); a reload after that scene is gone keeps the container it had.
 		/// </summary>
-		private static SceneContext ModuleSceneContext()
+		private static SceneContext ModuleSceneContext(string parentScene = Name)
 		{
-			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == Name);
+			var startContext = Object.FindObjectsOfType<SceneContext>().FirstOrDefault(c => c.gameObject.scene.name == parentScene);
 			if (startContext != null)
 				SceneContext.ParentContainer = startContext.Container;
 			return new GameObject("SceneContext").AddComponent<SceneContext>();

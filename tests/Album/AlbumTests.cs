@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Game.Tests.Flow;
 using MetaAlbum.Commands;
 using MetaAlbum.Model;
 using Model.Item.Currency;
@@ -117,11 +118,17 @@ namespace Game.Tests.Album
 		[Fact]
 		public void TheUnlockButtonPaysTheTabsPriceAndUnlocksARandomLockedItemSaved()
 		{
+			// The player wins the first level, whose lootbox pays the coins, and opens the album from the lobby.
 			string folder = Player.NewDataFolder();
-			Player.Start(folder);
-			GiveCoins(150);
-			GiveItem("knife_red");
-			var screen = OpenAlbum();
+			LevelTests.PlayLevel(folder);
+			LevelTests.SolveBomb(9f);
+			LevelTests.Click("LootboxWindow/CloseButton");
+			EngineHost.RunFor(1f);
+			LevelTests.Menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
+			EngineHost.Frame();
+			LevelTests.Click("LobbyScreen/SkinsButton");
+			EngineHost.Frame();
+			var screen = Object.FindObjectOfType<AlbumUIManager>();
 			var unlock = Player.Field<Button>(screen, "unlockButton");
 			Assert.True(Player.Field<GameObject>(screen, "unlockCurrencyLayout").activeSelf);
 
@@ -130,8 +137,8 @@ namespace Game.Tests.Album
 			EngineHost.RunFor(3f);
 
 			var user = Player.Resolve<User>();
-			Assert.Equal(50, user.GetItem<CoinsCurrency>().Value);
-			string[] unlocked = new[] { "knife_blue", "knife_gold", "knife_green" }.Where(user.HasItem).ToArray();
+			Assert.Equal(0, user.GetItem<CoinsCurrency>().Value);
+			string[] unlocked = new[] { "knife_red", "knife_blue", "knife_gold", "knife_green" }.Where(user.HasItem).ToArray();
 			Assert.Single(unlocked);
 			Assert.False(user.HasItem("knife_black"));
 			Assert.False(Locked(Cell(screen, unlocked[0])));
@@ -141,7 +148,7 @@ namespace Game.Tests.Album
 
 			Player.Start(folder);
 			Assert.True(Player.Resolve<User>().HasItem(unlocked[0]));
-			Assert.Equal(50, Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
+			Assert.Equal(0, Player.Resolve<User>().GetItem<CoinsCurrency>().Value);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 

@@ -131,8 +131,7 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void ModuleShowsItsToolMovesItWithTheFingerAndRemovesItAfter()
 		{
-			string data = Player.NewDataFolder();
-			StartGame(data);
+			StartGame();
 			Player.PlayFromMenu();
 			var controller = Resolve<InstrumentsController>();
 			GameObject button = Part(BombLevel.PanelModule);
@@ -150,16 +149,6 @@ namespace Game.Tests.Bomb
 			Assert.Null(controller.CurrentInstrument);
 			EngineHost.RunFor(0.5f);
 			Assert.True(tool == null);
-
-			var golden = controller.InstrumentsConfig.GetItemById(GoldenScrewdriverId);
-			Assert.Equal(new[] { ScrewdriverId, GoldenScrewdriverId }, controller.InstrumentsConfig.Configs.Select(c => c.m_id));
-			Object.FindObjectOfType<GetInstrumentGift>().Apply(golden);
-			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
-			Panel.TryStartInteract(button);
-			Assert.StartsWith(GoldenScrewdriverId, controller.CurrentInstrument.name);
-
-			StartGame(data);
-			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
 		}
 
 		[Fact]
