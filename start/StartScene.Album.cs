@@ -44,8 +44,7 @@ namespace Start
 			SerializedField<List<Loading>>(GameObject.Find("LoadingController").GetComponent<LoadingController>(), "m_loaders").Add(loader);
 
 			// The gifts' resources hold the album items' icons and models.
-			var resources = SerializedField<GiftsResources>(GameObject.Find("Gifts").GetComponent<GiftsInstaller>(), "m_GiftsResources");
-			var albumResources = new GiftsResourcesGroup
+			JoinGiftsResources(new GiftsResourcesGroup
 			{
 				giftResourcesDatas = s_albumConfig.AlbumItemsDatas.SelectMany(tab => tab.AlbumItems).Select(item =>
 				{
@@ -59,9 +58,15 @@ namespace Start
 						itemModelPrefabPath = "Album/Models/" + id
 					};
 				}).ToArray()
-			};
-			resources.Set("m_GiftsResourcesGroups", resources.GiftsResourcesGroups.Append(albumResources).ToArray());
+			});
 			EngineHost.RegisterScene(AlbumScene, BuildAlbumScene);
+		}
+
+		/// <summary>A group of gifts joins the gifts' resources, as the gifts of a part that comes later do.</summary>
+		private static void JoinGiftsResources(GiftsResourcesGroup group)
+		{
+			var resources = SerializedField<GiftsResources>(GameObject.Find("Gifts").GetComponent<GiftsInstaller>(), "m_GiftsResources");
+			resources.Set("m_GiftsResourcesGroups", resources.GiftsResourcesGroups.Append(group).ToArray());
 		}
 
 		private static T SerializedField<T>(object target, string field) =>

@@ -16,17 +16,18 @@ namespace Start
 		public static WheelGiftConfig WheelGiftConfig { get; private set; }
 
 		/// <summary>
-		/// The wheel's gifts, as the gifts' resources hold them: coins, a tool for the skin sector, a character, a
-		/// customization and an instrument (the bomb's golden screwdriver).
+		/// The wheel's gifts, as the gifts' resources hold them: coins, a tool for the skin sector, the workshop's
+		/// character and customization and an instrument (the bomb's golden screwdriver); its decor sector is the
+		/// first room's decor gift.
 		/// </summary>
 		private static GiftConfig[] WheelGifts() => new GiftConfig[]
 		{
 			Coins("wheel_coins_50", 50), Coins("wheel_coins_100", 100), Coins("wheel_coins_200", 200),
-			Coins("wheel_coins_500", 500), ScriptableObject.CreateInstance<ToolsConfig>().Set("m_id", "wheel_tools"),
-			ScriptableObject.CreateInstance<CharacterGiftConfig>().Set("m_id", "wheel_character")
-				.Set("characterItem", new CharacterItem { Id = "wheel_character", m_incomeValue = 2, m_incomePeriod = 1 }),
-			ScriptableObject.CreateInstance<CustomizationGiftConfig>().Set("m_id", "wheel_customization")
-				.Set("customizationItem", new CustomizationItem { Id = "wheel_customization" }),
+			ScriptableObject.CreateInstance<ToolsConfig>().Set("m_id", "wheel_tools"),
+			ScriptableObject.CreateInstance<CharacterGiftConfig>().Set("m_id", "character_robot")
+				.Set("characterItem", new CharacterItem { Id = "character_robot", m_incomeValue = 6, m_incomePeriod = 2, characterRare = CharacterItem.ECharacterRare.rare }),
+			ScriptableObject.CreateInstance<CustomizationGiftConfig>().Set("m_id", "customization_lamp")
+				.Set("customizationItem", new CustomizationItem { Id = "customization_lamp" }),
 			s_instruments.GetItemById(GoldenScrewdriverId)
 		};
 
@@ -39,7 +40,7 @@ namespace Start
 		/// </summary>
 		private static Loading FortuneWheel(GameObject loaders)
 		{
-			string[] gifts = { "wheel_coins_50", "wheel_coins_100", "wheel_tools", "wheel_character", "wheel_coins_200", "wheel_customization", "wheel_coins_500", GoldenScrewdriverId };
+			string[] gifts = { "wheel_coins_50", "wheel_coins_100", "wheel_tools", "character_robot", "wheel_coins_200", "customization_lamp", "gift_decor_sofa", GoldenScrewdriverId };
 			WheelGiftConfig = ScriptableObject.CreateInstance<WheelGiftConfig>();
 			WheelGiftConfig.enabled = true;
 			WheelGiftConfig.m_openWheelLevel = 3;
@@ -53,6 +54,9 @@ namespace Start
 				new WheelGiftConfig.PostLevelWheels { level_number = 6, is_free = true, max_spin_count = 2, gifts = gifts },
 				new WheelGiftConfig.PostLevelWheels { level_number = 10, is_free = false, gifts = gifts }
 			};
+			// The backend's token prices of the paid wheel's spins (paid in coins), as the server serves them.
+			raldetraBackend.ServiceProvider.MainNativeParamsService.UnlimitedIntervalMinimumTokenPrices = new decimal[] { 300, 500 };
+			raldetraBackend.ServiceProvider.MainNativeParamsService.UnlimitedIntervalMaximumTokenPrices = new decimal[] { 500, 800 };
 			EngineHost.RegisterScene(FortuneWheelScene, BuildFortuneWheelScene);
 
 			return loaders.AddComponent<LoadingFortuneWheel>()

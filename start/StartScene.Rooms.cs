@@ -50,6 +50,8 @@ namespace Start
 				gift.m_id = "gift_" + config.ID;
 				return gift;
 			}).ToList();
+			// The decor gifts join the gifts' resources with their icons; the wheel gives the first room's.
+			JoinGiftsResources(new GiftsResourcesGroup { giftResourcesDatas = DecorGifts.Select(gift => new GiftResourcesData { giftConfig = gift, giftIconSprite = new Sprite { name = gift.m_id + "_icon" } }).ToArray() });
 
 			var rooms = new List<RoomsConfig.RoomItem>();
 			for (int i = 0; i < RoomsSetup.Length; i++)

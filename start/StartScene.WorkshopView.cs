@@ -38,6 +38,7 @@ namespace Start
 			var environment = new GameObject("WorkshopEnvironment");
 			var characters = WorkshopObject(environment, "Characters");
 			WorkshopCharacter(characters, "character_robot");
+			WorkshopCharacter(characters, "character_engineer");
 			var entitiesRoot = WorkshopObject(environment, "Entities");
 			environment.SetActive(false);
 

@@ -41,6 +41,13 @@ namespace Game.Tests
 		public static List<ModuleClass> PlayLevel(int level)
 		{
 			Start();
+			PickLevel(level);
+			return PlayFromMenu();
+		}
+
+		/// <summary>On the menu, the player picks the level of the number on the marketing panel.</summary>
+		public static void PickLevel(int level)
+		{
 			var menu = Object.FindObjectOfType<MenuScreen>();
 			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
 			EngineHost.ClickGui("Marketing DevUI");
@@ -52,7 +59,6 @@ namespace Game.Tests
 				EngineHost.ClickGui(button);
 				EngineHost.RunFrames(2);
 			}
-			return PlayFromMenu();
 		}
 
 		/// <summary>

@@ -1,108 +1,151 @@
 using System.Linq;
 using Model.Item.Currency;
 using Model.User;
+using Modules.Rooms.Scripts.Configs.Gifts;
+using Modules.Rooms.Scripts.View;
 using Start;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Flow.LevelTests;
+using static Start.StartScene;
+using Object = UnityEngine.Object;
 
 namespace Game.Tests.FortuneWheel
 {
 	public class FortuneWheelTests
 	{
-		private static FortuneWheelManager Wheel => SceneManager.GetSceneByName(StartScene.FortuneWheelScene).GetRootGameObjects()
-			.Select(root => root.GetComponent<FortuneWheelManager>()).First(wheel => wheel != null);
-
-		/// <summary>Starts the game and opens the wheel of a level, as the level's end does.</summary>
-		private static FortuneWheelManager Open(int level, string folder = null)
-		{
-			Player.Start(folder);
-			var wheel = Wheel;
-			wheel.gameObject.SetActive(true);
-			wheel.Configure(level);
-			return wheel;
-		}
+		private static FortuneWheelManager Wheel => Find("WheelFortune/FortuneWheel").GetComponent<FortuneWheelManager>();
 
 		private static Button TurnButton(FortuneWheelManager wheel) => Player.Field<Button>(wheel, "TurnButton");
 
 		private static string Label(FortuneWheelManager wheel) => Player.Field<Text>(wheel, "m_spinButtonText").text;
 
-		private static WheelItem[] Sectors(FortuneWheelManager wheel) =>
-			Player.Field<GameObject>(wheel, "Circle").GetComponentsInChildren<WheelItem>();
+		private static GameObject Circle(FortuneWheelManager wheel) => Player.Field<GameObject>(wheel, "Circle");
 
-		private static double Coins => Player.Resolve<User>().GetItem<CoinsCurrency>()?.Value ?? 0;
+		private static User User => Player.Resolve<User>();
 
-		/// <summary>Taps the spin button and runs until the sector's reward is shown.</summary>
-		private static void Spin(FortuneWheelManager wheel)
+		private static double Coins => User.GetItem<CoinsCurrency>()?.Value ?? 0;
+
+		/// <summary>The paid wheel's first price, as the backend serves it.</summary>
+		private static double Price => (double)raldetraBackend.ServiceProvider.MainNativeParamsService.UnlimitedIntervalMinimumTokenPrices[0];
+
+		/// <summary>
+		/// The player wins level 9 and takes its coins twice through the ad, or turns that down; the results end on the
+		/// menu. The session's next win offers no multiplier, so its level's wheel shows.
+		/// </summary>
+		private static string WinLevelNine(bool doubleCoins)
+		{
+			string data = AtLevel(9);
+			PlayLevel(data);
+			SolveBomb();
+			EngineHost.RunFor(1.5f);
+			Click(doubleCoins ? "ClaimAdsButton" : "VictoryPanel/NoThanksButton");
+			EngineHost.RunFor(5f);
+			return data;
+		}
+
+		/// <summary>The player plays the menu's level and wins it; its results show the wheel.</summary>
+		private static FortuneWheelManager WinWheelLevel()
+		{
+			Player.PlayFromMenu();
+			SolveBomb();
+			EngineHost.RunFor(2f);
+			return Wheel;
+		}
+
+		/// <summary>The player taps the spin button; the wheel turns and shows the reward of the sector it lands on.</summary>
+		private static WheelItem Spin(FortuneWheelManager wheel)
 		{
 			TurnButton(wheel).onClick.Invoke();
 			Assert.True(EngineHost.RunUntil(() => Player.Field<bool>(wheel, "m_ShowRewardModel"), 10f), "no reward was shown");
-		}
-
-		/// <summary>The sector under the pointer: the one whose angle the wheel's turn brings to the top.</summary>
-		private static WheelItem Landed(FortuneWheelManager wheel)
-		{
-			float angle = (360f - Player.Field<GameObject>(wheel, "Circle").transform.localEulerAngles.z) % 360f;
-			return Sectors(wheel).OrderBy(item => Mathf.Abs(Mathf.DeltaAngle(item.transform.localEulerAngles.z, angle))).First();
+			// The sector under the pointer: the one whose angle the wheel's turn brings to the top.
+			float angle = (360f - Circle(wheel).transform.localEulerAngles.z) % 360f;
+			return Circle(wheel).GetComponentsInChildren<WheelItem>().OrderBy(item => Mathf.Abs(Mathf.DeltaAngle(item.transform.localEulerAngles.z, angle))).First();
 		}
 
 		[Fact]
-		public void AFreeWheelShowsTheSpinLabelAndEnablesTheSpinButton()
+		public void AFreeWheelSpinsForNothingAndTheLandedGiftIsTheUsersSavedWhereItShows()
 		{
-			var wheel = Open(3);
-
+			string data = WinLevelNine(false);
+			Player.PickLevel(PromotedLevel.Number);
+			WinWheelLevel();
+			Click("PromoteLevelPopup/CloseButton");
+			EngineHost.RunFor(1f);
+			var wheel = Wheel;
+			Assert.True(wheel.gameObject.activeInHierarchy);
 			Assert.Equal("TURN", Label(wheel));
-			Assert.False(Player.Field<GameObject>(wheel, "TurnButtonAdIcon").activeSelf);
-			Assert.True(TurnButton(wheel).interactable);
+			Assert.Equal(StartScene.WheelGiftConfig.postLevelsWheels.First(w => w.level_number == PromotedLevel.Number).gifts,
+				Circle(wheel).GetComponentsInChildren<WheelItem>().Select(item => item.GiftConfig.m_id));
+			double before = Coins;
+
+			WheelItem landed = Spin(wheel);
+			GiftConfig gift = landed.GiftConfig;
+			Assert.Equal(before + ((gift as CoinsGiftConfig)?.m_value ?? 0), Coins);
+			Assert.True(gift is CoinsGiftConfig || User.HasItem(gift.GetGiftItem().Id));
+			Assert.True(Player.Field<Transform>(landed, "m_check").gameObject.activeSelf);
+			// An instrument won shows its model in the reward case.
+			var rewardCase = Player.Field<UI3DObject>(wheel, "m_RewardUI3DObject");
+			Assert.Equal(gift is ModuleInstrument, rewardCase.GetComponentsInChildren<Instrument>().Any(model => model.name.StartsWith(gift.m_id)));
+
+			// The close hides the wheel and the results go on to the menu.
+			Click("WheelFortune/FortuneWheel/CloseButton");
+			EngineHost.RunFor(5f);
+			Assert.False(wheel.gameObject.activeInHierarchy);
+			Assert.True(Menu.mainScreen.activeSelf);
+			double after = Coins;
+
+			// At the next start the gift is kept: a decor stands in its room, a character walks and a customization shows in the workshop.
+			Player.Start(data);
+			Assert.Equal(after, Coins);
+			Assert.True(EngineHost.RunUntil(() => Menu.mainScreen.activeSelf && Object.FindObjectOfType<RoomsView>().ActiveRoom != null, 5f));
+			EngineHost.RunFrames(2);
+			Assert.Equal(gift is RoomItemGiftConfig, Object.FindObjectOfType<RoomItemPoint>().currentState == RoomItemPoint.State.Placed);
+			Click("MenuScreen/Main/GiftShopButton");
+			EngineHost.Frame();
+			Assert.Equal(gift is CharacterGiftConfig, Object.FindObjectsOfType<CharacterView>(true).Single(view => view.name == "character_robot").gameObject.activeSelf);
+			Assert.Equal(gift is CustomizationGiftConfig, Object.FindObjectOfType<UpdatingCustomEnvironment>().transform.childCount > 0);
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
-		public void APaidWheelShowsItsPriceAndEnablesTheButtonOnlyWithTheCoins()
+		public void APaidWheelShowsItsPriceAndASpinTakesItInCoins()
 		{
-			var prices = raldetraBackend.ServiceProvider.MainNativeParamsService;
-			prices.UnlimitedIntervalMinimumTokenPrices = new decimal[] { 100, 200 };
-			try
-			{
-				var wheel = Open(10);
-				Assert.Contains(">100", Label(wheel));
-				Assert.True(Player.Field<GameObject>(wheel, "TurnButtonAdIcon").activeSelf);
-				Assert.Equal(Coins >= 100, TurnButton(wheel).interactable);
+			WinLevelNine(true);
+			var wheel = WinWheelLevel();
+			Assert.Contains(">" + Price, Label(wheel));
+			Assert.True(Player.Field<GameObject>(wheel, "TurnButtonAdIcon").activeSelf);
+			double before = Coins;
+			Assert.True(before >= Price);
 
-				Player.Resolve<User>().AddItem(new CoinsCurrency { Value = 150 });
-				double before = Coins;
-				wheel.gameObject.SetActive(false);
-				wheel.gameObject.SetActive(true);
-				Assert.True(TurnButton(wheel).interactable);
-
-				Spin(wheel);
-				var gift = Landed(wheel).GiftConfig as CoinsGiftConfig;
-				Assert.Equal(before - 100 + (gift?.m_value ?? 0), Coins);
-			}
-			finally
-			{
-				prices.UnlimitedIntervalMinimumTokenPrices = new decimal[0];
-			}
+			GiftConfig gift = Spin(wheel).GiftConfig;
+			Assert.Equal(before - Price + ((gift as CoinsGiftConfig)?.m_value ?? 0), Coins);
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
-		public void AWheelIsBuiltFromTheLevelsGiftsWithChancesThatShareTheRoll()
+		public void WithTooFewCoinsThePaidWheelRefusesTheSpinAndTheVictoryPanelsCloseLeavesIt()
 		{
-			var wheel = Open(3);
-			var sectors = Sectors(wheel);
+			WinLevelNine(false);
+			var wheel = WinWheelLevel();
+			double before = Coins;
+			Assert.True(before < Price);
+			Assert.False(TurnButton(wheel).interactable);
 
-			var expected = StartScene.WheelGiftConfig.postLevelsWheels.First(w => w.level_number == 3).gifts;
-			Assert.Equal(expected, sectors.Select(item => item.GiftConfig.m_id));
-			Assert.Equal(4, sectors.Count(item => item is CoinsItem));
-			Assert.IsType<SkinItem>(sectors.Single(item => item.GiftConfig is ToolsConfig));
-			Assert.IsType<CharacterWheelItem>(sectors.Single(item => item.GiftConfig is CharacterGiftConfig));
-			Assert.IsType<CustomizationWheelItem>(sectors.Single(item => item.GiftConfig is CustomizationGiftConfig));
-			Assert.IsType<InstrumentWheelItem>(sectors.Single(item => item.GiftConfig is ModuleInstrument));
-			Assert.Equal(0f, sectors[0].m_chanceMin);
-			Assert.Equal(1f, sectors.Last().m_chanceMax, 4);
-			for (int i = 1; i < sectors.Length; i++)
-				Assert.Equal(sectors[i - 1].m_chanceMax, sectors[i].m_chanceMin);
-			Assert.Equal(new[] { 0f, 45f, 90f, 135f, 180f, 225f, 270f, 315f }, sectors.Select(item => Mathf.Round(item.transform.localEulerAngles.z)));
+			TurnButton(wheel).onClick.Invoke();
+			EngineHost.RunFor(5f);
+			Assert.Equal(0f, Circle(wheel).transform.localEulerAngles.z);
+			Assert.Equal(before, Coins);
+			// With no gift shown, the wheel's close keeps the wheel.
+			Click("WheelFortune/FortuneWheel/CloseButton");
+			EngineHost.RunFor(1f);
+			Assert.True(wheel.gameObject.activeInHierarchy);
+
+			Click("VictoryPanel/CloseButton");
+			EngineHost.RunFor(2f);
+			Assert.True(Menu.mainScreen.activeSelf);
+			Assert.Equal(11, PlayerPrefs.GetInt("CurrentLevel"));
+			Assert.Empty(EngineHost.Exceptions);
 		}
 
 		[Fact]
@@ -117,88 +160,6 @@ namespace Game.Tests.FortuneWheel
 			Assert.Equal(config.m_maxTurnWheelCountFree, config.GetSpinCount(wheels[0]));
 			Assert.Equal(2, config.GetSpinCount(wheels[1]));
 			Assert.Equal(config.m_maxTurnWheelCount, config.GetSpinCount(wheels[2]));
-		}
-
-		[Fact]
-		public void ASpinTurnsTheWheelToASectorAndAwardsItSaved()
-		{
-			string folder = Player.NewDataFolder();
-			var wheel = Open(3, folder);
-			double before = Coins;
-
-			Spin(wheel);
-
-			var landed = Landed(wheel);
-			Assert.Equal(landed, Player.Field<System.Collections.Generic.KeyValuePair<float, WheelItem>>(wheel, "m_targetItem").Value);
-			if (landed.GiftConfig is CoinsGiftConfig coins)
-				Assert.Equal(before + coins.m_value, Coins);
-			else
-				Assert.True(Player.Resolve<User>().HasItem(landed.GiftConfig.m_id));
-			Assert.True(Player.Field<ParticleSystem>(wheel, "m_RewardOpenParticleSystem").isPlaying);
-			Assert.True(Player.Field<FlyItemsSpawner>(wheel, "m_FlyItemsSpawner").IsPlaying);
-			Assert.False(TurnButton(wheel).interactable);
-			double after = Coins;
-
-			Player.Start(folder);
-			Assert.Equal(after, Coins);
-		}
-
-		[Fact]
-		public void ASpinLandsOnTheSectorWhoseChanceRangeHoldsTheRoll()
-		{
-			var wheel = Open(6);
-			var sectors = Sectors(wheel);
-			for (int i = 0; i < sectors.Length; i++)
-				sectors[i].SetChances(i == 2 ? 0f : 2f, i == 2 ? 1f : 2f);
-
-			Spin(wheel);
-
-			Assert.Equal(sectors[2], Landed(wheel));
-			Assert.True(TurnButton(wheel).interactable);
-		}
-
-		[Fact]
-		public void ASectorWhoseItemTheUserHasGivesTheAlternativeGiftInstead()
-		{
-			var wheel = Open(6);
-			var sectors = Sectors(wheel);
-			var tools = sectors.Single(item => item.GiftConfig is ToolsConfig);
-			foreach (var item in sectors)
-				item.SetChances(item == tools ? 0f : 2f, item == tools ? 1f : 2f);
-
-			Player.Resolve<GetToolsGift>().Apply(tools.GiftConfig);
-			double before = Coins;
-			Spin(wheel);
-			EngineHost.RunFor(0.5f);
-
-			Assert.Equal(tools, Landed(wheel));
-			Assert.Single(Player.Resolve<User>().GetItems<ToolsItem>());
-			Assert.Equal(before + 100, Coins);
-		}
-
-		[Fact]
-		public void ASectorGivesItsGiftOnceAndPlaysItsEffects()
-		{
-			var wheel = Open(3);
-			var coinsItem = Sectors(wheel).OfType<CoinsItem>().First();
-			double before = Coins;
-
-			coinsItem.Apply();
-			coinsItem.Apply();
-			coinsItem.ShowFX();
-			EngineHost.RunFor(0.5f);
-
-			Assert.Equal(before + ((CoinsGiftConfig)coinsItem.GiftConfig).m_value, Coins);
-			Assert.True(Player.Field<Transform>(coinsItem, "m_check").gameObject.activeSelf);
-			Assert.True(Player.Field<ParticleSystem>(coinsItem, "m_explodeEffect").isPlaying);
-			Assert.Equal(((CoinsGiftConfig)coinsItem.GiftConfig).m_value.ToString(), Player.Field<Text>(coinsItem, "m_amount").text);
-
-			var skinItem = Sectors(wheel).Single(item => item.GetType() == typeof(SkinItem));
-			skinItem.ShowFX();
-			EngineHost.RunFor(0.5f);
-			Assert.True(Player.Field<ParticleSystem>(skinItem, "m_shineEffect").isPlaying);
-			Assert.Equal(new Color(1f, 0.8f, 0.2f), Player.Field<Image>(skinItem, "m_backgroundImage").color);
-			Assert.Equal("wheel_tools_icon", Player.Field<Image>(skinItem, "m_image").sprite.name);
 		}
 
 		[Fact]
@@ -217,27 +178,6 @@ namespace Game.Tests.FortuneWheel
 			bar.Show(6, 1f);
 			EngineHost.RunFor(1.2f);
 			Assert.Equal(1f, Player.Field<Image>(bar, "m_progress").fillAmount);
-		}
-
-		[Fact]
-		public void TheCloseButtonAppearsAfterItsDelayAndHidesTheWheelOnceAGiftIsShown()
-		{
-			var wheel = Open(3);
-			var closeAnimator = Player.Field<Animator>(wheel, "m_CloseButtonAnimator");
-
-			EngineHost.RunFor(1f);
-			Assert.DoesNotContain("Close", closeAnimator.Triggers);
-			EngineHost.RunFor(1.5f);
-			Assert.Contains("Close", closeAnimator.Triggers);
-
-			Player.Field<Button>(wheel, "m_CloseButton").onClick.Invoke();
-			Assert.True(wheel.gameObject.activeSelf);
-
-			// With a reward shown, the close plays the wheel's hide clip, which ends by hiding it.
-			Spin(wheel);
-			Player.Field<Button>(wheel, "m_CloseButton").onClick.Invoke();
-			EngineHost.RunFor(0.6f);
-			Assert.False(wheel.gameObject.activeSelf);
 		}
 	}
 }

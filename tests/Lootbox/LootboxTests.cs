@@ -166,6 +166,29 @@ namespace Game.Tests.Lootbox
 		}
 
 		[Fact]
+		public void ACharacterWonInTheLootboxWalksInTheWorkshop()
+		{
+			// The player picks up the world's keys and opens the chest, again at each start, until it brings the character.
+			string folder = Player.NewDataFolder();
+			int starts = 0;
+			do
+			{
+				Assert.True(starts++ < 15, "no lootbox gave the character");
+				Player.Start(folder);
+				PickUpKeys(WorldKeys.Length);
+				Chest.GetComponent<Button>().onClick.Invoke();
+				EngineHost.RunFor(7f);
+			}
+			while (!Player.Resolve<User>().HasItem("character_engineer"));
+
+			Assert.True(Flow.LevelTests.Menu.mainScreen.activeSelf);
+			Flow.LevelTests.Click("MenuScreen/Main/GiftShopButton");
+			EngineHost.Frame();
+			Assert.True(Object.FindObjectsOfType<CharacterView>(true).Single(view => view.name == "character_engineer").gameObject.activeSelf);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
 		public void RewardsAreTheDefaultThenUpToTwoOthersWithoutRepeats()
 		{
 			Player.Start();
