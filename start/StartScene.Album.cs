@@ -44,8 +44,7 @@ namespace Start
 			SerializedField<List<Loading>>(GameObject.Find("LoadingController").GetComponent<LoadingController>(), "m_loaders").Add(loader);
 
 			// The gifts' resources hold the album items' icons and models.
-			var resources = SerializedField<GiftsResources>(GameObject.Find("Gifts").GetComponent<GiftsInstaller>(), "m_GiftsResources");
-			var albumResources = new GiftsResourcesGroup
+			JoinGiftsResources(new GiftsResourcesGroup
 			{
 				giftResourcesDatas = s_albumConfig.AlbumItemsDatas.SelectMany(tab => tab.AlbumItems).Select(item =>
 				{
@@ -59,9 +58,15 @@ namespace Start
 						itemModelPrefabPath = "Album/Models/" + id
 					};
 				}).ToArray()
-			};
-			resources.Set("m_GiftsResourcesGroups", resources.GiftsResourcesGroups.Append(albumResources).ToArray());
+			});
 			EngineHost.RegisterScene(AlbumScene, BuildAlbumScene);
+		}
+
+		/// <summary>A group of gifts joins the gifts' resources, as the gifts of a part that comes later do.</summary>
+		private static void JoinGiftsResources(GiftsResourcesGroup group)
+		{
+			var resources = SerializedField<GiftsResources>(GameObject.Find("Gifts").GetComponent<GiftsInstaller>(), "m_GiftsResources");
+			resources.Set("m_GiftsResourcesGroups", resources.GiftsResourcesGroups.Append(group).ToArray());
 		}
 
 		private static T SerializedField<T>(object target, string field) =>
@@ -120,7 +125,8 @@ namespace Start
 
 		private static void BuildAlbumScene()
 		{
-			ModuleSceneContext();
+			// The album's tools are the bomb's: its context builds on the bomb scene's, which binds their controller.
+			ModuleSceneContext(BombScene);
 
 			var album = new GameObject("Album");
 			GameObject environment = AlbumObject(album, "AlbumEnvironment");
@@ -221,7 +227,7 @@ namespace Start
 				.Set("unlockAdLayout", adLayout)
 				.Set("unlockCurrencyLayout", currencyLayout)
 				.Set("unlockCurrencyText", AlbumObject(currencyLayout, "Price", typeof(Text)).GetComponent<Text>())
-				.Set("m_getGiftInstrument", ui.AddComponent<GetToolsGift>())
+				.Set("m_getGiftInstrument", ui.AddComponent<GetInstrumentGift>())
 				.Set("m_getGiftWelder", ui.AddComponent<GetWeldingGift>())
 				.Set("m_AutoscrollingSpeed", 2f)
 				.Set("m_RandomUnlockSelectDelay", 0.2f)

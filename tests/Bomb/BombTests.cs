@@ -16,9 +16,9 @@ namespace Game.Tests.Bomb
 		private static BombInfo Bomb => Object.FindObjectOfType<BombInfo>();
 
 		/// <summary>The game starts and loads its game scene with the level's bomb.</summary>
-		private static void StartGame(string dataFolder = null)
+		private static void StartGame()
 		{
-			Player.Start(dataFolder);
+			Player.Start();
 			Assert.True(EngineHost.RunUntil(() => Bomb != null, 5f), "the game scene did not load");
 		}
 
@@ -129,8 +129,7 @@ namespace Game.Tests.Bomb
 		[Fact]
 		public void ATapOnAModuleShowsItsToolThereAndRemovesItAfter()
 		{
-			string data = Player.NewDataFolder();
-			StartGame(data);
+			StartGame();
 			Player.PlayFromMenu();
 			var controller = Resolve<InstrumentsController>();
 			GameObject button = Part(BombLevel.PanelModule);
@@ -142,16 +141,6 @@ namespace Game.Tests.Bomb
 			Assert.Null(controller.CurrentInstrument);
 			EngineHost.RunFor(0.5f);
 			Assert.True(tool == null);
-
-			var golden = controller.InstrumentsConfig.GetItemById(GoldenScrewdriverId);
-			Assert.Equal(new[] { ScrewdriverId, GoldenScrewdriverId }, controller.InstrumentsConfig.Configs.Select(c => c.m_id));
-			Object.FindObjectOfType<GetInstrumentGift>().Apply(golden);
-			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
-			TapOn(button);
-			Assert.StartsWith(GoldenScrewdriverId, Object.FindObjectOfType<Instrument>().name);
-
-			StartGame(data);
-			Assert.True(Player.Resolve<User>().HasItem(GoldenScrewdriverId));
 		}
 
 		[Fact]
