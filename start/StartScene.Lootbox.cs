@@ -85,7 +85,7 @@ namespace Start
 			chest.AddComponent<Button>().onClick.AddListener(lootboxChest.OnClick);
 
 			for (var i = 0; i < s_lootboxConfig.MaxKeys; i++)
-				Child(root, "WorldKey" + i, new Vector3(i * 2f - 2f, -10f, 10f)).AddComponent<BoxCollider>().gameObject.AddComponent<LootboxKeyObject>().Set("m_config", s_lootboxConfig);
+				Child(root, "WorldKey" + i, new Vector3(i * 2f - 2f, 10f, 10f)).AddComponent<BoxCollider>().gameObject.AddComponent<LootboxKeyObject>().Set("m_config", s_lootboxConfig);
 
 			root.AddComponent<LootboxController>()
 				.Set("m_config", s_lootboxConfig)

@@ -63,14 +63,15 @@ namespace Game.Tests
 
 		/// <summary>
 		/// The player presses play on the menu and on the lobby it opens, and taps the ready window: the level's bomb
-		/// is started and its solved modules are listed.
+		/// is started and its solved modules are listed. The player may look at the lobby for a while before its play.
 		/// </summary>
-		public static List<ModuleClass> PlayFromMenu()
+		public static List<ModuleClass> PlayFromMenu(float lobbyWait = 0f)
 		{
 			var menu = Object.FindObjectOfType<MenuScreen>();
 			Assert.True(EngineHost.RunUntil(() => menu.mainScreen.activeSelf, 5f), "the menu did not show");
 			menu.playButton.OnPointerUp(new UnityEngine.EventSystems.PointerEventData(null));
 			EngineHost.Frame();
+			EngineHost.RunFor(lobbyWait);
 			Object.FindObjectsOfType<UnityEngine.UI.Button>().FirstOrDefault(b => b.name == "PlayButton" && b.transform.parent.name == "LobbyScreen")?.onClick.Invoke();
 			EngineHost.Frame();
 			Input.SetMouseButton(0, true);

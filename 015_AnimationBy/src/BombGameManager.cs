@@ -787,7 +787,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         lobbyScreen.DoOnLobbyShow();
     }
     
-    /// <summary>The game screen's instructions list a step for each module to solve afresh and show them, the first selected.</summary>
+    /// <summary>The game screen's instructions list a step for each module to solve afresh and show them, the first selected; the later ones are hidden as the game screen shows.</summary>
     private void SetupInstructions()
     {
         instructionsPanel = gameScreen.GetComponentInChildren<InstructionsPanel>(true);
@@ -798,8 +798,6 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         if (m_ModulesToSolve.Count == 0)
             return;
         instructionsPanel.SelectInstruction(0);
-        if (!allInstructionsTogether)
-            instructionsPanel.HideNextSteps(0);
     }
 
     /// <summary>The step of the module solved (the bomb's solved modules count them) is checked and the next selected.</summary>
@@ -1400,6 +1398,9 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         });
 
         gameScreen.SetScreen(isAnimate);
+        // The steps label themselves as the game screen shows them; only then are the later ones hidden.
+        if (!allInstructionsTogether)
+            instructionsPanel.HideNextSteps(0);
         ShowReadyWindow();
     }
 

@@ -17,7 +17,7 @@ namespace Game.Tests.Screens
 		public void TheLevelListsAStepForEachModuleToSolveSelectsTheFirstAndChecksEachSolvedStepSelectingTheNext()
 		{
 			Player.Start();
-			Player.PlayFromMenu();
+			Player.PlayFromMenu(lobbyWait: 2f);
 			EngineHost.RunFor(0.5f);
 			var panel = Object.FindObjectOfType<InstructionsPanel>();
 			InstructionUIHelper[] steps = panel.instructionStepsParent.GetComponentsInChildren<InstructionUIHelper>(true);

@@ -30,11 +30,8 @@ namespace Game.Tests.Workshop
 			EngineHost.Frame();
 		}
 
-		/// <summary>
-		/// Where the workshop's camera shows the top of the cash machine (the game's camera shows the lootbox's keys in
-		/// the world over the front of it).
-		/// </summary>
-		private static Vector2 OnScreen => WorkshopCamera.WorldToScreenPoint(Machine.transform.position + Vector3.up);
+		/// <summary>Where the workshop's camera shows the middle of the cash machine.</summary>
+		private static Vector2 OnScreen => WorkshopCamera.WorldToScreenPoint(Machine.transform.position);
 
 		private static void Tap()
 		{
