@@ -301,6 +301,7 @@ namespace Start
 				.Set("m_rods", new List<MovingKeyScript.Rod> { new MovingKeyScript.Rod { root = rod, indicator = rod.transform.Find("Indicator") } })
 				.Set("m_focusSettings", new List<MovingKeyScript.FocusSettings> { new MovingKeyScript.FocusSettings { halfCylinder = halfCylinder } })
 				.Set("m_successTreshold", 0.2f)
+				.Set("rayLayer", (LayerMask)Physics.DefaultRaycastLayers)
 				.Set("m_workWithoutButtonOnStart", true);
 		}
 
@@ -331,7 +332,7 @@ namespace Start
 			return module.AddComponent<BlockingPanelScript>()
 				.Set("screws", screws)
 				.Set("panel", Child(module, "Panel", Vector3.zero))
-				.Set("tapsToUnscrew", 6)
+				.Set("tapsToUnscrew", 3)
 				.Set("screwParticles", particles);
 		}
 

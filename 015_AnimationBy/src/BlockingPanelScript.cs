@@ -88,17 +88,16 @@ public class BlockingPanelScript : ModuleClass
 	/// </summary>
 	private void SetScrewTapsArray()
 	{
-		//сколько тапов надо сделать, чтобы выкрутить все винты
+		//сколько тапов надо сделать, чтобы выкрутить один винт
 		var fullNeedTaps = tapsToUnscrew;
 		//сколько винтов надо выкрутить
 		var needScrewToUnscrew = screw.Length;
 
 		//задаем тапы для каждого винта
 		screwTaps = new int[needScrewToUnscrew];
-		// Integer division: 10 taps over 3 screws gives 3 each, so 9 taps in total. With more
-		// screws than taps a screw needs 0 and can never be removed by tapping.
+		// Each screw takes the designer's taps: 3 taps over 2 screws gives 3 each, so 6 in total.
 		for (var i = 0; i < needScrewToUnscrew; i++)
-			screwTaps[i] = fullNeedTaps / needScrewToUnscrew;
+			screwTaps[i] = fullNeedTaps;
 	}
 
 	protected override void Interact(GameObject interactObject)

@@ -138,7 +138,7 @@ public class ButtonModuleScript : ModuleClass
         
       }
 
-      if (Input.GetMouseButtonUp(0) && !haveToHold)
+      if (Input.GetMouseButtonUp(0))
       {
         transform.Translate(0, -.015f, 0);
       }
@@ -263,10 +263,16 @@ public class ButtonModuleScript : ModuleClass
     {
         base.ResetModule();
         // Clears completion and hold progress so the button can be played again; dissolve is
-        // pushed back to fully visible.
+        // pushed back to fully visible and the tap states are shown again in place of the used ones.
         completed = false;
         holdedCorrectly = false;
         holdingTime = 0;
+        curentState = 0;
+        partStates.SetActive(true);
+        if (usedState)
+          usedState.SetActive(false);
+        if (completionEffect)
+          completionEffect.SetActive(false);
         foreach (GameObject material in materialsToChangeColor)
         {
             material.GetComponent<MeshRenderer>().material.SetFloat("_DissolveSliderCenter",100);

@@ -80,6 +80,7 @@ public class CameraBlinkingObjects : MonoBehaviour, IBlinkEnable
         if (!HasBlinkingObjects)
         {
             this.RemoveCommandBuffer();
+            Graphics.Blit(source, destination);
             return;
         }
 
@@ -94,6 +95,8 @@ public class CameraBlinkingObjects : MonoBehaviour, IBlinkEnable
 
         if (useFinalMaterialForBlitting)
             Graphics.Blit(source, destination, newFinalMaterial, 0 + ((int)QualitySettings.activeColorSpace));
+        else
+            Graphics.Blit(source, destination);
     }
 
     private void SetCommandBuffer()

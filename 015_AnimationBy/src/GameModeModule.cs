@@ -51,10 +51,10 @@ public class GameModeModule : RotationModule
 
     protected override void SetInteractionArray(GameObject[] newArray)
     {
-        // Copies the current InteractObjects and appends the zoom button; with
+        // Copies newArray and appends the zoom button; with
         // m_workWithoutButtonOnStart, newArray is used as-is and holds no button.
-        var array = new GameObject[InteractObjects.Length + 1];
-        InteractObjects.CopyTo(array, 0);
+        var array = new GameObject[newArray.Length + 1];
+        newArray.CopyTo(array, 0);
         array[array.Length - 1] = m_zoomButton;
         if (m_workWithoutButtonOnStart)
             array = newArray;

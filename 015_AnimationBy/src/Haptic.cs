@@ -12,7 +12,7 @@ public static class Haptic
     public static void Vibrate()
     {
         if (isAndroid())
-            vibrator.Call(vibrateMethodName);
+            vibrator.Call(vibrateMethodName, 500L);
         else
             Handheld.Vibrate();
     }

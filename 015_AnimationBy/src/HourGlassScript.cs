@@ -144,13 +144,14 @@ public class HourGlassScript : ModuleClass
     public override void ResetModule()
     {
         m_IsComplete = false;
+        completed = false;
 
-        // Restores friction and local positions but leaves collision detection off on balls from a
-        // finished run.
+        // Restores friction, collision detection and the positions stored local to the game object.
         foreach (KeyValuePair<Collider, Vector3> pair in m_BallsStartPositions)
         {
             pair.Key.material.dynamicFriction = m_StartDynamicFriction;
-            pair.Key.transform.localPosition = pair.Value;
+            pair.Key.transform.position = gameObject.transform.TransformPoint(pair.Value);
+            pair.Key.GetComponent<Rigidbody>().detectCollisions = true;
         }
         
         m_FinishedBallsHashSet.Clear();

@@ -157,8 +157,8 @@ public class KeypadScript : ModuleClass
             else
             {
                 // Confirm and Clear always move together on local z, whichever one was pressed.
-                confirmButton.transform.localPosition = confirmButton.transform.localPosition - new Vector3(0, 0, 0.05f);
-                clearButton.transform.localPosition = clearButton.transform.localPosition - new Vector3(0, 0, 0.05f);
+                confirmButton.transform.localPosition = confirmButton.transform.localPosition - new Vector3(0, 0, 0.03f);
+                clearButton.transform.localPosition = clearButton.transform.localPosition - new Vector3(0, 0, 0.03f);
             }
         }
 

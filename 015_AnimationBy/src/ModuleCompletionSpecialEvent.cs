@@ -40,8 +40,8 @@ using UnityEngine;
  
      protected bool CheckForCompletion()
      {
-         // Only the module at the current index is checked, so modules finishing out of order
-         // advance the index one step per completion event.
+         // The index moves past every module already completed in order, so a module that
+         // finished out of order is counted once the ones before it complete.
          bool hasCompleted = modules[m_LastCompletedModuleIndex].IsCompleted;
  
          if (hasCompleted == false)
@@ -59,7 +59,7 @@ using UnityEngine;
              return true;
          }
  
-         return false;
+         return CheckForCompletion();
      }
  
      protected virtual void OnCompleted()

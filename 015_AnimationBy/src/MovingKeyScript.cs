@@ -179,6 +179,7 @@ public class MovingKeyScript : GameModeModule
     
     private void SetFocusState(bool isFocus)
     {
+        m_focused = isFocus;
         if (!isFocus)
         {
             foreach (var rod in m_rods)

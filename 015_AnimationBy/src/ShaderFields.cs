@@ -2,7 +2,7 @@ using UnityEngine;
  
  
  /// <summary>
- /// Static readonly fields with no initializer, so each holds 0 as an int.
+ /// Shader property IDs, each looked up once from its property name.
  /// </summary>
  public static class ShaderFields
  {

@@ -48,6 +48,7 @@ namespace Game.Tests.Bomb
 			Play(ModuleLevels.HoldButton);
 			var button = Module<ButtonModuleScript>();
 			var bar = Part("Fill").GetComponent<Image>();
+			Vector3 rest = button.transform.position;
 
 			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part("HoldButton")));
 			EngineHost.RunFor(1f);
@@ -57,6 +58,8 @@ namespace Game.Tests.Bomb
 			EngineHost.Frame();
 			Assert.Equal(0f, bar.fillAmount);
 			Assert.False(Part("HoldBar").activeSelf);
+			// The button the press lifted is let down again as the finger leaves it.
+			Assert.Equal(rest.y, button.transform.position.y, 4);
 
 			finger = LeanTouch.Down(0, Player.OnScreen(Part("HoldButton")));
 			EngineHost.RunFor(2.1f);
@@ -75,6 +78,7 @@ namespace Game.Tests.Bomb
 			Assert.True(EngineHost.RunUntil(() => scanner.text == ModuleLevels.KeypadPassword, 2f), "the scanner did not show the card's code");
 			var failed = new List<ModuleClass>();
 			keypad.OnFailed += failed.Add;
+			Vector3 confirmRest = Part("Confirm").transform.localPosition, clearRest = Part("Clear").transform.localPosition;
 
 			foreach (char digit in "42")
 				TapOn("Button" + digit);
@@ -82,11 +86,13 @@ namespace Game.Tests.Bomb
 			Assert.Equal("KeypadButton", LastSound());
 			TapOn("Clear");
 			Assert.Equal("", keypad.input);
+			Assert.Equal(clearRest.z, Part("Clear").transform.localPosition.z, 4);
 
 			foreach (char digit in "1111")
 				TapOn("Button" + digit);
 			TapOn("Confirm");
 			Assert.Equal(new ModuleClass[] { keypad }, failed);
+			Assert.Equal(confirmRest.z, Part("Confirm").transform.localPosition.z, 4);
 			Assert.Equal("WRONG!", FeedbackText());
 			Assert.True(Part("Clue").activeSelf);
 			Assert.Equal(ModuleLevels.KeypadClue, Part("Clue").GetComponent<TextMesh>().text);
@@ -168,6 +174,7 @@ namespace Game.Tests.Bomb
 
 			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(Part("KeyView")));
 			EngineHost.Frame();
+			Assert.True(Player.Field<bool>(module, "m_focused"));
 			LeanTouch.Move(finger, At(0f));
 			EngineHost.Frame();
 			LeanTouch.Up(finger, false);
@@ -264,20 +271,30 @@ namespace Game.Tests.Bomb
 			Assert.Contains(module, s_solved);
 		}
 
-		[Fact]
-		public void TheCrateOpensOnceTheLevelsModulesAreDone()
+		[Theory]
+		[InlineData(false)]
+		[InlineData(true)]
+		public void TheCrateOpensOnceTheLevelsModulesAreDoneInEitherOrder(bool panelFirst)
 		{
 			Play(ModuleLevels.Removables);
 			var crate = Part("Crate").GetComponent<Animator>();
-			for (int i = 0; i < 4; i++)
-				TapOn("Battery" + i);
+			void Batteries()
+			{
+				for (int i = 0; i < 4; i++)
+					TapOn("Battery" + i);
+			}
+			void Screws()
+			{
+				for (int i = 0; i < 3; i++)
+				{
+					TapOn("PanelScrew0");
+					TapOn("PanelScrew1");
+				}
+			}
+			(panelFirst ? (System.Action)Screws : Batteries)();
 			Assert.DoesNotContain("Open", crate.Triggers);
 
-			for (int i = 0; i < 3; i++)
-			{
-				TapOn("PanelScrew0");
-				TapOn("PanelScrew1");
-			}
+			(panelFirst ? (System.Action)Batteries : Screws)();
 			Assert.Contains("Open", crate.Triggers);
 		}
 

@@ -24,6 +24,8 @@ namespace Game.Tests.Screens
 			Assert.False(user.UserModel.SoundEnabled);
 			Assert.False(user.UserModel.VibrationEnabled);
 			Assert.Equal("vibrate", Haptic.vibrator.Calls.Last().Method);
+			// The device's vibrator has no vibrate without a length.
+			Assert.IsType<long>(Assert.Single(Haptic.vibrator.Calls.Last().Args));
 			Assert.False(Screens.Get<ToggleButton>("SettingsPanel/SoundButton").IsEnable);
 
 			Screens.Click("SettingsPanel/CloseButton");

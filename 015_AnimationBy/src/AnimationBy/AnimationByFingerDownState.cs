@@ -13,14 +13,13 @@ namespace AnimationBy {
         }
         
         /// <summary>
-        /// Any physics hit triggers Play, whichever collider it is. Unlike the base handler, this
-        /// does not check the owner's colliders.
+        /// A hit on one of the owner's colliders triggers Play, as in the base handler.
         /// </summary>
         public void OnFingerDown(LeanFinger finger)
         {
             var hit = Physics.Raycast(finger.GetWorldRay(), out var _, Mathf.Infinity);
             
-            if (hit == false)
+            if (hit == false || AnimationBy.IsHit(finger.GetWorldRay()) == false)
                 return;
             
             AnimationBy.Play();

@@ -20,13 +20,13 @@ namespace AnimationBy {
         }
         
         /// <summary>
-        /// Any physics hit triggers Play, even one on another object's collider.
+        /// A hit on one of the owner's colliders triggers Play; other objects' colliders do not.
         /// </summary>
         public void OnFingerTap(LeanFinger finger)
         {
             var hit = Physics.Raycast(finger.GetWorldRay(), out var _, Mathf.Infinity);
             
-            if (hit == false)
+            if (hit == false || AnimationBy.IsHit(finger.GetWorldRay()) == false)
                 return;
             
             AnimationBy.Play();
