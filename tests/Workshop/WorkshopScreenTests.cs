@@ -255,16 +255,27 @@ namespace Game.Tests.Workshop
 			Player.ClearAdsCooldown();
 			Assert.Equal(1, Data.CurrentLevelSkin.Value);
 			Assert.True(Data.IsLevelSkinReceived(1));
+			// A second video on the same screen gives no skin past the one it offered.
+			Click(screen, "AdButton");
+			Player.ClearAdsCooldown();
+			Assert.Equal(1, Data.CurrentLevelSkin.Value);
 			Click(screen, "CloseButton");
 			EngineHost.Frame();
 
 			User.Experience.Progress.Value = 200;
-			SetCoins(500);
+			SetCoins(900);
 			bar.onClick.Invoke();
 			screen = Object.FindObjectOfType<UpgradeLevelScreen>();
 			Assert.Equal("total_passive_income x2", screen.transform.Find("Perk").GetComponent<Text>().text);
+			// The coin screen offers coins only: no video button that would take them.
+			Assert.False(screen.transform.Find("AdButton").gameObject.activeSelf);
 			Click(screen, "CurrencyButton");
-			Assert.Equal(100, Coins.Value);
+			Assert.Equal(500, Coins.Value);
+			Assert.Equal(2, Data.CurrentLevelSkin.Value);
+			Assert.Equal("500", screen.transform.Find("LeftPanel/Coins").GetComponent<Text>().text);
+			// A second tap buys nothing more.
+			Click(screen, "CurrencyButton");
+			Assert.Equal(500, Coins.Value);
 			Assert.Equal(2, Data.CurrentLevelSkin.Value);
 			Click(screen, "CloseButton");
 			EngineHost.Frame();
@@ -277,7 +288,7 @@ namespace Game.Tests.Workshop
 			Click(screen, "UseButton");
 			var skin = Player.Field<UpgradeWorkshopConfig>(Object.FindObjectOfType<UpgradeWorkshop>(), "workshopConfig").GelLevelSkin(1);
 			Assert.Equal("skin1", skin.materials[0].material.mainTexture.name);
-			Assert.Equal(100, Coins.Value);
+			Assert.Equal(500, Coins.Value);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 	}

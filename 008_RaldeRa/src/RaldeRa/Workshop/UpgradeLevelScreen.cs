@@ -111,8 +111,8 @@ namespace RaldeRa.Workshop
 		{
 			this.Price = currencyAmount;
 			this.perkDescriptionText.text = I2.Loc.LocalizationManager.GetTranslation(perkDescription);
-			// The ad button is shown unless ads are removed or the skin is only to be used.
-			this.adButton.gameObject.SetActive(!useActive && !LoseAdsHelper.Instance.IsAdFree.Value);
+			// The ad button is shown unless ads are removed or the skin is to be bought with coins or only used.
+			this.adButton.gameObject.SetActive(!currencyActive && !useActive && !LoseAdsHelper.Instance.IsAdFree.Value);
 			this.currencyButton.gameObject.SetActive(currencyActive);
 			this.currencyButton.interactable = currencyEnabled;
 			// Listeners are replaced on each call so repeated calls do not stack handlers.
@@ -121,9 +121,8 @@ namespace RaldeRa.Workshop
 			{
 				if (this.OnGetButtonClick != null)
 				{
-					// Both the ad and currency buttons report the same amount, so the handler
-					// cannot tell which was pressed; in ad and use modes the amount is 0.
-					this.OnGetButtonClick(currencyAmount);
+					// The ad button reports 0, so the handler tells it from the currency button.
+					this.OnGetButtonClick(0);
 				}
 				this.onBuyButtonClicked.OnNext(Unit.Default);
 			});

@@ -258,12 +258,11 @@ namespace RaldeRa.Workshop
             var price = screen.Price;
 
             // Exactly one level above the opening level means the skin was bought while this
-            // screen is open. The panel then shows coins minus the price and the character keeps
-            // the previous skin's pose. Example: opened at 3, bought to 4, 500 coins, price 200:
-            // the panel gets 300.
+            // screen is open. The coins were already spent, so the panel shows them as they are,
+            // and the character keeps the previous skin's pose. Example: opened at 3 with 500 coins,
+            // bought to 4 for 200: the panel gets 300.
             if (currentLevelSkin + 1 == newLevelSkin)
             {
-                currency -= price;
                 characterPosition = workshopConfig.GetCharacterPosition(currentLevelSkin);
                 characterRotation = workshopConfig.GetCharacterRotation(currentLevelSkin);
             }
@@ -287,8 +286,9 @@ namespace RaldeRa.Workshop
              
             void SpendTryOpenScreen()
             {
-                // Nothing changes unless the coins were actually spent.
-                if (!UserCoins.TrySpendCash(upgradeLevelScreen.Price))
+                // The screen buys only the skin it was opened for, and nothing changes unless the
+                // coins were actually spent.
+                if (workshopData.CurrentLevelSkin.Value + 1 != nextLevelSkin.level || !UserCoins.TrySpendCash(upgradeLevelScreen.Price))
                 {
                     return;
                 }
@@ -435,6 +435,12 @@ namespace RaldeRa.Workshop
             
             upgradeLevelScreen.OnBuyButtonClicked.Subscribe(_ =>
             {
+                // The screen gives only the skin it was opened for.
+                if (workshopData.CurrentLevelSkin.Value != currentLevelSkin)
+                {
+                    return;
+                }
+
                 RaldetraAdsManagerProxy.TryShowRewardedVideo(null, null, () =>
                 {
                     workshopData.CurrentLevelSkin.Value++;
