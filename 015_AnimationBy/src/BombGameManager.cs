@@ -1070,7 +1070,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             {
                 var list = new List<BombsLevelConfigAddressable.BombInfo>();
 
-                foreach (var b in bombInfos)
+                foreach (var b in bombInfos.Take(bombsAmount))
                 {
                     list.Add(b);
                 }
@@ -1294,13 +1294,13 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
             {
                 case 0: // Swipe Right
                 {
-                    if (swipeAngle >= 320f)
+                    if (swipeAngle >= 320f || swipeAngle <= 40f)
                         swipe = true;
                     break;
                 }
                 case 1: // Swipe Left
                 {
-                    if (swipeAngle <= 40f)
+                    if (swipeAngle >= 140f && swipeAngle <= 220f)
                         swipe = true;
                     break;
                 }

@@ -198,10 +198,11 @@ public class GameManager : MonoBehaviour
         // The level's timer waits while the order popup is shown.
         if (enableCountdown && !enablePopupCountdown)
         {
+            int second = previousSecond;
             Countdown();
-            // The timer bip is played with PlayOneShot every frame while under five seconds, so
-            // clips overlap instead of playing once per second.
-            if (time < 5)
+            // The timer bip is played with PlayOneShot once a whole second while under five
+            // seconds, as the clock's second changes.
+            if (time < 5 && previousSecond != second)
                 PlayTimerBip();
         }
 
@@ -288,6 +289,8 @@ public class GameManager : MonoBehaviour
             time = GetLevelTime(index);
             enableCountdown = true;
             clockText.gameObject.SetActive(true);
+            // The clock turned red near the end of an earlier round starts white again.
+            clockText.color = Color.white;
         }
         else
         {

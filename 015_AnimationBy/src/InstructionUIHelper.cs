@@ -50,6 +50,9 @@ public class InstructionUIHelper : MonoBehaviour
 
     private static int instanciatedInstructions;
 
+    // The instance's place among the instructions, counted at its first enable.
+    private int m_instructionNumber;
+
     [SerializeField]
     protected float m_HideInstructionStepDuration;
 
@@ -68,15 +71,17 @@ public class InstructionUIHelper : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on every enable, so each enable advances the shared counter and can re-sort and
-    /// re-label the list.
+    /// Runs on every enable; only the first enable advances the shared counter, so a later one sorts
+    /// and labels the list as before.
     /// </summary>
     private void LoadItems()
     {
         // The static counter chooses the sort key: the first instance sorts by step, the second by
         // step1, every later one by step2. ResetInstructionsCounter must run before a new set is
         // built, or every list sorts by step2.
-        switch (++instanciatedInstructions)
+        if (m_instructionNumber == 0)
+            m_instructionNumber = ++instanciatedInstructions;
+        switch (m_instructionNumber)
         {
             case 1:
                 itens.Sort((InstructionStepItem first, InstructionStepItem second) => first.step.CompareTo(second.step));
@@ -94,7 +99,7 @@ public class InstructionUIHelper : MonoBehaviour
         // The level's steps are the modules of its bomb's sequences, in order.
         ModuleClass[] allModulesFromPuzzle = FindObjectOfType<BombInfo>()?.ModuleSequences.SelectMany(sequence => sequence.Modules).ToArray();
 
-        foreach (ModuleClass module in allModulesFromPuzzle)
+        foreach (ModuleClass module in allModulesFromPuzzle ?? new ModuleClass[0])
         {
             if (itemsDictionary == null)
             {
@@ -111,8 +116,7 @@ public class InstructionUIHelper : MonoBehaviour
             }
         }
 
-        // This check comes after the foreach above, so a null array would already have thrown
-        // there.
+        // With no bomb the foreach above walks no module, and no step is set up.
         if (allModulesFromPuzzle == null)
         {
             return;

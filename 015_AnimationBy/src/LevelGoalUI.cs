@@ -89,8 +89,8 @@ public class LevelGoalUI : MonoBehaviour
   [ContextMenu("Expand")]
   public void Expand()
   {
-    SetTextBoxEnabled(true);
     AnimateAnchoresAndPivots(_animTime, _enabledContainer, OnExpanded);
+    SetTextBoxEnabled(true);
   }
     
   [ContextMenu("Minimize")]

@@ -171,9 +171,18 @@ namespace Game.Tests.MiniGame
 
 			Assert.Equal("00:00:00", Get<Text>(game, "clockText").text);
 			Assert.Contains(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots, clip => clip.name == "explosion");
+			// The last five seconds bip once a second, not once a frame.
+			Assert.InRange(Get<AudioSource>(game, "bombAudioPlayer").PlayedOneShots.Count(clip => clip.name == "bomb_timer"), 5, 6);
 			Assert.True(Get<GameObject>(game, "Ranking").activeSelf);
 			Assert.False(Get<GameObject>(game, "gameCanvas").activeSelf);
 			Assert.Empty(EngineHost.Exceptions);
+			// The clock turned red near the end; the next round, played from the menu, starts it white.
+			Assert.Equal(Color.red, Get<Text>(game, "clockText").color);
+			Get<GameObject>(game, "Ranking").transform.Find("MenuButton").GetComponent<Button>().onClick.Invoke();
+			PlayLevel(game);
+			EngineHost.Frame();
+			Assert.True(Get<Text>(game, "clockText").gameObject.activeInHierarchy);
+			Assert.Equal(Color.white, Get<Text>(game, "clockText").color);
 		}
 	}
 }
