@@ -150,6 +150,7 @@ public class AudioManager : MonoBehaviour {
 	public void ForceMuteMusic() {
 		// This also stops any sound cooldown, so sounds can play again right away.
 		StopAllCoroutines();
+		playCooldown = null;
 		musicSource.volume = 0;
 	}
 
@@ -165,7 +166,7 @@ public class AudioManager : MonoBehaviour {
 		if (musicSource != null)
 			musicSource.Play();
 
-		for (float i = 0; i < clipVolume; i += 0.05f) {
+		for (float i = 0; i < clipVolume * PlayerPrefs.GetFloat("MusicVolume", 1); i += 0.05f) {
 			musicSource.volume = i;
 			yield return new WaitForSeconds(0.03f);
 		}

@@ -55,9 +55,13 @@ namespace Game.Tests.Audio
 
 			audio.TryChangeMusic("Game");
 			EngineHost.RunFor(0.1f);
+			// A sound's cooldown running at the forced mute ends with it: sounds play again.
+			audio.TryPlaySound("ButtonClick", 0.5f);
 			audio.ForceMuteMusic();
 			EngineHost.RunFor(1f);
 			Assert.Equal(0f, music.volume);
+			audio.TryPlaySound("sound_5");
+			Assert.Equal("sound_5", LastPlayed(audio));
 		}
 
 		[Fact]
@@ -74,6 +78,11 @@ namespace Game.Tests.Audio
 			var audio = Player.Resolve<AudioManager>();
 			Assert.Equal(0.3f, Source(audio, "soundSource").volume);
 			Assert.Equal(0.6f, Source(audio, "musicSource").volume);
+
+			// The room's music fades in to the saved volume, not above it.
+			EngineHost.RunFor(2f);
+			Assert.Equal("Room", Source(audio, "musicSource").clip.name);
+			Assert.InRange(Source(audio, "musicSource").volume, 0.5f, 0.6f);
 		}
 	}
 }

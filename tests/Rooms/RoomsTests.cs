@@ -143,9 +143,14 @@ namespace Game.Tests.Rooms
 			GiveCoins(150);
 			Assert.Equal("100", Object.FindObjectOfType<UpgradeButton>().GetComponentInChildren<TextMeshProUGUI>().text);
 
+			// A double tap upgrades and pays once.
+			UpgradeButton.onClick.Invoke();
+			EngineHost.Frame();
 			UpgradeButton.onClick.Invoke();
 			Assert.True(EngineHost.RunUntil(() => view.ActiveRoom.Level == 1, 3f));
+			EngineHost.RunFor(1f);
 
+			Assert.Equal(1, view.ActiveRoom.Level);
 			Assert.Equal(50, Coins);
 			Assert.True(Part(view.ActiveRoom, "AfterUpgrade").activeSelf);
 			Assert.False(Part(view.ActiveRoom, "BeforeUpgrade").activeSelf);

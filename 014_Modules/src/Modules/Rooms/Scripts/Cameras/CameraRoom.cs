@@ -45,12 +45,15 @@ namespace Modules.Rooms.Scripts.Cameras
             Vector3 direction = position - m_camera.transform.position;
             Vector3 targetDirection = Vector3.RotateTowards(m_camera.transform.forward, direction, 1000, 1000);
             // The start FOV and facing are captured here and restored by ResetPose, so Bounce returns
-            // to the last look-at start.
+            // to the last look-at start. An earlier animation is put back to its start first, so a
+            // look-at over a zoomed one keeps the rest pose.
+            if (animation != null)
+                ResetPose();
             startFOV = m_camera.fieldOfView;
             startForward = m_camera.transform.forward;
 
             // Stopping the running animation skips its ResetPose, so the new one starts from the
-            // current pose.
+            // rest pose set above.
             if (animation != null)
             {
                 StopCoroutine(animation);

@@ -32,6 +32,7 @@ namespace Modules.Rooms.Scripts.View
         private RoomsView m_roomsView;
 
         private int m_roomIndex;
+        private IEnumerator m_paidUpgrade;
 
         [Inject] private DiContainer m_container;
         [Inject] Model.User.User m_user;
@@ -193,7 +194,12 @@ namespace Modules.Rooms.Scripts.View
             if (m_upgradeData[m_roomIndex].IsReward)
                 StartCoroutine(RewardUpgrade(upgradeCallback));
             else
-                StartCoroutine(PaidUpgrade(upgradeCallback));
+            {
+                // A second tap while a paid upgrade waits restarts it, so it is paid and counted once.
+                if (m_paidUpgrade != null)
+                    StopCoroutine(m_paidUpgrade);
+                StartCoroutine(m_paidUpgrade = PaidUpgrade(upgradeCallback));
+            }
         }
 
         private IEnumerator RewardUpgrade(Action upgradeCallback)
