@@ -197,9 +197,6 @@ public class LoadingController : MonoBehaviour
         // SetActiveScene is called only after the load completes, because the scene must be loaded
         // to become active.
         SceneManager.SetActiveScene(SceneManager.GetSceneByName(sceneName));
-
-        // The same scene is then loaded again additively.
-        ChangeLevelScene(sceneName);
     }
 
     private IEnumerator ChangeLevelSceneAsync(string sceneName)

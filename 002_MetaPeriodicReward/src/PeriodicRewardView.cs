@@ -84,6 +84,7 @@ public class PeriodicRewardView : MonoBehaviour
         m_periodicReward.OnCurrentRewardChanged -= OnCurrentRewardChanged;
         m_signalBus.Unsubscribe<OpenRewardSignal>(OnOpenReward);
         m_signalBus.Unsubscribe<ShowRewardSignal>(OnShowReward);
+        StopCoroutine(m_timerCoroutine);
     }
 
     private void OnCurrentRewardChanged()

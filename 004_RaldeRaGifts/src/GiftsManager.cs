@@ -479,7 +479,7 @@ namespace RaldeRa.Gifts
         private void OnOpenBtnClicked(string placement, Dictionary<string, object> parameters)
         {
             // Counts every opened gift. With gifts still remaining, the buttons come back in
-            // "again" mode.
+            // "again" mode; its button shows once this gift has opened, so no tap opens it twice.
             m_OpenedGiftsCount++;
 
             if (m_otherGiftsCount > 0)
@@ -490,8 +490,9 @@ namespace RaldeRa.Gifts
 
                 m_OpenButton.gameObject.SetActive(false);
                 m_OpenFreeButton.gameObject.SetActive(false);
-                m_OpenAgainButton.gameObject.SetActive(false);
             }
+
+            m_OpenAgainButton.gameObject.SetActive(false);
 
             m_GiftAnimator.SetBool(Constant.AnimatorProperties.IsOpenGift, true);
 

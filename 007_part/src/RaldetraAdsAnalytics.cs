@@ -32,7 +32,7 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 		// int cast later truncates larger values.
 		var sessionIdCandidate = Utils.CurrentTimeMilliseconds() - Utils.StartupTimeMilliseconds();
 
-		// A zero id means no session yet, either first launch or reset by a long pause.
+		// A zero id means no session yet: the first launch.
 		if (sessionId == 0 ||
 		   (Utils.IsNewInstance() && sessionId < sessionIdCandidate)) 
 		{
@@ -54,15 +54,15 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 		{
 			Debug.Log ("resume");
 			// Pause length in milliseconds, truncated to int, then seconds; with the default 1800,
-			// a pause over 30 minutes clears the session id.
+			// a pause over 30 minutes starts a new session id.
 			long delta = (int)(NowTimestampMilliseconds - SessionPauseTimestampMilliseconds);
 
 			int ttlMilli = (int)delta / 1000;
 
 			if (ttlMilli > m_SessionStartNewDurationSeconds) 
 			{
-				// Clearing to zero makes the next Awake pick a fresh session id.
-				sessionId = 0;
+				// Awake does not run again on this kept instance, so the fresh id is picked here as it picks one.
+				sessionId = (int)(Utils.CurrentTimeMilliseconds() - Utils.StartupTimeMilliseconds());
 			}
 		}
 	}

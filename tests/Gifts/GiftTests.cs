@@ -99,6 +99,8 @@ namespace Game.Tests.Gifts
 
 			WindowButton(window, "m_OpenButton").onClick.Invoke();
 			Assert.True(Player.Field<Animator>(window, "m_GiftAnimator").GetBool(Constant.AnimatorProperties.IsOpenGift));
+			// While the gift opens, no button offers it again.
+			Assert.False(WindowButton(window, "m_OpenAgainButton").gameObject.activeSelf);
 			PlayOpenAnimation(window);
 			Assert.Equal(100, Coins);
 			Assert.Equal(1, opened);

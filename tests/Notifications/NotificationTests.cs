@@ -71,6 +71,29 @@ namespace Game.Tests.Notifications
 		}
 
 		[Fact]
+		public void AWeekdayReminderFiresOnItsUtcDayWhereTheLocalDateIsAheadOfUtc()
+		{
+			string zone = Environment.GetEnvironmentVariable("TZ");
+			Environment.SetEnvironmentVariable("TZ", "Pacific/Kiritimati");
+			TimeZoneInfo.ClearCachedData();
+			try
+			{
+				Launch();
+				Assert.Equal(14, TimeZoneInfo.Local.GetUtcOffset(DateTime.UtcNow).TotalHours);
+
+				DateTime fireTime = Reminder("ComeBackReminder").FireTimeData.FireTime.ToUniversalTime();
+				Assert.Equal(DayOfWeek.Saturday, fireTime.DayOfWeek);
+				Assert.Equal(12, fireTime.Hour);
+				Assert.InRange(fireTime - DateTime.UtcNow, TimeSpan.Zero, TimeSpan.FromDays(7));
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("TZ", zone);
+				TimeZoneInfo.ClearCachedData();
+			}
+		}
+
+		[Fact]
 		public void FirstSessionAndFirstDailySessionRemindersAreSentOnlyInTheirSessions()
 		{
 			string folder = Player.NewDataFolder();

@@ -42,7 +42,7 @@ namespace NotificationSystem.Scripts.Data
         private DateTime GetFireTime()
         {
             // The hour must be 0 to 23 and the minute 0 to 59, or the constructor throws. The UTC
-            // time is converted to local time before the weekday is compared.
+            // time is converted to local time; the weekday compared is the UTC one, as configured.
             DateTime result = new DateTime(
                     year: DateTime.UtcNow.Year,
                     month: DateTime.UtcNow.Month,
@@ -53,7 +53,7 @@ namespace NotificationSystem.Scripts.Data
 
             // This relies on WeekDayType matching DayOfWeek numbering. For example, a target of 1
             // with today at 3 gives -2, then 5 days ahead. AnyDay targets today.
-            int offset = m_day == WeekDayType.AnyDay ? 0 : (int)m_day - (int)result.DayOfWeek;
+            int offset = m_day == WeekDayType.AnyDay ? 0 : (int)m_day - (int)result.ToUniversalTime().DayOfWeek;
 
             // A fire time already past today moves to the next target day.
             if (offset < 0 || (offset == 0 && result <= DateTime.Now))
