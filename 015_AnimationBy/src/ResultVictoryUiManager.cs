@@ -184,6 +184,8 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
             // the ad event directly instead of restarting the queue.
             this.claimAdsButton.onClick.RemoveAllListeners();
             this.claimAdsButton.onClick.AddListener(this.OnMultiplierAdButtonClicked);
+            // The no-thanks button goes, so the offer taken is not turned down afterwards.
+            this.NoThanksButtonVisibility(false);
             // Pausing the timed sequence keeps its OnComplete from also running onNoThanks, which
             // would build and start the queue a second time.
             this.DisableNoThanksSequence();
@@ -314,7 +316,8 @@ public class ResultVictoryUiManager : MonoBehaviour, IResultVictoryUIButtonsClic
                 m_audioManager.TryPlaySound(UI_BUTTON_SOUND);
                 this.DisableNoThanksSequence();
                 this.OnMultiplierAdNoThanksButtonClicked();
-                // The remaining screens follow, as on the timeout.
+                // The offer's buttons hide and the remaining screens follow, as on the timeout.
+                this.HideButtons();
                 this.InitScreensQueue();
                 this.TryShowNextScreen();
             }));

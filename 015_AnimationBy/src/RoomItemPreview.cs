@@ -17,6 +17,8 @@ public class RoomItemPreview : GiftsManager.IOverrideItemShower
 	private DiContainer m_diContainer;
 
 	private GameObject m_itemPreview;
+	// Counts the hides, so a preview still loading when it is hidden is not shown.
+	private int m_hides;
 
 	public bool IsSupportItem(GiftConfig item)
 	{
@@ -32,9 +34,16 @@ public class RoomItemPreview : GiftsManager.IOverrideItemShower
 	{
 		var roomItemGiftConfig = gift as RoomItemGiftConfig;
 		var item = roomItemGiftConfig.AssetConfig;
+		int hides = m_hides;
 		// The prefab loads asynchronously, so the callback and m_itemPreview are set only after
 		// loading completes.
 		var itemPreview = await Addressables.InstantiateAsync(item.Asset, ui3dObj.transform).Task;
+		// Hidden while it loaded: the preview goes at once.
+		if (hides != m_hides)
+		{
+			UnityEngine.Object.Destroy(itemPreview);
+			return;
+		}
 		itemPreview.transform.localPosition = Vector3.zero;
 		itemPreview.transform.localRotation = Quaternion.identity;
 		itemPreview.transform.localScale = Vector3.one;
@@ -58,6 +67,7 @@ public class RoomItemPreview : GiftsManager.IOverrideItemShower
 
 	public void Hide()
 	{
+		m_hides++;
 		UnityEngine.Object.Destroy(m_itemPreview);
 	}
 

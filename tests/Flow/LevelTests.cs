@@ -196,6 +196,8 @@ namespace Game.Tests.Flow
 
 			Click("ClaimAdsButton");
 			EngineHost.RunFor(1f);
+			// The offer taken is not turned down afterwards: its no-thanks button goes.
+			Assert.False(Find("VictoryPanel/NoThanksButton").activeSelf);
 			Click("WheelFortune/FortuneWheel/CloseButton");
 			EngineHost.RunFor(4f);
 
@@ -212,6 +214,9 @@ namespace Game.Tests.Flow
 			SolveBomb();
 			EngineHost.RunFor(1.5f);
 			Click("VictoryPanel/NoThanksButton");
+			// The offer turned down is not taken afterwards: its buttons go.
+			Assert.False(Find("ClaimAdsButton").activeSelf);
+			Assert.False(Find("VictoryPanel/NoThanksButton").activeSelf);
 			EngineHost.RunFor(4f);
 			Assert.Equal(LevelLoop.BaseProfit + 8 * LevelLoop.ProfitPerLevel, Coins);
 			Assert.True(Menu.mainScreen.activeSelf);
@@ -306,7 +311,7 @@ namespace Game.Tests.Flow
 		}
 
 		[Fact]
-		public void WhenTheTimeRunsOutTheReviveAddsTimeOnceAndRefusingItExplodesTheBomb()
+		public void WhenTheTimeRunsOutTheReviveAddsTimeOnceAndRefusingItExplodesTheBombAndTheNextPlayOffersItAgain()
 		{
 			PlayLevel();
 			EngineHost.RunFor(LevelLoop.BombTime + 1f);
@@ -325,6 +330,19 @@ namespace Game.Tests.Flow
 			Assert.False(Game.extraLifeWindow.gameObject.activeSelf);
 			Assert.True(Bomb.transform.parent.GetComponent<ExplosionController>().IsExploded);
 			Assert.True(GameObject.Find("GameUI").transform.Find("GameOver").gameObject.activeSelf);
+
+			// Played again from the menu, its time out offers the revive again, and it is taken.
+			EngineHost.RunFor(1f);
+			Click("LosePanel/MenuButton");
+			EngineHost.RunFor(1f);
+			PressPlay();
+			Press(new Vector2(10f, 10f));
+			EngineHost.RunFor(LevelLoop.BombTime + 1f);
+			Assert.True(Game.extraLifeWindow.gameObject.activeSelf);
+			Button("ReviveAdButton").onClick.Invoke();
+			EngineHost.RunFor(1f);
+			Assert.False(Game.extraLifeWindow.gameObject.activeSelf);
+			Assert.True(Game.IsTimerRunning);
 			Assert.Empty(EngineHost.Exceptions);
 		}
 

@@ -25,7 +25,9 @@ namespace Services
             LocalStorage.GetRoutine(url, result =>
             {
                 Debug.Log($"GeoData download DONE. Result: {result}");
-                m_geoData = JsonConvert.DeserializeObject<GeoData>(result);
+                // A body that is empty or no JSON (a captive portal's page) gives an empty GeoData.
+                try { m_geoData = JsonConvert.DeserializeObject<GeoData>(result) ?? new GeoData(); }
+                catch (JsonException) { m_geoData = new GeoData(); }
                 // InEu is derived here from the two-letter country code, not read from the reply.
                 m_geoData.InEu = IsEuropeanUser(m_geoData.CountryCode);
                 response?.Invoke(m_geoData);
