@@ -36,7 +36,7 @@ public class ScrewCross : ModuleClass, ScrewDriversInterface
         ParkingJamSceneController.Instance.Horde++;
         if (ModuleToDeactivate != null)
         {
-            if (!ModuleToDeactivate.IsModuleActive)
+            if (ModuleToDeactivate.IsModuleActive)
                 ModuleToDeactivate.DeactivateModule();
 
         }
@@ -82,10 +82,12 @@ public class ScrewCross : ModuleClass, ScrewDriversInterface
                 if (m_isPressed)
                 {
                     Vector3 mousePosition = Input.GetTouch(m_fingerIndex).position;
-                    mousePosition = Camera.main.ScreenToWorldPoint(mousePosition);
+                    // The finger's point at the screw's depth, in the screw's parent's space.
+                    mousePosition.z = Camera.main.WorldToScreenPoint(transform.position).z;
+                    mousePosition = transform.parent.InverseTransformPoint(Camera.main.ScreenToWorldPoint(mousePosition));
 
                     // X stays one unit right of where the drag began, while Y and Z follow the
-                    // finger's world point.
+                    // finger's point.
                     gameObject.transform.localPosition = new Vector3(m_originalPosition.x + 1, mousePosition.y, mousePosition.z);
 
                     // Each dragged frame takes one unit off the bolt length, so progress depends

@@ -506,6 +506,8 @@ namespace Game.Tests.Bomb
 			LeanFinger finger = LeanTouch.Down(0, Player.OnScreen(screw.gameObject));
 			LeanTouch.Move(finger, new Vector2(5f, 5f));
 			EngineHost.Frame();
+			// Out of its place, the screw is seen at the finger's height.
+			Assert.InRange(Player.OnScreen(screw.gameObject).y, 4f, 6f);
 			Assert.True(Part("Hint").activeSelf);
 			Assert.False(screw.IsCompleted);
 			EngineHost.RunFrames(2);

@@ -111,6 +111,34 @@ namespace Game.Tests.Wires
 		}
 	
 		[Fact]
+		public void APlugGoesIntoTheSlotItIsDroppedOnElseIntoTheNearestEmptySlotInSightElseStaysOut()
+		{
+			var module = Module<MatchCables.MatchCables>();
+			var cables = module.GetComponentsInChildren<MatchCables.Cable>();
+
+			// Let go over nothing, the plug goes into the nearest empty slot in sight.
+			Player.Drag(Part("CableBPlugMesh"), Part("Slot3").transform.position + Vector3.right * 2f);
+			Assert.Same(Part("Slot2").transform, Part("CableBPlug").transform.parent);
+			Assert.True(cables[1].Light.IsActive);
+
+			// Dropped on the last slot, past the nearer empty one, the plug goes into the last.
+			Player.Drag(Part("CableAPlugMesh"), Part("Slot3").transform.position);
+			Assert.Same(Part("Slot3").transform, Part("CableAPlug").transform.parent);
+			Assert.False(cables[0].Light.IsActive);
+
+			// From the last slot no empty slot is in sight: dragged over and let go on the other plug, the plug stays out.
+			Player.Drag(Part("CableAPlugMesh"), Part("CableBPlugMesh").transform.position);
+			Assert.Null(Part("CableAPlug").GetComponent<MatchCables.Plug>().Slot);
+			Assert.False(module.IsCompleted);
+
+			Player.Drag(Part("CableAPlugMesh"), Part("Slot1").transform.position);
+			Assert.Same(Part("Slot1").transform, Part("CableAPlug").transform.parent);
+			Assert.True(module.IsCompleted);
+			Assert.Contains(module, m_solved);
+			Assert.Empty(EngineHost.Exceptions);
+		}
+
+		[Fact]
 		public void AnimationTriggersPlayOnModuleStartFingerDownOrTapAsTheirTypeSaysOutsideTheModulesToSolve()
 		{
 			// The level asks each of its five modules (the wire, the connectable wire, the plugs, the cables and the drawn wires).

@@ -108,9 +108,10 @@ namespace MatchCables
 			if(emptySlots != null)
 				if (!emptySlots.Any(s => hit.collider.gameObject.Equals(s.gameObject)))
 				{
-					// nextSlot can be null if no empty slot is in line of sight; dereferencing it
-					// then throws.
+					// nextSlot is null when no empty slot is in line of sight: nothing moves then.
 					var nextSlot = GetClosestEmptySlot();
+					if (nextSlot == null)
+						return;
 
 					// Moves the solver, or the stand when there is no solver, over the slot at
 					// ground level (y = 0).
@@ -137,28 +138,28 @@ namespace MatchCables
 
 			var ray = Camera.main.ScreenPointToRay(finger.ScreenPosition);
 
-			if (!Physics.Raycast(ray, out var hit))
-				return;
-
-			var hitSlot = hit.collider.GetComponent<Slot>();
+			// A release over nothing is one off the slots.
+			var hitSlot = Physics.Raycast(ray, out var hit) ? hit.collider.GetComponent<Slot>() : null;
 
 			if (!hitSlot)
 				hitSlot = GetClosestEmptySlot();
 
 			// Dropping onto a slot that already holds a plug keeps dragging the plug instead of
 			// placing it.
-			if (hitSlot.HasPlug)
+			if (hitSlot != null && hitSlot.HasPlug)
 			{
 				UpdatePlugMovement(hitSlot, hit.point);
 				return;
 			}
 
 			Tracking = false;
-			// Places the plug in the closest visible empty slot, not always in hitSlot.
-			PlugToClosestSlot();
+			// Places the plug in the slot it was dropped on, else in the closest visible empty slot;
+			// with neither it stays out.
+			PlugToClosestSlot(hitSlot);
 
 			UpdateCableLightsActivity();
-			HandleFeedback(hitSlot);
+			if (hitSlot != null)
+				HandleFeedback(hitSlot);
 		}
 
 		private void InitCables()
@@ -205,10 +206,8 @@ namespace MatchCables
 			seq.InsertCallback(4f * seconds, () => CloseFeedback());
 		}
 
-		private void PlugToClosestSlot()
+		private void PlugToClosestSlot(Slot emptySlot)
 		{
-			var emptySlot = GetClosestEmptySlot();
-
 			if (emptySlot == null)
 				Unplug(selectPlug);
 			else

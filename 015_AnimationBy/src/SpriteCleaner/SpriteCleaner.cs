@@ -131,8 +131,13 @@ namespace SpriteCleaner
             do
             {
                 // The square spans 2*radius on each side, so a radius of 5 covers 10x10 pixels.
-                var pixels = _maskTexture.GetPixels(_lastPosition.x - _cleanRadius, _lastPosition.y - _cleanRadius,
-                    _cleanRadius * 2, _cleanRadius * 2);
+                // By the mask's edges only its part on the mask is taken.
+                var blockX = Mathf.Max(_lastPosition.x - _cleanRadius, 0);
+                var blockY = Mathf.Max(_lastPosition.y - _cleanRadius, 0);
+                var blockWidth = Mathf.Min(_lastPosition.x + _cleanRadius, _maskWidth) - blockX;
+                var blockHeight = Mathf.Min(_lastPosition.y + _cleanRadius, _maskHeight) - blockY;
+                var pixels = _maskTexture.GetPixels(blockX, blockY,
+                    blockWidth, blockHeight);
 
                 // Only pixels at exactly alpha 1 are counted, so already cleared pixels are not
                 // subtracted twice.
@@ -148,8 +153,8 @@ namespace SpriteCleaner
 
                 _currentWaterVisiblePixels -= counter;
 
-                _maskTexture.SetPixels(_lastPosition.x - _cleanRadius, _lastPosition.y - _cleanRadius,
-                    _cleanRadius * 2, _cleanRadius * 2, pixels);
+                _maskTexture.SetPixels(blockX, blockY,
+                    blockWidth, blockHeight, pixels);
 
                 var xStep = Math.Sign(currentPosition.x - _lastPosition.x);
                 var yStep = Math.Sign(currentPosition.y - _lastPosition.y);
