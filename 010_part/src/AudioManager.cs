@@ -148,10 +148,12 @@ public class AudioManager : MonoBehaviour {
 	}
 
 	public void ForceMuteMusic() {
-		// This also stops any sound cooldown, so sounds can play again right away.
+		// This also stops any sound cooldown, so sounds can play again right away. The muted
+		// track is dropped, so asking for it again fades it back in.
 		StopAllCoroutines();
 		playCooldown = null;
 		musicSource.volume = 0;
+		musicSource.clip = null;
 	}
 
 	private IEnumerator ChangeMusic(AudioClip clip, float clipVolume) {

@@ -62,6 +62,11 @@ namespace Game.Tests.Audio
 			Assert.Equal(0f, music.volume);
 			audio.TryPlaySound("sound_5");
 			Assert.Equal("sound_5", LastPlayed(audio));
+
+			// The track muted by force comes back when it is asked for again, as the menu does after a win.
+			audio.TryChangeMusic("Game");
+			EngineHost.RunFor(2f);
+			Assert.True(music.volume > 0.9f);
 		}
 
 		[Fact]
