@@ -37,8 +37,7 @@ public class LoadingScreenController : MonoBehaviour
 	{
 		this.m_oldValue = this.m_progressBar.value;
 		this.m_progress = percent;
-		bool flag = this.m_stateUpdateCoroutine != null;
-		if (flag)
+		if (this.m_stateUpdateCoroutine != null)
 		{
 			// Only one update coroutine may run, so the previous one is stopped before starting
 			// another.

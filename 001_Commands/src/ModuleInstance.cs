@@ -27,15 +27,13 @@ public class ModuleInstance
 
 	public void Show()
 	{
-		bool isShowed = this.IsShowed;
 		// Repeated Show calls do nothing and raise no second event.
-		if (!isShowed)
+		if (!this.IsShowed)
 		{
 			this.Environment.SetActive(true);
 			this.IsShowed = true;
 			Action<ModuleInstance> onModuleShowEvent = this.OnModuleShowEvent;
-			bool flag = onModuleShowEvent != null;
-			if (flag)
+			if (onModuleShowEvent != null)
 			{
 				onModuleShowEvent(this);
 			}
@@ -44,8 +42,7 @@ public class ModuleInstance
 
 	public void Hide()
 	{
-		bool isShowed = this.IsShowed;
-		if (isShowed)
+		if (this.IsShowed)
 		{
 			this.Environment.SetActive(false);
 			this.IsShowed = false;
@@ -53,8 +50,7 @@ public class ModuleInstance
 			// module hide.
 			this.HideUI();
 			Action<ModuleInstance> onModuleHideEvent = this.OnModuleHideEvent;
-			bool flag = onModuleHideEvent != null;
-			if (flag)
+			if (onModuleHideEvent != null)
 			{
 				onModuleHideEvent(this);
 			}
@@ -80,8 +76,7 @@ public class ModuleInstance
 	public void HideUI()
 	{
 		Action onModuleHideUIEvent = this.OnModuleHideUIEvent;
-		bool flag = onModuleHideUIEvent != null;
-		if (flag)
+		if (onModuleHideUIEvent != null)
 		{
 			onModuleHideUIEvent();
 		}
@@ -90,8 +85,7 @@ public class ModuleInstance
 	public void ShowUI()
 	{
 		Action onModuleShowUIEvent = this.OnModuleShowUIEvent;
-		bool flag = onModuleShowUIEvent != null;
-		if (flag)
+		if (onModuleShowUIEvent != null)
 		{
 			onModuleShowUIEvent();
 		}

@@ -43,8 +43,7 @@ public class SplashScreenController : MonoBehaviour
 
 	public void DeInitialize()
 	{
-		bool isShow = this.IsShow;
-		if (isShow)
+		if (this.IsShow)
 		{
 			// Stopping here prevents the scheduled destroy of this splash object.
 			base.StopCoroutine(this.m_showScreensCoroutine);
