@@ -27,15 +27,15 @@ namespace UI.Presenters.Panels
             if (coins == null)
                 _user.AddItem(coins = new CoinsCurrency());
 
-            _view.text = coins.Value;
+            _view.CoinsCount = coins.Value;
             coins.ReactiveValue.Subscribe(value =>
             {
-                if (value > _view.text)
+                if (value > _view.CoinsCount)
                     _view.ShowIncreaseFX();
                 if (m_AnimateCounterCoroutine != null)
                     _view.StopCoroutine(m_AnimateCounterCoroutine);
                 m_AnimateCounterCoroutine = _view.StartCoroutine(
-                    AnimateCounterCoroutine(_view.text, value, 0f, _view.updateDuration));
+                    AnimateCounterCoroutine(_view.CoinsCount, value, 0f, _view.updateDuration));
             }).AddTo(_disposables);
         }
 
@@ -49,11 +49,11 @@ namespace UI.Presenters.Panels
 
             for (var time = 0f; time < duration; time += Time.deltaTime)
             {
-                _view.text = Lerp(oldValue, newValue, time / duration);
+                _view.CoinsCount = Lerp(oldValue, newValue, time / duration);
                 yield return null;
             }
 
-            _view.text = newValue;
+            _view.CoinsCount = newValue;
             m_AnimateCounterCoroutine = null;
         }
 

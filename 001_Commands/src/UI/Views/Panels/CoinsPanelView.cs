@@ -17,7 +17,7 @@ namespace UI.Views.Panels
     {
         #region Coins
 
-        public double text
+        public double CoinsCount
         {
             get => m_coinsCount;
             set
