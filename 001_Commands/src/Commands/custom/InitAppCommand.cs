@@ -22,9 +22,9 @@ namespace Commands.custom
 
         public override void Execute()
         {
-            var commandCommand = _loadUserCommandFactory.Create();
+            var loadUserCommand = _loadUserCommandFactory.Create();
             // Scenes are requested only after the user has been loaded.
-            commandCommand.Completed += (completedCommand, result) => 
+            loadUserCommand.Completed += (completedCommand, result) => 
             {    
                 foreach(var scene in _scenes)
                 {
@@ -37,7 +37,7 @@ namespace Commands.custom
                 OnCompleted(true);
             };
             
-            commandCommand.Execute();
+            loadUserCommand.Execute();
         }
 
         /// <summary>
