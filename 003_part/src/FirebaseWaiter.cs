@@ -21,14 +21,14 @@ public partial class FirebaseWaiter : Waiting
     private List<IDisposable> m_subscribers;
     public override AbstractCommand GetWaiter()
     {
-        return m_commandFactory.Create(CommandExcecuter);
+        return m_commandFactory.Create(CommandExecutor);
     }
 
     /// <summary>
     /// Completes once, on whichever comes first: the fetched values (applied here), a tried fetch,
     /// or the timeout. Values fetched after the timeout are still applied, reported as late.
     /// </summary>
-    private void CommandExcecuter(Action<bool> action)
+    private void CommandExecutor(Action<bool> action)
     {
         bool isCompleted = false;
         Action complete = () =>
