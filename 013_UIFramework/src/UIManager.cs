@@ -141,7 +141,7 @@ namespace UI.Framework
         public void UpdatePanel<T>(string panelId, T properties) where T : IPanelProperties
         {
             // Matches by ViewId alone, so a window with the same id would be found too.
-            var opennedPanel = _openingViews.FirstOrDefault(view => view.ViewId == panelId) as IView;
+            var opennedPanel = _openingViews.FirstOrDefault(view => view.ViewId == panelId);
             if (opennedPanel is null)
                 return;
 
