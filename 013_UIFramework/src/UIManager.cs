@@ -130,24 +130,24 @@ namespace UI.Framework
         /// </summary>
         private void PanelsReplacementLogic<T>(string panelId, T properties) where T : IPanelProperties
         {
-            var opennedPanel = _openingViews.FirstOrDefault(view => !(view is WindowView) && view.ViewId == panelId);
-            if (opennedPanel is null)
+            var openedPanel = _openingViews.FirstOrDefault(view => !(view is WindowView) && view.ViewId == panelId);
+            if (openedPanel is null)
                 return;
 
-            _openingViews.Remove(opennedPanel);
-            opennedPanel.Destroy();
+            _openingViews.Remove(openedPanel);
+            openedPanel.Destroy();
         }
 
         public void UpdatePanel<T>(string panelId, T properties) where T : IPanelProperties
         {
             // Matches by ViewId alone, so a window with the same id would be found too.
-            var opennedPanel = _openingViews.FirstOrDefault(view => view.ViewId == panelId);
-            if (opennedPanel is null)
+            var openedPanel = _openingViews.FirstOrDefault(view => view.ViewId == panelId);
+            if (openedPanel is null)
                 return;
 
             properties.ViewConfig = _viewsConfig.GetViewConfigData(panelId);
-            opennedPanel.Properties = properties;
-            opennedPanel.Initialize();
+            openedPanel.Properties = properties;
+            openedPanel.Initialize();
         }
 
         #endregion
