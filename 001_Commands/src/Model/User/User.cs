@@ -120,13 +120,13 @@ namespace Model.User
                 owned.Value += addItem.Value;
         }
 
-        public void DecreaseItem<T>(T addItem) where T : IItem
+        public void DecreaseItem<T>(T item) where T : IItem
         {
-            var owned = FindOwned(addItem);
+            var owned = FindOwned(item);
             if (owned == null)
                 return;
             if (owned.Stackable)
-                owned.Value -= addItem.Value;
+                owned.Value -= item.Value;
             else
                 UserModel.Items.Remove(owned);
         }
