@@ -247,8 +247,6 @@ namespace RaldeRa.Gifts
             m_CheckNextGiftAvailabilityCoroutine = StartCoroutine(CheckNextGiftAvailabilityCoroutine());
 
             NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimShow);
-
-            return;
         }
 
         private IEnumerator ShowPrizeScale()
@@ -268,8 +266,6 @@ namespace RaldeRa.Gifts
 
                 yield return null;
             }
-
-            yield break;
         }
 
         /// <summary>
@@ -380,8 +376,6 @@ namespace RaldeRa.Gifts
                     ClearClosButtonCoroutine();
                 }
             }
-
-            return;
         }
 
         private void OnOpenBtnClick()
@@ -411,14 +405,11 @@ namespace RaldeRa.Gifts
             // without an ad, so either path routes into OnOpenBtnClicked, once; an ad that can't be
             // shown is reported through OnCantClaimEvent.
             Gifts.Instance.StartOpenGift(delegate { OnOpenBtnClicked(placement, parameters); }, placement, parameters, m_isVideo, OnOpenBtnClicked, () => OnCantClaimEvent?.Invoke());
-
-            return;
         }
 
         private void OnCloseBtnClick()
         {
             OnCloseButtonClicked();
-            return;
         }
 
         private GiftConfig GetCurrentGiftConfig()
@@ -451,8 +442,6 @@ namespace RaldeRa.Gifts
             
             //show game object again
             m_GiftRewardAnimator.gameObject.SetActive(true);
-
-            return;
         }
 
         private void OnOpenFreeBtnClicked()
@@ -473,7 +462,6 @@ namespace RaldeRa.Gifts
             parameters.Add(Constant.Params.chestClicked, false);
 
             OnOpenBtnClicked(Constant.GetPlacementPrefix(giftConfig.m_id) + index, parameters);
-            return;
         }
 
         private void OnOpenBtnClicked(string placement, Dictionary<string, object> parameters)
@@ -517,8 +505,6 @@ namespace RaldeRa.Gifts
             {
                 OnGiftOpenFinished();
             });
-
-            return;
         }
 
         private void ClearClosButtonCoroutine()
@@ -528,7 +514,6 @@ namespace RaldeRa.Gifts
                 StopCoroutine(m_ShowCloseBtnCoroutine);
                 m_ShowCloseBtnCoroutine = null;
             }
-            return;
         }
 
         private void OnGiftOpenFinished()
@@ -553,23 +538,17 @@ namespace RaldeRa.Gifts
                 m_isCoinsBarVisible = m_CoinsPanel.gameObject.activeSelf;
                 m_CoinsPanel.gameObject.SetActive(false);
             }
-
-            return;
         }
 
         private void OnItemShowed(GiftConfig giftConfig, Transform giftRewardTransform, int prevOpenedGiftsCount)
         {
             giftRewardTransform.localPosition = Vector2.zero;
-
-            return;
         }
 
         private void OnGiftCollected(Model.Item.IItem giftItem, int openedGiftIndex)
         {
             m_FlyItemsSpawner.StartPosition = m_FlyItemsSpawnerStartRectTransform.position;
             m_FlyItemsSpawner.Play();
-
-            return;
         }
 
         private IEnumerator CheckNextGiftAvailabilityCoroutine(float delay = 0f)
@@ -594,14 +573,11 @@ namespace RaldeRa.Gifts
             {
                 Hide(true);
             }
-
-            yield break;
         }
 
         private void OnShowCoinsBar(bool isShow)
         {
             m_CoinsPanel.gameObject.SetActive(isShow);
-            return;
         }
 
         private IEnumerator ShowCloseBtnCoroutine(float delay)
@@ -610,8 +586,6 @@ namespace RaldeRa.Gifts
             yield return new WaitForSecondsRealtime(delay);
 
             m_CloseButton.gameObject.SetActive(true);
-
-            yield break;
         }
 
         private void OnCloseButtonClicked()
@@ -619,8 +593,6 @@ namespace RaldeRa.Gifts
             m_CloseButton.gameObject.SetActive(false);
 
             Hide(true);
-
-            return;
         }
 
         public void Hide(bool isAnimate)
@@ -682,8 +654,6 @@ namespace RaldeRa.Gifts
                     onDisapeared();
                 }
             }
-
-            return;
         }
 
         private IEnumerator HideCoroutine(float delay)
@@ -707,8 +677,6 @@ namespace RaldeRa.Gifts
             {
                 onDisapeared();
             }
-
-            yield break;
         }
 
         public bool ShowButtonsIsAgain
@@ -747,8 +715,6 @@ namespace RaldeRa.Gifts
                 ui3dObj.TargetObject.gameObject.SetActive(true);
 
                 callback(ui3dObj.TargetObject);
-
-                return;
             }
 
             public void Hide()
