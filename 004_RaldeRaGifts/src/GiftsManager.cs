@@ -446,7 +446,7 @@ namespace RaldeRa.Gifts
 
         private void OnOpenFreeBtnClicked()
         {
-            m_audioManager.TryPlaySound(this.m_audioGiftStart);
+            m_audioManager.TryPlaySound(m_audioGiftStart);
 
             GiftConfig giftConfig = m_currentOtherGift;
 
