@@ -188,9 +188,9 @@ namespace RaldeRa.Gifts
                 else
                 {
                     // The gift of the completed level, unless it was taken already.
-                    PostLevelGifts gli = config.postLevelsGifts.Find(i => i.level_number == completedLevel);
+                    PostLevelGifts levelGifts = config.postLevelsGifts.Find(i => i.level_number == completedLevel);
 
-                    if (gli == null || !BaseCanShowGift(completedLevel))
+                    if (levelGifts == null || !BaseCanShowGift(completedLevel))
                     {
                         Debug.Log($"Post level gift: no gift to take for level {completedLevel}");
                         onGiftWindowClosed?.Invoke();
@@ -206,8 +206,8 @@ namespace RaldeRa.Gifts
 
                     // The configured gifts, up to the level's count, go through the same flow as
                     // gifts passed in by the caller; a free level gift opens without an ad.
-                    m_otherGifts = config.m_gifts.Take(gli.max_gifts_count ?? config.m_gifts.Count).ToArray();
-                    m_isVideo = !gli.is_free;
+                    m_otherGifts = config.m_gifts.Take(levelGifts.max_gifts_count ?? config.m_gifts.Count).ToArray();
+                    m_isVideo = !levelGifts.is_free;
                     m_isPostLevelGift = true;
                 }
             }
@@ -314,9 +314,9 @@ namespace RaldeRa.Gifts
             if (config == null)
                 return false;
 
-            foreach (PostLevelGifts gli in config.postLevelsGifts)
+            foreach (PostLevelGifts levelGifts in config.postLevelsGifts)
             {
-                if (gli.level_number == completedLevelIndex)
+                if (levelGifts.level_number == completedLevelIndex)
                 {
                     bool rewardNotTaken = !m_user.UserModel.PostLevelRewardsCompletedLevels.Contains(completedLevelIndex);
                     // The first entry whose level equals the completed level decides the
