@@ -276,7 +276,7 @@ namespace RaldeRa.Gifts
             m_resultGifts = gifts ?? new GiftConfig[0];
         }
 
-        public bool ChechCanShowAnyGift()
+        public bool CheckCanShowAnyGift()
         {
             return m_resultGifts.Any(IsEligible);
         }

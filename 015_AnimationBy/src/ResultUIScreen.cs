@@ -273,7 +273,7 @@ public class ResultUIScreen : MonoBehaviour
 
     public void TryShowNextScreen()
     {
-        if (m_GiftsManager.ChechCanShowAnyGift())
+        if (m_GiftsManager.CheckCanShowAnyGift())
         {
             m_GiftsManager.Show();
             return;
