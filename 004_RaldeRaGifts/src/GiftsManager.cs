@@ -365,7 +365,7 @@ namespace RaldeRa.Gifts
                     m_CloseButton.gameObject.SetActive(false);
                     m_withShowCloseBtnDelay = true;
 
-                    ClearClosButtonCoroutine();
+                    ClearCloseButtonCoroutine();
                     m_ShowCloseBtnCoroutine = StartCoroutine(ShowCloseBtnCoroutine(m_CloseBtnShowDelay));
                 }
                 else
@@ -373,7 +373,7 @@ namespace RaldeRa.Gifts
                     m_withShowCloseBtnDelay = false;
                     m_CloseButton.gameObject.SetActive(true);
 
-                    ClearClosButtonCoroutine();
+                    ClearCloseButtonCoroutine();
                 }
             }
         }
@@ -507,7 +507,7 @@ namespace RaldeRa.Gifts
             });
         }
 
-        private void ClearClosButtonCoroutine()
+        private void ClearCloseButtonCoroutine()
         {
             if (m_ShowCloseBtnCoroutine != null)
             {
