@@ -70,7 +70,7 @@ public class AudioManager : MonoBehaviour {
 				soundSource.pitch = Time.timeScale;
 				soundSource.PlayOneShot(sound.Clip, sound.Volume);
 
-				// Blocks every TryPlaySound and TryPlaySoundWithPich call until the cooldown ends.
+				// Blocks every TryPlaySound and TryPlaySoundWithPitch call until the cooldown ends.
 				playCooldown = PlayCooldown(cooldown);
 				StartCoroutine(playCooldown);
 
@@ -83,7 +83,7 @@ public class AudioManager : MonoBehaviour {
 	/// An explicit pitch replaces the time-scale pitch and stays on the source until the next play
 	/// call sets it again.
 	/// </summary>
-	public void TryPlaySoundWithPich(string soundName, float pitch) {
+	public void TryPlaySoundWithPitch(string soundName, float pitch) {
 		if (playCooldown == null && IsCanPlay) {
 			SoundDatabase.SoundObject sound = soundDatabase.GetSoundByName(soundName);
 
@@ -95,7 +95,7 @@ public class AudioManager : MonoBehaviour {
 		}
 	}
 
-	public void TryPlaySoundWithPich(string soundName, float pitch, float cooldown) {
+	public void TryPlaySoundWithPitch(string soundName, float pitch, float cooldown) {
 		if (playCooldown == null && IsCanPlay) {
 			SoundDatabase.SoundObject sound = soundDatabase.GetSoundByName(soundName);
 

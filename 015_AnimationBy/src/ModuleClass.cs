@@ -547,12 +547,12 @@ public abstract partial class ModuleClass : MonoBehaviour
 
     public virtual void PlayAudioByNameWithPitch(string name, float pitch)
     {
-        m_audioManager.TryPlaySoundWithPich(name, pitch);
+        m_audioManager.TryPlaySoundWithPitch(name, pitch);
     }
 
     public virtual void PlayAudioByNameWithPitch(string name, float pitch, float time)
     {
-        m_audioManager.TryPlaySoundWithPich(name, pitch, time);
+        m_audioManager.TryPlaySoundWithPitch(name, pitch, time);
     }
 
     /// <summary>
@@ -560,11 +560,11 @@ public abstract partial class ModuleClass : MonoBehaviour
     /// </summary>
     public virtual void PlayAudioByName(string name)
     {
-        m_audioManager.TryPlaySoundWithPich(name, 1);
+        m_audioManager.TryPlaySoundWithPitch(name, 1);
     }
 
     public virtual void PlayAudioByName(string name, float time)
     {
-        m_audioManager.TryPlaySoundWithPich(name, 1, time);
+        m_audioManager.TryPlaySoundWithPitch(name, 1, time);
     }
 }

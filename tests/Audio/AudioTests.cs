@@ -22,11 +22,11 @@ namespace Game.Tests.Audio
 
 			audio.TryPlaySound("ButtonClick", 1f);
 			Assert.Equal("ButtonClick", LastPlayed(audio));
-			audio.TryPlaySoundWithPich("sound_5", 2f);
+			audio.TryPlaySoundWithPitch("sound_5", 2f);
 			Assert.Equal("ButtonClick", LastPlayed(audio));
 
 			EngineHost.RunFor(1.1f);
-			audio.TryPlaySoundWithPich("sound_5", 2f);
+			audio.TryPlaySoundWithPitch("sound_5", 2f);
 			Assert.Equal("sound_5", LastPlayed(audio));
 			Assert.Equal(2f, Source(audio, "soundSource").pitch);
 
