@@ -257,12 +257,12 @@ public partial class AdManager : MonoBehaviour
 		{
 			// On the first failure after a start-load, the retry comes after a fixed 10 s plus
 			// jitter of up to 30% of the config delay. With the default 10, that is 10–13 s.
-			int num2 = 10;
+			int reloadDelay = 10;
 			if (RaldetraAdsConfig != null)
 			{
-				num2 = RaldetraAdsConfig.ReloadBannerAdInSeconds;
+				reloadDelay = RaldetraAdsConfig.ReloadBannerAdInSeconds;
 			}
-			SingletonMonoBehaviour<TaskCaller>.Instance.CallActionAfterDelay(LoadBanner, 10f + UnityEngine.Random.Range(0f, 0.3f * num2));
+			SingletonMonoBehaviour<TaskCaller>.Instance.CallActionAfterDelay(LoadBanner, 10f + UnityEngine.Random.Range(0f, 0.3f * reloadDelay));
 			// Later failures take the else branch, with a longer back-off and no analytics event.
 			m_isBannerStartLoad = false;
 			AnalyticsEvent analyticsEvent = new AnalyticsEvent("ads_error");
@@ -272,14 +272,14 @@ public partial class AdManager : MonoBehaviour
 		}
 		else
 		{
-			int num = 60;
+			int reloadDelay = 60;
 			if (RaldetraAdsConfig != null)
 			{
-				num = RaldetraAdsConfig.ReloadBannerAdInSeconds;
+				reloadDelay = RaldetraAdsConfig.ReloadBannerAdInSeconds;
 			}
 			// Retry after the config delay plus up to 30% jitter. With the default 60, that is
 			// 60–78 s. The jitter spreads out retries.
-			SingletonMonoBehaviour<TaskCaller>.Instance.CallActionAfterDelay(LoadBanner, num + UnityEngine.Random.Range(0f, 0.3f * num));
+			SingletonMonoBehaviour<TaskCaller>.Instance.CallActionAfterDelay(LoadBanner, reloadDelay + UnityEngine.Random.Range(0f, 0.3f * reloadDelay));
 		}
 	}
 
