@@ -262,7 +262,7 @@ public partial class AdManager : MonoBehaviour
 			{
 				reloadDelay = RaldetraAdsConfig.ReloadBannerAdInSeconds;
 			}
-			SingletonMonoBehaviour<TaskCaller>.Instance.CallActionAfterDelay(LoadBanner, 10f + UnityEngine.Random.Range(0f, 0.3f * reloadDelay));
+			TaskCaller.Instance.CallActionAfterDelay(LoadBanner, 10f + UnityEngine.Random.Range(0f, 0.3f * reloadDelay));
 			// Later failures take the else branch, with a longer back-off and no analytics event.
 			m_isBannerStartLoad = false;
 			AnalyticsEvent analyticsEvent = new AnalyticsEvent("ads_error");
@@ -279,7 +279,7 @@ public partial class AdManager : MonoBehaviour
 			}
 			// Retry after the config delay plus up to 30% jitter. With the default 60, that is
 			// 60–78 s. The jitter spreads out retries.
-			SingletonMonoBehaviour<TaskCaller>.Instance.CallActionAfterDelay(LoadBanner, reloadDelay + UnityEngine.Random.Range(0f, 0.3f * reloadDelay));
+			TaskCaller.Instance.CallActionAfterDelay(LoadBanner, reloadDelay + UnityEngine.Random.Range(0f, 0.3f * reloadDelay));
 		}
 	}
 
