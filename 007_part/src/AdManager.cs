@@ -457,7 +457,7 @@ public partial class AdManager : MonoBehaviour
 		if (ApplicationHandler.MuteMusic)
 		{
 			// Volume is 0 while paused or showing an ad, and 1 otherwise.
-			AudioListener.volume = ((!isPaused) ? 1f : 0f);
+			AudioListener.volume = isPaused ? 0f : 1f;
 		}
 	}
 
