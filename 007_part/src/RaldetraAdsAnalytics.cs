@@ -57,9 +57,9 @@ public partial class RaldetraAdsAnalytics : MonoBehaviour
 			// a pause over 30 minutes starts a new session id.
 			long delta = (int)(NowTimestampMilliseconds - SessionPauseTimestampMilliseconds);
 
-			int ttlMilli = (int)delta / 1000;
+			int pauseSeconds = (int)delta / 1000;
 
-			if (ttlMilli > m_SessionStartNewDurationSeconds) 
+			if (pauseSeconds > m_SessionStartNewDurationSeconds) 
 			{
 				// Awake does not run again on this kept instance, so the fresh id is picked here as it picks one.
 				sessionId = (int)(Utils.CurrentTimeMilliseconds() - Utils.StartupTimeMilliseconds());
