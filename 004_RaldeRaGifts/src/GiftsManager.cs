@@ -175,9 +175,7 @@ namespace RaldeRa.Gifts
             // CanShowGiftWindow.
             if (otherGifts.Length == 0 && completedLevel > 0)
             {
-                GiftsConfig config = m_GiftsConfig;
-
-                if (config == null)
+                if (m_GiftsConfig == null)
                 {
                     Debug.LogError("Post level gift : null config");
                     // Every early return still invokes the close callback, so the caller's flow
@@ -188,7 +186,7 @@ namespace RaldeRa.Gifts
                 else
                 {
                     // The gift of the completed level, unless it was taken already.
-                    PostLevelGifts levelGifts = config.postLevelsGifts.Find(i => i.level_number == completedLevel);
+                    PostLevelGifts levelGifts = m_GiftsConfig.postLevelsGifts.Find(i => i.level_number == completedLevel);
 
                     if (levelGifts == null || !BaseCanShowGift(completedLevel))
                     {
@@ -206,7 +204,7 @@ namespace RaldeRa.Gifts
 
                     // The configured gifts, up to the level's count, go through the same flow as
                     // gifts passed in by the caller; a free level gift opens without an ad.
-                    m_otherGifts = config.m_gifts.Take(levelGifts.max_gifts_count ?? config.m_gifts.Count).ToArray();
+                    m_otherGifts = m_GiftsConfig.m_gifts.Take(levelGifts.max_gifts_count ?? m_GiftsConfig.m_gifts.Count).ToArray();
                     m_isVideo = !levelGifts.is_free;
                     m_isPostLevelGift = true;
                 }
@@ -309,12 +307,10 @@ namespace RaldeRa.Gifts
 
         private bool BaseCanShowGift(int completedLevelIndex)
         {
-            GiftsConfig config = m_GiftsConfig;
-
-            if (config == null)
+            if (m_GiftsConfig == null)
                 return false;
 
-            foreach (PostLevelGifts levelGifts in config.postLevelsGifts)
+            foreach (PostLevelGifts levelGifts in m_GiftsConfig.postLevelsGifts)
             {
                 if (levelGifts.level_number == completedLevelIndex)
                 {
@@ -629,9 +625,7 @@ namespace RaldeRa.Gifts
 
             if (isAnimate)
             {
-                float delay = m_HideWindowDelay;
-
-                m_HideCoroutine = StartCoroutine(HideCoroutine(delay));
+                m_HideCoroutine = StartCoroutine(HideCoroutine(m_HideWindowDelay));
             }
             else
             {
