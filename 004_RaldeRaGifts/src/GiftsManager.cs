@@ -641,12 +641,7 @@ namespace RaldeRa.Gifts
                         nextLevelTasksManager.ShowTasks(1f);
                 }
 
-                Action onDisapeared = OnDisapearanceEvent;
-
-                if (onDisapeared != null)
-                {
-                    onDisapeared();
-                }
+                OnDisapearanceEvent?.Invoke();
             }
         }
 
@@ -665,12 +660,7 @@ namespace RaldeRa.Gifts
                     nextLevelTasksManager.ShowTasks(1f);
             }
 
-            Action onDisapeared =OnDisapearanceEvent;
-
-            if (onDisapeared != null)
-            {
-                onDisapeared();
-            }
+            OnDisapearanceEvent?.Invoke();
         }
 
         public bool ShowButtonsIsAgain
