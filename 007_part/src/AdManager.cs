@@ -415,18 +415,18 @@ public partial class AdManager : MonoBehaviour
 				onRewardedVideoAdFinishedSuccessAction?.Invoke();
 			}
 		}
-		catch (Exception exception2)
+		catch (Exception exception)
 		{
-			Debug.Log(exception2);
+			Debug.Log(exception);
 			LoadBanner();
 		}
 		try
 		{
 			OnRewardedVideoAdFinishedCommonAction?.Invoke();
 		}
-		catch (Exception exception3)
+		catch (Exception exception)
 		{
-			Debug.Log(exception3);
+			Debug.Log(exception);
 			LoadBanner();
 			return;
 		}
