@@ -175,9 +175,7 @@ namespace RaldeRa.Gifts
             // CanShowGiftWindow.
             if (otherGifts.Length == 0 && completedLevel > 0)
             {
-                GiftsConfig config = m_GiftsConfig;
-
-                if (config == null)
+                if (m_GiftsConfig == null)
                 {
                     Debug.LogError("Post level gift : null config");
                     // Every early return still invokes the close callback, so the caller's flow
@@ -188,9 +186,9 @@ namespace RaldeRa.Gifts
                 else
                 {
                     // The gift of the completed level, unless it was taken already.
-                    PostLevelGifts gli = config.postLevelsGifts.Find(i => i.level_number == completedLevel);
+                    PostLevelGifts levelGifts = m_GiftsConfig.postLevelsGifts.Find(i => i.level_number == completedLevel);
 
-                    if (gli == null || !BaseCanShowGift(completedLevel))
+                    if (levelGifts == null || !BaseCanShowGift(completedLevel))
                     {
                         Debug.Log($"Post level gift: no gift to take for level {completedLevel}");
                         onGiftWindowClosed?.Invoke();
@@ -206,8 +204,8 @@ namespace RaldeRa.Gifts
 
                     // The configured gifts, up to the level's count, go through the same flow as
                     // gifts passed in by the caller; a free level gift opens without an ad.
-                    m_otherGifts = config.m_gifts.Take(gli.max_gifts_count ?? config.m_gifts.Count).ToArray();
-                    m_isVideo = !gli.is_free;
+                    m_otherGifts = m_GiftsConfig.m_gifts.Take(levelGifts.max_gifts_count ?? m_GiftsConfig.m_gifts.Count).ToArray();
+                    m_isVideo = !levelGifts.is_free;
                     m_isPostLevelGift = true;
                 }
             }
@@ -247,8 +245,6 @@ namespace RaldeRa.Gifts
             m_CheckNextGiftAvailabilityCoroutine = StartCoroutine(CheckNextGiftAvailabilityCoroutine());
 
             NoopAnalytics.SendEvent(AnalyticsData.events.giftClaimShow);
-
-            return;
         }
 
         private IEnumerator ShowPrizeScale()
@@ -268,8 +264,6 @@ namespace RaldeRa.Gifts
 
                 yield return null;
             }
-
-            yield break;
         }
 
         /// <summary>
@@ -280,7 +274,7 @@ namespace RaldeRa.Gifts
             m_resultGifts = gifts ?? new GiftConfig[0];
         }
 
-        public bool ChechCanShowAnyGift()
+        public bool CheckCanShowAnyGift()
         {
             return m_resultGifts.Any(IsEligible);
         }
@@ -313,14 +307,12 @@ namespace RaldeRa.Gifts
 
         private bool BaseCanShowGift(int completedLevelIndex)
         {
-            GiftsConfig config = m_GiftsConfig;
-
-            if (config == null)
+            if (m_GiftsConfig == null)
                 return false;
 
-            foreach (PostLevelGifts gli in config.postLevelsGifts)
+            foreach (PostLevelGifts levelGifts in m_GiftsConfig.postLevelsGifts)
             {
-                if (gli.level_number == completedLevelIndex)
+                if (levelGifts.level_number == completedLevelIndex)
                 {
                     bool rewardNotTaken = !m_user.UserModel.PostLevelRewardsCompletedLevels.Contains(completedLevelIndex);
                     // The first entry whose level equals the completed level decides the
@@ -369,7 +361,7 @@ namespace RaldeRa.Gifts
                     m_CloseButton.gameObject.SetActive(false);
                     m_withShowCloseBtnDelay = true;
 
-                    ClearClosButtonCoroutine();
+                    ClearCloseButtonCoroutine();
                     m_ShowCloseBtnCoroutine = StartCoroutine(ShowCloseBtnCoroutine(m_CloseBtnShowDelay));
                 }
                 else
@@ -377,11 +369,9 @@ namespace RaldeRa.Gifts
                     m_withShowCloseBtnDelay = false;
                     m_CloseButton.gameObject.SetActive(true);
 
-                    ClearClosButtonCoroutine();
+                    ClearCloseButtonCoroutine();
                 }
             }
-
-            return;
         }
 
         private void OnOpenBtnClick()
@@ -411,14 +401,11 @@ namespace RaldeRa.Gifts
             // without an ad, so either path routes into OnOpenBtnClicked, once; an ad that can't be
             // shown is reported through OnCantClaimEvent.
             Gifts.Instance.StartOpenGift(delegate { OnOpenBtnClicked(placement, parameters); }, placement, parameters, m_isVideo, OnOpenBtnClicked, () => OnCantClaimEvent?.Invoke());
-
-            return;
         }
 
         private void OnCloseBtnClick()
         {
             OnCloseButtonClicked();
-            return;
         }
 
         private GiftConfig GetCurrentGiftConfig()
@@ -451,13 +438,11 @@ namespace RaldeRa.Gifts
             
             //show game object again
             m_GiftRewardAnimator.gameObject.SetActive(true);
-
-            return;
         }
 
         private void OnOpenFreeBtnClicked()
         {
-            m_audioManager.TryPlaySound(this.m_audioGiftStart);
+            m_audioManager.TryPlaySound(m_audioGiftStart);
 
             GiftConfig giftConfig = m_currentOtherGift;
 
@@ -473,7 +458,6 @@ namespace RaldeRa.Gifts
             parameters.Add(Constant.Params.chestClicked, false);
 
             OnOpenBtnClicked(Constant.GetPlacementPrefix(giftConfig.m_id) + index, parameters);
-            return;
         }
 
         private void OnOpenBtnClicked(string placement, Dictionary<string, object> parameters)
@@ -517,18 +501,15 @@ namespace RaldeRa.Gifts
             {
                 OnGiftOpenFinished();
             });
-
-            return;
         }
 
-        private void ClearClosButtonCoroutine()
+        private void ClearCloseButtonCoroutine()
         {
             if (m_ShowCloseBtnCoroutine != null)
             {
                 StopCoroutine(m_ShowCloseBtnCoroutine);
                 m_ShowCloseBtnCoroutine = null;
             }
-            return;
         }
 
         private void OnGiftOpenFinished()
@@ -553,23 +534,17 @@ namespace RaldeRa.Gifts
                 m_isCoinsBarVisible = m_CoinsPanel.gameObject.activeSelf;
                 m_CoinsPanel.gameObject.SetActive(false);
             }
-
-            return;
         }
 
         private void OnItemShowed(GiftConfig giftConfig, Transform giftRewardTransform, int prevOpenedGiftsCount)
         {
             giftRewardTransform.localPosition = Vector2.zero;
-
-            return;
         }
 
         private void OnGiftCollected(Model.Item.IItem giftItem, int openedGiftIndex)
         {
             m_FlyItemsSpawner.StartPosition = m_FlyItemsSpawnerStartRectTransform.position;
             m_FlyItemsSpawner.Play();
-
-            return;
         }
 
         private IEnumerator CheckNextGiftAvailabilityCoroutine(float delay = 0f)
@@ -594,14 +569,11 @@ namespace RaldeRa.Gifts
             {
                 Hide(true);
             }
-
-            yield break;
         }
 
         private void OnShowCoinsBar(bool isShow)
         {
             m_CoinsPanel.gameObject.SetActive(isShow);
-            return;
         }
 
         private IEnumerator ShowCloseBtnCoroutine(float delay)
@@ -610,8 +582,6 @@ namespace RaldeRa.Gifts
             yield return new WaitForSecondsRealtime(delay);
 
             m_CloseButton.gameObject.SetActive(true);
-
-            yield break;
         }
 
         private void OnCloseButtonClicked()
@@ -619,8 +589,6 @@ namespace RaldeRa.Gifts
             m_CloseButton.gameObject.SetActive(false);
 
             Hide(true);
-
-            return;
         }
 
         public void Hide(bool isAnimate)
@@ -657,9 +625,7 @@ namespace RaldeRa.Gifts
 
             if (isAnimate)
             {
-                float delay = m_HideWindowDelay;
-
-                m_HideCoroutine = StartCoroutine(HideCoroutine(delay));
+                m_HideCoroutine = StartCoroutine(HideCoroutine(m_HideWindowDelay));
             }
             else
             {
@@ -675,15 +641,8 @@ namespace RaldeRa.Gifts
                         nextLevelTasksManager.ShowTasks(1f);
                 }
 
-                Action onDisapeared = OnDisapearanceEvent;
-
-                if (onDisapeared != null)
-                {
-                    onDisapeared();
-                }
+                OnDisapearanceEvent?.Invoke();
             }
-
-            return;
         }
 
         private IEnumerator HideCoroutine(float delay)
@@ -701,14 +660,7 @@ namespace RaldeRa.Gifts
                     nextLevelTasksManager.ShowTasks(1f);
             }
 
-            Action onDisapeared =OnDisapearanceEvent;
-
-            if (onDisapeared != null)
-            {
-                onDisapeared();
-            }
-
-            yield break;
+            OnDisapearanceEvent?.Invoke();
         }
 
         public bool ShowButtonsIsAgain
@@ -747,8 +699,6 @@ namespace RaldeRa.Gifts
                 ui3dObj.TargetObject.gameObject.SetActive(true);
 
                 callback(ui3dObj.TargetObject);
-
-                return;
             }
 
             public void Hide()
