@@ -71,14 +71,14 @@ public class LootboxChest : MonoBehaviour
         {
             StopCoroutine(m_showPreviewCoroutine);
         }
-        m_showPreviewCoroutine = StartCoroutine(ShowPreviewAnimCoroutime(target.position, PreviewSpeed));
+        m_showPreviewCoroutine = StartCoroutine(ShowPreviewAnimCoroutine(target.position, PreviewSpeed));
     }
 
     /// <summary>
     /// Runs as a coroutine; m_showPreviewCoroutine holds its handle so a running preview can be
     /// found.
     /// </summary>
-    private IEnumerator ShowPreviewAnimCoroutime(Vector3 target, float speed)
+    private IEnumerator ShowPreviewAnimCoroutine(Vector3 target, float speed)
     {
         m_previewAmin.SetTrigger("Preview");
         while (transform.position != target)
