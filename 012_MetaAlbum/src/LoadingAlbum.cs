@@ -2,7 +2,7 @@ using Zenject;
 
 public class LoadingAlbum : Loading
 {
-    private InitAlbumCommand.Factory _initAlbumcourtCommandFactory;
+    private InitAlbumCommand.Factory _initAlbumCommandFactory;
 
     /// <summary>
     /// Zenject calls this private method after construction to supply the factory.
@@ -10,7 +10,7 @@ public class LoadingAlbum : Loading
     [Inject]
     private void Initialize(InitAlbumCommand.Factory commandFactory)
     {
-        _initAlbumcourtCommandFactory = commandFactory;
+        _initAlbumCommandFactory = commandFactory;
     }
 
     /// <summary>
@@ -18,7 +18,7 @@ public class LoadingAlbum : Loading
     /// </summary>
     protected override void Run()
     {
-        var command = _initAlbumcourtCommandFactory.Create(m_scenes);
+        var command = _initAlbumCommandFactory.Create(m_scenes);
 
         Execute(command);
     }
