@@ -41,7 +41,7 @@ public class AlbumCellUIController : MonoBehaviour
 
     public void PlayOpenFX() => m_OpenItemParticleSystem.Play();
 
-    public void PlayEqippedFX() => m_EqippedItemParticleSystem.Play();
+    public void PlayEquippedFX() => m_EqippedItemParticleSystem.Play();
 
     public void SetIsEquipped(bool isEquipped)
     {

@@ -188,7 +188,7 @@ public class AlbumUIManager : MonoBehaviour
             if (itemId == equipItemSignal.newItemId)
             {
                 pair.Value.SetIsEquipped(true);
-                pair.Value.PlayEqippedFX();
+                pair.Value.PlayEquippedFX();
             }
         }
     }
