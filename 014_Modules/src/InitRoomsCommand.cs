@@ -10,7 +10,7 @@ public class InitRoomsCommand : AbstractCommand
     /// The factory makes the command that loads saved rooms. The loaded scenes need that data, so
     /// loading runs before them.
     /// </summary>
-    private readonly LoadRoomsCommand.Factory _loadWorkshopCommandFactory; // 0x14
+    private readonly LoadRoomsCommand.Factory _loadRoomsCommandFactory; // 0x14
     private readonly LoadSceneCommand.Factory _loadSceneCommandFactory; // 0x18
     /// <summary>
     /// Scenes to load once the room data is ready; the list is not readonly.
@@ -22,14 +22,14 @@ public class InitRoomsCommand : AbstractCommand
     {
         _scenes = scenes;
         _macroCommandsFactory = macroCommandsFactory;
-        _loadWorkshopCommandFactory = loadRoomsCommandFactory;
+        _loadRoomsCommandFactory = loadRoomsCommandFactory;
         _loadSceneCommandFactory = loadSceneCommandFactory;
     }
 
     public override void Execute()
     {
         var sequence = _macroCommandsFactory.Create(MacroCommandType.Sequence);
-        sequence.Add(_loadWorkshopCommandFactory.Create());
+        sequence.Add(_loadRoomsCommandFactory.Create());
         foreach (var scene in _scenes)
             sequence.Add(_loadSceneCommandFactory.Create(scene));
 
