@@ -3,7 +3,7 @@ using Zenject;
 public class LoadingRooms : Loading
 {
     // Fields
-    private InitRoomsCommand.Factory _initWorkshopCommandFactory; // 0x18
+    private InitRoomsCommand.Factory _initRoomsCommandFactory; // 0x18
 
     /// <summary>
     /// Zenject calls this after construction, so the factory is unset until injection runs.
@@ -11,12 +11,12 @@ public class LoadingRooms : Loading
     [Inject]
     private void Initialize(InitRoomsCommand.Factory commandFactory)
     {
-        _initWorkshopCommandFactory = commandFactory;
+        _initRoomsCommandFactory = commandFactory;
     }
 
     protected override void Run()
     {
-        var command = _initWorkshopCommandFactory.Create(m_scenes);
+        var command = _initRoomsCommandFactory.Create(m_scenes);
 
         Execute(command);
     }
