@@ -10,24 +10,24 @@ public class LoadRoomsCommand : AbstractCommand
     /// <summary>
     /// Used only when storage holds no rooms, so a first session still gets data.
     /// </summary>
-    private readonly CreateRoomsCommand.Factory _createWorkshopFactory; // 0x18
+    private readonly CreateRoomsCommand.Factory _createRoomsFactory; // 0x18
 
     public LoadRoomsCommand(IStorage storage, Rooms rooms, CreateRoomsCommand.Factory createRoomsFactory)
     {
         _storage = storage;
         _rooms = rooms;
-        _createWorkshopFactory = createRoomsFactory;
+        _createRoomsFactory = createRoomsFactory;
     }
 
     public override void Execute()
     {
         if (_storage.HasKey(Key))
         {
-            LoadWorkshop();
+            LoadRooms();
         }
         else
         {
-            var command = _createWorkshopFactory.Create(Key);
+            var command = _createRoomsFactory.Create(Key);
             command.Completed += OnCreatedUserResult;
             command.Execute();
         }
@@ -37,16 +37,16 @@ public class LoadRoomsCommand : AbstractCommand
     {
         command.Completed -= OnCreatedUserResult;
         // Reads back what the create command saved.
-        LoadWorkshop();
+        LoadRooms();
     }
 
-    private void LoadWorkshop()
+    private void LoadRooms()
     {
         _rooms.Persistence = _storage.Load<object>(Key);
-        OnWorkshopLoaded(_rooms.RoomsData != null);
+        OnRoomsLoaded(_rooms.RoomsData != null);
     }
 
-    private void OnWorkshopLoaded(bool result)
+    private void OnRoomsLoaded(bool result)
     {
         OnCompleted(result);
     }
