@@ -96,7 +96,7 @@ namespace Modules.Rooms.Scripts.View
                 if (itemPoint.HatItem != null)
                     itemPoint.HatItem.GetComponentInChildren<IRoomItemContent>().Initialize();
 
-                itemPoint.Initiailze();
+                itemPoint.Initialize();
 
                 foreach (IRoomItemContent roomItemContent in itemPoint.ContentItems)
                     roomItemContent.Initialize();

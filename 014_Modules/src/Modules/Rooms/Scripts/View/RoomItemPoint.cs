@@ -118,7 +118,7 @@ namespace Modules.Rooms.Scripts.View
         /// <summary>
         /// Shows the owned item when the room starts.
         /// </summary>
-        public void Initiailze()
+        public void Initialize()
         {
             RefreshCustomItem(false);
         }
