@@ -147,7 +147,7 @@ namespace Modules.Rooms.Scripts.View
                 return;
 
             bool isAllCurrentRoomDecorPlaced =
-                m_itemPoints.TrueForAll(poin => poin.currentState == RoomItemPoint.State.Placed);
+                m_itemPoints.TrueForAll(point => point.currentState == RoomItemPoint.State.Placed);
             // Runs only once every spot is placed and the room is still locked. After the reward
             // lifts reputation above the threshold, IsLock turns false, so a later placement
             // cannot grant it again.
