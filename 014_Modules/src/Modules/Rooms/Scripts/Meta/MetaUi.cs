@@ -23,7 +23,7 @@ namespace Modules.Drifting.Meta.Controller
         [Inject] private Model.User.User m_user;
         [Inject] private UIManager m_uiManager;
 
-        public static RoomUpgradeObject RoomUpgrageObject => s_instance.m_roomUpgradeObject;
+        public static RoomUpgradeObject RoomUpgradeObject => s_instance.m_roomUpgradeObject;
         public static PopupResultType PopupResult { get; private set; }
         /// <summary>
         /// While widgets are hidden, currency setup waits in LinkDoSetupCurrencyMode.

@@ -212,10 +212,10 @@ namespace Modules.Rooms.Scripts.View
             if (rewarded == false)
                 yield break;
 
-            MetaUi.RoomUpgrageObject.gameObject.SetActive(true);
+            MetaUi.RoomUpgradeObject.gameObject.SetActive(true);
             // Animation keys are one-based: room index 0 plays "UnlockRoom1".
             string spineKey = "UnlockRoom" + (RoomIndex + 1);
-            MetaUi.RoomUpgrageObject.PlaySpineAnimation(spineKey);
+            MetaUi.RoomUpgradeObject.PlaySpineAnimation(spineKey);
 
             yield return new WaitForSeconds(m_upgradeDelay);
 
@@ -272,9 +272,9 @@ namespace Modules.Rooms.Scripts.View
 
             yield return StaticCoroutine.MyWaitForSeconds(1.2f);
 
-            MetaUi.RoomUpgrageObject.gameObject.SetActive(true);
+            MetaUi.RoomUpgradeObject.gameObject.SetActive(true);
             string spineKey = "UnlockRoom" + (RoomIndex + 1);
-            MetaUi.RoomUpgrageObject.PlaySpineAnimation(spineKey);
+            MetaUi.RoomUpgradeObject.PlaySpineAnimation(spineKey);
 
             // Haptics are changed for the animation and reset at the end; an early exit above
             // skips both calls.
