@@ -28,7 +28,7 @@ namespace Modules.Drifting.Meta.Controller
         /// <summary>
         /// While widgets are hidden, currency setup waits in LinkDoSetupCurrencyMode.
         /// </summary>
-        public static bool IsTemporatyHideWidgets { get; private set; }
+        public static bool IsTemporaryHideWidgets { get; private set; }
         public static Action LinkDoSetupCurrencyMode { get; set; }
 
         private void Awake()
@@ -54,7 +54,7 @@ namespace Modules.Drifting.Meta.Controller
 
         public static void SetupCurrencyMode(Data data)
         {
-            IsTemporatyHideWidgets = false;
+            IsTemporaryHideWidgets = false;
             LinkDoSetupCurrencyMode = null;
         }
 

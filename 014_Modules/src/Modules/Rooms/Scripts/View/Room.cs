@@ -243,7 +243,7 @@ namespace Modules.Rooms.Scripts.View
 
             // With widgets temporarily hidden, the currency setup is deferred through this link
             // and the purchase stops here.
-            if (MetaUi.IsTemporatyHideWidgets)
+            if (MetaUi.IsTemporaryHideWidgets)
             {
                 MetaUi.LinkDoSetupCurrencyMode = () => MetaUi.SetupCurrencyMode(Data.instance);
                 yield break;
