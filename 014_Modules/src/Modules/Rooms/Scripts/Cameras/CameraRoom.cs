@@ -23,7 +23,7 @@ namespace Modules.Rooms.Scripts.Cameras
         [SerializeField] private float m_timeBounce;
         [SerializeField] private AnimationCurve m_curveBounce;
 
-        public static bool IsEanbled => false;
+        public static bool IsEnabled => false;
         private IEnumerator animation;
         private float startFOV;
         private Vector3 startForward;
