@@ -148,7 +148,7 @@ namespace Modules.Rooms.Scripts.View
             {
                 // Exposed as one-based: room index 0 is shown as 1.
                 ActiveRoomIndex.Value = roomIndex + 1;
-                ActiveRoomReputation.Value = (int) ActiveRoom.CurrentReputation;
+                ActiveRoomReputation.Value = ActiveRoom.CurrentReputation;
 
                 // Set before EventRoomChanged so listeners reading the static see the new room.
                 s_ActiveRoom = ActiveRoom;
