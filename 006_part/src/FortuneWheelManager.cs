@@ -130,7 +130,7 @@ public class FortuneWheelManager : MonoBehaviour
                                                                                     Tokens >=
                                                                                     participationCost[
                                                                                         Mathf.Clamp(
-                                                                                            CurrentWheelItem - 1, 0,
+                                                                                            PaidSpinsCount - 1, 0,
                                                                                             participationCost.Length -
                                                                                             1)]));
         m_PrevTurnButtonInteractable = TurnButton.interactable;
@@ -160,7 +160,7 @@ public class FortuneWheelManager : MonoBehaviour
     /// <summary>
     /// Count of paid spins, which picks the price; kept between sessions.
     /// </summary>
-    private int CurrentWheelItem
+    private int PaidSpinsCount
     {
         get { return PlayerPrefs.GetInt("CurrentWheelItem", 0); }
         set { PlayerPrefs.SetInt("CurrentWheelItem", value); }
@@ -309,11 +309,11 @@ public class FortuneWheelManager : MonoBehaviour
         }
         else
         {
-            var growTokenPrice = Mathf.Clamp(CurrentWheelItem - 1, 0,
+            var priceIndex = Mathf.Clamp(PaidSpinsCount - 1, 0,
                 participationCost.Length - 1);
             m_spinButtonText.transform.localPosition = new Vector3(-14.99f, -4.97f, 0);
             m_spinButtonText.text =
-                $"<sprite=23 color={COLOR_WHITE_HEX}>{participationCost[growTokenPrice]}";
+                $"<sprite=23 color={COLOR_WHITE_HEX}>{participationCost[priceIndex]}";
             TurnButtonAdIcon.SetActive(true);
         }
     }
@@ -374,16 +374,16 @@ public class FortuneWheelManager : MonoBehaviour
         var tokenWheelClaimsRemaining = TokenWheelClaimsRemaining;
         if (tokenWheelClaimsRemaining == 0 && participationCost.Length > 0)
         {
-            var t = CurrentWheelItem;
+            var paidSpins = PaidSpinsCount;
             m_user.DecreaseItem(new CoinsCurrency
-                {Value = participationCost[Mathf.Clamp(t - 1, 0, participationCost.Length - 1)]});
-            if (t >= participationCost.Length)
+                {Value = participationCost[Mathf.Clamp(paidSpins - 1, 0, participationCost.Length - 1)]});
+            if (paidSpins >= participationCost.Length)
             {
-                CurrentWheelItem = participationCost.Length - 1;
+                PaidSpinsCount = participationCost.Length - 1;
             }
             else
             {
-                CurrentWheelItem = t + 1;
+                PaidSpinsCount = paidSpins + 1;
             }
         }
 
