@@ -233,8 +233,7 @@ public class FortuneWheelManager : MonoBehaviour
         var maxTurnWheelCount = m_config.GetSpinCount(m_postLevelWheels);
         Debug.Log($"filteredWheels id: {m_postLevelWheels}");
 
-        var tmpl = m_templates.Where(ts => ts.itemsCount == m_postLevelWheels.gifts.Length).ToList();
-        var wheelConfig = tmpl[0];
+        var templates = m_templates.Where(ts => ts.itemsCount == m_postLevelWheels.gifts.Length).ToList()[0];
 
         m_targetItem = new KeyValuePair<float, WheelItem>();
         if (m_wheelItemsList != null)
@@ -245,11 +244,11 @@ public class FortuneWheelManager : MonoBehaviour
 
         m_wheelItems = new Dictionary<float, WheelItem>();
         m_wheelItemsList = new List<WheelItem>();
-        for (var i = 0; i < wheelConfig.itemsCount; ++i)
+        for (var i = 0; i < templates.itemsCount; ++i)
         {
-            var offset = (360.0f * i) / wheelConfig.itemsCount;
+            var offset = (360.0f * i) / templates.itemsCount;
             var gift = m_GiftsResources.GetGiftConfig(m_postLevelWheels.gifts[i]);
-            var wheelItem = _container.InstantiatePrefabForComponent<WheelItem>(TemplateFor(wheelConfig, gift), Circle.transform);
+            var wheelItem = _container.InstantiatePrefabForComponent<WheelItem>(TemplateFor(templates, gift), Circle.transform);
             wheelItem.Initialize(gift);
             wheelItem.ApplyColors(i % 2);
             wheelItem.transform.localEulerAngles = new Vector3(0, 0, offset);
