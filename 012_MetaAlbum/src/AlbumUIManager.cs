@@ -163,14 +163,14 @@ public class AlbumUIManager : MonoBehaviour
     /// Adds to the tab one page for each group of its items of the given type, the groups and the
     /// items of a page in ascending order.
     /// </summary>
-    private void AddTabPages(int page, AlbumConfig.EAlbumItemType albumItemType)
+    private void AddTabPages(int tabIndex, AlbumConfig.EAlbumItemType albumItemType)
     {
-        var groups = m_AlbumConfig.AlbumItemsDatas[page].AlbumItems
+        var groups = m_AlbumConfig.AlbumItemsDatas[tabIndex].AlbumItems
             .Where(item => item.eAlbumItemType == albumItemType)
             .GroupBy(item => item.group)
             .OrderBy(group => group.Key);
         foreach (var group in groups)
-            m_TabsAlbumPages[page].Add(new AlbumPageItem { albumItems = group.OrderBy(item => item.order).ToList() });
+            m_TabsAlbumPages[tabIndex].Add(new AlbumPageItem { albumItems = group.OrderBy(item => item.order).ToList() });
     }
 
     private void OnDestroy()
