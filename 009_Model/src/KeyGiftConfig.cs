@@ -12,7 +12,6 @@ public class KeyGiftConfig : GiftConfig
     /// </summary>
     public override IItem GetGiftItem()
     {
-        var keyCurrency = new ModelItemCurrency.KeysCurrency(m_value);
-        return keyCurrency;
+        return new ModelItemCurrency.KeysCurrency(m_value);
     }
 }
