@@ -31,14 +31,6 @@ public class LootboxRewardController : MonoBehaviour
         m_rewards = m_config.GenerateRewards();
         m_items = new List<GiftItemBase>();
         
-        GiftItemBase characterItemPrefab;
-        GiftItemBase coinsItemPrefab;
-        GiftItemBase customizationItemPrefab;
-        
-        characterItemPrefab = m_characterTemplate;
-        coinsItemPrefab = m_coinsTemplate;
-        customizationItemPrefab = m_customizationTemplate;
-        
         foreach (var id in m_rewards)
         {
             GiftItemBase item;
@@ -48,7 +40,7 @@ public class LootboxRewardController : MonoBehaviour
             {
                 var gift = m_GiftsResources.GetGiftConfig(id);
                 item = m_container.InstantiatePrefabForComponent<GiftItemBase>(
-                    coinsItemPrefab,
+                    m_coinsTemplate,
                     transform
                 );
                 item.Initialize(gift);
@@ -57,7 +49,7 @@ public class LootboxRewardController : MonoBehaviour
             {
                 var gift = m_GiftsResources.GetGiftConfig(id);
                 item = m_container.InstantiatePrefabForComponent<GiftItemBase>(
-                    customizationItemPrefab,
+                    m_customizationTemplate,
                     transform
                 );
                 item.Initialize(gift);
@@ -66,7 +58,7 @@ public class LootboxRewardController : MonoBehaviour
             {
                 var gift = m_GiftsResources.GetGiftConfig(id);
                 item = m_container.InstantiatePrefabForComponent<GiftItemBase>(
-                    characterItemPrefab,
+                    m_characterTemplate,
                     transform
                 );
                 item.Initialize(gift);
