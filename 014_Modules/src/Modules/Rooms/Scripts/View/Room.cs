@@ -175,8 +175,7 @@ namespace Modules.Rooms.Scripts.View
             }
 
             // The factory is null-checked, so saving is skipped when no factory was injected.
-            SaveUserCommand saveOwnerCommand = m_saveUserFactory?.Create();
-            saveOwnerCommand?.ExecuteAsync();
+            m_saveUserFactory?.Create()?.ExecuteAsync();
         }
 
         public void Show()
@@ -290,8 +289,7 @@ namespace Modules.Rooms.Scripts.View
             else
             {
                 m_user.DecreaseItem(new CoinsCurrency { Value = targetPrice });
-                SaveUserCommand saveOwnerCommand = m_saveUserFactory?.Create();
-                saveOwnerCommand?.ExecuteAsync();
+                m_saveUserFactory?.Create()?.ExecuteAsync();
             }
 
             Vibro.Reset();
