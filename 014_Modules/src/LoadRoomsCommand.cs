@@ -28,14 +28,14 @@ public class LoadRoomsCommand : AbstractCommand
         else
         {
             var command = _createRoomsFactory.Create(Key);
-            command.Completed += OnCreatedUserResult;
+            command.Completed += OnRoomsCreated;
             command.Execute();
         }
     }
 
-    private void OnCreatedUserResult(ICommand command, bool result)
+    private void OnRoomsCreated(ICommand command, bool result)
     {
-        command.Completed -= OnCreatedUserResult;
+        command.Completed -= OnRoomsCreated;
         // Reads back what the create command saved.
         LoadRooms();
     }
