@@ -23,12 +23,12 @@ namespace Modules.Drifting.Meta.Controller
         [Inject] private Model.User.User m_user;
         [Inject] private UIManager m_uiManager;
 
-        public static RoomUpgradeObject RoomUpgrageObject => s_instance.m_roomUpgradeObject;
+        public static RoomUpgradeObject RoomUpgradeObject => s_instance.m_roomUpgradeObject;
         public static PopupResultType PopupResult { get; private set; }
         /// <summary>
         /// While widgets are hidden, currency setup waits in LinkDoSetupCurrencyMode.
         /// </summary>
-        public static bool IsTemporatyHideWidgets { get; private set; }
+        public static bool IsTemporaryHideWidgets { get; private set; }
         public static Action LinkDoSetupCurrencyMode { get; set; }
 
         private void Awake()
@@ -54,7 +54,7 @@ namespace Modules.Drifting.Meta.Controller
 
         public static void SetupCurrencyMode(Data data)
         {
-            IsTemporatyHideWidgets = false;
+            IsTemporaryHideWidgets = false;
             LinkDoSetupCurrencyMode = null;
         }
 

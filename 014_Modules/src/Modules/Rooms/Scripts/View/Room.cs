@@ -96,7 +96,7 @@ namespace Modules.Rooms.Scripts.View
                 if (itemPoint.HatItem != null)
                     itemPoint.HatItem.GetComponentInChildren<IRoomItemContent>().Initialize();
 
-                itemPoint.Initiailze();
+                itemPoint.Initialize();
 
                 foreach (IRoomItemContent roomItemContent in itemPoint.ContentItems)
                     roomItemContent.Initialize();
@@ -147,7 +147,7 @@ namespace Modules.Rooms.Scripts.View
                 return;
 
             bool isAllCurrentRoomDecorPlaced =
-                m_itemPoints.TrueForAll(poin => poin.currentState == RoomItemPoint.State.Placed);
+                m_itemPoints.TrueForAll(point => point.currentState == RoomItemPoint.State.Placed);
             // Runs only once every spot is placed and the room is still locked. After the reward
             // lifts reputation above the threshold, IsLock turns false, so a later placement
             // cannot grant it again.
@@ -175,8 +175,7 @@ namespace Modules.Rooms.Scripts.View
             }
 
             // The factory is null-checked, so saving is skipped when no factory was injected.
-            SaveUserCommand saveOwnerCommand = m_saveUserFactory?.Create();
-            saveOwnerCommand?.ExecuteAsync();
+            m_saveUserFactory?.Create()?.ExecuteAsync();
         }
 
         public void Show()
@@ -212,10 +211,10 @@ namespace Modules.Rooms.Scripts.View
             if (rewarded == false)
                 yield break;
 
-            MetaUi.RoomUpgrageObject.gameObject.SetActive(true);
+            MetaUi.RoomUpgradeObject.gameObject.SetActive(true);
             // Animation keys are one-based: room index 0 plays "UnlockRoom1".
             string spineKey = "UnlockRoom" + (RoomIndex + 1);
-            MetaUi.RoomUpgrageObject.PlaySpineAnimation(spineKey);
+            MetaUi.RoomUpgradeObject.PlaySpineAnimation(spineKey);
 
             yield return new WaitForSeconds(m_upgradeDelay);
 
@@ -243,7 +242,7 @@ namespace Modules.Rooms.Scripts.View
 
             // With widgets temporarily hidden, the currency setup is deferred through this link
             // and the purchase stops here.
-            if (MetaUi.IsTemporatyHideWidgets)
+            if (MetaUi.IsTemporaryHideWidgets)
             {
                 MetaUi.LinkDoSetupCurrencyMode = () => MetaUi.SetupCurrencyMode(Data.instance);
                 yield break;
@@ -272,9 +271,9 @@ namespace Modules.Rooms.Scripts.View
 
             yield return StaticCoroutine.MyWaitForSeconds(1.2f);
 
-            MetaUi.RoomUpgrageObject.gameObject.SetActive(true);
+            MetaUi.RoomUpgradeObject.gameObject.SetActive(true);
             string spineKey = "UnlockRoom" + (RoomIndex + 1);
-            MetaUi.RoomUpgrageObject.PlaySpineAnimation(spineKey);
+            MetaUi.RoomUpgradeObject.PlaySpineAnimation(spineKey);
 
             // Haptics are changed for the animation and reset at the end; an early exit above
             // skips both calls.
@@ -290,8 +289,7 @@ namespace Modules.Rooms.Scripts.View
             else
             {
                 m_user.DecreaseItem(new CoinsCurrency { Value = targetPrice });
-                SaveUserCommand saveOwnerCommand = m_saveUserFactory?.Create();
-                saveOwnerCommand?.ExecuteAsync();
+                m_saveUserFactory?.Create()?.ExecuteAsync();
             }
 
             Vibro.Reset();
