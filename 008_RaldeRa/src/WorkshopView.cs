@@ -195,11 +195,11 @@ public class WorkshopView : MonoBehaviour
     /// </summary>
     private void OnModuleShow(ModuleInstance module)
     {
-        Data.Level.DetSub(v => RefreshIncomeСounter());
+        Data.Level.DetSub(v => RefreshIncomeCounter());
 
         AddCharacters();
         RefreshItems();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
         UpdateButtons();
 
         m_fxPlayerUpdate.Stop();
@@ -413,7 +413,7 @@ public class WorkshopView : MonoBehaviour
         RefreshItems();
         m_fxPlayerUpdate.Play();
         UpdateButtons();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
         
         ResetupVirtualCamera();
         
@@ -497,7 +497,7 @@ public class WorkshopView : MonoBehaviour
         m_fxPlayerUpdate.Play();
         RefreshItems();
         UpdateButtons();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
     }
 
     /// <summary>
@@ -539,7 +539,7 @@ public class WorkshopView : MonoBehaviour
         m_fxCashMachineUpdate.Play();
         RefreshItems();
         UpdateButtons();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
     }
 
     /// <summary>
@@ -626,7 +626,7 @@ public class WorkshopView : MonoBehaviour
     /// Shows the income per second of the workshop, the cash machine and the characters (the cash
     /// machine reads its rates per minute).
     /// </summary>
-    private void RefreshIncomeСounter() 
+    private void RefreshIncomeCounter() 
     {
         m_cashMachine.UpdateSetting();
         // "0.00K" and "0K" are both shown as plain "0", so a tiny income never appears with a K
