@@ -43,7 +43,7 @@ public class CharacterDefaultLogic
             }
             else
             {
-                m_CharacterLogicData.m_AnimationComponent.clip = m_CharacterLogicData.m_AnimationClips[CharacteWatchkesDefaultManager.Instance.walk_animation_index];
+                m_CharacterLogicData.m_AnimationComponent.clip = m_CharacterLogicData.m_AnimationClips[CharacterAnimationsDefaultManager.Instance.walk_animation_index];
                 m_CharacterLogicData.m_AnimationComponent.clip.legacy = true;
                 
                 // Skipping Play when the clip already runs avoids restarting it from the first
@@ -104,7 +104,7 @@ public class CharacterDefaultLogic
         }
         else
         {
-            m_CharacterLogicData.m_AnimationComponent.clip = CharacteWatchkesDefaultManager.Instance.m_AnimationClips[CharacteWatchkesDefaultManager.Instance.idle_animation_index];
+            m_CharacterLogicData.m_AnimationComponent.clip = CharacterAnimationsDefaultManager.Instance.m_AnimationClips[CharacterAnimationsDefaultManager.Instance.idle_animation_index];
             m_CharacterLogicData.m_AnimationComponent.clip.legacy = true;
             if(m_CharacterLogicData.m_AnimationComponent.IsPlaying(m_CharacterLogicData.m_AnimationComponent.clip.name) == false)
                 m_CharacterLogicData.m_AnimationComponent.Play(m_CharacterLogicData.m_AnimationComponent.clip.name);

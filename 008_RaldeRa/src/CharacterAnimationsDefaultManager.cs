@@ -4,9 +4,9 @@ using UnityEngine;
 /// Scene singleton holding the default animation clips of the workshop's characters and which of them
 /// are the walk and idle ones.
 /// </summary>
-public class CharacteWatchkesDefaultManager : MonoBehaviour
+public class CharacterAnimationsDefaultManager : MonoBehaviour
 {
-    public static CharacteWatchkesDefaultManager Instance { get; private set; }
+    public static CharacterAnimationsDefaultManager Instance { get; private set; }
 
     public int walk_animation_index;
     public int idle_animation_index;
