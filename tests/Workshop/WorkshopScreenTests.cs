@@ -286,7 +286,7 @@ namespace Game.Tests.Workshop
 			Click(screen, "PreviousButton");
 			Assert.Equal("cashbox_passive_income x1.5", screen.transform.Find("Perk").GetComponent<Text>().text);
 			Click(screen, "UseButton");
-			var skin = Player.Field<UpgradeWorkshopConfig>(Object.FindObjectOfType<UpgradeWorkshop>(), "workshopConfig").GelLevelSkin(1);
+			var skin = Player.Field<UpgradeWorkshopConfig>(Object.FindObjectOfType<UpgradeWorkshop>(), "workshopConfig").GetLevelSkin(1);
 			Assert.Equal("skin1", skin.materials[0].material.mainTexture.name);
 			Assert.Equal(500, Coins.Value);
 			Assert.Empty(EngineHost.Exceptions);

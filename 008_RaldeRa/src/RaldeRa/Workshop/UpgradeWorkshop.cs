@@ -140,7 +140,7 @@ namespace RaldeRa.Workshop
             user.Experience.Progress.Subscribe(xp =>
             {
                 UpdateEntityBubbles();
-                UpdateLevelProgressBar(workshopConfig.GelLevelSkinProgress(xp));
+                UpdateLevelProgressBar(workshopConfig.GetLevelSkinProgress(xp));
             }).AddTo(compositeDisposable);
             
             
@@ -148,8 +148,8 @@ namespace RaldeRa.Workshop
             
             
             // The bar is drawn straight away and on each level change, from the experience gathered.
-            UpdateLevelProgressBar(workshopConfig.GelLevelSkinProgress(user.Experience.Progress.Value));
-            user.Experience.Level.Subscribe(level => UpdateLevelProgressBar(workshopConfig.GelLevelSkinProgress(user.Experience.Progress.Value))).AddTo(compositeDisposable);
+            UpdateLevelProgressBar(workshopConfig.GetLevelSkinProgress(user.Experience.Progress.Value));
+            user.Experience.Level.Subscribe(level => UpdateLevelProgressBar(workshopConfig.GetLevelSkinProgress(user.Experience.Progress.Value))).AddTo(compositeDisposable);
         }
 
 
@@ -281,7 +281,7 @@ namespace RaldeRa.Workshop
             var upgradeLevelScreenInstance = Object.Instantiate(levelScreenPrefab, uiRoot);
 
             var upgradeLevelScreen = upgradeLevelScreenInstance.GetComponent<UpgradeLevelScreen>();
-            var nextLevelSkin = workshopConfig.GelLevelSkin(workshopData.CurrentLevelSkin.Value + 1);
+            var nextLevelSkin = workshopConfig.GetLevelSkin(workshopData.CurrentLevelSkin.Value + 1);
             upgradeLevelScreen.InitAsCurrency(nextLevelSkin.PerkDescription, nextLevelSkin.currencyAmount.afterUnlock);
              
             void SpendTryOpenScreen()
@@ -423,7 +423,7 @@ namespace RaldeRa.Workshop
             var upgradeLevelScreenInstance = Object.Instantiate(levelScreenPrefab, uiRoot);
 
             var upgradeLevelScreen = upgradeLevelScreenInstance.GetComponent<UpgradeLevelScreen>();
-            upgradeLevelScreen.InitAsWatchAd(workshopConfig.GelLevelSkin(currentLevelSkin + 1).PerkDescription);
+            upgradeLevelScreen.InitAsWatchAd(workshopConfig.GetLevelSkin(currentLevelSkin + 1).PerkDescription);
             
             upgradeLevelScreen.OnBackButtonClicked.Subscribe(_ =>
             {
@@ -496,19 +496,19 @@ namespace RaldeRa.Workshop
 
             var upgradeLevelScreen = upgradeLevelScreenInstance.GetComponent<UpgradeLevelScreen>();
             var shownLevelSkin = workshopData.CurrentLevelSkin.Value;
-            upgradeLevelScreen.InitAsUse(workshopConfig.GelLevelSkin(shownLevelSkin).PerkDescription);
+            upgradeLevelScreen.InitAsUse(workshopConfig.GetLevelSkin(shownLevelSkin).PerkDescription);
 
             void ShowLevelSkin(int step)
             {
                 var received = workshopData.ReceivedLevelSkins.Union(new[] { workshopData.CurrentLevelSkin.Value }).OrderBy(l => l).ToList();
                 shownLevelSkin = received[(received.IndexOf(shownLevelSkin) + step + received.Count) % received.Count];
-                upgradeLevelScreen.InitAsUse(workshopConfig.GelLevelSkin(shownLevelSkin).PerkDescription);
+                upgradeLevelScreen.InitAsUse(workshopConfig.GetLevelSkin(shownLevelSkin).PerkDescription);
                 UpdateLevelSkinScreen(upgradeLevelScreen, shownLevelSkin, shownLevelSkin);
             }
 
             upgradeLevelScreen.OnNextSkinButtonClick = () => ShowLevelSkin(1);
             upgradeLevelScreen.OnPreviousSkinButtonClick = () => ShowLevelSkin(-1);
-            upgradeLevelScreen.OnUseButtonClick = () => workshopConfig.GelLevelSkin(shownLevelSkin).ApplyMaterials();
+            upgradeLevelScreen.OnUseButtonClick = () => workshopConfig.GetLevelSkin(shownLevelSkin).ApplyMaterials();
             
             upgradeLevelScreen.OnBackButtonClicked.Subscribe(_ =>
             {

@@ -17,7 +17,7 @@ namespace RaldeRa.Workshop
         /// list is empty. When several skins share a level, the earliest in the list wins, so
         /// levels should be unique.
         /// </summary>
-        public LevelSkin GelLevelSkin(int level) => levelSkins.First(l => l.level == level);
+        public LevelSkin GetLevelSkin(int level) => levelSkins.First(l => l.level == level);
 
         /// <summary>
         /// Skin level whose model, background and character pose the screens show.
@@ -25,7 +25,7 @@ namespace RaldeRa.Workshop
         private int activeLevel;
 
         // based on experience: the highest skin the xp reaches, and the share of the way to the next one
-        public LevelSkinProgress GelLevelSkinProgress(int xp)
+        public LevelSkinProgress GetLevelSkinProgress(int xp)
         {
             var ordered = levelSkins.OrderBy(l => l.xp).ToList();
             var skin = ordered.LastOrDefault(l => l.xp <= xp) ?? ordered.FirstOrDefault();
@@ -36,13 +36,13 @@ namespace RaldeRa.Workshop
 
         public void ActivateModelBackground(int level) => activeLevel = level;
 
-        public GameObject GetActiveModel() => GelLevelSkin(activeLevel).model;
+        public GameObject GetActiveModel() => GetLevelSkin(activeLevel).model;
 
-        public Vector3 GetCharacterPosition(int level = -1) => GelLevelSkin(level < 0 ? activeLevel : level).characterPosition;
+        public Vector3 GetCharacterPosition(int level = -1) => GetLevelSkin(level < 0 ? activeLevel : level).characterPosition;
 
-        public Quaternion GetCharacterRotation(int level = -1) => Quaternion.Euler(GelLevelSkin(level < 0 ? activeLevel : level).characterRotation);
+        public Quaternion GetCharacterRotation(int level = -1) => Quaternion.Euler(GetLevelSkin(level < 0 ? activeLevel : level).characterRotation);
 
-        public UpgradeLevelSkinAnimation GetAnimationModel(int level = -1) => GelLevelSkin(level < 0 ? activeLevel : level).animationModel;
+        public UpgradeLevelSkinAnimation GetAnimationModel(int level = -1) => GetLevelSkin(level < 0 ? activeLevel : level).animationModel;
         [System.Serializable]
         public class LevelSkin
         {
