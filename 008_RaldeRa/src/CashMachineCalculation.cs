@@ -292,12 +292,10 @@ public class CashMachineCalculation : MonoBehaviour
     /// </summary>
     private bool IsPointerOverUiObject(UnityEngine.EventSystems.PointerEventData eventDataCurrentPosition, List<UnityEngine.EventSystems.RaycastResult> list)
     {
-        UnityEngine.EventSystems.PointerEventData eventDataCurrentPosition1 = eventDataCurrentPosition;
-        eventDataCurrentPosition1.position = new Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y);
-        List<UnityEngine.EventSystems.RaycastResult> raycastResults = list;
+        eventDataCurrentPosition.position = new Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Input.mousePosition.y);
         // The list is filled in place by the raycast, so the caller should pass an empty list.
-        UnityEngine.EventSystems.EventSystem.current.RaycastAll(eventDataCurrentPosition1, raycastResults);
-        return raycastResults.Count > 0;
+        UnityEngine.EventSystems.EventSystem.current.RaycastAll(eventDataCurrentPosition, list);
+        return list.Count > 0;
     }
 
     private void Update()
