@@ -903,6 +903,6 @@ public class WorkshopView : MonoBehaviour
             finfo.SetValue(comp, finfo.GetValue(other));
         }
         
-        return comp as T;
+        return comp;
     }
 }
