@@ -27,19 +27,19 @@ public partial class Tutorial : MonoBehaviour
 			this.ShowTutorial();
 			// Listeners are added on every enable while the key is 0, so repeated enables can
 			// register duplicate handlers.
-			this.m_buttonTutorial.onClick.AddListener(new UnityAction(this.HideTutorial));
-			this.m_upgradeWorkshop.onClick.AddListener(new UnityAction(this.HideTutorialForce));
+			this.m_buttonTutorial.onClick.AddListener(this.HideTutorial);
+			this.m_upgradeWorkshop.onClick.AddListener(this.HideTutorialForce);
 		}
 	}
 
 	public void ShowTutorial()
 	{
-		Observable.FromCoroutine((Func<IEnumerator>)(() => this.StartTutorial(this.m_delayShowBackground))).Subscribe<Unit>();
+		Observable.FromCoroutine(() => this.StartTutorial(this.m_delayShowBackground)).Subscribe();
 	}
 
 	public void HideTutorial()
 	{
-		Observable.FromCoroutine((Func<IEnumerator>)(() => this.FinishTutorial(this.m_delayHideBackground))).Subscribe<Unit>();
+		Observable.FromCoroutine(() => this.FinishTutorial(this.m_delayHideBackground)).Subscribe();
 		// Only the tutorial button's listeners are removed; the upgrade button keeps its handler.
 		this.m_buttonTutorial.onClick.RemoveAllListeners();
 		// Writing 1 stops OnEnable from showing the tutorial again in later sessions.
@@ -48,7 +48,7 @@ public partial class Tutorial : MonoBehaviour
 
 	public void HideTutorialForce()
 	{
-		Observable.FromCoroutine((Func<IEnumerator>)(() => this.FinishTutorial(this.m_delayHideBackground))).Subscribe<Unit>();
+		Observable.FromCoroutine(() => this.FinishTutorial(this.m_delayHideBackground)).Subscribe();
 		this.m_buttonTutorial.onClick.RemoveAllListeners();
 		this.SetPlayerPrefsTutorial(1);
 	}
