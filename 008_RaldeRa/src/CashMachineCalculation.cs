@@ -164,9 +164,9 @@ public class CashMachineCalculation : MonoBehaviour
     }
 
     /// <summary>
-    /// Despite the name, this sums the three per-minute rates, not an hourly figure.
+    /// The sum of the three per-minute rates.
     /// </summary>
-    public float GetTotalIncomeInHour()
+    public float GetTotalIncomePerMinute()
     {
         return m_cashIncomePerMinute + m_charactersIncomePerMinute + m_workshopIncomePerMinute;
     }

@@ -631,7 +631,7 @@ public class WorkshopView : MonoBehaviour
         m_cashMachine.UpdateSetting();
         // "0.00K" and "0K" are both shown as plain "0", so a tiny income never appears with a K
         // suffix.
-        var formatedValue = ((double)m_cashMachine.GetTotalIncomeInHour() / 60).ToStringMetric()._(x => x is not ("0.00K" or "0K") ? x: null);
+        var formatedValue = ((double)m_cashMachine.GetTotalIncomePerMinute() / 60).ToStringMetric()._(x => x is not ("0.00K" or "0K") ? x: null);
         m_incomeCounter.SetParameterValue("count", formatedValue == null ? "0" : formatedValue, false);
         m_incomeCounter.SetParameterValue("perSecond", I2.Loc.LocalizationManager.GetTranslation("_income_per_second"), false);
         m_incomeCounter.SetParameterValue("type", "", false);
