@@ -195,11 +195,11 @@ public class WorkshopView : MonoBehaviour
     /// </summary>
     private void OnModuleShow(ModuleInstance module)
     {
-        Data.Level.DetSub(v => RefreshIncomeСounter());
+        Data.Level.DetSub(v => RefreshIncomeCounter());
 
         AddCharacters();
         RefreshItems();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
         UpdateButtons();
 
         m_fxPlayerUpdate.Stop();
@@ -413,7 +413,7 @@ public class WorkshopView : MonoBehaviour
         RefreshItems();
         m_fxPlayerUpdate.Play();
         UpdateButtons();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
         
         ResetupVirtualCamera();
         
@@ -497,7 +497,7 @@ public class WorkshopView : MonoBehaviour
         m_fxPlayerUpdate.Play();
         RefreshItems();
         UpdateButtons();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
     }
 
     /// <summary>
@@ -539,7 +539,7 @@ public class WorkshopView : MonoBehaviour
         m_fxCashMachineUpdate.Play();
         RefreshItems();
         UpdateButtons();
-        RefreshIncomeСounter();
+        RefreshIncomeCounter();
     }
 
     /// <summary>
@@ -626,12 +626,12 @@ public class WorkshopView : MonoBehaviour
     /// Shows the income per second of the workshop, the cash machine and the characters (the cash
     /// machine reads its rates per minute).
     /// </summary>
-    private void RefreshIncomeСounter() 
+    private void RefreshIncomeCounter() 
     {
         m_cashMachine.UpdateSetting();
         // "0.00K" and "0K" are both shown as plain "0", so a tiny income never appears with a K
         // suffix.
-        var formatedValue = ((double)m_cashMachine.GetTotalIncomeInHour() / 60).ToStringMetric()._(x => x is not ("0.00K" or "0K") ? x: null);
+        var formatedValue = ((double)m_cashMachine.GetTotalIncomePerMinute() / 60).ToStringMetric()._(x => x is not ("0.00K" or "0K") ? x: null);
         m_incomeCounter.SetParameterValue("count", formatedValue == null ? "0" : formatedValue, false);
         m_incomeCounter.SetParameterValue("perSecond", I2.Loc.LocalizationManager.GetTranslation("_income_per_second"), false);
         m_incomeCounter.SetParameterValue("type", "", false);
@@ -903,6 +903,6 @@ public class WorkshopView : MonoBehaviour
             finfo.SetValue(comp, finfo.GetValue(other));
         }
         
-        return comp as T;
+        return comp;
     }
 }
