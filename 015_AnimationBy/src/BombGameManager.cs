@@ -386,7 +386,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 #endif
 
         UIPopup.OnClaimToolByAdClicked += OnClaimToolByAdClicked;
-        IntersctitialController.OnAutoShowERememptyFiller += TryShowInterstitial;
+        InterstitialController.OnAutoShowERememptyFiller += TryShowInterstitial;
         m_CoinsPanelView.OnSceneStart += m_feedbackView.DisableGameplayFeedback;
         m_CoinsPanelView.OnSceneEnd += m_feedbackView.EnableGameplayFeedback;
 
@@ -463,7 +463,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     {
         instance = null;
         UIPopup.OnClaimToolByAdClicked -= OnClaimToolByAdClicked;
-        IntersctitialController.OnAutoShowERememptyFiller -= TryShowInterstitial;
+        InterstitialController.OnAutoShowERememptyFiller -= TryShowInterstitial;
         m_CoinsPanelView.OnSceneStart -= m_feedbackView.DisableGameplayFeedback;
         m_CoinsPanelView.OnSceneEnd -= m_feedbackView.EnableGameplayFeedback;
         RoomItemPreview.OnLevelStarted -= StartLevel;
@@ -603,13 +603,13 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     protected virtual void StartNextBomb(int bombId)
     {
-        if (!IntersctitialController.AdIsShowing)
+        if (!InterstitialController.AdIsShowing)
         {
             SetupNextBomb(bombId);
         }
         else
         {
-            IntersctitialController.OnAdClosed += () => { SetupNextBomb(bombId);};
+            InterstitialController.OnAdClosed += () => { SetupNextBomb(bombId);};
         }
     }
 
@@ -1999,7 +1999,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     private void TryShowInterstitial(string placement)
     {
 #if UNITY_EDITOR
-        IntersctitialController.InterstitialPlacement = placement;
+        InterstitialController.InterstitialPlacement = placement;
         return;
 #endif
         if (TutorialManager.IsTutorialLevel)
@@ -2011,7 +2011,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         if(!ShowAdsController.CanShowAd)
             return;
 
-        IntersctitialController.Show(placement);
+        InterstitialController.Show(placement);
     }
     
     public void GameOver()

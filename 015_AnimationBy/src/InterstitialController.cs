@@ -5,7 +5,7 @@ using UnityEngine;
 /// Shows the interstitial ads between levels through the ad manager, which keeps them apart as the
 /// ads config says, and tells when one is on screen and when it closes.
 /// </summary>
-public static class IntersctitialController
+public static class InterstitialController
 {
     public static bool AdIsShowing { get; private set; }
 
