@@ -386,7 +386,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 #endif
 
         UIPopup.OnClaimToolByAdClicked += OnClaimToolByAdClicked;
-        InterstitialController.OnAutoShowERememptyFiller += TryShowInterstitial;
+        InterstitialController.OnAutoShow += TryShowInterstitial;
         m_CoinsPanelView.OnSceneStart += m_feedbackView.DisableGameplayFeedback;
         m_CoinsPanelView.OnSceneEnd += m_feedbackView.EnableGameplayFeedback;
 
@@ -463,7 +463,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     {
         instance = null;
         UIPopup.OnClaimToolByAdClicked -= OnClaimToolByAdClicked;
-        InterstitialController.OnAutoShowERememptyFiller -= TryShowInterstitial;
+        InterstitialController.OnAutoShow -= TryShowInterstitial;
         m_CoinsPanelView.OnSceneStart -= m_feedbackView.DisableGameplayFeedback;
         m_CoinsPanelView.OnSceneEnd -= m_feedbackView.EnableGameplayFeedback;
         RoomItemPreview.OnLevelStarted -= StartLevel;

@@ -15,7 +15,7 @@ public static class InterstitialController
     public static event Action OnAdClosed;
 
     /// <summary>Raised when an ad should show by itself; its handler gets the placement.</summary>
-    public static event Action<string> OnAutoShowERememptyFiller;
+    public static event Action<string> OnAutoShow;
 
     public static int ShownCount { get; private set; }
 
