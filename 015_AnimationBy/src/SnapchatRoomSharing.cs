@@ -12,7 +12,7 @@ public class SnapchatRoomSharing : MonoBehaviour, Modules.Rooms.Scripts.UI.Rooms
     [SerializeField] private Image m_selfie;
     
     [Inject] private TransparentScreenshoter m_screenshoter;
-    [Inject] private SnapchatManager m_snapcaSnapchatManager;
+    [Inject] private SnapchatManager m_snapchatManager;
 
     private void Start()
     {
@@ -42,7 +42,7 @@ public class SnapchatRoomSharing : MonoBehaviour, Modules.Rooms.Scripts.UI.Rooms
     public void Share()
     {
         // Continue is passed to the manager as the callback for this share.
-        m_snapcaSnapchatManager.Share("Wins Game Snapchat", AppMetricaEvents.SNAPCHAT_SEND_ATTACHMENT,
+        m_snapchatManager.Share("Wins Game Snapchat", AppMetricaEvents.SNAPCHAT_SEND_ATTACHMENT,
             Continue);
 
     }
@@ -63,7 +63,7 @@ public class SnapchatRoomSharing : MonoBehaviour, Modules.Rooms.Scripts.UI.Rooms
         {
             m_callback = callback;
             MakeRawImage();
-            m_selfie.sprite = m_snapcaSnapchatManager.Selfie;
+            m_selfie.sprite = m_snapchatManager.Selfie;
             SetState(true);
             return true;
         }
