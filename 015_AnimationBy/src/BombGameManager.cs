@@ -391,7 +391,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_CoinsPanelView.OnSceneEnd += m_feedbackView.EnableGameplayFeedback;
 
         RoomItemPreview.OnLevelStarted += StartLevel;
-        BonusLevelsController.OnToolsLevelsMarkerAvailable += ReSubscrubeToButton;
+        BonusLevelsController.OnToolsLevelsMarkerAvailable += ReSubscribeToButton;
 
         MakeFeedback(null);
 
@@ -467,7 +467,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_CoinsPanelView.OnSceneStart -= m_feedbackView.DisableGameplayFeedback;
         m_CoinsPanelView.OnSceneEnd -= m_feedbackView.EnableGameplayFeedback;
         RoomItemPreview.OnLevelStarted -= StartLevel;
-        BonusLevelsController.OnToolsLevelsMarkerAvailable -= ReSubscrubeToButton;
+        BonusLevelsController.OnToolsLevelsMarkerAvailable -= ReSubscribeToButton;
         if (LoadingController.Instance != null)
             LoadingController.Instance.OnLoadCompleteEvent -= OnLoadCompleted;
         gameScreen.OnTimeOutEvent -= OnTimeOut;
@@ -1619,7 +1619,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         SaveUserCommand.Execute();
     }
     
-    private void ReSubscrubeToButton()
+    private void ReSubscribeToButton()
     {
         StopAllCoroutines();
     }
