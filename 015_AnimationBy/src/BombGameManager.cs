@@ -105,7 +105,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         set => m_currentBombAsset = value;
     }
 
-    public ModuleInstruments InstrumentsConfig => _insturmentsController.InstrumentsConfig;
+    public ModuleInstruments InstrumentsConfig => _instrumentsController.InstrumentsConfig;
 
     public int playerOverallProgress
     {
@@ -297,7 +297,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     [SerializeField] protected float EndCurrentLevelDelay;
     [SerializeField] protected float LevelUpDelay;
     private Coroutine m_changeCameraViewCoroutine;
-    [Inject] private InstrumentsController _insturmentsController;
+    [Inject] private InstrumentsController _instrumentsController;
     [SerializeField] private Transform m_bombsRoot;
     [SerializeField] private Renderer m_targetShopBombSize;
     [Inject] private CALRIRO.GradientBackground m_gradient;
