@@ -1390,7 +1390,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     {
         AssetsDatabase.SaveBlockAssets();
 
-        menuScreen.SelectianPanelClosed((result) =>
+        menuScreen.SelectionPanelClosed((result) =>
         {
             if (selectTimer)
                 return;

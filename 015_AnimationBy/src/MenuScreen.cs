@@ -126,7 +126,7 @@ public class MenuScreen : DefaultScreen
   }
 
   /// <summary>The level selection panel is closed; the callback gets whether a level was chosen there.</summary>
-  public void SelectianPanelClosed(Action<bool> onClosed)
+  public void SelectionPanelClosed(Action<bool> onClosed)
   {
     var selection = FindObjectOfType<LevelSelectionScreen>();
     onClosed(selection != null && selection.mainScreen.activeSelf);
