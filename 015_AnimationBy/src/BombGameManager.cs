@@ -414,7 +414,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent += OnMultiplierAdNoThanksClicked;
         m_ResultUIScreen.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
         m_ResultUIScreen.OnDismissToolEvent += OnDismissToolClicked;
-        lobbyScreen.OnPlayButtonClick += OnPlayButtonClikedMenu;
+        lobbyScreen.OnPlayButtonClick += OnPlayButtonClickedMenu;
         FindObjectOfType<MarketingDevUI>()?.RegisterMarketingGameController(this);
     }
 
@@ -481,7 +481,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent -= OnMultiplierAdNoThanksClicked;
         m_ResultUIScreen.OnClaimToolByAdEvent -= OnClaimToolByAdClicked;
         m_ResultUIScreen.OnDismissToolEvent -= OnDismissToolClicked;
-        lobbyScreen.OnPlayButtonClick -= OnPlayButtonClikedMenu;
+        lobbyScreen.OnPlayButtonClick -= OnPlayButtonClickedMenu;
     }
 
     protected virtual void Update()
@@ -1366,7 +1366,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         ShowLobbyUI(!firstCall);
     }
 
-    private void OnPlayButtonClikedMenu()
+    private void OnPlayButtonClickedMenu()
     {
         SetGameState(true, false);
     }
