@@ -166,11 +166,10 @@ public class InstrumentsController
 		// still be the result.
 		var firstLevelInstrument = ownedTools.FirstOrDefault();
 		if (firstLevelInstrument == null) return null;
-		var ntols = soldList.Where(s => s.LevelId > firstLevelInstrument.LevelId);
+		var higherTools = soldList.Where(s => s.LevelId > firstLevelInstrument.LevelId);
 		var maxOpenedLevel = ownedTools.Max(s => s.LevelId);
 		// Only levels strictly above the first owned iron count; owning one iron alone therefore
 		// yields null.
-		var ntool = ntols.Where(s => s.LevelId <= maxOpenedLevel).OrderBy(s => s.LevelId).LastOrDefault();
-		return ntool;
+		return higherTools.Where(s => s.LevelId <= maxOpenedLevel).OrderBy(s => s.LevelId).LastOrDefault();
 	}
 }
