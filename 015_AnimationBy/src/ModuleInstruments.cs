@@ -91,13 +91,13 @@ public class ModuleInstruments : ScriptableObject
 		levelInfo.tool = tool;
 		// Example: 3 levels gained with scale 6 gives 50.
 		levelInfo.currentProgress = (levelInfo.Level / multipleScale) * 100;
-		var ntol = Configs.Where(p => p.ModuleType == ModuleType.SolderingIron).Where(s => s.LevelId > tool.LevelId)
+		var nextLevelId = Configs.Where(p => p.ModuleType == ModuleType.SolderingIron).Where(s => s.LevelId > tool.LevelId)
 			.OrderBy(s => s.LevelId).FirstOrDefault()?.LevelId ?? -1;
 		// nextProgress is the percent still to go to the next soldering config; with none left it
 		// is always zero.
-		if (ntol != -1)
+		if (nextLevelId != -1)
 			levelInfo.nextProgress =
-				(getGiftLevelsBetweenLevel(tool.LevelId, ntol) / multipleScale) * 100 -
+				(getGiftLevelsBetweenLevel(tool.LevelId, nextLevelId) / multipleScale) * 100 -
 				levelInfo.currentProgress;
 		else
 			levelInfo.nextProgress = (levelInfo.Level / multipleScale) * 100 - levelInfo.currentProgress;
