@@ -81,8 +81,8 @@ public class FeedbackView : MonoBehaviour
         var scale = target.transform.localScale;
         // The cast avoids integer division. For a 1080x1920 screen the ratio is about 1.78, so x
         // scale 1 gives y 1.78, and the 0.5 multiplier makes that (0.5, 0.89).
-        float pmD = (float)Screen.height / Screen.width;
-        float scaleY = scale.x * pmD;
+        float aspectRatio = (float)Screen.height / Screen.width;
+        float scaleY = scale.x * aspectRatio;
 
         var v2scale = new Vector2(scale.x, scaleY);
 
