@@ -98,9 +98,9 @@ public partial class SnapchatManager : MonoBehaviour
              if (string.IsNullOrEmpty(BitmojiId) || PhotonNetwork.LocalPlayer == null)
                  return false;
     
-             var bf = Client.Instance.CharacterEquippedItems.BackFastener;
+             var backFastener = Client.Instance.CharacterEquippedItems.BackFastener;
     
-             return bf != null && string.IsNullOrEmpty(bf.CharacterBack.SnapchatBitmojiID);
+             return backFastener != null && string.IsNullOrEmpty(backFastener.CharacterBack.SnapchatBitmojiID);
          }
          
         if (string.IsNullOrEmpty(BitmojiId))
