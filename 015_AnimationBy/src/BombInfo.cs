@@ -184,11 +184,9 @@ public class BombInfo : MonoBehaviour
 
 	public float GetCompletedProgress()
 	{
-		ModuleSequence[] moduleSequences = m_moduleSequences;
-		foreach (ModuleSequence moduleSequence in moduleSequences)
+		foreach (ModuleSequence moduleSequence in m_moduleSequences)
 		{
-			ModuleClass[] modules = moduleSequence.Modules;
-			foreach (ModuleClass moduleClass in modules)
+			foreach (ModuleClass moduleClass in moduleSequence.Modules)
 			{
 				// Any sequence module with reset enabled makes progress report as full, and this
 				// check runs before counting completed modules.
@@ -198,22 +196,20 @@ public class BombInfo : MonoBehaviour
 				}
 			}
 		}
-		float num = 0f;
-		ModuleSequence[] moduleSequences2 = m_moduleSequences;
-		foreach (ModuleSequence moduleSequence2 in moduleSequences2)
+		float completed = 0f;
+		foreach (ModuleSequence moduleSequence in m_moduleSequences)
 		{
-			ModuleClass[] modules2 = moduleSequence2.Modules;
-			foreach (ModuleClass moduleClass2 in modules2)
+			foreach (ModuleClass moduleClass in moduleSequence.Modules)
 			{
-				if (moduleClass2.IsCompleted)
+				if (moduleClass.IsCompleted)
 				{
-					num += 1f;
+					completed += 1f;
 				}
 			}
 		}
 		// Only modules inside sequences are counted, against the number of sequence modules.
 		// Example: 6 completed of 6 sequence modules gives 1, whatever the bad and neutral modules.
-		return num / (float)m_moduleSequences.Sum(sequence => sequence.Modules.Length);
+		return completed / m_moduleSequences.Sum(sequence => sequence.Modules.Length);
 	}
 
 	public void SetupModuleCompletion(Action<ModuleClass> onSuccess, Action<ModuleClass> onBadModuleSuccess, Action<ModuleClass> onNeutralSuccess)
