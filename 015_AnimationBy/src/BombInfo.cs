@@ -328,27 +328,23 @@ public class BombInfo : MonoBehaviour
 
 	public void DeactivateModules()
 	{
-		ModuleSequence[] moduleSequences = m_moduleSequences;
-		foreach (ModuleSequence moduleSequence in moduleSequences)
+		foreach (ModuleSequence moduleSequence in m_moduleSequences)
 		{
-			ModuleClass[] modules = moduleSequence.Modules;
-			foreach (ModuleClass moduleClass in modules)
+			foreach (ModuleClass moduleClass in moduleSequence.Modules)
 			{
 				moduleClass.OnCompleted = null;
 				moduleClass.OnFailed = null;
 			}
 		}
-		ModuleClass[] badModules = m_badModules;
-		foreach (ModuleClass moduleClass2 in badModules)
+		foreach (ModuleClass moduleClass in m_badModules)
 		{
-			moduleClass2.OnCompleted = null;
-			moduleClass2.OnFailed = null;
+			moduleClass.OnCompleted = null;
+			moduleClass.OnFailed = null;
 		}
-		ModuleClass[] neutralModules = m_neutralModules;
-		foreach (ModuleClass moduleClass3 in neutralModules)
+		foreach (ModuleClass moduleClass in m_neutralModules)
 		{
-			moduleClass3.OnCompleted = null;
-			moduleClass3.OnFailed = null;
+			moduleClass.OnCompleted = null;
+			moduleClass.OnFailed = null;
 		}
 	}
 
