@@ -412,10 +412,10 @@ public class BombInfo : MonoBehaviour
 		}
 		if (m_curSquenceIndex < m_moduleSequences.Length)
 		{
-			ModuleClass[] modules2 = m_moduleSequences[m_curSquenceIndex].Modules;
-			for (int i = 0; i < modules2.Length; i++)
+			ModuleClass[] sequenceModules = m_moduleSequences[m_curSquenceIndex].Modules;
+			for (int i = 0; i < sequenceModules.Length; i++)
 			{
-				modules2[i].enabled = modules2[i].IsStarted = true;
+				sequenceModules[i].enabled = sequenceModules[i].IsStarted = true;
 			}
 		}
 		// Once every sequence is done, completed bad and neutral modules are reported again
