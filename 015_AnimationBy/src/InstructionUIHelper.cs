@@ -205,7 +205,7 @@ public class InstructionUIHelper : MonoBehaviour
 
     public void ShowCheckMark()
     {
-        if ((bool)checkMark)
+        if (checkMark)
         {
             checkMark.SetActive(value: true);
         }
