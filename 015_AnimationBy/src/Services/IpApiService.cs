@@ -11,7 +11,7 @@ namespace Services
         public static bool HasInternet => Application.internetReachability != NetworkReachability.NotReachable;
 
         private static GeoData m_geoData;
-        private static readonly List<string> EUROPEAN_CONTRIES = new List<string>
+        private static readonly List<string> EUROPEAN_COUNTRIES = new List<string>
             { "AT", "BE", "BG", "HR", "CY", "CZ", "DK", "EE", "FI", "FR", "DE", "GR", "HU", "IE", "IT", "LV", "LT", "LU", "MT", "NL", "PL", "PT", "RO", "SK", "SI", "ES", "SE" };
 
         /// <summary>
@@ -42,7 +42,7 @@ namespace Services
         private static bool IsEuropeanUser(string countryCode)
         {
             // A missing or null code is not in the list, so such users count as outside the EU.
-            return EUROPEAN_CONTRIES.Contains(countryCode);
+            return EUROPEAN_COUNTRIES.Contains(countryCode);
         }
     }
 }
