@@ -58,7 +58,7 @@ public class InstrumentsController
 		if (_curActiveInstrument != null && m_curModule == moduleClass)
 			return _curActiveInstrument.ContinueInteract(moduleClass, interactObject);
 
-		var tool = GetEquipedTool(moduleClass.ModuleType);
+		var tool = GetEquippedTool(moduleClass.ModuleType);
 		if (tool == null || tool.Prefab == null)
 			return false;
 
@@ -111,11 +111,11 @@ public class InstrumentsController
 	/// </summary>
 	public float GetSpeed(ModuleType moduleType, int levelId)
 	{
-		var tool = GetEquipedTool(moduleType);
+		var tool = GetEquippedTool(moduleType);
 		return tool == null ? 1f : 1f + 0.5f * tool.InstrumentLevel;
 	}
 
-	public ModuleInstrument GetEquipedToolByToolId(string itemId)
+	public ModuleInstrument GetEquippedToolByToolId(string itemId)
 	{
 		return m_user.HasItem(itemId) ? _insturmentsConfig.GetItemById(itemId) : null;
 	}
@@ -124,7 +124,7 @@ public class InstrumentsController
 	/// The user's best tool for the module type: the equipped one, else the highest owned one,
 	/// else the base tool of that type; null when the module needs no tool.
 	/// </summary>
-	private ModuleInstrument GetEquipedTool(ModuleType moduleType)
+	private ModuleInstrument GetEquippedTool(ModuleType moduleType)
 	{
 		var owned = m_user.GetItems<ModuleInstrument.InstrumentData>()
 			.Select(GetModuleInstrumentByItem)
