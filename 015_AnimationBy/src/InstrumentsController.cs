@@ -17,7 +17,7 @@ public class InstrumentsController
 	private ModuleInstruments _insturmentsConfig;
 
 	private Instrument _curActiveInstrument;
-	private IDisposable m_curModuleInsturmentCompletion;
+	private IDisposable m_curModuleInstrumentCompletion;
 	private IDisposable m_removeInstrumentAwaiter;
 
 	public ModuleInstruments InstrumentsConfig => _insturmentsConfig;
@@ -71,15 +71,15 @@ public class InstrumentsController
 
 		Action<ModuleClass> onCompleted = _ => OnActiveModuleCompleted(true);
 		moduleClass.OnCompleted += onCompleted;
-		m_curModuleInsturmentCompletion = Disposable.Create(() => moduleClass.OnCompleted -= onCompleted);
+		m_curModuleInstrumentCompletion = Disposable.Create(() => moduleClass.OnCompleted -= onCompleted);
 		return true;
 	}
 
 	private void OnEndInteractCurInstrument(Instrument instrument)
 	{
 		instrument.OnEndInteract -= OnEndInteractCurInstrument;
-		m_curModuleInsturmentCompletion?.Dispose();
-		m_curModuleInsturmentCompletion = null;
+		m_curModuleInstrumentCompletion?.Dispose();
+		m_curModuleInstrumentCompletion = null;
 	}
 
 	/// <summary>
