@@ -104,10 +104,10 @@ public class CameraBlinkingObjects : MonoBehaviour, IBlinkEnable
         RemoveCommandBuffer();
 
         commandBuffer = new CommandBuffer() { name = "RenderEffect" };
-        int maskTexSharaderID = Shader.PropertyToID("_MaskTex");
+        int maskTexShaderID = Shader.PropertyToID("_MaskTex");
 
-        commandBuffer.GetTemporaryRT(maskTexSharaderID, -1, -1, 0, FilterMode.Bilinear, RenderTextureFormat.Default, RenderTextureReadWrite.Default);
-        commandBuffer.SetRenderTarget(maskTexSharaderID, 0, CubemapFace.Unknown);
+        commandBuffer.GetTemporaryRT(maskTexShaderID, -1, -1, 0, FilterMode.Bilinear, RenderTextureFormat.Default, RenderTextureReadWrite.Default);
+        commandBuffer.SetRenderTarget(maskTexShaderID, 0, CubemapFace.Unknown);
         commandBuffer.ClearRenderTarget(false, true, Color.black, 0);
 
 
@@ -142,11 +142,11 @@ public class CameraBlinkingObjects : MonoBehaviour, IBlinkEnable
 
         // Passes the temporary target by its identifier; the texture itself exists only while the
         // buffer executes.
-        commandBuffer.SetGlobalTexture(MaskTexPropertyID, maskTexSharaderID);
+        commandBuffer.SetGlobalTexture(MaskTexPropertyID, maskTexShaderID);
 
         // Release is recorded in the buffer, so it runs after the draws above during execution,
         // not now.
-        commandBuffer.ReleaseTemporaryRT(maskTexSharaderID);
+        commandBuffer.ReleaseTemporaryRT(maskTexShaderID);
         camera.AddCommandBuffer(CameraEvent.AfterEverything, commandBuffer);
     }
 
