@@ -27,7 +27,7 @@ public class MarketingDevUI : MonoBehaviour
     private float m_ScreenHeightCoeff;
     private IMarketingGameController m_GameController;
 
-    private bool IsAutoSwithcing { get; set; }
+    private bool IsAutoSwitching { get; set; }
 
     private void Awake()
     {
