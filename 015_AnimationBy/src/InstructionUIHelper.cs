@@ -48,7 +48,7 @@ public class InstructionUIHelper : MonoBehaviour
 
     public InstructionStepItem currentItem;
 
-    private static int instanciatedInstructions;
+    private static int instantiatedInstructions;
 
     // The instance's place among the instructions, counted at its first enable.
     private int m_instructionNumber;
@@ -67,7 +67,7 @@ public class InstructionUIHelper : MonoBehaviour
 
     public static void ResetInstructionsCounter()
     {
-        instanciatedInstructions = 0;
+        instantiatedInstructions = 0;
     }
 
     /// <summary>
@@ -80,7 +80,7 @@ public class InstructionUIHelper : MonoBehaviour
         // step1, every later one by step2. ResetInstructionsCounter must run before a new set is
         // built, or every list sorts by step2.
         if (m_instructionNumber == 0)
-            m_instructionNumber = ++instanciatedInstructions;
+            m_instructionNumber = ++instantiatedInstructions;
         switch (m_instructionNumber)
         {
             case 1:
