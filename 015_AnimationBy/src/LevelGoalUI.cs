@@ -89,14 +89,14 @@ public class LevelGoalUI : MonoBehaviour
   [ContextMenu("Expand")]
   public void Expand()
   {
-    AnimateAnchoresAndPivots(_animTime, _enabledContainer, OnExpanded);
+    AnimateAnchorsAndPivots(_animTime, _enabledContainer, OnExpanded);
     SetTextBoxEnabled(true);
   }
     
   [ContextMenu("Minimize")]
   public void Minimize()
   {
-    AnimateAnchoresAndPivots(_animTime, _disableContainer, () => SetTextBoxEnabled(false));
+    AnimateAnchorsAndPivots(_animTime, _disableContainer, () => SetTextBoxEnabled(false));
   }
 
   private void StopCurTweens()
@@ -110,7 +110,7 @@ public class LevelGoalUI : MonoBehaviour
   /// Tweens the anchors, pivot, position and size toward a layout reference RectTransform. Earlier
   /// tweens are killed first so two moves never run at once.
   /// </summary>
-  private void AnimateAnchoresAndPivots(float animTime, RectTransform targRect, TweenCallback onComplete = null)
+  private void AnimateAnchorsAndPivots(float animTime, RectTransform targRect, TweenCallback onComplete = null)
   {
     this.DelayedCall(0.1f, () => VFXManager.instance.PlayEffect(new VFXRequest
     {
