@@ -105,7 +105,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         set => m_currentBombAsset = value;
     }
 
-    public ModuleInstruments InstrumentsConfig => _insturmentsController.InstrumentsConfig;
+    public ModuleInstruments InstrumentsConfig => _instrumentsController.InstrumentsConfig;
 
     public int playerOverallProgress
     {
@@ -297,7 +297,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     [SerializeField] protected float EndCurrentLevelDelay;
     [SerializeField] protected float LevelUpDelay;
     private Coroutine m_changeCameraViewCoroutine;
-    [Inject] private InstrumentsController _insturmentsController;
+    [Inject] private InstrumentsController _instrumentsController;
     [SerializeField] private Transform m_bombsRoot;
     [SerializeField] private Renderer m_targetShopBombSize;
     [Inject] private CALRIRO.GradientBackground m_gradient;
@@ -386,12 +386,12 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 #endif
 
         UIPopup.OnClaimToolByAdClicked += OnClaimToolByAdClicked;
-        IntersctitialController.OnAutoShowERememptyFiller += TryShowInterstitial;
+        InterstitialController.OnAutoShow += TryShowInterstitial;
         m_CoinsPanelView.OnSceneStart += m_feedbackView.DisableGameplayFeedback;
         m_CoinsPanelView.OnSceneEnd += m_feedbackView.EnableGameplayFeedback;
 
         RoomItemPreview.OnLevelStarted += StartLevel;
-        BonusLevelsController.OnToolsLevelsMarkerAvailable += ReSubscrubeToButton;
+        BonusLevelsController.OnToolsLevelsMarkerAvailable += ReSubscribeToButton;
 
         MakeFeedback(null);
 
@@ -414,7 +414,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent += OnMultiplierAdNoThanksClicked;
         m_ResultUIScreen.OnClaimToolByAdEvent += OnClaimToolByAdClicked;
         m_ResultUIScreen.OnDismissToolEvent += OnDismissToolClicked;
-        lobbyScreen.OnPlayButtonClick += OnPlayButtonClikedMenu;
+        lobbyScreen.OnPlayButtonClick += OnPlayButtonClickedMenu;
         FindObjectOfType<MarketingDevUI>()?.RegisterMarketingGameController(this);
     }
 
@@ -463,11 +463,11 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     {
         instance = null;
         UIPopup.OnClaimToolByAdClicked -= OnClaimToolByAdClicked;
-        IntersctitialController.OnAutoShowERememptyFiller -= TryShowInterstitial;
+        InterstitialController.OnAutoShow -= TryShowInterstitial;
         m_CoinsPanelView.OnSceneStart -= m_feedbackView.DisableGameplayFeedback;
         m_CoinsPanelView.OnSceneEnd -= m_feedbackView.EnableGameplayFeedback;
         RoomItemPreview.OnLevelStarted -= StartLevel;
-        BonusLevelsController.OnToolsLevelsMarkerAvailable -= ReSubscrubeToButton;
+        BonusLevelsController.OnToolsLevelsMarkerAvailable -= ReSubscribeToButton;
         if (LoadingController.Instance != null)
             LoadingController.Instance.OnLoadCompleteEvent -= OnLoadCompleted;
         gameScreen.OnTimeOutEvent -= OnTimeOut;
@@ -481,7 +481,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         m_ResultUIScreen.OnMultiplierAdNoThanksClickedEvent -= OnMultiplierAdNoThanksClicked;
         m_ResultUIScreen.OnClaimToolByAdEvent -= OnClaimToolByAdClicked;
         m_ResultUIScreen.OnDismissToolEvent -= OnDismissToolClicked;
-        lobbyScreen.OnPlayButtonClick -= OnPlayButtonClikedMenu;
+        lobbyScreen.OnPlayButtonClick -= OnPlayButtonClickedMenu;
     }
 
     protected virtual void Update()
@@ -603,13 +603,13 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     protected virtual void StartNextBomb(int bombId)
     {
-        if (!IntersctitialController.AdIsShowing)
+        if (!InterstitialController.AdIsShowing)
         {
             SetupNextBomb(bombId);
         }
         else
         {
-            IntersctitialController.OnAdClosed += () => { SetupNextBomb(bombId);};
+            InterstitialController.OnAdClosed += () => { SetupNextBomb(bombId);};
         }
     }
 
@@ -1366,7 +1366,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         ShowLobbyUI(!firstCall);
     }
 
-    private void OnPlayButtonClikedMenu()
+    private void OnPlayButtonClickedMenu()
     {
         SetGameState(true, false);
     }
@@ -1390,7 +1390,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     {
         AssetsDatabase.SaveBlockAssets();
 
-        menuScreen.SelectianPanelClosed((result) =>
+        menuScreen.SelectionPanelClosed((result) =>
         {
             if (selectTimer)
                 return;
@@ -1619,7 +1619,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         SaveUserCommand.Execute();
     }
     
-    private void ReSubscrubeToButton()
+    private void ReSubscribeToButton()
     {
         StopAllCoroutines();
     }
@@ -1999,7 +1999,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     private void TryShowInterstitial(string placement)
     {
 #if UNITY_EDITOR
-        IntersctitialController.InterstitialPlacement = placement;
+        InterstitialController.InterstitialPlacement = placement;
         return;
 #endif
         if (TutorialManager.IsTutorialLevel)
@@ -2011,7 +2011,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
         if(!ShowAdsController.CanShowAd)
             return;
 
-        IntersctitialController.Show(placement);
+        InterstitialController.Show(placement);
     }
     
     public void GameOver()

@@ -184,11 +184,9 @@ public class BombInfo : MonoBehaviour
 
 	public float GetCompletedProgress()
 	{
-		ModuleSequence[] moduleSequences = m_moduleSequences;
-		foreach (ModuleSequence moduleSequence in moduleSequences)
+		foreach (ModuleSequence moduleSequence in m_moduleSequences)
 		{
-			ModuleClass[] modules = moduleSequence.Modules;
-			foreach (ModuleClass moduleClass in modules)
+			foreach (ModuleClass moduleClass in moduleSequence.Modules)
 			{
 				// Any sequence module with reset enabled makes progress report as full, and this
 				// check runs before counting completed modules.
@@ -198,22 +196,20 @@ public class BombInfo : MonoBehaviour
 				}
 			}
 		}
-		float num = 0f;
-		ModuleSequence[] moduleSequences2 = m_moduleSequences;
-		foreach (ModuleSequence moduleSequence2 in moduleSequences2)
+		float completed = 0f;
+		foreach (ModuleSequence moduleSequence in m_moduleSequences)
 		{
-			ModuleClass[] modules2 = moduleSequence2.Modules;
-			foreach (ModuleClass moduleClass2 in modules2)
+			foreach (ModuleClass moduleClass in moduleSequence.Modules)
 			{
-				if (moduleClass2.IsCompleted)
+				if (moduleClass.IsCompleted)
 				{
-					num += 1f;
+					completed += 1f;
 				}
 			}
 		}
 		// Only modules inside sequences are counted, against the number of sequence modules.
 		// Example: 6 completed of 6 sequence modules gives 1, whatever the bad and neutral modules.
-		return num / (float)m_moduleSequences.Sum(sequence => sequence.Modules.Length);
+		return completed / m_moduleSequences.Sum(sequence => sequence.Modules.Length);
 	}
 
 	public void SetupModuleCompletion(Action<ModuleClass> onSuccess, Action<ModuleClass> onBadModuleSuccess, Action<ModuleClass> onNeutralSuccess)
@@ -332,27 +328,23 @@ public class BombInfo : MonoBehaviour
 
 	public void DeactivateModules()
 	{
-		ModuleSequence[] moduleSequences = m_moduleSequences;
-		foreach (ModuleSequence moduleSequence in moduleSequences)
+		foreach (ModuleSequence moduleSequence in m_moduleSequences)
 		{
-			ModuleClass[] modules = moduleSequence.Modules;
-			foreach (ModuleClass moduleClass in modules)
+			foreach (ModuleClass moduleClass in moduleSequence.Modules)
 			{
 				moduleClass.OnCompleted = null;
 				moduleClass.OnFailed = null;
 			}
 		}
-		ModuleClass[] badModules = m_badModules;
-		foreach (ModuleClass moduleClass2 in badModules)
+		foreach (ModuleClass moduleClass in m_badModules)
 		{
-			moduleClass2.OnCompleted = null;
-			moduleClass2.OnFailed = null;
+			moduleClass.OnCompleted = null;
+			moduleClass.OnFailed = null;
 		}
-		ModuleClass[] neutralModules = m_neutralModules;
-		foreach (ModuleClass moduleClass3 in neutralModules)
+		foreach (ModuleClass moduleClass in m_neutralModules)
 		{
-			moduleClass3.OnCompleted = null;
-			moduleClass3.OnFailed = null;
+			moduleClass.OnCompleted = null;
+			moduleClass.OnFailed = null;
 		}
 	}
 
@@ -420,10 +412,10 @@ public class BombInfo : MonoBehaviour
 		}
 		if (m_curSquenceIndex < m_moduleSequences.Length)
 		{
-			ModuleClass[] modules2 = m_moduleSequences[m_curSquenceIndex].Modules;
-			for (int i = 0; i < modules2.Length; i++)
+			ModuleClass[] sequenceModules = m_moduleSequences[m_curSquenceIndex].Modules;
+			for (int i = 0; i < sequenceModules.Length; i++)
 			{
-				modules2[i].enabled = modules2[i].IsStarted = true;
+				sequenceModules[i].enabled = sequenceModules[i].IsStarted = true;
 			}
 		}
 		// Once every sequence is done, completed bad and neutral modules are reported again

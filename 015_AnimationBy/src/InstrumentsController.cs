@@ -17,7 +17,7 @@ public class InstrumentsController
 	private ModuleInstruments _insturmentsConfig;
 
 	private Instrument _curActiveInstrument;
-	private IDisposable m_curModuleInsturmentCompletion;
+	private IDisposable m_curModuleInstrumentCompletion;
 	private IDisposable m_removeInstrumentAwaiter;
 
 	public ModuleInstruments InstrumentsConfig => _insturmentsConfig;
@@ -58,7 +58,7 @@ public class InstrumentsController
 		if (_curActiveInstrument != null && m_curModule == moduleClass)
 			return _curActiveInstrument.ContinueInteract(moduleClass, interactObject);
 
-		var tool = GetEquipedTool(moduleClass.ModuleType);
+		var tool = GetEquippedTool(moduleClass.ModuleType);
 		if (tool == null || tool.Prefab == null)
 			return false;
 
@@ -71,15 +71,15 @@ public class InstrumentsController
 
 		Action<ModuleClass> onCompleted = _ => OnActiveModuleCompleted(true);
 		moduleClass.OnCompleted += onCompleted;
-		m_curModuleInsturmentCompletion = Disposable.Create(() => moduleClass.OnCompleted -= onCompleted);
+		m_curModuleInstrumentCompletion = Disposable.Create(() => moduleClass.OnCompleted -= onCompleted);
 		return true;
 	}
 
 	private void OnEndInteractCurInstrument(Instrument instrument)
 	{
 		instrument.OnEndInteract -= OnEndInteractCurInstrument;
-		m_curModuleInsturmentCompletion?.Dispose();
-		m_curModuleInsturmentCompletion = null;
+		m_curModuleInstrumentCompletion?.Dispose();
+		m_curModuleInstrumentCompletion = null;
 	}
 
 	/// <summary>
@@ -111,11 +111,11 @@ public class InstrumentsController
 	/// </summary>
 	public float GetSpeed(ModuleType moduleType, int levelId)
 	{
-		var tool = GetEquipedTool(moduleType);
+		var tool = GetEquippedTool(moduleType);
 		return tool == null ? 1f : 1f + 0.5f * tool.InstrumentLevel;
 	}
 
-	public ModuleInstrument GetEquipedToolByToolId(string itemId)
+	public ModuleInstrument GetEquippedToolByToolId(string itemId)
 	{
 		return m_user.HasItem(itemId) ? _insturmentsConfig.GetItemById(itemId) : null;
 	}
@@ -124,7 +124,7 @@ public class InstrumentsController
 	/// The user's best tool for the module type: the equipped one, else the highest owned one,
 	/// else the base tool of that type; null when the module needs no tool.
 	/// </summary>
-	private ModuleInstrument GetEquipedTool(ModuleType moduleType)
+	private ModuleInstrument GetEquippedTool(ModuleType moduleType)
 	{
 		var owned = m_user.GetItems<ModuleInstrument.InstrumentData>()
 			.Select(GetModuleInstrumentByItem)
@@ -166,11 +166,10 @@ public class InstrumentsController
 		// still be the result.
 		var firstLevelInstrument = ownedTools.FirstOrDefault();
 		if (firstLevelInstrument == null) return null;
-		var ntols = soldList.Where(s => s.LevelId > firstLevelInstrument.LevelId);
+		var higherTools = soldList.Where(s => s.LevelId > firstLevelInstrument.LevelId);
 		var maxOpenedLevel = ownedTools.Max(s => s.LevelId);
 		// Only levels strictly above the first owned iron count; owning one iron alone therefore
 		// yields null.
-		var ntool = ntols.Where(s => s.LevelId <= maxOpenedLevel).OrderBy(s => s.LevelId).LastOrDefault();
-		return ntool;
+		return higherTools.Where(s => s.LevelId <= maxOpenedLevel).OrderBy(s => s.LevelId).LastOrDefault();
 	}
 }

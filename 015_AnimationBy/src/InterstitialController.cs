@@ -5,7 +5,7 @@ using UnityEngine;
 /// Shows the interstitial ads between levels through the ad manager, which keeps them apart as the
 /// ads config says, and tells when one is on screen and when it closes.
 /// </summary>
-public static class IntersctitialController
+public static class InterstitialController
 {
     public static bool AdIsShowing { get; private set; }
 
@@ -15,7 +15,7 @@ public static class IntersctitialController
     public static event Action OnAdClosed;
 
     /// <summary>Raised when an ad should show by itself; its handler gets the placement.</summary>
-    public static event Action<string> OnAutoShowERememptyFiller;
+    public static event Action<string> OnAutoShow;
 
     public static int ShownCount { get; private set; }
 
