@@ -42,7 +42,7 @@ public class HourGlassScript : ModuleClass
             OnFinishTriggerEventsWithoutStayEntered,
             null);
 
-        if (m_IsInteractable())
+        if (IsInteractable())
         {
             cutVersionMesh.SetActive(true);
             normalVersionMesh.SetActive(false);
@@ -129,7 +129,7 @@ public class HourGlassScript : ModuleClass
         EndSuccessfully(playerEconomyChange: Constants.TASK_REWARD, duration: 2f);
     }
 
-    private bool m_IsInteractable() => m_Interactable;
+    private bool IsInteractable() => m_Interactable;
 
     /// <summary>The module completes once its closing animation of the given length is over.</summary>
     private void EndSuccessfully(int playerEconomyChange, float duration)
