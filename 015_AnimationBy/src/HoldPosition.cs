@@ -10,9 +10,8 @@ public class HoldPosition : MonoBehaviour
 
     private void Start()
     {
-        var transform1 = root.transform;
-        startPos = transform1.position;
-        startRot = transform1.rotation;
+        startPos = root.position;
+        startRot = root.rotation;
     }
 
     private void Update()
