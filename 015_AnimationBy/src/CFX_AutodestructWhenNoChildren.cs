@@ -5,21 +5,20 @@ public class CFX_AutodestructWhenNoChildren : MonoBehaviour
 {
 	private void Update()
 	{
-		bool flag = false;
-		foreach (object obj in base.transform)
+		bool hasVisibleChild = false;
+		foreach (Transform transform in base.transform)
 		{
-			Transform transform = (Transform)obj;
 			if (!(transform == null))
 			{
 				// Children hidden in the hierarchy do not count, so an object with only hidden
 				// children is destroyed.
 				if (!transform.hideFlags.HasFlag(HideFlags.HideInHierarchy))
 				{
-					flag = true;
+					hasVisibleChild = true;
 				}
 			}
 		}
-		if (!flag)
+		if (!hasVisibleChild)
 		{
 			UnityEngine.Object.Destroy(base.gameObject);
 		}
