@@ -253,10 +253,10 @@ public class MeshDrawerCable : MonoBehaviour
     private void SplitMeshData()
     {
         Vector3 start = Vector3.zero;
-        System.Collections.Generic.List<int> list = new System.Collections.Generic.List<int>();
-        System.Collections.Generic.List<int> list2 = new System.Collections.Generic.List<int>();
-        System.Collections.Generic.List<int> list3 = new System.Collections.Generic.List<int>();
-        System.Collections.Generic.List<Zone> list4 = new System.Collections.Generic.List<Zone>();
+        System.Collections.Generic.List<int> middleTriangles = new System.Collections.Generic.List<int>();
+        System.Collections.Generic.List<int> startTriangles = new System.Collections.Generic.List<int>();
+        System.Collections.Generic.List<int> endTriangles = new System.Collections.Generic.List<int>();
+        System.Collections.Generic.List<Zone> zones = new System.Collections.Generic.List<Zone>();
         var sourceMeshData = m_wholeMeshData;
         if (sourceMeshData == null)
             return;
@@ -272,34 +272,34 @@ public class MeshDrawerCable : MonoBehaviour
             // x is not below y the middle piece gets no triangles.
             if (height < m_heightSplit.x)
             {
-                list2.Add(triangleIndex);
-                list4.Add(Zone.Start);
+                startTriangles.Add(triangleIndex);
+                zones.Add(Zone.Start);
                 continue;
             }
 
             if (height < m_heightSplit.y)
             {
-                list.Add(triangleIndex);
-                list4.Add(Zone.Middle);
+                middleTriangles.Add(triangleIndex);
+                zones.Add(Zone.Middle);
                 continue;
             }
 
-            list3.Add(triangleIndex);
-            list4.Add(Zone.End);
+            endTriangles.Add(triangleIndex);
+            zones.Add(Zone.End);
         }
 
-        m_zones = list4;
+        m_zones = zones;
         
         if (m_startMeshData == null)
             m_startMeshData = new MeshData();
         
-        m_startMeshData.CopyFrom(sourceMeshData, list2);
+        m_startMeshData.CopyFrom(sourceMeshData, startTriangles);
         
-        if (list2.Count > 0)
+        if (startTriangles.Count > 0)
         {
             // The start pivot takes x and z from a vertex of the piece and y from the model
             // bottom, so the piece's base sits at height zero after SetPivot.
-            var startVert = sourceMeshData.Vertices[sourceMeshData.Triangles[list2[0]]];
+            var startVert = sourceMeshData.Vertices[sourceMeshData.Triangles[startTriangles[0]]];
             start.x = startVert.x;
             start.y = m_minPoint.y;
             start.z = startVert.z;
@@ -309,23 +309,23 @@ public class MeshDrawerCable : MonoBehaviour
         if (m_middleMeshData == null)
             m_middleMeshData = new MeshData();
         
-        m_middleMeshData.CopyFrom(sourceMeshData, list);
+        m_middleMeshData.CopyFrom(sourceMeshData, middleTriangles);
         
-        if (list.Count > 0)
+        if (middleTriangles.Count > 0)
         {
-            var middleVert = sourceMeshData.Vertices[sourceMeshData.Triangles[list[0]]];
+            var middleVert = sourceMeshData.Vertices[sourceMeshData.Triangles[middleTriangles[0]]];
             m_middleMeshData.SetPivot(middleVert);
         }
 
         if (m_endMeshData == null)
             m_endMeshData = new MeshData();
 
-        m_endMeshData.CopyFrom(sourceMeshData, list3);
+        m_endMeshData.CopyFrom(sourceMeshData, endTriangles);
 
         // The end piece uses the same pivot rule as the start piece.
-        if (list3.Count > 0)
+        if (endTriangles.Count > 0)
         {
-            var endVert = sourceMeshData.Vertices[sourceMeshData.Triangles[list3[0]]];
+            var endVert = sourceMeshData.Vertices[sourceMeshData.Triangles[endTriangles[0]]];
             start.x = endVert.x;
             start.y = m_minPoint.y;
             start.z = endVert.z;
@@ -335,7 +335,7 @@ public class MeshDrawerCable : MonoBehaviour
         // The middle length is the z gap between the first middle vertex and another vertex with
         // the same x and y, e.g. z 0.2 and 1.2 give 1.0; it stays 0 when no such vertex exists.
         m_middleLength = 0f;
-        if (list.Count == 0)
+        if (middleTriangles.Count == 0)
             return;
         Vector3 middleLength = m_middleMeshData.Vertices[m_middleMeshData.Triangles[0]];
         for (var index = 0; index < m_middleMeshData.Triangles.Length; index++)
