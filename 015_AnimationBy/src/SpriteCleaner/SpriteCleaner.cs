@@ -104,7 +104,7 @@ namespace SpriteCleaner
             _currentWaterVisiblePixels = _maskWidth * _maskHeight;
             // Percent per pixel, computed once from the full count; a zero-sized main texture
             // would make this infinite.
-            _pixelPerPercent = 100 / (float)_currentWaterVisiblePixels;
+            _pixelPerPercent = 100 / _currentWaterVisiblePixels;
 
             _maskTexture = new Texture2D(_maskWidth, _maskHeight, TextureFormat.ARGB32, false);
 
