@@ -527,10 +527,9 @@ public class GameManager : MonoBehaviour
     {
         AppMetrica.Instance.ReportEvent(AppMetricaEvents.BOMB_WIN);
 
-        User user = m_user;
         // Coins are granted before any animation starts, so the reward is kept even if the scene
         // is left during the points count.
-        user.Perks.AddByType("Bomb", levels.Levels[currentLevel].winCoins, User.PerkType.Coin, AppMetricaEvents.BOMB_WIN);
+        m_user.Perks.AddByType("Bomb", levels.Levels[currentLevel].winCoins, User.PerkType.Coin, AppMetricaEvents.BOMB_WIN);
         MetaController.Instance?.OnNavigComplete();
 
         popUpCanvas.SetActive(false);
