@@ -20,12 +20,12 @@ public class BatteryRemoveScript : ModuleClass
 	protected override void Awake()
 	{
 		base.Awake();
-		GetBaterriesToRemove();
+		GetBatteriesToRemove();
 		CreateInteractionArray();
 	}
 
 	/// <summary>The batteries are the children of the batteries object, all to be removed.</summary>
-	private void GetBaterriesToRemove()
+	private void GetBatteriesToRemove()
 	{
 		battery = new GameObject[batteries.transform.childCount];
 		for (int i = 0; i < battery.Length; i++)
