@@ -9,7 +9,7 @@ public static class TutorialManager
     private const string SwipeKey = "TutorialSwipe";
 
     /// <summary>The level the player is at (the game's "CurrentLevel").</summary>
-    public static int Level => PlayerPrefs.GetInt("CurrentLevel", 1);
+    public static int Level => PlayerPrefs.GetInt(PlayerPrefsKeys.ReachedLevelRaldetraKey, GameUtils.DEFAULT_LEVEL);
 
     public static bool IsTutorialLevel => Level <= 1;
 
