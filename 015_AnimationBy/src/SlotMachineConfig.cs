@@ -48,12 +48,12 @@ public class SlotMachineConfig : ScriptableObject
                 array[index] = array[i + j];
             }
 
-            bool value = true;
+            bool rerolled = true;
             // Rerolls any slot equal to its mirror 2 or 6 ahead until no such pair remains; each
             // reroll draws a random 0 to 9.
-            while (value)
+            while (rerolled)
             {
-                value = false;
+                rerolled = false;
                 for (int j = 1; j <= (wallCount + 1); j++)
                 {
                     if ((i + j) >= array.Length)
@@ -65,7 +65,7 @@ public class SlotMachineConfig : ScriptableObject
                     if(array[index] != array[i + j] && array[index2] != array[i + j])
                         continue;
                     array[i + j] = Random.Range(0, 10);
-                    value = true;
+                    rerolled = true;
                 } 
             }
         }
