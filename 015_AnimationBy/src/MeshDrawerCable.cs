@@ -362,7 +362,7 @@ public class MeshDrawerCable : MonoBehaviour
     [ContextMenu("MakeOrigMesh")]
     public void MakeOrigMesh()
     {
-        Mesh value = new Mesh();
+        Mesh mesh = new Mesh();
         if (m_wholeMeshData == null)
             m_wholeMeshData = new MeshData();
         m_wholeMeshData.Clear();
@@ -383,12 +383,12 @@ public class MeshDrawerCable : MonoBehaviour
         if (m_trianglesOffset == 0)
             m_trianglesOffset = m_startMeshData.Triangles.Length;
         
-        value.vertices = m_wholeMeshData.Vertices;
-        value.uv = m_wholeMeshData.Uvs;
-        value.triangles = m_wholeMeshData.Triangles;
-        value.RecalculateBounds();
-        value.RecalculateNormals();
-        m_origMesh = value;
+        mesh.vertices = m_wholeMeshData.Vertices;
+        mesh.uv = m_wholeMeshData.Uvs;
+        mesh.triangles = m_wholeMeshData.Triangles;
+        mesh.RecalculateBounds();
+        mesh.RecalculateNormals();
+        m_origMesh = mesh;
     }
 
     [ContextMenu("MakeStartMesh")]
