@@ -44,7 +44,7 @@ public class IkeaPartItem : MonoBehaviour
     public void DeInitialize()
     {
         m_trigger.OnTriggeringEvent -= OnTriggering;
-        StopAssebleCoroutine();
+        StopAssembleCoroutine();
     }
 
     private void OnDestroy()
@@ -57,18 +57,18 @@ public class IkeaPartItem : MonoBehaviour
     /// <summary>The part flies from its place to its disassembled place, tilted up to its largest angle.</summary>
     public void StartDisassemble()
     {
-        StopAssebleCoroutine();
+        StopAssembleCoroutine();
         m_startDisassemblePosition = m_item.transform.position;
         m_targetRotation = m_disassemblePosition.rotation * Quaternion.Euler(0f, 0f, m_maxDisassembleAngle);
-        m_assembleCoroutine = StartCoroutine(AssebleCoroutine(m_startDisassemblePosition, m_item.transform.rotation, m_disassemblePosition.position, m_targetRotation, false));
+        m_assembleCoroutine = StartCoroutine(AssembleCoroutine(m_startDisassemblePosition, m_item.transform.rotation, m_disassemblePosition.position, m_targetRotation, false));
     }
 
     public void StartAssemble()
     {
-        StopAssebleCoroutine();
-        m_assembleCoroutine = StartCoroutine(AssebleCoroutine(m_item.transform.position, m_item.transform.rotation, m_assemblePosition.position, m_assemblePosition.rotation, true));
+        StopAssembleCoroutine();
+        m_assembleCoroutine = StartCoroutine(AssembleCoroutine(m_item.transform.position, m_item.transform.rotation, m_assemblePosition.position, m_assemblePosition.rotation, true));
     }
-    private IEnumerator AssebleCoroutine(Vector3 startPosition, Quaternion startRotation, Vector3 endPosition, Quaternion endRotation, bool isAssemble)
+    private IEnumerator AssembleCoroutine(Vector3 startPosition, Quaternion startRotation, Vector3 endPosition, Quaternion endRotation, bool isAssemble)
     {
         for (float time = 0f; time < m_assembleTime; time += Time.deltaTime)
         {
@@ -81,7 +81,7 @@ public class IkeaPartItem : MonoBehaviour
         m_assembleCoroutine = null;
     }
     
-    private void StopAssebleCoroutine()
+    private void StopAssembleCoroutine()
     {
         if (m_assembleCoroutine != null)
             StopCoroutine(m_assembleCoroutine);
