@@ -123,7 +123,7 @@ namespace RaldeRa.Gifts
 
         private Action OnOpenGiftEvent;
 
-        private Action OnDisapearanceEvent;
+        private Action OnDisappearanceEvent;
 
         private bool m_isCoinsBarVisible;
 
@@ -231,7 +231,7 @@ namespace RaldeRa.Gifts
 
             ShowButtons(false);
 
-            OnDisapearanceEvent = onGiftWindowClosed;
+            OnDisappearanceEvent = onGiftWindowClosed;
             OnOpenGiftEvent = onGiftOpened;
 
             HideUnstableElements();
@@ -641,7 +641,7 @@ namespace RaldeRa.Gifts
                         nextLevelTasksManager.ShowTasks(1f);
                 }
 
-                OnDisapearanceEvent?.Invoke();
+                OnDisappearanceEvent?.Invoke();
             }
         }
 
@@ -660,7 +660,7 @@ namespace RaldeRa.Gifts
                     nextLevelTasksManager.ShowTasks(1f);
             }
 
-            OnDisapearanceEvent?.Invoke();
+            OnDisappearanceEvent?.Invoke();
         }
 
         public bool ShowButtonsIsAgain

@@ -22,7 +22,7 @@ public class FortuneWheelManager : MonoBehaviour
     }
 
     public event Action OnSpinnedEvent;
-    public event Action OnDisapearanceEvent;
+    public event Action OnDisappearanceEvent;
     public event Action OnCantClaimEvent;
 
     [Serializable]
@@ -209,12 +209,12 @@ public class FortuneWheelManager : MonoBehaviour
         disappeared = () =>
         {
             OnSpinnedEvent -= spinned;
-            OnDisapearanceEvent -= disappeared;
+            OnDisappearanceEvent -= disappeared;
             PlayerPrefs.SetInt(LastPlayedLevelKey, LevelParameters.Level);
             onFinished(new SpinResult(spins, m_RewardUI3DObject));
         };
         OnSpinnedEvent += spinned;
-        OnDisapearanceEvent += disappeared;
+        OnDisappearanceEvent += disappeared;
         gameObject.SetActive(true);
         Configure(LevelParameters.Level);
     }
@@ -528,7 +528,7 @@ public class FortuneWheelManager : MonoBehaviour
     private void OnAnimationHideFinished()
     {
         gameObject?.SetActive(false);
-        OnDisapearanceEvent?.Invoke();
+        OnDisappearanceEvent?.Invoke();
     }
 
     private void Update()
