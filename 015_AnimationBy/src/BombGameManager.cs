@@ -60,7 +60,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     public Transform BombsRoot => m_bombsRoot;
     
-    public bool IsLevelSkiped { get; set; }
+    public bool IsLevelSkipped { get; set; }
     
     protected int ReviveCounter
     {
@@ -1827,7 +1827,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
     
     public void SkipCurrentLevel(float delay)
     {
-        IsLevelSkiped = true;
+        IsLevelSkipped = true;
         
         SetupNextBomb(allBombInfos.Length, false);
         
@@ -1844,7 +1844,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
 
     protected virtual void EndCurrentLevel()
     {
-        IsLevelSkiped = false;
+        IsLevelSkipped = false;
         
 
         DataSaver.savedModules = new List<bool>() { false, false, false, false, false, false, false, false, false, false, false };
