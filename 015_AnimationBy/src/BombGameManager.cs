@@ -890,7 +890,7 @@ public partial class BombGameManager : MonoBehaviour, CashMachineCalculation.IPa
                 gameScreen.PauseGame();
                 
                 m_audioManager.ForceMuteMusic();
-                CompleteCurrentLevel(TutorialManager.HasCompletedOnebomb ? 2f : 8f);
+                CompleteCurrentLevel(TutorialManager.HasCompletedOneBomb ? 2f : 8f);
                 m_audioManager.TryPlaySound(victorySound);
                 if (ALL_Controller.instance.GetPowerController() != null)
                     ALL_Controller.instance.GetPowerController().PlayCutFX();

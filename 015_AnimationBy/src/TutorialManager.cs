@@ -13,9 +13,9 @@ public static class TutorialManager
 
     public static bool IsTutorialLevel => Level <= 1;
 
-    public static bool HasCompletedOnebomb => Level > 1;
+    public static bool HasCompletedOneBomb => Level > 1;
 
-    public static bool IsTutorialFinished => HasCompletedOnebomb;
+    public static bool IsTutorialFinished => HasCompletedOneBomb;
 
     public static bool HasCompletedTutorialSwipe => PlayerPrefs.GetInt(SwipeKey, 0) == 1;
 
