@@ -9,9 +9,9 @@ using Storage;
 public class CreateRoomsCommand : AbstractCommand
 {
     // Fields
-    private readonly string _key; // 0x10
-    private readonly IStorage _storage; // 0x14
-    private readonly Rooms _rooms; // 0x18
+    private readonly string _key;
+    private readonly IStorage _storage;
+    private readonly Rooms _rooms;
 
     public CreateRoomsCommand(string key, IStorage storage, Rooms rooms)
     {

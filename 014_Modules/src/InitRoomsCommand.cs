@@ -5,17 +5,17 @@ using Commands.custom;
 public class InitRoomsCommand : AbstractCommand
 {
     // Fields
-    private readonly MacroCommandsFactory _macroCommandsFactory; // 0x10
+    private readonly MacroCommandsFactory _macroCommandsFactory;
     /// <summary>
     /// The factory makes the command that loads saved rooms. The loaded scenes need that data, so
     /// loading runs before them.
     /// </summary>
-    private readonly LoadRoomsCommand.Factory _loadRoomsCommandFactory; // 0x14
-    private readonly LoadSceneCommand.Factory _loadSceneCommandFactory; // 0x18
+    private readonly LoadRoomsCommand.Factory _loadRoomsCommandFactory;
+    private readonly LoadSceneCommand.Factory _loadSceneCommandFactory;
     /// <summary>
     /// Scenes to load once the room data is ready; the list is not readonly.
     /// </summary>
-    private List<SceneLoadingSettings> _scenes; // 0x1C
+    private List<SceneLoadingSettings> _scenes;
 
     public InitRoomsCommand(List<SceneLoadingSettings> scenes, MacroCommandsFactory macroCommandsFactory,
         LoadRoomsCommand.Factory loadRoomsCommandFactory, LoadSceneCommand.Factory loadSceneCommandFactory)

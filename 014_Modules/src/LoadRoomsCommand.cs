@@ -5,12 +5,12 @@ public class LoadRoomsCommand : AbstractCommand
 {
     // Fields
     private const string Key = "Rooms";
-    private readonly IStorage _storage; // 0x10
-    private readonly Rooms _rooms; // 0x14
+    private readonly IStorage _storage;
+    private readonly Rooms _rooms;
     /// <summary>
     /// Used only when storage holds no rooms, so a first session still gets data.
     /// </summary>
-    private readonly CreateRoomsCommand.Factory _createRoomsFactory; // 0x18
+    private readonly CreateRoomsCommand.Factory _createRoomsFactory;
 
     public LoadRoomsCommand(IStorage storage, Rooms rooms, CreateRoomsCommand.Factory createRoomsFactory)
     {

@@ -3,7 +3,7 @@ using Zenject;
 public class LoadingRooms : Loading
 {
     // Fields
-    private InitRoomsCommand.Factory _initRoomsCommandFactory; // 0x18
+    private InitRoomsCommand.Factory _initRoomsCommandFactory;
 
     /// <summary>
     /// Zenject calls this after construction, so the factory is unset until injection runs.

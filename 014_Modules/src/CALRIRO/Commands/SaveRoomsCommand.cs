@@ -5,11 +5,11 @@ namespace CALRIRO.Commands {
     {
         // Fields
         private const string Key = "Rooms";
-        private readonly IStorage _storage; // 0x10
+        private readonly IStorage _storage;
         /// <summary>
         /// Saves whatever this shared instance holds when the command runs.
         /// </summary>
-        private readonly Rooms _rooms; // 0x14
+        private readonly Rooms _rooms;
 
         public SaveRoomsCommand(IStorage storage, Rooms rooms)
         {
