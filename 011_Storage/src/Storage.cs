@@ -34,15 +34,6 @@ namespace Storage
         }
     }
 
-
-
-    public class StorageInstaller : MonoInstaller
-    {
-        public override void InstallBindings()
-        {
-            Container.Bind<IStorage>().To<Storage>().AsSingle();
-        }
-    }
     /// <summary>
     /// Json.NET calls Create to build each T instance before populating it; T must implement
     /// ISerializable.
