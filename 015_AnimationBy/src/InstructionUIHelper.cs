@@ -99,7 +99,13 @@ public class InstructionUIHelper : MonoBehaviour
         // The level's steps are the modules of its bomb's sequences, in order.
         ModuleClass[] allModulesFromPuzzle = FindObjectOfType<BombInfo>()?.ModuleSequences.SelectMany(sequence => sequence.Modules).ToArray();
 
-        foreach (ModuleClass module in allModulesFromPuzzle ?? new ModuleClass[0])
+        // With no bomb no step is set up.
+        if (allModulesFromPuzzle == null)
+        {
+            return;
+        }
+
+        foreach (ModuleClass module in allModulesFromPuzzle)
         {
             if (itemsDictionary == null)
             {
@@ -114,12 +120,6 @@ public class InstructionUIHelper : MonoBehaviour
                     stepItem.gameObject.SetActive(value: true);
                 }
             }
-        }
-
-        // With no bomb the foreach above walks no module, and no step is set up.
-        if (allModulesFromPuzzle == null)
-        {
-            return;
         }
 
         // stepIndex counts every list entry, open-crate items included, so a crate entry still
